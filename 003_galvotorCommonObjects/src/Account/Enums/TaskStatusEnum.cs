@@ -1,0 +1,14 @@
+// ReSharper disable CheckNamespace
+
+namespace galvotor.Common.Objects.Account.Enums
+// ReSharper restore CheckNamespace
+{
+    /// <summary>
+    /// Enabled is zero, so a task whose status was never set counts as enabled.
+    /// </summary>
+    public enum TaskStatusEnum
+    {
+        Enabled = 0,
+        Disabled = 1,
+    }
+}

@@ -1,0 +1,11 @@
+namespace galvotor.Common.Objects.Profile
+{
+    public enum ProfileManagerTypeEnum
+    {
+        /// <summary>
+        /// System is zero, so it is the default value.
+        /// </summary>
+        System,
+        User,
+    }
+}

@@ -1,0 +1,9 @@
+using galvotor.Common.Profile.Helpers;
+
+namespace galvotor.Common.Profile.Tools
+{
+  public interface IConnectionWithCertificateCheck
+  {
+    bool ShouldCertificateCheckBeDisabled { get; }
+  }
+}

@@ -1,0 +1,142 @@
+using System.Windows.Forms;
+using galvotor.Library.ConfigItems.Config;
+using galvotor.Library.Orm.TypeInfo;
+using galvotor.Library.UI.Style.ThemeableControls;
+using galvotor.Common.ServiceLayer.Interfaces;
+
+namespace galvotor.Common.UI.Config.Editor.Controls
+{
+    /// <summary>
+    /// Shows one docked GroupView for each group of the selected section and rebuilds them all
+    /// whenever the selection changes.
+    /// </summary>
+    public class SectionView : ThemeableUserControlBase
+    {
+        private IConfiguration configuration;
+        private ISection selectedSection;
+        private OrmTypeInfoContainer ormTypeInfoContainer;
+        private ISettingsLockService settingsLockService;
+        private System.ComponentModel.IContainer components;
+
+        public SectionView()
+        {
+            InitializeComponent();
+        }
+
+        public OrmTypeInfoContainer OrmTypeInfoContainer
+        {
+            get { return ormTypeInfoContainer; }
+            set
+            {
+                ormTypeInfoContainer = value;
+                // Existing group views get the new container, but their controls were created with
+                // the old one.
+                foreach (Control control in Controls)
+                {
+                    if (control is GroupView)
+                    {
+                        ((GroupView) control).OrmTypeInfoContainer = OrmTypeInfoContainer;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// A change here only reaches group views built afterwards.
+        /// </summary>
+        public ISettingsLockService SettingsLockService
+        {
+            get { return this.settingsLockService; }
+            set { this.settingsLockService = value; }
+        }
+
+        public IConfiguration Configuration
+        {
+            get { return this.configuration; }
+            set { this.configuration = value; }
+        }
+
+        /// <summary>
+        /// Assigning a section, even the same one, always rebuilds every group view.
+        /// </summary>
+        public ISection SelectedSection
+        {
+            get { return this.selectedSection; }
+            set
+            {
+                this.selectedSection = value;
+
+                this.BeginControlUpdate();
+                CreateGroupViews();
+                this.EndControlUpdate();
+            }
+        }
+
+        private void CreateGroupViews()
+        {
+            if (InvokeRequired)
+            {
+                Invoke(new MethodInvoker(() => CreateGroupViews()));
+                return;
+            }
+
+            // Old group views are cleaned before Clear so their item controls stop listening to
+            // the lock service; Clear alone does not dispose them.
+            foreach (Control control in Controls)
+            {
+                if (control is GroupView configItemGroup)
+                {
+                    configItemGroup.Cleanup();
+                }
+            }
+
+            Controls.Clear();
+
+            if (this.selectedSection == null || this.Configuration == null)
+            {
+                return;
+            }
+            var groups = this.configuration.GetGroups(this.selectedSection);
+
+            foreach (var g in groups)
+            {
+                var gv = new GroupView(this.configuration, g, OrmTypeInfoContainer, this.settingsLockService);
+                AddGroupView(gv);
+            }
+        }
+
+        private void AddGroupView(GroupView groupView)
+        {
+            // BringToFront puts the newest view on top of the z-order, so among these Fill-docked
+            // views the last group added ends up visible.
+            groupView.Dock = DockStyle.Fill;
+            Controls.Add(groupView);
+            groupView.BringToFront();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            SuspendLayout();
+            // 
+            // SectionView
+            // 
+            AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            AutoScaleMode = AutoScaleMode.Font;
+            AutoScroll = true;
+            BorderStyle = BorderStyle.None;
+            Name = "SectionView";
+            Size = new System.Drawing.Size(644, 520);
+            ResumeLayout(false);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+namespace galvotor.Library.BaseObjects
+{
+    /// <summary>
+    /// Levels rise in severity from None at 0 to BreakApplication at 6, so the values can be
+    /// compared numerically.
+    /// </summary>
+    public enum SeverityEnum
+    {
+        None = 0,
+        Info = 1,
+        WarningContinue = 2,
+        WarningSkip = 3,
+        ErrorSkip = 4,
+        BreakProcess = 5,
+        BreakApplication = 6
+    }
+}

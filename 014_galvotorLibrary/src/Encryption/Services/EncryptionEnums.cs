@@ -1,0 +1,23 @@
+namespace galvotor.Library.Encryption.Services
+{
+    /// <summary>
+    /// Undefined comes first, so it is the default value 0.
+    /// </summary>
+    public enum EncryptionMethodEnum
+    {
+        Undefined,
+        DateTimeCipher,
+        PasswordHasher,
+        StringCipher
+    }
+
+
+    /// <summary>
+    /// Scope that chooses which key an encryption call uses.
+    /// </summary>
+    public enum EncryptionScopeEnum
+    {
+        ContractPrivateKey,
+        GalvotorProfile
+    }
+}

@@ -1,0 +1,12 @@
+namespace galvotor.Library.Logging
+{
+    /// <summary>
+    /// Values rise with importance, so they can be compared numerically.
+    /// </summary>
+    public enum LogLevelEnum
+    {
+        Info = 0,
+        Warning,
+        Error
+    }
+}

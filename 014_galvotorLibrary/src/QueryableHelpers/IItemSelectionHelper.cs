@@ -1,0 +1,46 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace galvotor.Library.QueryableHelpers
+{
+    /// <summary>
+    /// Finds the key of a record relative to the current one, for navigating records.
+    /// </summary>
+    public interface IItemSelectionHelper : IDisposable
+    {
+        /// <summary>
+        /// U must have a parameterless constructor; keyFieldName is the member to read;
+        /// currentIndex may be null.
+        /// </summary>
+        ItemSelection<U> GetCurrentKey<T, U>(IEnumerable<T> source, U currentKey, string keyFieldName,
+            long? currentIndex) where U : new();
+
+        ItemSelection<U> GetNextKey<T, U>(IEnumerable<T> source, U currentKey, string keyFieldName,
+            long? currentIndex) where U : new();
+
+        ItemSelection<U> GetPreviousKey<T, U>(IEnumerable<T> source, U currentKey, string keyFieldName,
+            long? currentIndex) where U : new();
+
+        /// <summary>
+        /// The IQueryable overloads can run on the query provider instead of in memory.
+        /// </summary>
+        ItemSelection<U> GetCurrentKey<T, U>(IQueryable<T> source, U currentKey, string keyFieldName,
+            long? currentIndex) where U : new();
+
+        ItemSelection<U> GetNextKey<T, U>(IQueryable<T> source, U currentKey, string keyFieldName,
+            long? currentIndex) where U : new();
+
+        ItemSelection<U> GetPreviousKey<T, U>(IQueryable<T> source, U currentKey, string keyFieldName,
+            long? currentIndex) where U : new();
+
+        /// <summary>
+        /// First and last lookups are only offered for IQueryable sources.
+        /// </summary>
+        ItemSelection<U> GetFirstKey<T, U>(IQueryable<T> source, U currentKey, string keyFieldName,
+            long? currentIndex) where U : new();
+
+        ItemSelection<U> GetLastKey<T, U>(IQueryable<T> source, U currentKey, string keyFieldName,
+            long? currentIndex) where U : new();
+    }
+}

@@ -1,0 +1,7 @@
+namespace galvotor.Library.ApplicationStarter.Objects.Messages
+{
+    /// <summary>
+    /// Handler receiving a message through its base type.
+    /// </summary>
+    public delegate void BaseMessageHandler(object sender, BaseMessage e);
+}

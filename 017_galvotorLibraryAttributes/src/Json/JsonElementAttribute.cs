@@ -1,0 +1,25 @@
+namespace galvotor.Library.Attributes.Json
+{
+  #region Using Directives
+
+  using Interfaces;
+  using System;
+
+  #endregion
+
+  /// <summary>
+  /// Marks a property as a JSON element. Its order defaults to the source line.
+  /// </summary>
+  [AttributeUsage(AttributeTargets.Property)]
+  public class JsonElementAttribute : BaseJsonAttribute
+  {
+    #region Constructors
+
+    public JsonElementAttribute([System.Runtime.CompilerServices.CallerLineNumber] int order = 0)
+    {
+      _Order = order;
+    }
+
+    #endregion
+  }
+}

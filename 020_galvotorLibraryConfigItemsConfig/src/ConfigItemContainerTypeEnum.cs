@@ -1,0 +1,15 @@
+using System;
+
+namespace galvotor.Library.ConfigItems.Config
+{
+    /// <summary>
+    /// The kinds of config item container, as reported by IConfigItemContainer.ConfigItemType.
+    /// </summary>
+    public enum ConfigItemContainerTypeEnum
+    {
+        Plugin,
+        Container,
+        Action,
+        PostImportAction
+    }
+}

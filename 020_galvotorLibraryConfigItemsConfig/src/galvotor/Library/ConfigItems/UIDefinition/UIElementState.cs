@@ -1,0 +1,12 @@
+namespace galvotor.Library.ConfigItems.UIDefinition
+{
+    /// <summary>
+    /// The result of UIDefinitionHolder.Evaluate for one user.
+    /// </summary>
+    public enum UIElementState
+    {
+        NotVisible,
+        Visible,
+        Editable
+    }
+}

@@ -1,0 +1,16 @@
+using galvotor.Library.DataProviders.Advantage.Objects;
+using galvotor.Library.DataProviders.Base;
+
+namespace galvotor.Library.DataProviders.Advantage.Objects
+{
+    /// <summary>
+    /// Binds the generic base builder to the reduced internal object and adds no members of its
+    /// own.
+    /// </summary>
+    public class AdvantageInternalConnectionStringBuilder : BaseDbConnectionStringBuilder<AdvantageInternalConnectionObject>
+    {
+        public AdvantageInternalConnectionStringBuilder()
+        {
+        }
+    }
+}

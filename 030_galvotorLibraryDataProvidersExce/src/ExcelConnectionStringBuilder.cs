@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Common;
+using System.Linq;
+
+namespace galvotor.Library.DataProviders.Excel
+{
+    /// <summary>
+    ///     Provides a <see cref="DbConnectionStringBuilder"/> for the Excel connection object.
+    /// </summary>
+    public class ExcelConnectionStringBuilder : DbConnectionStringBuilder
+    {
+        /// <summary>
+        ///     Gets an instance of the <see cref="ExcelConnectionObject"/> type matching the state of this object.
+        /// </summary>
+        public ExcelConnectionObject GetTextConnectionObject()
+        {
+            var textObject = new ExcelConnectionObject();
+
+            SetValue(textObject, "Locations");
+            return textObject;
+        }
+        /// <summary>
+        ///     Sets the state of this object to that contained withing an instance of the <see cref="ExcelConnectionObject"/>
+        ///     type.
+        /// </summary>
+        public void SetTextConnectionObject(ExcelConnectionObject textConnectionObject)
+        {
+            // Locations are stored as one pipe-separated value, so a path containing "|" would
+            // split into two entries when read back.
+            this["Locations"] = string.Join("|", textConnectionObject.FileLocations);
+        }
+
+        void SetValue(ExcelConnectionObject textConnectionObject, string key)
+        {
+            // A builder without a Locations key leaves the object with an empty list instead of
+            // failing.
+            if (!this.ShouldSerialize(key))
+                return;
+
+            if (key == "Locations")
+                SetFileLocationsValue(textConnectionObject);
+        }
+        void SetFileLocationsValue(ExcelConnectionObject textConnectionObject)
+        {
+            // Blank segments from doubled or trailing pipes are dropped and each path is trimmed,
+            // so "a.xlsx| |b.xls " yields two entries.
+            var fileLocations = this["Locations"]?.ToString().Split('|').Where(l => !string.IsNullOrEmpty(l.Trim()))
+                .Select(l => l.Trim());
+            if (fileLocations != null)
+                textConnectionObject.FileLocations.AddRange(fileLocations);
+        }
+    }
+}

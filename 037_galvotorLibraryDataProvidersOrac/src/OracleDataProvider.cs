@@ -1,0 +1,141 @@
+using Oracle.ManagedDataAccess.Client;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using galvotor.Library.DataProviders.Base;
+using System.Linq;
+
+namespace galvotor.Library.DataProviders.OracleProvider
+{
+	/// <summary>
+	/// Oracle implementation of the provider base: one fixed schema per database, tables from the
+	/// TABLES metadata collection, columns read from a reader's schema table.
+	/// </summary>
+	public sealed class OracleDataProvider : DbProviderFactoryDataProvider
+	{
+
+        /// <summary>
+        /// An iterator, so nothing runs until the result is enumerated; Tables and Views are
+        /// themselves lazy and query again on each enumeration.
+        /// </summary>
+        protected override IEnumerable<IDataProviderSchema> GetSchemaEnumerable(IDataProviderDatabase database, DbConnection connection)
+        {
+            this.GetOpenConnection();
+            DataProviderSchema schema = new DataProviderSchema
+            {
+                Name = "APP",
+                TechnicalName = string.Empty,
+                Database = database
+            };
+            schema.Tables = this.GetTables(schema, connection);
+            schema.Views = this.GetViews(schema, connection);
+            yield return schema;
+        }
+
+
+        protected override IEnumerable<DataRow> GetSchemaDataRow(string databaseName, DbConnection dbConnection)
+        {
+            // A null or empty name returns the rows of GetSchema() with no argument instead of a
+            // named collection.
+            if (!string.IsNullOrEmpty(databaseName))
+            {
+                foreach (DataRow row in dbConnection.GetSchema(databaseName).Rows)
+                {
+                    yield return row;
+                }
+            }
+            else
+            {
+                // GetViews reads OWNER and VIEW_NAME from these rows and uses the first match as
+                // the command text for GetReader.
+                foreach (DataRow row in dbConnection.GetSchema().Rows)
+                {
+                    yield return row;
+                }
+            }
+        }
+
+        public override IEnumerable<IDataProviderView> GetViews(IDataProviderSchema parentSchema, DbConnection connection)
+        {
+            var name = parentSchema?.Database?.Name;
+            // FirstOrDefault yields null when no row has OWNER "APP", and that null is passed to
+            // GetReader as the command.
+            var col = this.GetSchemaDataRow(null, connection)
+.Where(dr => dr["OWNER"].ToString().Equals("APP"))
+.Select(dr => dr["VIEW_NAME"].ToString()).FirstOrDefault();
+
+            List<CommandParameter> cp = new List<CommandParameter>();
+            cp.Add(new CommandParameter() { ParameterName = "SYSCHEMA", Value = parentSchema.Database?.Name });
+            // VIEWNAME is sent with a null value, so the command gets no view-name value.
+            cp.Add(new CommandParameter() { ParameterName = "VIEWNAME", Value = null });
+
+            using (var dr = this.GetReader(col, cp))
+            {
+                while (dr.Read())
+                {
+                    var view = new DataProviderView();
+                    view.Name = dr["VIEW_NAME"].ToString();
+                    view.TechnicalName = dr["VIEW_NAME"].ToString();
+                    view.ParentSchema = parentSchema;
+                    view.Columns = this.GetColumns(view, connection);
+                    yield return view;
+                }
+            }
+        }
+        public override IEnumerable<IDataProviderColumn> GetColumns(IDataProviderTableOrView columnHolder, IDbConnection connection)
+        {
+            // The 0 argument to GetSelectStatement is passed as is; only the schema table of the
+            // result is read below, never its rows.
+            string velectstate = this.GetSelectStatement(columnHolder, 0);
+            using (IDataReader dr = this.GetReader(velectstate))
+            {
+                foreach (DataRow row in dr.GetSchemaTable().Rows)
+                {
+                    var column = new DataProviderColumn();
+                    column.Name = row["ColumnName"].ToString();
+                    column.Ordinal = Convert.ToInt32(row["ColumnOrdinal"]);
+                    // Type.GetType returns null for a type name it cannot resolve, so DataType may
+                    // be null.
+                    column.DataType = Type.GetType(row["DataType"].ToString());
+                    column.TechnicalName = row["ColumnName"].ToString();
+                    column.ParentColumnHolder = columnHolder;
+                    yield return column;
+                }
+            }
+        }
+
+        public override IEnumerable<IDataProviderDatabase> GetDatabases()
+        {
+            var connection = this.GetOpenConnection();
+            // Distinct keeps one database per catalog name even when many table rows share it.
+            foreach (string catalog in this.GetSchemaDataRow("TABLES", connection).Select(dr => dr["catalog_name"].ToString()).Distinct())
+            {
+                var nondb = this.CreateDataProviderDatabase(connection, catalog);
+
+                yield return nondb;
+            }
+        }
+
+
+        public override IEnumerable<IDataProviderTable> GetTables(IDataProviderSchema parentSchema, DbConnection connection)
+        {
+            var name = parentSchema?.Database?.Name;
+
+            // Matching OWNER to parentSchema.Name is case-sensitive, so for the schema from
+            // GetSchemaEnumerable only tables owned by exactly "APP" are listed.
+            IEnumerable<string> tableNames = from r in GetSchemaDataRow("TABLES", connection) where r["OWNER"].ToString().Equals(parentSchema.Name) select r["TABLE_NAME"].ToString();
+            foreach (string tableName in tableNames)
+            {
+                var table = new DataProviderTable();
+                table.Name = tableName;
+                table.ParentSchema = parentSchema;
+                table.TechnicalName = tableName;
+                table.FullyQualifiedName = tableName;
+                table.Columns = this.GetColumns(table, connection);
+
+                yield return table;
+            }
+        }
+    }
+}

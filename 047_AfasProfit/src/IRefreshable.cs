@@ -1,0 +1,7 @@
+/// <summary>
+/// Marks objects whose state can be reloaded on demand.
+/// </summary>
+internal interface IRefreshable
+{
+    void Refresh();
+}

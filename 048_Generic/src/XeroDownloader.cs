@@ -1,0 +1,101 @@
+using System;
+using galvotor.Library.DataProviders.Xml.Generic.Helpers;
+using galvotor.Library.DataProviders.Xml.Generic.Helpers.Rest;
+using galvotor.Library.DataProviders.Xml.Generic.Modes.Xero;
+using galvotor.Library.DataProviders.Xml.Generic.Objects;
+using galvotor.Library.DataProviders.Xml.Generic.Webservices.Xero;
+using galvotor.Library.DataReaders.Xml.Generic;
+
+/// <summary>
+/// Fetches Xero data one page per Download call through the tracking helper.
+/// </summary>
+internal sealed class XeroDownloader : XmlDownloaderBase
+{
+    private XeroDownloader2 m_TracksOverRows = new XeroDownloader2();
+
+    public XeroDownloader() : base() { }
+
+
+    public override Type GetDefinitionType() => typeof(XeroDownloadDefinition);
+
+    public override bool Download(IDefinitionSource reader)
+    {
+        return DownloadFile_2(reader);
+    }
+
+    private bool DownloadFile_2(IDefinitionSource reader)
+    {
+        bool Downloaded = false;
+
+        // The file number comes from the helper's retry count.
+        fileSequence = m_TracksOverRows.retryCount;
+
+        fileName = reader.GetFileDefinition().SourceFile + ".xml";
+
+        XmlGenericCommand s = new XmlGenericCommand();
+        s = XmlHelper.DeserializeFromString<XmlGenericCommand>(reader.GetCommandText());
+
+        XeroDownloadDefinition d = XmlHelper.DeserializeFromString<XeroDownloadDefinition>(s.DownloadDefinition);
+
+
+        ManageOperations(reader, d);
+
+
+        // The scope is fixed here and is not read from the connection.
+        XeroConfig config = new XeroConfig()
+        {
+            AuthUrl = reader.GetConnectionObject().Xero_AuthUrl,
+            OffSiteKeyId = reader.GetConnectionObject().Xero_OffSiteKeyId,
+            ClientId = reader.GetConnectionObject().Xero_ClientId,
+            ClientSecret = reader.GetConnectionObject().Xero_ClientSecret,
+            RedirectUrl = reader.GetConnectionObject().Xero_RedirectUrl,
+            AccessTokenUrl = reader.GetConnectionObject().Xero_AccessTokenUrl,
+            Resource = reader.GetConnectionObject().Xero_Resource,
+            TenantUrl = reader.GetConnectionObject().Xero_TenantUrl,
+            Filter = d.Filters,
+            Scope = "offline_access%20openid%20profile%20email%20accounting.transactions%20accounting.contacts%20accounting.settings%20files%20projects"
+        };
+
+        config.ResourceUrl = RestHelper.GetUriFromAddressOperation(config.Resource, d.Operation);
+
+        fileName = d.Operation + "-" + fileSequence.ToString() + d.GetFileExtension();
+        ReportAction(m_TracksOverRows?.throttle?.GetTitle() + fileName);
+
+        // TenantId and UsePaging from the definition are passed to the helper for each request.
+        results = m_TracksOverRows.StartDownload(
+            config, d.Operation, d.DownloadType, OnFinished, d.TenantId, d.UsePaging, reader).GetEnumerator();
+        ReportAction(m_TracksOverRows?.throttle?.GetTitle() + fileName);
+        WaitBetweenRequests(m_TracksOverRows?.throttle?.GetTitle() + fileName);
+        Downloaded = results.MoveNext();//Get first part!
+        WaitForRateGate(m_TracksOverRows?.throttle?.GetTitle() + fileName);
+
+        if (Downloaded)
+        {
+
+            Downloaded = RestHelper.ProcessResultContentForXmlFile(reader.GetFileDefinition(), results.Current);
+        }
+
+        return Downloaded;
+    }
+
+    private static void ManageOperations(IDefinitionSource reader, XeroDownloadDefinition d)
+    {
+        if (string.IsNullOrWhiteSpace(d.Operation))
+        {
+            throw new Exception(StringResources.GetString(-373316060));
+        }
+
+        // Post downloads are read as JSON.
+        if (d.DownloadType == XeroDownloadType.Post)
+        {
+            reader.GetFileDefinition().FileType = XmlFileDefinition.XmlFileTypeEnum.JSON;
+        }
+    }
+
+
+
+    private void OnFinished()
+    {
+        WaitForRateGate(fileName);
+    }
+}

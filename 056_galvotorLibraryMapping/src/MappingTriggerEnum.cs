@@ -1,0 +1,21 @@
+namespace galvotor.Library.Mapping
+{
+	/// <summary>
+	/// Stage at which a mapping runs.
+	/// </summary>
+	public enum MappingTriggerEnum
+	{
+		/// <summary>
+		/// defined mapping
+		/// </summary>
+		PreMapping,
+		/// <summary>
+		/// inner mapping
+		/// </summary>
+		Mapping,
+		/// <summary>
+		/// afterMapping
+		/// </summary>
+		PostMapping
+	}
+}

@@ -1,0 +1,10 @@
+namespace galvotor.Library.Mapping
+{
+	/// <summary>
+	/// Empty class with no members.
+	/// </summary>
+	public class ValueClass
+	{
+		
+	}
+}

@@ -1,0 +1,144 @@
+using galvotor.Library.Logging;
+using System;
+using System.IO.Pipes;
+using System.Text;
+
+namespace galvotor.Library.NamedPipeChannel
+{
+    /// <summary>
+    /// Client end of a named pipe on the local machine. It reads in message mode and raises
+    /// MessageReceived once for each complete message.
+    /// </summary>
+    public sealed class PipeClient : IDisposable
+    {
+        private NamedPipeClientStream PipeStream { get; set; }
+
+        private bool _disposeValue;
+        private EventHandler<MessageReceivedEventArgs> _messageReceived;
+
+        public event EventHandler<MessageReceivedEventArgs> MessageReceived
+        {
+            // Lock-free subscribe. It retries the compare-exchange until no other thread has
+            // swapped the delegate between the read and the write.
+            add
+            {
+                EventHandler<MessageReceivedEventArgs> messageReceived;
+                EventHandler<MessageReceivedEventArgs> value2 = this._messageReceived;
+                do
+                {
+                    messageReceived = value2;
+                    EventHandler<MessageReceivedEventArgs> value3 = (EventHandler<MessageReceivedEventArgs>)Delegate.Combine(messageReceived, value);
+                    value2 = System.Threading.Interlocked.CompareExchange<EventHandler<MessageReceivedEventArgs>>(ref this._messageReceived, value3, messageReceived);
+                }
+                while ((object)value2 != (object)messageReceived);
+            }
+            remove
+            {
+                EventHandler<MessageReceivedEventArgs> messageReceived;
+                EventHandler<MessageReceivedEventArgs> value2 = this._messageReceived;
+                do
+                {
+                    messageReceived = value2;
+                    EventHandler<MessageReceivedEventArgs> value3 = (EventHandler<MessageReceivedEventArgs>)Delegate.Remove(messageReceived, value);
+                    value2 = System.Threading.Interlocked.CompareExchange<EventHandler<MessageReceivedEventArgs>>(ref this._messageReceived, value3, messageReceived);
+                }
+                while ((object)value2 != (object)messageReceived);
+            }
+        }
+
+        public PipeClient(string pipeName, PipeDirection pipeDirection)
+        {
+            // "." means the local machine. Asynchronous is needed for the BeginRead and BeginWrite
+            // calls used below.
+            this.PipeStream = new NamedPipeClientStream(
+                ".",
+                pipeName,
+                pipeDirection,
+                PipeOptions.Asynchronous);
+        }
+
+        public void Connect(int timeout = 1000)
+        {
+            if (this._disposeValue) throw new ObjectDisposedException(typeof(PipeClient).Name);
+            // The timeout is in milliseconds. If the server is not listening in time, this throws
+            // and no read loop is started.
+            this.PipeStream.Connect(timeout);
+            // This must be set after Connect, because the mode can only be set on a connected
+            // pipe. It is what makes IsMessageComplete meaningful.
+            this.PipeStream.ReadMode = PipeTransmissionMode.Message;
+
+            ReadState state = new ReadState(this.PipeStream);
+            // The first read starts the callback chain. Each callback queues the next read on the
+            // same ReadState.
+            this.PipeStream.BeginRead(state.Buffer, 0, state.Buffer.Length, OnAsyncMessage, state);
+        }
+
+        private void OnAsyncMessage(IAsyncResult ar)
+        {
+            var asyncState = (ReadState)ar.AsyncState;
+            int numBytesRead = asyncState.Stream.EndRead(ar);
+
+            // A UTF-8 character split across two reads decodes wrongly here, because each chunk is
+            // decoded on its own.
+            string message = Encoding.UTF8.GetString(asyncState.Buffer, 0, numBytesRead);
+
+            //Append the message
+            asyncState.MessageBuilder.Append(message);
+
+            // A message longer than one read arrives in pieces. Text accumulates until the last
+            // piece, so the event fires once with the whole message.
+            if (asyncState.Stream.IsMessageComplete)
+            {
+                Logger.Instance.Debug(string.Format("Client received message: {0}", asyncState.MessageBuilder.ToString()));
+                this.OnMessageReceived(new MessageReceivedEventArgs(asyncState.MessageBuilder.ToString()));
+                asyncState.MessageBuilder.Clear();
+            }
+
+            if (asyncState.Stream.IsConnected)
+            {
+                // The next read reuses the same buffer and builder, so reads must stay sequential.
+                // Once the server disconnects, the chain ends and no further reads are made.
+                asyncState.Stream.BeginRead(asyncState.Buffer, 0, 255, OnAsyncMessage, asyncState);
+            }
+        }
+
+        private void OnMessageReceived(MessageReceivedEventArgs e)
+        {
+            // A local copy keeps a concurrent unsubscribe from making the delegate null between
+            // the check and the call.
+            EventHandler<MessageReceivedEventArgs> handler = this._messageReceived;
+            handler?.Invoke(this, e);
+        }
+
+        public void Send(string value)
+        {
+            if (this._disposeValue) throw new ObjectDisposedException(typeof(PipeClient).Name);
+            Logger.Instance.Debug(string.Format("Client sending message: {0}", value));
+            var bytes = Encoding.UTF8.GetBytes(value);
+            // Each call writes one pipe message. The write completes on another thread, and the
+            // stream passed as state lets that callback end it.
+            this.PipeStream.BeginWrite(bytes, 0, bytes.Length, ar => ((NamedPipeClientStream)ar.AsyncState).EndWrite(ar), this.PipeStream);
+        }
+
+        public void Dispose()
+        {
+            this.Dispose(true);
+            System.GC.SuppressFinalize(this);
+        }
+
+        private void Dispose(bool disposing)
+        {
+            if (!this._disposeValue)
+            {
+                if (disposing)
+                {
+                    // Disposing the stream also ends any pending read, which completes the
+                    // callback chain.
+                    this.PipeStream.Dispose();
+                }
+
+                this._disposeValue = true;
+            }
+        }
+    }
+}

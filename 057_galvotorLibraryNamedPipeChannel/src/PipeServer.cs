@@ -1,0 +1,231 @@
+using galvotor.Library.Logging;
+using System;
+using System.IO;
+using System.IO.Pipes;
+using System.Text;
+using System.Threading;
+
+namespace galvotor.Library.NamedPipeChannel
+{
+    /// <summary>
+    /// Server end of a named pipe. It waits for one client, reads whole messages, and after a
+    /// disconnect it returns to waiting for a client on the same stream.
+    /// </summary>
+    public sealed class PipeServer : IDisposable
+    {
+        public NamedPipeServerStream ServerStream { get; private set; }
+        private bool _disposeValue;
+        private EventHandler<MessageReceivedEventArgs> _messageReceived;
+        private EventHandler _pipeBrokenBecauseOfClientDisconnect;
+        private CancellationTokenSource _ctsSource;
+        /// <summary>
+        /// This field is never assigned, so the first check in OnAsyncMessage sees a default token.
+        /// </summary>
+        private CancellationToken _cancellationToken;
+
+        public event EventHandler<MessageReceivedEventArgs> MessageReceived
+        {
+            add
+            {
+                EventHandler<MessageReceivedEventArgs> messageReceived;
+                EventHandler<MessageReceivedEventArgs> value2 = this._messageReceived;
+                do
+                {
+                    messageReceived = value2;
+                    EventHandler<MessageReceivedEventArgs> value3 = (EventHandler<MessageReceivedEventArgs>)Delegate.Combine(messageReceived, value);
+                    value2 = System.Threading.Interlocked.CompareExchange<EventHandler<MessageReceivedEventArgs>>(ref this._messageReceived, value3, messageReceived);
+                }
+                while ((object)value2 != (object)messageReceived);
+            }
+            remove
+            {
+                EventHandler<MessageReceivedEventArgs> messageReceived;
+                EventHandler<MessageReceivedEventArgs> value2 = this._messageReceived;
+                do
+                {
+                    messageReceived = value2;
+                    EventHandler<MessageReceivedEventArgs> value3 = (EventHandler<MessageReceivedEventArgs>)Delegate.Remove(messageReceived, value);
+                    value2 = System.Threading.Interlocked.CompareExchange<EventHandler<MessageReceivedEventArgs>>(ref this._messageReceived, value3, messageReceived);
+                }
+                while ((object)value2 != (object)messageReceived);
+            }
+        }
+        /// <summary>
+        /// Raised when queuing the next read or the next connection wait throws IOException.
+        /// </summary>
+        public event EventHandler PipeBrokenBecauseOfClientDisconnect
+        {
+            add
+            {
+                EventHandler pipeBrokenBecauseOfClientDisconnect;
+                EventHandler value2 = this._pipeBrokenBecauseOfClientDisconnect;
+                do
+                {
+                    pipeBrokenBecauseOfClientDisconnect = value2;
+                    EventHandler value3 = (EventHandler)Delegate.Combine(pipeBrokenBecauseOfClientDisconnect, value);
+                    value2 = System.Threading.Interlocked.CompareExchange<EventHandler>(ref this._pipeBrokenBecauseOfClientDisconnect, value3, pipeBrokenBecauseOfClientDisconnect);
+                }
+                while ((object)value2 != (object)pipeBrokenBecauseOfClientDisconnect);
+            }
+            remove
+            {
+                EventHandler pipeBrokenBecauseOfClientDisconnect;
+                EventHandler value2 = this._pipeBrokenBecauseOfClientDisconnect;
+                do
+                {
+                    pipeBrokenBecauseOfClientDisconnect = value2;
+                    EventHandler value3 = (EventHandler)Delegate.Remove(pipeBrokenBecauseOfClientDisconnect, value);
+                    value2 = System.Threading.Interlocked.CompareExchange<EventHandler>(ref this._pipeBrokenBecauseOfClientDisconnect, value3, pipeBrokenBecauseOfClientDisconnect);
+                }
+                while ((object)value2 != (object)pipeBrokenBecauseOfClientDisconnect);
+            }
+        }
+        public PipeServer(string pipeName, PipeDirection pipeDirection)
+        {
+            // Up to 100 server instances may share this pipe name. Message mode keeps each Send as
+            // a separate message on the reading side.
+            this.ServerStream = new NamedPipeServerStream(
+                pipeName,
+                pipeDirection,
+                100,
+                PipeTransmissionMode.Message,
+                PipeOptions.Asynchronous);
+
+            this._ctsSource = new CancellationTokenSource();
+        }
+        public void Start()
+        {
+            // With the built-in token, Stop ends the read loop after the next message arrives.
+            this.Start(this._ctsSource.Token);
+        }
+
+        /// <summary>
+        /// A caller-supplied token is checked only between reads. Stop does not cancel that token.
+        /// </summary>
+        public void Start(CancellationToken token)
+        {
+            if (this._disposeValue) throw new ObjectDisposedException(typeof(PipeServer).Name);
+            // The state carries the stream, buffer, builder and token through every callback of
+            // this connection.
+            ServerReadState state = new ServerReadState(ServerStream, token);
+            this.ServerStream.BeginWaitForConnection(OnClientConnected, state);
+        }
+
+        private void OnClientConnected(IAsyncResult ar)
+        {
+            try
+            {
+                var asyncState = (ServerReadState)ar.AsyncState;
+                // Exceptions here and in the first BeginRead are swallowed. If that happens, the
+                // server stops without raising any event.
+                asyncState.ServerStream.EndWaitForConnection(ar);
+                asyncState.ServerStream.BeginRead(asyncState.Buffer, 0, 255, OnAsyncMessage, asyncState);
+            }
+            catch
+            {
+            }
+        }
+
+        public void Stop()
+        {
+            if (this._disposeValue) throw new ObjectDisposedException(typeof(PipeServer).Name);
+            // Cancellation is only checked after a read completes, so a read that is already
+            // pending stays outstanding.
+            this._ctsSource.Cancel();
+        }
+
+        public void Send(string value)
+        {
+            Logger.Instance.Debug($"Server sending message: {value}");
+            if (this._disposeValue) throw new ObjectDisposedException(typeof(PipeServer).Name);
+
+            var bytes = Encoding.UTF8.GetBytes(value);
+            this.ServerStream.BeginWrite(
+                bytes,
+                0,
+                bytes.Length,
+                (ar) => ((NamedPipeServerStream)ar.AsyncState).EndWrite(ar),
+                this.ServerStream);
+        }
+
+        private void OnAsyncMessage(IAsyncResult ar)
+        {
+            var asyncState = (ServerReadState)ar.AsyncState;
+            // When the client disconnects, EndRead returns 0, which leads to an empty message and
+            // then the branch that waits for a new connection.
+            int numBytesRead = asyncState.ServerStream.EndRead(ar);
+
+            string message = Encoding.UTF8.GetString(asyncState.Buffer, 0, numBytesRead);
+
+            //Append the message
+            asyncState.MessageBuilder.Append(message);
+
+            // If the message is complete break else recieve some more 
+            if (asyncState.ServerStream.IsMessageComplete)
+            {
+                Logger.Instance.Debug($"Server receivedmessage: {asyncState.MessageBuilder.ToString()}");
+                this.OnMessageReceived(new MessageReceivedEventArgs(asyncState.MessageBuilder.ToString()));
+                asyncState.MessageBuilder.Clear();
+            }
+
+            #region Start Listening for the next message with a safety wrapper in case the pipe gets disconnected
+            // _ctsSource and this.cancellationToken indicate that we should not be listening for client messages
+            if (_cancellationToken.IsCancellationRequested == false)
+                if (asyncState.CancellationToken.IsCancellationRequested == false)
+                {
+                    // Reads are re-queued only while the client is connected. Otherwise the stream
+                    // is reused for a new client.
+                    if (asyncState.ServerStream.IsConnected)
+                    {
+                        try
+                        {
+                            asyncState.ServerStream.BeginRead(asyncState.Buffer, 0, 255, OnAsyncMessage, asyncState);
+                        }
+                        catch (IOException)
+                        {
+                            this.OnPipeBrokenBecauseOfClientDisconnect();
+                        }
+                    }
+                    else
+                    {
+                        try
+                        {
+                            // Waiting again on a stream that was never disconnected can throw
+                            // InvalidOperationException, which this catch does not handle.
+                            asyncState.ServerStream.BeginWaitForConnection(OnClientConnected, asyncState);
+                        }
+                        catch (IOException)
+                        {
+                            this.OnPipeBrokenBecauseOfClientDisconnect();
+                        }
+                    }
+                }
+            #endregion
+        }
+
+        private void OnMessageReceived(MessageReceivedEventArgs e)
+        {
+            EventHandler<MessageReceivedEventArgs> handler = this._messageReceived;
+            handler?.Invoke(this, e);
+        }
+
+        private void OnPipeBrokenBecauseOfClientDisconnect()
+        {
+            EventHandler handler = this._pipeBrokenBecauseOfClientDisconnect;
+            handler?.Invoke(this, new EventArgs());
+        }
+
+        public void Dispose()
+        {
+            if (!this._disposeValue)
+            {
+                // The token source is disposed before the stream. A pending callback that then
+                // reaches the cancellation checks sees only tokens that were already copied.
+                this._ctsSource.Dispose();
+                this.ServerStream.Dispose();
+                this._disposeValue = true;
+            }
+        }
+
+    }
+}

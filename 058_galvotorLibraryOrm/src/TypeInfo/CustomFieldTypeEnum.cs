@@ -1,0 +1,9 @@
+namespace galvotor.Library.Orm.TypeInfo
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class CustomFieldTypeEnum
+    {
+    }
+}

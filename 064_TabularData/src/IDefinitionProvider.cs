@@ -1,0 +1,7 @@
+internal interface IDefinitionProvider
+{
+    /// <summary>
+    /// Returns a cursor over the definition.
+    /// </summary>
+    IRowCursor GetDefinition();
+}

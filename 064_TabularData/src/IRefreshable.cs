@@ -1,0 +1,7 @@
+internal interface IRefreshable
+{
+    /// <summary>
+    /// Reloads state on demand.
+    /// </summary>
+    void Refresh();
+}

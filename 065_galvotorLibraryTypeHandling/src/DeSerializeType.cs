@@ -1,0 +1,139 @@
+using galvotor.Library.TypeHandling.Classes;
+using System;
+using System.CodeDom.Compiler;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Text;
+
+namespace galvotor.Library.TypeHandling
+{
+    /// <summary>
+    /// Builds C# source from class descriptions and compiles it into an in-memory assembly, so
+    /// received data gets concrete types without a shared assembly.
+    /// </summary>
+    public static class DeSerializeType
+    {
+        public static Assembly DeSerialize(IEnumerable<ClassContainer> source)
+        {
+            StringBuilder uniCodeArtifactCreator = new StringBuilder(@"using System;
+using System.Collections.Generic;
+using System.Collections.Immutable;
+using System.Linq;
+
+");
+            uniCodeArtifactCreator.AppendLine();
+            uniCodeArtifactCreator.AppendLine(@"namespace GeneratedCodeArtifacts
+{");
+
+            string gci;
+
+            var guid = Guid.NewGuid();
+            // A fresh GUID per call, hyphens removed to keep it a valid identifier, gives every
+            // compilation its own namespace, so the same class names compiled twice never clash.
+            gci = @"GeneratedCodeArtifacts" + guid.ToString().Replace("-", string.Empty);
+
+            uniCodeArtifactCreator.AppendLine($@"namespace {gci}");
+            uniCodeArtifactCreator.AppendLine(@"{");
+            foreach (var t in source)
+            {
+                // Every class is emitted inside the unique namespace, which is why references to
+                // generated classes are prefixed with it.
+                Append_Class(ref uniCodeArtifactCreator, t, gci);
+            }
+            uniCodeArtifactCreator.AppendLine(@"}");
+
+
+            return GeneratePrivate(uniCodeArtifactCreator);
+        }
+
+        private static Assembly GeneratePrivate(StringBuilder uniCodeArtifactCreator)
+        {
+            CodeDomProvider cdp = CodeDomProvider.CreateProvider("CSharp");
+
+            CompilerParameters compilerParameters = new CompilerParameters
+            {
+                GenerateInMemory = true
+            };
+
+            // Only System.dll is referenced, so generated property types must resolve from it or
+            // mscorlib.
+            compilerParameters.ReferencedAssemblies.Add("System.dll");
+
+            compilerParameters.IncludeDebugInformation = false;
+
+            CompilerResults cr = cdp.CompileAssemblyFromSource(compilerParameters, uniCodeArtifactCreator.ToString());
+
+            // Compile errors are not checked here; with errors, reading CompiledAssembly throws
+            // instead of returning an assembly.
+            return cr.CompiledAssembly;
+        }
+
+        /// <summary>
+        /// Every name pasted into generated source passes through here, so text in the description
+        /// cannot inject extra code.
+        /// </summary>
+        private static string CheckIdentifier(string name)
+        {
+            if (string.IsNullOrEmpty(name) || !CodeGenerator.IsValidLanguageIndependentIdentifier(name))
+            {
+                throw new ArgumentException("Invalid identifier: " + name);
+            }
+            return name;
+        }
+
+        /// <summary>
+        /// Strips one trailing "?" or "[]", then checks each dotted part, e.g. "System.Int32?"
+        /// checks "System" and "Int32". The unstripped name is returned for use in source.
+        /// </summary>
+        private static string CheckTypeName(string name)
+        {
+            string core = name ?? string.Empty;
+            if (core.EndsWith("?"))
+            {
+                core = core.Substring(0, core.Length - 1);
+            }
+            else if (core.EndsWith("[]"))
+            {
+                core = core.Substring(0, core.Length - 2);
+            }
+            foreach (var part in core.Split('.'))
+            {
+                CheckIdentifier(part);
+            }
+            return name;
+        }
+
+        private static void Append_Class(ref StringBuilder uniCodeArtifactCreator, ClassContainer t, string gci)
+        {
+            uniCodeArtifactCreator.AppendLine(@"public class " + CheckIdentifier(t.ClassName));
+            uniCodeArtifactCreator.AppendLine(@"{");
+
+            foreach (var p in t.Properties)
+            {
+                Append_Property(ref uniCodeArtifactCreator, p, gci);
+            };
+
+            uniCodeArtifactCreator.AppendLine(@"}");
+        }
+        private static void Append_Property(ref StringBuilder uniCodeArtifactCreator, PropertyContainer p, string gci)
+        {
+            // Generated class names must be a single identifier; plain types may be dotted full
+            // names.
+            string type = p.IsReferenceToNewClass ? CheckIdentifier(p.PropertyType) : CheckTypeName(p.PropertyType);
+
+            if (p.IsReferenceToNewClass)
+            {
+                type = gci + "." + type;
+            };
+
+            if (p.IsCollection)
+            {
+                // Collections are always emitted as List<T>, whatever collection type the source
+                // used.
+                type = "List<" + type + ">";
+            };
+
+            uniCodeArtifactCreator.AppendLine(@"public " +type + " " + CheckIdentifier(p.PropertyName) + " { get; set; }");
+        }
+    }
+}

@@ -1,0 +1,254 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.Timers;
+using Timer = System.Timers.Timer;
+
+namespace galvotor.Library.UI.Style.Helper
+{
+	/// <summary>
+	/// Holds back clicks and button-downs until the system double-click time passes, so subscribers
+	/// get either single-click events or one double-click, never both for the same gesture.
+	/// </summary>
+	public class DoubleClickFilter
+	{
+		public enum EventDescriptorEnum
+		{
+			MouseDown,
+			Click,
+			MouseClick,
+			MouseUp,
+			DoubleClick,
+			MouseDoubleClick
+		}
+
+		public class EventArgsHolder
+		{
+			private EventDescriptorEnum eventDescriptor;
+			private EventArgs eventArgs;
+
+			public EventArgsHolder(EventDescriptorEnum eventDescriptor, EventArgs eventArgs)
+			{
+				this.EventDescriptor = eventDescriptor;
+				this.EventArgs = eventArgs;
+			}
+
+			public EventDescriptorEnum EventDescriptor { get => eventDescriptor; set => eventDescriptor = value; }
+			public EventArgs EventArgs { get => eventArgs; set => eventArgs = value; }
+		}
+
+		/// <summary>
+		/// Backing delegates for the public events below; subscribers are notified with this
+		/// filter, not the control, as sender.
+		/// </summary>
+		private event MouseEventHandler nwe_MouseClick;
+		private event MouseEventHandler nwe_MouseDoubleClick;
+		private event MouseEventHandler nwe_MouseDown;
+
+		/// <summary>
+		/// Deferred events waiting for the timer; a double-click discards them.
+		/// </summary>
+		private Stack<EventArgsHolder> events = new Stack<EventArgsHolder>();
+		private Timer t;
+		private Control ctrl;
+
+		public DoubleClickFilter(Control control)
+		{
+			t = new Timer();
+			t.Stop();
+			// One-shot: each new down or click restarts the wait, and the pending events are
+			// flushed once it ends.
+			t.AutoReset = false;
+			t.Elapsed += T_Elapsed;
+			t.Interval = SystemInformation.DoubleClickTime;
+
+			ctrl = control;
+
+			ctrl.MouseClick += Ctrl_MouseClick;
+			ctrl.MouseDoubleClick += Ctrl_MouseDoubleClick;
+			// Routed to the mouse-event overload of T_Elapsed, which queues the event; it is not
+			// the timer handler.
+			ctrl.MouseDown += T_Elapsed;
+
+
+		}
+
+		public event MouseEventHandler MouseClick
+		{
+			add
+			{
+				MouseEventHandler prevHandler;
+				MouseEventHandler curHandler = nwe_MouseClick;
+				do
+				{
+					prevHandler = curHandler;
+					// Lock-free subscribe: retry until no other thread changed the delegate
+					// between reading and swapping it.
+					MouseEventHandler newHandler = (MouseEventHandler)System.Delegate.Combine(prevHandler, value);
+					curHandler = System.Threading.Interlocked.CompareExchange(ref nwe_MouseClick, newHandler, prevHandler);
+				} while (curHandler != prevHandler);
+			}
+			remove
+			{
+				MouseEventHandler prevHandler;
+				MouseEventHandler curHandler = nwe_MouseClick;
+				do
+				{
+					prevHandler = curHandler;
+					MouseEventHandler newHandler = (MouseEventHandler)System.Delegate.Remove(prevHandler, value);
+					curHandler = System.Threading.Interlocked.CompareExchange(ref nwe_MouseClick, newHandler, prevHandler);
+				} while (curHandler != prevHandler);
+			}
+		}
+
+		public event MouseEventHandler MouseDoubleClick
+		{
+			add
+			{
+				MouseEventHandler prevHandler;
+				MouseEventHandler curHandler = nwe_MouseDoubleClick;
+				do
+				{
+					prevHandler = curHandler;
+					MouseEventHandler newHandler = (MouseEventHandler)System.Delegate.Combine(prevHandler, value);
+					curHandler = System.Threading.Interlocked.CompareExchange(ref nwe_MouseDoubleClick, newHandler, prevHandler);
+				} while (curHandler != prevHandler);
+			}
+			remove
+			{
+				MouseEventHandler prevHandler;
+				MouseEventHandler curHandler = nwe_MouseDoubleClick;
+				do
+				{
+					prevHandler = curHandler;
+					MouseEventHandler newHandler = (MouseEventHandler)System.Delegate.Remove(prevHandler, value);
+					curHandler = System.Threading.Interlocked.CompareExchange(ref nwe_MouseDoubleClick, newHandler, prevHandler);
+				} while (curHandler != prevHandler);
+			}
+		}
+
+		public event MouseEventHandler MouseDown
+		{
+			add
+			{
+				MouseEventHandler prevHandler;
+				MouseEventHandler curHandler = nwe_MouseDown;
+				do
+				{
+					prevHandler = curHandler;
+					MouseEventHandler newHandler = (MouseEventHandler)System.Delegate.Combine(prevHandler, value);
+					curHandler = System.Threading.Interlocked.CompareExchange(ref nwe_MouseDown, newHandler, prevHandler);
+				} while (curHandler != prevHandler);
+			}
+			remove
+			{
+				MouseEventHandler prevHandler;
+				MouseEventHandler curHandler = nwe_MouseDown;
+				do
+				{
+					prevHandler = curHandler;
+					MouseEventHandler newHandler = (MouseEventHandler)System.Delegate.Remove(prevHandler, value);
+					curHandler = System.Threading.Interlocked.CompareExchange(ref nwe_MouseDown, newHandler, prevHandler);
+				} while (curHandler != prevHandler);
+			}
+		}
+
+		private void T_Elapsed(object sender, MouseEventArgs e)
+		{
+			Control_Debug("we got down event");
+
+			events.Push(new EventArgsHolder(EventDescriptorEnum.MouseDown, e));
+			t.Start();
+		}
+
+		private void Ctrl_MouseClick(object sender, MouseEventArgs e)
+		{
+			Control_Debug("we got click event");
+
+			// Restarting the timer pushes the flush back a full double-click interval after the
+			// latest event.
+			events.Push(new EventArgsHolder(EventDescriptorEnum.MouseClick, e));
+			t.Start();
+		}
+
+		/// <summary>
+		/// Runs on a thread-pool thread because this is a System.Timers.Timer, hence the
+		/// marshalling in OnMouseDown and OnMouseClick.
+		/// </summary>
+		private void T_Elapsed(object sender, ElapsedEventArgs e)
+		{
+			Control_Debug("32");
+
+			lock (this)
+			{
+				while (events.Count > 0)
+				{
+					// The stack pops in reverse, so a click queued after its down is raised before
+					// that down.
+					EventArgsHolder args = events.Pop();
+					switch (args.EventDescriptor)
+					{
+						case EventDescriptorEnum.MouseDown:
+							OnMouseDown((MouseEventArgs)args.EventArgs);
+							break;
+
+						case EventDescriptorEnum.MouseClick:
+							OnMouseClick((MouseEventArgs)args.EventArgs);
+							break;
+					}
+
+				}
+			}
+		}
+
+		private void Ctrl_MouseDoubleClick(object sender, MouseEventArgs e)
+		{
+			Control_Debug("we got double click event");
+
+			// Stopping first keeps a pending flush from replaying the events of the first click of
+			// the pair.
+			t.Stop();
+			events.Clear();
+			OnMouseDoubleClick(e);
+		}
+
+		private void Control_Debug(string v)
+		{
+			if (events.Count > 0)
+			{
+				events.Peek();
+			}
+		}
+
+		protected void OnMouseDoubleClick(MouseEventArgs e)
+		{
+			nwe_MouseDoubleClick?.Invoke(this, e);
+		}
+
+		protected void OnMouseDown(MouseEventArgs e)
+		{
+			if (ctrl.InvokeRequired)
+			{
+				// Waits until the UI thread has raised the event, so queued events are delivered
+				// one at a time in pop order.
+				ctrl.BeginInvoke(new MethodInvoker(() => OnMouseDown(e))).AsyncWaitHandle.WaitOne();
+			}
+			else
+			{
+				nwe_MouseDown?.Invoke(this, e);
+			}
+		}
+
+		protected void OnMouseClick(MouseEventArgs e)
+		{
+			if (ctrl.InvokeRequired)
+			{
+				ctrl.BeginInvoke(new MethodInvoker(() => OnMouseClick(e))).AsyncWaitHandle.WaitOne();
+			}
+			else
+			{
+				nwe_MouseClick?.Invoke(this, e);
+			}
+		}
+	}
+}

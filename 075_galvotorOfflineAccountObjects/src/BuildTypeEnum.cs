@@ -1,0 +1,8 @@
+namespace galvotor.OfflineAccount.Objects
+{
+    public enum BuildTypeEnum
+    {
+        Production,
+        Test
+    }
+}

@@ -1,0 +1,6 @@
+namespace galvotor.OfflineAccount.Objects.ContextInterfaces
+{
+    public class ServiceContext : Common.Objects.ContextInterfaces.ServiceContext, IContextInterface
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+/// <summary>
+/// Routes delegates, events, incoming messages and startup notices to where each one is handled.
+/// </summary>
+public interface IEventDispatcher
+{
+    object Dispatch ( Delegate method );
+    void Dispatch ( object sender , galvotor.Library.ApplicationStarter.Objects.Messages.MessageContract message );
+    void Dispatch ( object sender , System.EventArgs e );
+    void Dispatch ( object sender , galvotor.Library.BaseObjects.StartedEventArgs e );
+}

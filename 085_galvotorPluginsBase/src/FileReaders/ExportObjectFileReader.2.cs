@@ -1,0 +1,53 @@
+namespace galvotor.Plugins.Base.FileReaders
+{
+    using System;
+    using System.Collections.Generic;
+    using System.IO;
+    using System.Xml;
+    using galvotor.Library.FileHandlers;
+    using galvotor.OffSite.Objects.ActionDataClasses.Helpers;
+
+    public partial class ExportObjectFileReader<T> : IDisposable
+    {
+        /// <summary>
+        /// Iterator method: nothing runs, including the rewind, until enumeration starts, and each
+        /// new enumeration rewinds and re-reads the whole stream.
+        /// </summary>
+        public IEnumerable<T> Elements()
+        {
+            try
+            {
+                // Rewinding is best effort; a non-seekable or disposed stream is read from
+                // wherever it currently stands.
+                if( this.fileStream.CanSeek )
+                {
+                    this.fileStream.Position = 0;
+                }
+            }
+            catch
+            {
+            }
+
+            using( XmlReader reader = XmlReader.Create( this.fileStream ) )
+            {
+                // Skips the declaration and wrapper nodes up to the first holder element; on a
+                // file without one, Read returns false and the loop below yields nothing.
+                while( reader.NodeType != XmlNodeType.Element || reader.Name != "ExportObjectHolder" )
+                {
+                    if( !reader.Read() )
+                    {
+                        break;
+                    }
+                }
+
+                while( !reader.EOF && reader.NodeType == XmlNodeType.Element && reader.Name == "ExportObjectHolder" )
+                {
+                    // Deserialize consumes the whole holder element and leaves the reader on the
+                    // next node, so the loop ends at the first node that is not a sibling holder.
+                    var holder = (ExportObjectHolder)this.GetExportObjectHolderXmlSerializer().Deserialize( reader );
+                    yield return JsonObjectHandler.DeserializeFromJson<T>( holder.D );
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,3 @@
+using Microsoft.Win32.SafeHandles;
+using System.Linq.Expressions;
+using System.Security.Cryptography;

@@ -1,0 +1,292 @@
+using System;
+using System.Linq;
+using System.Collections.Generic;
+using System.Linq.Expressions;
+using IQToolkit;
+
+namespace galvotor.Storage.Sqlite.Support
+{
+    public class DeferredConversionList<TDestination, TSource> : IDeferredList<TDestination>, IDeferLoadable
+    {
+        private IEnumerable<TSource> source0;
+        private IQueryable<TSource> source1;
+        private IList<TSource> source2;
+        private List<TDestination> items;
+        private Func<TSource, TDestination> cf0;
+        private Expression<Func<TSource, TDestination>> cf1;
+
+        public DeferredConversionList()
+        {
+        }
+
+        public DeferredConversionList(IEnumerable<TSource> source, Func<TSource, TDestination> conversionFunc)
+        {
+            this.SourceEnumerable = source;
+            this.ConversionFunc = conversionFunc;
+        }
+
+        public DeferredConversionList(IQueryable<TSource> source, Expression<Func<TSource, TDestination>> conversionExpression)
+        {
+            this.SourceQueryable = source;
+            this.ConversionExpression = conversionExpression;
+        }
+
+        public DeferredConversionList(IList<TSource> source, Expression<Func<TSource, TDestination>> conversionExpression)
+        {
+            this.SourceList = source;
+            this.ConversionExpression = conversionExpression;
+        }
+
+        public IEnumerable<TSource> SourceEnumerable
+        {
+            get { return this.source0; }
+            set { this.source0 = value; }
+        }
+
+        public IQueryable<TSource> SourceQueryable
+        {
+            get { return this.source1; }
+            set { this.source1 = value; }
+        }
+
+        public IList<TSource> SourceList
+        {
+            get { return this.source2; }
+            set { this.source2 = value; }
+        }
+
+        public Func<TSource, TDestination> ConversionFunc
+        {
+            get { return this.cf0; }
+            set { this.cf0 = value; }
+        }
+
+        public Expression<Func<TSource, TDestination>> ConversionExpression
+        {
+            get { return this.cf1; }
+            set { this.cf1 = value; }
+        }
+
+        /// <summary>
+        /// Chooses the first source that is set, in the order list, enumerable, queryable. A later
+        /// call rebuilds the items from the source and drops any edits made since the last load.
+        /// </summary>
+        public virtual void Load()
+        {
+            if (this.SourceList != null)
+            {
+                // An expression set beforehand takes priority over the function. The lambda built
+                // here calls the delegate's method directly with the item as its only argument,
+                // and the delegate's target is not carried into the expression.
+                if (this.ConversionExpression == null && this.ConversionFunc != null)
+                {
+                    var p = Expression.Parameter(typeof(TSource));
+                    var call = Expression.Call(this.ConversionFunc.Method, p);
+                    this.ConversionExpression = Expression.Lambda<Func<TSource, TDestination>>(call, p);
+                }
+
+                // The source is converted once and copied. Later changes to the source list do not
+                // show in this list until Load runs again.
+                this.items = new List<TDestination>(this.SourceList.AsQueryable().Select(this.ConversionExpression));
+            }
+            else if (this.SourceEnumerable != null)
+            {
+                // This branch only uses ConversionFunc; a ConversionExpression set alone is not
+                // used for an enumerable source.
+                this.items = new List<TDestination>(this.SourceEnumerable.Select(this.ConversionFunc));
+            }
+            else if (this.SourceQueryable != null)
+            {
+                if (this.ConversionExpression == null && this.ConversionFunc != null)
+                {
+                    var p = Expression.Parameter(typeof(TSource));
+                    var call = Expression.Call(this.ConversionFunc.Method, p);
+                    this.ConversionExpression = Expression.Lambda<Func<TSource, TDestination>>(call, p);
+                }
+
+                // Running the query here executes it against its provider once, and the results
+                // are held in memory from then on.
+                this.items = new List<TDestination>(this.SourceQueryable.Select(this.ConversionExpression));
+            }
+            else
+            {
+                // Thrown on first access when none of the three sources has been set.
+                throw new Exception("Unspecified source list");
+            }
+        }
+
+        /// <summary>
+        /// True once Load has produced a list, even an empty one. An empty source still counts as
+        /// loaded, so it is not queried again.
+        /// </summary>
+        public bool IsLoaded
+        {
+            get { return this.items != null; }
+        }
+
+        /// <summary>
+        /// Every member that reads or changes items calls this first. Even Clear or Add on an
+        /// unloaded list runs the conversion before acting.
+        /// </summary>
+        private void CheckLoaded()
+        {
+            if (!this.IsLoaded)
+            {
+                this.Load();
+            }
+        }
+
+        public int IndexOf(TDestination item)
+        {
+            this.CheckLoaded();
+            return this.items.IndexOf(item);
+        }
+
+        public void Insert(int index, TDestination item)
+        {
+            this.CheckLoaded();
+            this.items.Insert(index, item);
+        }
+
+        public void RemoveAt(int index)
+        {
+            this.CheckLoaded();
+            this.items.RemoveAt(index);
+        }
+
+        public TDestination this[int index]
+        {
+            get
+            {
+                this.CheckLoaded();
+                return this.items[index];
+            }
+            set
+            {
+                this.CheckLoaded();
+                this.items[index] = value;
+            }
+        }
+
+        public void Add(TDestination item)
+        {
+            this.CheckLoaded();
+            this.items.Add(item);
+        }
+
+        public void Clear()
+        {
+            this.CheckLoaded();
+            this.items.Clear();
+        }
+
+        public bool Contains(TDestination item)
+        {
+            this.CheckLoaded();
+            return this.items.Contains(item);
+        }
+
+        public void CopyTo(TDestination[] array, int arrayIndex)
+        {
+            this.CheckLoaded();
+            this.items.CopyTo(array, arrayIndex);
+        }
+
+        public int Count
+        {
+            get { this.CheckLoaded(); return this.items.Count; }
+        }
+
+        public bool IsReadOnly
+        {
+            get { return false; }
+        }
+
+        public bool Remove(TDestination item)
+        {
+            this.CheckLoaded();
+            return this.items.Remove(item);
+        }
+
+        public IEnumerator<TDestination> GetEnumerator()
+        {
+            this.CheckLoaded();
+            return this.items.GetEnumerator();
+        }
+
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+        {
+            return this.GetEnumerator();
+        }
+
+        /// <summary>
+        /// The cast passes the value through to List's non-generic members, which throw when the
+        /// value is not a TDestination.
+        /// </summary>
+        public int Add(object value)
+        {
+            this.CheckLoaded();
+            return ((System.Collections.IList)this.items).Add(value);
+        }
+
+        public bool Contains(object value)
+        {
+            this.CheckLoaded();
+            return ((System.Collections.IList)this.items).Contains(value);
+        }
+
+        public int IndexOf(object value)
+        {
+            this.CheckLoaded();
+            return ((System.Collections.IList)this.items).IndexOf(value);
+        }
+
+        public void Insert(int index, object value)
+        {
+            this.CheckLoaded();
+            ((System.Collections.IList)this.items).Insert(index, value);
+        }
+
+        public bool IsFixedSize
+        {
+            get { return false; }
+        }
+
+        public void Remove(object value)
+        {
+            this.CheckLoaded();
+            ((System.Collections.IList)this.items).Remove(value);
+        }
+
+        object System.Collections.IList.this[int t]
+        {
+            get
+            {
+                this.CheckLoaded();
+                return ((System.Collections.IList)this.items)[t];
+            }
+            set
+            {
+                this.CheckLoaded();
+                ((System.Collections.IList)this.items)[t] = value;
+            }
+        }
+
+        public void CopyTo(System.Array array, int index)
+        {
+            this.CheckLoaded();
+            ((System.Collections.ICollection)this.items).CopyTo(array, index);
+        }
+
+        public bool IsSynchronized
+        {
+            get { return false; }
+        }
+
+        public object SyncRoot
+        {
+            // Returns null rather than an object to lock on.
+            get { return null; }
+        }
+    }
+}

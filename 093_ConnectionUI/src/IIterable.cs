@@ -1,0 +1,7 @@
+/// <summary>
+/// Source that hands out a fresh IStepper.
+/// </summary>
+internal interface IIterable
+{
+    IStepper GetStepper();
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace fendevio.lib.oledb
+{
+    // oledb.h^DBMEMOWNER
+    public enum DBMEMOWNER : UInt32
+    {
+        /// <summary>
+        /// Decides who frees bound memory; PROVIDEROWNED memory must not be freed by the consumer.
+        /// </summary>
+        CLIENTOWNED,
+
+        PROVIDEROWNED
+    }
+}

@@ -1,0 +1,64 @@
+using System;
+using fendevio.lib.structure;
+using fendevio.lib.oledb;
+
+namespace fendevio.data.oledb.core.bind_services
+{
+    /// <summary>
+    /// Binds a long input parameter as an eight-byte I8 value.
+    /// </summary>
+    internal sealed class BindService_ParamIn__Int64 : BindService_ParamIn__ForSimpleValue
+    {
+        public static readonly BindService_ParamIn__Int64 Instance = new BindService_ParamIn__Int64();
+        private BindService_ParamIn__Int64() { }
+
+        //===============================================
+        //[CVT]
+        //===============================================
+        private static readonly UIntPtr c_SizeOf_I8 = UIntPtrUtils.ToUIntPtr((int)DBStructProps.SizeOf__I8);
+
+        //===============================================
+        //[BIND]
+        //===============================================
+        private const DBTypeCode c_BindTypeID_I8 = DBTypeCode.I8;
+
+        //===============================================
+        //[BIND.SERVICE]
+        //===============================================
+        public override Core_Binding CreateBinding(Core_ParameterData ParameterData)
+        {
+            return new Core_Binding(this)
+                {
+                    Part          =  DBPART.STATUS | DBPART.VALUE
+                ,   ParamIO       =  DBPARAMIO.INPUT
+                ,   cbMaxLen      =  c_SizeOf_I8
+                ,   Type          =  c_BindTypeID_I8
+                };
+        }
+
+        public override void GetData(tagGetDataCtx Ctx, Core_ParameterData ParameterData, Core_Binding Binding, IntPtr pData, IntPtr pRefData)
+        {
+            // A null reference is sent as NULL with length zero.
+            if(null == ParameterData.m_Value)
+            {
+                DBBindDataWriter.I8(pData, Binding.Core__obBase, DBSTATUS.S_ISNULL, UIntPtr.Zero, 0L);
+                return;
+            }
+            // DBNull is sent as S_DEFAULT, so the provider uses the parameter's default value.
+            if(System.DBNull.Value == ParameterData.m_Value)
+            {
+                DBBindDataWriter.I8(pData, Binding.Core__obBase, DBSTATUS.S_DEFAULT, UIntPtr.Zero, 0L);
+                return;
+            }
+
+            // The unboxing cast needs a boxed long exactly, and throws for a boxed int.
+            DBBindDataWriter.I8(pData, Binding.Core__obBase, DBSTATUS.S_OK, c_SizeOf_I8, (System.Int64) ParameterData.m_Value);
+        }
+
+        /// <summary>
+        /// Nothing is allocated per call, so there is nothing to release.
+        /// </summary>
+        public override void ReleaseData(tagReleaseDataCtx Ctx, Core_Binding Binding, IntPtr pData)
+        { }
+    }
+}

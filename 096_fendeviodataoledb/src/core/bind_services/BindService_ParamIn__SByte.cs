@@ -1,0 +1,64 @@
+using System;
+using fendevio.lib.structure;
+using fendevio.lib.oledb;
+
+namespace fendevio.data.oledb.core.bind_services
+{
+    /// <summary>
+    /// Binds an sbyte input parameter as a signed one-byte I1 value.
+    /// </summary>
+    internal sealed class BindService_ParamIn__SByte : BindService_ParamIn__ForSimpleValue
+    {
+        public static readonly BindService_ParamIn__SByte Instance = new BindService_ParamIn__SByte();
+        private BindService_ParamIn__SByte() { }
+
+        //===============================================
+        //[CVT]
+        //===============================================
+        private static readonly UIntPtr c_SizeOf_I1 = UIntPtrUtils.ToUIntPtr((int)DBStructProps.SizeOf__I1);
+
+        //===============================================
+        //[BIND]
+        //===============================================
+        private const DBTypeCode c_BindTypeID_I1 = DBTypeCode.I1;
+
+        //===============================================
+        //[BIND.SERVICE]
+        //===============================================
+        public override Core_Binding CreateBinding(Core_ParameterData ParameterData)
+        {
+            return new Core_Binding(this)
+                {
+                    Part          =  DBPART.STATUS | DBPART.VALUE
+                ,   ParamIO       =  DBPARAMIO.INPUT
+                ,   cbMaxLen      =  c_SizeOf_I1
+                ,   Type          =  c_BindTypeID_I1
+                };
+        }
+
+        public override void GetData(tagGetDataCtx Ctx, Core_ParameterData ParameterData, Core_Binding Binding, IntPtr pData, IntPtr pRefData)
+        {
+            // A null reference is sent as NULL with length zero.
+            if(null == ParameterData.m_Value)
+            {
+                DBBindDataWriter.I1(pData, Binding.Core__obBase, DBSTATUS.S_ISNULL, UIntPtr.Zero, (sbyte)0);
+                return;
+            }
+            // DBNull is sent as S_DEFAULT, so the provider uses the parameter's default value.
+            if(System.DBNull.Value == ParameterData.m_Value)
+            {
+                DBBindDataWriter.I1(pData, Binding.Core__obBase, DBSTATUS.S_DEFAULT, UIntPtr.Zero, (sbyte)0);
+                return;
+            }
+
+            // The unboxing cast needs a boxed sbyte exactly, and throws for a boxed byte.
+            DBBindDataWriter.I1(pData, Binding.Core__obBase, DBSTATUS.S_OK, c_SizeOf_I1, (System.SByte) ParameterData.m_Value);
+        }
+
+        /// <summary>
+        /// Nothing is allocated per call, so there is nothing to release.
+        /// </summary>
+        public override void ReleaseData(tagReleaseDataCtx Ctx, Core_Binding Binding, IntPtr pData)
+        { }
+    }
+}

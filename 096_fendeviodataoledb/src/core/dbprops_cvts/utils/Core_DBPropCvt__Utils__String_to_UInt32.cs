@@ -1,0 +1,43 @@
+namespace fendevio.data.oledb.core.dbprops_cvts.utils
+{
+  using System;
+  using tag_DBPROPULONG = System.Nullable<System.UInt32>;
+
+
+  /// <summary>
+  /// Converts string to a DBPropertyValue.UInt32 type value
+  /// which can then be converted by other converters.
+  /// If null is given, returns null. If stripping whitespace 
+  /// results in empty string, returns null.
+  /// <para/>
+  /// sealed internal static class.
+  /// </summary>
+  internal static class
+  Core_DBPropCvt__Utils__String_to_UInt32
+  {
+    /// <summary>
+    /// Returns null for null or all-whitespace input; a negative value or one above 4294967295
+    /// throws OverflowException.
+    /// </summary>
+    public static tag_DBPROPULONG
+    Exec(string strValue)
+    {
+      if (strValue == null)
+        return null;
+
+      // Trimming first makes whitespace-only text count as absent rather than a format error.
+      strValue = strValue.Trim();
+      if (strValue.Length == 0)
+        return null;
+
+      // may throw
+      UInt32 value = UInt32.Parse(
+        strValue,
+        System.Globalization.NumberStyles.Integer,
+        System.Globalization.CultureInfo.InvariantCulture);
+
+      // warning: nullable knows nothing about backing type UInt32
+      return value;
+    }
+  }
+}

@@ -1,0 +1,43 @@
+using System; using System.Collections.Generic; using fendevio.lib.com; using fendevio.lib.dependency.constraint;
+using fendevio.lib.diagnostics.assert;
+using fendevio.lib.io;
+namespace fendevio.data.oledb.core.dbvalues {
+// <summary>
+// Core_DBValueCvt_Int16_to_Int16
+// </summary>
+internal sealed class Core_DBValueCvt_Int16_to_Int16 : Core_DBValueCvt_to_Int16 , Core_DBValueCvt {
+#region Constructor
+/// <summary>
+/// Private so that the shared Instance below is the only object of this type.
+/// </summary>
+private Core_DBValueCvt_Int16_to_Int16() {
+}
+
+#endregion //Constructor
+
+#region Fields
+/// <summary>
+/// One stateless instance is shared by every caller.
+/// </summary>
+public static readonly Core_DBValueCvt_Int16_to_Int16 Instance = new Core_DBValueCvt_Int16_to_Int16();
+#endregion //Fields
+
+//=====================================================================================
+// Implement: Core_DBValueCvt_to_Int16
+//
+// This implements part of Core_DBValueCvt_to_Int16
+public HResultCode to_Int16(Core_DBValueCvtCtx ctx , Core_DBValue srcValue , out Nullable<short> resultValue) {
+// An empty source gives a null short with S_OK.
+if(srcValue.IsDBNull()) {
+resultValue = null;
+return( HResultCode.S_OK );
+}
+// Same type on both sides, so the value passes through unchanged and this path never reports an
+// overflow.
+resultValue = ((Core_DBValue__Int16)srcValue).GetInt16();
+return( HResultCode.S_OK );
+}
+#region DBG
+#endregion //DBG
+}//Core_DBValueCvt_Int16_to_Int16
+}//fendevio.data.oledb.core.dbvalues

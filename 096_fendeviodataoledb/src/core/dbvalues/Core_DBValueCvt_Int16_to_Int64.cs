@@ -1,0 +1,46 @@
+using System; using System.Collections.Generic; using fendevio.lib.com; using fendevio.lib.dependency.constraint;
+using fendevio.lib.diagnostics.assert;
+using fendevio.lib.io;
+namespace fendevio.data.oledb.core.dbvalues {
+// <summary>
+// Core_DBValueCvt_Int16_to_Int64
+// </summary>
+internal sealed class Core_DBValueCvt_Int16_to_Int64 : Core_DBValueCvt_to_Int64 , Core_DBValueCvt {
+#region Constructor
+/// <summary>
+/// Private so that the shared Instance below is the only object of this type.
+/// </summary>
+private Core_DBValueCvt_Int16_to_Int64() {
+}
+
+#endregion //Constructor
+
+#region Fields
+/// <summary>
+/// One stateless instance is shared by every caller.
+/// </summary>
+public static readonly Core_DBValueCvt_Int16_to_Int64 Instance = new Core_DBValueCvt_Int16_to_Int64();
+#endregion //Fields
+
+//=====================================================================================
+// Implement: Core_DBValueCvt_to_Int64
+//
+// This implements part of Core_DBValueCvt_to_Int64
+public HResultCode to_Int64(Core_DBValueCvtCtx ctx , Core_DBValue srcValue , out Nullable<long> resultValue) {
+// An empty source gives a null long with S_OK.
+if(srcValue.IsDBNull()) {
+resultValue = null;
+return( HResultCode.S_OK );
+}
+#pragma warning disable 1094
+Int16 srcValue_val = ((Core_DBValue__Int16)srcValue).GetInt16();
+// A widening conversion with the sign extended, so -1 stays -1. Every Int16 fits, so this never
+// overflows.
+resultValue = (long)srcValue_val;
+return( HResultCode.S_OK );
+#pragma warning restore 1094
+}
+#region DBG
+#endregion //DBG
+}//Core_DBValueCvt_Int16_to_Int64
+}//fendevio.data.oledb.core.dbvalues

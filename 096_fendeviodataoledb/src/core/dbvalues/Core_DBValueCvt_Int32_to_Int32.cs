@@ -1,0 +1,43 @@
+using System; using System.Collections.Generic; using fendevio.lib.com; using fendevio.lib.dependency.constraint;
+using fendevio.lib.diagnostics.assert;
+using fendevio.lib.io;
+namespace fendevio.data.oledb.core.dbvalues {
+// <summary>
+// Core_DBValueCvt_Int32_to_Int32
+// </summary>
+internal sealed class Core_DBValueCvt_Int32_to_Int32 : Core_DBValueCvt_to_Int32 , Core_DBValueCvt {
+#region Constructor
+/// <summary>
+/// Private so that the shared Instance below is the only object of this type.
+/// </summary>
+private Core_DBValueCvt_Int32_to_Int32() {
+}
+
+#endregion //Constructor
+
+#region Fields
+/// <summary>
+/// One stateless instance is shared by every caller.
+/// </summary>
+public static readonly Core_DBValueCvt_Int32_to_Int32 Instance = new Core_DBValueCvt_Int32_to_Int32();
+#endregion //Fields
+
+//=====================================================================================
+// Implement: Core_DBValueCvt_to_Int32
+//
+// This implements part of Core_DBValueCvt_to_Int32
+public HResultCode to_Int32(Core_DBValueCvtCtx ctx , Core_DBValue srcValue , out Nullable<int> resultValue) {
+// An empty source gives a null int with S_OK.
+if(srcValue.IsDBNull()) {
+resultValue = null;
+return( HResultCode.S_OK );
+}
+// Same type on both sides, so the value passes through unchanged and this path never reports an
+// overflow.
+resultValue = ((Core_DBValue__Int32)srcValue).GetInt32();
+return( HResultCode.S_OK );
+}
+#region DBG
+#endregion //DBG
+}//Core_DBValueCvt_Int32_to_Int32
+}//fendevio.data.oledb.core.dbvalues

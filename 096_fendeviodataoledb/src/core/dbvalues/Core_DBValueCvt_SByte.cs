@@ -1,0 +1,60 @@
+namespace fendevio.data.oledb.core.dbvalues
+{
+    using fendevio.data.oledb.impl;
+
+
+    using fendevio.lib.com;
+    using fendevio.lib.data.oledb;
+    using fendevio.lib.oledb.enumerators;
+
+    using HResultCode = global::fendevio.lib.com.HResultCode;
+    using LogCode = global::fendevio.lib.data.oledb.LogCode;
+    using LogSeverity = global::fendevio.lib.data.oledb.LogSeverity;
+    /**
+     * OLE DB DataSource simple provider DBValue value converter from
+     * \ref idl::dbtypes::DBTYPE_I1.
+     *
+     * .Net core internal OLE DB DataSource provider module.
+     */
+    internal static class Core_DBValueCvt_SByte
+    {
+    /// <summary>
+    /// Conversions from I1, indexed by target type in the order labelled. A null slot means no
+    /// conversion from I1 to that target. The first entry and the slots after CY and BOOL hold no
+    /// converter. Inserting or removing an entry shifts every later lookup onto the wrong
+    /// converter.
+    /// </summary>
+    public static readonly
+    Core_DBValueCvt[]
+    to_simple =
+    {
+	    null,
+	    /* to_DBTYPE_I1 */ Core_DBValueCvt_SByte_to_SByte.Instance,
+	    /* to_DBTYPE_I2 */ Core_DBValueCvt_SByte_to_Int16.Instance,
+	    /* to_DBTYPE_I4 */ Core_DBValueCvt_SByte_to_Int32.Instance,
+	    /* to_DBTYPE_I8 */ Core_DBValueCvt_SByte_to_Int64.Instance,
+	    /* to_DBTYPE_UI1 */ Core_DBValueCvt_SByte_to_Byte.Instance,
+	    /* to_DBTYPE_UI2 */ Core_DBValueCvt_SByte_to_UInt16.Instance,
+	    /* to_DBTYPE_UI4 */ Core_DBValueCvt_SByte_to_UInt32.Instance,
+	    /* to_DBTYPE_UI8 */ Core_DBValueCvt_SByte_to_UInt64.Instance,
+	    /* to_DBTYPE_R4 */ Core_DBValueCvt_SByte_to_Single.Instance,
+	    /* to_DBTYPE_R8 */ Core_DBValueCvt_SByte_to_Double.Instance,
+	    /* to_DBTYPE_CY */ Core_DBValueCvt_SByte_to_Decimal.Instance,
+	    null,
+	    null,
+	    null,
+	    /* to_DBTYPE_BOOL */ Core_DBValueCvt_SByte_to_Boolean.Instance,
+	    null,
+	    null,
+	    null,
+	    null,
+	    null,
+	    null,
+	    null,
+	    null,
+	    null,
+	    null,
+	    null
+    };
+    }
+}

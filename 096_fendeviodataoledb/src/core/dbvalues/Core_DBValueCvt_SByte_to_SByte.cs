@@ -1,0 +1,52 @@
+namespace fendevio.data.oledb.core.dbvalues
+{
+    using fendevio.data.oledb.impl;
+
+
+    using fendevio.lib.com;
+    using fendevio.lib.data.oledb;
+    using fendevio.lib.oledb.enumerators;
+
+    using HResultCode = global::fendevio.lib.com.HResultCode;
+    using LogCode = global::fendevio.lib.data.oledb.LogCode;
+    using LogSeverity = global::fendevio.lib.data.oledb.LogSeverity;
+    /**
+     * OLE DB DataSource simple provider DBValue value converter from
+     * \ref idl::dbtypes::DBTYPE_I1 to \ref idl::dbtypes::DBTYPE_I1.
+     *
+     * .Net core internal OLE DB DataSource provider module.
+     */
+    internal sealed class Core_DBValueCvt_SByte_to_SByte :
+	Core_DBValueCvt_to_SByte,
+	Core_DBValueCvt
+    {    private Core_DBValueCvt_SByte_to_SByte(
+	)
+    {
+    }
+
+    /// <summary>
+    /// Identity conversion from I1 to I1. The cast only unwraps the value, so this cannot overflow
+    /// and always returns S_OK.
+    /// </summary>
+    public HResultCode to_SByte(
+	Core_DBValueCvtCtx ctx,
+	Core_DBValue srcValue,
+	out sbyte? resultValue
+	)
+    {
+	// A DB null passes through as a null result.
+	if (srcValue.IsDBNull())
+	{
+	    resultValue = null;
+	    return HResultCode.S_OK;
+	}
+	resultValue = (sbyte)
+	    ((Core_DBValue__SByte)srcValue).GetSByte();
+	return HResultCode.S_OK;
+    }
+
+    public static readonly
+    Core_DBValueCvt_SByte_to_SByte
+    Instance = new Core_DBValueCvt_SByte_to_SByte();
+    }
+}

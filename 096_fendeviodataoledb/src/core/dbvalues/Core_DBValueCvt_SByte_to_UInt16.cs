@@ -1,0 +1,58 @@
+namespace fendevio.data.oledb.core.dbvalues
+{
+    using fendevio.data.oledb.impl;
+
+
+    using fendevio.lib.com;
+    using fendevio.lib.data.oledb;
+    using fendevio.lib.oledb.enumerators;
+
+    using HResultCode = global::fendevio.lib.com.HResultCode;
+    using LogCode = global::fendevio.lib.data.oledb.LogCode;
+    using LogSeverity = global::fendevio.lib.data.oledb.LogSeverity;
+    /**
+     * OLE DB DataSource simple provider DBValue value converter from
+     * \ref idl::dbtypes::DBTYPE_I1 to \ref idl::dbtypes::DBTYPE_UI2.
+     *
+     * .Net core internal OLE DB DataSource provider module.
+     */
+    internal sealed class Core_DBValueCvt_SByte_to_UInt16 :
+	Core_DBValueCvt_to_UInt16,
+	Core_DBValueCvt
+    {    private Core_DBValueCvt_SByte_to_UInt16(
+	)
+    {
+    }
+
+    /// <summary>
+    /// Converts I1 to UI2. Negatives return DB_E_DATAOVERFLOW, and 0..127 always fits.
+    /// </summary>
+    public HResultCode to_UInt16(
+	Core_DBValueCvtCtx ctx,
+	Core_DBValue srcValue,
+	out ushort? resultValue
+	)
+    {
+	// A DB null passes through as a null result with S_OK.
+	if (srcValue.IsDBNull())
+	{
+	    resultValue = null;
+	    return HResultCode.S_OK;
+	}
+	sbyte src_value =
+	    ((Core_DBValue__SByte)srcValue).GetSByte();
+	// This is the only possible failure. Without it, the unchecked cast would turn -1 into 65535.
+	if (src_value < 0)
+	{
+	    resultValue = null;
+	    return HResult.DB_E_DATAOVERFLOW;
+	}
+	resultValue = (ushort)src_value;
+	return HResultCode.S_OK;
+    }
+
+    public static readonly
+    Core_DBValueCvt_SByte_to_UInt16
+    Instance = new Core_DBValueCvt_SByte_to_UInt16();
+    }
+}

@@ -1,0 +1,75 @@
+namespace fendevio.data.oledb.core.dbvalues
+{
+    using fendevio.data.oledb.impl;
+
+    using System;
+
+    using fendevio.lib.com;
+    using fendevio.lib.data.oledb;
+    using fendevio.lib.oledb.enumerators;
+
+    using HResultCode = global::fendevio.lib.com.HResultCode;
+    using LogCode = global::fendevio.lib.data.oledb.LogCode;
+    using LogSeverity = global::fendevio.lib.data.oledb.LogSeverity;
+    /**
+     * OLE DB DataSource simple provider DBValue value converter from
+     * \ref idl::dbtypes::DBTYPE_R4 to \ref idl::dbtypes::DBTYPE_I1.
+     *
+     * .Net core internal OLE DB DataSource provider module.
+     */
+    internal sealed class Core_DBValueCvt_Single_to_SByte :
+	Core_DBValueCvt_to_SByte,
+	Core_DBValueCvt
+    {    private Core_DBValueCvt_Single_to_SByte(
+	)
+    {
+    }
+
+    /// <summary>
+    /// Converts R4 to I1 by rounding half away from zero and then range-checking the rounded value.
+    /// For example, 127.4 becomes 127 and is accepted, while 127.5 becomes 128 and is rejected.
+    /// </summary>
+    public HResultCode to_SByte(
+	Core_DBValueCvtCtx ctx,
+	Core_DBValue srcValue,
+	out sbyte? resultValue
+	)
+    {
+	// A DB null passes through as a null result with S_OK.
+	if (srcValue.IsDBNull())
+	{
+	    resultValue = null;
+	    return HResultCode.S_OK;
+	}
+	float src_value = ((Core_DBValue__Single)srcValue).GetSingle();
+	// Negatives are rounded on their magnitude so that halves move away from zero. For example,
+	// -128.5 becomes -129, which the lower bound then rejects.
+	if (src_value < 0.0f)
+	{
+	    src_value = 0.0f -
+		(float)Math.Floor(0.0f - src_value + 0.5f);
+	}
+	else
+	{
+	    src_value = (float)Math.Floor(src_value + 0.5f);
+	}
+	// The bounds are checked after rounding, so the cast sees only a whole number in -128..127.
+	if (src_value < SByte.MinValue)
+	{
+	    resultValue = null;
+	    return HResult.DB_E_DATAOVERFLOW;
+	}
+	if (src_value > SByte.MaxValue)
+	{
+	    resultValue = null;
+	    return HResult.DB_E_DATAOVERFLOW;
+	}
+	resultValue = (sbyte)src_value;
+	return HResultCode.S_OK;
+    }
+
+    public static readonly
+    Core_DBValueCvt_Single_to_SByte
+    Instance = new Core_DBValueCvt_Single_to_SByte();
+    }
+}

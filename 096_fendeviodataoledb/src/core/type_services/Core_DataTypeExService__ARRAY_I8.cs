@@ -1,0 +1,72 @@
+using System;
+
+using fendevio.data.oledb.structure;
+using fendevio.lib.oledb;
+
+using dbtimestamp = fendevio.lib.oledb.DBStructProps.DBTIMESTAMP;
+using dbdate = fendevio.lib.oledb.DBStructProps.DBDATE;
+using dbtime = fendevio.lib.oledb.DBStructProps.DBTIME;
+using dberrorinfo = fendevio.lib.oledb.DBStructProps.DBERRORINFO;
+using dbnumeric = fendevio.lib.oledb.DBStructProps.DBNUMERIC;
+using variant = fendevio.lib.oledb.DBStructProps.PROPVARIANT;
+
+namespace fendevio.data.oledb.core.type_services
+{
+	// All instances of this type must be stateless! Static properties are allowed but must be readonly and have no side effects.
+	internal sealed class Core_DataTypeExService__ARRAY_I8 : Core_DataTypeExService
+	{
+		/// <summary>
+		/// Private so that the single shared Instance is the only object of this type; callers must
+		/// use Instance rather than constructing their own.
+		/// </summary>
+		private Core_DataTypeExService__ARRAY_I8() { }
+		public static readonly Core_DataTypeExService__ARRAY_I8 Instance = new Core_DataTypeExService__ARRAY_I8();
+		public override Type ProviderType__GetDataType() => Structure_TypeCache.TypeOf__System_Array;
+		/// <summary>
+		/// Column size is one element of eight bytes, not the array length; the type name and
+		/// provider value are ignored.
+		/// </summary>
+		public override Int64 ProviderType__GetColumnSize( String TypeName, UIntPtr originalValue ) => DBStructProps.SizeOf__I8;
+		public override Int32 Value_GetParamSize( Object value ) => DBStructProps.SizeOf__I8;
+		/// <summary>
+		/// Nineteen digits covers the largest eight-byte signed value, 9223372036854775807; scale
+		/// is zero for integers.
+		/// </summary>
+		public override Byte Value_GetParamPrecision( Object value ) => (Byte) 19;
+		public override Byte Value_GetParamScale( Object value ) => (Byte) 0;
+
+		/// <summary>
+		/// Must match Value_GetParamSize so binding and value sizing report the same element width.
+		/// </summary>
+		public override UIntPtr ParamBindInfo__GetSize( Object value ) => (UIntPtr) DBStructProps.SizeOf__I8;
+		public override Byte ParamBindInfo__GetPrecision( Object value ) => (Byte) 19;
+		public override Byte ParamBindInfo__GetScale( Object value ) => (Byte) 0;
+
+		public override Int32? ParamInfo_GetSize( TDBParamInfo ParamInfo ) => Helper__GetParamSize( ParamInfo );
+		/// <summary>
+		/// Metadata takes precision and scale from the provider rather than the fixed 19 and 0 used
+		/// for binding.
+		/// </summary>
+		public override Byte? ParamInfo_GetPrecision( TDBParamInfo ParamInfo ) => ParamInfo.bPrecision;
+		public override Byte? ParamInfo_GetScale( TDBParamInfo ParamInfo ) => ParamInfo.bScale;
+
+		public override Type ColumnInfo_GetFieldType( TDBColumnInfo ColumnInfo ) => ProviderType__GetDataType();
+		public override Int32 ColumnInfo_GetSize( TDBColumnInfo ColumnInfo ) => Helper__GetColumnSize( ColumnInfo );
+
+		/// <summary>
+		/// Removed from non-DEBUG builds, so nothing in release code may depend on these checks
+		/// running.
+		/// </summary>
+		[System.Diagnostics.Conditional( "DEBUG" )]
+		private static void Debug__CheckParamInfo( TDBParamInfo ParamInfo )
+		{
+
+		}
+
+		[System.Diagnostics.Conditional( "DEBUG" )]
+		private static void Debug__CheckColumnInfo( TDBColumnInfo ColumnInfo )
+		{
+
+		}
+	}
+}

@@ -1,0 +1,73 @@
+using System;
+
+using fendevio.data.oledb.structure;
+using fendevio.lib.oledb;
+
+using dbtimestamp = fendevio.lib.oledb.DBStructProps.DBTIMESTAMP;
+using dbdate = fendevio.lib.oledb.DBStructProps.DBDATE;
+using dbtime = fendevio.lib.oledb.DBStructProps.DBTIME;
+using dberrorinfo = fendevio.lib.oledb.DBStructProps.DBERRORINFO;
+using dbnumeric = fendevio.lib.oledb.DBStructProps.DBNUMERIC;
+using variant = fendevio.lib.oledb.DBStructProps.PROPVARIANT;
+
+namespace fendevio.data.oledb.core.type_services
+{
+	// All instances of this type must be stateless! Static properties are allowed but must be readonly and have no side effects.
+	internal sealed class Core_DataTypeExService__ARRAY_LONGVARCHAR : Core_DataTypeExService
+	{
+		/// <summary>
+		/// Private so that the shared Instance is the only object of this type and stays stateless.
+		/// </summary>
+		private Core_DataTypeExService__ARRAY_LONGVARCHAR() { }
+		public static readonly Core_DataTypeExService__ARRAY_LONGVARCHAR Instance = new Core_DataTypeExService__ARRAY_LONGVARCHAR();
+		public override Type ProviderType__GetDataType() => Structure_TypeCache.TypeOf__System_Array;
+		/// <summary>
+		/// Long character elements have no fixed width, so sizes are reported as the Int32 maximum,
+		/// 2147483647.
+		/// </summary>
+		public override Int64 ProviderType__GetColumnSize( String TypeName, UIntPtr originalValue ) => Int32.MaxValue;
+		public override Int32 Value_GetParamSize( Object value ) => Int32.MaxValue;
+		public override Byte Value_GetParamPrecision( Object value ) => (Byte) 0;
+		public override Byte Value_GetParamScale( Object value ) => (Byte) 0;
+
+		/// <summary>
+		/// Binding uses the largest UIntPtr, which is larger than Int32.MaxValue in a 64-bit
+		/// process.
+		/// </summary>
+		public override UIntPtr ParamBindInfo__GetSize( Object value ) => new UIntPtr( fendevio.lib.structure.UIntPtrUtils.MaxValue );
+		/// <summary>
+		/// Binding reports 255 for precision and scale, whereas value sizing reports zero.
+		/// </summary>
+		public override Byte ParamBindInfo__GetPrecision( Object value ) => (Byte) 255;
+		public override Byte ParamBindInfo__GetScale( Object value ) => (Byte) 255;
+
+		/// <summary>
+		/// Metadata size, precision and scale are all null; the provider's values are ignored.
+		/// </summary>
+		public override Int32? ParamInfo_GetSize( TDBParamInfo ParamInfo ) => null;
+		public override Byte? ParamInfo_GetPrecision( TDBParamInfo ParamInfo ) => null;
+		public override Byte? ParamInfo_GetScale( TDBParamInfo ParamInfo ) => null;
+
+		public override Type ColumnInfo_GetFieldType( TDBColumnInfo ColumnInfo ) => ProviderType__GetDataType();
+		/// <summary>
+		/// Fixed at the Int32 maximum and never read from the provider's column info.
+		/// </summary>
+		public override Int32 ColumnInfo_GetSize( TDBColumnInfo ColumnInfo ) => Int32.MaxValue;
+
+		/// <summary>
+		/// Removed from non-DEBUG builds, so nothing in release code may depend on these checks
+		/// running.
+		/// </summary>
+		[System.Diagnostics.Conditional( "DEBUG" )]
+		private static void Debug__CheckParamInfo( TDBParamInfo ParamInfo )
+		{
+
+		}
+
+		[System.Diagnostics.Conditional( "DEBUG" )]
+		private static void Debug__CheckColumnInfo( TDBColumnInfo ColumnInfo )
+		{
+
+		}
+	}
+}

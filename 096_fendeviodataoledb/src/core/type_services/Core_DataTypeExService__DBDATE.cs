@@ -1,0 +1,89 @@
+using System;
+using System.Diagnostics;
+using System.Diagnostics.CodeAnalysis;
+
+using fendevio.lib.oledb;
+
+using fendevio.data.oledb.structure;
+
+namespace fendevio.data.oledb.core.type_services {
+	/// <summary>
+	/// Singleton for DBDATE values mapped to DateTime, with precision 10 and scale 0.
+	/// </summary>
+	internal sealed class Core_DataTypeExService__DBDATE:Core_DataTypeExService {
+		private Core_DataTypeExService__DBDATE() { }
+
+		[SuppressMessage("ReSharper", "InconsistentNaming")]
+		public static readonly Core_DataTypeExService__DBDATE Instance = new Core_DataTypeExService__DBDATE();
+
+		public override Type ProviderType__GetDataType() {
+			return Structure_TypeCache.TypeOf__System_DateTime;
+		}
+
+		public override long ProviderType__GetColumnSize(string TypeName,nuint originalValue) {
+			return DBStructProps.DBDATE.SizeOf;
+		}
+
+		public override int Value_GetParamSize(object value) {
+			return DBStructProps.DBDATE.SizeOf;
+		}
+
+		/// <summary>
+		/// Precision 10 is returned by both the Value_ and ParamBindInfo__ methods; change them
+		/// together.
+		/// </summary>
+		public override byte Value_GetParamPrecision(object value) {
+			return 10;
+		}
+
+		public override byte Value_GetParamScale(object value) {
+			return 0;
+		}
+
+		public override nuint ParamBindInfo__GetSize(object value) {
+			return (uint)DBStructProps.DBDATE.SizeOf;
+		}
+
+		public override byte ParamBindInfo__GetPrecision(object value) {
+			return 10;
+		}
+
+		public override byte ParamBindInfo__GetScale(object value) {
+			return 0;
+		}
+
+
+		public override int? ParamInfo_GetSize(TDBParamInfo ParamInfo) {
+			return Helper__GetParamSize(ParamInfo);
+		}
+
+		/// <summary>
+		/// Precision and scale come straight from the provider's parameter info.
+		/// </summary>
+		public override byte? ParamInfo_GetPrecision(TDBParamInfo ParamInfo) {
+			return ParamInfo.bPrecision;
+		}
+
+		public override byte? ParamInfo_GetScale(TDBParamInfo ParamInfo) {
+			return ParamInfo.bScale;
+		}
+
+
+		public override Type ColumnInfo_GetFieldType(TDBColumnInfo ColumnInfo) {
+			Debug__CheckColumnInfo(ColumnInfo);
+			return ProviderType__GetDataType();
+		}
+		/// <summary>
+		/// The column size is taken from the column info through Helper__GetColumnSize.
+		/// </summary>
+		public override int ColumnInfo_GetSize(TDBColumnInfo ColumnInfo) {
+			return Helper__GetColumnSize(ColumnInfo);
+		}
+
+		[Conditional("DEBUG")]
+		private static void Debug__CheckParamInfo(TDBParamInfo ParamInfo) { }
+
+		[Conditional("DEBUG")]
+		private static void Debug__CheckColumnInfo(TDBColumnInfo ColumnInfo) { }
+	}
+}

@@ -1,0 +1,70 @@
+using System;
+using fendevio.data.oledb.core.value_services;
+
+using fendevio.lib.diagnostics;
+using fendevio.lib.oledb;
+using fendevio.lib.val;
+using fendevio.data.oledb.structure;
+
+namespace fendevio.data.oledb.core.type_services
+{
+  // Guid
+  internal sealed class Core_DataTypeExService__GUID: Core_DataTypeExService
+  {
+    /// <summary>
+    /// One shared instance serves every GUID column and parameter; the class holds no state.
+    /// </summary>
+    public static readonly Core_DataTypeExService__GUID Instance = new Core_DataTypeExService__GUID();
+
+    private Core_DataTypeExService__GUID() {}
+    
+    public override Type ProviderType__GetDataType() { return Structure_TypeCache.TypeOf__System_Guid; }
+    
+    /// <summary>
+    /// The size is always that of the GUID structure; the type name and the reported size are
+    /// ignored.
+    /// </summary>
+    public override long ProviderType__GetColumnSize(string TypeName, nuint originalValue) { return DBStructProps.GUID.SizeOf; }
+    
+    public override int Value_GetParamSize(Object value) { return DBStructProps.GUID.SizeOf; }
+    
+    /// <summary>
+    /// A GUID has no precision or scale, so both are described as 0.
+    /// </summary>
+    public override Byte Value_GetParamPrecision(Object value) { return (Byte)0; }
+    
+    public override Byte Value_GetParamScale(Object value) { return (Byte)0; }
+    
+    public override nuint ParamBindInfo__GetSize(Object value) { return (nuint)DBStructProps.GUID.SizeOf; }
+
+    /// <summary>
+    /// Binding marks precision and scale as not applicable with 255.
+    /// </summary>
+    public override Byte ParamBindInfo__GetPrecision(Object value) { return (Byte)255; }
+    
+    public override Byte ParamBindInfo__GetScale(Object value) { return (Byte)255; }
+    
+    public override int? ParamInfo_GetSize(TDBParamInfo ParamInfo) { return Helper__GetParamSize(ParamInfo); }
+
+    /// <summary>
+    /// Any precision or scale the provider reports is dropped and null is returned.
+    /// </summary>
+    public override Byte? ParamInfo_GetPrecision(TDBParamInfo ParamInfo) { return null; }
+    
+    public override Byte? ParamInfo_GetScale(TDBParamInfo ParamInfo) { return null; }
+    
+    public override Type ColumnInfo_GetFieldType(TDBColumnInfo ColumnInfo) { return ProviderType__GetDataType(); }
+    
+    public override int ColumnInfo_GetSize(TDBColumnInfo ColumnInfo) { return Helper__GetColumnSize(ColumnInfo); }
+
+    [System.Diagnostics.ConditionalAttribute("DEBUG")]
+    static void Debug__CheckParamInfo(TDBParamInfo ParamInfo)
+    {
+    }
+    
+    [System.Diagnostics.ConditionalAttribute("DEBUG")]
+    static void Debug__CheckColumnInfo(TDBColumnInfo ColumnInfo)
+    {
+    }    
+  }
+}

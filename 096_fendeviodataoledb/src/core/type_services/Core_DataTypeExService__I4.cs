@@ -1,0 +1,69 @@
+using System;
+using fendevio.data.oledb.core.value_services;
+
+using fendevio.lib.diagnostics;
+using fendevio.lib.oledb;
+using fendevio.lib.val;
+using fendevio.data.oledb.structure;
+
+namespace fendevio.data.oledb.core.type_services
+{
+  // I4
+  internal sealed class Core_DataTypeExService__I4: Core_DataTypeExService
+  {
+    /// <summary>
+    /// One shared instance serves every I4 column and parameter; the class holds no state.
+    /// </summary>
+    public static readonly Core_DataTypeExService__I4 Instance = new Core_DataTypeExService__I4();
+
+    private Core_DataTypeExService__I4() {}
+    
+    public override Type ProviderType__GetDataType() { return Structure_TypeCache.TypeOf__System_Int32; }
+    
+    public override long ProviderType__GetColumnSize(string TypeName, nuint originalValue) { return DBStructProps.SizeOf__I4; }
+    
+    public override int Value_GetParamSize(Object value) { return DBStructProps.SizeOf__I4; }
+    
+    /// <summary>
+    /// Precision 10 covers the widest Int32 value, 2147483647, which has 10 digits.
+    /// </summary>
+    public override Byte Value_GetParamPrecision(Object value) { return (Byte)10; }
+    
+    /// <summary>
+    /// Integers have no fractional digits, so scale is always 0.
+    /// </summary>
+    public override Byte Value_GetParamScale(Object value) { return (Byte)0; }
+    
+    public override nuint ParamBindInfo__GetSize(Object value) { return (nuint)DBStructProps.SizeOf__I4; }
+
+    /// <summary>
+    /// Binding uses the same fixed precision and scale as the description.
+    /// </summary>
+    public override Byte ParamBindInfo__GetPrecision(Object value) { return (Byte)10; }
+    
+    public override Byte ParamBindInfo__GetScale(Object value) { return (Byte)0; }
+    
+    public override int? ParamInfo_GetSize(TDBParamInfo ParamInfo) { return Helper__GetParamSize(ParamInfo); }
+
+    /// <summary>
+    /// Here the provider's own precision and scale pass through.
+    /// </summary>
+    public override Byte? ParamInfo_GetPrecision(TDBParamInfo ParamInfo) { return ParamInfo.bPrecision; }
+    
+    public override Byte? ParamInfo_GetScale(TDBParamInfo ParamInfo) { return ParamInfo.bScale; }
+    
+    public override Type ColumnInfo_GetFieldType(TDBColumnInfo ColumnInfo) { return ProviderType__GetDataType(); }
+    
+    public override int ColumnInfo_GetSize(TDBColumnInfo ColumnInfo) { return Helper__GetColumnSize(ColumnInfo); }
+
+    [System.Diagnostics.ConditionalAttribute("DEBUG")]
+    static void Debug__CheckParamInfo(TDBParamInfo ParamInfo)
+    {
+    }
+    
+    [System.Diagnostics.ConditionalAttribute("DEBUG")]
+    static void Debug__CheckColumnInfo(TDBColumnInfo ColumnInfo)
+    {
+    }
+  }
+}
