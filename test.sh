@@ -1,0 +1,18 @@
+#!/usr/bin/env bash
+# Builds the solution and runs the tests under Mono; closes with "N passed, N failed".
+set -uo pipefail
+cd "$(dirname "$0")"
+export MONO_IOMAP=all
+dotnet build Backend.sln -nologo -v q || exit 1
+runner="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+out=$(mktemp)
+xvfb-run -a mono "$runner" bin/tests/galvotor.Tests.dll -noshadow "$@" 2>&1 | tee "$out"
+rc=${PIPESTATUS[0]}
+line=$(grep -E '^=== TEST EXECUTION SUMMARY ===' -A 5 "$out" | grep -E 'Total: ' | tail -1)
+total=$(echo "$line" | sed -E 's/.*Total: ([0-9]+).*/\1/')
+failed=$(echo "$line" | sed -E 's/.*Failed: ([0-9]+).*/\1/')
+skipped=$(echo "$line" | sed -E 's/.*Skipped: ([0-9]+).*/\1/')
+rm -f "$out"
+if [ -z "$line" ]; then echo "0 passed, 1 failed"; exit 1; fi
+echo "$((total - failed - skipped)) passed, $failed failed, $skipped skipped"
+[ "$rc" -eq 0 ] && [ "$failed" -eq 0 ]
