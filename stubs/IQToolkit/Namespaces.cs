@@ -1,0 +1,16 @@
+// Stand-in for IQToolkit, written from the callers in this project (not the original library).
+// Callers import these two namespaces (009 AccountService.4.cs, 080 DocumentService.cs) but use
+// no type from them; a namespace exists only while it holds a type.
+namespace IQToolkit.Ordering
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace IQToolkit.Data.Mapping
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
