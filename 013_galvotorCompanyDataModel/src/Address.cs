@@ -3,11 +3,7 @@
 using System;
 
 using galvotor.Library.Language.Objects.Attributes;
-using galvotor.Library.Orm.Objects;
 using galvotor.Library.Orm.TypeInfo;
-using galvotor.Library.Orm.TypeInfo.Attributes;
-using Entity = galvotor.Library.Orm.TypeInfo.EntityAttribute;
-using Association = galvotor.Library.Orm.TypeInfo.Attributes.AssociationAttribute;
 
 #endregion
 

@@ -5,12 +5,8 @@ using System.ComponentModel;
 using System.Linq;
 
 using galvotor.Library.Language.Objects.Attributes;
-using galvotor.Library.Orm.Objects;
 using galvotor.Library.Orm.TypeInfo;
-using galvotor.Library.Orm.TypeInfo.Attributes;
 using galvotor.CompanyData.Model;
-using Entity = galvotor.Library.Orm.TypeInfo.EntityAttribute;
-using Association = galvotor.Library.Orm.TypeInfo.Attributes.AssociationAttribute;
 #endregion
 
 namespace galvotor.CompanyData.Model

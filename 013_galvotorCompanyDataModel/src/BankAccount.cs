@@ -2,12 +2,7 @@
 
 
 using galvotor.Library.Language.Objects.Attributes;
-using galvotor.Library.Orm.CLRTypes;
-using galvotor.Library.Orm.Objects;
 using galvotor.Library.Orm.TypeInfo;
-using galvotor.Library.Orm.TypeInfo.Attributes;
-using Entity = galvotor.Library.Orm.TypeInfo.EntityAttribute;
-using Association = galvotor.Library.Orm.TypeInfo.Attributes.AssociationAttribute;
 
 #endregion
 

@@ -3,7 +3,6 @@ using galvotor.Library.Language.Objects;
 using galvotor.Library;
 using galvotor.Library.Language.Objects.Attributes;
 using galvotor.CompanyData.Model;
-using galvotor.Common.Objects.Model;
 
 namespace galvotor.CompanyData.Model
 {

@@ -1,5 +1,4 @@
 using galvotor.Library;
-using galvotor.Library.Orm.Objects;
 using galvotor.Library.Language.Objects.Attributes;
 using galvotor.Library.Orm.TypeInfo;
 

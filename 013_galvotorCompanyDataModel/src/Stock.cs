@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using galvotor.Library;
-using galvotor.Library.Orm.Objects;
 using galvotor.Library.Language.Objects.Attributes;
 using galvotor.Library.Orm.TypeInfo;
 

@@ -1,6 +1,5 @@
 using System;
 using galvotor.Library;
-using galvotor.Library.Orm.Objects;
 using galvotor.Library.Language.Objects.Attributes;
 using galvotor.Library.Orm.TypeInfo;
 

@@ -1,10 +1,5 @@
 using System;
 using galvotor.Library.Orm.TypeInfo;
-using galvotor.Library.SystemFunctions.ApplicationMedium;
-using galvotor.Library.SystemFunctions.FilterService;
-using galvotor.CompanyData.Enums;
-using galvotor.Library.Orm.Domain;
-using galvotor.Library.SystemFunctions.ComparableObjects;
 using galvotor.Library.Language.Objects.Attributes;
 
 namespace galvotor.CompanyData.Model

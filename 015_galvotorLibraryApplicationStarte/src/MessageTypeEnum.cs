@@ -1,7 +1,8 @@
 namespace galvotor.Library.ApplicationStarter.Objects.Messages
 {
     /// <summary>
-    /// Start is the first value, so it is the default for any unset MessageType.
+    /// Start is the first value, so it is the default for any unset MessageType. Messages carry
+    /// the value as a number, so both ends must be built from the same order.
     /// </summary>
     public enum MessageTypeEnum
     {
@@ -10,6 +11,11 @@ namespace galvotor.Library.ApplicationStarter.Objects.Messages
         Show,
         Hide,
         Close,
-        ContractData
+        ContractData,
+        Running,
+        Ready,
+        ContractAccepted,
+        ContractDeny,
+        Debug
     }
 }

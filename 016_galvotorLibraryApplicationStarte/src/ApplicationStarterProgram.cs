@@ -34,8 +34,9 @@ namespace galvotor.Library.ApplicationStarterBase
                 {
                     // Arguments are keyword/value pairs; "parameter", "dll" and "symbol" in any
                     // case pick the slot the following arguments fill. A later value overwrites an
-                    // earlier one, and values before the first keyword are ignored. Example: "dll
-                    // a.dll symbol Run parameter 1234".
+                    // earlier one. Example: "dll a.dll symbol Run parameter 1234". Values before the
+                    // first keyword are positional, as UpdaterAndStarter passes them: pipe
+                    // identifier, dll, then the appearance, which is ignored.
                     for (int found = 0; found < args.Count(); found++)
                     {
                         
@@ -56,7 +57,10 @@ namespace galvotor.Library.ApplicationStarterBase
                             continue;
                         }
                         if (String.IsNullOrEmpty(control))
+                        {
+                            if (found == 0) pipeServerIndentifier = arg; else if (found == 1) dllPath = arg;
                             continue;
+                        }
                         
                         if (control == "parameter")
                         {                            

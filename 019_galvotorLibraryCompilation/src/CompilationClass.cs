@@ -12,7 +12,7 @@ namespace galvotor.Library.Compilation
 {
 	/// <summary>
 	/// Compiles C# source text at runtime into an in-memory assembly that references the core
-	/// library, LINQ and the assembly holding OrmBase.
+	/// library, LINQ and the assembly holding the ORM base class OfflineGuidPrimaryKey.
 	/// </summary>
 	public static class CompilationClass
 	{
@@ -48,9 +48,8 @@ namespace galvotor.Library.Compilation
 			// Initialize.
 
 			Type ormBaseType;
-			// If OrmBase cannot be resolved, ormType is null and the null location passed to
-			// CreateFromFile makes the reference creation throw.
-			ormBaseType = AssemblyFunctions.GetTypeFromFullyQualifiedName("galvotor.Library.SqlLibrary.ORM.OrmBase");
+			// The ORM base class of the entities; its assembly holds the ORM attributes as well.
+			ormBaseType = typeof(galvotor.Library.Orm.Interfaces.OfflineGuidPrimaryKey);
 			List<MetadataReference> references = new List<MetadataReference>
 			{
 				MetadataReference.CreateFromFile(typeof(object).Assembly.Location),

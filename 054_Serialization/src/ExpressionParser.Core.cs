@@ -1,3 +1,5 @@
+namespace galvotor.Library.Language.Serialization.Parser
+{
 /// <summary>
 /// Maps a parsed node to the source that supplies its value.
 /// </summary>
@@ -14,4 +16,5 @@ internal interface IValueSource
 internal interface IInitializer
 {
     void PartialEvaluate();
+}
 }

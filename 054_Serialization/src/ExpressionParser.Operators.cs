@@ -5,6 +5,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 
+namespace galvotor.Library.Language.Serialization.Parser
+{
+
 internal abstract class FunctionCallExpression : LocalizedNode
 {
     protected FunctionCallExpression()
@@ -50,8 +53,8 @@ internal abstract class FunctionCallExpression : LocalizedNode
         list.RemoveAt(list.Count - 1);
         switch (s)
         {
-            case "new": return FormattedStringNode.FromSymbols(list);
-            case "set": return JoinExpression.FromSymbols(list);
+            case "format": return FormattedStringNode.FromSymbols(list);
+            case "join": return JoinExpression.FromSymbols(list);
             // Reaching here means the call syntax matched, so an unknown name is an error rather
             // than a null that would let another form be tried.
             default: throw new Exception("Identifier \"" + s + "\" is does not match any of the known operators.");
@@ -190,8 +193,8 @@ internal sealed class QuotedStringExpression : LocalizedNode
 
     /// <summary>
     /// The input must both start and end with a PrimarySymbol, and the outer pair is removed.
-    /// Inside, "," escapes the next symbol, which must be "(" or ","; anything else throws instead
-    /// of returning null.
+    /// Inside, a backslash escapes the next symbol, which must be a quote or a backslash; anything
+    /// else throws instead of returning null.
     /// </summary>
     public static QuotedStringExpression ParseQuoted(IEnumerable<Symbol> symbols)
     {
@@ -205,7 +208,7 @@ internal sealed class QuotedStringExpression : LocalizedNode
         {
             if (!escaped)
             {
-                if (sym.ToString() != ",")
+                if (!(sym is BackslashSymbol))
                     sb.Append(sym.ToString());
                 else escaped = true;
             }
@@ -213,11 +216,11 @@ internal sealed class QuotedStringExpression : LocalizedNode
             {
                 escaped = false;
                 var s = sym.ToString();
-                if (s == "(" || s == ",")
+                if (s == "\"" || s == "\\")
                 {
                     sb.Append(sym.ToString());
                 }
-                else throw new Exception("Symbol \"(\" or symbol \",\" was expected. Instead, we got \"" + s + "\".");
+                else throw new Exception("Symbol \"\\\"\" or symbol \"\\\\\" was expected. Instead, we got \"" + s + "\".");
             }
         }
 
@@ -233,4 +236,5 @@ internal sealed class QuotedStringExpression : LocalizedNode
     {
         return _value;
     }
+}
 }

@@ -5,6 +5,9 @@ using galvotor.Library.Language.Objects;
 using Symbol = galvotor.Library.Language.Serialization.Parser.Symbol;
 using Expression = galvotor.Library.Language.Serialization.Parser.Expression;
 
+namespace galvotor.Library.Language.Serialization.Parser
+{
+
 #region Tokenizer
 
 internal sealed class PrimarySymbol : Symbol
@@ -13,12 +16,12 @@ internal sealed class PrimarySymbol : Symbol
     /// Each bracket or separator token prints as its source character, so joining token strings
     /// rebuilds the key text.
     /// </summary>
-    public override string ToString() => '('.ToString();
+    public override string ToString() => '"'.ToString();
 }
 
 internal sealed class SecondarySymbol : Symbol
 {
-    public override string ToString() => ')'.ToString();
+    public override string ToString() => '('.ToString();
 }
 
 internal sealed class TertiarySymbol : Symbol
@@ -43,7 +46,7 @@ internal class CharacterSymbol : Symbol
 }
 
 /// <summary>
-/// Marks a character that came after a backslash, so it is kept as text rather than read as syntax.
+/// Marks a character that is kept as text rather than read as syntax: a plain character, or one that came after a backslash.
 /// </summary>
 internal sealed class LiteralCharacterSymbol : CharacterSymbol
 {
@@ -54,7 +57,7 @@ internal sealed class LiteralCharacterSymbol : CharacterSymbol
 
 internal sealed class TerminatorSymbol : Symbol
 {
-    public override string ToString() => '\0'.ToString();
+    public override string ToString() => ')'.ToString();
 }
 
 internal abstract class LocalizedNode : Symbol
@@ -71,8 +74,8 @@ internal sealed class LocalizedKeyString : LocalizedNode
     }
     public static LocalizedKeyString FromSymbols(IEnumerable<Symbol> symbols)
     {
-        // A run ending in the terminator means input ran out before the key was closed, so null is
-        // returned instead of a partial key.
+        // A run ending in the closing bracket is a function call, not a key, so null is returned
+        // and the call form is tried next.
         if (symbols.LastOrDefault() is TerminatorSymbol)
             return null;
 
@@ -120,4 +123,41 @@ internal sealed class FormattedStringNode : FunctionCallExpression
     }
 }
 
+/// <summary>
+/// The tokenizer step: turns the characters of a serialized string (one <see cref="CharSymbol"/> each)
+/// into the symbols the parser reads: '"' quote, '(' open, ')' close, ',' separator, '\\' escape and
+/// ' ' space; every other character, and the character after a backslash, is a literal character.
+/// </summary>
+internal static class SymbolTokenizer
+{
+    public static IEnumerable<Symbol> Tokenize(IEnumerable<Symbol> characters)
+    {
+        bool escaped = false;
+        foreach (var character in characters)
+        {
+            char c = character.ToString()[0];
+            if (escaped)
+            {
+                escaped = false;
+                yield return new LiteralCharacterSymbol(c);
+                continue;
+            }
+            switch (c)
+            {
+                case '"': yield return new PrimarySymbol(); break;
+                case '(': yield return new SecondarySymbol(); break;
+                case ')': yield return new TerminatorSymbol(); break;
+                case ',': yield return new TertiarySymbol(); break;
+                case ' ': yield return new WhiteSpace(); break;
+                case '\\':
+                    escaped = true;
+                    yield return new BackslashSymbol();
+                    break;
+                default: yield return new LiteralCharacterSymbol(c); break;
+            }
+        }
+    }
+}
+
 #endregion
+}

@@ -11,7 +11,7 @@ namespace galvotor.Library.Logging.Log4Net
     using System.Reflection;
     using System.Runtime.Remoting;
 
-    public partial class Logger : ILogger
+    public partial class Logger : galvotor.Library.Logging.ILogger
     {
         private ILog _log4Net;
 
@@ -64,7 +64,7 @@ namespace galvotor.Library.Logging.Log4Net
             ConfigureLogCreated(repository);
         }
 
-        public static ILogger InitInstance(string applicationName)
+        public static galvotor.Library.Logging.ILogger InitInstance(string applicationName)
         {
             // The startup line is written only after the constructor has attached both appenders,
             // so it reaches the file and the event.
@@ -88,7 +88,7 @@ namespace galvotor.Library.Logging.Log4Net
 
         public void Debug(string message)
         {
-            if (_log4Net != null)
+            if (_log4Net != null && IsEnabled(LogLevelEnum.Info))
             {
                 _log4Net.Debug(message);
             }
@@ -96,7 +96,10 @@ namespace galvotor.Library.Logging.Log4Net
 
         public void Debug(string message, Exception exception)
         {
-            _log4Net.Debug(ExceptionToStringParser.Parse(message, exception, 0));
+            if (IsEnabled(LogLevelEnum.Info))
+            {
+                _log4Net.Debug(ExceptionToStringParser.Parse(message, exception, 0));
+            }
         }
 
         public void DebugFormat(string message, params object[] args)
@@ -106,7 +109,7 @@ namespace galvotor.Library.Logging.Log4Net
 
         public void Info(string message)
         {
-            if (_log4Net != null)
+            if (_log4Net != null && IsEnabled(LogLevelEnum.Info))
             {
                 _log4Net.Info(message);
             }
@@ -119,7 +122,7 @@ namespace galvotor.Library.Logging.Log4Net
 
         public void Warn(string message)
         {
-            if (_log4Net != null)
+            if (_log4Net != null && IsEnabled(LogLevelEnum.Warning))
             {
                 _log4Net.Warn(message);
             }
@@ -132,7 +135,7 @@ namespace galvotor.Library.Logging.Log4Net
 
         public void Error(string message)
         {
-            if (_log4Net != null)
+            if (_log4Net != null && IsEnabled(LogLevelEnum.Error))
             {
                 _log4Net.Error(message);
             }
@@ -140,7 +143,7 @@ namespace galvotor.Library.Logging.Log4Net
 
         public void Error(string message, Exception exception)
         {
-            if (_log4Net != null)
+            if (_log4Net != null && IsEnabled(LogLevelEnum.Error))
             {
                 _log4Net.Error(message, exception);
             }
@@ -153,7 +156,7 @@ namespace galvotor.Library.Logging.Log4Net
 
         public void Fatal(string message)
         {
-            if (_log4Net != null)
+            if (_log4Net != null && IsEnabled(LogLevelEnum.Error))
             {
                 _log4Net.Fatal(message);
             }
@@ -161,7 +164,7 @@ namespace galvotor.Library.Logging.Log4Net
 
         public void Fatal(string message, Exception exception)
         {
-            if (_log4Net != null)
+            if (_log4Net != null && IsEnabled(LogLevelEnum.Error))
             {
                 _log4Net.Fatal(message, exception);
             }
@@ -192,7 +195,7 @@ namespace galvotor.Library.Logging.Log4Net
             fileAppender.AppendToFile = true;
             // The file name comes from LogFileFormat, filled with the application name, the UTC
             // start time and the process id.
-            fileAppender.File = Path.Combine(_logDir, string.Format(LogConstants.LogFileFormat, applicationName, DateTime.UtcNow, processId));
+            fileAppender.File = Path.Combine(_logDir, string.Format(System.Globalization.CultureInfo.InvariantCulture, LogConstants.LogFileFormat, applicationName, DateTime.UtcNow, processId));
             fileAppender.Layout = BuildLayout("%date{yyyy-MM-dd HH:mm:ss.fffzzz} DEBUG [%logger{3}] [%-5level] - %message%newline");
             fileAppender.MaxFileSize = 10;
             fileAppender.RollingStyle = RollingFileAppender.RollingMode.Date;
@@ -229,6 +232,15 @@ namespace galvotor.Library.Logging.Log4Net
         private void LogAppender_Event(object sender, string message)
         {
             OnLogCreated(message);
+        }
+
+        /// <summary>
+        /// The level given to galvotor.Library.Logging.Logger.InitInstance decides what is written:
+        /// Debug and Info count as Info, Warn as Warning, Error and Fatal as Error; Off writes nothing.
+        /// </summary>
+        private static bool IsEnabled(LogLevelEnum level)
+        {
+            return level >= galvotor.Library.Logging.Logger.Level;
         }
 
         private void OnLogCreated(string message)

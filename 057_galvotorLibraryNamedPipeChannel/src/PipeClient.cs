@@ -6,7 +6,7 @@ using System.Text;
 namespace galvotor.Library.NamedPipeChannel
 {
     /// <summary>
-    /// Client end of a named pipe on the local machine. It reads in message mode and raises
+    /// Client end of a named pipe on the local machine. It reads in byte mode and raises
     /// MessageReceived once for each complete message.
     /// </summary>
     public sealed class PipeClient : IDisposable
@@ -64,8 +64,8 @@ namespace galvotor.Library.NamedPipeChannel
             // and no read loop is started.
             this.PipeStream.Connect(timeout);
             // This must be set after Connect, because the mode can only be set on a connected
-            // pipe. It is what makes IsMessageComplete meaningful.
-            this.PipeStream.ReadMode = PipeTransmissionMode.Message;
+            // pipe. Message mode does not exist on Mono, so messages carry their own end.
+            this.PipeStream.ReadMode = PipeTransmissionMode.Byte;
 
             ReadState state = new ReadState(this.PipeStream);
             // The first read starts the callback chain. Each callback queues the next read on the
@@ -76,29 +76,43 @@ namespace galvotor.Library.NamedPipeChannel
         private void OnAsyncMessage(IAsyncResult ar)
         {
             var asyncState = (ReadState)ar.AsyncState;
-            int numBytesRead = asyncState.Stream.EndRead(ar);
+            int numBytesRead;
+            try
+            {
+                numBytesRead = asyncState.Stream.EndRead(ar);
+            }
+            catch (ObjectDisposedException)
+            {
+                // Disposed while this read was pending: the chain ends here.
+                return;
+            }
 
-            // A UTF-8 character split across two reads decodes wrongly here, because each chunk is
-            // decoded on its own.
-            string message = Encoding.UTF8.GetString(asyncState.Buffer, 0, numBytesRead);
+            string message = asyncState.Decode(numBytesRead);
 
             //Append the message
             asyncState.MessageBuilder.Append(message);
 
-            // A message longer than one read arrives in pieces. Text accumulates until the last
-            // piece, so the event fires once with the whole message.
-            if (asyncState.Stream.IsMessageComplete)
+            // A message longer than one read arrives in pieces, and one read may hold several.
+            // Text accumulates until the terminator, so the event fires once with each message.
+            foreach (string completeMessage in asyncState.TakeCompleteMessages())
             {
-                Logger.Instance.Debug(string.Format("Client received message: {0}", asyncState.MessageBuilder.ToString()));
-                this.OnMessageReceived(new MessageReceivedEventArgs(asyncState.MessageBuilder.ToString()));
-                asyncState.MessageBuilder.Clear();
+                Logger.Instance.Debug(string.Format("Client received message: {0}", completeMessage));
+                this.OnMessageReceived(new MessageReceivedEventArgs(completeMessage));
             }
 
-            if (asyncState.Stream.IsConnected)
+            // A read of 0 bytes is the end of the stream: the server has gone.
+            if (asyncState.Stream.IsConnected && numBytesRead > 0)
             {
                 // The next read reuses the same buffer and builder, so reads must stay sequential.
                 // Once the server disconnects, the chain ends and no further reads are made.
-                asyncState.Stream.BeginRead(asyncState.Buffer, 0, 255, OnAsyncMessage, asyncState);
+                try
+                {
+                    asyncState.Stream.BeginRead(asyncState.Buffer, 0, 255, OnAsyncMessage, asyncState);
+                }
+                catch (ObjectDisposedException)
+                {
+                    // Disposed meanwhile: the chain ends here.
+                }
             }
         }
 
@@ -114,7 +128,7 @@ namespace galvotor.Library.NamedPipeChannel
         {
             if (this._disposeValue) throw new ObjectDisposedException(typeof(PipeClient).Name);
             Logger.Instance.Debug(string.Format("Client sending message: {0}", value));
-            var bytes = Encoding.UTF8.GetBytes(value);
+            var bytes = MessageFraming.Frame(value);
             // Each call writes one pipe message. The write completes on another thread, and the
             // stream passed as state lets that callback end it.
             this.PipeStream.BeginWrite(bytes, 0, bytes.Length, ar => ((NamedPipeClientStream)ar.AsyncState).EndWrite(ar), this.PipeStream);

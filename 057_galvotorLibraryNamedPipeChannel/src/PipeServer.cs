@@ -82,13 +82,13 @@ namespace galvotor.Library.NamedPipeChannel
         }
         public PipeServer(string pipeName, PipeDirection pipeDirection)
         {
-            // Up to 100 server instances may share this pipe name. Message mode keeps each Send as
-            // a separate message on the reading side.
+            // Up to 100 server instances may share this pipe name. Byte mode, because message mode
+            // does not exist on Mono: Send ends each message with a terminator instead.
             this.ServerStream = new NamedPipeServerStream(
                 pipeName,
                 pipeDirection,
                 100,
-                PipeTransmissionMode.Message,
+                PipeTransmissionMode.Byte,
                 PipeOptions.Asynchronous);
 
             this._ctsSource = new CancellationTokenSource();
@@ -139,7 +139,7 @@ namespace galvotor.Library.NamedPipeChannel
             Logger.Instance.Debug($"Server sending message: {value}");
             if (this._disposeValue) throw new ObjectDisposedException(typeof(PipeServer).Name);
 
-            var bytes = Encoding.UTF8.GetBytes(value);
+            var bytes = MessageFraming.Frame(value);
             this.ServerStream.BeginWrite(
                 bytes,
                 0,
@@ -151,21 +151,29 @@ namespace galvotor.Library.NamedPipeChannel
         private void OnAsyncMessage(IAsyncResult ar)
         {
             var asyncState = (ServerReadState)ar.AsyncState;
-            // When the client disconnects, EndRead returns 0, which leads to an empty message and
-            // then the branch that waits for a new connection.
-            int numBytesRead = asyncState.ServerStream.EndRead(ar);
+            // When the client disconnects, EndRead returns 0, which adds no message and leads to
+            // the branch that waits for a new connection.
+            int numBytesRead;
+            try
+            {
+                numBytesRead = asyncState.ServerStream.EndRead(ar);
+            }
+            catch (ObjectDisposedException)
+            {
+                // Disposed while this read was pending: the chain ends here.
+                return;
+            }
 
-            string message = Encoding.UTF8.GetString(asyncState.Buffer, 0, numBytesRead);
+            string message = asyncState.Decode(numBytesRead);
 
             //Append the message
             asyncState.MessageBuilder.Append(message);
 
-            // If the message is complete break else recieve some more 
-            if (asyncState.ServerStream.IsMessageComplete)
+            // Each message that is complete is raised, the rest waits for the next read
+            foreach (string completeMessage in asyncState.TakeCompleteMessages())
             {
-                Logger.Instance.Debug($"Server receivedmessage: {asyncState.MessageBuilder.ToString()}");
-                this.OnMessageReceived(new MessageReceivedEventArgs(asyncState.MessageBuilder.ToString()));
-                asyncState.MessageBuilder.Clear();
+                Logger.Instance.Debug($"Server receivedmessage: {completeMessage}");
+                this.OnMessageReceived(new MessageReceivedEventArgs(completeMessage));
             }
 
             #region Start Listening for the next message with a safety wrapper in case the pipe gets disconnected
@@ -173,9 +181,10 @@ namespace galvotor.Library.NamedPipeChannel
             if (_cancellationToken.IsCancellationRequested == false)
                 if (asyncState.CancellationToken.IsCancellationRequested == false)
                 {
-                    // Reads are re-queued only while the client is connected. Otherwise the stream
-                    // is reused for a new client.
-                    if (asyncState.ServerStream.IsConnected)
+                    // Reads are re-queued only while the client is connected (on Mono IsConnected
+                    // stays true after the client has gone; the read of 0 bytes tells). Otherwise
+                    // the stream is reused for a new client.
+                    if (asyncState.ServerStream.IsConnected && numBytesRead > 0)
                     {
                         try
                         {
@@ -185,18 +194,26 @@ namespace galvotor.Library.NamedPipeChannel
                         {
                             this.OnPipeBrokenBecauseOfClientDisconnect();
                         }
+                        catch (ObjectDisposedException)
+                        {
+                            // The server was stopped meanwhile: nothing more to listen for.
+                        }
                     }
                     else
                     {
                         try
                         {
-                            // Waiting again on a stream that was never disconnected can throw
-                            // InvalidOperationException, which this catch does not handle.
+                            // The server end must be disconnected before it can wait again.
+                            asyncState.ServerStream.Disconnect();
                             asyncState.ServerStream.BeginWaitForConnection(OnClientConnected, asyncState);
                         }
                         catch (IOException)
                         {
                             this.OnPipeBrokenBecauseOfClientDisconnect();
+                        }
+                        catch (ObjectDisposedException)
+                        {
+                            // The server was stopped meanwhile: nothing more to listen for.
                         }
                     }
                 }

@@ -17,7 +17,6 @@ namespace galvotor.Library.TypeHandling
         {
             StringBuilder uniCodeArtifactCreator = new StringBuilder(@"using System;
 using System.Collections.Generic;
-using System.Collections.Immutable;
 using System.Linq;
 
 ");
@@ -41,6 +40,8 @@ using System.Linq;
                 Append_Class(ref uniCodeArtifactCreator, t, gci);
             }
             uniCodeArtifactCreator.AppendLine(@"}");
+            // Closes the outer GeneratedCodeArtifacts namespace.
+            uniCodeArtifactCreator.AppendLine(@"}");
 
 
             return GeneratePrivate(uniCodeArtifactCreator);
@@ -55,9 +56,10 @@ using System.Linq;
                 GenerateInMemory = true
             };
 
-            // Only System.dll is referenced, so generated property types must resolve from it or
-            // mscorlib.
+            // Only System.dll and System.Core.dll (for the System.Linq import) are referenced, so
+            // generated property types must resolve from them or mscorlib.
             compilerParameters.ReferencedAssemblies.Add("System.dll");
+            compilerParameters.ReferencedAssemblies.Add("System.Core.dll");
 
             compilerParameters.IncludeDebugInformation = false;
 

@@ -16,15 +16,14 @@ namespace galvotor.Library.TypeHandling
     {
         static MethodInfo jsonSerializerMethod;
         /// <summary>
-        /// Cached on first use; picks the first public JsonConverter method with that name, so an
-        /// overload would make the choice depend on reflection order.
+        /// Cached on first use; picks the one-argument generic JsonConverter.SerializeObject.
         /// </summary>
         static MethodInfo GetJsonSerializerMethod() {
             if (jsonSerializerMethod == null) {
                 jsonSerializerMethod =
                     typeof(JsonConverter)
                     .GetMethods()
-                    .Where(m => m.Name == nameof(JsonConverter.Serialize))
+                    .Where(m => m.Name == nameof(JsonConverter.SerializeObject) && m.IsGenericMethodDefinition && m.GetParameters().Length == 1)
                     .FirstOrDefault();
             };
 

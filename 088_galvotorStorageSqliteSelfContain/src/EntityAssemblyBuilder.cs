@@ -39,7 +39,7 @@ internal static class EntityAssemblyBuilder {
 
             // Tables whose name matches a generic property already declared on EntityDbContext are
             // skipped, so the inherited DbSet is not declared a second time.
-            foreach (var ormType in OrmTypes.Where(x => referencedAssemblies.All(ra => ra.Name != x.Name)))
+            foreach (var ormType in OrmTypes.Where(x => referencedAssemblies.All(ra => ra.Name != x.OrmTypeName)))
             {
                 AddTypeClass(OrmType,ormType.DatabaseType, out UserMessage, ref compileClasses, CompilationId);
                 if (UserMessage != null)
@@ -56,7 +56,7 @@ internal static class EntityAssemblyBuilder {
             var types = new List<Type>();
             // The "DBTable" type and its assembly are passed to the compiler so the generated code
             // can reference it.
-            var msSqlOrm = OrmTypes.Where(x => x.Name == "DBTable").FirstOrDefault();
+            var msSqlOrm = OrmTypes.Where(x => x.OrmTypeName == "DBTable").FirstOrDefault();
             if (msSqlOrm != null)
             {
                 types.Add(msSqlOrm.DatabaseType);

@@ -8,7 +8,6 @@ using fendevio.lib.structure ;
 using fendevio.lib.com;
 using fendevio.lib.com.HResultCode_Extensions;
 using fendevio.lib.oledb;
-using fendevio.lib.windows;
 
 
 namespace fendevio.data.oledb 

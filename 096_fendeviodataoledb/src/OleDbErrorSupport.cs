@@ -2,7 +2,6 @@
 using fendevio.data.oledb.core;
 using fendevio.lib.com;
 using fendevio.lib.structure;
-using fendevio.lib.windows;
  
 
 namespace fendevio.data.oledb

@@ -1,7 +1,5 @@
 namespace fendevio.data.oledb
 {
-    using fendevio.lib.data;
-    using fendevio.lib.extensions;
     using fendevio.lib.structure;
     using System;
     using System.ComponentModel.Design;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using galvotor.Library.Logging;
 using galvotor.Library.Language.Objects;
-using galvotor.Library.DebugSettings;
 using galvotor.Library.Language;
 using System.Reflection;
 
@@ -15,6 +14,11 @@ namespace galvotor.Library.BaseObjects
     /// </summary>
     public class ResultInfo
     {
+        /// <summary>
+        /// Namespace under which the language actions of result messages are registered.
+        /// </summary>
+        public const string AttributeNamespaceBaseObjects = "galvotor.Library.BaseObjects";
+
         #region Private Fields
 
         private Type _ResultType;

@@ -12,6 +12,11 @@ namespace galvotor.Library.BaseObjects
         WarningSkip = 3,
         ErrorSkip = 4,
         BreakProcess = 5,
-        BreakApplication = 6
+        BreakApplication = 6,
+        /// <summary>
+        /// The default of validation attributes: a failed validation skips the record.
+        /// </summary>
+        Validation = ErrorSkip,
+        Fail = ErrorSkip
     }
 }

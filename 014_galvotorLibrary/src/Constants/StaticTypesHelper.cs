@@ -208,21 +208,21 @@ namespace galvotor.Library.Constants {
         /// maps to INTEGER whatever its underlying type. A type found in no list throws, and a null
         /// type throws while building the message.
         /// </summary>
-        public static Adaptable.Capasity.Sqlite.SqliteTypeEnum GetSqliteTypeEnumFromType(System.Type type) {
+        public static SqliteTypeEnum GetSqliteTypeEnumFromType(System.Type type) {
             if (ListOfString.Contains(type)) {
-                return Adaptable.Capasity.Sqlite.SqliteTypeEnum.TEXT;
+                return SqliteTypeEnum.TEXT;
             }
             else if (ListOfInteger.Contains(type) || type.IsEnum) {
-                return Adaptable.Capasity.Sqlite.SqliteTypeEnum.INTEGER;
+                return SqliteTypeEnum.INTEGER;
             }
             else if (ListOfDecimal.Contains(type)) {
-                return Adaptable.Capasity.Sqlite.SqliteTypeEnum.NUMERIC;
+                return SqliteTypeEnum.NUMERIC;
             }
             else if (ListOfUnlimitedNumeric.Contains(type)) {
-                return Adaptable.Capasity.Sqlite.SqliteTypeEnum.REAL;
+                return SqliteTypeEnum.REAL;
             }
             else if (ListOfByteArray.Contains(type)) {
-                return Adaptable.Capasity.Sqlite.SqliteTypeEnum.BLOB;
+                return SqliteTypeEnum.BLOB;
             }
             throw new Exception("System-Type " + type.FullName + " konnte nicht gemappt werden.");
         }
@@ -232,21 +232,21 @@ namespace galvotor.Library.Constants {
         /// branch. An enum's full name therefore throws here even though the Type overload maps it
         /// to INTEGER.
         /// </summary>
-        public static Adaptable.Capasity.Sqlite.SqliteTypeEnum GetSqliteTypeEnumFromTypeDescriptor(string typeFullName) {
+        public static SqliteTypeEnum GetSqliteTypeEnumFromTypeDescriptor(string typeFullName) {
             if (ListOfStringTypeDescriptors.Contains(typeFullName)) {
-                return Adaptable.Capasity.Sqlite.SqliteTypeEnum.TEXT;
+                return SqliteTypeEnum.TEXT;
             }
             else if (ListOfIntegerTypeDescriptors.Contains(typeFullName)) {
-                return Adaptable.Capasity.Sqlite.SqliteTypeEnum.INTEGER;
+                return SqliteTypeEnum.INTEGER;
             }
             else if (ListOfDecimalTypeDescriptors.Contains(typeFullName)) {
-                return Adaptable.Capasity.Sqlite.SqliteTypeEnum.NUMERIC;
+                return SqliteTypeEnum.NUMERIC;
             }
             else if (ListOfUnlimitedNumericTypeDescriptors.Contains(typeFullName)) {
-                return Adaptable.Capasity.Sqlite.SqliteTypeEnum.REAL;
+                return SqliteTypeEnum.REAL;
             }
             else if (ListOfByteArrayTypeDescriptors.Contains(typeFullName)) {
-                return Adaptable.Capasity.Sqlite.SqliteTypeEnum.BLOB;
+                return SqliteTypeEnum.BLOB;
             }
             throw new Exception("System-Type " + typeFullName + " konnte nicht gemappt werden.");
         }
@@ -255,21 +255,21 @@ namespace galvotor.Library.Constants {
         /// The comparison is exact and case-sensitive. "text", " TEXT" or a declared type such as
         /// "VARCHAR(10)" all throw.
         /// </summary>
-        public static Adaptable.Capasity.Sqlite.SqliteTypeEnum GetSqliteTypeEnumFromSqliteTypeString(string type) {
+        public static SqliteTypeEnum GetSqliteTypeEnumFromSqliteTypeString(string type) {
             if (type == "TEXT") {
-                return Adaptable.Capasity.Sqlite.SqliteTypeEnum.TEXT;
+                return SqliteTypeEnum.TEXT;
             }
             else if (type == "INTEGER") {
-                return Adaptable.Capasity.Sqlite.SqliteTypeEnum.INTEGER;
+                return SqliteTypeEnum.INTEGER;
             }
             else if (type == "NUMERIC") {
-                return Adaptable.Capasity.Sqlite.SqliteTypeEnum.NUMERIC;
+                return SqliteTypeEnum.NUMERIC;
             }
             else if (type == "REAL") {
-                return Adaptable.Capasity.Sqlite.SqliteTypeEnum.REAL;
+                return SqliteTypeEnum.REAL;
             }
             else if (type == "BLOB") {
-                return Adaptable.Capasity.Sqlite.SqliteTypeEnum.BLOB;
+                return SqliteTypeEnum.BLOB;
             }
             throw new Exception("System-Type " + type + " konnte nicht gemappt werden.");
         }
@@ -279,17 +279,17 @@ namespace galvotor.Library.Constants {
         /// NUMERIC to decimal. Converting from an int column to INTEGER and back therefore yields
         /// long, not int.
         /// </summary>
-        public static Type GetTypeFromSqliteTypeEnum(Adaptable.Capasity.Sqlite.SqliteTypeEnum type) {
+        public static Type GetTypeFromSqliteTypeEnum(SqliteTypeEnum type) {
             switch (type) {
-                case Adaptable.Capasity.Sqlite.SqliteTypeEnum.TEXT:
+                case SqliteTypeEnum.TEXT:
                 return TypeOfString;
-                case Adaptable.Capasity.Sqlite.SqliteTypeEnum.INTEGER:
+                case SqliteTypeEnum.INTEGER:
                 return TypeOfInt64;
-                case Adaptable.Capasity.Sqlite.SqliteTypeEnum.NUMERIC:
+                case SqliteTypeEnum.NUMERIC:
                 return TypeOfDecimal;
-                case Adaptable.Capasity.Sqlite.SqliteTypeEnum.REAL:
+                case SqliteTypeEnum.REAL:
                 return TypeOfDouble;
-                case Adaptable.Capasity.Sqlite.SqliteTypeEnum.BLOB:
+                case SqliteTypeEnum.BLOB:
                 return TypeOfByteArray;
                 default:
                 throw new Exception($"SqliteTypeEnum {type} konnte nicht gemappt werden.");

@@ -77,6 +77,18 @@ namespace galvotor.Library.Converters
             }
         }
 
+        /// <summary>
+        /// Reads a JSON array into T (a list type); empty text gives an empty T instead of null.
+        /// </summary>
+        public static T DeSerializeEmptyArray<T>(string serializedObject) where T : new()
+        {
+            if (string.IsNullOrWhiteSpace(serializedObject))
+            {
+                return new T();
+            }
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<T>(serializedObject);
+        }
+
         public static T PopulateObject<T>(string serializedObject, ref T destination)
         {
             Newtonsoft.Json.JsonConvert.PopulateObject(serializedObject, destination);

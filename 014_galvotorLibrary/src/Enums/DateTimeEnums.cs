@@ -21,7 +21,9 @@ namespace galvotor.Library.Enums
         Native,
         Calendar,
         Rollers,
-        List
+        List,
+        Default,
+        NoDropDown
     }
 
 

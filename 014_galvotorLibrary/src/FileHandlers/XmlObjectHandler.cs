@@ -7,7 +7,6 @@ using System.Xml.Serialization;
 using System.Xml.XPath;
 using System.Xml.Linq;
 using galvotor.Library.Extensions;
-using galvotor.Library.DebugSettings;
 using Newtonsoft.Json;
 
 namespace galvotor.Library.FileHandlers

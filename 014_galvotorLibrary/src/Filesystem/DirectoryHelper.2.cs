@@ -4,7 +4,7 @@ using System.IO;
 
 namespace galvotor.Library.Filesystem
 {
-    public static class DirectoryHelper
+    public static partial class DirectoryHelper
     {
         /// <summary>
         /// Finds a file by using a filter. Returns all the files that match the filter

@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 
 namespace galvotor.Library.Filesystem
 {
-    public static class DirectoryHelper
+    public static partial class DirectoryHelper
     {
         /// <summary>
         /// Lazy iterator: nothing, including argument checks, runs until the first MoveNext.

@@ -26,6 +26,12 @@ namespace galvotor.Library.Interfaces
         public Stream Stream { get => stream; set => stream = value; }
         [JsonIgnore]
         public FileStream FileStream { get => fileStream; set => fileStream = value; }
+        /// <summary>
+        /// Without a navigation the stream is itself the argument (or result), so it is handed over
+        /// in place of the deserialized value.
+        /// </summary>
+        [JsonIgnore]
+        public bool IsReturn { get => string.IsNullOrWhiteSpace(navigation); }
     }
     public static class CommunicationStreamHolderHelper
     {

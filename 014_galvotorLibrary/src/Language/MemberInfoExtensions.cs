@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using galvotor.Library.Language.Objects.Attributes;
 using galvotor.Library.Reflection;

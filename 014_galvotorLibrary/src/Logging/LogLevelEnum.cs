@@ -7,6 +7,10 @@ namespace galvotor.Library.Logging
     {
         Info = 0,
         Warning,
-        Error
+        Error,
+        /// <summary>
+        /// Above every level, so nothing is written.
+        /// </summary>
+        Off
     }
 }

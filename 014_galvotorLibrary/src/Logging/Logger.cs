@@ -11,6 +11,20 @@ namespace galvotor.Library.Logging
 
 		private static ILogger instance;
 
+		private static LogLevelEnum level;
+
+		/// <summary>
+		/// The lowest level that is written, as set by the last InitInstance; until then Info, so
+		/// every line is written. The log4net logger reads it before it writes a line.
+		/// </summary>
+		public static LogLevelEnum Level
+		{
+			get
+			{
+				return Logger.level;
+			}
+		}
+
 		/// <summary>
 		/// When no logger has been set, each access builds a new TraceLogger named "Application",
 		/// and it is not stored.
@@ -33,6 +47,7 @@ namespace galvotor.Library.Logging
 		public static void InitInstance(string applicationName, LogLevelEnum level = LogLevelEnum.Error)
 		{
 			// Replaces any logger set earlier.
+			Logger.level = level;
 			Logger.instance = new TraceLogger(applicationName);
 		}
 
@@ -49,6 +64,7 @@ namespace galvotor.Library.Logging
 			}
 			else
 			{
+				Logger.level = level;
 				Logger.instance = instance;
 			}
 		}

@@ -33,4 +33,19 @@ namespace galvotor.Library.Messages
 
         string ErrorType { get; set; }
     }
+
+    /// <summary>
+    /// Information, success and warning messages carry no members beyond the base.
+    /// </summary>
+    public interface ILocalizableInformationMessage : ILocalizableMessageBase
+    {
+    }
+
+    public interface ILocalizableSuccessMessage : ILocalizableInformationMessage
+    {
+    }
+
+    public interface ILocalizableWarningMessage : ILocalizableMessageBase
+    {
+    }
 }

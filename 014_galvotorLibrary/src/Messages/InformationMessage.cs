@@ -1,4 +1,5 @@
 using System;
+using galvotor.Library.ResultMessages;
 
 namespace galvotor.Library.Messages
 {
@@ -17,5 +18,16 @@ namespace galvotor.Library.Messages
 			// Sets only Text; the other fields keep their defaults.
 			Text = messageText;
 		}
+
+		public InformationMessage(string messageText, InformationMessageTypeEnum informationMessageType)
+		{
+			Text = messageText;
+			InformationMessageType = informationMessageType;
+		}
+
+		/// <summary>
+		/// Whether this is a plain information, a success or a warning; plain information by default.
+		/// </summary>
+		public InformationMessageTypeEnum InformationMessageType { get; set; }
 	}
 }

@@ -6,7 +6,14 @@ namespace galvotor.Library.Messages
 	/// Attribute which can be attached to messages.
 	/// </summary>
 	[Serializable]
-	public class MessageAttribute
+	public class MessageAttribute : IMessageAttribute
+	{
+	}
+
+	/// <summary>
+	/// Contract of the attributes attached to messages.
+	/// </summary>
+	public interface IMessageAttribute
 	{
 	}
 }

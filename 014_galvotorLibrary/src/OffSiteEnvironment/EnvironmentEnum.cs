@@ -14,6 +14,9 @@ namespace galvotor.Library.OffSiteEnvironment
         Test,
         Production,
         Development,
-        Core
+        Core,
+        Unstable,
+        Publish,
+        UnitTest
     }
 }

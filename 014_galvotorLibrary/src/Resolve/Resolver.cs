@@ -9,7 +9,6 @@ using System.Linq.Expressions;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Collections;
-using System.Linq.Dynamic;
 using galvotor.Library.Enums;
 using galvotor.Library.Interfaces;
 using galvotor.Library.Converters;

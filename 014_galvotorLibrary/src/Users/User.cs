@@ -1,7 +1,5 @@
 using galvotor.Library.Users;
 using galvotor.Library;
-using galvotor.Library.Web.Languages.Abstracts;
-using galvotor.Library.Web.Languages.Global;
 using System;
 
 namespace galvotor.Library.Users

@@ -31,9 +31,9 @@ namespace galvotor.Library.ApplicationStarterBase.Messages
                     case MessageTypeEnum.Close:
                         result = JsonConvert.DeserializeObject<MessageClose>(message);
                         break;
-                    // ContractDeny maps to MessageContract, so the server raises the contract
-                    // event only for denials; ContractAccepted stays a plain BaseMessage.
-                    case MessageTypeEnum.ContractDeny:
+                    // ContractData, the type a MessageContract is sent with; ContractAccepted and
+                    // ContractDeny stay plain BaseMessages.
+                    case MessageTypeEnum.ContractData:
                         result = JsonConvert.DeserializeObject<MessageContract>(message);
                         break;
                     case MessageTypeEnum.Show:

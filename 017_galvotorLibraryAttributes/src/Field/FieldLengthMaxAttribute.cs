@@ -6,7 +6,6 @@ using System.Web;
 using System.CodeDom.Compiler;
 using System.Security.Cryptography;
 using galvotor.Library.BaseObjects;
-using galvotor.Library.BaseObjects.Interfaces;
 using galvotor.Library.Generics;
 using galvotor.Library.Attributes.Interfaces;
 using galvotor.Library.Language.Objects;
@@ -127,7 +126,7 @@ namespace galvotor.Library.Attributes.Field
 
             // Arguments are the property path, the limit, then the offending value, in the order
             // the FieldLengthMaxFailed text expects them.
-            return LocalizedString.Format(r => r.FieldLengthMaxFailed, LocalizedStringHelper.GetPropertyPathWithRootType(sourceField.PropertyList), result?.Parameters[0], sourceField.Value);
+            return LocalizedString.Format<LanguageItems>(r => r.FieldLengthMaxFailed, LocalizedStringHelper.GetPropertyPathWithRootType(sourceField.PropertyList), result?.Parameters[0], sourceField.Value);
         }
     }
 }

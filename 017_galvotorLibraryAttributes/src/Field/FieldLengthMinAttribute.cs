@@ -5,7 +5,6 @@ using System.Web;
 using System.CodeDom.Compiler;
 using System.Security.Cryptography;
 using galvotor.Library.BaseObjects;
-using galvotor.Library.BaseObjects.Interfaces;
 using galvotor.Library.Generics;
 using galvotor.Library.Attributes.Interfaces;
 using galvotor.Library.Language.Objects;
@@ -107,7 +106,7 @@ namespace galvotor.Library.Attributes.Field
 
             // If the source was null in Execute, sourceField is null here and PropertyList will
             // throw.
-            return LocalizedString.Format(r => r.FieldLengthMinFailed, LocalizedStringHelper.GetPropertyPathWithRootType(sourceField.PropertyList), result?.Parameters[0], sourceField.Value);
+            return LocalizedString.Format<LanguageItems>(r => r.FieldLengthMinFailed, LocalizedStringHelper.GetPropertyPathWithRootType(sourceField.PropertyList), result?.Parameters[0], sourceField.Value);
         }
     }
 }

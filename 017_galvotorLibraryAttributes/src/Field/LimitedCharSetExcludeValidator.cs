@@ -5,7 +5,6 @@ using System.Web;
 using System.CodeDom.Compiler;
 using System.Security.Cryptography;
 using galvotor.Library.BaseObjects;
-using galvotor.Library.BaseObjects.Interfaces;
 using galvotor.Library.Generics;
 using galvotor.Library.Attributes.Interfaces;
 using galvotor.Library.Language.Objects;
@@ -214,7 +213,7 @@ namespace galvotor.Library.Attributes.Field
 
             // The parameters are passed in the order character, then set, to match the
             // LimitCharSetExclusionFailed text.
-            return LocalizedString.Format(r => r.LimitCharSetExclusionFailed, LocalizedStringHelper.GetPropertyPathWithRootType(sourceField.PropertyList), result?.Parameters[1], result?.Parameters[0], sourceField.Value);
+            return LocalizedString.Format<LanguageItems>(r => r.LimitCharSetExclusionFailed, LocalizedStringHelper.GetPropertyPathWithRootType(sourceField.PropertyList), result?.Parameters[1], result?.Parameters[0], sourceField.Value);
         }
     }
 }

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using galvotor.Library.BaseObjects;
-using galvotor.Library.BaseObjects.Interfaces;
 using galvotor.Library.Generics;
 using galvotor.Library.Attributes.Interfaces;
 using galvotor.Library.Language.Objects;

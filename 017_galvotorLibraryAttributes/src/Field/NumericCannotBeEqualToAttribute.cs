@@ -7,7 +7,6 @@ using galvotor.Library.BaseObjects;
 using galvotor.Library.Language.Objects;
 using galvotor.Library.Language.Objects.Attributes;
 using galvotor.Library.Language.Helpers;
-using galvotor.Library.BaseObjects.Interfaces;
 using galvotor.Library.Generics;
 using galvotor.Library.Attributes.Interfaces;
 

@@ -53,6 +53,7 @@ namespace galvotor.Library.Attributes.Interfaces
     public int Order
     {
       get { return _Order; }
+      set { _Order = value; }
     }
 
     public bool IsBeingFilled

@@ -1,6 +1,6 @@
 using galvotor.Library.BaseObjects;
 
-namespace galvotor.Library.Attributes.Interfaces
+namespace galvotor.Library.Attributes
 {
   /// <summary>
   /// Exposes BaseResultInfo in this namespace without adding any members.

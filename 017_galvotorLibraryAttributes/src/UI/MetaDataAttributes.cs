@@ -33,7 +33,7 @@ namespace galvotor.Library.Attributes.UI
                     DisplayFormat = "t";
                     PickerType = DateTimePickerTypeEnum.Default;
                     break;
-                case DateTimeTypeEnum.DateTime:
+                case DateTimeTypeEnum.Datetime:
                     // "g" is the general short date and short time pattern. DateTime is the only
                     // case that switches the picker to NoDropDown.
                     DisplayFormat = "g";

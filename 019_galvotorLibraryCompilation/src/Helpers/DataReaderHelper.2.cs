@@ -1,4 +1,3 @@
-using galvotor.Library.Orm.Contracts;
 using System.Collections.Generic;
 using System.Data;
 

@@ -10,7 +10,7 @@ using System.Diagnostics;
 using galvotor.Library.Orm.TypeInfo;
 namespace galvotor.Library.Compilation.Helpers
 {
-	public static class DataReaderHelper
+	public static partial class DataReaderHelper
 	{
 		/// <summary>
 		/// Appends one property per reader column to classDefinition, then the extra properties

@@ -26,7 +26,7 @@ namespace galvotor.Library.ConfigItems.Config.ConfigItems
         List<string> selectedNames = Value;
         // Matches by name and evaluates lazily, so later changes to Value or the container show up
         // on the next enumeration.
-        return OrmTypeInfoContainer.OrmTypeInfos.Where(typeInfo => selectedNames.Contains(typeInfo.Name));
+        return OrmTypeInfoContainer.OrmTypeInfos.Where(typeInfo => selectedNames.Contains(typeInfo.OrmTypeName));
       }
     }
 

@@ -37,5 +37,14 @@ namespace galvotor.Library.Orm.TypeInfo
         {
             get { return _NavigationProperty; }
         }
+
+        /// <summary>
+        /// The same as NavigationProperty, for use as a named argument.
+        /// </summary>
+        public string PropertyName
+        {
+            get { return _NavigationProperty; }
+            set { _NavigationProperty = value; }
+        }
     }
 }

@@ -55,7 +55,7 @@ namespace galvotor.Library.Orm.TypeInfo
             {
                 // A container that does not know the type returns null, and the search moves on to
                 // the next one; a later container is never consulted once an earlier one answers.
-                OrmTypeInfo info = container.GetOrmTypeInfo(type);
+                OrmTypeInfo info = container.TryGetAndRegisterOrmType(type);
                 if (info != null)
                 {
                     return info;

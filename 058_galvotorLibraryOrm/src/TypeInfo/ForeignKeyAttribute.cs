@@ -15,6 +15,11 @@ namespace galvotor.Library.Orm.TypeInfo {
 		/// Column order defaults to 0.
 		/// </summary>
 		public ForeignKeyAttribute(string navigationProperty) : this(navigationProperty, 0) { }
+		/// <summary>
+		/// For named arguments: TableName gives the navigation property, ForeignKeyNumber the
+		/// column order.
+		/// </summary>
+		public ForeignKeyAttribute() : this(null, 0) { }
 		public ForeignKeyAttribute(string navigationProperty, int columnOrder) {
 			this.navigationProperty = navigationProperty;
 			this.columnOrder = columnOrder;
@@ -38,6 +43,22 @@ namespace galvotor.Library.Orm.TypeInfo {
 		/// </summary>
 		public string ForeignColumn {
 			get { return foreignColumn; }
+		}
+
+		/// <summary>
+		/// The same as NavigationProperty, for use as a named argument.
+		/// </summary>
+		public string TableName {
+			get { return navigationProperty; }
+			set { navigationProperty = value; }
+		}
+
+		/// <summary>
+		/// The same as ColumnOrder, for use as a named argument.
+		/// </summary>
+		public int ForeignKeyNumber {
+			get { return columnOrder; }
+			set { columnOrder = value; }
 		}
 	}
 }

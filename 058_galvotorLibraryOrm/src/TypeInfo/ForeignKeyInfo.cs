@@ -76,5 +76,14 @@ namespace galvotor.Library.Orm.TypeInfo
             get { return _isCollection; }
             set { _isCollection = value; }
         }
+
+        /// <summary>
+        /// True for a key whose navigation member references a single instance, that is every key
+        /// that is not a collection.
+        /// </summary>
+        public bool IsReferenced
+        {
+            get { return !_isCollection; }
+        }
     }
 }

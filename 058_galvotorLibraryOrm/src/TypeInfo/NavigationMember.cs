@@ -53,6 +53,14 @@ namespace galvotor.Library.Orm.TypeInfo
         }
 
         /// <summary>
+        /// Sets a fixed, untranslated display name.
+        /// </summary>
+        internal void SetDisplayName(string value)
+        {
+            _displayName = new LocalizedString(value);
+        }
+
+        /// <summary>
         /// Property for defining / accessing the type of the navigation member
         /// </summary>
         public Type Type

@@ -89,5 +89,13 @@ namespace galvotor.Library.Orm.TypeInfo
             
             return _property;
         }
+
+        /// <summary>
+        /// The public instance property or field named FieldName on the actual type, or null.
+        /// </summary>
+        public MemberInfo ActualMember
+        {
+            get { return MemberHelper.GetMemberInfoByName(OrmTypeInfo.ActualType, this.FieldName); }
+        }
     }
 }

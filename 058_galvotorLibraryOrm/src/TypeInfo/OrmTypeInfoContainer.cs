@@ -1,10 +1,7 @@
 using galvotor.Library.Assemblies;
 using galvotor.Library.Orm.CustomFields.Objects.Config;
 using galvotor.Library.Orm.Interfaces;
-using galvotor.Library.Orm.Objects.Order;
-using galvotor.Library.Orm.Pocos;
 using galvotor.Library.Orm.TypeLoader;
-using galvotor.Library.StringHandling;
 using galvotor.Library.TypeHandling;
 using System;
 using System.Collections.Generic;
@@ -394,7 +391,7 @@ namespace galvotor.Library.Orm.TypeInfo
         internal void FillOrmFields(OrmTypeInfo oti)
         {
             var TEMP_allFillingStatusesForThisType = tsore_fillingStatus
-                       .Where(t => t.OrmTypeInfo == oti)
+                       .Where(t => t.OrmTypeInfo == oti && t.Status == OrmTypeInfoFillingEnum.Fields)
                        .ToList();
             var fillingStatus = new OrmTypeInfoFillingStatus();
             if (TEMP_allFillingStatusesForThisType.Count == 0)  //type not registered...
@@ -659,6 +656,15 @@ namespace galvotor.Library.Orm.TypeInfo
                     ormTypeInfo.ExtendedFromTypePropertyName = extensionProperty.Name;
                 }
             }
+        }
+
+        /// <summary>
+        /// The property of an extension type that holds the type it extends; the generator marks it
+        /// with OrmTypeIsExtendedFromPropertyAttribute.
+        /// </summary>
+        private static bool IsExtensionProperty(PropertyInfo propertyInfo)
+        {
+            return propertyInfo.GetCustomAttributes(typeof(OrmTypeIsExtendedFromPropertyAttribute), true).Length > 0;
         }
 
         /// <summary>

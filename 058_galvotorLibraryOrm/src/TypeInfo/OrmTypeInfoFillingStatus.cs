@@ -23,5 +23,9 @@ namespace galvotor.Library.Orm.TypeInfo
         public bool Completed { get => _Completed; set => _Completed = value; }
         public OrmTypeInfo OrmTypeInfo { get => _OrmTypeInfo; set => _OrmTypeInfo = value; }
         public System.Threading.Thread FillingThread { get => _FillingThread; set => _FillingThread = value; }
+        /// <summary>
+        /// The original ORM type of the info being filled, or null while no info is attached.
+        /// </summary>
+        public Type OriginalOrmType { get => _OrmTypeInfo?.OriginalType; }
     }
 }

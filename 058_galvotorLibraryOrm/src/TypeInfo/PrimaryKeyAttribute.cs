@@ -9,6 +9,11 @@ namespace galvotor.Library.Orm.TypeInfo
     {
         int _ColumnOrder;
 
+        /// <summary>
+        /// A single-column key, column order 0.
+        /// </summary>
+        public PrimaryKeyAttribute() : this(0) { }
+
         public PrimaryKeyAttribute(int columnOrder)
         {
             _ColumnOrder = columnOrder;

@@ -66,7 +66,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                                 // Looking up the declaring type also registers it in the ORM
                                 // container, so later lookups by type name can find it.
                                 List<OrmField> ormFieldsFromPropInfo =
-                                    OrmTypeInfoContainer.TryGetAndRegisterOrmType(propInfo.ReflectedType).OrmFields.Where(x => x.PropertyInfo == propInfo).ToList();
+                                    OrmTypeInfoContainer.TryGetAndRegisterOrmType(propInfo.ReflectedType).OrmFields.Where(x => x.GetProperty() == propInfo).ToList();
                                 foreach (var ormField in ormFieldsFromPropInfo)
                                 {
                                     // Every add in this method goes through a Contains check, so
@@ -115,7 +115,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                                     // Fields are taken from the destination ORM type, not from the
                                     // type registered just above. Properties declared on another
                                     // type therefore match nothing here.
-                                    var tmpOrmType = ormType.OrmFields.Where(x => x.PropertyInfo == propInfo).ToList();
+                                    var tmpOrmType = ormType.OrmFields.Where(x => x.GetProperty() == propInfo).ToList();
                                     foreach (var ormField in tmpOrmType)
                                     {
                                         if (ormField != null && !result.Contains(ormField))
@@ -165,7 +165,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                     {
                         // Only a string property with that name qualifies. A differently typed
                         // property with the same name is ignored.
-                        var field = ormType.OrmFields.Where(x => x.PropertyInfo.PropertyType == typeof(string) && x.PropertyInfo.Name == propertyName).FirstOrDefault();
+                        var field = ormType.OrmFields.Where(x => x.GetProperty().PropertyType == typeof(string) && x.GetProperty().Name == propertyName).FirstOrDefault();
                         if (field != null && !result.Contains(field))
                         {
                             result.Add(field);
@@ -176,7 +176,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                     // type is present, even if no mapping refers to them.
                     foreach (var prop in ormType.ActualType.GetProperties().Where(p => typeof(List<OrmField>).IsAssignableFrom(p.PropertyType)))
                     {
-                        foreach (var ormField in ormType.OrmFields.Where(f => f.PropertyInfo == prop))
+                        foreach (var ormField in ormType.OrmFields.Where(f => f.GetProperty() == prop))
                         {
                             if (ormField != null && !result.Contains(ormField))
                             {
@@ -202,7 +202,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                 // test keeps the result free of duplicates.
                 if (ormType != null && typeof(IContainsCreatedByContextId).IsAssignableFrom(ormType.ActualType))
                 {
-                    var field = ormType.OrmFields.Where(o => o.PropertyInfo.PropertyType == typeof(string) && o.PropertyInfo.Name == nameof(IContainsCreatedByContextId.CreatedByContextId)).FirstOrDefault();
+                    var field = ormType.OrmFields.Where(o => o.GetProperty().PropertyType == typeof(string) && o.GetProperty().Name == nameof(IContainsCreatedByContextId.CreatedByContextId)).FirstOrDefault();
                     if (field != null && !result.Contains(field))
                     {
                         result.Add(field);
@@ -261,7 +261,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                                 var ormType = ormTypeInfoContainer.TryGetAndRegisterOrmType(mapping.Destination.MappingObject.ObjectType.TypeHolder);
                                 if (ormType != null)
                                 {
-                                    var field = ormType.OrmFields.Where(x => x.PropertyInfo.PropertyType == typeof(string) && x.PropertyInfo.Name == propertyName).FirstOrDefault();
+                                    var field = ormType.OrmFields.Where(x => x.GetProperty().PropertyType == typeof(string) && x.GetProperty().Name == propertyName).FirstOrDefault();
                                     if (field != null && !result.Contains(field))
                                     {
                                         result.Add(field);

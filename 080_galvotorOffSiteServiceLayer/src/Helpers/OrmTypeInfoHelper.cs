@@ -22,7 +22,7 @@ namespace galvotor.OffSite.ServiceLayer.Helpers
         /// Uses the database type when the ORM type has one, otherwise the actual type, as the
         /// generic argument of the registered method.
         /// </summary>
-        public static IQueryable GetIQueryableDataSourceFromOrmTypeInfo(OrmTypeInfo ormTypeInfo,
+        public static IQueryable GetIQueryableDataSourceFromOrmTypeInfo(this OrmTypeInfo ormTypeInfo,
             IStorage storage, string filter = null)
         {
             MethodInfo methodInfo = null;

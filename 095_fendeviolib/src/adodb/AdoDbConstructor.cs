@@ -25,7 +25,7 @@ namespace fendevio.lib.adodb
         {
             if (AdoDbConnection == null)
             {
-                throw_sys_error.argument_is_null(com_err_src_id.adodb__AdoDbConstructor, "attach_adodb_cn_to_oledb_session", "AdoDbConnection");
+                com.throw_sys_error.argument_is_null(com_err_src_id.adodb__AdoDbConstructor, "attach_adodb_cn_to_oledb_session", "AdoDbConnection");
             }
 
             using (t_com_call_ctx_std call_ctx = new t_com_call_ctx_std(NativeComApiProvider.Instance))
@@ -67,7 +67,7 @@ namespace fendevio.lib.adodb
             t_com_error_record err_rec = new t_com_error_record(HResultCode.E_INVALIDARG, com_err_src_id.adodb__AdoDbConstructor, com_err_msg_id.adodb__arg_err__incorrect_adodb_cn_obj_1);
             err_rec.push("AdoDbConnection");
 
-            throw_sys_error.invalid_arg(err_rec, "AdoDbConnection");
+            com.throw_sys_error.invalid_arg(err_rec, "AdoDbConnection");
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace fendevio.lib.adodb
         {
             if (AdoDbConnection == null)
             {
-                throw_sys_error.argument_is_null(com_err_src_id.adodb__AdoDbConstructor, "get_oledb_session_from_adodb_cn", "AdoDbConnection");
+                com.throw_sys_error.argument_is_null(com_err_src_id.adodb__AdoDbConstructor, "get_oledb_session_from_adodb_cn", "AdoDbConnection");
             }
 
             using (t_com_call_ctx_std call_ctx = new t_com_call_ctx_std(NativeComApiProvider.Instance))
@@ -123,7 +123,7 @@ namespace fendevio.lib.adodb
             t_com_error_record err_rec = new t_com_error_record(HResultCode.E_INVALIDARG, com_err_src_id.adodb__AdoDbConstructor, com_err_msg_id.adodb__arg_err__incorrect_adodb_cn_obj_1);
             err_rec.push("AdoDbConnection");
 
-            throw_sys_error.invalid_arg(err_rec, "AdoDbConnection");
+            com.throw_sys_error.invalid_arg(err_rec, "AdoDbConnection");
             return null;
         }
 

@@ -8,6 +8,7 @@ namespace fendevio.lib.com
     /// <summary>
     /// Code to be run in the same process of the client application as a DLL.
     /// </summary>
-    CLSCTX_INPROC_SERVER  = 0x0001
+    CLSCTX_INPROC_SERVER  = 0x0001,
+    INPROC_SERVER = CLSCTX_INPROC_SERVER, InprocServer = CLSCTX_INPROC_SERVER, ClsCtxCode_INPROC_SERVER = CLSCTX_INPROC_SERVER
   } ;
 }

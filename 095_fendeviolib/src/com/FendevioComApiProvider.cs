@@ -306,7 +306,7 @@ namespace fendevio.lib.com {
 
 			public tagDLL(string dllPath) {
 				// no need to call SetLastError
-				m_hDLL = NativeFunctions.LoadLibraryEx(dllPath, /*hFile*/IntPtr.Zero, (uint)LoadFlags.LOAD_WITH_ALTERED_SEARCH_PATH);
+				m_hDLL = win32.NativeFunctions.LoadLibraryEx(dllPath, /*hFile*/IntPtr.Zero, (uint)LoadFlags.LOAD_WITH_ALTERED_SEARCH_PATH);
 				if (m_hDLL == IntPtr.Zero) {
 					// The Win32 code is read right after the failed call, before any other interop
 					// can overwrite it. It is reported both as an HRESULT and as a raw argument.
@@ -323,7 +323,7 @@ namespace fendevio.lib.com {
 
 			public void FreeLibrary() {
 				// no need to call SetLastError
-				if (NativeFunctions.FreeLibrary(m_hDLL)) { //Возвращаемое значение: если функция завершается успешно, возвращается ненулевое значение.Если функция терпит неудачу, возвращаемое значение равно нулю.Чтобы получить дополнительную информацию об ошибке, вызовите функцию GetLastError.
+				if (win32.NativeFunctions.FreeLibrary(m_hDLL)) { //Возвращаемое значение: если функция завершается успешно, возвращается ненулевое значение.Если функция терпит неудачу, возвращаемое значение равно нулю.Чтобы получить дополнительную информацию об ошибке, вызовите функцию GetLastError.
 					m_hDLL = IntPtr.Zero;
 					m_DllPath = null;
 				}
@@ -333,7 +333,7 @@ namespace fendevio.lib.com {
 				// GetProcAddress takes the export name as an ANSI string. A zero result means the
 				// wrapper build lacks that entry point, and loading stops with an error naming
 				// both the DLL and the function.
-				IntPtr procPtr = NativeFunctions.GetProcAddress(m_hDLL, funcName);
+				IntPtr procPtr = win32.NativeFunctions.GetProcAddress(m_hDLL, funcName);
 				if (procPtr == IntPtr.Zero) {
 					Helper__ThrowErr__FunctionIsNotFound(m_DllPath, funcName, Marshal.GetLastWin32Error());
 				}

@@ -32,6 +32,7 @@ namespace fendevio.lib.com
 
         PRIORITY = 0x00040000,
 
-        DELETEONRELEASE = 0x04000000
+        DELETEONRELEASE = 0x04000000,
+        Read = READ
     }
 }

@@ -210,13 +210,13 @@ namespace fendevio.lib.com
     // -- -------------------------------------------------------------------- --
     public string GetSource( object culture_id)
     {
-      return Internal_ErrResourceUtils.GetSourceName( ErrorUtils.GetCultureInfoFromID( culture_id), m_src_id) ;
+      return Internal_ErrResourceUtils.GetSourceName( fendevio.lib.structure.ErrorUtils.GetCultureInfoFromID( culture_id), m_src_id) ;
     }
 
     // -- -------------------------------------------------------------------- --
     public string GetDescription( object culture_id)
     {
-      return Internal_ErrResourceUtils.BuildMessage( ErrorUtils.GetCultureInfoFromID( culture_id), m_msg_id, m_args) ;
+      return Internal_ErrResourceUtils.BuildMessage( fendevio.lib.structure.ErrorUtils.GetCultureInfoFromID( culture_id), m_msg_id, m_args) ;
     }
 
     // -- -------------------------------------------------------------------- --
@@ -224,7 +224,7 @@ namespace fendevio.lib.com
     {
       // The culture is resolved once. GetDescription gets the CultureInfo rather than the raw id,
       // so GetCultureInfoFromID must also accept a CultureInfo.
-      CultureInfo ci           = ErrorUtils.GetCultureInfoFromID( culture_id) ;
+      CultureInfo ci           = fendevio.lib.structure.ErrorUtils.GetCultureInfoFromID( culture_id) ;
       StringBuilder the_result = new StringBuilder( GetDescription( ci)) ;
 
       StringUtils.TotalTrimr( the_result) ;

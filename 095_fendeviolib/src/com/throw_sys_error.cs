@@ -54,7 +54,7 @@ internal static class throw_sys_error
 	{
 		t_com_error_record err_rec = new t_com_error_record(HResultCode.E_FAIL, src_id, com_err_msg_id.common_err__object_was_disposed__1);
 		err_rec.push(src_id);
-		string src = err_rec.GetSource();
+		string src = err_rec.GetSource(null);
 		fendevio.lib.structure.exceptions.throw_error.object_disposed(err_rec, src);
 	}
 	public static void object_was_disposed__cant_exec_method(com_err_src_id src_id, string method_name)
@@ -67,7 +67,7 @@ internal static class throw_sys_error
 		}
 		t_com_error_record err_rec = new t_com_error_record(HResultCode.E_FAIL, src_id, com_err_msg_id.common_err__object_was_disposed__cant_exec_method__2);
 		err_rec.push(src_id).push(method_name);
-		string src = err_rec.GetSource();
+		string src = err_rec.GetSource(null);
 		fendevio.lib.structure.exceptions.throw_error.object_disposed(err_rec, src);
 	}
 }

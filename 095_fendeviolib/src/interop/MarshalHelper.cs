@@ -374,22 +374,22 @@ namespace fendevio.lib.interop
             }
         }
 
-        static public void WriteUInt32(IntPtr ptr, UInt16 offset, UInt32 value)
+        static public void WriteUInt32(this IntPtr ptr, UInt16 offset, UInt32 value)
         {
             DirectWriteUInt32(MakePtr(ptr, offset), value);
         }
 
-        static public void WriteUInt32(IntPtr ptr, UInt32 offset, UInt32 value)
+        static public void WriteUInt32(this IntPtr ptr, UInt32 offset, UInt32 value)
         {
             DirectWriteUInt32(MakePtr(ptr, offset), value);
         }
 
-        static public void WriteUInt32(IntPtr ptr, UIntPtr offset, UInt32 value)
+        static public void WriteUInt32(this IntPtr ptr, UIntPtr offset, UInt32 value)
         {
             DirectWriteUInt32(MakePtr(ptr, offset), value);
         }
 
-        static public void WriteUInt32(IntPtr ptr, Int32 offset, UInt32 value)
+        static public void WriteUInt32(this IntPtr ptr, Int32 offset, UInt32 value)
         {
             DirectWriteUInt32(MakePtr(ptr, offset), value);
         }
@@ -463,7 +463,7 @@ namespace fendevio.lib.interop
         /// Pointer-sized, so it takes the same alignment path as DirectWritePtr: 8 bytes in a
         /// 64-bit process, 4 in a 32-bit one.
         /// </summary>
-        static unsafe public void DirectWriteIntPtr(IntPtr ptr, IntPtr value)
+        static unsafe public void DirectWriteIntPtr(this IntPtr ptr, IntPtr value)
         {
             DirectWritePtr(ptr, value.ToPointer());
         }
@@ -488,27 +488,27 @@ namespace fendevio.lib.interop
             DirectWriteIntPtr(MakePtr(ptr, offset), value);
         }
 
-        static unsafe public void DirectWriteUIntPtr(IntPtr ptr, UIntPtr value)
+        static unsafe public void DirectWriteUIntPtr(this IntPtr ptr, UIntPtr value)
         {
             DirectWritePtr(ptr, value.ToPointer());
         }
 
-        static public void WriteUIntPtr(IntPtr ptr, UInt16 offset, UIntPtr value)
+        static public void WriteUIntPtr(this IntPtr ptr, UInt16 offset, UIntPtr value)
         {
             DirectWriteUIntPtr(MakePtr(ptr, offset), value);
         }
 
-        static public void WriteUIntPtr(IntPtr ptr, UInt32 offset, UIntPtr value)
+        static public void WriteUIntPtr(this IntPtr ptr, UInt32 offset, UIntPtr value)
         {
             DirectWriteUIntPtr(MakePtr(ptr, offset), value);
         }
 
-        static public void WriteUIntPtr(IntPtr ptr, UIntPtr offset, UIntPtr value)
+        static public void WriteUIntPtr(this IntPtr ptr, UIntPtr offset, UIntPtr value)
         {
             DirectWriteUIntPtr(MakePtr(ptr, offset), value);
         }
 
-        static public void WriteUIntPtr(IntPtr ptr, Int32 offset, UIntPtr value)
+        static public void WriteUIntPtr(this IntPtr ptr, Int32 offset, UIntPtr value)
         {
             DirectWriteUIntPtr(MakePtr(ptr, offset), value);
         }
@@ -854,27 +854,27 @@ namespace fendevio.lib.interop
             return ret;
         }
 
-        public static Int16 ReadInt16(IntPtr ptr, UInt16 offset)
+        public static Int16 ReadInt16(this IntPtr ptr, UInt16 offset)
         {
             return DirectReadInt16(MakePtr(ptr, offset));
         }
 
-        public static Int16 ReadInt16(IntPtr ptr, UInt32 offset)
+        public static Int16 ReadInt16(this IntPtr ptr, UInt32 offset)
         {
             return DirectReadInt16(MakePtr(ptr, offset));
         }
 
-        public static Int16 ReadInt16(IntPtr ptr, UIntPtr offset)
+        public static Int16 ReadInt16(this IntPtr ptr, UIntPtr offset)
         {
             return DirectReadInt16(MakePtr(ptr, offset));
         }
 
-        public static Int16 ReadInt16(IntPtr ptr, int offset)
+        public static Int16 ReadInt16(this IntPtr ptr, int offset)
         {
             return DirectReadInt16(MakePtr(ptr, offset));
         }
 
-        unsafe static public Int32 DirectReadInt32(IntPtr ptr)
+        unsafe static public Int32 DirectReadInt32(this IntPtr ptr)
         {
             Int32 ret = 0;
             try
@@ -1006,22 +1006,22 @@ namespace fendevio.lib.interop
             return ret;
         }
 
-        public static Byte ReadUInt8(IntPtr ptr, UInt16 offset)
+        public static Byte ReadUInt8(this IntPtr ptr, UInt16 offset)
         {
             return DirectReadUInt8(MakePtr(ptr, offset));
         }
 
-        public static Byte ReadUInt8(IntPtr ptr, UInt32 offset)
+        public static Byte ReadUInt8(this IntPtr ptr, UInt32 offset)
         {
             return DirectReadUInt8(MakePtr(ptr, offset));
         }
 
-        public static Byte ReadUInt8(IntPtr ptr, UIntPtr offset)
+        public static Byte ReadUInt8(this IntPtr ptr, UIntPtr offset)
         {
             return DirectReadUInt8(MakePtr(ptr, offset));
         }
 
-        public static Byte ReadUInt8(IntPtr ptr, int offset)
+        public static Byte ReadUInt8(this IntPtr ptr, int offset)
         {
             return DirectReadUInt8(MakePtr(ptr, offset));
         }
@@ -1053,27 +1053,27 @@ namespace fendevio.lib.interop
             return ret;
         }
 
-        public static UInt16 ReadUInt16(IntPtr ptr, UInt16 offset)
+        public static UInt16 ReadUInt16(this IntPtr ptr, UInt16 offset)
         {
             return DirectReadUInt16(MakePtr(ptr, offset));
         }
 
-        public static UInt16 ReadUInt16(IntPtr ptr, UInt32 offset)
+        public static UInt16 ReadUInt16(this IntPtr ptr, UInt32 offset)
         {
             return DirectReadUInt16(MakePtr(ptr, offset));
         }
 
-        public static UInt16 ReadUInt16(IntPtr ptr, UIntPtr offset)
+        public static UInt16 ReadUInt16(this IntPtr ptr, UIntPtr offset)
         {
             return DirectReadUInt16(MakePtr(ptr, offset));
         }
 
-        public static UInt16 ReadUInt16(IntPtr ptr, int offset)
+        public static UInt16 ReadUInt16(this IntPtr ptr, int offset)
         {
             return DirectReadUInt16(MakePtr(ptr, offset));
         }
 
-        unsafe static public UInt32 DirectReadUInt32(IntPtr ptr)
+        unsafe static public UInt32 DirectReadUInt32(this IntPtr ptr)
         {
             UInt32 ret = 0;
             try
@@ -1107,22 +1107,22 @@ namespace fendevio.lib.interop
             return ret;
         }
 
-        public static UInt32 ReadUInt32(IntPtr ptr, UInt16 offset)
+        public static UInt32 ReadUInt32(this IntPtr ptr, UInt16 offset)
         {
             return DirectReadUInt32(MakePtr(ptr, offset));
         }
 
-        public static UInt32 ReadUInt32(IntPtr ptr, UInt32 offset)
+        public static UInt32 ReadUInt32(this IntPtr ptr, UInt32 offset)
         {
             return DirectReadUInt32(MakePtr(ptr, offset));
         }
 
-        public static UInt32 ReadUInt32(IntPtr ptr, UIntPtr offset)
+        public static UInt32 ReadUInt32(this IntPtr ptr, UIntPtr offset)
         {
             return DirectReadUInt32(MakePtr(ptr, offset));
         }
 
-        public static UInt32 ReadUInt32(IntPtr ptr, int offset)
+        public static UInt32 ReadUInt32(this IntPtr ptr, int offset)
         {
             return DirectReadUInt32(MakePtr(ptr, offset));
         }
@@ -1139,7 +1139,7 @@ namespace fendevio.lib.interop
                 // when alignment is 8, we can use multi-byte instruction
                 if ((PtrToTestNum(p) & 7) == 0)
                 {
-                    ret = (UInt64)*((Int64*)p);
+                    ret = (UInt64)(*((Int64*)p));
                 }
                 // when alignment is 4, we can use multi-byte instruction
                 else if ((PtrToTestNum(p) & 3) == 0)
@@ -1170,22 +1170,22 @@ namespace fendevio.lib.interop
             return ret;
         }
 
-        public static UInt64 ReadUInt64(IntPtr ptr, UInt16 offset)
+        public static UInt64 ReadUInt64(this IntPtr ptr, UInt16 offset)
         {
             return DirectReadUInt64(MakePtr(ptr, offset));
         }
 
-        public static UInt64 ReadUInt64(IntPtr ptr, UInt32 offset)
+        public static UInt64 ReadUInt64(this IntPtr ptr, UInt32 offset)
         {
             return DirectReadUInt64(MakePtr(ptr, offset));
         }
 
-        public static UInt64 ReadUInt64(IntPtr ptr, UIntPtr offset)
+        public static UInt64 ReadUInt64(this IntPtr ptr, UIntPtr offset)
         {
             return DirectReadUInt64(MakePtr(ptr, offset));
         }
 
-        public static UInt64 ReadUInt64(IntPtr ptr, int offset)
+        public static UInt64 ReadUInt64(this IntPtr ptr, int offset)
         {
             return DirectReadUInt64(MakePtr(ptr, offset));
         }
@@ -1193,52 +1193,52 @@ namespace fendevio.lib.interop
         /// <summary>
         /// Pointer-sized read through DirectReadPtr, with the same alignment rules.
         /// </summary>
-        unsafe public static IntPtr DirectReadIntPtr(IntPtr ptr)
+        unsafe public static IntPtr DirectReadIntPtr(this IntPtr ptr)
         {
             return (IntPtr)DirectReadPtr(ptr.ToPointer());
         }
 
-        public static IntPtr ReadIntPtr(IntPtr ptr, UInt16 offset)
+        public static IntPtr ReadIntPtr(this IntPtr ptr, UInt16 offset)
         {
             return DirectReadIntPtr(MakePtr(ptr, offset));
         }
 
-        public static IntPtr ReadIntPtr(IntPtr ptr, UInt32 offset)
+        public static IntPtr ReadIntPtr(this IntPtr ptr, UInt32 offset)
         {
             return DirectReadIntPtr(MakePtr(ptr, offset));
         }
 
-        public static IntPtr ReadIntPtr(IntPtr ptr, UIntPtr offset)
+        public static IntPtr ReadIntPtr(this IntPtr ptr, UIntPtr offset)
         {
             return DirectReadIntPtr(MakePtr(ptr, offset));
         }
 
-        public static IntPtr ReadIntPtr(IntPtr ptr, Int32 offset)
+        public static IntPtr ReadIntPtr(this IntPtr ptr, Int32 offset)
         {
             return DirectReadIntPtr(MakePtr(ptr, offset));
         }
 
-        unsafe public static UIntPtr DirectReadUIntPtr(IntPtr ptr)
+        unsafe public static UIntPtr DirectReadUIntPtr(this IntPtr ptr)
         {
             return (UIntPtr)DirectReadPtr(ptr.ToPointer());
         }
 
-        public static UIntPtr ReadUIntPtr(IntPtr ptr, UInt16 offset)
+        public static UIntPtr ReadUIntPtr(this IntPtr ptr, UInt16 offset)
         {
             return DirectReadUIntPtr(MakePtr(ptr, offset));
         }
 
-        public static UIntPtr ReadUIntPtr(IntPtr ptr, UInt32 offset)
+        public static UIntPtr ReadUIntPtr(this IntPtr ptr, UInt32 offset)
         {
             return DirectReadUIntPtr(MakePtr(ptr, offset));
         }
 
-        public static UIntPtr ReadUIntPtr(IntPtr ptr, UIntPtr offset)
+        public static UIntPtr ReadUIntPtr(this IntPtr ptr, UIntPtr offset)
         {
             return DirectReadUIntPtr(MakePtr(ptr, offset));
         }
 
-        public static UIntPtr ReadUIntPtr(IntPtr ptr, Int32 offset)
+        public static UIntPtr ReadUIntPtr(this IntPtr ptr, Int32 offset)
         {
             return DirectReadUIntPtr(MakePtr(ptr, offset));
         }
@@ -1277,22 +1277,22 @@ namespace fendevio.lib.interop
             return ret;
         }
 
-        public static Single ReadSingle(IntPtr ptr, UInt16 offset)
+        public static Single ReadSingle(this IntPtr ptr, UInt16 offset)
         {
             return DirectReadSingle(MakePtr(ptr, offset));
         }
 
-        public static Single ReadSingle(IntPtr ptr, UInt32 offset)
+        public static Single ReadSingle(this IntPtr ptr, UInt32 offset)
         {
             return DirectReadSingle(MakePtr(ptr, offset));
         }
 
-        public static Single ReadSingle(IntPtr ptr, UIntPtr offset)
+        public static Single ReadSingle(this IntPtr ptr, UIntPtr offset)
         {
             return DirectReadSingle(MakePtr(ptr, offset));
         }
 
-        public static Single ReadSingle(IntPtr ptr, Int32 offset)
+        public static Single ReadSingle(this IntPtr ptr, Int32 offset)
         {
             return DirectReadSingle(MakePtr(ptr, offset));
         }
@@ -1340,22 +1340,22 @@ namespace fendevio.lib.interop
             return ret;
         }
 
-        public static Double ReadDouble(IntPtr ptr, UInt16 offset)
+        public static Double ReadDouble(this IntPtr ptr, UInt16 offset)
         {
             return DirectReadDouble(MakePtr(ptr, offset));
         }
 
-        public static Double ReadDouble(IntPtr ptr, UInt32 offset)
+        public static Double ReadDouble(this IntPtr ptr, UInt32 offset)
         {
             return DirectReadDouble(MakePtr(ptr, offset));
         }
 
-        public static Double ReadDouble(IntPtr ptr, UIntPtr offset)
+        public static Double ReadDouble(this IntPtr ptr, UIntPtr offset)
         {
             return DirectReadDouble(MakePtr(ptr, offset));
         }
 
-        public static Double ReadDouble(IntPtr ptr, Int32 offset)
+        public static Double ReadDouble(this IntPtr ptr, Int32 offset)
         {
             return DirectReadDouble(MakePtr(ptr, offset));
         }
@@ -1393,7 +1393,7 @@ namespace fendevio.lib.interop
         /// A zero pointer gives null instead of an exception. Otherwise the read stops at the first
         /// null UTF-16 character.
         /// </summary>
-        static public string DirectReadStringUnicode(IntPtr ptr)
+        static public string DirectReadStringUnicode(this IntPtr ptr)
         {
             if (ptr == IntPtr.Zero)
                 return null;
@@ -1404,7 +1404,7 @@ namespace fendevio.lib.interop
         /// cch counts UTF-16 characters, not bytes. Embedded null characters are kept in the
         /// result.
         /// </summary>
-        static public string DirectReadStringUnicode(IntPtr ptr, int cch)
+        static public string DirectReadStringUnicode(this IntPtr ptr, int cch)
         {
             return Marshal.PtrToStringUni(ptr, cch);
         }
@@ -1478,22 +1478,22 @@ namespace fendevio.lib.interop
             return DirectReadStructure<tagVariant>(ptr).value;
         }
 
-        public static object ReadVariant(IntPtr ptr, UInt16 offset)
+        public static object ReadVariant(this IntPtr ptr, UInt16 offset)
         {
             return DirectReadVariant(MakePtr(ptr, offset));
         }
 
-        public static object ReadVariant(IntPtr ptr, UInt32 offset)
+        public static object ReadVariant(this IntPtr ptr, UInt32 offset)
         {
             return DirectReadVariant(MakePtr(ptr, offset));
         }
 
-        public static object ReadVariant(IntPtr ptr, UIntPtr offset)
+        public static object ReadVariant(this IntPtr ptr, UIntPtr offset)
         {
             return DirectReadVariant(MakePtr(ptr, offset));
         }
 
-        public static object ReadVariant(IntPtr ptr, Int32 offset)
+        public static object ReadVariant(this IntPtr ptr, Int32 offset)
         {
             return DirectReadVariant(MakePtr(ptr, offset));
         }
@@ -1525,31 +1525,31 @@ namespace fendevio.lib.interop
         /// corruption but allows failure. Int32 is the only signed offset type among the overloads.
         /// </summary>
         [ReliabilityContract(Consistency.WillNotCorruptState, Cer.MayFail)]
-        public static IntPtr MakePtr(IntPtr ptr, UInt16 offset)
+        public static IntPtr MakePtr(this IntPtr ptr, UInt16 offset)
         {
             return IntPtrUtils.Add(ptr, offset);
         }
 
         [ReliabilityContract(Consistency.WillNotCorruptState, Cer.MayFail)]
-        public static IntPtr MakePtr(IntPtr ptr, Int32 offset)
+        public static IntPtr MakePtr(this IntPtr ptr, Int32 offset)
         {
             return IntPtrUtils.Add(ptr, offset);
         }
 
         [ReliabilityContract(Consistency.WillNotCorruptState, Cer.MayFail)]
-        public static IntPtr MakePtr(IntPtr ptr, UInt32 offset)
+        public static IntPtr MakePtr(this IntPtr ptr, UInt32 offset)
         {
             return IntPtrUtils.Add(ptr, offset);
         }
 
         [ReliabilityContract(Consistency.WillNotCorruptState, Cer.MayFail)]
-        public static IntPtr MakePtr(IntPtr ptr, UInt64 offset)
+        public static IntPtr MakePtr(this IntPtr ptr, UInt64 offset)
         {
             return IntPtrUtils.Add(ptr, offset);
         }
 
         [ReliabilityContract(Consistency.WillNotCorruptState, Cer.MayFail)]
-        public static IntPtr MakePtr(IntPtr ptr, UIntPtr offset)
+        public static IntPtr MakePtr(this IntPtr ptr, UIntPtr offset)
         {
             return IntPtrUtils.Add(ptr, offset);
         }

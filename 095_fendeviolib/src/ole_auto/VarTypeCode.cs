@@ -237,6 +237,11 @@ namespace fendevio.lib.ole_auto
         BYREF_ARRAY_CLSID = ( BYREF | ARRAY_CLSID ),
         BYREF_ARRAY_VERSIONED_STREAM = ( BYREF | ARRAY_VERSIONED_STREAM ),
 
-        BYREF_ARRAY_BSTR_BLOB = ( BYREF | ARRAY_BSTR_BLOB )
+        BYREF_ARRAY_BSTR_BLOB = ( BYREF | ARRAY_BSTR_BLOB ),
+        /// <summary>
+        /// The same codes under their VARENUM names (VT_*) and the DBTYPE-style interface names.
+        /// </summary>
+        VT_I1 = I1, VT_I2 = I2, VT_I4 = I4, VT_I8 = I8, VT_UI1 = UI1, VT_UI2 = UI2, VT_R4 = R4, VT_R8 = R8, VT_BOOL = BOOL, VT_BSTR = BSTR,
+        VT_DECIMAL = DECIMAL, VT_VARIANT = VARIANT, VT_DISPATCH = DISPATCH, VT_UNKNOWN = UNKNOWN, IDISPATCH = DISPATCH, IUNKNOWN = UNKNOWN
     }
 }

@@ -23,6 +23,7 @@ namespace fendevio.lib.oledb
         OPTIMIZED = 0x8,
         // oledb.h^DBACCESSOR 
         // DBACCESSOR_INHERITED 
-        INHERITED = 0x10
+        INHERITED = 0x10,
+        DBACCESSOR_ROWDATA = ROWDATA, DBACCESSOR_PARAMETERDATA = PARAMETERDATA
     }
 }

@@ -20,6 +20,7 @@ namespace fendevio.lib.oledb
 
         NOINTERFACE,
 
-        MULTIPLESTORAGE
+        MULTIPLESTORAGE,
+        DBBINDSTATUS_OK = OK
     }
 }

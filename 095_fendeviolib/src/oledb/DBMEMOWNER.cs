@@ -10,6 +10,7 @@ namespace fendevio.lib.oledb
         /// </summary>
         CLIENTOWNED,
 
-        PROVIDEROWNED
+        PROVIDEROWNED,
+        DBMEMOWNER_CLIENTOWNED = CLIENTOWNED
     }
 }

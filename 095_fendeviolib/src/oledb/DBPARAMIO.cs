@@ -14,6 +14,7 @@ namespace fendevio.lib.oledb
 
         INPUT = 0x00000001,
 
-        OUTPUT = 0x00000002
+        OUTPUT = 0x00000002,
+        DBPARAMIO_INPUT = INPUT, DBPARAMIO_OUTPUT = OUTPUT
     }
 }

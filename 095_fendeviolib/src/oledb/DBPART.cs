@@ -13,6 +13,7 @@ namespace fendevio.lib.oledb
         INVALID = 0x0,
         VALUE = 0x1,
         LENGTH = 0x2,
-        STATUS = 0x4
+        STATUS = 0x4,
+        DBPART_VALUE = VALUE, DBPART_LENGTH = LENGTH, DBPART_STATUS = STATUS, Value_and_Length_and_Status = VALUE | LENGTH | STATUS
     }
 }

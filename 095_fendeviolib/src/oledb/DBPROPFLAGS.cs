@@ -53,7 +53,8 @@ namespace fendevio.lib.oledb
         REQUIRED = 0x00000800,
 
         //Properties for a session, returned from the OLE DB provider's IDBCreateSession::CreateSession, IDBCreateCommand::CreateCommand, or IMDDataset::CreateCommand CreateSession. 
-        SESSION = 0x00001000
+        SESSION = 0x00001000,
+        DBPROPFLAGS_NOTSUPPORTED = NOTSUPPORTED, DBPROPFLAGS_DBINIT = DBINIT, DBINITIALIZE = DBINIT
     }
 
 }

@@ -13,6 +13,7 @@ namespace fendevio.lib.oledb
         REQUIRED,
 
         //DBPROPOPTIONS_OPTIONAL 
-        OPTIONAL
+        OPTIONAL,
+        DBPROPOPTIONS_OPTIONAL = OPTIONAL, Optional = OPTIONAL, NONE = REQUIRED, None = REQUIRED
     }
 }

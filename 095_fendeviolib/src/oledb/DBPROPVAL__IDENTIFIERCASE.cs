@@ -14,6 +14,10 @@ namespace fendevio.lib.oledb
 
         SENSITIVE = 0x00000004,
 
-        MIXED = 0x00000008
+        MIXED = 0x00000008,
+        /// <summary>
+        /// MIXED: identifiers are case-insensitive and stored in mixed case.
+        /// </summary>
+        DBPROPVAL_IC_UPPER = UPPER, DBPROPVAL_IC_LOWER = LOWER, DBPROPVAL_IC_SENSITIVE = SENSITIVE, DBPROPVAL_IC_INSENSITIVE = MIXED
     }
 }

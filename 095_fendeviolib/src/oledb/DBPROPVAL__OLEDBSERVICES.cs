@@ -23,6 +23,10 @@ namespace fendevio.lib.oledb
         /// <summary>
         /// Requires the signed base type.
         /// </summary>
-        ENABLEALL = -1
+        ENABLEALL = -1,
+        /// <summary>
+        /// No services; the default of DBPROP_INIT_OLEDBSERVICES is all services.
+        /// </summary>
+        NONE = DISABLEALL, _DEFAULT = ENABLEALL
     }
 }

@@ -81,6 +81,11 @@ namespace fendevio.lib.oledb
 
         E_RESOURCEOUTOFSCOPE,
 
-        S_ALREADYEXISTS
+        S_ALREADYEXISTS,
+        /// <summary>
+        /// The same values under their oledb.h names and other spellings used by callers.
+        /// </summary>
+        DBSTATUS_S_OK = S_OK, DBSTATUS_S_ISNULL = S_ISNULL, DBSTATUS_S_DEFAULT = S_DEFAULT,
+        S__OK = S_OK, S__ISNULL = S_ISNULL, S__DEFAULT = S_DEFAULT, VALUE_IS_NULL = S_ISNULL
     }
 }

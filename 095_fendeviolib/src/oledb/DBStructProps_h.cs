@@ -14,7 +14,8 @@ public enum XACTTC : uint
     /// </summary>
     SYNC = SYNC_PHASETWO,
     ASYNC_PHASEONE = 4,
-    ASYNC = ASYNC_PHASEONE
+    ASYNC = ASYNC_PHASEONE,
+    XACTTC_SYNC = SYNC
 }
 ////////////////////////////////////////////////////////////////////////////////
 public static class IBP_PROPVAL__NAMED_PARAM_RULES

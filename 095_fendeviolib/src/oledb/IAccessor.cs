@@ -117,7 +117,7 @@ namespace fendevio.lib.oledb
                 }
 
                 // The order of this check matters: obj is examined only after a successful query.
-                if (!HResultCode_Extensions.HResultCode_Methods.failed ( outErrorCode )  &&  !obj.IsInvalid)
+                if (!fendevio.lib.com.HResultCode_Extensions.HResultCode_Methods.failed ( outErrorCode )  &&  !obj.IsInvalid)
                 {
                     t_com_vtbl_binder   vtbl_binder =
                                             new t_com_vtbl_binder ( obj ) ;

@@ -96,7 +96,7 @@ namespace fendevio.lib.oledb
                         Component.DangerousRelease ( ) ;
                 }
 
-                if (!HResultCode_Extensions.HResultCode_Methods.failed ( outErrorCode )  &&  !obj.IsInvalid)
+                if (!fendevio.lib.com.HResultCode_Extensions.HResultCode_Methods.failed ( outErrorCode )  &&  !obj.IsInvalid)
                 {
                     t_com_vtbl_binder   vtbl_binder =
                                             new t_com_vtbl_binder ( obj ) ;

@@ -6,6 +6,7 @@ namespace fendevio.lib.oledb
 	using System.Runtime.InteropServices;
 	using System.Security;
 	using com = fendevio.lib.com;
+	using fendevio.lib.com.HResultCode_Extensions;
 
 	/// <summary>
 	/// Wraps ICommandPrepare. Only Prepare is bound from the vtable.

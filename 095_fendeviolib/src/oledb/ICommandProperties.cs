@@ -6,6 +6,7 @@ namespace fendevio.lib.oledb
 	using System.Runtime.InteropServices;
 	using System.Security;
 	using com = fendevio.lib.com;
+	using fendevio.lib.com.HResultCode_Extensions;
 
 	/// <summary>
 	/// Wraps ICommandProperties. GetProperties and SetProperties are bound once in FromComponent.

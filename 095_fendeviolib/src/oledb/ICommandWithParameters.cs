@@ -7,6 +7,7 @@ namespace fendevio.lib.oledb
 	using System.Security;
 	using fendevio.lib.structure;
 	using com = fendevio.lib.com;
+	using fendevio.lib.com.HResultCode_Extensions;
 	using interop = fendevio.lib.interop;
 
 	/// <summary>

@@ -4,6 +4,7 @@ using System.Runtime.InteropServices;
 using System.Security;
 
 using fendevio.lib.com;
+using fendevio.lib.com.HResultCode_Extensions;
 using fendevio.lib.structure;
 
 namespace fendevio.lib.oledb{

@@ -1,4 +1,5 @@
 using fendevio.lib.com;
+using fendevio.lib.com.HResultCode_Extensions;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;

@@ -310,7 +310,7 @@ namespace fendevio.lib.oledb
         private static void    Helper__ThrowError__MemSizeOverflow()
         {
             // Each overflow check in the layout relies on this call not returning.
-            throw_sys_error.overflow_of_memory_size(c_src_id);
+            com.throw_sys_error.overflow_of_memory_size(c_src_id);
             //
             return;
         }

@@ -861,7 +861,7 @@ public class TDBPropIDSet_Buffer : TDBBuffer
 
   private static void  Helper__ThrowErr__MemorySizeOverflow ()
   {
-    throw_sys_error.overflow_of_memory_size(c_src_id) ;
+    com.throw_sys_error.overflow_of_memory_size(c_src_id) ;
 
   }//Helper__ThrowErr__MemorySizeOverflow
 

@@ -186,7 +186,7 @@ namespace fendevio.lib.oledb {
       MemoryMap.TotalMemSize= UIntPtrUtils.ToUIntPtr( Size );
     }
     private static void Helper__ThrowError_MemSizeOverflow() {
-      throw_sys_error.overflow_of_memory_size( com_err_src_id.oledb__TDBPropertySet_Buffer2 );
+      com.throw_sys_error.overflow_of_memory_size( com_err_src_id.oledb__TDBPropertySet_Buffer2 );
     }
 
     // *** private implementation ***

@@ -39,6 +39,8 @@ internal enum ste_err_msg_id
 
     , decimal_utils__failed_to_transform_mpnum10_to_decimal_0
     , mpnum10__exceed_limit_to_elements_0    
+
+    , common_err__code_1
 } // enumx ste_err_msg_id
 ////////////////////////////////////////////////////////////////////////////////////////
 internal enum ste_err_src_id

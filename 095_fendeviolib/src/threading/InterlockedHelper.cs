@@ -16,5 +16,24 @@ namespace fendevio.lib.threading
     {
       return System.Threading.Interlocked.Exchange(ref location, value);
     }
+
+    /// <summary>
+    /// The same exchange for the unsigned types, done on the signed value of the same width.
+    /// </summary>
+    public static unsafe System.UIntPtr Exchange(ref System.UIntPtr location, System.UIntPtr value)
+    {
+      fixed (System.UIntPtr* p = &location)
+      {
+        return (System.UIntPtr)(void*)System.Threading.Interlocked.Exchange(ref *(System.IntPtr*)p, (System.IntPtr)(void*)value);
+      }
+    }
+
+    public static unsafe uint Exchange(ref uint location, uint value)
+    {
+      fixed (uint* p = &location)
+      {
+        return unchecked((uint)System.Threading.Interlocked.Exchange(ref *(int*)p, (int)value));
+      }
+    }
 	}
 }

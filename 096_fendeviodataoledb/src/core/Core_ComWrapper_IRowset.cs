@@ -103,10 +103,10 @@ namespace fendevio.data.oledb.core
         // --- следующие поля IRowset::GetNextRows
 
         // сколько дескрипторов успели прочитать
-        private nuint m_cReadedHRows = nuint.Zero;
+        private nuint m_cReadedHRows = UIntPtr.Zero;
 
-        private nint m_pBuffer = nint.Zero;                     // буфер для прочитанных данных
-        private nuint m_Buffer_szHRows = nuint.Zero;            // сколько строк может прочитать GetNextRows за один вызов
+        private nint m_pBuffer = IntPtr.Zero;                     // буфер для прочитанных данных
+        private nuint m_Buffer_szHRows = UIntPtr.Zero;            // сколько строк может прочитать GetNextRows за один вызов
 
         // описание буферов, которые содержат прочитанные дескрипторы строк
         private tagHRowBuffer m_Buffer_HRows_0;
@@ -313,7 +313,7 @@ namespace fendevio.data.oledb.core
                 return true;
 
             // иначе считываем из буфера 1
-            if (m_Buffer_HRows_1.count != nuint.Zero)
+            if (m_Buffer_HRows_1.count != UIntPtr.Zero)
                 return true;
 
             // Both buffers are empty or exhausted here. Buffer 0 is filled if it is empty.
@@ -321,15 +321,15 @@ namespace fendevio.data.oledb.core
             // look-ahead goes into buffer 1.
             using var call_ctx = new t_com_call_ctx_std(m_ComApiProvider);
 
-            if (m_Buffer_HRows_0.count == nuint.Zero)
+            if (m_Buffer_HRows_0.count == UIntPtr.Zero)
             {
                 Helper__GetRows(call_ctx, Connection2, ref m_Buffer_HRows_0);
-                return m_Buffer_HRows_0.count != nuint.Zero;
+                return m_Buffer_HRows_0.count != UIntPtr.Zero;
             }
             else
             {
                 Helper__GetRows(call_ctx, Connection2, ref m_Buffer_HRows_1);
-                return m_Buffer_HRows_1.count != nuint.Zero;
+                return m_Buffer_HRows_1.count != UIntPtr.Zero;
             }
         }
 
@@ -364,7 +364,7 @@ namespace fendevio.data.oledb.core
             Helper__ReleaseRows(call_ctx, Connection2); // отвязка предыдущего буфера
 
             // если 1-ый буфер открыт, мы можем отдать вызывающей программе его содержимое
-            if (m_Buffer_HRows_1.count != nuint.Zero)
+            if (m_Buffer_HRows_1.count != UIntPtr.Zero)
             {
                 RuntimeHelpers.PrepareConstrainedRegions();
                 try
@@ -377,7 +377,7 @@ namespace fendevio.data.oledb.core
                     m_Buffer_HRows_0 = m_Buffer_HRows_1;
                     m_Buffer_HRows_1 = curr_buffer;
 
-                    m_hCurrentRow = m_Buffer_HRows_0[nuint.Zero];
+                    m_hCurrentRow = m_Buffer_HRows_0[UIntPtr.Zero];
                     m_cReadedHRows = (nuint)1;
 
                     ReadWasExecuted = true;
@@ -390,7 +390,7 @@ namespace fendevio.data.oledb.core
             Helper__GetRows(call_ctx, Connection2, ref m_Buffer_HRows_0);
 
             // не нашли больше
-            if (m_Buffer_HRows_0.count == nuint.Zero)
+            if (m_Buffer_HRows_0.count == UIntPtr.Zero)
             {
                 // Reaching the end still counts as an executed read. It is reported through the
                 // return value.
@@ -404,7 +404,7 @@ namespace fendevio.data.oledb.core
                 { /* no async exceptions here, please */ }
                 finally
                 {
-                    m_hCurrentRow = m_Buffer_HRows_0[nuint.Zero];
+                    m_hCurrentRow = m_Buffer_HRows_0[UIntPtr.Zero];
                     m_cReadedHRows = (nuint)1;
                     ReadWasExecuted = true;
                 }
@@ -468,7 +468,7 @@ namespace fendevio.data.oledb.core
         /// </summary>
         private void Helper__ReleaseRows(t_com_call_ctx_std call_ctx, OleDbConnection Connection2)
         {
-            if (m_Buffer_HRows_0.count == nuint.Zero)
+            if (m_Buffer_HRows_0.count == UIntPtr.Zero)
                 return;
 
             RuntimeHelpers.PrepareConstrainedRegions();
@@ -478,8 +478,8 @@ namespace fendevio.data.oledb.core
             {
                 nuint output_release_counter = m_Buffer_HRows_0.count;
 
-                m_cReadedHRows = nuint.Zero;
-                m_Buffer_HRows_0.count = nuint.Zero;
+                m_cReadedHRows = UIntPtr.Zero;
+                m_Buffer_HRows_0.count = UIntPtr.Zero;
 
                 var outputErrorCode = HResultCode.E_UNEXPECTED;
 
@@ -491,7 +491,7 @@ namespace fendevio.data.oledb.core
                         DangerousGetHandle(),
                         output_release_counter,
                         m_Buffer_HRows_0.ptr,
-                        nint.Zero,
+                        IntPtr.Zero,
                         m_Buffer_pRefCounts,
                         m_Buffer_pRowStatus
                     );
@@ -519,7 +519,7 @@ namespace fendevio.data.oledb.core
             // The block size is passed as the row count. The provider writes the handles into the
             // caller-supplied array at HRowBuffer.ptr.
             nuint pcRowsObtained_proposed = m_Buffer_szHRows;
-            nuint cRowsObtained_actual = nuint.Zero;
+            nuint cRowsObtained_actual = UIntPtr.Zero;
 
             bool pfn_was_changed = false;
             nint pfn = HRowBuffer.ptr;
@@ -537,9 +537,9 @@ namespace fendevio.data.oledb.core
                     hr = m_IRowset__GetNextRows.Invoke
                     (
                         DangerousGetHandle(),
-                        nuint.Zero,                    // (не используется).
+                        UIntPtr.Zero,                    // (не используется).
                         default,                       // чтение ведется с текущей строки
-                        IntPtrUtils.Add(nint.Zero, pcRowsObtained_proposed),
+                        IntPtrUtils.Add(IntPtr.Zero, pcRowsObtained_proposed),
                         out cRowsObtained_actual,
                         ref pfn
                     );
@@ -629,7 +629,7 @@ namespace fendevio.data.oledb.core
         {
             get
             {
-                if (m_pBuffer != nint.Zero)
+                if (m_pBuffer != IntPtr.Zero)
                     return false;
 
                 return base.IsInvalid;
@@ -644,39 +644,39 @@ namespace fendevio.data.oledb.core
         /// </summary>
         protected override bool ReleaseHandle()
         {
-            if (m_Buffer_HRows_0.count != nuint.Zero)
+            if (m_Buffer_HRows_0.count != UIntPtr.Zero)
             {
                 nuint cRows_0 = m_Buffer_HRows_0.count;
 
                 m_hCurrentRow = null;
-                m_cReadedHRows = nuint.Zero;
-                m_Buffer_HRows_0.count = nuint.Zero;
-                try { m_IRowset__ReleaseRows.Invoke(handle, cRows_0, m_Buffer_HRows_0.ptr, nint.Zero, m_Buffer_pRefCounts, m_Buffer_pRowStatus); }
+                m_cReadedHRows = UIntPtr.Zero;
+                m_Buffer_HRows_0.count = UIntPtr.Zero;
+                try { m_IRowset__ReleaseRows.Invoke(handle, cRows_0, m_Buffer_HRows_0.ptr, IntPtr.Zero, m_Buffer_pRefCounts, m_Buffer_pRowStatus); }
                 finally { ErrorInfoUtils.ClearErrorInfo(m_ComApiProvider); }
             }
 
-            if (m_Buffer_HRows_1.count != nuint.Zero)
+            if (m_Buffer_HRows_1.count != UIntPtr.Zero)
             {
                 nuint cRows_1 = m_Buffer_HRows_1.count;
-                m_Buffer_HRows_1.count = nuint.Zero;
-                try { m_IRowset__ReleaseRows.Invoke(handle, cRows_1, m_Buffer_HRows_1.ptr, nint.Zero, m_Buffer_pRefCounts, m_Buffer_pRowStatus); }
+                m_Buffer_HRows_1.count = UIntPtr.Zero;
+                try { m_IRowset__ReleaseRows.Invoke(handle, cRows_1, m_Buffer_HRows_1.ptr, IntPtr.Zero, m_Buffer_pRefCounts, m_Buffer_pRowStatus); }
                 finally { ErrorInfoUtils.ClearErrorInfo(m_ComApiProvider); }
             }
 
             // отключение или пересброс буферов
 
-            if (m_pBuffer != nint.Zero)
+            if (m_pBuffer != IntPtr.Zero)
             {
                 nint pMemBuffer = m_pBuffer;
 
-                m_pBuffer = nint.Zero;
-                m_Buffer_szHRows = nuint.Zero;
+                m_pBuffer = IntPtr.Zero;
+                m_Buffer_szHRows = UIntPtr.Zero;
 
-                m_Buffer_HRows_0.ptr = nint.Zero;
-                m_Buffer_HRows_1.ptr = nint.Zero;
+                m_Buffer_HRows_0.ptr = IntPtr.Zero;
+                m_Buffer_HRows_1.ptr = IntPtr.Zero;
 
-                m_Buffer_pRefCounts = nint.Zero;
-                m_Buffer_pRowStatus = nint.Zero;
+                m_Buffer_pRefCounts = IntPtr.Zero;
+                m_Buffer_pRowStatus = IntPtr.Zero;
 
                 // Fields are cleared before the free, so nothing keeps a pointer into the released
                 // memory.

@@ -2,7 +2,6 @@ using fendevio.data.oledb;
 using fendevio.data.oledb.core.bind_services;
 using fendevio.data.oledb.structure;
 using fendevio.lib.com;
-using fendevio.lib.diagnostics;
 using fendevio.lib.oledb;
 using fendevio.lib.structure;
 using System;

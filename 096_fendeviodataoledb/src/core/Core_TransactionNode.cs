@@ -1,5 +1,4 @@
 using fendevio.lib.com;
-using fendevio.lib.diagnostics;
 using fendevio.lib.oledb;
 using fendevio.lib.structure;
 using System;

@@ -1,6 +1,5 @@
 using System.Data;
 using bnd = fendevio.data.oledb.core.bind_services;
-using cvt = fendevio.data.oledb.core.converter_services;
 using tp = fendevio.data.oledb.core.type_services;
 using oleDB = System.Data.OleDb;
 using dbtx = fendevio.lib.oledb;

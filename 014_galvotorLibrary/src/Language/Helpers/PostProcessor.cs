@@ -101,5 +101,40 @@ namespace galvotor.Library.Language.Helpers
             if (DebugMode) { return TranslationCycle2(str, "unsafe"); }
             return str;
         }
+
+        /// <summary>Makes a display text from a type name without a translation: the generic arity ("`1") is dropped and the words are split, so "CustomerAddress`1" becomes "Customer Address".</summary>
+        /// <param name="className">The name of the type.</param>
+        internal static string ProcessNameForClass(string className)
+        {
+            int arity = className.IndexOf('`');
+            if (arity >= 0) { className = className.Substring(0, arity); }
+            return PostProcessUnsafe(SplitWords(className));
+        }
+
+        /// <summary>Makes a display text from a member name without a translation: leading underscores are dropped and the words are split, so "_firstName" becomes "First Name".</summary>
+        /// <param name="memberName">The name of the member.</param>
+        internal static string ProcessNameForMemberName(string memberName)
+        {
+            string name = memberName.TrimStart('_');
+            if (name.Length > 0) { name = char.ToUpperInvariant(name[0]) + name.Substring(1); }
+            return PostProcessUnsafe(SplitWords(name));
+        }
+
+        /// <summary>Puts a space before each capital that follows a lower-case letter or digit, and between words joined with '_'.</summary>
+        private static string SplitWords(string name)
+        {
+            var output = new System.Text.StringBuilder();
+            for (int i = 0; i < name.Length; i++)
+            {
+                char c = name[i];
+                if (c == '_') { if (output.Length > 0 && output[output.Length - 1] != ' ') { output.Append(' '); } continue; }
+                if (char.IsUpper(c) && i > 0 && char.IsLetterOrDigit(name[i - 1]) && !char.IsUpper(name[i - 1]) && output.Length > 0 && output[output.Length - 1] != ' ')
+                {
+                    output.Append(' ');
+                }
+                output.Append(c);
+            }
+            return output.ToString().Trim();
+        }
     }
 }

@@ -49,9 +49,10 @@ namespace galvotor.Library.Language.Objects
 		{
 			if (this.mFormatArgs != null)
 			{
-				// Copies the arguments so string.Format gets a separate array from the stored one.
+				// Copies the arguments so string.Format gets a separate array from the stored one;
+				// localized arguments are resolved in the same language.
 				object[] argValue = (from a in this.mFormatArgs
-									 select a).ToArray();
+									 select (a is ILocalizedString ? ((ILocalizedString)a).GetString(languageCode) : a)).ToArray();
 
 				// The format text is resolved for the language first and then filled. For example,
 				// "{0} of {1}" with 3 and 5 gives "3 of 5". An index beyond the argument count

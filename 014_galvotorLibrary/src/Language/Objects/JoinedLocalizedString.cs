@@ -47,8 +47,9 @@ namespace galvotor.Library.Language.Objects
         {
             if (this.mJoinArgs != null)
             {
+                // Localized arguments are resolved in the same language as the separator.
                 object[] argValue = (from a in this.mJoinArgs
-                                     select a).ToArray();
+                                     select (a is ILocalizedString ? ((ILocalizedString)a).GetString(languageCode) : a)).ToArray();
 
                 // The separator is resolved per language on each call. For example, ", " with "a",
                 // "b", "c" gives "a, b, c".

@@ -52,7 +52,7 @@ namespace galvotor.Library.Language.Objects
 
         public string GetKey()
         {
-            return LanguageManager.GetKey(this.pi, this.attribute);
+            return LanguageManager.GetPathForMember(this.pi, this.attribute);
         }
 
         #region ILocalizedString Members

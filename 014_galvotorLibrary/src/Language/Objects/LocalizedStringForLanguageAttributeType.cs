@@ -25,7 +25,7 @@ namespace galvotor.Library.Language.Objects
         {
             // The key depends only on the member and the attribute type, never on the default
             // text.
-            return LanguageManager.GetKey(this.mMemberInfo, this.mLanguageAttributeType);
+            return LanguageManager.GetPathForMember(this.mMemberInfo, this.mLanguageAttributeType);
         }
 
         public string GetString(string languageCode)
@@ -44,7 +44,7 @@ namespace galvotor.Library.Language.Objects
 
             // Otherwise LanguageManager resolves the text for the language, and the default text
             // is passed along.
-            return LanguageManager.Value(this.mMemberInfo, this.mLanguageAttributeType, languageCode, this.mDefaultText);
+            return LanguageManager.GetPathForMember(this.mMemberInfo, this.mLanguageAttributeType, languageCode, this.mDefaultText);
         }
     }
 }

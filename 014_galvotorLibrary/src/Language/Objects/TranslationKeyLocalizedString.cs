@@ -5,13 +5,21 @@ namespace galvotor.Library.Language.Objects
     /// <summary>
     /// ILocalizedString implementation using the new Key format.
     /// </summary>
-    public class TranslationKeyLocalizedString : ILocalizedString
+    public class TranslationKeyLocalizedString : ILocalizedStringWithKey
     {
         private string key;
 
         public TranslationKeyLocalizedString(string translationKey)
         {
             this.key = translationKey;
+        }
+
+        /// <summary>
+        /// The key as given, so a string read back by the serializer is written out again as the same key.
+        /// </summary>
+        public string GetKey()
+        {
+            return this.key;
         }
 
         /// <summary>
@@ -31,7 +39,7 @@ namespace galvotor.Library.Language.Objects
             var enType = (LanguageAttributeTypeEnum)int.Parse(splitKey[splitKey.Length - 1]);
 
             return
-                LanguageManager.Value(nameSpace, memberInfo, enType, languageCode);
+                LanguageManager.GetTranslatedItem(nameSpace, memberInfo, enType, languageCode);
         }
     }
 }

@@ -31,6 +31,7 @@ namespace galvotor.Library.Orm.CustomFields.CompileClasses
     private List<OrmTypeConstructorClass> _Constructors;
     private List<OrmCustomAttributeClass> _Attributes;
     private bool _DisableAutomaticCreationOfFields;
+    private CompileValueEnum _EnableCompile;
 
     public OrmTypeClass()
     {
@@ -215,6 +216,21 @@ namespace galvotor.Library.Orm.CustomFields.CompileClasses
       set
       {
         this._DisableAutomaticCreationOfFields = value;
+      }
+    }
+
+    /// <summary>
+    /// The generator pass this type is compiled in; None unless set.
+    /// </summary>
+    public CompileValueEnum EnableCompile
+    {
+      get
+      {
+        return this._EnableCompile;
+      }
+      set
+      {
+        this._EnableCompile = value;
       }
     }
   }

@@ -825,7 +825,7 @@ namespace galvotor.Library.Orm.CustomFields.TypeGenerator
             CodeTypeDeclaration targetCodeTypeDeclaration, OrmTypeInfoContainer ormTypeInfoContainer)
         {
             foreach (OrmRelationClass relation in listOfCompilationInstructions.OfType<OrmRelationClass>()
-                .Where(r => r.ParentOrmTypeDefinition == sourceOrmType.OrmTypeDefinition).ToList())
+                .Where(r => r.ChildOrmTypeDefinition == sourceOrmType.OrmTypeDefinition).ToList())
             {
                 // innerId is never incremented, so every foreign key attribute in this relation
                 // gets 0 as its second argument.
@@ -971,9 +971,10 @@ namespace galvotor.Library.Orm.CustomFields.TypeGenerator
                 }
             }
 
-            // Create target -> source relationship from previously created navigation property
+            // Create target -> source relationship from previously created navigation property,
+            // for the relations that name a collection property
             foreach (OrmRelationClass relation in listOfCompilationInstructions.OfType<OrmRelationClass>()
-                .Where(r => r.ChildOrmTypeDefinition == sourceOrmType.OrmTypeDefinition).ToList())
+                .Where(r => r.ParentOrmTypeDefinition == sourceOrmType.OrmTypeDefinition && !string.IsNullOrEmpty(r.CollectionProperty)).ToList())
             {
                 AddInverseNavigationProperty(targetCodeTypeDeclaration, relation);
             }
@@ -990,11 +991,11 @@ namespace galvotor.Library.Orm.CustomFields.TypeGenerator
         private static CodeTypeMember AddInverseNavigationProperty(CodeTypeDeclaration targetCodeTypeDeclaration,
                                                           OrmRelationClass ormRelationClass)
         {
-            // The "type" string is actually a constructor expression. AddProperty is given it as
-            // the type name, and its result is marked Public again afterwards.
-            string defaultConstructorTypeValue = "new System.Collections.Generic.List<"
+            // The property is a List of the child type, null until set. Its result is marked
+            // Public again afterwards.
+            string defaultConstructorTypeValue = "System.Collections.Generic.List<"
                                                  + AssemblyFunctions.GetFullTypeNameFromFullyQualifiedName(
-                                                     ormRelationClass.ChildOrmTypeDefinition) + ">()";
+                                                     ormRelationClass.ChildOrmTypeDefinition) + ">";
             CodeTypeMember newProperty = AddProperty(targetCodeTypeDeclaration,
                 ormRelationClass.CollectionProperty,
                 defaultConstructorTypeValue, false, false);

@@ -10,7 +10,7 @@ namespace galvotor.Library.Orm.DataQuery.Serialization
         /// <summary>
         /// One migrator instance is shared by all serialize and deserialize calls.
         /// </summary>
-        private static DbDataQueryMigrator _SERIALIZER_MIGRATOR = new DbDataQueryMigrator();
+        private static DataQuerySerializer _SERIALIZER_MIGRATOR = new DataQuerySerializer();
 
         /// <summary>
         /// Serializes a data query as json

@@ -62,11 +62,11 @@ namespace fendevio.lib.oledb.native_obj
         {
             if (comApiProvider == null)
             {
-                throw_sys_error.argument_is_null(com_err_src_id.oledb__nobj__IBP_TSequentialStream_WideChar_For_TextReader, "constructor", "comApiProvider");
+                com.throw_sys_error.argument_is_null(com_err_src_id.oledb__nobj__IBP_TSequentialStream_WideChar_For_TextReader, "constructor", "comApiProvider");
             }
             if (text_reader == null)
             {
-                throw_sys_error.argument_is_null(com_err_src_id.oledb__nobj__IBP_TSequentialStream_WideChar_For_TextReader, "constructor", "text_reader");
+                com.throw_sys_error.argument_is_null(com_err_src_id.oledb__nobj__IBP_TSequentialStream_WideChar_For_TextReader, "constructor", "text_reader");
             }
             // A capacity of 0 would make TextReader.Read return 0 at once, so the data would look
             // empty.
@@ -315,7 +315,7 @@ namespace fendevio.lib.oledb.native_obj
 
             err_rec.push_object(buffer_capacity);
 
-            throw_sys_error.argument_out_of_range(err_rec, "buffer_capacity", buffer_capacity);
+            com.throw_sys_error.argument_out_of_range(err_rec, "buffer_capacity", buffer_capacity);
         }
 
         private static void Helper__ThrowError__PreviousCallWasFinishedByError()

@@ -60,11 +60,11 @@ namespace fendevio.lib.oledb.native_obj
         {
             if (comApiProvider == null)
             {
-                throw_sys_error.argument_is_null(com_err_src_id.oledb__nobj__TSequentialStream_For_Stream, "constructor", "comApiProvider");
+                com.throw_sys_error.argument_is_null(com_err_src_id.oledb__nobj__TSequentialStream_For_Stream, "constructor", "comApiProvider");
             }
             if (stream == null)
             {
-                throw_sys_error.argument_is_null(com_err_src_id.oledb__nobj__TSequentialStream_For_Stream, "constructor", "stream");
+                com.throw_sys_error.argument_is_null(com_err_src_id.oledb__nobj__TSequentialStream_For_Stream, "constructor", "stream");
             }
             // With a capacity of 0, Stream.Read would return 0 at once and the stream would look
             // empty.
@@ -300,7 +300,7 @@ namespace fendevio.lib.oledb.native_obj
 
             err_rec.push_object(buffer_capacity);
 
-            throw_sys_error.argument_out_of_range(err_rec, "buffer_capacity", buffer_capacity);
+            com.throw_sys_error.argument_out_of_range(err_rec, "buffer_capacity", buffer_capacity);
         }
 
         private static void Helper__ThrowError__PreviousCallWasFinishedByError()

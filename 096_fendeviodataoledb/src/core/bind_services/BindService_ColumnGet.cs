@@ -3,11 +3,8 @@ using System;
 using fendevio.lib.oledb;
 
 using fendevio.data.oledb.core.dbvalues;
-using fendevio.lib.interop.windows_64;
 using DBSTATUS = fendevio.lib.oledb.DBSTATUS;
-using fendevio.data.oledb.localization;
 using fendevio.lib.interop;
-using fendevio.db.oledb;
 using fendevio.lib.com;
 
 namespace fendevio.data.oledb.core.bind_services

@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 
 using fendevio.lib.com;
 using fendevio.lib.com.HResultCode_Extensions;
-using fendevio.lib.interop.windows;
 using fendevio.lib.interop;
 using fendevio.lib.oledb;
 using fendevio.lib.ole_auto;

@@ -3,14 +3,12 @@ using System.Runtime.CompilerServices;
 
 using fendevio.lib.com;
 using fendevio.lib.com.HResultCode_Extensions;
-using fendevio.lib.interop.windows;
 using fendevio.lib.interop;
 using fendevio.lib.oledb;
 using fendevio.lib.ole_auto;
 using fendevio.lib.structure;
 using fendevio.data.oledb.core.dbvalues;
 using fendevio.data.oledb.structure;
-using fendevio.lib.system;
 
 using DB                        = fendevio.lib.oledb.DBMarshal;
 using ColumnPart                = fendevio.lib.oledb.DBPART;

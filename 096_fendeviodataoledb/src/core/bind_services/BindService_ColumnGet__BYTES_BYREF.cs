@@ -1,10 +1,8 @@
 namespace fendevio.data.oledb.core.bind_services
 {
   using fendevio.lib.com;
-  using fendevio.lib.com.interfaces;
   using fendevio.lib.structure;
   using fendevio.lib.interop;
-  using fendevio.lib.memory;
   using fendevio.lib.oledb;
   using fendevio.data.oledb.core.dbvalues;
   using System;

@@ -8,8 +8,6 @@ using fendevio.lib.oledb;
 using fendevio.lib.structure;
 using fendevio.lib.interop;
 using fendevio.data.oledb.core.dbvalues;
-using fendevio.data.oledb.localization;
-using fendevio.db.oledb;
 
 using DB = fendevio.lib.oledb.DBMarshal;
 
@@ -134,7 +132,7 @@ namespace fendevio.data.oledb.core.bind_services
             Type                    elementType,
             ref OleDbException      Errors)
         {
-            byte* pRaw = (byte*)pSafeArray.ToPointer();
+            byte* pRaw = (byte*)pSafeArray;
 
             // Gets and validates the dimension count.
             uint nDim = SafeArrayUtils.GetDim(pSafeArray);

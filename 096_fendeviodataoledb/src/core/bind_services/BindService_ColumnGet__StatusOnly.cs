@@ -3,9 +3,6 @@ using System;
 using fendevio.lib.oledb;
 
 using fendevio.data.oledb.core.dbvalues;
-using fendevio.db.oledb;
-using fendevio.lib.interop.windows_64;
-using fendevio.data.oledb.localization;
 using fendevio.lib.interop;
 using fendevio.lib.com;
 

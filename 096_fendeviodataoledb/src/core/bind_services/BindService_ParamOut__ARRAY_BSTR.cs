@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
 
-using fendevio.data.oledb.exceptions;
 using fendevio.data.oledb.structure;
 using fendevio.lib.com;
 using fendevio.lib.interop;

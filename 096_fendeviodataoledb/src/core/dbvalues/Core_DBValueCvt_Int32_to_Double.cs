@@ -1,6 +1,4 @@
-using System; using System.Collections.Generic; using fendevio.lib.com; using fendevio.lib.dependency.constraint;
-using fendevio.lib.diagnostics.assert;
-using fendevio.lib.io;
+using System; using System.Collections.Generic; using fendevio.lib.com;
 namespace fendevio.data.oledb.core.dbvalues {
 // <summary>
 // Core_DBValueCvt_Int32_to_Double

@@ -1,15 +1,10 @@
 namespace fendevio.data.oledb.core.dbvalues
 {
-    using fendevio.data.oledb.impl;
 
 
     using fendevio.lib.com;
-    using fendevio.lib.data.oledb;
-    using fendevio.lib.oledb.enumerators;
 
     using HResultCode = global::fendevio.lib.com.HResultCode;
-    using LogCode = global::fendevio.lib.data.oledb.LogCode;
-    using LogSeverity = global::fendevio.lib.data.oledb.LogSeverity;
     /**
      * OLE DB DataSource simple provider DBValue value converter from
      * \ref idl::dbtypes::DBTYPE_I1 to \ref idl::dbtypes::DBTYPE_I4.

@@ -3,12 +3,6 @@ using System;
 using fendevio.data.oledb.structure;
 using fendevio.lib.oledb;
 
-using dbtimestamp = fendevio.lib.oledb.DBStructProps.DBTIMESTAMP;
-using dbdate = fendevio.lib.oledb.DBStructProps.DBDATE;
-using dbtime = fendevio.lib.oledb.DBStructProps.DBTIME;
-using dberrorinfo = fendevio.lib.oledb.DBStructProps.DBERRORINFO;
-using dbnumeric = fendevio.lib.oledb.DBStructProps.DBNUMERIC;
-using variant = fendevio.lib.oledb.DBStructProps.PROPVARIANT;
 
 namespace fendevio.data.oledb.core.type_services
 {

@@ -1,7 +1,6 @@
 using System;
 using fendevio.data.oledb.core.value_services;
 
-using fendevio.lib.diagnostics;
 using fendevio.lib.oledb;
 using fendevio.data.oledb.structure;
 

@@ -1,9 +1,7 @@
 using System;
 using fendevio.data.oledb.core.value_services;
 
-using fendevio.lib.diagnostics;
 using fendevio.lib.oledb;
-using fendevio.lib.val;
 using fendevio.data.oledb.structure;
 
 namespace fendevio.data.oledb.core.type_services

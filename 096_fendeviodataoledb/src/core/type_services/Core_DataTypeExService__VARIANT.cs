@@ -5,7 +5,6 @@ namespace fendevio.data.oledb.core.type_services
     using fendevio.data.oledb.structure;
     using fendevio.lib.oledb;
     using fendevio.lib.structure;
-    using fendevio.lib.system.data.oledb;
 
     /// <summary>
     /// Type service for OleDbType.Variant. Values are exposed as System.Object, and every size is

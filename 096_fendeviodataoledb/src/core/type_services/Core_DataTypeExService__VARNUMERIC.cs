@@ -5,9 +5,7 @@ namespace fendevio.data.oledb.core.type_services
     using fendevio.data.oledb.core.value_services;
     using fendevio.data.oledb.structure;
     using fendevio.lib.oledb;
-    using fendevio.lib.oledb.com;
     using fendevio.lib.structure;
-    using fendevio.lib.system.data.oledb;
 
     /// <summary>
     /// Type service for OleDbType.VarNumeric. Values map to System.Decimal and every size is 0;

@@ -4,13 +4,7 @@ using System.Data.OleDb;
 using fendevio.lib.com;
 using fendevio.lib.structure;
 using fendevio.lib.oledb;
-using fendevio.lib.dataprovider;
-using fendevio.lib.sqldb.utils;
-using fendevio.lib.sqldb;
 using fendevio.data.oledb.structure;
-using fendevio.data.oledb.factory;
-using fendevio.data.oledb.localization;
-using fendevio.data.oledb.core.pooling;
 namespace fendevio.data.oledb.core.engines.dbms
 {
    internal

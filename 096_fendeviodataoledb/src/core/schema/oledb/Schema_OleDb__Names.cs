@@ -1,4 +1,3 @@
-using fendevio.lib.core;
 
 
 namespace fendevio.data.oledb.core.schema.oledb

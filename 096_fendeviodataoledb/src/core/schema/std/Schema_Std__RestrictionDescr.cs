@@ -2,7 +2,6 @@ namespace fendevio.data.oledb.core.schema.std
 {
     #region Вспомогательная структура Schema_Std__RestrictionDescr для описания ограничений (restriction) для МД-коллекции
     using fendevio.data.oledb.structure;
-    using fendevio.lib.framework;
     /// <summary>
     /// Name and optional default value of one restriction of a metadata collection. It is a struct,
     /// so copies are independent; default(Schema_Std__RestrictionDescr) has a null Name.

@@ -4,7 +4,6 @@ using System.Data.Common;
 using fendevio.lib.oledb;
 using fendevio.lib.structure;
 
-using fendevio.data.oledb.exceptions;
 using fendevio.data.oledb.structure;
 
 using Schema_Std__Names = fendevio.data.oledb.core.schema.std.Schema_Std__Names;

@@ -5,26 +5,15 @@ using System.Data.Common;
 using System.Runtime.ConstrainedExecution;
 using System.Runtime.Versioning;
 using fendevio.lib.structure;
-using fendevio.lib.sqldb;
-using fendevio.lib.sqldb.utils;
 using fendevio.lib.oledb;
-using fendevio.lib.dataprovider;
 using fendevio.data.oledb.structure;
-using fendevio.data.oledb.factory;
-using fendevio.data.oledb.localization;
 using System.Globalization;
 using System.Data.OleDb;
 using System.Data.Common;
 using fendevio.lib.com;
-using fendevio.lib.dataprovider;
 using fendevio.lib.oledb;
-using fendevio.lib.sqldb.utils;
-using fendevio.lib.sqldb;
 using fendevio.lib.structure;
 using fendevio.data.oledb.structure;
-using fendevio.data.oledb.factory;
-using fendevio.data.oledb.localization;
-using fendevio.data.oledb.core.pooling;
 namespace fendevio.data.oledb.core.engines.oledb.ibprovider
 {
    /// <summary>

@@ -4,14 +4,8 @@ using System.Data.Common;
 using System.Runtime.ConstrainedExecution;
 using System.Runtime.Versioning;
 using fendevio.lib.structure;
-using fendevio.lib.sqldb;
-using fendevio.lib.sqldb.utils;
 using fendevio.lib.oledb;
-using fendevio.lib.dataprovider;
 using fendevio.data.oledb.structure;
-using fendevio.data.oledb.factory;
-using fendevio.data.oledb.localization;
-using fendevio.data.oledb.core.pooling;
 using fendevio.lib.structure;
 namespace fendevio.data.oledb.core.engines.oledb.ibprovider
 {

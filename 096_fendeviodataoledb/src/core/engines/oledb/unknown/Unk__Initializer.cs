@@ -1,15 +1,9 @@
 using System.Data.OleDb;
 using System.Data.Common;
 using fendevio.lib.com;
-using fendevio.lib.dataprovider;
 using fendevio.lib.oledb;
-using fendevio.lib.sqldb.utils;
-using fendevio.lib.sqldb;
 using fendevio.lib.structure;
 using fendevio.data.oledb.structure;
-using fendevio.data.oledb.factory;
-using fendevio.data.oledb.localization;
-using fendevio.data.oledb.core.pooling;
 using fendevio.data.oledb.core.engines.std_impl;
 using fendevio.data.oledb.core.engines.dbms;
 namespace fendevio.data.oledb.core.engines.oledb.unknown

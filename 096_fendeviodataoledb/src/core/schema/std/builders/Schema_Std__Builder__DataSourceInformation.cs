@@ -7,8 +7,6 @@ namespace fendevio.data.oledb.core.schema.std.builders
     using fendevio.data.oledb.core;
     using fendevio.data.oledb.core.engines;
     using fendevio.data.oledb.structure;
-    using fendevio.lib.framework;
-    using fendevio.lib.oledb.com;
 
     internal static class Schema_Std__Builder__DataSourceInformation
     {

@@ -1,4 +1,3 @@
-using fendevio.data.oledb.core.exceptions;
 using fendevio.data.oledb.core.schema.oledb;
 using fendevio.data.oledb.core.schema.std;
 using fendevio.data.oledb.structure;

@@ -243,9 +243,9 @@ namespace galvotor.Library.Language.Serialization.Parser
     {
         public static LocalizedStringSymbol ParseLocalizedString(string s)
         {
-            // Every character becomes its own CharSymbol, so the parsers work character by
-            // character.
-            var x = LocalizedStringSymbol.Produce(s.Select(c => (Symbol)new CharSymbol(c)));
+            // Every character becomes its own CharSymbol, and the tokenizer turns those into the
+            // quote, bracket, separator, escape, space and literal symbols the parsers read.
+            var x = LocalizedStringSymbol.Produce(SymbolTokenizer.Tokenize(s.Select(c => (Symbol)new CharSymbol(c))).ToList());
             if (x == null) throw new ParserException("Parse failed");
             return x;
         }

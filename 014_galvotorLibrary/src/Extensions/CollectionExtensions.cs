@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+using System.Linq;
+
+// In the root namespace so that every part (galvotor.Library.*, galvotor.Common.*) sees these
+// without a using.
+namespace galvotor
+{
+    public static class CollectionExtensions
+    {
+        /// <summary>
+        /// True when the sequence is not null and holds at least one element.
+        /// </summary>
+        public static bool HasAny<T>(this IEnumerable<T> source)
+        {
+            return source != null && source.Any();
+        }
+
+        public static bool IsNotEmpty<T>(this IEnumerable<T> source)
+        {
+            return source.HasAny();
+        }
+
+        public static bool IsFilled<T>(this IEnumerable<T> source)
+        {
+            return source.HasAny();
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using galvotor.Library.TypeHandling;
+using galvotor.Library.TypeHandling.Classes;
+using Xunit;
+
+namespace galvotor.Tests.Compilation
+{
+    /// <summary>
+    /// 065: a type description and its data as JSON; the receiver compiles a matching type
+    /// (CodeDom) and reads the data into it.
+    /// </summary>
+    public class TypeHandlingTests
+    {
+        public class Order
+        {
+            public string Number { get; set; }
+            public int? Quantity { get; set; }
+            public Customer Customer { get; set; }
+            public List<Customer> Contacts { get; set; }
+        }
+
+        public class Customer
+        {
+            public string Name { get; set; }
+        }
+
+        [Fact]
+        public void DataTravelsWithItsTypeAndIsReadIntoACompiledType()
+        {
+            var orders = new List<Order>
+            {
+                new Order { Number = "A1", Quantity = 3, Customer = new Customer { Name = "Smith" }, Contacts = new List<Customer> { new Customer { Name = "Jones" } } }
+            };
+
+            SerializationContainer sent = SerializationHandler.Serialize(typeof(Order), orders);
+            DeSerializationContainer received = SerializationHandler.DeSerialize(sent);
+
+            Assert.Equal("Order", received.Type.Name);
+            Assert.NotEqual(typeof(Order), received.Type);
+            Assert.Equal(typeof(int?), received.Type.GetProperty("Quantity").PropertyType);
+            object order = received.Data.Cast<object>().Single();
+            Assert.Equal("A1", received.Type.GetProperty("Number").GetValue(order));
+            object customer = received.Type.GetProperty("Customer").GetValue(order);
+            Assert.Equal("Smith", customer.GetType().GetProperty("Name").GetValue(customer));
+            var contacts = (IList)received.Type.GetProperty("Contacts").GetValue(order);
+            Assert.Equal(1, contacts.Count);
+        }
+    }
+}
