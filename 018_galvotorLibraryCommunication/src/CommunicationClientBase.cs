@@ -199,7 +199,7 @@ namespace galvotor.Library.Communication
                 {
                     IResultMessageWrapperBase copyOfMessage = message;
                     message = (IResultMessageWrapperBase)Activator.CreateInstance(semaphoreObject.Type);
-                    CopyFunctions.FlatObjectCopy(message, copyOfMessage, CopyFunctions.ListCopyMethod.ListValueReferenceCopy);
+                    CopyFunctions.FlatObjectCopy(message, copyOfMessage, CopyFunctions.ListCopyMethod.copyListRef);
                 }
 
                 semaphoreObject.Response = message;
@@ -628,7 +628,7 @@ namespace galvotor.Library.Communication
             {
                 await InternalGetResultMessageWrapperAsync<T>(messageBase, doNotRelay);
 
-                if (messageBase.CommunicationStreamHolders != null && messageBase.CommunicationStreamHolders.AnyWithNull())
+                if (messageBase.CommunicationStreamHolders != null && messageBase.CommunicationStreamHolders.HasAny())
                 {
                     foreach (CommunicationStreamHolder csh in messageBase.CommunicationStreamHolders)
                     {
@@ -673,7 +673,7 @@ namespace galvotor.Library.Communication
             {
                 if (toReturn.IsSuccessful)
                 {
-                    if (toReturn.CommunicationStreamHolders != null && toReturn.CommunicationStreamHolders.AnyWithNull())
+                    if (toReturn.CommunicationStreamHolders != null && toReturn.CommunicationStreamHolders.HasAny())
                     {
                         List<CommunicationStreamHolder> csHolders = new List<CommunicationStreamHolder>();
                         csHolders.AddRange(toReturn.CommunicationStreamHolders);
@@ -703,7 +703,7 @@ namespace galvotor.Library.Communication
                 {
                     IResultMessageWrapperBase copyOfMessage = toReturn;
                     toReturn = (IResultMessageWrapperBase)Activator.CreateInstance(semaphoreObject.Type);
-                    CopyFunctions.FlatObjectCopy(toReturn, copyOfMessage, CopyFunctions.ListCopyMethod.ListValueReferenceCopy);
+                    CopyFunctions.FlatObjectCopy(toReturn, copyOfMessage, CopyFunctions.ListCopyMethod.copyListRef);
                 }
 
                 semaphoreObject.Response = toReturn;

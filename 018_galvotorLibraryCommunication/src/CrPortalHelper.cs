@@ -42,7 +42,7 @@ namespace galvotor.Library.Communication
             },
             new ConfigHolder
             {
-                id = EnvironmentEnum.Unknown,
+                id = EnvironmentEnum.Unkown,
                 protocol=Consts.https,
                 address=Consts.PortalThirdParty,
                 port=Consts.PortalThirdPartyPort

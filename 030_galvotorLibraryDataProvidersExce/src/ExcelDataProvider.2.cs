@@ -1,4 +1,3 @@
-using galvotor.Library.Connectivity;
 using galvotor.Library.DataProviders.Base;
 using galvotor.Library.Filesystem;
 using ExcelDataReader;
@@ -9,14 +8,14 @@ using System.Text;
 
 namespace galvotor.Library.DataProviders.Excel
 {
-    public class ExcelDataProvider : TabularDataProviderBase, IConnectionStringBuilderProvider
+    public partial class ExcelDataProvider : TabularDataProviderBase, IConnectionStringBuilderProvider
     {
         // https://stackoverflow.com/questions/34734245/reading-an-excel-file-with-netcoreapp1-0
-        public override System.Collections.Generic.IEnumerable<IDataProviderSchema> EnumerateSchemas(IDataProviderDatabase database)
+        public System.Collections.Generic.IEnumerable<IDataProviderSchema> EnumerateSchemas(IDataProviderDatabase database)
         {
-            // The database's technical name is used as the folder path, and every file found there
-            // becomes one schema.
-            var files = DirectoryHelper.EnumerateFiles((database as IDataProviderObject).TechnicalName);
+            // The database's technical name is used as a file path or pattern, and every file
+            // matching it becomes one schema.
+            var files = DirectoryHelper.FindFilesMultiProcess((database as IDataProviderObject).TechnicalName);
             foreach (var file in files)
             {
                 var schema = new DataProviderSchema();

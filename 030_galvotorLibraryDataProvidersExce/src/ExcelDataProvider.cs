@@ -11,7 +11,7 @@ namespace galvotor.Library.DataProviders.Excel
     /// <summary>
     ///     A data provider allowing loading data from xlsx files.
     /// </summary>
-    public class ExcelDataProvider : galvotor.Library.DataProviders.Base.TabularDataProviderBase, IConnectionStringBuilderProvider
+    public partial class ExcelDataProvider : galvotor.Library.DataProviders.Base.TabularDataProviderBase, IConnectionStringBuilderProvider
     {
         ExcelConnectionObject connectionObject = new ExcelConnectionObject();
 
@@ -60,8 +60,9 @@ namespace galvotor.Library.DataProviders.Excel
         /// </summary>
         protected override IEnumerable<IDataProviderSchema> GetSchemas(IDataProviderDatabase database)
         {
-            foreach (var schema in database.Schemas)
-                yield return new Base.DataProviderSchema(schema, CreateTables(schema));
+            // One schema per workbook found at the database's location, its sheets as tables.
+            foreach (var schema in EnumerateSchemas(database))
+                yield return schema;
         }
         IEnumerable<IDataProviderTable> CreateTables(IDataProviderSchema schema)
         {

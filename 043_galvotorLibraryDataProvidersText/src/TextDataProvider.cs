@@ -14,8 +14,9 @@ using LumenWorks.Framework.IO.Csv;
 namespace galvotor.Library.DataProviders.Text
 {
     /// <summary>
-    /// Exposes each configured folder as a database holding one schema, "(arbitrary)", whose tables
-    /// are the files in that folder; views are always empty.
+    /// Exposes each configured location (a file or a pattern such as folder/*.csv) as a database
+    /// holding one schema, "(arbitrary)", whose tables are the files matching it; views are always
+    /// empty.
     /// </summary>
     public class TextDataProvider : TabularDataProviderBase, IConnectionStringBuilderProvider
     {
@@ -72,7 +73,7 @@ namespace galvotor.Library.DataProviders.Text
         IEnumerable<IDataProviderTable> GetTables(IDataProviderSchema dps)
         {
             /* Get the files (these are the tables of TextDataProvider) */
-            foreach (FileInfo fi in DirectoryHelper.EnumerateFiles(dps.Database.TechnicalName))
+            foreach (FileInfo fi in DirectoryHelper.FindFilesMultiProcess(dps.Database.TechnicalName))
             {
                 /* Prepare a DataProviderTable object */
                 DataProviderTable dbt = new DataProviderTable();

@@ -65,15 +65,15 @@ namespace galvotor.Library.DataProviders.TextFixedLength
         }
 
         /// <summary>
-        /// Each file found under the database's location becomes one table, keyed by its full path.
+        /// Each file matching the database's location becomes one table, keyed by its full path.
         /// Columns stay empty here, so GetReader relies on the columns carried by the table it is
         /// handed.
         /// </summary>
         private IEnumerable<IDataProviderTable> GetTables(IDataProviderSchema schema)
         {
-            // This is lazy: the directory is listed when Tables is enumerated, not when the schema
+            // This is lazy: the files are looked up when Tables is enumerated, not when the schema
             // is built.
-            foreach (System.IO.FileInfo file in DirectoryHelper.EnumerateFiles(schema.Database.TechnicalName))
+            foreach (System.IO.FileInfo file in DirectoryHelper.FindFilesMultiProcess(schema.Database.TechnicalName))
             {
                 DataProviderTable data = new DataProviderTable();
                 data.ParentSchema = schema;
@@ -88,11 +88,11 @@ namespace galvotor.Library.DataProviders.TextFixedLength
         public override IDataReader GetReader(IDataProviderTableOrView tableOrView)
         {
             string rowFilter = null;
-            // The row filter comes from the "spc_rowFilter" extended property. A missing or null
-            // entry means every record is read.
-            if (this.ExtendedProperties.ContainsKey("spc_rowFilter") && this.ExtendedProperties["spc_rowFilter"] != null)
+            // The row filter comes from the "TabularData_RowFilter" extended property (set by the
+            // tabular converter). A missing or null entry means every record is read.
+            if (this.ExtendedProperties.ContainsKey("TabularData_RowFilter") && this.ExtendedProperties["TabularData_RowFilter"] != null)
             {
-                rowFilter = this.ExtendedProperties["spc_rowFilter"].ToString();
+                rowFilter = this.ExtendedProperties["TabularData_RowFilter"].ToString();
             }
 
             return new TextFixedLengthDataReader(tableOrView, this.connectionObject, rowFilter);

@@ -45,13 +45,13 @@ namespace galvotor.Library.DataProviders.TextFixedLength
             dataTable.Columns.Add("AllowDBNull", typeof(bool));
 
             DataRow row;
-            // One schema row is made for every ordinal from 0 to the highest column Index. Gaps
+            // One schema row is made for every ordinal from 0 to the highest column Ordinal. Gaps
             // get an unnamed, read-only placeholder of size 0 and type string. For example,
             // indexes 0 and 2 give three rows, and FieldCount is 3. An empty Columns list makes
             // Max throw.
-            for (int i = 0; i <= tableOrView.Columns.Select(x => x.Index).Max(); i++)
+            for (int i = 0; i <= tableOrView.Columns.Select(x => x.Ordinal).Max(); i++)
             {
-                IDataProviderColumn col = tableOrView.Columns.Where(x => x.Index == i).FirstOrDefault();
+                IDataProviderColumn col = tableOrView.Columns.Where(x => x.Ordinal == i).FirstOrDefault();
                 row = dataTable.NewRow();
                 row["ColumnOrdinal"] = i;
                 row["AllowDBNull"] = true;

@@ -1,6 +1,8 @@
 using System;
 using galvotor.Library.DataProviders;
 
+namespace galvotor.Library.DataProviders.Xml.AfasProfit
+{
 /// <summary>
 /// Column of a ProfitTable; TechnicalName is always the same as Name.
 /// </summary>
@@ -21,4 +23,5 @@ class DataProviderColumn : IDataProviderColumn
     }
 
     #endregion
+}
 }

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using galvotor.Library.DataProviders;
 
+namespace galvotor.Library.DataProviders.Xml.AfasProfit
+{
 class DataProviderDatabase : IDataProviderDatabase
 {
     #region IDataProviderDatabase Members
@@ -46,4 +48,5 @@ class DataProviderDatabase : IDataProviderDatabase
     public string Name { get; set; }
 
     #endregion
+}
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Xml;
 using galvotor.Library.DataProviders;
+using galvotor.Library.DataProviders.Xml.AfasProfit;
 
 internal sealed partial class ProfitTable : IDataProviderTable, IDataProviderTableOrView, IDataProviderObject
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using galvotor.Library.DataProviders;
+using galvotor.Library.DataProviders.Xml.AfasProfit;
 using System.Xml;
 
 class ProfitTable : IDataProviderTable

@@ -1,6 +1,8 @@
 using System;
 using galvotor.Library.DataProviders;
 
+namespace galvotor.Library.DataProviders.Xml.Generic
+{
 /// <summary>
 /// Describes one column of a provider table or view. The technical name always equals the display
 /// name.
@@ -16,4 +18,5 @@ internal sealed class DataProviderColumn : IDataProviderColumn, IDataProviderObj
     public IDataProviderTableOrView ParentColumnHolder { get; set; }
 
     public string TechnicalName => Name;
+}
 }

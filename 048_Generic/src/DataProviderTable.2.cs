@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using galvotor.Library.DataProviders;
 using galvotor.Library.DataReaders.Xml.Generic;
 
+namespace galvotor.Library.DataProviders.Xml.Generic
+{
 internal sealed partial class DataProviderTable : IDataProviderTable, IDataProviderTableOrView, IDataProviderObject
 {
     /// <summary>
@@ -23,4 +25,5 @@ internal sealed partial class DataProviderTable : IDataProviderTable, IDataProvi
             yield return column;
         }
     }
+}
 }

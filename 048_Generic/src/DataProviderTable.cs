@@ -1,6 +1,8 @@
 using System;
 using galvotor.Library.DataProviders;
 
+namespace galvotor.Library.DataProviders.Xml.Generic
+{
 internal sealed partial class DataProviderTable : IDataProviderTable, IDataProviderTableOrView, IDataProviderObject
 {
     private string name;
@@ -60,4 +62,5 @@ internal sealed partial class DataProviderTable : IDataProviderTable, IDataProvi
             return Name;
         }
     }
+}
 }

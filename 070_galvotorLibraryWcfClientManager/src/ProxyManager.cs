@@ -106,8 +106,9 @@ namespace galvotor.Library.WcfClientManager
             // get the proxy based on the users caching preference
             ProxyBase<T> proxy = (useCachedProxy ? (ProxyBase<T>)ProxyCache[type] : GetProxyInternal<T>(portalApiLocation, portalApiPort, portalApiBinding, useCachedProxy, forLargeFiles));
 
-            // abort the proxies channel before returning
-            ((IClientChannel)proxy.InnerChannel).Abort();
+            // close the proxies channel before returning (only an opened one: on Mono, aborting a
+            // channel disposes the shared channel factory)
+            proxy.Close();
 
             // recreate the proxies channel
             proxy.SetChannel();

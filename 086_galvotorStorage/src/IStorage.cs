@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Linq.Expressions;
 
 namespace galvotor.Storage
 {
@@ -55,6 +56,17 @@ namespace galvotor.Storage
             QueryMapping mapping = null);
 
         IQueryable<T> GetIqueryableDataSourceFromIqueryableDataSource<T>(IQueryable<T> datasource, List<string> filters);
+
+        /// <summary>
+        /// A query over the table of T, to be extended with LINQ operators and run through
+        /// CreateQuery&lt;T&gt;(Expression).
+        /// </summary>
+        IQueryable<T> CreateQuery<T>();
+
+        /// <summary>
+        /// Runs an expression built on a query from CreateQuery&lt;T&gt;() as a query of T.
+        /// </summary>
+        IQueryable<T> CreateQuery<T>(Expression expression);
 
         /// <summary>
         /// When updateTableAddOnly is true the table is updated only by adding parts, never by

@@ -4,7 +4,7 @@ using galvotor.Library.Orm.TypeInfo;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Linq.Dynamic;
+using System.Linq.Dynamic.Core;
 using System.Linq.Expressions;
 using System.Reflection;
 
@@ -31,10 +31,10 @@ namespace galvotor.Storage
             {
                 if (dynamicQueryableWhere == null)
                 {
-                    // Selects DynamicQueryable.Where(IQueryable<T>, string, params object[]) so it
+                    // Selects DynamicQueryableExtensions.Where(IQueryable<T>, string, params object[]) so it
                     // can be closed over a type known only at run time. A null result is searched
                     // for again on the next read.
-                    dynamicQueryableWhere = typeof(System.Linq.Dynamic.DynamicQueryable).GetMethods(BindingFlags.Public | BindingFlags.Static)
+                    dynamicQueryableWhere = typeof(DynamicQueryableExtensions).GetMethods(BindingFlags.Public | BindingFlags.Static)
                         .Where(t => t.Name == "Where" && t.ReturnType.ContainsGenericParameters && 
                                     t.ReturnType.GetGenericTypeDefinition() == typeof(IQueryable<>) &&
                                     t.GetGenericArguments().Length == 1 && t.GetParameters().Length == 3 && t.GetParameters()[1].ParameterType == typeof(string)
@@ -69,10 +69,11 @@ namespace galvotor.Storage
             {
                 if (dynamicQueryableOrderBy == null)
                 {
-                    // DynamicQueryable.OrderBy(IQueryable<T>, string ordering, params object[]).
-                    dynamicQueryableOrderBy = typeof(System.Linq.Dynamic.DynamicQueryable).GetMethods(BindingFlags.Public | BindingFlags.Static)
+                    // DynamicQueryableExtensions.OrderBy(IQueryable<T>, string ordering, params object[]),
+                    // which returns an IOrderedQueryable<T>.
+                    dynamicQueryableOrderBy = typeof(DynamicQueryableExtensions).GetMethods(BindingFlags.Public | BindingFlags.Static)
                         .Where(t => t.Name == "OrderBy" && t.ReturnType.ContainsGenericParameters && 
-                                    t.ReturnType.GetGenericTypeDefinition() == typeof(IQueryable<>) &&
+                                    t.ReturnType.GetGenericTypeDefinition() == typeof(IOrderedQueryable<>) &&
                                     t.GetGenericArguments().Length == 1 && t.GetParameters().Length == 3 && t.GetParameters()[1].ParameterType == typeof(string)
                         )
                         .FirstOrDefault();
@@ -379,7 +380,7 @@ namespace galvotor.Storage
         {
             if (!string.IsNullOrEmpty(filter))
             {
-                return query.Where(filter);
+                return query.AsQueryable().Where(filter);
             }
             return query;
         }
@@ -396,7 +397,7 @@ namespace galvotor.Storage
                 }
                 if (tActual == null || tActual == t)
                 {
-                    q = query.Where(filter);
+                    q = query.AsQueryable().Where(filter);
                 }
                 else
                 {
@@ -426,7 +427,7 @@ namespace galvotor.Storage
                 {
                     if (!string.IsNullOrEmpty(filter))
                     {
-                        q = q.Where(filter);
+                        q = q.AsQueryable().Where(filter);
                     }
                 }
                 return q;
@@ -450,7 +451,7 @@ namespace galvotor.Storage
                     {
                         if (!string.IsNullOrEmpty(filt))
                         {
-                            q = q.Where(filt);
+                            q = q.AsQueryable().Where(filt);
                         }
                     }
                 }

@@ -8,6 +8,11 @@ namespace galvotor.Storage
 {
     public static class SchemaHelper
     {
+        /// <summary>
+        /// Prefix of named command parameters, e.g. @Name for the column Name.
+        /// </summary>
+        public const string ParameterPrefix = "@";
+
         #region Types
 
         private static Type boolType = typeof(bool);

@@ -11,6 +11,7 @@ using System.Security.Permissions;
 
 using fendevio.lib.structure;
 using fendevio.lib.com;
+using HResultCode_Extensions = fendevio.lib.com.HResultCode_Extensions;
 using fendevio.lib.oledb;
 
 using fendevio.data.oledb.core;
@@ -771,7 +772,7 @@ private object Helper__GetProviderProgID()
 
     using(t_com_call_ctx_std call_ctx = new t_com_call_ctx_std(m_ComApiProvider))
     {
-        if(HResultCode_Extensions.HResultCode_Methods.failed(ClsidUtils.FilenameToClsid(call_ctx, m_sys_prop__FileName.typed_value, ref clsid)))
+        if(HResultCode_Extensions.HResultCode_Methods.failed(ClsidUtils.FilenameToClsid(call_ctx, m_sys_prop__FileName.typed_value, out clsid)))
         {
             return null;
         }
@@ -786,7 +787,7 @@ private static t_com_ptr Helper__TryCreateProvider(t_com_call_ctx_std call_ctx, 
 
     // A successful HRESULT that still returns an invalid pointer is also treated as failure, and
     // the pointer is released.
-    if(HResultCode_Extensions.HResultCode_Methods.failed(ObjectUtils.CreateInstance(call_ctx, ProviderProgID, ClsCtxCode.INPROC_SERVER, ref spDataSource)) || spDataSource.IsInvalid)
+    if(HResultCode_Extensions.HResultCode_Methods.failed(ObjectUtils.CreateInstance(call_ctx, ProviderProgID, ClsCtxCode.INPROC_SERVER, out spDataSource)) || spDataSource.IsInvalid)
     {
         DisposeUtils.Exec(spDataSource);
         return null;

@@ -305,7 +305,7 @@ namespace fendevio.data.oledb
             using(var call_ctx=new t_com_call_ctx_std(m_ComApiProvider))
             {
                 // Resolves progID to a class ID; a failure is reported with the progID.
-                var hr = ClsidUtils.StringToClsid(call_ctx, progID, ref clidDataInitialize);
+                var hr = ClsidUtils.StringToClsid(call_ctx, progID, out clidDataInitialize);
                 
                 if (fendevio.lib.com.HResultCode_Extensions.HResultCode_Methods.failed(hr))
                 {
@@ -321,7 +321,7 @@ namespace fendevio.data.oledb
         void Helper__CreateDataInitializeObject(t_com_call_ctx_std call_ctx, Guid clsidDataInitialize)
         {
             t_com_ptr ptr = null;
-            var hr = ObjectUtils.CreateInstance(call_ctx, clsidDataInitialize, ClsCtxCode.ClsCtxCode_INPROC_SERVER, ref ptr);
+            var hr = ObjectUtils.CreateInstance(call_ctx, clsidDataInitialize, ClsCtxCode.ClsCtxCode_INPROC_SERVER, out ptr);
             if (fendevio.lib.com.HResultCode_Extensions.HResultCode_Methods.failed(hr))
             {
                 // Releases any pointer that a failed call may still have set.

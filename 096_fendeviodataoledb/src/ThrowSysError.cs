@@ -4,6 +4,7 @@ using fendevio.lib.com;
 using fendevio.lib.structure;
 using fendevio.lib.structure.exceptions;
 using System;
+using throw_error = fendevio.lib.structure.exceptions.throw_error;
 
 
 namespace fendevio.data.oledb

@@ -463,6 +463,7 @@ sealed class tag_sys_property__string : tag_sys_property
 /// </summary>
 sealed class tag_comparer_by_name : Core_PropertyComparer_ByName, 
     IComparer2<tag_sys_property, string>,
+    IComparer2<string, string>,
     IComparer<tag_sys_property>
 {
     public int Compare(tag_sys_property x1, tag_sys_property x2)

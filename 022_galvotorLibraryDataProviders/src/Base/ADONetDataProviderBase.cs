@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data;
 using System.Data.Common;
+using galvotor.Library.DataProviders.Extensions;
 
 namespace galvotor.Library.DataProviders.Base
 {

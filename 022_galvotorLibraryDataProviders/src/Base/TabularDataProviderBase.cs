@@ -10,7 +10,7 @@ namespace galvotor.Library.DataProviders.Base
     /// <summary>
     /// base for all the tabular data providers
     /// </summary>
-    public abstract class TabularDataProviderBase : BaseDataProvider, IDataProvider
+    public abstract partial class TabularDataProviderBase : BaseDataProvider, IDataProvider
     {
         /// <summary>
         /// Base for file-based tabular sources, which are resolved by name rather than by running
@@ -25,9 +25,10 @@ namespace galvotor.Library.DataProviders.Base
         public abstract IEnumerable<IDataProviderDatabase> GetDatabases();
 
         /// <summary>
-        /// returns the list of databases found in the given collection
+        /// returns the databases of this provider whose names match one of the given file patterns
+        /// (the databases for a list of names come from GetDatabases(IEnumerable&lt;string&gt;))
         /// </summary>
-        protected IEnumerable<IDataProviderDatabase> GetDatabases(IEnumerable<string> filePatterns)
+        protected IEnumerable<IDataProviderDatabase> GetDatabasesMatching(IEnumerable<string> filePatterns)
         {
             foreach (string f in filePatterns)
             {
@@ -178,9 +179,9 @@ namespace galvotor.Library.DataProviders.Base
             }
             else
             {
-                // This text is only matched by GetReader when maxItems is zero or less. With a
-                // limit, the SELECT * FROM pattern does not fit.
-                top = string.Format("TOP {0} *", maxItems);
+                // GetReader accepts only SELECT * FROM and its readers return the whole table, so
+                // a limit is not written.
+                top = "*";
             }
 
             string selectStatement = "SELECT " + top + " FROM ";

@@ -6,12 +6,14 @@ namespace galvotor.Library.UI.Style.ThemeableControls
     namespace Enum
     {
         /// <summary>
-        /// Int is value 0, so an unassigned field of this type reads as Int.
+        /// Integer is value 0, so an unassigned field of this type reads as Integer. General
+        /// accepts any text.
         /// </summary>
         public enum InputTypeEnum
         {
-            Int,
+            Integer,
             Decimal,
+            General,
         }
     }
 }

@@ -20,7 +20,7 @@ namespace galvotor.Library.UI.Style.ThemeableControls
 		{
 		public class Item
 			{
-			public Enum Value { get; set; }
+			public System.Enum Value { get; set; }
 			public String DisplayName { get; set; }
 			}
 
@@ -28,7 +28,7 @@ namespace galvotor.Library.UI.Style.ThemeableControls
 		public event EventHandler SelectedValueChanged;
 
 		private Type _enumType;
-		private Enum _selectedValue;
+		private System.Enum _selectedValue;
 		private System.ComponentModel.IContainer components = null;
 		private ThemeableComboBox themeableComboBox1;
 
@@ -94,7 +94,7 @@ namespace galvotor.Library.UI.Style.ThemeableControls
 				}
 			}
 
-		public Enum SelectedValue
+		public System.Enum SelectedValue
 			{
 			get
 				{
@@ -121,11 +121,11 @@ namespace galvotor.Library.UI.Style.ThemeableControls
 		/// </summary>
 		private void RefreshList()
 			{
-			this.themeableComboBox1.ValueMember = ReflectionHelper.PropertyNameFromLambdaExpr<Item, Enum>(x => x.Value);
+			this.themeableComboBox1.ValueMember = ReflectionHelper.PropertyNameFromLambdaExpr<Item, System.Enum>(x => x.Value);
 			this.themeableComboBox1.DisplayMember = ReflectionHelper.PropertyNameFromLambdaExpr<Item, String>(x => x.DisplayName);
 			this.themeableComboBox1.DataSource =
-				Enum.GetValues(this._enumType)
-				.OfType<Enum>()
+				System.Enum.GetValues(this._enumType)
+				.OfType<System.Enum>()
 				.Select(e => new Item() { Value = e, DisplayName = e.GetDisplayName().GetString(SelectedLanguage) })
 				.ToList();
 			}
@@ -136,7 +136,7 @@ namespace galvotor.Library.UI.Style.ThemeableControls
 		/// </summary>
 		private void thmeableComboBox_ValueChanged(object sender, EventArgs e)
 			{
-			this.SelectedValue = (Enum) this.themeableComboBox1.SelectedValue;
+			this.SelectedValue = (System.Enum) this.themeableComboBox1.SelectedValue;
 			}
 
 		protected override void Dispose(bool disposing)

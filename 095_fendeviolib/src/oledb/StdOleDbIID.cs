@@ -80,6 +80,12 @@ namespace fendevio.lib.oledb
         public static readonly Guid TRUSTEE = new Guid("c8b522ef-5cf3-11ce-ade5-00aa0044773d");
         public static readonly Guid TABLE_STATISTICS = new Guid("c8b522ff-5cf3-11ce-ade5-00aa0044773d");
         public static readonly Guid CHECK_CONSTRAINTS_BY_TABLE = new Guid("c8b52301-5cf3-11ce-ade5-00aa0044773d");
+        /// <summary>
+        /// The InterBase provider's own schema of array field dimensions. Its GUID is not in the
+        /// source; this one is a placeholder that matches no provider schema, so the provider
+        /// reports the schema as not supported.
+        /// </summary>
+        public static readonly Guid IBP_FIELD_DIMENSIONS = new Guid("56aec4a4-fa56-4bde-a2f9-a4318c27dc92");
     }
 
     /// <summary>

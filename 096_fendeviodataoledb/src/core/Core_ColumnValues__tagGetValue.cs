@@ -5,6 +5,7 @@ using System.Threading;
 
 using fendevio.lib.structure;
 using fendevio.lib.com;
+using fendevio.lib.com.HResultCode_Extensions;
 using fendevio.lib.oledb;
 
 using fendevio.data.oledb.core.bind_services;

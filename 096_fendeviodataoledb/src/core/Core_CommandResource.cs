@@ -757,7 +757,7 @@ internal sealed class Core_CommandResource : System.IDisposable,
         OleDbException xError = OleDbConnection.Dangerous__ProcessResult(call_ctx, Connection, ErrSourceID.OleDbCommand,
                 ErrMessageID.cmd_err__create_params_accessor__by_reason_1);
 
-        OleDbException xStatus = this.Helper__SaveParameterBindingStatus(Parameters, Bindings, 
+        OleDbException xStatus = Helper__SaveParameterBindingStatus(Parameters, Bindings, 
             (call_ctx.ResultErrorCode == HResultCode.DB_E_ERRORSOCCURRED));
         
         OleDbException.Append(ref xError, xStatus);

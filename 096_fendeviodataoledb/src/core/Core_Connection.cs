@@ -2,6 +2,7 @@ using fendevio.lib.com;
 using System;
 using System.Data;
 using System.Transactions;
+using IsolationLevel = System.Data.IsolationLevel;
 
 namespace fendevio.data.oledb.core
 {

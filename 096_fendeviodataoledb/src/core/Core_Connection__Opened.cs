@@ -11,6 +11,7 @@ using System.Security.Permissions;
 using System.Threading;
 using System.Transactions;
 using fendevio.lib.com;
+using fendevio.lib.com.HResultCode_Extensions;
 using fendevio.lib.oledb;
 using fendevio.lib.structure;
 using fendevio.data.oledb.core.engines;
@@ -1069,7 +1070,7 @@ namespace fendevio.data.oledb.core
 				ownerConnection.Dangerous_ReplaceCoreConnection(
 					Core_Connection__Closed.GetPreviouslyOpened(),
 					this,
-					bOpen: false
+					resetOptions: false
 				);
 			}
 
@@ -2390,7 +2391,7 @@ namespace fendevio.data.oledb.core
 			ownerConnection.Dangerous_ReplaceCoreConnection(
 				Core_Connection__Closed.GetPreviouslyOpened(),
 				this,
-				bOpen: false
+				resetOptions: false
 			);
 
 			this.Dispose();

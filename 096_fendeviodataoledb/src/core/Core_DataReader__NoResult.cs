@@ -305,18 +305,18 @@ internal sealed class Core_DataReader__NoResult : Core_DataReader
 		return null; // not reachable
 	} // GetValue
 
-	public override object this[int ordinal] 
+	public override object get_Item(int ordinal)
 	{
-		get 
+		//get
 		{
 			Helper__ThrowError__NoResult("get_Item(ordinal)");
 			return null; // not reachable
 		} // get
 	} // this[int ordinal]
 
-	public override object this[string name] 
+	public override object get_Item(string name)
 	{
-		get 
+		//get
 		{
 			Helper__ThrowError__NoResult("get_Item(name)");
 			return null; // not reachable

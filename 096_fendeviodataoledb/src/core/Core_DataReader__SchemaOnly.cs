@@ -306,18 +306,18 @@ internal class Core_DataReader__SchemaOnly : Core_DataReader
 		return null;
 	} // GetValue
 
-	public override object this[int ordinal] 
+	public override object get_Item(int ordinal)
 	{
-		get 
+		//get
 		{
 			Helper__ThrowError__IncorrectUse("get_Item(ordinal)");
 			return null;
 		} // get
 	} // this[int ordinal]
 
-	public override object this[string name] 
+	public override object get_Item(string name)
 	{
-		get 
+		//get
 		{
 			Helper__ThrowError__IncorrectUse("get_Item(name)");
 			return null;

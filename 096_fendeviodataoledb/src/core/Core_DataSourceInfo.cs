@@ -229,8 +229,9 @@ internal sealed class Core_DataSourceInfo
 			switch ((DBPROPVAL__GROUPBY)(Property.value))
 			{
 			// Values that have no GroupByBehavior match fall through and leave Unknown.
-			case DBPROPVAL__GROUPBY.DBPROPVAL_GB_ADD_COLUMN: // just to see the value in debug
-				break;
+			// OLE DB defines no DBPROPVAL_GB_ADD_COLUMN; the value falls to default like the others.
+			//case DBPROPVAL__GROUPBY.DBPROPVAL_GB_ADD_COLUMN: // just to see the value in debug
+			//	break;
 			case DBPROPVAL__GROUPBY.DBPROPVAL_GB_COLLATE: // just to see the value in debug
 				break;
 			case DBPROPVAL__GROUPBY.DBPROPVAL_GB_CONTAINS_SELECT: // The column either contains or exactly matches the GROUP BY clause expressions

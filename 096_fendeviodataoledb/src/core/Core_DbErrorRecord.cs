@@ -1,4 +1,5 @@
 using fendevio.lib.com;
+using fendevio.lib.com.HResultCode_Extensions;
 using fendevio.lib.ole_auto;
 using fendevio.lib.oledb;
 using fendevio.lib.structure;
@@ -9,6 +10,8 @@ using System.Runtime.ConstrainedExecution;
 using System.Runtime.Serialization;
 using System.Security.Permissions;
 using System.Text;
+using IErrorRecords = fendevio.lib.oledb.IErrorRecords;
+using NativeFunctions = fendevio.lib.win32.NativeFunctions;
 
 namespace fendevio.data.oledb.core
 {

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Text;
 
 using fendevio.lib.com;
+using fendevio.lib.com.HResultCode_Extensions;
 using fendevio.lib.oledb;
 
 using fendevio.data.oledb;
@@ -145,7 +146,7 @@ namespace fendevio.data.oledb.core
             string progid = null;
             HResultCode hr_tmp = ClsidUtils.ProgIDFromCLSID (call_ctx,
                 classid,
-                ref progid);
+                out progid);
             // Both a failed lookup and an empty ProgID fall back to the CLSID text, so the
             // Provider value is never empty.
             if ((hr_tmp.failed ()) || string.IsNullOrEmpty (progid))

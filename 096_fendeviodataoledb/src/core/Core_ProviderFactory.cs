@@ -5,6 +5,7 @@ using System.Text;
 using fendevio.data.oledb.structure;
 using fendevio.lib;
 using fendevio.lib.com;
+using fendevio.lib.com.HResultCode_Extensions;
 using fendevio.lib.oledb;
 using fendevio.lib.structure;
 
@@ -283,7 +284,7 @@ namespace fendevio.data.oledb.core {
 
             Guid clsidFromFile = default(Guid);
             if (!string.IsNullOrEmpty(connectionOptions.FileName)) {
-                HResultCode hr = ClsidUtils.FilenameToClsid(call_ctx, connectionOptions.FileName, ref clsidFromFile);
+                HResultCode hr = ClsidUtils.FilenameToClsid(call_ctx, connectionOptions.FileName, out clsidFromFile);
                 if (hr.failed()) {
                     OleDbException exc = new OleDbException(call_ctx);
                     exc.add_error(hr, errorSourceID, ErrMessageID.cn_err__cant_detect_provider_id_from_file_name_1);
@@ -310,7 +311,7 @@ namespace fendevio.data.oledb.core {
             // pressure.
             RuntimeHelpers.PrepareConstrainedRegions();
             try {
-                HResultCode hr = ObjectUtils.CreateInstance(call_ctx, ClassID, ClsCtxCode.INPROC_SERVER, ref unkPtr);
+                HResultCode hr = ObjectUtils.CreateInstance(call_ctx, ClassID, ClsCtxCode.INPROC_SERVER, out unkPtr);
                 if (hr.failed()) {
                     // A missing provider gets its own message; raise throws, so the general
                     // message below is used only for other failures.
@@ -453,7 +454,7 @@ namespace fendevio.data.oledb.core {
         ) {
             Guid ProviderClassID = Guid.Empty;
 
-            HResultCode hr = ClsidUtils.StringToClsid(call_ctx, strProviderProgID, ref ProviderClassID);
+            HResultCode hr = ClsidUtils.StringToClsid(call_ctx, strProviderProgID, out ProviderClassID);
             if (hr.failed()) {
                 if (Helper__IsProviderNotFoundErr(hr)) {
                     OleDbException exc_ = new OleDbException(call_ctx);

@@ -1,4 +1,5 @@
 using fendevio.lib.com;
+using fendevio.lib.com.HResultCode_Extensions;
 using fendevio.lib.oledb;
 using fendevio.lib.structure;
 using System;

@@ -14,7 +14,7 @@ namespace fendevio.data.oledb.core
     internal static class DataType_ValueHelper
         {
         //=====================================================================
-        static public bool IsNullOrDbNull (object value)
+        static public bool IsNullOrDbNull (this object value)
             {
             // A missing value and DBNull are treated alike here, so both callers and the type
             // switches can rely on one null test.
@@ -32,7 +32,7 @@ namespace fendevio.data.oledb.core
         //   type information from stock value is not enough and (possibly)
         //   incorrect for controlling flow reaction.
         static public ValueService GetValueService (
-            object value,
+            this object value,
             OleDbType hintOleDbType)
             {
             // Thin public entry point. All of the selection logic is in the private helper, so the

@@ -81,8 +81,8 @@ namespace fendevio.data.oledb.core
     public abstract Array GetArray(int ordinal);
     public abstract object GetValue(int ordinal);
 
-    public abstract object this[int ordinal] { get; }
-    public abstract object this[string name] { get; }
+    public abstract object get_Item(int ordinal);
+    public abstract object get_Item(string name);
 
     public abstract int GetValues(object[] values);
 

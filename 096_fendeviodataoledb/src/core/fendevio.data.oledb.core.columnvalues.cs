@@ -5,6 +5,7 @@ using System.Threading;
 using System.Diagnostics.CodeAnalysis;
 
 using fendevio.lib.com;
+using fendevio.lib.com.HResultCode_Extensions;
 using fendevio.lib.oledb;
 
 using fendevio.data.oledb.core.dbvalues;
@@ -390,7 +391,7 @@ namespace fendevio.data.oledb.core
                     // When this code comes back, each binding carries its own status. Every
                     // binding that failed adds an error with six details: item index, ordinal,
                     // name, type, max length and status.
-                    if(apiCtx.ResultErrorCode == (HResultCode)DBSTAT.E.ERRORSOCCURRED)
+                    if(apiCtx.ResultErrorCode == HResultCode.DB_E_ERRORSOCCURRED)
                     {
                         for(int i = 0, q = spTmp.Count; i != q; i++)
                         {

@@ -6,6 +6,7 @@ namespace fendevio.data.oledb.core.bind_services
    using System.Runtime.InteropServices;
    using fendevio.lib.structure;
    using fendevio.lib.com;
+   using HResultCode_Extensions = fendevio.lib.com.HResultCode_Extensions;
    using fendevio.lib.ole_auto;
    using fendevio.lib.oledb;
    //--
@@ -164,7 +165,7 @@ namespace fendevio.data.oledb.core.bind_services
          // Any failure to read the element type, a wrong element type, or a wrong element size
          // stops the call before SetData_Value2 runs.
          VarTypeCode src_element_varType = default;
-         HResultCode hr = SafeArrayUtils.GetElementType__NoThrow( Ctx.ComApiProvider, pSafeArray, ref src_element_varType );
+         HResultCode hr = SafeArrayUtils.GetElementType__NoThrow( Ctx.ComApiProvider, pSafeArray, out src_element_varType );
          if( HResultCode_Extensions.HResultCode_Methods.failed( hr ) )
          {
             BindService_ParamOut__ForSafeArray.Helper__ProcessError__CantGetSafeArrayElementVarType( ref Errors, ParameterData, Binding, hr );

@@ -58,7 +58,7 @@ namespace fendevio.data.oledb.core.bind_services
             nuint                           DataLength)
         {
             OleDbException e = new OleDbException(
-                ReturnedValues.E_FAIL,
+                HResultCode.E_FAIL,
                 ErrSourceID.OleDbDataReader,
                 ErrMessageID.column_vread_err__got_wrong_len_of_data_5);
 
@@ -81,7 +81,7 @@ namespace fendevio.data.oledb.core.bind_services
             DBSTATUS                        DataStatus)
         {
             OleDbException e = new OleDbException(
-               ReturnedValues.E_FAIL,
+               HResultCode.E_FAIL,
                ErrSourceID.OleDbDataReader,
                ErrMessageID.column_vread_err__got_wrong_status_of_data_5);
 

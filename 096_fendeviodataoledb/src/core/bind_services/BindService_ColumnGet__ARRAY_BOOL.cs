@@ -162,7 +162,7 @@ namespace fendevio.data.oledb.core.bind_services
         { // error! element type expected and allowed.
           BindService_ColumnGet__ARRAY_BOOL
             .Helper__ProcessError__UnexpectedSafeArrayElementVarType(
-              out outErrors,
+              ref outErrors,
               ColumnInfo,
               Binding,
               nActualVarType,
@@ -179,7 +179,7 @@ namespace fendevio.data.oledb.core.bind_services
       {
         BindService_ColumnGet__ARRAY_BOOL
           .Helper__ProcessError__WrongSafeArrayElementSize(
-            out outErrors,
+            ref outErrors,
             ColumnInfo,
             Binding,
             u4ElementSize,
@@ -196,7 +196,7 @@ namespace fendevio.data.oledb.core.bind_services
           Binding,
           pSafeArray,
           BindService_ColumnGet__ARRAY_BOOL.sm_ResultElementType_Boolean,
-          out outErrors);
+          ref outErrors);
 
       if (resultArray == null)
       {
@@ -219,7 +219,7 @@ namespace fendevio.data.oledb.core.bind_services
             pSafeArray,
             true,
             out pSafeArray_Data,
-            out b_AccessLocked
+            ref b_AccessLocked
           );
 
           // The iterator changes this same index array in place, so each SetValue call uses the

@@ -157,7 +157,7 @@ namespace fendevio.data.oledb.core.bind_services
         {
           BindService_ColumnGet__ARRAY_BSTR
             .Helper__ProcessError__CantGetSafeArrayElementVarType(
-              out outErrors,
+              ref outErrors,
               ColumnInfo,
               Binding,
               hr);
@@ -171,7 +171,7 @@ namespace fendevio.data.oledb.core.bind_services
         { // error! element type expected and allowed.
           BindService_ColumnGet__ARRAY_BSTR
             .Helper__ProcessError__UnexpectedSafeArrayElementVarType(
-              out outErrors,
+              ref outErrors,
               ColumnInfo,
               Binding,
               nActualVarType,
@@ -188,7 +188,7 @@ namespace fendevio.data.oledb.core.bind_services
       {
         BindService_ColumnGet__ARRAY_BSTR
           .Helper__ProcessError__WrongSafeArrayElementSize(
-            out outErrors,
+            ref outErrors,
             ColumnInfo,
             Binding,
             u4ElementSize,
@@ -205,7 +205,7 @@ namespace fendevio.data.oledb.core.bind_services
           Binding,
           pSafeArray,
           BindService_ColumnGet__ARRAY_BSTR.sm_ResultElementType_String,
-          out outErrors);
+          ref outErrors);
 
       if (resultArray == null)
       {
@@ -227,7 +227,7 @@ namespace fendevio.data.oledb.core.bind_services
             pSafeArray,
             true,
             out pSafeArray_Data,
-            out b_AccessLocked
+            ref b_AccessLocked
           );
 
           // The iterator changes this same index array in place, so each SetValue call uses the

@@ -154,7 +154,7 @@ namespace fendevio.data.oledb.core.bind_services
         { // error! element type not expected.
           BindService_ColumnGet__ARRAY_DBDATE
             .Helper__ProcessError__GetTypedSafeArray(
-              out outErrors,
+              ref outErrors,
               ColumnInfo,
               Binding,
               nActualVarType);
@@ -170,7 +170,7 @@ namespace fendevio.data.oledb.core.bind_services
       {
         BindService_ColumnGet__ARRAY_DBDATE
           .Helper__ProcessError__WrongSafeArrayElementSize(
-            out outErrors,
+            ref outErrors,
             ColumnInfo,
             Binding,
             u4ElementSize,
@@ -187,7 +187,7 @@ namespace fendevio.data.oledb.core.bind_services
           Binding,
           pSafeArray,
           BindService_ColumnGet__ARRAY_DBDATE.sm_ResultElementType_DBDATE,
-          out outErrors);
+          ref outErrors);
 
       if (resultArray == null)
       {
@@ -209,7 +209,7 @@ namespace fendevio.data.oledb.core.bind_services
             pSafeArray,
             true,
             out pSafeArray_Data,
-            out b_AccessLocked
+            ref b_AccessLocked
           );
 
           // The iterator changes this same index array in place, so each SetValue call uses the

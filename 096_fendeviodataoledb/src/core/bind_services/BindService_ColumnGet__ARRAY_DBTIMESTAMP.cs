@@ -153,7 +153,7 @@ namespace fendevio.data.oledb.core.bind_services
         { // error! element type not expected.
           BindService_ColumnGet__ARRAY_DBTIMESTAMP
             .Helper__ProcessError__GetTypedSafeArray(
-              out outErrors,
+              ref outErrors,
               ColumnInfo,
               Binding,
               nActualVarType);
@@ -169,7 +169,7 @@ namespace fendevio.data.oledb.core.bind_services
       {
         BindService_ColumnGet__ARRAY_DBTIMESTAMP
           .Helper__ProcessError__WrongSafeArrayElementSize(
-            out outErrors,
+            ref outErrors,
             ColumnInfo,
             Binding,
             u4ElementSize,
@@ -186,7 +186,7 @@ namespace fendevio.data.oledb.core.bind_services
           Binding,
           pSafeArray,
           BindService_ColumnGet__ARRAY_DBTIMESTAMP.sm_ResultElementType_DBTIMESTAMP,
-          out outErrors);
+          ref outErrors);
 
       if (resultArray == null)
       {
@@ -208,7 +208,7 @@ namespace fendevio.data.oledb.core.bind_services
             pSafeArray,
             true,
             out pSafeArray_Data,
-            out b_AccessLocked
+            ref b_AccessLocked
           );
 
           // The iterator changes this same index array in place, so each SetValue call uses the

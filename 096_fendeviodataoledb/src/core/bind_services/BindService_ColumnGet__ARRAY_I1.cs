@@ -109,7 +109,7 @@ namespace fendevio.data.oledb.core.bind_services {
                     SafeArrayUtils.GetElementType__NoThrow(
                         Ctx.ComApiProvider,
                         pSafeArray,
-                        ref typ_elm
+                        out typ_elm
                     )
                 )
                 && typ_elm != c_ElementVarTypeID_I1) {
@@ -173,7 +173,7 @@ namespace fendevio.data.oledb.core.bind_services {
                     Core_SafeArrayUtils.AccessData(
                         Ctx.ComApiProvider,
                         pSafeArray,
-                        access_arrary_data: true,
+                        HasElements: true,
                         out var ppArray,
                         ref access_data_dblock
                     );

@@ -92,7 +92,7 @@ namespace fendevio.data.oledb.core.bind_services
                 // A failed query is not reported here; only a successful answer naming another
                 // type stops the read, and the size check below still runs.
                 HResultCode hr = SafeArrayUtils.GetElementType__NoThrow(
-                    Ctx.ComApiProvider, pSafeArray, ref ElementVarType);
+                    Ctx.ComApiProvider, pSafeArray, out ElementVarType);
                 if (hr.ok()  &&  ElementVarType != c_ElementVarTypeID_UI4)
                 {
                     Helper__ProcessError__UnexpectedSafeArrayElementVarType(

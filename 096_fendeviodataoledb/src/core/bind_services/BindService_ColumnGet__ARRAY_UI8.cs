@@ -92,7 +92,7 @@ namespace fendevio.data.oledb.core.bind_services
                 // Only a successful query that names another type stops the read; a failed query
                 // falls through to the size check.
                 HResultCode hr = SafeArrayUtils.GetElementType__NoThrow(
-                    Ctx.ComApiProvider, pSafeArray, ref ElementVarType);
+                    Ctx.ComApiProvider, pSafeArray, out ElementVarType);
                 if (hr.ok()  &&  ElementVarType != c_ElementVarTypeID_UI8)
                 {
                     Helper__ProcessError__UnexpectedSafeArrayElementVarType(

@@ -88,7 +88,7 @@ namespace fendevio.data.oledb.core.bind_services
             outErrors = null;
             {
                 HResultCode hr = SafeArrayUtils.GetElementType__NoThrow(
-                    Ctx.ComApiProvider, pSafeArray, ref ElementVarType);
+                    Ctx.ComApiProvider, pSafeArray, out ElementVarType);
                 // A failed type query stops the read here, before the element size is looked at.
                 if (hr.failed())
                 {

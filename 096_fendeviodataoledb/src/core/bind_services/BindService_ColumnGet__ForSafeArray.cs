@@ -228,7 +228,7 @@ namespace fendevio.data.oledb.core.bind_services
             VarTypeCode         ElementVarType)
         {
             OleDbException      e = new OleDbException(
-                ReturnedValues.E_FAIL,
+                HResultCode.E_FAIL,
                 ErrSourceID.OleDbDataReader,
                 ErrMessageID.column_vread_err__array__get_typed_safearray_4);
             e.push(Binding.iOrdinal)
@@ -251,7 +251,7 @@ namespace fendevio.data.oledb.core.bind_services
             VarTypeCode         ExpectedElementVarType)
         {
             OleDbException e = new OleDbException(
-                ReturnedValues.E_FAIL,
+                HResultCode.E_FAIL,
                 ErrSourceID.OleDbDataReader,
                 ErrMessageID.column_vread_err__array__unexpected_element_var_type_5);
             e.push(Binding.iOrdinal)
@@ -275,7 +275,7 @@ namespace fendevio.data.oledb.core.bind_services
             uint                ExpectedElementSize)
         {
             OleDbException e = new OleDbException(
-                ReturnedValues.E_FAIL,
+                HResultCode.E_FAIL,
                 ErrSourceID.OleDbDataReader,
                 ErrMessageID.column_vread_err__array__wrong_element_size_5);
             e.push(Binding.iOrdinal)
@@ -297,7 +297,7 @@ namespace fendevio.data.oledb.core.bind_services
             Core_Binding        Binding)
         {
             OleDbException e = new OleDbException(
-                ReturnedValues.E_FAIL,
+                HResultCode.E_FAIL,
                 ErrSourceID.OleDbDataReader,
                 ErrMessageID.column_vread_err__array__get_null_ptr_to_safearray_3);
             e.push(Binding.iOrdinal)
@@ -318,7 +318,7 @@ namespace fendevio.data.oledb.core.bind_services
             uint                nDim)
         {
             OleDbException e = new OleDbException(
-                ReturnedValues.E_FAIL,
+                HResultCode.E_FAIL,
                 ErrSourceID.OleDbDataReader,
                 ErrMessageID.column_vread_err__array__get_safearray_with_wrong_dim_count_4);
             e.push(Binding.iOrdinal)
@@ -342,7 +342,7 @@ namespace fendevio.data.oledb.core.bind_services
             uint                dimensionLength)
         {
             OleDbException e = new OleDbException(
-                ReturnedValues.E_FAIL,
+                HResultCode.E_FAIL,
                 ErrSourceID.OleDbDataReader,
                 ErrMessageID.column_vread_err__array__safearray_dim_size_is_too_large_5);
             e.push(Binding.iOrdinal)

@@ -83,7 +83,7 @@ namespace fendevio.data.oledb.core.bind_services {
 							// The element is written through an alignment-aware write because the
 							// step between elements is the struct size, not a managed pointer
 							// stride.
-							DBMarshal.AlignMemory__DirectWriteDBTimeStampOffset(new IntPtr(ptr_elementSafeArray), in safeArrayElement);
+							DBMarshal.AlignMemory__DirectWriteDBTimeStampOffset(new IntPtr(ptr_elementSafeArray), safeArrayElement);
 							// 次のデータ
 							if(!di.Next()) {
 								break;

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Data;
 using fendevio.lib.oledb.native;
+using ISequentialStream = fendevio.lib.oledb.native.ISequentialStream;
 using fendevio.lib.oledb.native_obj;
 
 using System.Security;

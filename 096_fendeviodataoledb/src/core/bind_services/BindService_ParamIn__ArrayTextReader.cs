@@ -7,6 +7,7 @@ using fendevio.lib.interop;
 using System.Security;
 using fendevio.lib.oledb.native_obj;
 using fendevio.lib.oledb.native;
+using IBP_ISequentialStream_WideChar = fendevio.lib.oledb.native.IBP_ISequentialStream_WideChar;
 using System.Runtime.CompilerServices;
 using static System.Runtime.CompilerServices.RuntimeHelpers;
 using fendevio.lib.structure;

@@ -1,5 +1,5 @@
 using System.Diagnostics;
-using tagDBBINDING = fendevio.lib.oledb.tagDBBINDING;
+using tagDBBINDING = fendevio.lib.oledb.DBStructProps.tagDBBINDING;
 
 namespace fendevio.data.oledb.core.bind_services
 {

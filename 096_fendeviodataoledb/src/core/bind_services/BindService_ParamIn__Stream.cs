@@ -8,6 +8,7 @@ using fendevio.lib.interop;
 using fendevio.lib.ole_auto;
 using fendevio.lib.oledb;
 using fendevio.lib.oledb.native;
+using ISequentialStream = fendevio.lib.oledb.native.ISequentialStream;
 using fendevio.lib.oledb.native_obj;
 using fendevio.lib.structure;
 using fendevio.lib.win32;
@@ -75,7 +76,7 @@ namespace fendevio.data.oledb.core.bind_services
 			ISequentialStream T_Value = TSequentialStream.Create(Ctx.ComApiProvider, _Value, 65536);
 
 			// The VARIANT keeps a reference to the wrapper until ReleaseData clears it.
-			MarshalHelper.WriteVariant(pData, Binding.obValue, new UnknownWrapper(T_Value), bByRef: false);
+			MarshalHelper.WriteVariant(pData, Binding.obValue, new UnknownWrapper(T_Value), fDeleteOld: false);
 		}
 
 		/// <summary>

@@ -8,6 +8,7 @@ using fendevio.lib.interop;
 using fendevio.lib.ole_auto;
 using fendevio.lib.oledb;
 using fendevio.lib.oledb.native;
+using IBP_ISequentialStream_WideChar = fendevio.lib.oledb.native.IBP_ISequentialStream_WideChar;
 using fendevio.lib.oledb.native_obj;
 using fendevio.lib.structure;
 using fendevio.lib.win32;
@@ -70,7 +71,7 @@ namespace fendevio.data.oledb.core.bind_services
 			// The reader is wrapped to be read in chunks of 65536.
 			IBP_ISequentialStream_WideChar T_Value = IBP_TSequentialStream_WideChar.Create(Ctx.ComApiProvider, _Value, 65536);
 
-			MarshalHelper.WriteVariant(pData, Binding.obValue, new UnknownWrapper(T_Value), bByRef: false);
+			MarshalHelper.WriteVariant(pData, Binding.obValue, new UnknownWrapper(T_Value), fDeleteOld: false);
 		}
 
 		/// <summary>

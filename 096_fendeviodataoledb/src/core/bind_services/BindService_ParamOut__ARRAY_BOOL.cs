@@ -3,6 +3,7 @@ using System.Runtime.CompilerServices;
 
 using fendevio.data.oledb.structure;
 using fendevio.lib.com;
+using fendevio.lib.com.HResultCode_Extensions;
 using fendevio.lib.ole_auto;
 using fendevio.lib.oledb;
 using fendevio.lib.structure;
@@ -94,7 +95,7 @@ namespace fendevio.data.oledb.core.bind_services
 					
 					// bAccessLocked is set only after the lock succeeds, so the finally block
 					// unlocks only when it has to.
-					Core_SafeArrayUtils.AccessData(Ctx.ComApiProvider, pSafeArray, bReadOnly: true, ppData: out pSafeArrayData, bLocked: ref bAccessLocked);
+					Core_SafeArrayUtils.AccessData(Ctx.ComApiProvider, pSafeArray, HasElements: true, ppvData: out pSafeArrayData, lock_flag: ref bAccessLocked);
 
 					int[] aryPoint = iter.Point;
 

@@ -3,6 +3,7 @@ using System.Runtime.CompilerServices;
 
 using fendevio.data.oledb.structure;
 using fendevio.lib.com;
+using fendevio.lib.com.HResultCode_Extensions;
 using fendevio.lib.interop;
 using fendevio.lib.ole_auto;
 using fendevio.lib.oledb;
@@ -101,7 +102,7 @@ namespace fendevio.data.oledb.core.bind_services
 					
 					// The array is opened read-only. Each BSTR is copied into a managed string,
 					// and the SAFEARRAY keeps ownership of the native strings.
-					Core_SafeArrayUtils.AccessData(Ctx.ComApiProvider, pSafeArray, bReadOnly: true, ppData: out pSafeArrayData, bLocked: ref bAccessLocked);
+					Core_SafeArrayUtils.AccessData(Ctx.ComApiProvider, pSafeArray, HasElements: true, ppvData: out pSafeArrayData, lock_flag: ref bAccessLocked);
 
 					int[] aryPoint = iter.Point;
 

@@ -3,6 +3,7 @@ using System.Runtime.CompilerServices;
 
 using fendevio.data.oledb.structure;
 using fendevio.lib.com;
+using fendevio.lib.com.HResultCode_Extensions;
 using fendevio.lib.ole_auto;
 using fendevio.lib.oledb;
 using fendevio.lib.structure;
@@ -83,7 +84,7 @@ namespace fendevio.data.oledb.core.bind_services
 				{
 					IntPtr pSafeArrayData = IntPtr.Zero;
 					
-					Core_SafeArrayUtils.AccessData(Ctx.ComApiProvider, pSafeArray, bReadOnly: true, ppData: out pSafeArrayData, bLocked: ref bAccessLocked);
+					Core_SafeArrayUtils.AccessData(Ctx.ComApiProvider, pSafeArray, HasElements: true, ppvData: out pSafeArrayData, lock_flag: ref bAccessLocked);
 
 					int[] aryPoint = iter.Point;
 

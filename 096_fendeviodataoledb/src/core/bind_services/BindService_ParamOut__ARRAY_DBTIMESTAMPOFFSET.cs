@@ -73,7 +73,7 @@ namespace fendevio.data.oledb.core.bind_services {
       if ( SafeArrayUtils.GetElementType__NoThrow(
              Ctx.ComApiProvider,
              pSafeArray,
-             ref safeArray__elementVarTypeID
+             out safeArray__elementVarTypeID
            ).ok()
 
       ) {

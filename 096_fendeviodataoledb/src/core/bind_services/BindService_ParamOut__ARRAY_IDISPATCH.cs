@@ -5,6 +5,7 @@ namespace fendevio.data.oledb.core.bind_services
    using System.Runtime.InteropServices;
    using fendevio.lib.structure;
    using fendevio.lib.com;
+   using HResultCode_Extensions = fendevio.lib.com.HResultCode_Extensions;
    using fendevio.lib.ole_auto;
    using fendevio.lib.oledb;
    //--
@@ -81,7 +82,7 @@ namespace fendevio.data.oledb.core.bind_services
          Errors
       ){
          VarTypeCode src_element_varType = default;
-         HResultCode hr = SafeArrayUtils.GetElementType__NoThrow( Ctx.ComApiProvider, pSafeArray, ref src_element_varType );
+         HResultCode hr = SafeArrayUtils.GetElementType__NoThrow( Ctx.ComApiProvider, pSafeArray, out src_element_varType );
          // Unlike the numeric binders, a failed element-type query is reported here as its own
          // error.
          if( HResultCode_Extensions.HResultCode_Methods.failed( hr ) )

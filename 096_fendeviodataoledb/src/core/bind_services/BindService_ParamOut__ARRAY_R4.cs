@@ -4,6 +4,7 @@ namespace fendevio.data.oledb.core.bind_services
    using System.Runtime.CompilerServices;
    using fendevio.lib.structure;
    using fendevio.lib.com;
+   using HResultCode_Extensions = fendevio.lib.com.HResultCode_Extensions;
    using fendevio.lib.ole_auto;
    using fendevio.lib.oledb;
    //--
@@ -82,7 +83,7 @@ namespace fendevio.data.oledb.core.bind_services
          VarTypeCode src_element_varType = default;
          // The type mismatch is reported only when the element type was read successfully; if that
          // query fails, the code falls through to the size check instead.
-         if( HResultCode_Extensions.HResultCode_Methods.ok( SafeArrayUtils.GetElementType__NoThrow(Ctx.ComApiProvider, pSafeArray, ref src_element_varType) ) && (src_element_varType != c_ElementVarTypeID_R4) )
+         if( HResultCode_Extensions.HResultCode_Methods.ok( SafeArrayUtils.GetElementType__NoThrow(Ctx.ComApiProvider, pSafeArray, out src_element_varType) ) && (src_element_varType != c_ElementVarTypeID_R4) )
          {
             BindService_ParamOut__ForSafeArray.Helper__ProcessError__UnexpectedSafeArrayElementVarType( ref Errors, ParameterData, Binding, src_element_varType, c_ElementVarTypeID_R4 );
          }

@@ -68,7 +68,7 @@ namespace fendevio.data.oledb.core.bind_services
 	        // and differs is rejected.
 	        VarTypeCode ElementType = default(VarTypeCode);
 	        if (HResultCode_Methods.ok(SafeArrayUtils.GetElementType__NoThrow
-                                       (Ctx.ComApiProvider, pSafeArray, ref ElementType))
+                                       (Ctx.ComApiProvider, pSafeArray, out ElementType))
                 &&
                 ElementType != c_ElementVarTypeID_UI1)
 	        {

@@ -68,7 +68,7 @@ namespace fendevio.data.oledb.core.bind_services
 	        // Unlike the numeric types, a failed type query is an error here, because VARIANT
 	        // elements are decoded, not copied as raw values.
 	        VarTypeCode ElementType = default(VarTypeCode);
-            HResultCode SafeArrayGetElementTypeResult = SafeArrayUtils.GetElementType__NoThrow(Ctx.ComApiProvider, pSafeArray, ref ElementType);
+            HResultCode SafeArrayGetElementTypeResult = SafeArrayUtils.GetElementType__NoThrow(Ctx.ComApiProvider, pSafeArray, out ElementType);
 	        if (SafeArrayGetElementTypeResult.failed())
 	        {
                 Helper__ProcessError__CantGetSafeArrayElementVarType(ref Errors, ParameterData, Binding, SafeArrayGetElementTypeResult);

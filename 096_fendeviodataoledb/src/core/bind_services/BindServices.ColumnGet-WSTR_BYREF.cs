@@ -208,7 +208,7 @@ namespace fendevio.data.oledb.core.bind_services
         [Conditional("DEBUG")]
         private static void Debug__CheckDBValue(Core_DBValue DBValue)
         {
-            Debug.Assert(DBValue.TypeCode == DBValueTypeCode.String);
+            Debug.Assert(DBValue.GetTypeID() == Core_DBValueID.String);
         }
     }
 }

@@ -62,7 +62,7 @@ namespace fendevio.data.oledb.core.bind_services
 			VarTypeCode TempElementVarTypeID = default;
 			// A failure to read the element type is reported as an error and ends the read; this
 			// class does not go on to the size check without a known type.
-			var cr = SafeArrayUtils.GetElementType__NoThrow(cApiProvider, pSafeArray, ref TempElementVarTypeID);
+			var cr = SafeArrayUtils.GetElementType__NoThrow(cApiProvider, pSafeArray, out TempElementVarTypeID);
 			if (cr.failed())
 			{
 				Helper__ProcessError__CantGetSafeArrayElementVarType(ref outErrors, ColumnInfo, Binding, cr);
@@ -205,7 +205,7 @@ namespace fendevio.data.oledb.core.bind_services
 
 			//---
 			VarTypeCode TempElementVarTypeID = default;
-			var cr = SafeArrayUtils.GetElementType__NoThrow(cApiProvider, pSafeArray, ref TempElementVarTypeID);
+			var cr = SafeArrayUtils.GetElementType__NoThrow(cApiProvider, pSafeArray, out TempElementVarTypeID);
 			if (cr.failed())
 			{
 				Helper__ProcessError__CantGetSafeArrayElementVarType(ref outErrors, ColumnInfo, Binding, cr);
@@ -333,7 +333,7 @@ namespace fendevio.data.oledb.core.bind_services
 
 			//---
 			VarTypeCode TempElementVarTypeID = default;
-			var cr = SafeArrayUtils.GetElementType__NoThrow(cApiProvider, pSafeArray, ref TempElementVarTypeID);
+			var cr = SafeArrayUtils.GetElementType__NoThrow(cApiProvider, pSafeArray, out TempElementVarTypeID);
 			// Unlike the interface-pointer classes, a failure to read the element type is not
 			// reported; only a readable type that is not VT_R4 stops the read, and the element
 			// size check below still applies.
@@ -448,7 +448,7 @@ namespace fendevio.data.oledb.core.bind_services
 
 			//---
 			VarTypeCode TempElementVarTypeID = default;
-			var cr = SafeArrayUtils.GetElementType__NoThrow(cApiProvider, pSafeArray, ref TempElementVarTypeID);
+			var cr = SafeArrayUtils.GetElementType__NoThrow(cApiProvider, pSafeArray, out TempElementVarTypeID);
 			// A failed type query is not reported here; the read continues and relies on the
 			// 8-byte size check below.
 			if (cr.ok())
@@ -559,7 +559,7 @@ namespace fendevio.data.oledb.core.bind_services
 
 			//---
 			VarTypeCode TempElementVarTypeID = default;
-			var cr = SafeArrayUtils.GetElementType__NoThrow(cApiProvider, pSafeArray, ref TempElementVarTypeID);
+			var cr = SafeArrayUtils.GetElementType__NoThrow(cApiProvider, pSafeArray, out TempElementVarTypeID);
 			// A failed type query is not reported here; the read continues and relies on the
 			// 1-byte size check below.
 			if (cr.ok())
@@ -670,7 +670,7 @@ namespace fendevio.data.oledb.core.bind_services
 
 			//---
 			VarTypeCode TempElementVarTypeID = default;
-			var cr = SafeArrayUtils.GetElementType__NoThrow(cApiProvider, pSafeArray, ref TempElementVarTypeID);
+			var cr = SafeArrayUtils.GetElementType__NoThrow(cApiProvider, pSafeArray, out TempElementVarTypeID);
 			// A failed type query is not reported here; the read continues and relies on the
 			// 2-byte size check below.
 			if (cr.ok())

@@ -27,7 +27,7 @@ namespace fendevio.data.oledb.core.dbvalues
             if (srcValue.IsDBNull())
             {
                 resultValue = System.DBNull.Value;
-                return ole.oledb_c.S_OK;
+                return HResultCode.S_OK;
             }
 
             // The cast throws if srcValue is not a double-array holder, so this converter must
@@ -37,7 +37,7 @@ namespace fendevio.data.oledb.core.dbvalues
             // The array reference is returned as is, with no copy.
             resultValue = (ss.GetArray());
 
-            return ole.oledb_c.S_OK;
+            return HResultCode.S_OK;
         }
 
         public static readonly Core_DBValueCvt_Array_Double_to_Array Instance

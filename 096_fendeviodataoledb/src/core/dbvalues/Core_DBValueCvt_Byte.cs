@@ -4,6 +4,7 @@ using fendevio.lib.com;
 namespace fendevio.data.oledb.core.dbvalues {
   ////////////////////////////////////////////////////////////////////////
 
+#if false // repeat of Core_DBValueCvt_Byte_to_SByte.cs, which is built
   internal sealed class Core_DBValueCvt_Byte_to_SByte
     : Core_DBValueCvt_to_SByte
     , Core_DBValueCvt
@@ -37,6 +38,7 @@ namespace fendevio.data.oledb.core.dbvalues {
       return unchecked( ( HResultCode ) ( 0 ) );
     }
   }
+#endif
 
   ////////////////////////////////////////////////////////////////////////
 

@@ -6,6 +6,7 @@ namespace fendevio.data.oledb.core.dbvalues
     using fendevio.lib.com;
 
     using HResultCode = global::fendevio.lib.com.HResultCode;
+    using HResult = global::fendevio.lib.com.HResultCode;
     /**
      * OLE DB DataSource simple provider DBValue value converter from
      * \ref idl::dbtypes::DBTYPE_I8 to \ref idl::dbtypes::DBTYPE_I4.

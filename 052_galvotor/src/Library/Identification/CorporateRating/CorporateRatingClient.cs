@@ -16,6 +16,7 @@ using galvotor.Library.Resolve;
 using galvotor.Library.SynchronizationObjects.CompanyIdentification;
 using galvotor.Library.SynchronizationObjects.Enums;
 using galvotor.Library.Wrappers;
+using CompanyIdentificationSearch = galvotor.Library.Identification.Objects.CompanyIdentificationSearch;
 
 namespace galvotor.Library.Identification.CorporateRating
 {

@@ -1,7 +1,9 @@
 using galvotor.Library.Generics;
 using galvotor.Library.Logging;
 using galvotor.Library.Orm.TypeInfo;
+#if ENTITYFRAMEWORK
 using galvotor.Storage.Ef;
+#endif
 using galvotor.Storage.Sqlite.Support;
 using IQToolkit;
 using IQToolkit.Data;
@@ -9,7 +11,9 @@ using IQToolkit.Data.Common;
 using System;
 using System.Collections.Generic;
 using System.Data;
+#if ENTITYFRAMEWORK
 using System.Data.Entity;
+#endif
 using System.Data.SQLite;
 using System.Diagnostics;
 using System.Linq;
@@ -42,12 +46,14 @@ namespace galvotor.Storage.Sqlite
             }
         }
 
+#if ENTITYFRAMEWORK
         private galvotor.Storage.Ef.DataBase _database;
         public galvotor.Storage.Ef.DataBase EntityDatabase
         {
             get { return _database; }
             set { _database = value; }
         }
+#endif
         bool _serializeEntityInError = true;
         public bool SerializeEntityInError
         {
@@ -60,7 +66,10 @@ namespace galvotor.Storage.Sqlite
         /// created.
         /// </summary>
         public DBEntityProvider(System.Data.Common.DbConnection connection, QueryLanguage language, QueryMapping mapping, QueryPolicy policy,
-            galvotor.Storage.Ef.DataBase database, bool serializeEntityInError)
+#if ENTITYFRAMEWORK
+            galvotor.Storage.Ef.DataBase database,
+#endif
+            bool serializeEntityInError)
             : base(connection, language, mapping, policy)
         {
             _serializeEntityInError = serializeEntityInError;
@@ -68,7 +77,9 @@ namespace galvotor.Storage.Sqlite
             _updateCommands = new Dictionary<string, SQLiteCommand>();
             _deleteCommands = new Dictionary<string, SQLiteCommand>();
             _insertOrReplaceCommands = new Dictionary<string, System.Data.SQLite.SQLiteCommand>();
+#if ENTITYFRAMEWORK
             EntityDatabase = database;
+#endif
         }
 
         protected static TypeMap _TypeMap = new TypeMap();
@@ -80,11 +91,13 @@ namespace galvotor.Storage.Sqlite
 
         /// <summary>
         /// With no EntityDatabase, queries go through the IQToolkit table with each filter applied
-        /// in turn.
+        /// in turn; so do all queries without the Entity Framework branch (ENTITYFRAMEWORK).
         /// </summary>
         public override IQueryable<T> GetEntities<T>(List<string> filters = null)
         {
+#if ENTITYFRAMEWORK
             if (EntityDatabase == null)
+#endif
             {
                 IQueryable<T> resT = base.GetTable<T>();
                 if (filters != null)
@@ -95,6 +108,7 @@ namespace galvotor.Storage.Sqlite
 
                 return resT;
             }
+#if ENTITYFRAMEWORK
 
             // in case when Type is T and it is also Database type, it can directly call GetEntities
             OrmTypeInfo ormTypeInfo = OrmTypeInfoContainer.TryGetAndRegisterOrmType(typeof(T));
@@ -148,7 +162,9 @@ namespace galvotor.Storage.Sqlite
             }
 
             return base.GetTable<T>();
+#endif
         }
+#if ENTITYFRAMEWORK
 
         public IQueryable<T> AddFiltersToDbSet<T>(List<string> filters, DbSet<T> source) where T : class
         {
@@ -183,6 +199,7 @@ namespace galvotor.Storage.Sqlite
                 return _queryableProjectionMap;
             }
         }
+#endif
 
         /*******************************************************************************************************/
         // ********   Database access and manipulation
@@ -645,7 +662,7 @@ namespace galvotor.Storage.Sqlite
             foreach (SQLiteParameter parameter in command.Parameters)
             {
                 string parameterName = parameter.ParameterName.Substring(1);
-                object value = from.GetOrmObjectValue(parameterName);
+                object value = MemberHelper.GetOrmObjectValue(from, parameterName);
                 // A DateTimeOffset is stored as UTC text with millisecond precision. For example,
                 // 12:00 at +02:00 is stored as 10:00. The query executor uses the same format, so
                 // stored values and query parameters compare as equal strings.

@@ -8,7 +8,9 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using galvotor.Library.Orm.TypeInfo;
+#if ENTITYFRAMEWORK
 using galvotor.Storage.Ef;
+#endif
 using IQToolkit;
 using IQToolkit.Data;
 using IQToolkit.Data.Common;
@@ -16,7 +18,7 @@ using IQToolkit.Data.SQLite;
 
 namespace galvotor.Storage.Sqlite
 {
-    public class Database : IStorage, IDisposable
+    public partial class Database : IStorage, IDisposable
     {
         #region PRIVATE MEMBERS
 
@@ -29,7 +31,9 @@ namespace galvotor.Storage.Sqlite
 
         #region Entity
 
+#if ENTITYFRAMEWORK
         private DataBase _entityDataBase;
+#endif
         private string _fileName;
         private bool _disposed;
         private readonly ConcurrentDictionary<Guid, DBEntityProvider> _sessions = new ConcurrentDictionary<Guid, DBEntityProvider>();
@@ -79,10 +83,13 @@ namespace galvotor.Storage.Sqlite
         /// <summary>
         /// The type needs a constructor taking (connection, bool). Each DbSet property is bound to
         /// every registered type info of its element type before the model is compiled once.
+        /// Without the Entity Framework branch (ENTITYFRAMEWORK) only the type is kept, and the
+        /// sessions read through their IQToolkit tables.
         /// </summary>
         public void SetEntityDatabase(Type type)
         {
             _typeWithContext = type;
+#if ENTITYFRAMEWORK
 
             _entityDataBase = (DataBase)Activator.CreateInstance(type, ConnectionHelper.CreateOpenConnection(_fileName), false);
             foreach (var dbSetInfo in type.GetProperties().Where(NavigationPropertyInfoExtension.IsDbSet))
@@ -97,6 +104,7 @@ namespace galvotor.Storage.Sqlite
             // were created with.
             if (_session != null)
                 _session.EntityDatabase = _entityDataBase;
+#endif
         }
 
         public OrmTypeInfoContainer OrmTypeInfoContainer => _ormTypeInfoContainer;
@@ -161,6 +169,16 @@ namespace galvotor.Storage.Sqlite
         public IDataReader ExecuteQuery(string sql)
         {
             return _storeReader.ExecuteQuery(sql);
+        }
+
+        /// <summary>
+        /// Closes the connection the last ExecuteQuery ran on; the next use of the file opens it
+        /// again.
+        /// </summary>
+        public void CloseConnection()
+        {
+            if (_storeReader.connection != null)
+                ConnectionHelper.Close(_storeReader.connection);
         }
 
         public void ExecuteNonQuery(string sql)
@@ -268,9 +286,15 @@ namespace galvotor.Storage.Sqlite
             var policy2 = policy ?? new OrmTypeEntityPolicy(OrmTypeInfoContainer);
             if ((_session == null) || (mapping != null) || (policy != null))
             {
-                result = new DBEntityProvider(ConnectionHelper.CreateOpenConnection(_fileName), new SQLiteLanguage(), mapping2, policy2,  _entityDataBase, _serializeEntityInError)
+                result = new DBEntityProvider(ConnectionHelper.CreateOpenConnection(_fileName), new SQLiteLanguage(), mapping2, policy2,
+#if ENTITYFRAMEWORK
+                    _entityDataBase,
+#endif
+                    _serializeEntityInError)
                 {
+#if ENTITYFRAMEWORK
                     EntityDatabase = _entityDataBase,
+#endif
                     OrmTypeInfoContainer = _ormTypeInfoContainer
                 };
 
@@ -319,7 +343,11 @@ namespace galvotor.Storage.Sqlite
                     : new OrmTypeInfoMapping(_ormTypeInfoContainer);
                 var policy2 = policy ?? new OrmTypeEntityPolicy(OrmTypeInfoContainer);
                 session = new DBEntityProvider(ConnectionHelper.CreateOpenConnection(_fileName), new SQLiteLanguage(), mapping2,
-                    policy2,  _entityDataBase, _serializeEntityInError)
+                    policy2,
+#if ENTITYFRAMEWORK
+                    _entityDataBase,
+#endif
+                    _serializeEntityInError)
                 {
                     OrmTypeInfoContainer = _ormTypeInfoContainer,
                     Cache = new QueryCache(1)
@@ -329,6 +357,19 @@ namespace galvotor.Storage.Sqlite
                 _sessions.TryAdd(sessionId, session);
             }
             return session;
+        }
+
+        public IQueryable<T> CreateQuery<T>()
+        {
+            return Session().GetTable<T>();
+        }
+
+        /// <summary>
+        /// The expression must have been built on CreateQuery&lt;T&gt;(), whose table it reads.
+        /// </summary>
+        public IQueryable<T> CreateQuery<T>(System.Linq.Expressions.Expression expression)
+        {
+            return CreateQuery<T>().Provider.CreateQuery<T>(expression);
         }
 
         public IQueryable<T> GetIqueryableDataSourceFromIqueryableDataSource<T>(IQueryable<T> datasource, List<string> filters)
@@ -398,7 +439,7 @@ namespace galvotor.Storage.Sqlite
 
         public IQueryable<T> GetIqueryableDataSource<T>(List<string> filters, IDbEntityProvider session, Type actualType)
         {
-            return (IQueryable<T>)_getIqueryableDataSourceMethodInfo().MakeGenericMethod(typeof(T)).Invoke(session, new object[] {filters});
+            return (IQueryable<T>)_getIqueryableDataSourceMethodInfo().MakeGenericMethod(typeof(T)).Invoke(session, new object[] {filters, actualType});
             
         }
 

@@ -2,7 +2,6 @@ namespace galvotor.Storage.Sqlite
 {
     using galvotor.Library.Generics;
     using galvotor.Library.Orm.TypeInfo;
-    using galvotor.Storage.Components;
     using IQToolkit;
     using IQToolkit.Data.Common;
     using System;
@@ -126,7 +125,7 @@ namespace galvotor.Storage.Sqlite
         /// members are always kept, even when a restriction is set.
         /// </summary>
         public bool ShouldBeIncludedInEntity(MemberInfo member)
-            => RestrictedFields == null || RestrictedFields.Any(x => x.OrmFieldName == member.Name)
+            => RestrictedFields == null || RestrictedFields.Any(x => x.FieldName == member.Name)
             || member.GetCustomAttribute<ForeignKeyAttribute>() != null || member.GetCustomAttribute<PrimaryKeyAttribute>() != null
             || member.GetCustomAttribute<NecessaryForRetrievalAttribute>() != null;
         public void AddPropertyToRestrictedFields<T>(Expression<Func<T, object>> expression) => AddPropertyToRestrictedFields(ReflectionHelper.GetPropertyInfoFromExpression(expression));
@@ -163,7 +162,7 @@ namespace galvotor.Storage.Sqlite
             // members named in ForeignKeys are mapped regardless of the restriction.
             if (ormTypeInfo.OrmFields.Any(x => x.ActualMember == member) && ShouldBeIncludedInEntity(member))
                 return base.IsMapped(entity, member);
-            if (ormTypeInfo.ForeignKeys.Any(x => x.NavigationMember == member))
+            if (ormTypeInfo.ForeignKeys.Any(x => x.MyField == member.Name))
                 return true;
             return false;
         }
@@ -326,7 +325,7 @@ namespace galvotor.Storage.Sqlite
             if (sourceOrmType == null)
                 sourceOrmType = _ormTypeInfoContainer.TryGetAndRegisterOrmType(sourceEntity.EntityType);
 
-            var navigatorInfo = sourceOrmType.ForeignKeys.Where(x => x.NavigationMember == sourceMember).FirstOrDefault();
+            var navigatorInfo = sourceOrmType.ForeignKeys.Where(x => x.MyField == sourceMember.Name).FirstOrDefault();
             // A member with no foreign key entry leaves both lists empty.
             if (navigatorInfo != null)
             {

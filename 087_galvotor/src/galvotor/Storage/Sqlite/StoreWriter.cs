@@ -19,6 +19,10 @@ namespace galvotor.Storage.Sqlite
         protected const string CreateTableWithPkTemplate = "create table \"{0}\" ({1}, PRIMARY KEY({2}))";
         protected const string InsertTemplate = "INSERT INTO \"{0}\" ({1}) VALUES ({2})";
         protected const string InsertOrReplaceTemplate = "INSERT OR REPLACE INTO \"{0}\" ({1}) VALUES ({2})";
+        /// <summary>
+        /// Ends the name of a table's history companion, e.g. Customer_History for Customer.
+        /// </summary>
+        public const string HistoryTablePostFix = "_History";
         protected Dictionary<string, SQLiteCommand> _insertCommands;
         protected Dictionary<string, SQLiteCommand> _updateCommands;
         protected Dictionary<string, SQLiteCommand> _insertOrReplaceCommands;

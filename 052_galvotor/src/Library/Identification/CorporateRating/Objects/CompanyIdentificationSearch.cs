@@ -1,4 +1,5 @@
 using galvotor.Library.Attributes.UI;
+using galvotor.Library.Identification.Objects;
 using galvotor.Library.Language.Objects.Attributes;
 using System.ComponentModel.DataAnnotations;
 

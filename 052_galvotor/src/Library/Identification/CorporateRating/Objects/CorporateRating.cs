@@ -7,16 +7,6 @@ using galvotor.Library.SynchronizationObjects.Enums;
 namespace galvotor.Library.Identification.CorporateRating.Objects
 {
     /// <summary>
-    /// Names the sources a company identification search can be run against; the member names are
-    /// used as they stand.
-    /// </summary>
-    public enum CompanyIdentificationSearchTypeEnum
-    {
-        galvotor,
-        creditsafe
-    }
-
-    /// <summary>
     /// Company record as shown to users; each display name is a language key rather than final
     /// text.
     /// </summary>

@@ -16,7 +16,7 @@ namespace galvotor.Library.DataProviders.Xml.AfasProfit
     /// </summary>
     public class AfasProfitDataProvider : Base.BaseDataProvider, IDataProvider, IConnectionStringBuilderProvider
     {
-        private global::DataProviderDatabase _Database;
+        private DataProviderDatabase _Database;
         private String _ConnectionString = String.Empty;
         /// <summary>
         /// Stored for callers; GetReader does not read it.
@@ -51,9 +51,9 @@ namespace galvotor.Library.DataProviders.Xml.AfasProfit
         /// <summary>
         /// Created lazily once so every GetDatabases call returns the same instance.
         /// </summary>
-        private global::DataProviderDatabase GetDatabase()
+        private DataProviderDatabase GetDatabase()
         {
-            return _Database ?? (_Database = new global::DataProviderDatabase() { DataProvider = this });
+            return _Database ?? (_Database = new DataProviderDatabase() { DataProvider = this });
         }
 
         public System.Data.Common.DbConnectionStringBuilder CreateConnectionStringBuilder()

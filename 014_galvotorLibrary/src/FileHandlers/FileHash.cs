@@ -1,0 +1,19 @@
+using System;
+
+namespace galvotor.Library.FileHandlers
+{
+    /// <summary>
+    /// One file of a product version: its id on the portal, its name, its folder relative to the
+    /// product folder and the hash of its content.
+    /// </summary>
+    public class FileHash
+    {
+        public Guid? Id { get; set; }
+
+        public string FileName { get; set; }
+
+        public string RelativeLocation { get; set; }
+
+        public string Hash { get; set; }
+    }
+}
