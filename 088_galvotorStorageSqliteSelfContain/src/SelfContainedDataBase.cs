@@ -524,6 +524,7 @@ namespace galvotor.Storage.Sqlite.SelfContained
 				this.InternalOrmTypeInfoContainer.RegisterDatabaseTypes(typeToRegister);
 			}
 
+#if ENTITYFRAMEWORK
 			// The combined assembly adds this library's own assembly to the generated one. Every
 			// type in it is then bound to the database below.
 			var assCombined = EntityAssemblyBuilder.CompileEntityAssembly(this.InternalOrmTypeInfoContainer, new List<string>(), null, new List<Assembly>()
@@ -540,6 +541,7 @@ namespace galvotor.Storage.Sqlite.SelfContained
 			{
 				this.Database.SetEntityDatabase(item);
 			}
+#endif
 
 			// All tables are created in one transaction. An existing table is not recreated,
 			// because CreateTable is passed false.
@@ -878,7 +880,9 @@ namespace galvotor.Storage.Sqlite.SelfContained
 				this.InternalOrmTypeInfoContainer.RegisterDatabaseTypes(type.ActualType ?? type.OriginalType);
 			}
 
+#if ENTITYFRAMEWORK
 			this.Database.SetEntityDatabase(typeof(EntityDbContext));
+#endif
 		}
 
 		/// <summary>
@@ -888,7 +892,7 @@ namespace galvotor.Storage.Sqlite.SelfContained
 		{
 			try
 			{
-				using (IDataReader reader = this.Database.ReadTable("", 1, 0))
+				using (IDataReader reader = this.Database.ReadTable(EntityAttributeHelper.GetTableName<DBVersion>(), 1, 0))
 				{
 					return reader.Read();
 				}
@@ -902,12 +906,19 @@ namespace galvotor.Storage.Sqlite.SelfContained
 
 		/// <summary>
 		/// Errors are swallowed, so a failed creation shows up only when the tables are later read.
+		/// The SQL parts of initializeTablesText are blank in this copy, so the tables are created
+		/// from the metadata entities, and the version row is written as version 0.
 		/// </summary>
 		private void InitializeTables()
 		{
 			try
 			{
-				this.Database.ExecuteNonQuery(this.initializeTablesText);
+				foreach (var ormTypeInfo in this.InternalOrmTypeInfoContainer.OrmTypeInfos.ToList())
+				{
+					this.Database.CreateTable(ormTypeInfo, true);
+				}
+
+				this.Database.Session().StoreEntity(new DBVersion() { GalvotorId = "", Version = 0 });
 			}
 			catch (Exception)
 			{
@@ -980,9 +991,15 @@ namespace galvotor.Storage.Sqlite.SelfContained
 			}
 		}
 
+		/// <summary>
+		/// A relation stands for the type of its related table. Nothing links the loaded rows to each
+		/// other, so the relation gets its related table here and is listed on its owning table.
+		/// </summary>
 		private void HandleRelation(DBRelation item)
 		{
-			item.OriginalType = this.CurrentTables.Where(a => a.GalvotorId == item.DBTableId).FirstOrDefault().OriginalType;
+			item.DBRelatedTable = this.CurrentTables.Where(a => a.GalvotorId == item.DBRelatedTableId).FirstOrDefault();
+			item.OriginalType = item.DBRelatedTable.OriginalType;
+			this.CurrentTables.Where(a => a.GalvotorId == item.DBTableId).FirstOrDefault()?.DBRelations.Add(item);
 		}
 
 		private void HandleRelationSet(DBRelationSet item)

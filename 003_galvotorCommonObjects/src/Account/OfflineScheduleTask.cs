@@ -29,6 +29,7 @@ namespace galvotor.Common.Objects.Account
         /// row.
         /// </summary>
         string _Id = Guid.NewGuid().ToString();
+        bool _Enabled = true;
 
         #endregion
 
@@ -93,6 +94,20 @@ namespace galvotor.Common.Objects.Account
         [DataMember]
         [SystemField]
         public bool ConcurrentExecutionAllowed { get; set; }
+
+        /// <summary>
+        /// Only enabled tasks of a schedule are run; a new task is enabled.
+        /// </summary>
+        [DataMember]
+        [SystemField]
+        public bool Enabled { get { return _Enabled; } set { _Enabled = value; } }
+
+        /// <summary>
+        /// The task is still run when its schedule is started late.
+        /// </summary>
+        [DataMember]
+        [SystemField]
+        public bool MustSucceed { get; set; }
         #endregion
 
         #region Datarow Helper Properties        

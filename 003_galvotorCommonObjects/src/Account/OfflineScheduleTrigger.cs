@@ -164,6 +164,11 @@ namespace galvotor.Common.Objects.Account
         /// </summary>
         [SystemField]
         public bool IsDeleted { get { return _IsDeleted; } set { _IsDeleted = value; } }
+
+        /// <summary>
+        /// A trigger without a cron statement gives no run times.
+        /// </summary>
+        public bool IsValid { get { return !string.IsNullOrWhiteSpace(CronStatement); } }
         #endregion
     }
 

@@ -52,6 +52,21 @@ namespace galvotor.Common.Objects.Account
         [DataMember]
         public String Name { get; set; }
 
+        /// <summary>
+        /// The theme's Id as a Guid (Guid.Empty when Id is not one).
+        /// </summary>
+        public Guid ThemeId
+        {
+            get
+            {
+                Guid themeId;
+                return Guid.TryParse(Id, out themeId) ? themeId : Guid.Empty;
+            }
+        }
+
+        [DataMember]
+        public String AdditionalSettings { get; set; }
+
         #endregion
 
         #region Datarow Helper Properties

@@ -22,7 +22,7 @@ namespace galvotor.Common.Objects.Account
         /// <summary>
         /// New files get a GUID key; theme references must use this value.
         /// </summary>
-        string _Id = Guid.NewGuid().ToString();
+        string _Id = System.Guid.NewGuid().ToString();
 
         #endregion
 
@@ -68,6 +68,42 @@ namespace galvotor.Common.Objects.Account
         /// </summary>
         [DataMember]
         public String Hash { get; set; }
+
+        /// <summary>
+        /// Id of the file on the service, as text.
+        /// </summary>
+        [DataMember]
+        public String Guid { get; set; }
+
+        /// <summary>
+        /// The service file id (Guid) as a Guid (Guid.Empty when it is not one).
+        /// </summary>
+        public System.Guid FileId
+        {
+            get
+            {
+                System.Guid fileId;
+                return System.Guid.TryParse(Guid, out fileId) ? fileId : System.Guid.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Id of the theme the file belongs to.
+        /// </summary>
+        [DataMember]
+        public String ThemeId { get; set; }
+
+        [DataMember]
+        public ThemeFileTypeEnum ThemeFileType { get; set; }
+
+        [DataMember]
+        public String ContentType { get; set; }
+
+        [DataMember]
+        public String LocalFileName { get; set; }
+
+        [DataMember]
+        public String LocalFilePath { get; set; }
 
         /// <summary>
         /// Database delete flag

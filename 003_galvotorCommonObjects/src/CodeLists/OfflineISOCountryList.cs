@@ -1,4 +1,3 @@
-using galvotor.Common.Objects.CodeLists.Abstract;
 
 namespace galvotor.Common.Objects.CodeLists
 {

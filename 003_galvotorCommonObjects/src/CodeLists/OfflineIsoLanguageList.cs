@@ -1,5 +1,4 @@
 using System.Globalization;
-using galvotor.Common.Objects.System;
 using galvotor.Library.Attributes;
 
 // ReSharper disable StringLiteralTypo

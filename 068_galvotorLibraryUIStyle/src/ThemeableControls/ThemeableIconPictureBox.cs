@@ -5,8 +5,6 @@ using galvotor.Library.UI.Style.Helper;
 using galvotor.Library.UI.Style.Theme;
 using System.ComponentModel;
 using System.Drawing.Imaging;
-using galvotor.Library.Drawing.Bitmaps;
-using galvotor.Library.UI.Style.UI;
 
 namespace galvotor.Library.UI.Style.ThemeableControls
 	{

@@ -12,7 +12,6 @@ using DevExpress.XtraSplashScreen;
 using DevExpress.XtraTreeList;
 using galvotor.Library.BaseObjects;
 using galvotor.Library.Orm;
-using galvotor.Library.Orm.Events;
 using galvotor.Library.OffSiteEnvironment;
 using galvotor.Library.TypeHandling;
 using galvotor.Library.UI.Style.DevExpressControls;

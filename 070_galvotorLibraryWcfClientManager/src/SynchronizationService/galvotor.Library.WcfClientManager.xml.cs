@@ -3,7 +3,7 @@ namespace galvotor.Library.WcfClientManager.SynchronizationService {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     [System.SerializableAttribute()]
     [System.Runtime.Serialization.DataContractAttribute(Name="CommunicationSynchronisationResultWrapperOfNullableOfduration5F2dSckg", Namespace="http://schemas.datacontract.org/2004/07/galvotor.Common.Objects.Communication")]
-    public partial class CommunicationSynchronisationResultWrapperOfNullableOfduration5F2dSckg : galvotor.Library.Proxies.SynchronizationService.CommunicationResultWrapperOfNullableOfduration5F2dSckg {
+    public partial class CommunicationSynchronisationResultWrapperOfNullableOfduration5F2dSckg : galvotor.Library.WcfClientManager.SynchronizationService.CommunicationResultWrapperOfNullableOfduration5F2dSckg {
         
         [System.Runtime.Serialization.OptionalFieldAttribute()]
         private long ServerSideCountField;
@@ -61,7 +61,7 @@ namespace galvotor.Library.WcfClientManager.SynchronizationService {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     [System.SerializableAttribute()]
     [System.Runtime.Serialization.DataContractAttribute(Name="CommunicationSynchronisationResultWrapperOfNullableOfguid5F2dSckg", Namespace="http://schemas.datacontract.org/2004/07/galvotor.Common.Objects.Communication")]
-    public partial class CommunicationSynchronisationResultWrapperOfNullableOfguid5F2dSckg : galvotor.Library.Proxies.SynchronizationService.CommunicationResultWrapperOfNullableOfguid5F2dSckg {
+    public partial class CommunicationSynchronisationResultWrapperOfNullableOfguid5F2dSckg : galvotor.Library.WcfClientManager.SynchronizationService.CommunicationResultWrapperOfNullableOfguid5F2dSckg {
         
         [System.Runtime.Serialization.OptionalFieldAttribute()]
         private long ServerSideCountField;
@@ -120,7 +120,7 @@ namespace galvotor.Library.WcfClientManager.SynchronizationService {
     [System.SerializableAttribute()]
     [System.Runtime.Serialization.DataContractAttribute(Name="CommunicationSynchronisationResultWrapperOfProductSynchronisationForContractyHC5" +
         "4eqf", Namespace="http://schemas.datacontract.org/2004/07/galvotor.Common.Objects.Communication")]
-    public partial class CommunicationSynchronisationResultWrapperOfProductSynchronisationForContractyHC54eqf : galvotor.Library.Proxies.SynchronizationService.CommunicationResultWrapperOfProductSynchronisationForContractyHC54eqf {
+    public partial class CommunicationSynchronisationResultWrapperOfProductSynchronisationForContractyHC54eqf : galvotor.Library.WcfClientManager.SynchronizationService.CommunicationResultWrapperOfProductSynchronisationForContractyHC54eqf {
         
         [System.Runtime.Serialization.OptionalFieldAttribute()]
         private long ServerSideCountField;
@@ -178,7 +178,7 @@ namespace galvotor.Library.WcfClientManager.SynchronizationService {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     [System.SerializableAttribute()]
     [System.Runtime.Serialization.DataContractAttribute(Name="CommunicationSynchronisationResultWrapperOfThemeSyncResult93HfOF9d", Namespace="http://schemas.datacontract.org/2004/07/galvotor.Common.Objects.Communication")]
-    public partial class CommunicationSynchronisationResultWrapperOfThemeSyncResult93HfOF9d : galvotor.Library.Proxies.SynchronizationService.CommunicationResultWrapperOfThemeSyncResult93HfOF9d {
+    public partial class CommunicationSynchronisationResultWrapperOfThemeSyncResult93HfOF9d : galvotor.Library.WcfClientManager.SynchronizationService.CommunicationResultWrapperOfThemeSyncResult93HfOF9d {
         
         [System.Runtime.Serialization.OptionalFieldAttribute()]
         private long ServerSideCountField;
@@ -236,7 +236,7 @@ namespace galvotor.Library.WcfClientManager.SynchronizationService {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     [System.SerializableAttribute()]
     [System.Runtime.Serialization.DataContractAttribute(Name="CommunicationSynchronisationResultWrapperOfWorkflowWrapperdCRFBRiO", Namespace="http://schemas.datacontract.org/2004/07/galvotor.Common.Objects.Communication")]
-    public partial class CommunicationSynchronisationResultWrapperOfWorkflowWrapperdCRFBRiO : galvotor.Library.Proxies.SynchronizationService.CommunicationResultWrapperOfWorkflowWrapperdCRFBRiO {
+    public partial class CommunicationSynchronisationResultWrapperOfWorkflowWrapperdCRFBRiO : galvotor.Library.WcfClientManager.SynchronizationService.CommunicationResultWrapperOfWorkflowWrapperdCRFBRiO {
         
         [System.Runtime.Serialization.OptionalFieldAttribute()]
         private long ServerSideCountField;
@@ -294,7 +294,7 @@ namespace galvotor.Library.WcfClientManager.SynchronizationService {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     [System.SerializableAttribute()]
     [System.Runtime.Serialization.DataContractAttribute(Name="CommunicationSynchronisationResultWrapperOfboolean", Namespace="http://schemas.datacontract.org/2004/07/galvotor.Common.Objects.Communication")]
-    public partial class CommunicationSynchronisationResultWrapperOfboolean : galvotor.Library.Proxies.SynchronizationService.CommunicationResultWrapperOfboolean {
+    public partial class CommunicationSynchronisationResultWrapperOfboolean : galvotor.Library.WcfClientManager.SynchronizationService.CommunicationResultWrapperOfboolean {
         
         [System.Runtime.Serialization.OptionalFieldAttribute()]
         private long ServerSideCountField;
@@ -352,7 +352,7 @@ namespace galvotor.Library.WcfClientManager.SynchronizationService {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     [System.SerializableAttribute()]
     [System.Runtime.Serialization.DataContractAttribute(Name="CommunicationSynchronisationResultWrapperOfstring", Namespace="http://schemas.datacontract.org/2004/07/galvotor.Common.Objects.Communication")]
-    public partial class CommunicationSynchronisationResultWrapperOfstring : galvotor.Library.Proxies.SynchronizationService.CommunicationResultWrapperOfstring {
+    public partial class CommunicationSynchronisationResultWrapperOfstring : galvotor.Library.WcfClientManager.SynchronizationService.CommunicationResultWrapperOfstring {
         
         [System.Runtime.Serialization.OptionalFieldAttribute()]
         private long ServerSideCountField;
@@ -416,10 +416,10 @@ namespace galvotor.Library.WcfClientManager.SynchronizationService {
         private System.Runtime.Serialization.ExtensionDataObject extensionDataField;
         
         [System.Runtime.Serialization.OptionalFieldAttribute()]
-        private galvotor.Library.Proxies.SynchronizationService.OffSiteConfigItem[] ConfigItemsField;
+        private galvotor.Library.WcfClientManager.SynchronizationService.OffSiteConfigItem[] ConfigItemsField;
         
         [System.Runtime.Serialization.OptionalFieldAttribute()]
-        private galvotor.Library.Proxies.SynchronizationService.OffSiteConfigTree[] ConfigTreesField;
+        private galvotor.Library.WcfClientManager.SynchronizationService.OffSiteConfigTree[] ConfigTreesField;
         
         [global::System.ComponentModel.BrowsableAttribute(false)]
         public System.Runtime.Serialization.ExtensionDataObject ExtensionData {
@@ -432,7 +432,7 @@ namespace galvotor.Library.WcfClientManager.SynchronizationService {
         }
         
         [System.Runtime.Serialization.DataMemberAttribute()]
-        public galvotor.Library.Proxies.SynchronizationService.OffSiteConfigItem[] ConfigItems {
+        public galvotor.Library.WcfClientManager.SynchronizationService.OffSiteConfigItem[] ConfigItems {
             get {
                 return this.ConfigItemsField;
             }
@@ -445,7 +445,7 @@ namespace galvotor.Library.WcfClientManager.SynchronizationService {
         }
         
         [System.Runtime.Serialization.DataMemberAttribute()]
-        public galvotor.Library.Proxies.SynchronizationService.OffSiteConfigTree[] ConfigTrees {
+        public galvotor.Library.WcfClientManager.SynchronizationService.OffSiteConfigTree[] ConfigTrees {
             get {
                 return this.ConfigTreesField;
             }
@@ -478,10 +478,10 @@ namespace galvotor.Library.WcfClientManager.SynchronizationService {
         private System.Runtime.Serialization.ExtensionDataObject extensionDataField;
         
         [System.Runtime.Serialization.OptionalFieldAttribute()]
-        private galvotor.Library.Proxies.SynchronizationService.OffSiteThemeFile[] FileMetasField;
+        private galvotor.Library.WcfClientManager.SynchronizationService.OffSiteThemeFile[] FileMetasField;
         
         [System.Runtime.Serialization.OptionalFieldAttribute()]
-        private galvotor.Library.Proxies.SynchronizationService.OffSiteTheme[] ThemesField;
+        private galvotor.Library.WcfClientManager.SynchronizationService.OffSiteTheme[] ThemesField;
         
         [global::System.ComponentModel.BrowsableAttribute(false)]
         public System.Runtime.Serialization.ExtensionDataObject ExtensionData {
@@ -494,7 +494,7 @@ namespace galvotor.Library.WcfClientManager.SynchronizationService {
         }
         
         [System.Runtime.Serialization.DataMemberAttribute()]
-        public galvotor.Library.Proxies.SynchronizationService.OffSiteThemeFile[] FileMetas {
+        public galvotor.Library.WcfClientManager.SynchronizationService.OffSiteThemeFile[] FileMetas {
             get {
                 return this.FileMetasField;
             }
@@ -507,7 +507,7 @@ namespace galvotor.Library.WcfClientManager.SynchronizationService {
         }
         
         [System.Runtime.Serialization.DataMemberAttribute()]
-        public galvotor.Library.Proxies.SynchronizationService.OffSiteTheme[] Themes {
+        public galvotor.Library.WcfClientManager.SynchronizationService.OffSiteTheme[] Themes {
             get {
                 return this.ThemesField;
             }
@@ -550,7 +550,7 @@ namespace galvotor.Library.WcfClientManager.SynchronizationService {
         private string FieldNameField;
         
         [System.Runtime.Serialization.OptionalFieldAttribute()]
-        private galvotor.Library.Orm.CustomFields.Objects.FieldTypeEnum FieldTypeField;
+        private galvotor.Library.WcfClientManager.SynchronizationService.FieldTypeEnum FieldTypeField;
         
         [System.Runtime.Serialization.OptionalFieldAttribute()]
         private bool IsConfigurableField;
@@ -620,7 +620,7 @@ namespace galvotor.Library.WcfClientManager.SynchronizationService {
         }
         
         [System.Runtime.Serialization.DataMemberAttribute()]
-        public galvotor.Library.Orm.CustomFields.Objects.FieldTypeEnum FieldType {
+        public galvotor.Library.WcfClientManager.SynchronizationService.FieldTypeEnum FieldType {
             get {
                 return this.FieldTypeField;
             }

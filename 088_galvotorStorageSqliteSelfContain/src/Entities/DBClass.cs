@@ -2,7 +2,9 @@ using galvotor.Library.Orm.TypeInfo;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
+#if ENTITYFRAMEWORK
 using System.Data.Entity.ModelConfiguration;
+#endif
 using System.Linq.Expressions;
 using galvotor.Storage.Sqlite.SelfContained.Interfaces;
 

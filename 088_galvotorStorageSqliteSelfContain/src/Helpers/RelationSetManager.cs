@@ -105,7 +105,7 @@ namespace galvotor.Storage.Sqlite.SelfContained.Helpers
                 // The mapper is generic over source and target types, so Map is bound by
                 // reflection to the actual type and the table's generated type.
                 Type actualType = SelfContainedDataBase.InternalOrmTypeInfoContainer.GetActualType(typeof(T));
-                BaseClass toStore = (BaseClass)typeof(InsertMapper2).GetMethod("Map").MakeGenericMethod(actualType, relatedTable.NewType).Invoke(SelfContainedDataBase.InsertMapper, new object[] { source });
+                BaseClass toStore = (BaseClass)typeof(InsertMapper2).GetMethod("Map").MakeGenericMethod(actualType, relatedTable.NewType).Invoke(new InsertMapper2(SelfContainedDataBase.InsertMapper), new object[] { source });
 
                 //Mark for parent relation resolution
                 string id = Guid.NewGuid().ToString();

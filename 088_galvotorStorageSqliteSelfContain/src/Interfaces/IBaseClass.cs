@@ -9,7 +9,7 @@ namespace galvotor.Storage.Sqlite.SelfContained.Interfaces
         /// point to.
         /// </summary>
         [SystemField]
-        [PrimaryKey(order: 0)]
+        [PrimaryKey(columnOrder: 0)]
         string GalvotorId { get; set; }
     }
 }

@@ -41,9 +41,9 @@ namespace galvotor.Storage.Sqlite.SelfContained.Support
                 ormTypeClass.InheritsDefinition = AssemblyFunctions.GetFullyQualifiedName(typeof(BaseClass));
                 compileClasses.Add(ormTypeClass);
 
-                // Properties are matched to tables by TableId; a property whose TableId matches no
+                // Properties are matched to tables by DBTableId; a property whose DBTableId matches no
                 // table is ignored.
-                foreach (DBProperty dbProperty in properties.Where(me => me.TableId == dbTable.Id))
+                foreach (DBProperty dbProperty in properties.Where(me => me.DBTableId == dbTable.GalvotorId))
                 {
                     OrmFieldClass fieldClass = new OrmFieldClass();
                     fieldClass.Description = dbProperty.Description;
@@ -61,8 +61,8 @@ namespace galvotor.Storage.Sqlite.SelfContained.Support
             {
                 // Both tables must exist in the list; FirstOrDefault returns null otherwise and
                 // the TableName lookup below throws.
-                DBTable dbTable = tables.Where(me => me.Id == dbRelation.ChildTableId).FirstOrDefault();
-                DBTable dbTableParent = tables.Where(me => me.Id == dbRelation.ParentTableId).FirstOrDefault();
+                DBTable dbTable = tables.Where(me => me.GalvotorId == dbRelation.DBTableId).FirstOrDefault();
+                DBTable dbTableParent = tables.Where(me => me.GalvotorId == dbRelation.DBRelatedTableId).FirstOrDefault();
                 // Type classes are found by table name, so two tables with the same name resolve
                 // to the first one added.
                 OrmTypeClass ormTypeClass = compileClasses.OfType<OrmTypeClass>().Where(me => me.OrmTypeName == dbTable.TableName).FirstOrDefault();
@@ -111,7 +111,7 @@ namespace galvotor.Storage.Sqlite.SelfContained.Support
             }
 
             // A fresh random file name is used for each assembly here, unlike HandleDBTable.
-            var result = TypeGenerator.Generator.CompileClasses(compileClasses, ormTypeInfoContainer, new List<string>(), compilationIdAsString, Guid.NewGuid().ToString() + ".dll", null, false);
+            var result = galvotor.Library.Orm.CustomFields.TypeGenerator.Generator.CompileClasses(compileClasses, ormTypeInfoContainer, new List<string>(), compilationIdAsString, Guid.NewGuid().ToString() + ".dll", null, false);
 
             foreach (var type in result.GetTypes())
             {
@@ -173,7 +173,7 @@ namespace galvotor.Storage.Sqlite.SelfContained.Support
                     }
                 }
 
-                var result = TypeGenerator.Generator.CompileClasses(compileClasses, ormTypeInfoContainer, new List<string>(), compilationIdAsString, null, null, true);
+                var result = galvotor.Library.Orm.CustomFields.TypeGenerator.Generator.CompileClasses(compileClasses, ormTypeInfoContainer, new List<string>(), compilationIdAsString, null, null, true);
 
                 foreach (var type in result.GetTypes())
                 {

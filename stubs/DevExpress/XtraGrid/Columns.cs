@@ -20,6 +20,7 @@ namespace DevExpress.XtraGrid.Columns
         internal GridColumn Column;
 
         private DefaultBoolean _allowSort;
+        private bool _showCaption = true;
 
         /// <summary>False stops sorting by this column's header.</summary>
         public DefaultBoolean AllowSort
@@ -28,6 +29,17 @@ namespace DevExpress.XtraGrid.Columns
             set
             {
                 _allowSort = value;
+                Column?.Changed();
+            }
+        }
+
+        /// <summary>False leaves the column's header empty.</summary>
+        public bool ShowCaption
+        {
+            get => _showCaption;
+            set
+            {
+                _showCaption = value;
                 Column?.Changed();
             }
         }

@@ -39,6 +39,10 @@ namespace DevExpress.XtraGrid
             _grid.CurrentCellChanged += (s, e) => UpdatePosition();
             _grid.RowsAdded += (s, e) => UpdatePosition();
             _grid.RowsRemoved += (s, e) => UpdatePosition();
+            // Drag and drop over the rows is the grid control's own.
+            _grid.DragEnter += (s, e) => OnDragEnter(e);
+            _grid.DragOver += (s, e) => OnDragOver(e);
+            _grid.DragDrop += (s, e) => OnDragDrop(e);
 
             Controls.Add(_grid);
             Controls.Add(_findBox);
@@ -69,6 +73,17 @@ namespace DevExpress.XtraGrid
             {
                 _dataSource = value;
                 _mainView?.SetDataSource(value);
+            }
+        }
+
+        /// <summary>Lets the rows take drops; the drag events are raised on the grid control.</summary>
+        public override bool AllowDrop
+        {
+            get => base.AllowDrop;
+            set
+            {
+                base.AllowDrop = value;
+                _grid.AllowDrop = value;
             }
         }
 

@@ -490,7 +490,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                     DataGridViewColumn gridColumn = isImage ? new DataGridViewImageColumn { ImageLayout = DataGridViewImageCellLayout.Normal } : new DataGridViewTextBoxColumn();
                     gridColumn.Tag = column;
                     gridColumn.Name = column.Name;
-                    gridColumn.HeaderText = column.Caption;
+                    gridColumn.HeaderText = column.OptionsColumn.ShowCaption ? column.Caption : string.Empty;
                     gridColumn.AutoSizeMode = OptionsView.ColumnAutoWidth ? DataGridViewAutoSizeColumnMode.Fill : DataGridViewAutoSizeColumnMode.None;
                     gridColumn.Width = column.Width;
                     gridColumn.ReadOnly = column.UnboundType != UnboundColumnType.Bound || property == null || property.IsReadOnly;

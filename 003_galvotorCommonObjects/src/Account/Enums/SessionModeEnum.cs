@@ -21,5 +21,14 @@ namespace galvotor.Common.Objects.Account.Enums
 
         [LanguageDisplayName("Scheduler")]
         Scheduler = 2,
+        /// <summary>
+        /// Names the callers use for the same modes: a session opened by the user online is
+        /// Manual; the scheduled (offline) run, which the portal reports as run by the scheduler
+        /// (CollectorServer), is Scheduler; Default is an unset mode.
+        /// </summary>
+        Default = Unknown,
+        Online = Manual,
+        Offline = Scheduler,
+        CollectorServer = Scheduler,
     }
 }

@@ -10,5 +10,9 @@ namespace galvotor.Common.Objects.Account.Enums
     {
         Enabled = 0,
         Disabled = 1,
+        /// <summary>
+        /// Set on every workflow task sync, whatever state the task was in.
+        /// </summary>
+        Idle = 2,
     }
 }

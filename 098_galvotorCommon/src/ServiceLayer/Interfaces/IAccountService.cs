@@ -11,6 +11,8 @@ using galvotor.Common.Objects.Account.Enums;
 
 namespace galvotor.Common.ServiceLayer.Interfaces
 {
+    using OfflineAccount = galvotor.Common.Objects.Account.OfflineAccount;
+
     /// <summary>
     /// Defines the <see cref="IAccountService" />
     /// </summary>

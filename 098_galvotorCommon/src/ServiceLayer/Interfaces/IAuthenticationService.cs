@@ -20,7 +20,12 @@ namespace galvotor.Common.ServiceLayer.Interfaces
         /// <summary>
         /// Offline sign-in still counts as logged on, only without online mode.
         /// </summary>
-        LoggedOnOffline
+        LoggedOnOffline,
+        /// <summary>
+        /// Shorter names of the two logged-on states.
+        /// </summary>
+        Online = LoggedOnOnline,
+        OffLine = LoggedOnOffline
     }
 
     /// <summary>

@@ -4,16 +4,34 @@ using System;
 namespace galvotor.Common.ServiceLayer.Interfaces
 {
     /// <summary>
-    /// Each member combines two facts: whether the request was sent, and whether settings ended up
-    /// unlocked. Callers must look at both parts, because a sent request can still leave settings
-    /// locked.
+    /// Each Settings* member combines two facts: whether the request was sent, and whether settings
+    /// ended up unlocked. Callers must look at both parts, because a sent request can still leave
+    /// settings locked.
     /// </summary>
     public enum SettingsUnlockRequestStateEnum
     {
-        SentAndUnlocked,
-        SentAndLocked,
-        NotSentAndUnlocked,
-        NotSentAndLocked,
+        SettingsSentAndUnLocked,
+        SettingsSentAndLocked,
+        SettingsNotSentAndUnLocked,
+        SettingsNotSentAndLocked,
+        /// <summary>
+        /// Results of an unlock request of the account service: refused or failed (Locked),
+        /// granted by the service (Granted), granted locally for 30 minutes (GrantedLocally), or the
+        /// service was not reachable (OffLine).
+        /// </summary>
+        Locked,
+        Granted,
+        GrantedLocally,
+        OffLine,
+        /// <summary>
+        /// Results of an unlock request of the contract service: refused or failed (NotAllowed),
+        /// granted by the service (UnLocked), granted locally for 30 minutes (Requested), or the
+        /// service was not reachable (TimeNotAvailable).
+        /// </summary>
+        NotAllowed,
+        UnLocked,
+        Requested,
+        TimeNotAvailable,
     }
 
     public interface ISettingsLockService

@@ -1,0 +1,47 @@
+#!/usr/bin/env bash
+# Database servers for the provider tests: installs (if missing) and starts MariaDB and PostgreSQL on
+# localhost, unixODBC with the MariaDB, PostgreSQL and SQLite ODBC drivers, and creates the test user and
+# database in both servers (user galvotor, password galvotor, database galvotor_test). Idempotent; runs as
+# root with no display. The tests read GALVOTOR_MYSQL, GALVOTOR_PG and GALVOTOR_ODBC (connection strings)
+# and default to these values.
+set -u
+export DEBIAN_FRONTEND=noninteractive
+DB=galvotor_test; USR=galvotor; PW=galvotor
+
+need=""
+for p in mariadb-server mariadb-client postgresql unixodbc odbc-mariadb odbc-postgresql libsqliteodbc; do
+  dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"
+done
+if [ -n "$need" ]; then
+  apt-get update -q && apt-get install -y -q --no-install-recommends $need || exit 1
+fi
+
+# MariaDB: start it unless it answers, then the user and the database (root logs in by the unix socket).
+if ! mariadb-admin ping >/dev/null 2>&1; then
+  service mariadb start >/dev/null || exit 1
+fi
+for i in $(seq 1 30); do mariadb-admin ping >/dev/null 2>&1 && break; sleep 1; done
+mariadb -u root <<SQL || exit 1
+CREATE DATABASE IF NOT EXISTS $DB;
+CREATE USER IF NOT EXISTS '$USR'@'localhost' IDENTIFIED BY '$PW';
+CREATE USER IF NOT EXISTS '$USR'@'127.0.0.1' IDENTIFIED BY '$PW';
+GRANT ALL PRIVILEGES ON $DB.* TO '$USR'@'localhost';
+GRANT ALL PRIVILEGES ON $DB.* TO '$USR'@'127.0.0.1';
+FLUSH PRIVILEGES;
+SQL
+
+# PostgreSQL: the first cluster of the installed version (created if there is none), started unless online.
+ver=$(ls /usr/lib/postgresql | sort -V | tail -1)
+pg_lsclusters -h | grep -q "^$ver " || pg_createcluster "$ver" main >/dev/null || exit 1
+cl=$(pg_lsclusters -h | awk -v v="$ver" '$1==v {print $2; exit}')
+pg_lsclusters -h | awk -v v="$ver" -v c="$cl" '$1==v && $2==c {print $4}' | grep -q online \
+  || pg_ctlcluster "$ver" "$cl" start || exit 1
+for i in $(seq 1 30); do su postgres -c "psql -tAc 'SELECT 1'" >/dev/null 2>&1 && break; sleep 1; done
+su postgres -c "psql -tAc \"SELECT 1 FROM pg_roles WHERE rolname='$USR'\"" | grep -q 1 \
+  || su postgres -c "psql -c \"CREATE ROLE $USR LOGIN PASSWORD '$PW'\"" >/dev/null || exit 1
+su postgres -c "psql -tAc \"SELECT 1 FROM pg_database WHERE datname='$DB'\"" | grep -q 1 \
+  || su postgres -c "createdb -O $USR $DB" || exit 1
+
+# ODBC: the drivers' packages register themselves in /etc/odbcinst.ini; list them for the log.
+odbcinst -q -d 2>/dev/null | tr '\n' ' '; echo
+echo "services: MariaDB and PostgreSQL up, database $DB"
