@@ -13,7 +13,10 @@ for p in mariadb-server mariadb-client postgresql unixodbc odbc-mariadb odbc-pos
   dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"
 done
 if [ -n "$need" ]; then
-  apt-get update -q && apt-get install -y -q --no-install-recommends $need || exit 1
+  log=$(mktemp)
+  { apt-get update -q && apt-get install -y -q --no-install-recommends $need; } >"$log" 2>&1 \
+    || { cat "$log"; exit 1; }
+  rm -f "$log"
 fi
 
 # MariaDB: start it unless it answers, then the user and the database (root logs in by the unix socket).

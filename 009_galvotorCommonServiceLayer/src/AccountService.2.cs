@@ -36,6 +36,8 @@ using Newtonsoft.Json;
 
 namespace galvotor.Common.ServiceLayer
 {
+    using OfflineAccount = galvotor.Common.Objects.Account.OfflineAccount;
+
     public partial class AccountService : BaseService, IIoC, IAccountService, IDisposable, ISettingsLockService
     {
         private bool OpenAccountSession(string accountId, string password, IAuthenticationService iAuthenticationService,

@@ -11,6 +11,8 @@ using System.Linq;
 
 namespace galvotor.Common.WCFClients
 {
+    using OfflineAccount = galvotor.Common.Objects.Account.OfflineAccount;
+
     /// <summary>
     /// Wraps calls to the synchronization service and maps its generated contract types onto the
     /// local Offline* types. Most methods follow the same order: open the cached connection, call,

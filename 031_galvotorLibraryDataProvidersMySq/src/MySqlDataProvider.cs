@@ -1,4 +1,5 @@
 using galvotor.Library.DataProviders.Base;
+using galvotor.Library.DataProviders.Extensions;
 using MySql.Data.MySqlClient;
 using System;
 using System.Collections.Generic;
@@ -11,19 +12,30 @@ namespace galvotor.Library.DataProviders.MySql {
 	/// MySQL is exposed as one database with one unnamed schema that holds every table and view.
 	/// </summary>
 	public class MySqlDataProvider : DbProviderFactoryDataProvider {
+		public MySqlDataProvider() : base(MySqlClientFactory.Instance) {
+		}
+
+		/// <summary>
+		/// The database the first opened connection points to (see GetOpenConnection).
+		/// </summary>
+		public IDataProviderDatabase Database { get; private set; }
+
 		// the method to connect to the database, if a connection was successful, connection string will not be Null or empty
-		public override string Connect(string connectionString) {
+		public string Connect(string connectionString) {
 			// define database connection
-			this.Connection = new MySqlConnection { ConnectionString = connectionString };
+			var Connection = new MySqlConnection { ConnectionString = connectionString };
 
 			// open the database, if this fails the database is inaccessable
-			this.Connection.Open();
+			Connection.Open();
 
 			// close the connection, as we will use the connection pool
-			this.Connection.Close();
+			Connection.Close();
+
+			// the provider works on this connection string from now on
+			this.ConnectionString = connectionString;
 
 			// return the connection string
-			return this.Connection.ConnectionString;
+			return Connection.ConnectionString;
 		}
 
 		// the method to retrieve the database information
@@ -36,9 +48,7 @@ namespace galvotor.Library.DataProviders.MySql {
 		}
 
 		// the method to retrieve schemas from the database
-		public override IEnumerable<IDataProviderSchema> GetSchema(IDataProviderDatabase Database, string Restrictions) {
-			// open the database connection
-			this.GetOpenConnection();
+		protected override IEnumerable<IDataProviderSchema> GetSchemas(DataProviderDatabase Database, DbConnection Connection) {
 
 			// define the main schema
 			var Result = new DataProviderSchema {
@@ -53,10 +63,10 @@ namespace galvotor.Library.DataProviders.MySql {
 			};
 
 			// a schema has tables
-			Result.Tables = this.GetTables(Result, Restrictions);
+			Result.Tables = this.GetTables(Result, Connection);
 
 			// and a schema has views
-			Result.Views = this.GetViews(Result, Restrictions);
+			Result.Views = this.GetViews(Result, Connection);
 
 			// return the one and only schea that we know of, MySql has no support for extended schemas
 			yield return Result;
@@ -99,9 +109,9 @@ namespace galvotor.Library.DataProviders.MySql {
 		/// This is lazy. The tables are read only when enumerated, and each table's columns run
 		/// their own query only when those columns are enumerated.
 		/// </summary>
-		public override IEnumerable<IDataProviderTable> GetTables(IDataProviderSchema ParentSchema, string Restrictions) {
-            // filter table by name
-            var TableNames = this.GetSchemaDataRow("Tables", Restrictions).Select(Row => (string)Row.Field<string>(Utilities.DataRowFields.Table.TableName));
+		protected override IEnumerable<IDataProviderTable> GetTables(IDataProviderSchema ParentSchema, DbConnection Connection) {
+            // the tables of the schema's database (the collection lists those of every database)
+            var TableNames = this.GetSchemaDataRow("Tables", Connection).Where(Row => Row.Field<string>(Utilities.DataRowFields.Table.TableSchema) == ParentSchema.Database.TechnicalName).Select(Row => (string)Row.Field<string>(Utilities.DataRowFields.Table.TableName));
 
             // process all tables
             foreach (var TableName in TableNames) {
@@ -119,7 +129,7 @@ namespace galvotor.Library.DataProviders.MySql {
                 };
 
                 // and assign columns
-                Result.Columns = this.GetColumns(Result, Restrictions);
+                Result.Columns = this.GetColumns(Result, Connection);
 
                 // return the table
                 yield return Result;
@@ -130,11 +140,11 @@ namespace galvotor.Library.DataProviders.MySql {
 		/// Returns all schema view information within the given schema defined in the database.
 		/// </summary>
 		/// <param name="ParentSchema">The schema that contains the views to return.</param>
-		/// <param name="Restrictions">The restrictions applied when reading the views.</param>
+		/// <param name="Connection">The open connection the views are read from.</param>
 		/// <returns>An enumerable that returns all known information about views defined in a schema.</returns>
-		public override IEnumerable<IDataProviderView> GetViews(IDataProviderSchema ParentSchema, string Restrictions) {
-			// process all views
-			foreach (var ViewName in this.GetSchemaDataRow("Views", Restrictions).Select(Row => (string)Row.Field<string>(Utilities.DataRowFields.View.ViewName))) {
+		protected override IEnumerable<IDataProviderView> GetViews(IDataProviderSchema ParentSchema, DbConnection Connection) {
+			// process all views of the schema's database
+			foreach (var ViewName in this.GetSchemaDataRow("Views", Connection).Where(Row => Row.Field<string>(Utilities.DataRowFields.View.ViewSchema) == ParentSchema.Database.TechnicalName).Select(Row => (string)Row.Field<string>(Utilities.DataRowFields.View.ViewName))) {
 				// Name, technical name and fully qualified name are all the bare view name,
 				// because the single schema adds no qualifier.
 				var Result = new DataProviderView {
@@ -150,7 +160,7 @@ namespace galvotor.Library.DataProviders.MySql {
 				};
 
 				// and assign columns
-				Result.Columns = this.GetColumns(Result, Restrictions);
+				Result.Columns = this.GetColumns(Result, Connection);
 
 				// return the view
 				yield return Result;
@@ -158,18 +168,17 @@ namespace galvotor.Library.DataProviders.MySql {
 		}
 
 		/// <summary>
-		/// Restrictions is not applied here. Columns are selected by the parent's name alone.
+		/// The given connection is not used here: the query runs on a connection of its own.
+		/// Columns are selected by the parent's name alone.
 		/// </summary>
-		public override IEnumerable<IDataProviderColumn> GetColumns(IDataProviderTableOrView Parent, string Restrictions) {
-			// Columns come from the reader's schema table, which describes the result columns of
-			// this query, not the table's column rows. So each result column of the SELECT becomes
-			// one entry, and the escaped name only filters rows that are never read.
-			using (var Reader = this.GetReader(@"SELECT column_name `Name`, 1 `Ordinal`, if(character_maximum_length < 0, Null, character_maximum_length) `MaxLength`, IS_NULLABLE `AllowNull`
+		protected override IEnumerable<IDataProviderColumn> GetColumns(IDataProviderTableOrView Parent, DbConnection Connection) {
+			// Each row of the query describes one column of the table, in column order.
+			using (var Reader = this.GetReader(@"SELECT column_name `Name`, ORDINAL_POSITION `Ordinal`, if(character_maximum_length < 0, Null, character_maximum_length) `MaxLength`, IS_NULLABLE `AllowNull`
 , data_type `DataType`, Null NumericPrecision, Null NumericScale, Null NumericMaxLength, COLUMN_KEY `Key`, EXTRA Flags, COLUMN_COMMENT Caption
 FROM information_schema.COLUMNS c WHERE TABLE_NAME = '" + MySqlHelper.EscapeString(Parent.Name ?? string.Empty) + "'")) {
 				// The reader is disposed only when enumeration finishes or the caller stops early,
 				// because the using block sits inside an iterator.
-				foreach (DataRow Row in Reader.GetSchemaTable().Rows) {
+				foreach (DataRow Row in Reader.ToDataTable().Rows) {
 					// The pattern test always succeeds for a freshly created column, so the parent
 					// is set on every yielded entry and the null branch is never taken.
 					yield return new DataProviderColumn() {
@@ -182,6 +191,44 @@ FROM information_schema.COLUMNS c WHERE TABLE_NAME = '" + MySqlHelper.EscapeStri
 
 						return tColumnInformation;
 					} ))() : null;
+				}
+			}
+		}
+
+		/// <summary>
+		/// `database`.`table` with the row limit written as LIMIT; zero or less reads every row.
+		/// </summary>
+		public override string GetSelectStatement(IDataProviderTableOrView item, int maxItems) {
+			var Query = "SELECT * FROM " + this.GetTableOrViewQualifiedName(item.TechnicalName, item.ParentSchema.TechnicalName, item.ParentSchema.Database.TechnicalName);
+			return maxItems > 0 ? Query + " LIMIT " + maxItems : Query;
+		}
+
+		// names are quoted with backticks, embedded backticks doubled; an empty part is left out
+		protected override string GetTableOrViewQualifiedName(string tableOrViewName, string schemaName, string databaseName) {
+			var Names = new[] { databaseName, schemaName }.Where(Part => !string.IsNullOrEmpty(Part)).Concat(new[] { tableOrViewName ?? string.Empty });
+			return string.Join(".", Names.Select(Part => "`" + Part.Replace("`", "``") + "`"));
+		}
+
+		/// <summary>
+		/// field names of the column query in GetColumns
+		/// </summary>
+		protected static class DefaultColumnSchemaFields {
+			public static readonly (string Name, string Ordinal, string DataType) Name = ("Name", "Ordinal", "DataType");
+		}
+
+		/// <summary>
+		/// field names of MySql.Data's schema collections
+		/// </summary>
+		private static class Utilities {
+			public static class DataRowFields {
+				public static class Table {
+					public const string TableSchema = "TABLE_SCHEMA";
+					public const string TableName = "TABLE_NAME";
+				}
+
+				public static class View {
+					public const string ViewSchema = "TABLE_SCHEMA";
+					public const string ViewName = "TABLE_NAME";
 				}
 			}
 		}

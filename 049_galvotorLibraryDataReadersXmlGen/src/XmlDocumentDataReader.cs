@@ -17,6 +17,20 @@ namespace galvotor.Library.DataReaders.Xml.Generic
   /// </summary>
   public partial class XmlDocumentDataReader : IDataReader
   {
+    private XmlFileDefinition _XmlSource;
+    private XmlFileDefinition _XmlFileDefinition;
+    private XmlDocument document;
+    private XmlNodeList actualRecords;
+    private XmlNode actualRecord;
+    private int recordNumberCounter;
+    private int reallyProcessedRecordNumberCounter;
+    private DataTable _SchemaTable;
+    private bool _ReaderInitialized;
+    /// <summary>
+    /// Upper limit of rows returned by Read; null reads all records.
+    /// </summary>
+    public int? MaxRows { get; set; }
+
     /// <summary>
     /// The reader cannot be used until InitXmlDocumentDataReader has been called; until then the
     /// definition and the schema are null.

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace galvotor.Library.Proxies;
 
-public static class ProxyManager
+public static partial class ProxyManager
 {
     /// <summary>
     /// Lazy iterator: each proxy is read only when enumerated, in this order.

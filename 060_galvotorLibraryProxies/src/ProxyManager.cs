@@ -22,7 +22,7 @@ namespace galvotor.Library.Proxies
 
         public static IEnumerable<IWebProxy> GetProxies()
         {
-            return GetInternalProxies();
+            return GetAllProxies();
         }
 
         /// <summary>

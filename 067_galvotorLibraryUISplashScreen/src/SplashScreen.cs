@@ -167,7 +167,7 @@ namespace galvotor.Library.UI.SplashScreen {
             try {
                 if (GalvotorSettings.DoNotShowWaitingFormGalvotor) return;
                 ProgressElements foundItem = items.Find(delegate (ProgressElements item) {
-                    if (item.ProcessName == itemName) return true;
+                    if (item.Name == itemName) return true;
                     return false;
                 });
 
@@ -217,7 +217,14 @@ namespace galvotor.Library.UI.SplashScreen {
 
             ((Form)parentForm).Invoke(new MethodInvoker(delegate {
                 sws.Initialize(title, itemlist, parentForm);
+                if (!sws.Visible) sws.Show((Form)parentForm);
             }));
+
+            // The progress events reach the splash from here on; Stop unsubscribes them again.
+            ManageProgress.ProgressElementsSet += SetProgressElements;
+            ManageProgress.ItemStarted += ItemStartProcessing;
+            ManageProgress.ItemEnded += ItemReadyProcessing;
+            ManageProgress.CurrentAction += SetCurrentAction;
         }
 
         public static void ReconnectSplashScreen(object parentForm) {
@@ -258,6 +265,7 @@ namespace galvotor.Library.UI.SplashScreen {
 
         private void DestroySplashScreen() {
             ManageProgress.ProgressElementsCollection = null;
+            Close();
             FormParent(null);
             // With the static cleared, the next Start builds a fresh instance.
             sws = null;

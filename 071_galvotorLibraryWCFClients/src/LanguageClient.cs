@@ -10,6 +10,8 @@ using galvotor.Library.WcfClientManager.LanguageService;
 
 namespace galvotor.Library.WCFClients
 {
+    using Language = galvotor.Library.Language.Objects.Language;
+
     public class LanguageClient
     {
         #region Internal Fields

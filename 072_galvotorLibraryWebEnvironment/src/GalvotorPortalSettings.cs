@@ -53,7 +53,7 @@ namespace galvotor.Library.WebEnvironment
                         _connectPortalOnlineApiPort = "";
                         _connectPortalOnlineApiLocation = "localhost";
                     }
-                    _connectPortalOnlineApiBinding = @"http://";
+                    _connectPortalOnlineApiBinding = @"HTTP";
 
                 }
                 else if (DebugFiles.IsActive(DebugFiles.PortalConnectionFiles.ConnectPortalOnlineDevFile))
@@ -63,7 +63,7 @@ namespace galvotor.Library.WebEnvironment
                     _connectPortalOnlineTest = true;
                     _connectPortalOnlineApiPort = "";
                     _connectPortalOnlineApiLocation = @"portal.cdev.example";
-                    _connectPortalOnlineApiBinding = @"http://";
+                    _connectPortalOnlineApiBinding = @"HTTP";
                 }
 
                 else if (DebugFiles.IsActive(DebugFiles.PortalConnectionFiles.ConnectPortalOnlineCoreFile))
@@ -72,7 +72,7 @@ namespace galvotor.Library.WebEnvironment
                     _connectPortalOnlineCore = true;
                     _connectPortalOnlineApiPort = "";
                     _connectPortalOnlineApiLocation = @"portal.core-deployment.example";
-                    _connectPortalOnlineApiBinding = @"http://";
+                    _connectPortalOnlineApiBinding = @"HTTP";
                 }
                 else if (DebugFiles.IsActive(DebugFiles.PortalConnectionFiles.ConnectPortalOnlineTestFile))
                 {
@@ -80,7 +80,7 @@ namespace galvotor.Library.WebEnvironment
                     _connectPortalOnlineTest = true;
                     _connectPortalOnlineApiPort = "";
                     _connectPortalOnlineApiLocation = @"portal.api.test.example";
-                    _connectPortalOnlineApiBinding = @"http://";
+                    _connectPortalOnlineApiBinding = @"HTTP";
                 }
                 else if (DebugFiles.IsActive(DebugFiles.PortalConnectionFiles.ConnectPortalOnlineProductionFile))
                 {
@@ -88,7 +88,7 @@ namespace galvotor.Library.WebEnvironment
                     _connectPortalOnlineProduction = true;
                     _connectPortalOnlineApiPort = "";
                     _connectPortalOnlineApiLocation = @"portal.example";
-                    _connectPortalOnlineApiBinding = @"http://";
+                    _connectPortalOnlineApiBinding = @"HTTP";
                 }
                 else
                 {
@@ -105,7 +105,7 @@ namespace galvotor.Library.WebEnvironment
                         _connectPortalOnlineApiPort = "";
                         _connectPortalOnlineApiLocation = "localhost";
                     }
-                    _connectPortalOnlineApiBinding = @"http://";
+                    _connectPortalOnlineApiBinding = @"HTTP";
                 }
                 SettingsLoaded = true;
             }
@@ -130,32 +130,32 @@ namespace galvotor.Library.WebEnvironment
                 {
                     // Reads the version file relative to the running assembly's location. Each
                     // part's getter does its own lookup.
-                    var versionInfo = VersionFile.GetVersionInfoFromDirectory(new DirectoryInfo(Assembly.GetExecutingAssembly().Location));
+                    var versionInfo = VersionFile.GetVersionInfoFromDirectory(new FileInfo(Assembly.GetExecutingAssembly().Location).Directory);
                     if (versionInfo.Branch == EnvironmentEnum.Production)
                     {
-                        _connectPortalOnlineApiBinding = @"http://";
+                        _connectPortalOnlineApiBinding = @"HTTP";
                         // This getter is the only non-debug place that sets the environment, so
                         // ConnectionEnvironment relies on it.
                         _connectionEnvironment = EnvironmentEnum.Production;
                     }
                     else if (versionInfo.Branch == EnvironmentEnum.Core)
                     {
-                        _connectPortalOnlineApiBinding = @"http://";
+                        _connectPortalOnlineApiBinding = @"HTTP";
                         _connectionEnvironment = EnvironmentEnum.Core;
                     }
                     else if (versionInfo.Branch == EnvironmentEnum.Test)
                     {
-                        _connectPortalOnlineApiBinding = @"http://";
+                        _connectPortalOnlineApiBinding = @"HTTP";
                         _connectionEnvironment = EnvironmentEnum.Test;
                     }
                     else if (versionInfo.Branch == EnvironmentEnum.Unstable)
                     {
-                        _connectPortalOnlineApiBinding = @"http://";
+                        _connectPortalOnlineApiBinding = @"HTTP";
                         _connectionEnvironment = EnvironmentEnum.Unstable;
                     }
                     else
                     {
-                        _connectPortalOnlineApiBinding = @"http://";
+                        _connectPortalOnlineApiBinding = @"HTTP";
                         // Any branch that is not listed is treated as Local.
                         _connectionEnvironment = EnvironmentEnum.Local;
                     }
@@ -173,7 +173,7 @@ namespace galvotor.Library.WebEnvironment
                 // survives while binding and port still come from the branch.
                 if (_connectPortalOnlineApiLocation == null)
                 {
-                    var versionInfo = VersionFile.GetVersionInfoFromDirectory(new DirectoryInfo(Assembly.GetExecutingAssembly().Location));
+                    var versionInfo = VersionFile.GetVersionInfoFromDirectory(new FileInfo(Assembly.GetExecutingAssembly().Location).Directory);
                     if (versionInfo.Branch == EnvironmentEnum.Production)
                         _connectPortalOnlineApiLocation = @"portal.example";
                     else if (versionInfo.Branch == EnvironmentEnum.Test)
@@ -200,7 +200,7 @@ namespace galvotor.Library.WebEnvironment
                 // unless one is assigned.
                 if (_connectPortalOnlineApiPort == null)
                 {
-                    var versionInfo = VersionFile.GetVersionInfoFromDirectory(new DirectoryInfo(Assembly.GetExecutingAssembly().Location));
+                    var versionInfo = VersionFile.GetVersionInfoFromDirectory(new FileInfo(Assembly.GetExecutingAssembly().Location).Directory);
                     if (versionInfo.Branch == EnvironmentEnum.Production)
                         _connectPortalOnlineApiPort = "";
                     else if (versionInfo.Branch == EnvironmentEnum.Core)
@@ -216,6 +216,6 @@ namespace galvotor.Library.WebEnvironment
             }
             set { _connectPortalOnlineApiPort = value; }
         }
-        public static string PortalApiUrl { get { return string.Format(@"{0}{1}{2}", PortalApiBinding, PortalApiLocation, PortalApiPort); } }
+        public static string PortalApiUrl { get { return string.Format(@"{0}://{1}:{2}", PortalApiBinding.ToLower(), PortalApiLocation, PortalApiPort); } }
     }
 }

@@ -809,10 +809,12 @@ namespace galvotor.Storage.Sqlite.SelfContained
 			this.InternalOrmTypeInfoContainer = new OrmTypeInfoContainer();
 			// Only types marked with EntityAttribute from the self-contained assembly are
 			// registered, forced, before the database is opened on them.
+			// The parts are built into one library, so the self-contained entities are the ones
+			// in the namespace of DBTable.
 			foreach (var x in new[]
 			{
 				SelfContainedData.GetSelfContainedAssembly()
-			}.SelectMany(a => a.GetTypes()))
+			}.SelectMany(a => a.GetTypes()).Where(a => a.Namespace == typeof(DBTable).Namespace))
 			{
 				if (Attribute.GetCustomAttribute(x, typeof(EntityAttribute), true) != null)
 				{

@@ -7,5 +7,9 @@ namespace galvotor.Common.Objects.Profile
         /// </summary>
         System,
         User,
+        /// <summary>
+        /// Another name of User: profiles the user manages.
+        /// </summary>
+        UserManaged = User,
     }
 }

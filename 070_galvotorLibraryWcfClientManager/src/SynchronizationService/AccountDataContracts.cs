@@ -61,17 +61,9 @@ namespace galvotor.Library.WcfClientManager.SynchronizationService {
         [DataMember] public ProductScopeEnum ProductScope { get; set; }
         [DataMember] public ProductTypeEnum ProductType { get; set; }
         [DataMember] public long Version { get; set; }
-        [DataMember] public FileHash[] Files { get; set; }
+        [DataMember] public galvotor.Library.FileHandlers.FileHash[] Files { get; set; }
         [DataMember] public DateTimeOffset ServerTimeStamp { get; set; }
         [DataMember] public bool IsDeleted { get; set; }
-    }
-
-    [DataContract(Name="FileHash", Namespace="http://schemas.datacontract.org/2004/07/galvotor.Library.FileHandlers")]
-    public partial class FileHash {
-        [DataMember] public Guid Id { get; set; }
-        [DataMember] public string FileName { get; set; }
-        [DataMember] public string RelativeLocation { get; set; }
-        [DataMember] public string Hash { get; set; }
     }
 
     [DataContract(Name="ProductSynchronisationForContract", Namespace="http://schemas.datacontract.org/2004/07/galvotor.Common.Objects.Product")]

@@ -32,6 +32,8 @@ using IQToolkit;
 
 namespace galvotor.OffSite.Application
 {
+    using OfflineAccount = galvotor.Common.Objects.Account.OfflineAccount;
+
     public partial class UpdaterAndStarter
     {
         #region ClassVariables

@@ -482,9 +482,11 @@ namespace galvotor.Storage.Sqlite
 
                 AppendColumnDefinition(ref sb, c);
 
+                // Key columns are NOT NULL; the key itself is the PRIMARY KEY(...) clause of the
+                // table.
                 if (primaryKeyColumns != null && primaryKeyColumns.Any(x => x.ColumnName == c.ColumnName))
                 {
-                    sb.Append(" PRIMARY KEY");
+                    sb.Append(" NOT NULL");
                 }
             }
 

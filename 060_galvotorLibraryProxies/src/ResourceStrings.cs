@@ -1,0 +1,14 @@
+namespace galvotor.Library.Proxies
+{
+    /// <summary>
+    /// Resolves the part's hidden texts by their ids. Stand-in that decodes nothing: each text is
+    /// a placeholder made from its id.
+    /// </summary>
+    internal static class ResourceStrings
+    {
+        public static string an(int id)
+        {
+            return "[str " + id + "]";
+        }
+    }
+}

@@ -1,0 +1,51 @@
+using System.IO;
+using System.Linq;
+using galvotor.CompanyData.Model;
+using galvotor.Library.Orm.TypeInfo;
+using galvotor.Storage.Sqlite.SelfContained;
+using galvotor.Storage.Sqlite.SelfContained.Entities;
+using Xunit;
+
+namespace galvotor.Tests.Storage
+{
+    /// <summary>
+    /// The self-contained database (088): a file that describes its own tables, as a drop-out list
+    /// is made (080 SessionAction.GetOrCreateDropOutList).
+    /// </summary>
+    public class SelfContainedDataBaseTests
+    {
+        [Fact]
+        public void StoresARelationSetAndReadsItBack()
+        {
+            var file = new FileInfo(StorageTests.NewDatabaseFile());
+            var external = new OrmTypeInfoContainer();
+            var created = new SelfContainedDataBase(external, true, file, true);
+            var registration = created.RegisterRelationSet<Debtor>(true, d => d.AddressInvoice);
+            created.Init();
+
+            registration.Insert(new Debtor
+            {
+                Code = "D1",
+                Name = "Anna",
+                CreditLimit = 12.5m,
+                AddressInvoice = new DebtorAddress { Code = "A1", City = "Utrecht" },
+            }, null, null);
+            registration.Save();
+
+            var opened = new SelfContainedDataBase(external, true, file, false);
+            DBTable debtorTable = opened.CurrentTables.Single(t => t.OriginalType == typeof(Debtor));
+            Assert.True(debtorTable.IsMainTable);
+            DBRelation address = opened.CurrentRelations.Single(r => r.DBTableId == debtorTable.GalvotorId);
+            Assert.Equal("AddressInvoice", address.ParentPropertyName);
+            Assert.Equal(typeof(DebtorAddress), address.OriginalType);
+
+            object row = opened.GetIQueryable(debtorTable.NewType).Cast<object>().Single();
+            var debtor = (Debtor)opened.InsertMapper.Map(row, debtorTable.NewType, typeof(Debtor));
+            Assert.Equal("Anna", debtor.Name);
+            Assert.Equal(12.5m, debtor.CreditLimit);
+            object addressRow = opened.GetIQueryable(address.DBRelatedTable.NewType).Cast<object>().Single();
+            Assert.Equal(((BaseClass)addressRow).GalvotorId, debtorTable.NewType.GetProperty(address.ParentPropertyName + SelfContainedDataBase.CodeExtension).GetValue(row));
+            Assert.Equal("Utrecht", ((DebtorAddress)opened.InsertMapper.Map(addressRow, address.DBRelatedTable.NewType, typeof(DebtorAddress))).City);
+        }
+    }
+}

@@ -1,0 +1,117 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using galvotor.CompanyData.Model;
+using galvotor.Library.Orm.TypeInfo;
+using galvotor.Storage;
+using galvotor.Storage.Sqlite;
+using Xunit;
+
+namespace galvotor.Tests.Storage
+{
+    /// <summary>
+    /// IStorage on a SQLite file (087 Database): tables created from entity classes (013's debtor
+    /// model), rows written and read through IStorage.Session().
+    /// </summary>
+    public class StorageTests
+    {
+        internal static string NewDatabaseFile()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "galvotor-storage-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            return Path.Combine(folder, "contract.db");
+        }
+
+        private static IStorage CreateDebtorStorage(OrmTypeInfoContainer container)
+        {
+            // As the contract database does: a table for every registered type, here the debtor
+            // and the types it refers to.
+            IStorage storage = new Database(container, NewDatabaseFile(), false);
+            container.TryGetAndRegisterOrmType(typeof(Debtor));
+            int count;
+            do
+            {
+                count = container.OrmTypeInfos.Count();
+                foreach (OrmTypeInfo ormTypeInfo in container.OrmTypeInfos.ToList())
+                    foreach (ForeignKeyInfo foreignKey in ormTypeInfo.ForeignKeys.ToList())
+                        container.TryGetAndRegisterOrmType(foreignKey.NavigationMember.Type);
+            }
+            while (container.OrmTypeInfos.Count() != count);
+            foreach (OrmTypeInfo ormTypeInfo in container.OrmTypeInfos.ToList())
+                storage.CreateTable(ormTypeInfo);
+            return storage;
+        }
+
+        [Fact]
+        public void WritesAndQueriesRowsThroughASession()
+        {
+            var container = new OrmTypeInfoContainer();
+            IStorage storage = CreateDebtorStorage(container);
+            var session = storage.Session();
+
+            session.InsertEntity(new Debtor { Code = "D1", Name = "Carla", CreditLimit = 100m });
+            session.InsertEntities(new[]
+            {
+                new Debtor { Code = "D2", Name = "Anna", CreditLimit = 250m },
+                new Debtor { Code = "D3", Name = "Bert", CreditLimit = 75m },
+            });
+            session.UpdateEntity(new Debtor { Code = "D3", Name = "Bert B.", CreditLimit = 80m });
+            session.DeleteEntity(new Debtor { Code = "D1" });
+            session.StoreEntity(new Debtor { Code = "D4", Name = "Dora", CreditLimit = 300m });
+
+            var names = session.GetTable<Debtor>().Where(d => d.CreditLimit > 76m).OrderBy(d => d.Name).Select(d => d.Name).ToList();
+            Assert.Equal(new[] { "Anna", "Bert B.", "Dora" }, names);
+
+            var bert = storage.Session().GetTable<Debtor>().Single(d => d.Code == "D3");
+            Assert.Equal(80m, bert.CreditLimit);
+            Assert.Null(bert.AddressInvoice);
+        }
+        [Fact]
+        public void LoadsIncludedRowsByTheirForeignKeys()
+        {
+            var container = new OrmTypeInfoContainer();
+            IStorage storage = CreateDebtorStorage(container);
+            var session = storage.Session();
+            session.InsertEntity(new DebtorAddress { Code = "A1", DebtorCode = "D1", City = "Utrecht" });
+            session.InsertEntity(new Debtor { Code = "D1", Name = "Anna", AddressInvoiceCode = "A1" });
+            session.InsertEntity(new Debtor { Code = "D2", Name = "Bert" });
+            session.InsertEntities(new[]
+            {
+                new DebtorItem { Code = "I1", DebtorCode = "D1", Description = "first" },
+                new DebtorItem { Code = "I2", DebtorCode = "D1", Description = "second" },
+                new DebtorItem { Code = "I3", DebtorCode = "D2", Description = "other" },
+            });
+
+            var policy = new OrmTypeEntityPolicy(container);
+            policy.IncludeWith<Debtor>(d => d.AddressInvoice);
+            policy.IncludeWith<Debtor>(d => d.DebtorItems);
+            var debtors = storage.Session(null, policy).GetTable<Debtor>().OrderBy(d => d.Code).ToList();
+
+            Assert.Equal("Utrecht", debtors[0].AddressInvoice.City);
+            Assert.Equal(new[] { "first", "second" }, debtors[0].DebtorItems.Select(i => i.Description).OrderBy(x => x));
+            Assert.Null(debtors[1].AddressInvoice);
+            Assert.Equal(new[] { "other" }, debtors[1].DebtorItems.Select(i => i.Description));
+        }
+
+        [Fact]
+        public void FiltersWithDynamicExpressionsAndBuildsQueriesOnTheStorage()
+        {
+            var container = new OrmTypeInfoContainer();
+            IStorage storage = CreateDebtorStorage(container);
+            storage.Session().InsertEntities(new[]
+            {
+                new Debtor { Code = "D1", Name = "Anna", CreditLimit = 10m },
+                new Debtor { Code = "D2", Name = "Bert", CreditLimit = 20m },
+                new Debtor { Code = "D3", Name = "Carla", CreditLimit = 30m },
+            });
+
+            var filtered = storage.GetIqueryableDataSource<Debtor>(new List<string> { "CreditLimit >= 20", "Name != \"Carla\"" }).ToList();
+            Assert.Equal(new[] { "D2" }, filtered.Select(d => d.Code));
+
+            var ordered = (from d in storage.CreateQuery<Debtor>() where d.Code != "D2" orderby d.Name descending select d).Expression;
+            Assert.Equal(new[] { "Carla", "Anna" }, storage.CreateQuery<Debtor>(ordered).Select(d => d.Name).ToList());
+        }
+    }
+}
+
