@@ -26,9 +26,11 @@ namespace galvotor.Storage.Sqlite.SelfContained
 	public class SelfContainedDataBase
 	{
 		/// <summary>
-		/// The code compilation excention
+		/// The code compilation excention: ends the name of a generated property (and column) that
+		/// holds the id of a related row, e.g. AddressInvoice_SelfContained, so it must be part of
+		/// an identifier.
 		/// </summary>
-		public static string CodeExtension = ".SelfContained";
+		public static string CodeExtension = "_SelfContained";
 		private List<RelationSetRegistration> relationSetRegistrations;
 		private List<DBTable> currentTables;
 		private List<DBRelationSetRelation> currentRelationSetRelations;
@@ -548,9 +550,9 @@ namespace galvotor.Storage.Sqlite.SelfContained
 			this.Database.Session().BeginTransaction();
 			foreach (var typeContext in this.CurrentTables)
 			{
-				// Every loaded table must have a registered type with the same OriginalType.
-				// NewType set here is what later decides which tables get mappings.
-				var findType = this.InternalOrmTypeInfoContainer.OrmTypeInfos.Where(a => a.OriginalType == typeContext.OriginalType).FirstOrDefault();
+				// Every loaded table must have a registered type with the same table name, the type
+				// compiled for it. NewType set here is what later decides which tables get mappings.
+				var findType = this.InternalOrmTypeInfoContainer.OrmTypeInfos.Where(a => a.TableName == typeContext.TableName).FirstOrDefault();
 				typeContext.NewType = findType.ActualType;
 				this.Database.CreateTable(findType, false);
 			}

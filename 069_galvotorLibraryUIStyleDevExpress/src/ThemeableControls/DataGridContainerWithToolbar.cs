@@ -390,7 +390,7 @@ public class DataGridContainerWithToolbar : ThemeableUserControlBase
         UpdateToolbarVisibility();
     }
 
-    public void SetRowButtonColumn(string fieldName, Image image, string caption)
+    public void SetRowButtonColumn(string fieldName, Image image, string caption = null)
     {
         DataGridContainer.SetRowButtonColumn(fieldName, image, caption);
     }

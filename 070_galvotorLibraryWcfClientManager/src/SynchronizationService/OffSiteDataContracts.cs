@@ -416,7 +416,7 @@ namespace galvotor.Library.WcfClientManager.SynchronizationService {
         [DataMember] public Guid ActionId { get; set; }
         [DataMember] public OffSiteSessionActionClassificationEnum ActionClassification { get; set; }
         [DataMember] public string ActionType { get; set; }
-        [DataMember] public SessionActionStateEnum ActionState { get; set; }
+        [DataMember] public galvotor.Common.Objects.Account.Enums.SessionActionStateEnum ActionState { get; set; }
         [DataMember] public string ActionStateDescription { get; set; }
         [DataMember] public DateTimeOffset StartTime { get; set; }
         [DataMember] public DateTimeOffset EndTime { get; set; }
@@ -453,22 +453,6 @@ namespace galvotor.Library.WcfClientManager.SynchronizationService {
         [EnumMember] PostImport = 3,
         [EnumMember] Enrichment = 4,
         [EnumMember] FixedPostImport = 5,
-    }
-
-    [DataContract(Name="SessionActionStateEnum", Namespace="http://schemas.datacontract.org/2004/07/galvotor.Common.Objects.Account.Enums")]
-    public enum SessionActionStateEnum : int {
-        [EnumMember] Created = 0,
-        [EnumMember] Waiting = 1,
-        [EnumMember] Synching = 2,
-        [EnumMember] Running = 3,
-        [EnumMember] Started = 4,
-        [EnumMember] Succeeded = 5,
-        [EnumMember] Failed = 6,
-        [EnumMember] Error = 7,
-        [EnumMember] Cancelled = 8,
-        [EnumMember] ActionCompleted = 9,
-        [EnumMember] ActionCompletedWithError = 10,
-        [EnumMember] End = 11,
     }
 
     /// <summary>

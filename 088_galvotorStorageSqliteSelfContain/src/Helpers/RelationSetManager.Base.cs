@@ -36,7 +36,11 @@ namespace galvotor.Storage.Sqlite.SelfContained.Helpers
 
         public Type OriginalType { get; set; }
 
-        public string DBRelationSetId { get; set; }
+        /// <summary>
+        /// The relation set written to (DBRelationSet.GalvotorId): a new Guid for the manager of a
+        /// registration, the registration's for the managers registered to it.
+        /// </summary>
+        public string DBRelationSetId { get; set; } = Guid.NewGuid().ToString();
 
         public string DBRelationSetRelationId { get; set; }
 

@@ -26,14 +26,14 @@ namespace galvotor.Storage.Sqlite.SelfContained.Support
         public static Assembly HandleCompilation(Guid compilationId, OrmTypeInfoContainer ormTypeInfoContainer, List<DBTable> tables, List<DBRelationSet> relationSets, List<DBRelation> relations, List<DBProperty> properties)
         {
             List<ICompileClass> compileClasses = new List<ICompileClass>();
-            string compilationIdAsString = compilationId.ToString();
+            string compilationIdAsString = compilationId.ToString("N");
             foreach (var dbTable in tables)
             {
                 OrmTypeClass ormTypeClass = new OrmTypeClass();
                 ormTypeClass.OrmTypeName = dbTable.TableName;
                 ormTypeClass.IsPersistent = true;
-                // The compilation id is appended so each compilation produces a distinct type name
-                // for the same table.
+                // The compilation id (digits only, it is part of the class name) is appended so
+                // each compilation produces a distinct type name for the same table.
                 ormTypeClass.OrmTypeDefinition = "galvotor.Storage.Sqlite.SelfContained.Entities." + dbTable.TableName + "_" + compilationIdAsString;
                 ormTypeClass.Description = dbTable.Description;
                 ormTypeClass.DisplayName = dbTable.DisplayName;
@@ -136,7 +136,7 @@ namespace galvotor.Storage.Sqlite.SelfContained.Support
             try
             {
                 List<ICompileClass> compileClasses = new List<ICompileClass>();
-                string compilationIdAsString = compilationId.ToString();
+                string compilationIdAsString = compilationId.ToString("N");
                 foreach (var dbTable in tables)
                 {
                     OrmTypeClass ormTypeClass = new OrmTypeClass();

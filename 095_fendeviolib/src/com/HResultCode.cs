@@ -33,6 +33,7 @@ namespace fendevio.lib.com
         DB_E_NOTSUPPORTED = unchecked((int)0x80040E53),
         DB_E_DATAOVERFLOW = unchecked((int)0x80040E57),
         DB_S_ENDOFROWSET = 0x00040EC6,
+        DB_S_NORESULT = 0x00040ECD,
         DB_S_ERRORSOCCURRED = 0x00040EDA,
 
         // transact.h

@@ -102,6 +102,11 @@ namespace fendevio.lib.oledb
         /// Special columns such as the self bookmark.
         /// </summary>
         public static readonly Guid DBCOL_SPECIALCOL = new Guid("c8b52232-5cf3-11ce-ade5-00aa0044773d");
+
+        /// <summary>
+        /// The provider's default command dialect (ICommandText::SetCommandText).
+        /// </summary>
+        public static readonly Guid DBGUID_DEFAULT = new Guid("c8b521fb-5cf3-11ce-ade5-00aa0044773d");
     }
 
     /// <summary>

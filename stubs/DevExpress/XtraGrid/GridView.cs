@@ -36,6 +36,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         private string _findText = string.Empty;
         private int _rowHeight = -1;
         private bool _rebuildingColumns;
+        private int _selectionUpdates;
+        private List<object> _selectionBefore;
 
         public GridView()
         {
@@ -355,18 +357,60 @@ namespace DevExpress.XtraGrid.Views.Grid
             _rows = rows.ToList();
 
             if (_grid == null) return;
-            // A DataGridView without columns holds no rows.
-            var rowCount = _grid.Columns.Count == 0 ? 0 : _rows.Count;
-            if (_grid.RowCount != rowCount) _grid.RowCount = rowCount;
-            foreach (DataGridViewColumn gridColumn in _grid.Columns)
+            BeginSelectionUpdate();
+            try
             {
-                var column = (GridColumn)gridColumn.Tag;
-                if (gridColumn.SortMode != DataGridViewColumnSortMode.NotSortable)
-                    gridColumn.HeaderCell.SortGlyphDirection = column.SortOrder == ColumnSortOrder.Descending ? SortOrder.Descending
-                        : column.SortOrder == ColumnSortOrder.Ascending ? SortOrder.Ascending : SortOrder.None;
+                // A DataGridView without columns holds no rows.
+                var rowCount = _grid.Columns.Count == 0 ? 0 : _rows.Count;
+                if (_grid.RowCount != rowCount) _grid.RowCount = rowCount;
+                foreach (DataGridViewColumn gridColumn in _grid.Columns)
+                {
+                    var column = (GridColumn)gridColumn.Tag;
+                    if (gridColumn.SortMode != DataGridViewColumnSortMode.NotSortable)
+                        gridColumn.HeaderCell.SortGlyphDirection = column.SortOrder == ColumnSortOrder.Descending ? SortOrder.Descending
+                            : column.SortOrder == ColumnSortOrder.Ascending ? SortOrder.Ascending : SortOrder.None;
+                }
+
+                _grid.Invalidate();
+            }
+            finally
+            {
+                EndSelectionUpdate();
+            }
+        }
+
+        /// <summary>
+        /// The DataGridView selects rows by their place; while the rows or columns are rebuilt the selected row objects
+        /// are kept and selected again afterwards, and SelectionChanged is raised once if they changed.
+        /// </summary>
+        private void BeginSelectionUpdate()
+        {
+            if (_selectionUpdates++ == 0) _selectionBefore = GetSelectedRows().Select(GetRow).ToList();
+        }
+
+        private void EndSelectionUpdate()
+        {
+            if (_selectionUpdates > 1 || _grid == null)
+            {
+                _selectionUpdates--;
+                return;
             }
 
-            _grid.Invalidate();
+            List<object> after;
+            try
+            {
+                _grid.ClearSelection();
+                foreach (var handle in _selectionBefore.Select(FindRow).Where(h => IsDataRow(h) && h < _grid.RowCount))
+                foreach (DataGridViewCell cell in _grid.Rows[handle].Cells)
+                    cell.Selected = true;
+                after = GetSelectedRows().Select(GetRow).ToList();
+            }
+            finally
+            {
+                _selectionUpdates--;
+            }
+
+            if (!new HashSet<object>(after).SetEquals(_selectionBefore)) SelectionChanged?.Invoke(this, EventArgs.Empty);
         }
 
         internal void SetFindText(string text)
@@ -479,6 +523,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         internal void ColumnsChanged()
         {
             if (_grid == null || _rebuildingColumns) return;
+            BeginSelectionUpdate();
             _rebuildingColumns = true;
             try
             {
@@ -510,6 +555,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
             ApplyOptions();
             RefreshData();
+            EndSelectionUpdate();
         }
 
         private void ApplyOptions()
@@ -620,6 +666,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         private void GridSelectionChanged(object sender, EventArgs e)
         {
+            if (_selectionUpdates > 0) return;
             SelectionChanged?.Invoke(this, EventArgs.Empty);
         }
 

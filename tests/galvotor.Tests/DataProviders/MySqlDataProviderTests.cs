@@ -111,7 +111,9 @@ namespace galvotor.Tests.DataProviders
             var response = CreateProvider(settings).TestConnection();
 
             Assert.False(response.Success);
-            Assert.Equal(1045, Assert.IsType<MySqlException>(response.Exception).Number);
+            // the client wraps the server's "access denied" (1045) in its authentication error
+            var error = Assert.IsType<MySqlException>(response.Exception);
+            Assert.Equal(1045, Assert.IsType<MySqlException>(error.InnerException).Number);
         }
     }
 }

@@ -12,6 +12,7 @@ namespace galvotor.Tests.Storage
     /// The self-contained database (088): a file that describes its own tables, as a drop-out list
     /// is made (080 SessionAction.GetOrCreateDropOutList).
     /// </summary>
+    [Collection(StorageTests.Collection)]
     public class SelfContainedDataBaseTests
     {
         [Fact]

@@ -2,10 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using galvotor.Common.Objects.Account;
 using galvotor.CompanyData.Model;
 using galvotor.Library.Orm.TypeInfo;
 using galvotor.Storage;
 using galvotor.Storage.Sqlite;
+using galvotor.Storage.Sqlite.SelfContained.Entities;
 using Xunit;
 
 namespace galvotor.Tests.Storage
@@ -14,8 +16,15 @@ namespace galvotor.Tests.Storage
     /// IStorage on a SQLite file (087 Database): tables created from entity classes (013's debtor
     /// model), rows written and read through IStorage.Session().
     /// </summary>
+    [Collection(StorageTests.Collection)]
     public class StorageTests
     {
+        /// <summary>
+        /// 087's ConnectionHelper keeps its open connections in static dictionaries without
+        /// locking, so the tests that open SQLite storage run one at a time.
+        /// </summary>
+        public const string Collection = "SQLite storage";
+
         internal static string NewDatabaseFile()
         {
             string folder = Path.Combine(Path.GetTempPath(), "galvotor-storage-" + Guid.NewGuid().ToString("N"));
@@ -68,6 +77,34 @@ namespace galvotor.Tests.Storage
             Assert.Null(bert.AddressInvoice);
         }
         [Fact]
+        public void CreatesTheAccountTablesAndReadsSchedulesWithTheirTasks()
+        {
+            var container = new OrmTypeInfoContainer();
+            IStorage storage = new Database(container, NewDatabaseFile(), false);
+            foreach (Type type in typeof(OfflineSchedule).Assembly.GetTypes().Where(t => t.Namespace == typeof(OfflineSchedule).Namespace
+                && Attribute.IsDefined(t, typeof(EntityAttribute))))
+                storage.CreateTable(container.TryGetAndRegisterOrmType(type));
+            Assert.Contains("OfflineScheduleTask", ((Database)storage).AllTableNames.ToList());
+
+            var start = new DateTimeOffset(2024, 3, 1, 12, 0, 0, TimeSpan.FromHours(2));
+            var session = storage.Session();
+            session.InsertEntity(new OfflineSchedule { Id = "S1", Name = "nightly", ScheduleStartDateTime = start });
+            session.InsertEntities(new[]
+            {
+                new OfflineScheduleTask { Id = "T2", ScheduleId = "S1", Sequence = 2, TaskId = "export" },
+                new OfflineScheduleTask { Id = "T1", ScheduleId = "S1", Sequence = 1, TaskId = "import" },
+            });
+
+            var policy = new OrmTypeEntityPolicy(container);
+            policy.IncludeWith<OfflineScheduleTask>(t => t.Schedule);
+            var tasks = storage.Session(null, policy).GetTable<OfflineScheduleTask>().Where(t => t.ScheduleId == "S1").OrderBy(t => t.Sequence).ToList();
+
+            Assert.Equal(new[] { "import", "export" }, tasks.Select(t => t.TaskId));
+            Assert.Equal("nightly", tasks[0].Schedule.Name);
+            Assert.Equal(start, tasks[0].Schedule.ScheduleStartDateTime);
+        }
+
+        [Fact]
         public void LoadsIncludedRowsByTheirForeignKeys()
         {
             var container = new OrmTypeInfoContainer();
@@ -112,6 +149,52 @@ namespace galvotor.Tests.Storage
             var ordered = (from d in storage.CreateQuery<Debtor>() where d.Code != "D2" orderby d.Name descending select d).Expression;
             Assert.Equal(new[] { "Carla", "Anna" }, storage.CreateQuery<Debtor>(ordered).Select(d => d.Name).ToList());
         }
+        [Fact]
+        public void AddsMissingColumnsToAnExistingTableAndKeepsItsRows()
+        {
+            var container = new OrmTypeInfoContainer();
+            IStorage storage = new Database(container, NewDatabaseFile(), false);
+            storage.ExecuteNonQuery("create table \"DBKeyValuePair\" (\"GalvotorId\" TEXT NOT NULL, PRIMARY KEY(\"GalvotorId\"))");
+            storage.ExecuteNonQuery("insert into \"DBKeyValuePair\" (\"GalvotorId\") values ('old')");
+
+            storage.CreateTable(container.TryGetAndRegisterOrmType(typeof(DBKeyValuePair)), true);
+            storage.Session().StoreEntity(new DBKeyValuePair { GalvotorId = "new", Value = "v" });
+
+            var rows = storage.Session().GetTable<DBKeyValuePair>().OrderBy(r => r.GalvotorId).ToList();
+            Assert.Equal(new[] { "new", "old" }, rows.Select(r => r.GalvotorId));
+            Assert.Equal(new[] { "v", null }, rows.Select(r => r.Value));
+        }
+
+        [Fact]
+        public void RecreatesTheTableOfANonPersistentType()
+        {
+            var container = new OrmTypeInfoContainer();
+            IStorage storage = CreateDebtorStorage(container);
+            storage.Session().InsertEntity(new Debtor { Code = "D1", Name = "Anna" });
+
+            storage.CreateTable(container.TryGetAndRegisterOrmType(typeof(Debtor)), true);
+
+            Assert.Empty(storage.Session().GetTable<Debtor>().ToList());
+        }
+
+        [Fact]
+        public void AFailingBatchWritesNoneOfItsRowsAndNamesTheCommand()
+        {
+            var container = new OrmTypeInfoContainer();
+            IStorage storage = CreateDebtorStorage(container);
+            var session = storage.Session();
+
+            var error = Assert.ThrowsAny<Exception>(() => session.InsertEntities(new[]
+            {
+                new Debtor { Code = "D1", Name = "Anna" },
+                new Debtor { Code = "D2", Name = "Bert" },
+                new Debtor { Code = "D1", Name = "Anna again" },
+            }));
+
+            Assert.Contains("INSERT INTO ImportDebtor", error.Message);
+            Assert.Empty(session.GetTable<Debtor>().ToList());
+            session.InsertEntity(new Debtor { Code = "D1", Name = "Anna" });
+            Assert.Single(session.GetTable<Debtor>().ToList());
+        }
     }
 }
-

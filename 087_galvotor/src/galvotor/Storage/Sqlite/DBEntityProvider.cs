@@ -649,12 +649,14 @@ namespace galvotor.Storage.Sqlite
         }
 
         /// <summary>
-        /// Enums are stored and bound as int.
+        /// Enums are stored and bound as int (nullable enums as int?).
         /// </summary>
         private TypeMap.SqliteTypeDefinition GetDbTypeFromType(Type t)
         {
             if (t.IsEnum)
                 t = typeof(int);
+            else if (Nullable.GetUnderlyingType(t)?.IsEnum == true)
+                t = typeof(int?);
             return _TypeMap[t];
         }
         private void CopyValuesToCommandParameters(SQLiteCommand command, object from)

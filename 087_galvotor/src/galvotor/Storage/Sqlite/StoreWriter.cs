@@ -256,13 +256,18 @@ namespace galvotor.Storage.Sqlite
 
 
         /// <summary>
-        /// Enums are stored as int, so an enum property maps to the int entry of the type map.
+        /// Enums are stored as int, so an enum property maps to the int entry of the type map (a
+        /// nullable enum to int?).
         /// </summary>
         private TypeMap.SqliteTypeDefinition GetSqliteType(Type type)
         {
             if (type.IsEnum)
             {
                 type = typeof(int);
+            }
+            else if (Nullable.GetUnderlyingType(type)?.IsEnum == true)
+            {
+                type = typeof(int?);
             }
 
             return _typeMap[type];
