@@ -96,12 +96,12 @@ namespace galvotor.Library.DataProviders.Advantage
             {
                 foreach (var parameter in parameters)
                 {
-                    command.CreateParameter();
-                    parameter.ParameterName = parameter.ParameterName;
+                    var commandParameter = command.CreateParameter();
+                    commandParameter.ParameterName = parameter.ParameterName;
                     // Null values are sent as DBNull.Value, the ADO.NET way of passing a database
                     // null.
-                    parameter.Value = parameter.Value== null ? DBNull.Value : parameter.Value;
-                    command.Parameters.Add(parameter);
+                    commandParameter.Value = parameter.Value== null ? DBNull.Value : parameter.Value;
+                    command.Parameters.Add(commandParameter);
                 }
             }
 

@@ -121,7 +121,7 @@ internal sealed partial class WingsCloudDataProviderTable : IDataProviderTable, 
 			// follows the source order.
 			return
 				from IDataProviderColumn column
-				in ((WingsCloudDataProviderTable)this).GetAllColumns()
+				in ((WingsCloudDataProviderTable)this).GetDataProviderColumns()
 				where column.Name != null
 				orderby column.Name ascending
 				select column;

@@ -131,13 +131,13 @@ internal sealed class AfasXmlDataReader : IDataReader
 		{
 			FProfitWebService = new ServiceHelper();
 			var _connectionstring = new AfasProfitConnectionStringBuilder() { ConnectionString = LDataProviderTable.ParentSchema.Database.DataProvider.ConnectionString };
-			ProfitEndpoint = _connectionstring["profit_endpoint"] as string;
-			ProfitToken = _connectionstring["profit_token"] as string;
+			ProfitEndpoint = _connectionstring.ProfitEndpoint;
+			ProfitToken = _connectionstring.ProfitToken;
 			try
 			{
 				// Conversion errors leave the default batch size of 1000; for example a value of
 				// 10 becomes 25 and 9000 becomes 5000.
-				var _timeout = Convert.ToInt32(_connectionstring["Timeout"]);
+				var _timeout = Convert.ToInt32(_connectionstring["PageSize"]);
 				if (_timeout < 25)
 					_timeout = 25;
 				if (_timeout > 5000)
@@ -602,7 +602,7 @@ internal sealed class AfasXmlDataReader : IDataReader
 
 		// Remote mode fetches the next batch once a full batch has been consumed; a short batch
 		// instead ends when NextSibling returns null.
-		if (RecordPacketLimit > -1 && NumberOfRecordsInSubset >= RecordPacketLimit) // Do the next subset
+		if (!UseLocalData && RecordPacketLimit > -1 && NumberOfRecordsInSubset >= RecordPacketLimit) // Do the next subset
 		{
 			RecordsDownloaded += NumberOfRecordsInSubset;
 

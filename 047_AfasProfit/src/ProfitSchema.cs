@@ -28,8 +28,8 @@ class ProfitSchema : IDataProviderSchema
             builder.ConnectionString = this.Database.DataProvider.ConnectionString;
             AfasProfitConnectionObject conn = builder.GetConnectionObject();
 
-            // Any mode other than "Webservice" is treated as file mode.
-            if (conn.Mode == "Webservice")
+            // Any mode other than "Webservice" (in any case) is treated as file mode.
+            if (string.Equals(conn.Mode, "Webservice", StringComparison.OrdinalIgnoreCase))
             {
                 serviceHelper = new ServiceHelper();
                 foreach (string item in conn.Tables)
@@ -71,10 +71,10 @@ class ProfitSchema : IDataProviderSchema
             }
             else
             {
-                // The setting is split at the last backslash into directory and file mask, e.g.
-                // "C:\exports\*.xml" gives "C:\exports" and "*.xml". Without a backslash, pos is
+                // The setting is split at the last backslash or slash into directory and file mask,
+                // e.g. "C:\exports\*.xml" gives "C:\exports" and "*.xml". Without either, pos is
                 // -1 and Substring throws.
-                int pos = conn.File.LastIndexOf('\\');
+                int pos = conn.File.LastIndexOfAny(new[] { '\\', '/' });
                 string basePath = conn.File.Substring(0, pos);
                 string filemask = conn.File.Substring(pos + 1);
 

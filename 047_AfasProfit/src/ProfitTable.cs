@@ -4,7 +4,7 @@ using galvotor.Library.DataProviders;
 using galvotor.Library.DataProviders.Xml.AfasProfit;
 using System.Xml;
 
-class ProfitTable : IDataProviderTable
+partial class ProfitTable : IDataProviderTable
 {
     #region IDataProviderTable Members
 
@@ -95,20 +95,9 @@ class ProfitTable : IDataProviderTable
     {
         get
         {
-            // Lazy iterator: columns are read from the node only as they are enumerated, and a
-            // table with a null node throws at that point.
-            foreach (XmlNode item in xmlNode.ChildNodes)
-            {
-                DataProviderColumn field = new DataProviderColumn();
-                // Each child node must carry DataType, Name and Ordinal attributes; a missing one
-                // throws.
-                field.DataType = ResolveColumnType(item.Attributes["DataType"].InnerText);
-                field.Name = item.Attributes["Name"].InnerText;
-                field.ParentColumnHolder = this;
-                field.Ordinal = Convert.ToInt32(item.Attributes["Ordinal"].InnerText);
-
-                yield return field;
-            }
+            // The column definitions are the xs:element children (name and type attributes) of
+            // the node, as GetColumns reads them.
+            return GetColumns();
         }
         set
         { throw new NotSupportedException(); }

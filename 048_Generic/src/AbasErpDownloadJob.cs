@@ -10,7 +10,7 @@ using galvotor.Library.DataProviders.Xml.Generic.Helpers.Rest;
 using galvotor.Library.DataProviders.Xml.Generic.Objects;
 using galvotor.Library.DataProviders.Xml.Generic.Modes.AbasErp;
 using galvotor.Library.DataProviders.Xml.Generic.Webservices.AbasErp;
-using galvotor.Library.DataProviders.Xml.Generic.Webservices.AbasErp.AbasErpObjects;
+using static galvotor.Library.DataProviders.Xml.Generic.Webservices.AbasErp.AbasErpObjects;
 
 internal sealed class AbasErpDownloadJob : XmlDownloaderBase
 {

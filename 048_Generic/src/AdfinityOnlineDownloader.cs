@@ -37,13 +37,13 @@ internal sealed class AdfinityOnlineDownloader : XmlDownloaderBase
 
         var config = new AdfinityOnlineConfig
         {
-            ApiURL = source.GetSettings().AdfinityOnline_WebserviceUrl,
-            AdfinityDatabase = source.GetSettings().AdfinityOnline_DatabaseName,
-            AdfinityEnvirmentNumber = source.GetSettings().AdfinityOnline_EnvironmentNumber,
-            UserName = source.GetSettings().AdfinityOnline_UserName,
-            Password = source.GetSettings().AdfinityOnline_Password,
+            ApiURL = source.GetConnectionObject().AdfinityOnline_WebserviceUrl,
+            AdfinityDatabase = source.GetConnectionObject().AdfinityOnline_DatabaseName,
+            AdfinityEnvirmentNumber = source.GetConnectionObject().AdfinityOnline_EnvironmentNumber,
+            UserName = source.GetConnectionObject().AdfinityOnline_UserName,
+            Password = source.GetConnectionObject().AdfinityOnline_Password,
             Filter = definition.Filters,
-            ResourceUrl = RestHelper.CombineUrl(source.GetSettings().AdfinityOnline_WebserviceUrl, definition.Operation)
+            ResourceUrl = RestHelper.CombineUrl(source.GetConnectionObject().AdfinityOnline_WebserviceUrl, definition.Operation)
         };
 
         fileName = definition.Operation + StringResources.GetString(-373312782) + fileSequence.ToString() + definition.GetFileExtension();

@@ -5,6 +5,7 @@ using RestSharp;
 using Newtonsoft.Json.Linq;
 using galvotor.Library.Logging;
 using galvotor.Library.DataProviders.Xml.Generic.Helpers.Rest;
+using galvotor.Library.DataProviders.Xml.Generic.Modes.Inventive;
 
 internal sealed partial class DataFetcher
 {

@@ -42,6 +42,7 @@ internal sealed partial class DataFetcher
         return CreateDownloadEnumerable(config.ResourceUrl, config.Filter, inventiveDownloadType, onAfterDownload, maxErrorRetryCount);
     }
 
+#if false // A repeat: the CreateDownloadEnumerable that is built is in DataFetcher.2.cs.
     /// <summary>
     /// Loop downloading of images metadata
     /// </summary>
@@ -120,6 +121,7 @@ internal sealed partial class DataFetcher
             yield break;
         }
     }
+#endif
 
     private void AddAuthorization(RestRequest request)
     {

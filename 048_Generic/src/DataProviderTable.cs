@@ -53,6 +53,21 @@ internal sealed partial class DataProviderTable : IDataProviderTable, IDataProvi
     }
 
     /// <summary>
+    /// The columns GetColumns builds; they cannot be assigned.
+    /// </summary>
+    public System.Collections.Generic.IEnumerable<IDataProviderColumn> Columns
+    {
+        get
+        {
+            return GetColumns();
+        }
+        set
+        {
+            throw new NotSupportedException();
+        }
+    }
+
+    /// <summary>
     /// This always mirrors Name, so renaming the table changes it too.
     /// </summary>
     public string TechnicalName

@@ -33,13 +33,13 @@ internal sealed class EconomicDownloader2 : XmlDownloaderBase
 
         var config = new EconomicConfig
         {
-            AccessId = source.GetSettings().Economic_AppAccessId,
-            WebserviceUrl = source.GetSettings().Economic_WebserviceUrl,
+            AccessId = source.GetConnectionObject().Economic_AppAccessId,
+            WebserviceUrl = source.GetConnectionObject().Economic_WebserviceUrl,
             Filter = definition.Filters,
-            ApplicationType = source.GetSettings().Economic_ApplicationType,
-            AuthorizationUrl = source.GetSettings().Economic_AuthorizationUrl
+            ApplicationType = source.GetConnectionObject().Economic_ApplicationType,
+            AuthorizationUrl = source.GetConnectionObject().Economic_AuthorizationUrl
         };
-        config.ResourceUrl = RestHelper.CombineUrl(source.GetSettings().Economic_WebserviceUrl, definition.Operation);
+        config.ResourceUrl = RestHelper.CombineUrl(source.GetConnectionObject().Economic_WebserviceUrl, definition.Operation);
 
         // Replaces the name built above; the file is named from operation, sequence and the
         // definition's extension, e.g. sequence 3 gives the operation name, separator, "3",

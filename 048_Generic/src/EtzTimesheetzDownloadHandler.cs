@@ -35,15 +35,15 @@ internal sealed class EtzTimesheetzDownloadHandler : XmlDownloaderBase
 			//Build and execute request
 			var helper = new EtzTimeSheetzServiceHelper();
 			var config = new EtzTimesheetzConfig();
-			config.TokenUrl = command.GetDownloadSource().EtzTimesheetz_Token_Url;
-			config.ClientId = command.GetDownloadSource().EtzTimesheetz_Token_ClientId;
-			config.ClientSecret = command.GetDownloadSource().EtzTimesheetz_Token_ClientSecret;
-			config.GrantType = command.GetDownloadSource().EtzTimesheetz_Token_GrantType;
-			config.Username = command.GetDownloadSource().EtzTimesheetz_Token_UserName;
-			config.Password = command.GetDownloadSource().EtzTimesheetz_Token_Password;
+			config.TokenUrl = command.GetConnectionObject().EtzTimesheetz_Token_Url;
+			config.ClientId = command.GetConnectionObject().EtzTimesheetz_Token_ClientId;
+			config.ClientSecret = command.GetConnectionObject().EtzTimesheetz_Token_ClientSecret;
+			config.GrantType = command.GetConnectionObject().EtzTimesheetz_Token_GrantType;
+			config.Username = command.GetConnectionObject().EtzTimesheetz_Token_UserName;
+			config.Password = command.GetConnectionObject().EtzTimesheetz_Token_Password;
 			// Trimming trailing slashes stops a doubled slash. For example, "svc/" with resource
 			// "Res" and operation "Op" gives "svc/Res/Op".
-			config.ServiceUrl = command.GetDownloadSource().EtzTimesheetz_ServiceUrl.TrimEnd('/') + "/" + downloadDefinition.ResourceName + "/" + downloadDefinition.OperationName;
+			config.ServiceUrl = command.GetConnectionObject().EtzTimesheetz_ServiceUrl.TrimEnd('/') + "/" + downloadDefinition.ResourceName + "/" + downloadDefinition.OperationName;
 
 			Logger.Instance.Info("Retrieving security token...");
 			var token = helper.GetToken(config);

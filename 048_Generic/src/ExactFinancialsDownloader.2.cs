@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using RestSharp;
 using galvotor.Library.DataProviders.Xml.Generic.Helpers.Rest;
+using galvotor.Library.DataProviders.Xml.Generic.Modes.ExactFinancialsRest;
 
 internal sealed partial class ExactFinancialsDownloader
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using RestSharp;
 using Newtonsoft.Json.Linq;
 using galvotor.Library.DataProviders.Xml.Generic.Helpers.Rest;
+using galvotor.Library.DataProviders.Xml.Generic.Modes.VismaEAccounting;
 
 internal sealed partial class FeedPager
 {

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using RestSharp;
 using galvotor.Library.DataProviders.Xml.Generic.Helpers.Rest;
+using galvotor.Library.DataProviders.Xml.Generic.Modes.GastonSoftware;
+using galvotor.Library.DataProviders.Xml.Generic.Webservices.GastonSoftware;
 
 internal sealed partial class GastonSoftwareDownloader
 {

@@ -4,7 +4,7 @@ using galvotor.Library.DataProviders.Xml.Generic.Helpers.Rest;
 using galvotor.Library.DataProviders.Xml.Generic.Modes.GastonSoftware;
 using galvotor.Library.DataProviders.Xml.Generic.Objects;
 using galvotor.Library.DataProviders.Xml.Generic.Webservices.GastonSoftware;
-using galvotor.Library.DataReaders.Xml.Generic.XmlFileDefinition;
+using static galvotor.Library.DataReaders.Xml.Generic.XmlFileDefinition;
 
 internal sealed class GastonSoftwareDownloader2 : XmlDownloaderBase
 {

@@ -37,27 +37,27 @@ internal sealed class Logic4Downloader : XmlDownloaderBase
 
         var config = new Logic4Config
         {
-            ApiURL = source.GetSettings().Logic4_ServiceUrl,
-            CompanyKey = source.GetSettings().Logic4_CompanyKey,
-            AdminstrationId = source.GetSettings().Logic4_AdministrationId,
-            UserId = int.Parse(source.GetSettings().Logic4_UserId),
+            ApiURL = source.GetConnectionObject().Logic4_ServiceUrl,
+            CompanyKey = source.GetConnectionObject().Logic4_CompanyKey,
+            AdminstrationId = source.GetConnectionObject().Logic4_AdministrationId,
+            UserId = int.Parse(source.GetConnectionObject().Logic4_UserId),
             UserBearer = null,
             PostContent = definition.Filters
         };
 
         // A value of 0 selects the built-in key pair; any other value uses the keys from settings.
-        if (source.GetSettings().Logic4_DevelopersAccount == 0)
+        if (source.GetConnectionObject().Logic4_DevelopersAccount == 0)
         {
             config.PublicKey = StringResources.GetString(-373311848);
             config.SecretKey = StringResources.GetString(-373311813);
         }
         else
         {
-            config.PublicKey = source.GetSettings().Logic4_PublicKey;
-            config.SecretKey = source.GetSettings().Logic4_SecretKey;
+            config.PublicKey = source.GetConnectionObject().Logic4_PublicKey;
+            config.SecretKey = source.GetConnectionObject().Logic4_SecretKey;
         }
 
-        config.ResourceUrl = RestHelper.CombineUrl(source.GetSettings().Logic4_ServiceUrl, definition.Operation);
+        config.ResourceUrl = RestHelper.CombineUrl(source.GetConnectionObject().Logic4_ServiceUrl, definition.Operation);
 
         fileName = definition.Operation + StringResources.GetString(-373312782) + fileSequence.ToString() + definition.GetFileExtension();
         ReportAction(logic4Helper?.paging?.PagingTitle() + fileName);

@@ -55,26 +55,26 @@ internal sealed class SampleProvider : ISampleStoreBase
         xmlFileDefinition.SearchPathList = "Catalog";
 
         // >> F E L D E R <<
-        xmlFileDefinition.AddField("Verlag", "status//attrvalue/wert", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("status//attrvalue/wert", "Verlag", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
         // "Verlag" and "Marke" read the same path, so both columns receive the same value.
-        xmlFileDefinition.AddField("Marke", "status//attrvalue/wert", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
-        xmlFileDefinition.AddField("Überschrift", "mkval/l//txt/rows", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
-        xmlFileDefinition.AddField("ProdTypEinstufung", "status//prodtyp//value", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
-        xmlFileDefinition.AddField("TxtVertriebskanal", "loc/val", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
-        xmlFileDefinition.AddField("NrIdentSachbegriff", "ru", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
-        xmlFileDefinition.AddField("PersonalCatalog", "ncatp//value", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
-        xmlFileDefinition.AddField("ArtIdent", "id//ident", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("status//attrvalue/wert", "Marke", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("mkval/l//txt/rows", "Überschrift", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("status//prodtyp//value", "ProdTypEinstufung", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("loc/val", "TxtVertriebskanal", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("ru", "NrIdentSachbegriff", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("ncatp//value", "PersonalCatalog", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("id//ident", "ArtIdent", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
         // The validity dates use the culture-dependent conversion. The text fields use the
         // invariant culture.
-        xmlFileDefinition.AddField("GültigVon", "outp/from", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
-        xmlFileDefinition.AddField("GültigBis", "outp/to", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
-        xmlFileDefinition.AddField("MediaArt", "medtyp/name", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
-        xmlFileDefinition.AddField("Fussnote", "upr/kasped/txt", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("outp/from", "GültigVon", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.StringConverter, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("outp/to", "GültigBis", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.StringConverter, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("medtyp/name", "MediaArt", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("upr/kasped/txt", "Fussnote", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
         // This is a deep path through the media update status. It yields a value only when every
         // intermediate element is present.
-        xmlFileDefinition.AddField("Wert", "mediaupdstat/mediauprlist/mediaupl/mediaentry/media/val", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
-        xmlFileDefinition.AddField("Feld14", "feld14", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
-        xmlFileDefinition.AddField("Feld15", "feld15", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("mediaupdstat/mediauprlist/mediaupl/mediaentry/media/val", "Wert", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("feld14", "Feld14", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.StringConverter, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("feld15", "Feld15", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
 
 
         return sample;
@@ -104,14 +104,14 @@ internal sealed class SampleProvider : ISampleStoreBase
         // "outp/lmcval" is the search path in effect.
         xmlFileDefinition.SearchPathList = "outp/lmcval";
 
-        xmlFileDefinition.AddField("Verlag", "relval/srcct/org", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
-        xmlFileDefinition.AddField("Marke", "idref/ident", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
-        xmlFileDefinition.AddField("ProdTypEinstufung", "prodtyp//value", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("relval/srcct/org", "Verlag", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("idref/ident", "Marke", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("prodtyp//value", "ProdTypEinstufung", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
         // This uses a direct child path "ncatp/value". The other samples use the descendant form
         // "ncatp//value".
-        xmlFileDefinition.AddField("PersonalCatalog", "ncatp/value", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
-        xmlFileDefinition.AddField("GültigVon", "outp/from", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
-        xmlFileDefinition.AddField("Fussnote", "upr/kasped/txt", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("ncatp/value", "PersonalCatalog", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("outp/from", "GültigVon", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.StringConverter, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("upr/kasped/txt", "Fussnote", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
 
 
         return sample;
@@ -133,23 +133,23 @@ internal sealed class SampleProvider : ISampleStoreBase
         xmlFileDefinition.SearchPathList = "/Envelope/Body";
 
         // >> F E L D E R <<
-        xmlFileDefinition.AddField("Verlag", "relval/srcct/org", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("relval/srcct/org", "Verlag", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
         // "Verlag" is added a second time here with a different path from the line above.
-        xmlFileDefinition.AddField("Verlag", "status//attrvalue/wert", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
-        xmlFileDefinition.AddField("Marke", "status//attrvalue/wert", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
-        xmlFileDefinition.AddField("Überschrift", "mkval/l//txt/rows", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
-        xmlFileDefinition.AddField("ProdTypEinstufung", "status//prodtyp//value", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
-        xmlFileDefinition.AddField("TxtVertriebskanal", "loc/val", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
-        xmlFileDefinition.AddField("NrIdentSachbegriff", "ru", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
-        xmlFileDefinition.AddField("PersonalCatalog", "ncatp//value", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
-        xmlFileDefinition.AddField("ArtIdent", "id//ident", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
-        xmlFileDefinition.AddField("GültigVon", "outp/from", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
-        xmlFileDefinition.AddField("GültigBis", "outp/to", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
-        xmlFileDefinition.AddField("MediaArt", "medtyp/name", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
-        xmlFileDefinition.AddField("Fussnote", "upr/kasped/txt", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
-        xmlFileDefinition.AddField("Wert", "mediaupdstat/mediauprlist/mediaupl/mediaentry/media/val", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
-        xmlFileDefinition.AddField("Feld14", "feld14", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
-        xmlFileDefinition.AddField("Feld15", "feld15", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("status//attrvalue/wert", "Verlag", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("status//attrvalue/wert", "Marke", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("mkval/l//txt/rows", "Überschrift", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("status//prodtyp//value", "ProdTypEinstufung", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("loc/val", "TxtVertriebskanal", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("ru", "NrIdentSachbegriff", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("ncatp//value", "PersonalCatalog", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("id//ident", "ArtIdent", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("outp/from", "GültigVon", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.StringConverter, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("outp/to", "GültigBis", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.StringConverter, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("medtyp/name", "MediaArt", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("upr/kasped/txt", "Fussnote", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("mediaupdstat/mediauprlist/mediaupl/mediaentry/media/val", "Wert", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("feld14", "Feld14", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.StringConverter, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
+        xmlFileDefinition.AddField("feld15", "Feld15", XmlFieldDefinition.XmlNodeValueConverterTypeEnum.ToString_InvariantCulture, XmlFieldDefinition.XmlFieldPathTypeEnum.RelativeChildsFirst);
 
         return sample;
     }

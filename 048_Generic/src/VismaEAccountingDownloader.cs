@@ -37,19 +37,19 @@ internal sealed class VismaEAccountingDownloader : XmlDownloaderBase
 
         var config = new VismaEAccountingConfig
         {
-            AuthUrl = source.GetSettings().VismaEAccounting_AuthUrl,
-            TokenUrl = source.GetSettings().VismaEAccounting_TokenUrl,
-            ClientId = source.GetSettings().VismaEAccounting_ClientId,
-            ClientSecret = source.GetSettings().VismaEAccounting_ClientSecret,
-            RedirectUrl = source.GetSettings().VismaEAccounting_RedirectUrl,
-            Scope = source.GetSettings().VismaEAccounting_Scopes,
-            Resource = source.GetSettings().VismaEAccounting_WebServiceUrl,
+            AuthUrl = source.GetConnectionObject().VismaEAccounting_AuthUrl,
+            TokenUrl = source.GetConnectionObject().VismaEAccounting_TokenUrl,
+            ClientId = source.GetConnectionObject().VismaEAccounting_ClientId,
+            ClientSecret = source.GetConnectionObject().VismaEAccounting_ClientSecret,
+            RedirectUrl = source.GetConnectionObject().VismaEAccounting_RedirectUrl,
+            Scope = source.GetConnectionObject().VismaEAccounting_Scopes,
+            Resource = source.GetConnectionObject().VismaEAccounting_WebServiceUrl,
             Filter = definition.Filters,
             PageSize = definition.PageSize,
-            OffSiteKeyId = source.GetSettings().VismaEAccounting_OffSiteKeyId
+            OffSiteKeyId = source.GetConnectionObject().VismaEAccounting_OffSiteKeyId
         };
 
-        config.ResourceUrl = RestHelper.CombineUrl(source.GetSettings().VismaEAccounting_WebServiceUrl, definition.Operation);
+        config.ResourceUrl = RestHelper.CombineUrl(source.GetConnectionObject().VismaEAccounting_WebServiceUrl, definition.Operation);
 
         fileName = definition.Operation + StringResources.GetString(-373312782) + fileSequence.ToString() + definition.GetFileExtension();
         ReportAction(feedPager?.Paging?.PagingTitle() + fileName);

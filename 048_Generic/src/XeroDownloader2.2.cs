@@ -7,6 +7,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using galvotor.Library.DataProviders.Xml.Generic.Helpers.Rest;
 using galvotor.Library.DataProviders.Xml.Generic.Webservices.Xero;
+using galvotor.Library.DataProviders.Xml.Generic.Modes.Xero;
 
 internal sealed partial class XeroDownloader2
 {

@@ -40,7 +40,9 @@ namespace galvotor.Library.DataReaders.Xml.Generic
       /// <summary>
       /// Like Xpath, but every '^' in the path is replaced by '_'
       /// </summary>
-      XpathJsonConvertedForAbasXml
+      XpathJsonConvertedForAbasXml,
+      // The names the generic provider (048) uses for the same types.
+      RelativeChildsFirst = Xpath, Element = Xpath, Attribute = XpathJsonConvertedForAbasXml
     }
     public enum XmlNodeValueConverterTypeEnum
     {
@@ -49,7 +51,9 @@ namespace galvotor.Library.DataReaders.Xml.Generic
       DecimalConverter,
       DateTimeConverter,
       IntConverter,
-      DoubleConverter
+      DoubleConverter,
+      // The names the generic provider (048) uses for the same converters.
+      ToString_InvariantCulture = StringConverter, StringFromSamlVal = StringConverter, IntFromSamlVal = IntConverter, DataType = None
     }
 
     private static XmlNodeDecimalConverter XmlNodeDecimalConverterInstance = new XmlNodeDecimalConverter();

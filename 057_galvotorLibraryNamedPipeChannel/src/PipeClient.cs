@@ -86,6 +86,11 @@ namespace galvotor.Library.NamedPipeChannel
                 // Disposed while this read was pending: the chain ends here.
                 return;
             }
+            catch (System.IO.IOException)
+            {
+                // The server went away mid-read: the chain ends here.
+                return;
+            }
 
             string message = asyncState.Decode(numBytesRead);
 

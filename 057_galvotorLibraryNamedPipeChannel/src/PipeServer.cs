@@ -163,6 +163,11 @@ namespace galvotor.Library.NamedPipeChannel
                 // Disposed while this read was pending: the chain ends here.
                 return;
             }
+            catch (IOException)
+            {
+                // The client went away mid-read (on Mono: "connection reset"): as a read of 0 bytes.
+                numBytesRead = 0;
+            }
 
             string message = asyncState.Decode(numBytesRead);
 

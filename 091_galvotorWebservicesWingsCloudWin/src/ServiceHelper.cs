@@ -104,7 +104,7 @@ namespace galvotor.Webservices.WingsCloud.WingsWeb
                 catch (Exception ex)
                 {
                     webserviceResponse.Severity = galvotor.Library.BaseObjects.SeverityEnum.Error;
-                    webserviceResponse.Status = WebserviceResponseStatus.Failure;
+                    webserviceResponse.Status = WebserviceResponseStatus.Error;
                     webserviceResponse.ErrorMessage = "Error during login: " + ex.Message;
                     // The filled response object is not returned on failure; callers get only the
                     // exception message.

@@ -76,7 +76,7 @@ namespace fendevio.data.oledb
                     spITransactionLocal.StartTransaction(call_ctx, oledbIsoLevel, 0u, out transactionLevel, ref wasActivated);
 
                     OleDbConnection.Dangerous__ProcessResult_And_Throw(call_ctx, ownerConnection, c_ErrSrcID,
-                        ErrMessageID.tr_err__failed_to_start_tr_1, isoLevel);
+                        ErrMessageID.tr_err__failed_to_start_tr_1);
                 }
 
                 try
@@ -85,7 +85,7 @@ namespace fendevio.data.oledb
                     using (t_com_ptr spUnkTransaction = spITransactionObject.GetTransactionObject(call_ctx, transactionLevel))
                     {
                         OleDbConnection.Dangerous__ProcessResult_And_Throw(call_ctx, ownerConnection, c_ErrSrcID,
-                            ErrMessageID.tr_err__failed_to_get_tr_object_1, transactionLevel);
+                            ErrMessageID.tr_err__failed_to_get_tr_object_1);
 
                         if (spUnkTransaction == null || spUnkTransaction.IsInvalid)
                         {

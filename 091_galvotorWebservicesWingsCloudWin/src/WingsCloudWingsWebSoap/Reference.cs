@@ -624,4 +624,114 @@ namespace galvotor.Webservices.WingsCloud.WingsWeb.WingsCloudWingsWebSoap {
             this.EncodedContents = EncodedContents;
         }
     }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [DebuggerStepThroughAttribute()]
+    [EditorBrowsableAttribute(EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="GetErrorAsERR", WrapperNamespace="urn:WingsWebIntf-IWingsWeb", IsWrapped=true)]
+    public partial class GetErrorAsERRRequest {
+        
+        /// <remarks/>
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="", Order=0)]
+        public int Handle;
+        
+        /// <remarks/>
+        public GetErrorAsERRRequest() {
+        }
+        
+        /// <remarks/>
+        public GetErrorAsERRRequest(int Handle) {
+            this.Handle = Handle;
+        }
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [DebuggerStepThroughAttribute()]
+    [EditorBrowsableAttribute(EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="GetRestFileResponse", WrapperNamespace="urn:WingsWebIntf-IWingsWeb", IsWrapped=true)]
+    public partial class GetRestFileResponse {
+        
+        /// <remarks/>
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="", Order=0)]
+        public string @return;
+        
+        /// <remarks/>
+        public GetRestFileResponse() {
+        }
+        
+        /// <remarks/>
+        public GetRestFileResponse(string @return) {
+            this.@return = @return;
+        }
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [DebuggerStepThroughAttribute()]
+    [EditorBrowsableAttribute(EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="GetSQLResult", WrapperNamespace="urn:WingsWebIntf-IWingsWeb", IsWrapped=true)]
+    public partial class GetSQLResultRequest {
+        
+        /// <remarks/>
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="", Order=0)]
+        public int Handle;
+        
+        /// <remarks/>
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="", Order=1)]
+        public string FileName;
+        
+        /// <remarks/>
+        public GetSQLResultRequest() {
+        }
+        
+        /// <remarks/>
+        public GetSQLResultRequest(int Handle, string FileName) {
+            this.Handle = Handle;
+            this.FileName = FileName;
+        }
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [DebuggerStepThroughAttribute()]
+    [EditorBrowsableAttribute(EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="LoginResponse", WrapperNamespace="urn:WingsWebIntf-IWingsWeb", IsWrapped=true)]
+    public partial class LoginResponse {
+        
+        /// <remarks/>
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="", Order=0)]
+        public int @return;
+        
+        /// <remarks/>
+        public LoginResponse() {
+        }
+        
+        /// <remarks/>
+        public LoginResponse(int @return) {
+            this.@return = @return;
+        }
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [DebuggerStepThroughAttribute()]
+    [EditorBrowsableAttribute(EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="SendWAIFileResponse", WrapperNamespace="urn:WingsWebIntf-IWingsWeb", IsWrapped=true)]
+    public partial class SendWAIFileResponse {
+        
+        /// <remarks/>
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="", Order=0)]
+        public bool @return;
+        
+        /// <remarks/>
+        public SendWAIFileResponse() {
+        }
+        
+        /// <remarks/>
+        public SendWAIFileResponse(bool @return) {
+            this.@return = @return;
+        }
+    }
 }

@@ -353,7 +353,7 @@ namespace fendevio.data.oledb.core
                         ctx.Resource.Dangerous__Call_Prepare(call_ctx, 0u);
 
                         OleDbConnection.Dangerous__ProcessResult_And_Throw(call_ctx, ctx.Connection, c_ErrSrcID,
-                            ErrMessageID.cmd_err__command_prepare__by_reason_1, m_CommandText);
+                            ErrMessageID.cmd_err__command_prepare__by_reason_1);
                     }
                 }
                 finally
@@ -387,7 +387,7 @@ namespace fendevio.data.oledb.core
                     resource.Dangerous__Call_Cancel(call_ctx);
 
                     OleDbConnection.Dangerous__ProcessResult_And_Throw(call_ctx, cn, c_ErrSrcID,
-                        ErrMessageID.cmd_err__command_cancel__by_reason_1, m_CommandText);
+                        ErrMessageID.cmd_err__command_cancel__by_reason_1);
                 }
             }
             finally
@@ -751,7 +751,7 @@ namespace fendevio.data.oledb.core
         {
             lock (m_Guard)
             {
-                if (args.can_generate_param_list && m_Params.Count == 0)
+                if (args.can_generate_param_list && m_Params.Count == 0 && Helper__CanGenerateParameters())
                     Helper__GenerateParameters(args.method_name);
 
                 Helper__CheckIndex(args.src_id, args.index);
@@ -763,7 +763,7 @@ namespace fendevio.data.oledb.core
         {
             lock (m_Guard)
             {
-                if (args.can_generate_param_list && m_Params.Count == 0)
+                if (args.can_generate_param_list && m_Params.Count == 0 && Helper__CanGenerateParameters())
                     Helper__GenerateParameters(args.method_name);
 
                 int index = Helper__IndexOf_ByName(args.src_id, args.parameterName);
@@ -905,6 +905,16 @@ namespace fendevio.data.oledb.core
             Core_ExceptionRecord err = new Core_ExceptionRecord(HResultCode.E_INVALIDARG, src_id, ErrMessageID.params_err__unk_param_name_1);
             err.push(parameterName);
             ThrowSysError.invalid_arg(err, "parameterName");
+        }
+
+        /// <summary>
+        /// An item lookup fills an empty list only on an open connection; otherwise it reports the
+        /// missing item.
+        /// </summary>
+        private bool Helper__CanGenerateParameters()
+        {
+            OleDbConnection cn = m_Connection;
+            return cn != null && cn.State == ConnectionState.Open;
         }
 
         private void Helper__GenerateParameters(string methodName)
@@ -1108,7 +1118,7 @@ namespace fendevio.data.oledb.core
                 ctx.Resource.Dangerous__Call_SetCommandText(call_ctx, DBGuid.DBGUID_DEFAULT, text);
 
                 OleDbConnection.Dangerous__ProcessResult_And_Throw(call_ctx, ctx.Connection, c_ErrSrcID,
-                    ErrMessageID.cmd_err__set_command_text__by_reason_2, m_CommandType, text);
+                    ErrMessageID.cmd_err__set_command_text__by_reason_2, text);
 
                 m_Resource_CommandText = text;
             }
@@ -1136,7 +1146,7 @@ namespace fendevio.data.oledb.core
                 if (call_ctx.ResultErrorCode.failed() && call_ctx.ResultErrorCode != HResultCode.DB_E_ERRORSOCCURRED)
                 {
                     OleDbConnection.Dangerous__ProcessResult_And_Throw(call_ctx, ctx.Connection, c_ErrSrcID,
-                        ErrMessageID.cmd_err__set_command_props__by_reason_1, m_CommandText);
+                        ErrMessageID.cmd_err__set_command_props__by_reason_1);
                 }
 
                 m_Resource_CommandTimeout = m_CommandTimeout;
@@ -1192,7 +1202,7 @@ namespace fendevio.data.oledb.core
                     }
 
                     OleDbException errors = OleDbConnection.Dangerous__ProcessResult(call_ctx, ctx.Connection, c_ErrSrcID,
-                        ErrMessageID.cmd_err__command_execute__by_reason_1, m_CommandText);
+                        ErrMessageID.cmd_err__command_execute__by_reason_1);
 
                     if (bindings != null)
                         Helper__ReadParameterData(ref ctx, bindings, buffer, call_ctx.ResultErrorCode.failed(), ref errors);
@@ -1295,7 +1305,7 @@ namespace fendevio.data.oledb.core
                             if (hr.failed())
                             {
                                 item.m_Exc = OleDbConnection.Dangerous__ProcessResult(call_ctx, ctx.Connection, c_ErrSrcID,
-                                    ErrMessageID.cmd_err__stmt_exec__by_reason_2, resultNumber, m_CommandText);
+                                    ErrMessageID.cmd_err__stmt_exec__by_reason_2, resultNumber);
                             }
 
                             if (head == null)
@@ -1332,7 +1342,7 @@ namespace fendevio.data.oledb.core
                 // the columns are known once the command is prepared
                 ctx.Resource.Dangerous__Call_Prepare(call_ctx, 0u);
                 OleDbConnection.Dangerous__ProcessResult_And_Throw(call_ctx, ctx.Connection, c_ErrSrcID,
-                    ErrMessageID.cmd_err__command_prepare__by_reason_1, m_CommandText);
+                    ErrMessageID.cmd_err__command_prepare__by_reason_1);
 
                 columns = ctx.Resource.Dangerous__GetColumnsMetaData(call_ctx, ctx.Connection);
             }

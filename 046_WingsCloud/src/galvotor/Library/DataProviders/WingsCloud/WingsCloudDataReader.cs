@@ -41,12 +41,12 @@ namespace galvotor.Library.DataProviders.WingsCloud
 				webService.InitWebservice(_webserviceContext, false, string.Empty);
 				// If login does not succeed, _data stays null and building the schema throws a
 				// NullReferenceException, not a login error.
-				if ( webService.Login(connection.Username, connection.Password).Status == WebserviceResponseStatus.success )
+				if ( webService.Login(connection.Username, connection.Password).Status == WebserviceResponseStatus.Success )
 				{
 					string tempFile = string.Empty;
 					string remoteDossierRoot = Path.Combine(connection.RootPath, @"Temp\");
 					string newFilename = "TEMP_"+ DateTime.Now.ToString("yyyyMMddHHmmss") +"_"+ Guid.NewGuid().ToString();
-					if ( webService.SendWAIFile_SqlSqlStatement(connection.RootPath, connection.DossierID, commandText, remoteDossierRoot, newFilename, ref tempFile))
+					if ( webService.SendWAIFile_SqlSqlStatement(connection.RootPath, connection.DossierID, commandText, remoteDossierRoot, newFilename, out tempFile))
 					{
 						_data = new XmlDocument();
 						// Each U+001F character is replaced by a space before parsing, because XML

@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace galvotor.Library.DataProviders.Xml.AfasProfit
 {
-    public class AfasProfitConnectionStringBuilder : DbConnectionStringBuilder
+    public partial class AfasProfitConnectionStringBuilder : DbConnectionStringBuilder
     {
         public const String _PropModeFileKey = "file";
         public const String _PropModeWebKey = "web";

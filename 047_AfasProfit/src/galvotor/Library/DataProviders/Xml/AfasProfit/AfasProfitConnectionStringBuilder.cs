@@ -8,15 +8,16 @@ namespace galvotor.Library.DataProviders.Xml.AfasProfit
 	/// <summary>
 	/// Keeps the endpoint, token and timeout as keys in the connection string.
 	/// </summary>
-	public class AfasProfitConnectionStringBuilder : SqlConnectionStringBuilder
+	public partial class AfasProfitConnectionStringBuilder
 	{
 		[DataInputLabel(2001)]
 		[DisplayName("Url")]
 		public string ProfitEndpoint
 		{
-			// Reading returns null when the key is absent or holds a value that is not a string.
-			get => base["profit_endpoint"] as string;
-			set => base["profit_endpoint"] = value;
+			// Reading returns null when the key holds a value that is not a string; an absent key
+			// throws.
+			get => base["Server"] as string;
+			set => base["Server"] = value;
 		}
 
 		[DataInputLabel(2002)]
@@ -24,8 +25,8 @@ namespace galvotor.Library.DataProviders.Xml.AfasProfit
 		[PasswordPropertyText(true)]
 		public string ProfitToken
 		{
-			get => base["profit_token"] as string;
-			set => base["profit_token"] = value;
+			get => base["Token"] as string;
+			set => base["Token"] = value;
 		}
 
 		[DataInputLabel(1018)]
@@ -33,8 +34,6 @@ namespace galvotor.Library.DataProviders.Xml.AfasProfit
 		[Description(@"The time in seconds to wait for a response from the Profit SOAP API responds.")]
 		public string TimeoutSeconds
 		{
-			// The constructor reads this as the number of records fetched per request, clamped to
-			// 25..5000, despite its name and description.
 			get => base["Timeout"] as string;
 			set => base["Timeout"] = value;
 		}

@@ -6,7 +6,6 @@ using System.Text.RegularExpressions;
 using System.Xml;
 using galvotor.Library.ConfigItems;
 using galvotor.Library.DataProviders.Base;
-using galvotor.Library.Global.Application;
 
 namespace galvotor.Library.DataProviders.Xml.AfasProfit
 {
@@ -233,9 +232,9 @@ namespace galvotor.Library.DataProviders.Xml.AfasProfit
                             object valueFromCS = String.Empty;
 
                             // Defaults to web mode when Mode is absent or is any text other than
-                            // "file".
+                            // "file" (in any case).
                             if (afasProfitConnectionStringBuilder.TryGetValue("Mode", out valueFromCS))
-                                isFromFile = valueFromCS.ToString() == AfasProfitConnectionStringBuilder._PropModeFileKey;
+                                isFromFile = string.Equals(valueFromCS.ToString(), AfasProfitConnectionStringBuilder._PropModeFileKey, StringComparison.OrdinalIgnoreCase);
 
                             return new global::AfasXmlDataReader(tal as global::ProfitTable,
                                                                  columnList,

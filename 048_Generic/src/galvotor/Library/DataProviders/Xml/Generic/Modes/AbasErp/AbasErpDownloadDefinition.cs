@@ -69,9 +69,9 @@ namespace galvotor.Library.DataProviders.Xml.Generic.Modes.AbasErp
         {
             switch(DownloadType)
             {
-                case AbasErpDownloadType.ExecuteApiCall:
+                case AbasErpDownloadType.Get:
                     return ".json";
-                case AbasErpDownloadType.ExecuteOdataCall:
+                case AbasErpDownloadType.Post:
                     return ".json";
                 default:
                     return ".json";

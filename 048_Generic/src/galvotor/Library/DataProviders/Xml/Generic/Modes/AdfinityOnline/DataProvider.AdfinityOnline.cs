@@ -73,13 +73,13 @@ namespace galvotor.Library.DataProviders.Xml.Generic.Modes.AdfinityOnline
 
         /// <summary>
         /// Every download type, including ones added later, currently maps to ".json". The
-        /// GenericList case only makes that mapping explicit.
+        /// Get case only makes that mapping explicit.
         /// </summary>
         public string GetFileExtension()
         {
             switch (DownloadType)
             {
-                case AdfinityOnlineDownloadType.GenericList:
+                case AdfinityOnlineDownloadType.Get:
                     return ".json";
                 default:
                     return ".json";

@@ -65,14 +65,14 @@ namespace galvotor.Library.DataProviders.Xml.Generic.Modes.Economic
         }
 
         /// <summary>
-        /// All download types give ".json". GenericList is listed only for clarity.
+        /// All download types give ".json". Get is listed only for clarity.
         /// </summary>
         public string GetFileExtension()
         {
 
             switch (DownloadType)
             {
-                case EconomicDownloadType.GenericList:
+                case EconomicDownloadType.Get:
                     return ".json";
                 default:
                     return ".json";

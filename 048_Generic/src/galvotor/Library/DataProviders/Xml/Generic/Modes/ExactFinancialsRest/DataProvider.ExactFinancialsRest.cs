@@ -71,7 +71,7 @@ namespace galvotor.Library.DataProviders.Xml.Generic.Modes.ExactFinancialsRest
         {
             switch (DownloadType)
             {
-                case ExactFinancialsRestDownloadType.GenericList:
+                case ExactFinancialsRestDownloadType.Get:
                     return ".json";
                 default:
                     return ".json";

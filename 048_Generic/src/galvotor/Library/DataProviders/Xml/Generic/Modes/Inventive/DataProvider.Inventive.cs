@@ -65,13 +65,13 @@ namespace galvotor.Library.DataProviders.Xml.Generic.Modes.Inventive
         }
 
         /// <summary>
-        /// All download types give ".json". GenericList is listed only for clarity.
+        /// All download types give ".json". Get is listed only for clarity.
         /// </summary>
         public string GetFileExtension()
         {
             switch (DownloadType)
             {
-                case InventiveDownloadType.GenericList:
+                case InventiveDownloadType.Get:
                     return ".json";
                 default:
                     return ".json";

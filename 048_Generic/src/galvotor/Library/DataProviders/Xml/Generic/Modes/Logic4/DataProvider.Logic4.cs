@@ -63,7 +63,7 @@ namespace galvotor.Library.DataProviders.Xml.Generic.Modes.Logic4
         {
             switch (DownloadType)
             {
-                case Logic4DownloadType.GenericList:
+                case Logic4DownloadType.Get:
                     return ".json";
                 default:
                     return ".json";

@@ -71,7 +71,7 @@ namespace galvotor.Library.DataProviders.Xml.Generic.Modes.SnelStart
         {
             switch (DownloadType)
             {
-                case SnelStartDownloadType.GenericList:
+                case SnelStartDownloadType.Get:
                     return ".json";
                 default:
                     return ".json";

@@ -63,7 +63,7 @@ namespace galvotor.Library.DataProviders.Xml.Generic.Modes.Unit4Erp
         {
             switch (DownloadType)
             {
-                case Unit4ErpDownloadType.GenericList:
+                case Unit4ErpDownloadType.Get:
                     return ".json";
                 default:
                     return ".json";

@@ -73,7 +73,7 @@ namespace galvotor.Library.DataProviders.Xml.Generic.Modes.VismaEAccounting
         {
             switch (DownloadType)
             {
-                case VismaEAccountingDownloadType.GenericList:
+                case VismaEAccountingDownloadType.Get:
                     return ".json";
                 default:
                     return ".json";

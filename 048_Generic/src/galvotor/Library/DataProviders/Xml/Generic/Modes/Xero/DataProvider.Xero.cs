@@ -94,7 +94,7 @@ namespace galvotor.Library.DataProviders.Xml.Generic.Modes.Xero
         {
             switch (DownloadType)
             {
-                case XeroDownloadType.GenericList:
+                case XeroDownloadType.Get:
                     return ".json";
                 default:
                     return ".json";

@@ -1,0 +1,12 @@
+/// <summary>
+/// Accessor of the part's hidden (scrambled) texts. Stand-in: it decodes nothing and returns a
+/// placeholder made from the id ("str" and the id, e.g. "str-373315108"), which is also a valid
+/// HTTP header name, URL piece and JSON key.
+/// </summary>
+internal static class StringResources
+{
+    internal static string GetString(int id)
+    {
+        return "str" + id;
+    }
+}
