@@ -10,6 +10,10 @@ namespace galvotor.Library.ConfigItems.Config
         Plugin,
         Container,
         Action,
-        PostImportAction
+        PostImportAction,
+
+        // Other names the callers use for the members above.
+        WorkerServicePlugin = Plugin,
+        POSTIMPORTACTION = PostImportAction
     }
 }

@@ -31,6 +31,20 @@ namespace galvotor.Library.ConfigItems.Config
         /// </summary>
         OrmTypeInfoSelection,
         DataConnection,
-        Proxy
+        Proxy,
+        CodeEditor,
+        SortedList,
+        Settings,
+
+        // Other names the callers use for the members above.
+        String = TextSingleLine,
+        STRING = TextSingleLine,
+        STANDARD = TextSingleLine,
+        Bool = CheckBox,
+        BOOL = CheckBox,
+        Boolean = CheckBox,
+        Int = Integer,
+        NoneNegativeInt = Integer,
+        EnumCombo = ComboBox
     }
 }

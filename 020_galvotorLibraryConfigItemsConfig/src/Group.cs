@@ -12,6 +12,10 @@ namespace galvotor.Library.ConfigItems.Config
     public Group()
     { }
 
+    public Group(ISection section, ILocalizedString caption, int sortOrder)
+      : this(section, caption, sortOrder, null)
+    { }
+
     public Group(ISection section, ILocalizedString caption, int sortOrder, IConfigItemContainer configItemContainer)
     {
       Section = section;

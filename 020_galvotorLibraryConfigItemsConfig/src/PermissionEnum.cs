@@ -8,6 +8,19 @@ namespace galvotor.Library.ConfigItems.Config
         None,
         ReadOnly,
         WriteUser,
-        WriteContract
+        WriteContract,
+        /// <summary>
+        /// Above every level, so no permission level reaches it: such items are shown but never
+        /// editable.
+        /// </summary>
+        Invariant,
+
+        // Other names the callers use for the levels above.
+        Invisible = None,
+        Hide = None,
+        ReadWrite = WriteUser,
+        Allow = WriteUser,
+        PreventNewConfigItems = WriteContract,
+        Manage = WriteContract
     }
 }

@@ -14,7 +14,7 @@ using galvotor.Library.DataProviders.Btrieve.Helpers;
 
 namespace galvotor.Library.DataProviders.Btrieve
 {
-	public class BtrieveDataProviderTable: IDataProviderTable
+	public partial class BtrieveDataProviderTable: IDataProviderTable
 	{
 		BtrieveFile sourceFile;
 		/// <summary>

@@ -14,12 +14,15 @@ namespace galvotor.Library.DataProviders.OracleProvider
 	/// </summary>
 	public sealed class OracleDataProvider : DbProviderFactoryDataProvider
 	{
+        public OracleDataProvider() : base(OracleClientFactory.Instance)
+        {
+        }
 
         /// <summary>
         /// An iterator, so nothing runs until the result is enumerated; Tables and Views are
         /// themselves lazy and query again on each enumeration.
         /// </summary>
-        protected override IEnumerable<IDataProviderSchema> GetSchemaEnumerable(IDataProviderDatabase database, DbConnection connection)
+        protected override IEnumerable<IDataProviderSchema> GetSchemas(DataProviderDatabase database, DbConnection connection)
         {
             this.GetOpenConnection();
             DataProviderSchema schema = new DataProviderSchema
@@ -56,7 +59,7 @@ namespace galvotor.Library.DataProviders.OracleProvider
             }
         }
 
-        public override IEnumerable<IDataProviderView> GetViews(IDataProviderSchema parentSchema, DbConnection connection)
+        protected override IEnumerable<IDataProviderView> GetViews(IDataProviderSchema parentSchema, DbConnection connection)
         {
             var name = parentSchema?.Database?.Name;
             // FirstOrDefault yields null when no row has OWNER "APP", and that null is passed to
@@ -83,7 +86,7 @@ namespace galvotor.Library.DataProviders.OracleProvider
                 }
             }
         }
-        public override IEnumerable<IDataProviderColumn> GetColumns(IDataProviderTableOrView columnHolder, IDbConnection connection)
+        protected override IEnumerable<IDataProviderColumn> GetColumns(IDataProviderTableOrView columnHolder, DbConnection connection)
         {
             // The 0 argument to GetSelectStatement is passed as is; only the schema table of the
             // result is read below, never its rows.
@@ -118,7 +121,7 @@ namespace galvotor.Library.DataProviders.OracleProvider
         }
 
 
-        public override IEnumerable<IDataProviderTable> GetTables(IDataProviderSchema parentSchema, DbConnection connection)
+        protected override IEnumerable<IDataProviderTable> GetTables(IDataProviderSchema parentSchema, DbConnection connection)
         {
             var name = parentSchema?.Database?.Name;
 

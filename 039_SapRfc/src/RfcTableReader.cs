@@ -10,7 +10,7 @@ using System.Globalization;
 /// <summary>
 /// DataProvider for SAP Rfcs.
 /// </summary>
-internal sealed class RfcTableReader : IDisposable, IColumnReader
+internal sealed class RfcTableReader : IDisposable, galvotor.Library.DataProviders.SapRfc.Objects.IColumnReader
 {
 	private RfcReadTableParameters sqlStatement;
 	private RfcRepository rfcRepos;

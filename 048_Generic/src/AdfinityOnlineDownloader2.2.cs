@@ -48,8 +48,8 @@ internal sealed partial class AdfinityOnlineDownloader2
             RestClient client = new RestClient(requestUrl);
             RestRequest request = new RestRequest();
             client.DefaultParameters.Clear();
-            request.AddHeader(StringResources.GetString(-373315468), this.credentials.GetUserName());
-            request.AddHeader(StringResources.GetString(-373315476), this.credentials.GetPassword());
+            request.AddHeader(StringResources.GetString(-373315468), this.credentials.UserName);
+            request.AddHeader(StringResources.GetString(-373315476), this.credentials.Password);
             request.AddHeader(StringResources.GetString(-373315805), StringResources.GetString(-373315372));
             request.AddHeader(StringResources.GetString(-373315377), string.Format(StringResources.GetString(-373315333), this.authHeader));
 

@@ -78,6 +78,12 @@ internal sealed partial class BasicAuthLoader
         public Unit4Connection()
         {
         }
+
+        public void SetApiUrl(string value) { apiUrl = value; }
+        public void SetUserName(string value) { userName = value; }
+        public void SetPassword(string value) { password = value; }
+        public string GetUserName() { return userName; }
+        public string GetPassword() { return password; }
     }
 
     public sealed partial class Unit4Paging
@@ -94,6 +100,21 @@ internal sealed partial class BasicAuthLoader
 
         public Unit4Paging()
         {
+        }
+
+        public int? PageSize { get => pageSize; set => pageSize = value; }
+        public int? PageLimit { get => pageLimit; set => pageLimit = value; }
+        public int? PageIndex { get => pageIndex; set => pageIndex = value; }
+        public int? PageCount { get => pageCount; set => pageCount = value; }
+
+        /// <summary>
+        /// An unknown page count counts as 0, so paging stops.
+        /// </summary>
+        public int GetPageCount() { return pageCount.GetValueOrDefault(); }
+
+        public string CreateProgressMessageText()
+        {
+            return string.Format("Page {0} of {1}: ", pageIndex, pageCount);
         }
     }
 }

@@ -165,5 +165,17 @@ internal sealed partial class DataFetcher
         private int? totalPages;
         private int? totalItems;
         private string continuationToken;
+
+        public void SetPageSize(int? value) { pageSize = value; }
+        public void SetPageIndex(int? value) { pageIndex = value; }
+        public void SetTotalPages(int? value) { totalPages = value; }
+        public void SetTotalItems(int? value) { totalItems = value; }
+        public int? GetTotalPages() { return totalPages; }
+        public int? GetTotalItems() { return totalItems; }
+
+        public string CreateProgressMessageText()
+        {
+            return string.Format("{0} of {1} items, {2} pages: ", pageIndex, totalItems, totalPages);
+        }
     }
 }

@@ -107,5 +107,15 @@ internal sealed partial class EconomicDownloader
         public EconomicPaging()
         {
         }
+
+        public int? Offset { get => offset; set => offset = value; }
+        public int? Limit { get => limit; set => limit = value; }
+        public int? TotalPages { get => totalPages; set => totalPages = value; }
+        public int? PageIndex { get => pageIndex; set => pageIndex = value; }
+
+        public string GetStatusText()
+        {
+            return string.Format("Page {0} of {1} ({2} per page from {3}): ", pageIndex, totalPages, limit, offset);
+        }
     }
 }

@@ -16,14 +16,15 @@ internal sealed partial class ExactFinancialsDownloader
     private IDefinitionSource downloadContext;
 
     /// <summary>
-    /// Keeps the config and download context for the iterator; only the webservice URL goes into
-    /// the connection settings.
+    /// Keeps the config and download context for the iterator; the webservice URL and the access
+    /// token go into the connection settings.
     /// </summary>
     public IEnumerable<string> StartDownload(ExactFinancialsRestConfig exactFinancialsRestConfig, ExactFinancialsRestDownloadType downloadType, Action callBackAction, bool paging, IDefinitionSource definitionSource)
     {
         config = exactFinancialsRestConfig;
         credentials = new ConnectionSettings();
         credentials.WebserviceUrl = exactFinancialsRestConfig.WebserviceUrl;
+        credentials.AccessToken = exactFinancialsRestConfig.AccessToken;
         downloadContext = definitionSource;
         // The iterator is lazy, so nothing is requested until the caller enumerates it.
         return CreateDownloadIterator(config.WebserviceUrl, config.Filter, downloadType, callBackAction, paging);
@@ -48,8 +49,12 @@ internal sealed partial class ExactFinancialsDownloader
     {
         private string webserviceUrl;
         private string resourceUrl;
+        private string accessToken;
 
         public string WebserviceUrl { get => webserviceUrl; set => webserviceUrl = value; }
+        public string AccessToken { get => accessToken; set => accessToken = value; }
+
+        public string GetAccessToken() { return accessToken; }
     }
 
     public sealed class RateLimitSettings
@@ -64,5 +69,10 @@ internal sealed partial class ExactFinancialsDownloader
         public int? DelayMs { get => delayMs; set => delayMs = value; }
         public int? MaxConcurrency { get => maxConcurrency; set => maxConcurrency = value; }
         public int? TimeoutSeconds { get => timeoutSeconds; set => timeoutSeconds = value; }
+
+        public string Describe()
+        {
+            return label ?? string.Format("Retries {0}, delay {1} ms: ", maxRetries, delayMs);
+        }
     }
 }

@@ -277,6 +277,30 @@ internal sealed partial class FeedPager
         private string offSiteKeyId;
         private int pageSize;
         private string accessToken;
+
+        public string AuthUrl { get => authUrl; set => authUrl = value; }
+        public string Scope { get => scope; set => scope = value; }
+        public string ClientId { get => clientId; set => clientId = value; }
+        public string ClientSecret { get => clientSecret; set => clientSecret = value; }
+        public string RedirectUrl { get => redirectUrl; set => redirectUrl = value; }
+        public string TokenUrl { get => tokenUrl; set => tokenUrl = value; }
+        public string Resource { get => resource; set => resource = value; }
+        public string OffSiteKeyId { get => offSiteKeyId; set => offSiteKeyId = value; }
+        public int PageSize { get => pageSize; set => pageSize = value; }
+        public string AccessToken { get => accessToken; set => accessToken = value; }
+
+        public string GetAccessToken()
+        {
+            return accessToken;
+        }
+
+        /// <summary>
+        /// Drops the access token held so far; the one from the new token answer replaces it.
+        /// </summary>
+        public void ResetTokensExpired()
+        {
+            accessToken = null;
+        }
     }
 
     public sealed partial class PagingInfo
@@ -286,5 +310,23 @@ internal sealed partial class FeedPager
         private int? totalPages;
         private int? totalItems;
         private string pageCursor;
+
+        public int? PageNumber { get => pageNumber; set => pageNumber = value; }
+        public int? PerPage { get => perPage; set => perPage = value; }
+        public int? TotalPages { get => totalPages; set => totalPages = value; }
+        public int? TotalItems { get => totalItems; set => totalItems = value; }
+
+        /// <summary>
+        /// An unknown page count counts as 0, so paging stops.
+        /// </summary>
+        public int GetPageCount()
+        {
+            return totalPages.GetValueOrDefault();
+        }
+
+        public string PagingTitle()
+        {
+            return string.Format("Page {0} of {1} ({2} items): ", pageNumber, totalPages, totalItems);
+        }
     }
 }

@@ -98,5 +98,19 @@ internal sealed partial class GastonSoftwareDownloader
         {
             pageSize = value;
         }
+
+        /// <summary>
+        /// The number of the last page read is the count known so far; unknown counts as 0, so
+        /// paging stops.
+        /// </summary>
+        public int GetPageCount()
+        {
+            return pageNumber.GetValueOrDefault();
+        }
+
+        public string Describe()
+        {
+            return string.Format("Page {0}, offset {1}, limit {2}: ", pageNumber, offset, limit);
+        }
     }
 }

@@ -75,7 +75,7 @@ internal sealed class NetSuiteDownloader : XmlDownloaderBase
             soapRequest.FileTitle = reader.GetConnectionObject().File + ".Results";
 
             rolling = m_NetsuiteServiceHelper.ExecuteWebRequests_v2020_2(m_HttpRequest,
-                 m_NetsuiteTokenBasedAccountInfo, soapRequest, false, null).GetEnumerator();
+                 m_NetsuiteTokenBasedAccountInfo, soapRequest, false, reader.GetConnectionObject().Netsuite_ServiceUrl).GetEnumerator();
         }
 
         fileName = m_CommandDefinition.FileTitle + "-" + fileSequence.ToString();

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using RestSharp;
 using galvotor.Library.DataProviders.Xml.Generic.Helpers.Rest;
 using galvotor.Library.DataProviders.Xml.Generic.Modes.Octopus;
+using galvotor.Library.DataProviders.Xml.Generic.Webservices.Octopus;
 
 internal sealed partial class OctopusDossierLoader
 {

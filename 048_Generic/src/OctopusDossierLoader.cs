@@ -155,5 +155,13 @@ internal sealed partial class OctopusDossierLoader
         public int? Limit { get; set; }
         public int? Total { get; set; }
         public string DossierKey { get; set; }
+
+        /// <summary>
+        /// An unknown page count counts as 0, so paging stops.
+        /// </summary>
+        public int GetPageCount()
+        {
+            return Pages.GetValueOrDefault();
+        }
     }
 }

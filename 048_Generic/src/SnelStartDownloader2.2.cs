@@ -57,7 +57,7 @@ internal sealed partial class SnelStartDownloader2
 
             // The token is looked up by the token url plus a fixed suffix. With no token, no
             // authorization header is sent, and AuthorizeRequest is handed to Execute.
-            string token = DataProviderContext.Instance.OAuthCurrentToken(this.credentials.GetTokenUrl() + StringResources.GetString(-373318954));
+            string token = DataProviderContext.Instance.OAuthCurrentToken(this.credentials.GetConnectionstringId() + StringResources.GetString(-373318954));
             if (!string.IsNullOrEmpty(token))
             {
                 request.AddHeader(StringResources.GetString(-373315377), StringResources.GetString(-373315182) + token);

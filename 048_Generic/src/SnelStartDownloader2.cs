@@ -30,7 +30,7 @@ internal sealed partial class SnelStartDownloader2
 		this.config = parameter;
 		credentials = new SnelStartCredentials();
 		credentials.SetApiUrl(parameter.ApiURL);
-		credentials.SetScope(parameter.SubscriptionKey);
+		credentials.SetSubscriptionKey(parameter.SubscriptionKey);
 		credentials.SetAuthUrl(parameter.AuthUrl);
 		credentials.SetConnectionstringId(parameter.OffSiteKeyId);
 		context = connectionObject;
@@ -177,6 +177,14 @@ internal sealed partial class SnelStartDownloader2
 		public SnelStartCredentials()
 		{
 		}
+
+		public void SetApiUrl(string value) { apiUrl = value; }
+		public void SetSubscriptionKey(string value) { subscriptionKey = value; }
+		public void SetAuthUrl(string value) { authUrl = value; }
+		public void SetConnectionstringId(string value) { offSiteKeyId = value; }
+		public string GetSubscriptionKey() { return subscriptionKey; }
+		public string GetAuthUrl() { return authUrl; }
+		public string GetConnectionstringId() { return offSiteKeyId; }
 	}
 
 	public sealed partial class SnelStartPaging
@@ -193,6 +201,21 @@ internal sealed partial class SnelStartDownloader2
 
 		public SnelStartPaging()
 		{
+		}
+
+		public int? PageSize { get => pageSize; set => pageSize = value; }
+		public int? PageLimit { get => pageLimit; set => pageLimit = value; }
+		public int? PageIndex { get => pageIndex; set => pageIndex = value; }
+		public int? PageCount { get => pageCount; set => pageCount = value; }
+
+		/// <summary>
+		/// An unknown page count counts as 0, so paging stops.
+		/// </summary>
+		public int GetPageCount() { return pageCount.GetValueOrDefault(); }
+
+		public string Describe()
+		{
+			return string.Format("Page {0} of {1}: ", pageIndex, pageCount);
 		}
 	}
 }

@@ -42,12 +42,12 @@ internal sealed partial class XeroDownloader2
             // URL, so query and page are ignored.
             if (baseUrl.EndsWith(StringResources.GetString(-373325355)))
             {
-                urlstring = credentials.GetConnectionsUrl();
+                urlstring = credentials.TenantUrl;
             }
             var client = new RestClient(urlstring);
             var request = new RestRequest();
             client.DefaultParameters.Clear();
-            var accesstoken = credentials.GetAccessToken();
+            var accesstoken = credentials.AccessToken;
             if (!String.IsNullOrEmpty(accesstoken))
             {
                 request.AddHeader("Authorization", "Bearer " + accesstoken);

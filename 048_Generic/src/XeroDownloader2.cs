@@ -407,5 +407,18 @@ internal sealed partial class XeroDownloader2
         public int? DelayMs { get => delayMs; set => delayMs = value; }
         public int? MaxConcurrency { get => maxConcurrency; set => maxConcurrency = value; }
         public int? TimeoutSeconds { get => timeoutSeconds; set => timeoutSeconds = value; }
+
+        /// <summary>
+        /// Number of requests a multi-page run may make; unknown counts as 0.
+        /// </summary>
+        public int GetRequestLimit()
+        {
+            return maxRetries.GetValueOrDefault();
+        }
+
+        public string GetTitle()
+        {
+            return label ?? string.Format("Requests {0}, delay {1} ms: ", maxRetries, delayMs);
+        }
     }
 }

@@ -76,7 +76,8 @@ namespace galvotor.Stubs.WebServices
         private bool SendWaiFile(int handle, string wai)
         {
             WaiFiles.Enqueue(wai);
-            var sql = XDocument.Parse(wai).Root.Element("Session").Element("SQL");
+            // The WAI file comes as UTF-8 with a byte order mark.
+            var sql = XDocument.Parse(wai.TrimStart('\uFEFF')).Root.Element("Session").Element("SQL");
             var statement = sql.Element("SQLStatement").Value;
             var match = Regex.Match(statement, @"^\s*SELECT\s+(?<columns>.+?)\s+FROM\s+(?<table>\w+)\s*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
             Table table;

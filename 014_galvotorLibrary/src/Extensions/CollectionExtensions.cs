@@ -24,5 +24,10 @@ namespace galvotor
         {
             return source.HasAny();
         }
+
+        public static bool CountMoreThenZero<T>(this IEnumerable<T> source)
+        {
+            return source.HasAny();
+        }
     }
 }

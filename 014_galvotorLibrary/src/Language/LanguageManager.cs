@@ -47,16 +47,16 @@ namespace galvotor.Library.Language
         /// dictionary has no locking.
         /// </summary>
         static Dictionary<string, LanguagePackForManager> LanguagePacks = new Dictionary<string, LanguagePackForManager>();
-        private static List<Language.Objects.Language> loadLanguagesListFile()
+        private static List<Objects.Language> loadLanguagesListFile()
         {
-            return JsonObjectHandler.DeserializeFromJsonFile<List<Language.Objects.Language>>(LanguagesFile);
+            return JsonObjectHandler.DeserializeFromJsonFile<List<Objects.Language>>(LanguagesFile);
         }
 
-        public static List<Language.Objects.Language> GetAvailableLanguagesFromStorage()
+        public static List<Objects.Language> GetAvailableLanguagesFromStorage()
         {
             return loadLanguagesListFile();
         }
-        public static void UpdateLocalLanguageListFile(List<Language.Objects.Language> languagesToUpdate)
+        public static void UpdateLocalLanguageListFile(List<Objects.Language> languagesToUpdate)
         {
             var currentLanguageList = loadLanguagesListFile();
             foreach (var languageToUpdate in languagesToUpdate)

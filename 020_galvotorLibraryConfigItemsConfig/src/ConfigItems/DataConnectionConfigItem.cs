@@ -1,3 +1,4 @@
+using galvotor.Library.Assemblies;
 using galvotor.Library.BaseObjects;
 using galvotor.Library.DataProviders;
 using galvotor.Library.Language;
@@ -356,6 +357,31 @@ namespace galvotor.Library.ConfigItems.Config.ConfigItems
                 case DataConnectionTypeEnum.OraclePackage:
                 case DataConnectionTypeEnum.EmbeddedTextContent:
                 case DataConnectionTypeEnum.XesLog:
+                case DataConnectionTypeEnum.Odbc:
+                case DataConnectionTypeEnum.SqlServer:
+                case DataConnectionTypeEnum.OleDb:
+                case DataConnectionTypeEnum.FoxPro:
+                case DataConnectionTypeEnum.Excel:
+                case DataConnectionTypeEnum.Text:
+                case DataConnectionTypeEnum.SapRfc:
+                case DataConnectionTypeEnum.Firebird:
+                case DataConnectionTypeEnum.Interbase:
+                case DataConnectionTypeEnum.AfasProfit:
+                case DataConnectionTypeEnum.MySql:
+                case DataConnectionTypeEnum.TextFixedLength:
+                case DataConnectionTypeEnum.Informix:
+                case DataConnectionTypeEnum.Db2:
+                case DataConnectionTypeEnum.Oracle:
+                case DataConnectionTypeEnum.SnelStartGatewayComSqlServer:
+                case DataConnectionTypeEnum.OData:
+                case DataConnectionTypeEnum.Advantage:
+                case DataConnectionTypeEnum.WingsCloud:
+                case DataConnectionTypeEnum.ODataSAPS4HanaCloud:
+                case DataConnectionTypeEnum.CashWin:
+                case DataConnectionTypeEnum.bridaTor:
+                case DataConnectionTypeEnum.PostgreSQL:
+                case DataConnectionTypeEnum.SQLiteConnection:
+                case DataConnectionTypeEnum.Btrieve:
                     result = CreateDataProvider();
                     break;
                 default:
@@ -461,16 +487,19 @@ namespace galvotor.Library.ConfigItems.Config.ConfigItems
         }
 
         /// <summary>
-        /// Matches the descriptor against the type's full name and the connection kind; returns
-        /// null when nothing is registered.
+        /// Matches the descriptor (the type's full name, or its assembly-qualified name as the
+        /// editor stores it) and the connection kind against the registered types; when none is
+        /// registered, the provider type of the connection kind is used (DataProviderTypeMap).
+        /// Returns null when neither matches.
         /// </summary>
         private Type GetProviderType(DataConnectionTypeEnum dataConnectionType, string providerTypeDescriptor)
         {
             return
                 this._dataProviderTypeList.Where(
-                        (DataProviderTypeHolder x) => x.DataConnectionType == dataConnectionType && x.DataProviderType.FullName == providerTypeDescriptor)
+                        (DataProviderTypeHolder x) => x.DataConnectionType == dataConnectionType && (x.DataProviderType.FullName == providerTypeDescriptor || AssemblyFunctions.GetFullyQualifiedName(x.DataProviderType) == providerTypeDescriptor))
                     .Select((DataProviderTypeHolder x) => x.DataProviderType)
-                    .FirstOrDefault();
+                    .FirstOrDefault()
+                ?? DataProviderTypeMap.GetProviderType(dataConnectionType, providerTypeDescriptor);
         }
     }
 }

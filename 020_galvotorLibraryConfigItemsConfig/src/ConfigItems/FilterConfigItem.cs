@@ -46,6 +46,14 @@ namespace galvotor.Library.ConfigItems.Config.ConfigItems
             _ormTypeInfoContainer = ormTypeInfoContainer;
         }
 
+        /// <summary>
+        /// True when a filter is entered, i.e. the item restricts the data.
+        /// </summary>
+        public bool IsActive
+        {
+            get { return !string.IsNullOrEmpty(Value?.DynamicLinqFormat); }
+        }
+
         public OrmTypeInfoContainer OrmTypeInfoContainer
         {
             get { return _ormTypeInfoContainer; }

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 
 using galvotor.Library.DataProviders.Btrieve.Objects;
-using galvotor.Library.StringExtensions;
+using static galvotor.Library.Extensions.StringExtensions;
 using galvotor.Library.Extensions;
 
 namespace galvotor.Library.DataProviders.Btrieve.Helpers

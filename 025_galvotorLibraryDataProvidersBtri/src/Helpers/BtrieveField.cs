@@ -6,7 +6,7 @@ using ied = System.ComponentModel.Design;
 using nc = System.Collections;
 using nd = System.Data;
 using nf = System.Drawing;
-using ls = galvotor.Library.StringExtensions;
+using ls = galvotor.Library.Extensions.StringExtensions;
 
 
 namespace galvotor.Library.DataProviders.Btrieve.Helpers
@@ -20,8 +20,8 @@ namespace galvotor.Library.DataProviders.Btrieve.Helpers
 		byte[] _FieldNumberBytes;
 		byte[] _FieldSizeBytes;
 		byte[] _FieldValueBytes;
-		n.Int32 _FieldNumber;
-		n.Int32 _FieldSize;
+		Int32 _FieldNumber;
+		Int32 _FieldSize;
 		String _FieldName;
 		Objects.FieldDataTypeEnum _FieldType;
 		Boolean _IsDBNull;

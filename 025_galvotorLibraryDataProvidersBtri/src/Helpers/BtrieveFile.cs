@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.IO;
 
-using galvotor.Library.StringExtensions;
+using static galvotor.Library.Extensions.StringExtensions;
 using galvotor.Library.DataProviders.Btrieve.Objects;
 
 namespace galvotor.Library.DataProviders.Btrieve.Helpers

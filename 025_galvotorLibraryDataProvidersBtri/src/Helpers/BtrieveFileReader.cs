@@ -520,34 +520,34 @@ namespace galvotor.Library.DataProviders.Btrieve.Helpers
             FieldDefinition fldDef = fileDef.fields[fieldIndex];
             switch (fldDef.fldType)
             {
-                case FieldDataTypeEnum.FIELD_TYPE_STRING_F:
+                case FieldDataTypeEnum.Char_ddfString_TypeCode0:
                     return GetValue_String_F(fldDef);
-                case FieldDataTypeEnum.FIELD_TYPE_STRING_F_TRIMMED:
+                case FieldDataTypeEnum.Char_ddfString_TypeCode0_TrimEnd:
                     return GetValue_String_F(fldDef).TrimEnd();
 
-                case FieldDataTypeEnum.FIELD_TYPE_STRING_Z:
+                case FieldDataTypeEnum.VarChar_ddfLongVarChar_8bytes_TypeCode21:
                     return GetValue_String_Z(fldDef);
 
-                case FieldDataTypeEnum.FIELD_TYPE_DATE:
+                case FieldDataTypeEnum.Date_ddfDate_4bytes_TypeCode3:
                     return GetValue_Date(fldDef);
 
-                case FieldDataTypeEnum.FIELD_TYPE_NUMERIC_IBMTYPELE:
+                case FieldDataTypeEnum.Double_ddfFloat_8bytes_TypeCode2:
                     return GetValue_Double_Numeric(fldDef);
-                case FieldDataTypeEnum.FIELD_TYPE_NUMERIC_IBMTYPELE_STRING:
+                case FieldDataTypeEnum.Double_ddfFloat_8bytes_TypeCode2_AsIntString:
                     return String.Format(CultureInfo.InvariantCulture, "{0}", GetValue_Double_Numeric(fldDef)).Trim();
 
-                case FieldDataTypeEnum.FIELD_TYPE_INTEGER_UINT32:
+                case FieldDataTypeEnum.UInteger_ddfUnsignedBinary_4bytes_TypeCode14:
                     return GetValue_Integer_UInt32(fldDef);
-                case FieldDataTypeEnum.FIELD_TYPE_INTEGER:
+                case FieldDataTypeEnum.Integer_ddfInteger_4bytes_TypeCode1:
                     return GetValue_Integer(fldDef);
 
-                case FieldDataTypeEnum.FIELD_TYPE_INTEGER_BYTE:
+                case FieldDataTypeEnum.TinyInt_ddfInteger_1byte_TypeCode1:
                     return GetValue_Integer_Byte(fldDef);
 
-                case FieldDataTypeEnum.FIELD_TYPE_INTEGER_BOOL:
+                case FieldDataTypeEnum.SmallInt_ddfInteger_2bytes_TypeCode1:
                     return GetValue_Boolean(fldDef);
 
-                case FieldDataTypeEnum.CALC_RECORD_COUNT:
+                case FieldDataTypeEnum.RecordIndex:
                     return cumulative_recno;
 
                 default:

@@ -7,6 +7,11 @@ namespace galvotor.Library.ConfigItems.UIDefinition
     {
         NotVisible,
         Visible,
-        Editable
+        Editable,
+
+        // Other names the callers use for the members above.
+        Invisible = NotVisible,
+        ReadOnly = Visible,
+        Enabled = Editable
     }
 }

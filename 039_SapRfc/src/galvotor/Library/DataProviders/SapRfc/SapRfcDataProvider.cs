@@ -4,6 +4,7 @@ using galvotor.Library.DataProviders.SapRfc.RfcFunctions;
 using Laan.Sql.Parser;
 using Laan.Sql.Parser.Entities;
 using Laan.Sql.Parser.Expressions;
+using SAP.Middleware.Connector;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -136,6 +137,79 @@ namespace galvotor.Library.DataProviders.SapRfc
             p.Table = select.From.FirstOrDefault().Name;
             p.WhereClause = StringHelpers.StringSplitToLinesForSapRfcParameterLimitations(select.Where?.Value);
             return p;
+        }
+
+        private int commandTimeout = 100;
+
+        public int CommandTimeout
+        {
+            get { return this.commandTimeout; }
+            set { this.commandTimeout = value; }
+        }
+
+        /// <summary>
+        /// RFC reads take no parameters; the command is read as it is.
+        /// </summary>
+        public IDataReader GetReader(string commandText, IList<CommandParameter> parameters)
+        {
+            return GetReader(commandText);
+        }
+
+        public IDataReader GetReader(IDataProviderTableOrView tableOrView)
+        {
+            return GetReader(GetSelectStatement(tableOrView, 0));
+        }
+
+        /// <summary>
+        /// One database, the system, with one schema; the system lists no tables.
+        /// </summary>
+        public IEnumerable<IDataProviderDatabase> GetDatabases()
+        {
+            var database = new DataProviderDatabase();
+            database.Name = string.IsNullOrEmpty(this.connectionBuilder.SYSID) ? this.connectionBuilder.NAME : this.connectionBuilder.SYSID;
+            database.TechnicalName = database.Name;
+            database.DataProvider = this;
+            var schema = new DataProviderSchema() { Name = string.Empty, TechnicalName = string.Empty, Database = database };
+            schema.Tables = new List<IDataProviderTable>();
+            schema.Views = new List<IDataProviderView>();
+            database.Schemas = new List<IDataProviderSchema>() { schema };
+            yield return database;
+        }
+
+        /// <summary>
+        /// SELECT with the item's columns (all fields: *) FROM the table; RFC_READ_TABLE is not
+        /// limited in rows here.
+        /// </summary>
+        public string GetSelectStatement(IDataProviderTableOrView item, int maxItems)
+        {
+            var columns = item.Columns?.Select(x => x.Name).ToArray();
+            string fields = columns != null && columns.Length > 0 ? string.Join(", ", columns) : "*";
+            return "SELECT " + fields + " FROM " + item.FullyQualifiedName;
+        }
+
+        /// <summary>
+        /// Pings the system through the connector with the stored settings.
+        /// </summary>
+        public IDataProviderTestConnectionResponse TestConnection()
+        {
+            try
+            {
+                var systemConnect = new SAPSystemConnect(this.connectionBuilder);
+                RfcDestinationManager.RegisterDestinationConfiguration(systemConnect);
+                try
+                {
+                    RfcDestinationManager.GetDestination(this.connectionBuilder.NAME).Ping();
+                }
+                finally
+                {
+                    RfcDestinationManager.UnregisterDestinationConfiguration(systemConnect);
+                }
+                return new DataProviderTestConnectionResponse(true, string.Empty, null);
+            }
+            catch (Exception ex)
+            {
+                return new DataProviderTestConnectionResponse(ex);
+            }
         }
 
         public DbConnectionStringBuilder CreateConnectionStringBuilder()

@@ -83,11 +83,11 @@ namespace galvotor.Library.DataProviders.Xml.AfasProfit
             // adding or removing a group shifts all of them.
             String sqlPattern = @"(?i)^" +
                           @"SELECT\s+" +
-                          @"(?:TOP\s+(\d+)\s+)?" +
-                          @"(\*)?\s*" +
+                          @"(TOP\s+(\d+)\s+)?" +
+                          @"((\*)?\s*" +
                           @"(((?<=)\w*)(?:\s+AS\s+[\w\]\[]+)?)?\s*,?\s*" +
                           @"(?:\]?\s*\[?(?:AS)?\s*\w+\]?,?\s*)*" +
-                          @"(?:\]?\s*\[?AS\s*\w+\]?\s*)?" +
+                          @"(?:\]?\s*\[?AS\s*\w+\]?\s*)?)" +
                           @"FROM\s+" + tablePattern + @"(?:\s+\w+)?" +
                           whereListPattern +
                           @"(?:\s+((\[?\w+\]?)\.?\[?(\w+)?\]?\s*(\<=?|\>=?|=|LIKE|IN)\s*((?:'(.+?)')+)(?= AND | OR |$)))*$";
@@ -106,18 +106,18 @@ namespace galvotor.Library.DataProviders.Xml.AfasProfit
             }
             if (match.Success)
             {
-                // Group 8 is the table name from tablePattern; it must equal FullyQualifiedName
+                // Group 7 is the table name from tablePattern; it must equal FullyQualifiedName
                 // exactly, brackets included.
-                tableName = match.Groups[8].Value;
+                tableName = match.Groups[7].Value;
 
                 if (match.Groups[1].Success)
                 {
-                    // Group 1 is the non-capturing TOP wrapper's inner group, so Groups[2] holds
-                    // the digits. Values past Int32 range throw OverflowException.
+                    // Group 1 is the TOP wrapper, so Groups[2] holds the digits. Values past Int32
+                    // range throw OverflowException.
                     topRows = Int32.Parse(match.Groups[2].Value);
                 }
-                // An empty group 3 with no star also lands here and yields an empty column list
-                // rather than null.
+                // Group 3 is the whole select list; without a leading star it is split into the
+                // column list.
                 if (!match.Groups[3].Value.StartsWith("*"))
                 {
                     columnList = new List<String>();
@@ -129,16 +129,16 @@ namespace galvotor.Library.DataProviders.Xml.AfasProfit
                             columnList.Add(theCol);
                     }
                 }
-                if (match.Groups[10].Success)
+                if (match.Groups[9].Success)
                 {
                     // Each condition adds one capture to the repeated groups, so index i lines up
                     // field, operator and value of the same condition.
-                    for (int i = 0; i < match.Groups[12].Captures.Count; i++)
+                    for (int i = 0; i < match.Groups[9].Captures.Count; i++)
                     {
                         theVal = String.Empty;
-                        theVal = match.Groups[16].Captures[i].Value.ToString();
+                        theVal = match.Groups[14].Captures[i].Value.ToString();
 
-                        logOper = match.Groups[15].Captures[i].Value.ToString();
+                        logOper = match.Groups[12].Captures[i].Value.ToString();
 
                         operat = String.Empty;
 
@@ -204,7 +204,7 @@ namespace galvotor.Library.DataProviders.Xml.AfasProfit
                         // Surrounding double quotes are trimmed from the field name.
                         whereClause.Add(new AfasProfitDataProviderFilter
                         {
-                            FieldId = match.Groups[13].Captures[i].Value.Trim('"'),
+                            FieldId = match.Groups[10].Captures[i].Value.Trim('"'),
                             Operator = operat,
                             Value = theVal
                         });

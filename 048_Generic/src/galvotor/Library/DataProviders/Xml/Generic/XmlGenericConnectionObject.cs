@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using galvotor.Library.DataReaders.Xml.Generic;
-using galvotor.Library.Exceptions;
 
 namespace galvotor.Library.DataProviders.Xml.Generic
 {
@@ -46,6 +45,12 @@ namespace galvotor.Library.DataProviders.Xml.Generic
 			/// New modes go after this member so the numbers of the existing modes do not change.
 			/// </summary>
 			VismaEAccounting,
+			/// <summary>
+			/// Modes the reader knows but has no download handler for; they read the File as in
+			/// File mode.
+			/// </summary>
+			VismaEAccountingJWT,
+			AcumaticaERP,
 	    
 	    }
 

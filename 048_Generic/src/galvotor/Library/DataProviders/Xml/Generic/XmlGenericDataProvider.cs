@@ -5,7 +5,6 @@ using System.Security.Cryptography;
 using System;
 using Newtonsoft.Json.Linq;
 using RestSharp;
-using galvotor.Library.Common;
 using galvotor.Library.DataProviders.Base;
 using galvotor.Library.DataProviders.Xml.Generic;
 using galvotor.Library.DataProviders.Xml.Generic.Helpers;

@@ -4,7 +4,6 @@ using System.Net.Http.Headers;
 using System.Security.Cryptography.X509Certificates;
 using System.Web;
 using System.Xml;
-using galvotor.Exceptions;
 using galvotor.Library.DataProviders.Xml.Generic.Helpers;
 using galvotor.Library.DataReaders.Xml.Generic;
 using Newtonsoft.Json.Linq;

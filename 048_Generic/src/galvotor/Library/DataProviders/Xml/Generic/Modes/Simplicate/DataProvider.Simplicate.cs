@@ -1,6 +1,4 @@
 using System.Security.Cryptography.X509Certificates;
-using galvotor.Exceptions;
-using galvotor.Extensions;
 using galvotor.Library.DataProviders.Xml.Generic.Helpers;
 using IO = System.IO;
 

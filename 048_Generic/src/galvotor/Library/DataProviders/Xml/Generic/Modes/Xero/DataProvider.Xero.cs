@@ -6,7 +6,6 @@ using System.Runtime.Serialization.Json;
 using System.Security.Cryptography.X509Certificates;
 using System.Web;
 using System.Xml;
-using galvotor.Exceptions;
 using galvotor.Library.DataProviders.Xml.Generic.Helpers;
 using galvotor.Library.DataReaders.Xml.Generic;
 using Newtonsoft.Json.Linq;

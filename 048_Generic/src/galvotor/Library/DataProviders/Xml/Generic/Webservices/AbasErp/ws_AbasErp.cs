@@ -4,7 +4,6 @@ using System.Net.Http.Headers;
 using System.Security.Cryptography.X509Certificates;
 using System.Web;
 using System.Xml;
-using galvotor.Exceptions;
 using galvotor.Library.DataProviders.Xml.Generic.Helpers;
 using galvotor.Library.DataReaders.Xml.Generic;
 using Newtonsoft.Json.Linq;
@@ -95,7 +94,7 @@ namespace galvotor.Library.DataProviders.Xml.Generic.Webservices.AbasErp
 
         public string PagingTitle()
         {
-            return string.Format("{0}-{1} van de {2} records getoond.", page * limit, total);
+            return string.Format("{0}-{1} van de {2} records getoond.", (page - 1) * limit + 1, page * limit, total);
         }
 
         /// <summary>

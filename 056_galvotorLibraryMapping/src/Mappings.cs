@@ -1,0 +1,52 @@
+using galvotor.Library.Orm.TypeInfo;
+using System;
+using System.Collections.Generic;
+
+namespace galvotor.Library.Mapping
+{
+    /// <summary>
+    /// One mapping of a container: the value of Source (after the Processors, in order) is written
+    /// to Destination when the mapping's Trigger runs.
+    /// </summary>
+    public class Mappings
+    {
+        private List<IField> sourceRootedFields = new List<IField>();
+
+        public Mappings()
+        {
+        }
+
+        public string Id { get; set; }
+
+        public string ConfigItemContainerId { get; set; }
+
+        public MappingObjectContainer Source { get; set; }
+
+        public MappingObjectContainer Destination { get; set; }
+
+        public MappingTriggerEnum Trigger { get; set; } = MappingTriggerEnum.Mapping;
+
+        public MappingFlags MappingFlags { get; set; }
+
+        /// <summary>
+        /// Steps applied to the source value one after the other; null when there are none.
+        /// </summary>
+        public List<ProcessorMappingObject> Processors { get; set; }
+
+        /// <summary>
+        /// The ORM type the source values are read from; null when the mapping applies to any
+        /// source.
+        /// </summary>
+        public Type SourceOrmTypeInfoType { get; set; }
+
+        public List<IField> SourceRootedFields
+        {
+            get => sourceRootedFields;
+            set => sourceRootedFields = value ?? new List<IField>();
+        }
+
+        public bool IsDeleted { get; set; }
+
+        public bool IsActive => !IsDeleted;
+    }
+}
