@@ -1,15 +1,17 @@
 #!/usr/bin/env bash
-# Database servers for the provider tests: installs (if missing) and starts MariaDB and PostgreSQL on
-# localhost, unixODBC with the MariaDB, PostgreSQL and SQLite ODBC drivers, and creates the test user and
-# database in both servers (user galvotor, password galvotor, database galvotor_test). Idempotent; runs as
-# root with no display. The tests read GALVOTOR_MYSQL, GALVOTOR_PG and GALVOTOR_ODBC (connection strings)
-# and default to these values.
+# Database servers for the provider tests: installs (if missing) and starts MariaDB, PostgreSQL and
+# Firebird on localhost, unixODBC with the MariaDB, PostgreSQL and SQLite ODBC drivers, and creates the
+# test user and database in each server (user galvotor, password galvotor, database galvotor_test; for
+# Firebird the file /var/lib/firebird/3.0/data/galvotor_test.fdb). Idempotent; runs as root with no
+# display. The tests read GALVOTOR_MYSQL, GALVOTOR_PG, GALVOTOR_ODBC and GALVOTOR_FIREBIRD (connection
+# strings) and default to these values.
 set -u
 export DEBIAN_FRONTEND=noninteractive
 DB=galvotor_test; USR=galvotor; PW=galvotor
 
 need=""
-for p in mariadb-server mariadb-client postgresql unixodbc odbc-mariadb odbc-postgresql libsqliteodbc; do
+for p in mariadb-server mariadb-client postgresql unixodbc odbc-mariadb odbc-postgresql libsqliteodbc \
+    firebird3.0-server firebird3.0-utils; do
   dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"
 done
 if [ -n "$need" ]; then
@@ -45,6 +47,24 @@ su postgres -c "psql -tAc \"SELECT 1 FROM pg_roles WHERE rolname='$USR'\"" | gre
 su postgres -c "psql -tAc \"SELECT 1 FROM pg_database WHERE datname='$DB'\"" | grep -q 1 \
   || su postgres -c "createdb -O $USR $DB" || exit 1
 
+# Firebird: the Debian server (port 3050, started unless it answers), the database owned by SYSDBA
+# (password in the package's SYSDBA.password) with user galvotor allowed to create tables and views.
+fbdb=/var/lib/firebird/3.0/data/$DB.fdb
+if ! (exec 3<>/dev/tcp/127.0.0.1/3050) 2>/dev/null; then
+  service firebird3.0 start >/dev/null || exit 1
+fi
+for i in $(seq 1 30); do (exec 3<>/dev/tcp/127.0.0.1/3050) 2>/dev/null && break; sleep 1; done
+( . /etc/firebird/3.0/SYSDBA.password
+  if [ ! -f "$fbdb" ]; then
+    echo "CREATE DATABASE 'localhost:$fbdb' USER '$ISC_USER' PASSWORD '$ISC_PASSWORD';" | isql-fb -q || exit 1
+  fi
+  isql-fb -q -user "$ISC_USER" -password "$ISC_PASSWORD" "localhost:$fbdb" <<SQL || exit 1
+CREATE OR ALTER USER $USR PASSWORD '$PW';
+GRANT CREATE TABLE TO USER $USR;
+GRANT CREATE VIEW TO USER $USR;
+SQL
+) || exit 1
+
 # ODBC: the drivers' packages register themselves in /etc/odbcinst.ini; list them for the log.
 odbcinst -q -d 2>/dev/null | tr '\n' ' '; echo
-echo "services: MariaDB and PostgreSQL up, database $DB"
+echo "services: MariaDB, PostgreSQL and Firebird up, database $DB"

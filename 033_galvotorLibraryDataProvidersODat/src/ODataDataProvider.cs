@@ -81,7 +81,7 @@ namespace galvotor.Library.DataProviders.OData
 			var sql = commandText;
 			// SQL text is translated to OData first so the parser below only has to handle OData
 			// syntax.
-			if (Utils.GetQueryType(sql) == Utils.QueryType.SQL)
+			if (Utils.GetQueryType(sql) == QueryType.SQL)
 			{
 				sql = new TSqlToOdata(sql).ToString();
 			}

@@ -94,7 +94,7 @@ namespace galvotor.Library.DataProviders.OData
 			// service.
 			switch (c.ConnectionObject.MetaDataLocation)
 			{
-				case MetaDataLocationEnum.FromOdataUri:
+				case MetaDataLocationEnum.UseDefault:
 				default:
 				{
 					Logger.Instance.Debug("Getting metadata from OData source...");
@@ -106,7 +106,7 @@ namespace galvotor.Library.DataProviders.OData
 					metadataXml = task.Result;
 					break;
 				}
-				case MetaDataLocationEnum.FromFile:
+				case MetaDataLocationEnum.File:
 					Logger.Instance.Debug("Reading from with path = " +
 					                      c.ConnectionObject.MetaDataLocationFile_FilePath +
 					                      "...");
@@ -125,7 +125,7 @@ namespace galvotor.Library.DataProviders.OData
 					}
 
 					break;
-				case MetaDataLocationEnum.FromODataUriOrFile:
+				case MetaDataLocationEnum.UseFileIfExistsElseDownloadAndUseAndSaveForNextTime:
 				{
 					// With no path or a missing file the metadata is fetched from the service, and
 					// it is saved when a path is given.

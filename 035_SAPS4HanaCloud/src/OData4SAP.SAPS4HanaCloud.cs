@@ -33,15 +33,15 @@ internal sealed class ODataSapDataReader : System.Data.IDataReader
     public ODataSapDataReader(ODataSAPS4HanaCloudConnectionObject connection, string EntitySetUri)
     {
         this.odataConnection = connection;
-        ServiceHelper.AuthenticationTypeEnum authType = ServiceHelper.AuthenticationTypeEnum.ApiKey;
+        ServiceHelper.AuthenticationTypeEnum authType = ServiceHelper.AuthenticationTypeEnum.APIKey;
         // Any authentication type that matches none of the three resource values falls back to the
         // API key scheme set just above.
         if (connection.AuthenticationType == Resources.AuthTypeBasic)
-            authType = ServiceHelper.AuthenticationTypeEnum.Basic;
+            authType = ServiceHelper.AuthenticationTypeEnum.BasicAuthentication;
         else if (connection.AuthenticationType == Resources.AuthTypeApiKey)
-            authType = ServiceHelper.AuthenticationTypeEnum.ApiKey;
+            authType = ServiceHelper.AuthenticationTypeEnum.APIKey;
         else if (connection.AuthenticationType == Resources.AuthTypeBasicPap)
-            authType = ServiceHelper.AuthenticationTypeEnum.BasicPap;
+            authType = ServiceHelper.AuthenticationTypeEnum.CustomHeaderAuthentication1;
         this.serviceHelper = new ServiceHelper(authType, connection.APIKey, connection.UserName, connection.Password, connection.CustomHeader1Key, connection.CustomHeader1Value);
         this.odataQueryParser = new ODataQueryParser(EntitySetUri);
 
@@ -509,7 +509,7 @@ internal sealed class ODataSapDataReader : System.Data.IDataReader
 
         // Stores the total count reported by the response; the constructor uses it to decide
         // whether paging is turned on.
-        this.odataSearchCount = galvotor.Library.Converters.JsonConverter.DeserializeObject<JSonResponse>(jsonResult).Data.__count;
+        this.odataSearchCount = galvotor.Library.Converters.JsonConverter.DeserializeObject<JSonResponse>(jsonResult).d.__count;
 
         // The JSON is converted to XML under a named root so that records can be found with XPath;
         // that root is needed because the JSON may have several top-level properties.

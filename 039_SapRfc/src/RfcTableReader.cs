@@ -93,7 +93,7 @@ internal sealed class RfcTableReader : IDisposable, galvotor.Library.DataProvide
 
 	/// <summary>
 	/// Only ends the session if OpenReader ran and the reader has not already been closed by
-	/// reaching the end of the rows.
+	/// reaching the end of the rows; a registration left by a failed open is released too.
 	/// </summary>
 	public void Dispose()
 	{
@@ -101,6 +101,7 @@ internal sealed class RfcTableReader : IDisposable, galvotor.Library.DataProvide
 		{
 			this.CloseReader();
 		}
+		this.Close();
 	}
 
 	private void Connect()

@@ -1,4 +1,3 @@
-using galvotor.Library.ConfigItems.DataStructures;
 using galvotor.Library.Orm.TypeInfo;
 
 namespace galvotor.Library.Mapping

@@ -7,6 +7,13 @@ namespace galvotor.Library.Mapping
 	{
 		Import,
 		Export,
-		GetFiles
+		GetFiles,
+		CommonOutput,
+		CreateFromRemote,
+		ObjectRelationMapping,
+		PostImport,
+		RelationMappingProcessor,
+		TABLE,
+		Value
 	}
 }

@@ -12,6 +12,7 @@ namespace galvotor.Library.Mapping
 		ReadOnly =	0b_0000_0001,
 		RunAllways =	0b_0000_0010,
 		SystemRequired = 0b_0000_0100,
-		PrefixPluginCode = 0b_0000_1000
+		PrefixPluginCode = 0b_0000_1000,
+		IsDimension = 0b_0001_0000
 	}
 }

@@ -16,5 +16,11 @@ namespace galvotor.Library.Mapping
         }
 
         public MappingObject MappingObject { get; set; }
+
+        /// <summary>
+        /// The id of the stored value expression the mapping object was read from; null for one
+        /// built in code.
+        /// </summary>
+        public string Id { get; set; }
     }
 }

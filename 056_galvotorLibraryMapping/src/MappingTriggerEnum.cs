@@ -16,6 +16,10 @@ namespace galvotor.Library.Mapping
 		/// <summary>
 		/// afterMapping
 		/// </summary>
-		PostMapping
+		PostMapping,
+		/// <summary>
+		/// on the source object right after it is loaded
+		/// </summary>
+		PostLoad
 	}
 }

@@ -45,6 +45,18 @@ namespace galvotor.Library.Mapping
             set => sourceRootedFields = value ?? new List<IField>();
         }
 
+        /// <summary>
+        /// The ids of the stored value expressions of source and destination.
+        /// </summary>
+        public string SourceId => Source?.Id;
+
+        public string DestinationId => Destination?.Id;
+
+        /// <summary>
+        /// The full name of the type written to.
+        /// </summary>
+        public string DestinationTypeName => Destination?.MappingObject?.ObjectType?.TypeHolder?.FullName;
+
         public bool IsDeleted { get; set; }
 
         public bool IsActive => !IsDeleted;

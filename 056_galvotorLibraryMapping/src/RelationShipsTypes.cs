@@ -1,5 +1,3 @@
-using galvotor.Library.Objects.Attributes;
-
 namespace galvotor.Library.Mapping
 {
 	/// <summary>

@@ -1,7 +1,5 @@
 using galvotor.Library.ConfigItems;
-using galvotor.Library.ConfigItems.PlugIns;
 using galvotor.Library.Language;
-using galvotor.Library.Objects;
 using System;
 
 namespace galvotor.Library.Mapping
@@ -38,7 +36,21 @@ namespace galvotor.Library.Mapping
 		AccountObject,
 		Processor,
 		UseValue,
-		Template
+		Template,
+		CodeList,
+		ManagedList,
+		DataRow,
+		UserDefinedObject,
+
+		// Other names the callers use for the kinds above.
+		ObjectType = Object,
+		ConfigItemContainerType = SettingObject,
+		Configuration = SettingObject,
+		OrmTypeInfoType = ContractObject,
+		MappingOrmTypeInfoType = ContractObject,
+		ProcessorType = Processor,
+		StandardType = FixedValue,
+		Delegate = UseValue
 	}
 
 	/// <summary>
@@ -82,6 +94,22 @@ namespace galvotor.Library.Mapping
 			set
 			{
 				_type = value;
+			}
+		}
+
+		/// <summary>
+		/// The name of the section the described code list belongs to.
+		/// </summary>
+		public string SectionName { get; set; }
+
+		/// <summary>
+		/// The described type without Nullable.
+		/// </summary>
+		public Type UnderlyingType
+		{
+			get
+			{
+				return _type == null ? null : (Nullable.GetUnderlyingType(_type) ?? _type);
 			}
 		}
 

@@ -17,6 +17,7 @@ namespace galvotor.Library.BaseObjects
         /// The default of validation attributes: a failed validation skips the record.
         /// </summary>
         Validation = ErrorSkip,
-        Fail = ErrorSkip
+        Fail = ErrorSkip,
+        Error = ErrorSkip
     }
 }

@@ -1,4 +1,7 @@
 using galvotor.Library.DataProviders.OData.Helpers;
+using KeyValueString = galvotor.Library.DataProviders.OData.SAPS4HanaCloud.Helpers.KeyValueString;
+using ListString = galvotor.Library.DataProviders.OData.SAPS4HanaCloud.Helpers.ListString;
+using QueryStringBuilder = galvotor.Library.DataProviders.OData.SAPS4HanaCloud.Helpers.QueryStringBuilder;
 using System.Collections.Generic;
 
 namespace galvotor.Library.DataProviders.OData.ODataParser
@@ -30,8 +33,8 @@ namespace galvotor.Library.DataProviders.OData.ODataParser
             ParseTable( arr[0] );
             if( arr.Length < 2 )
                 return;
-            // One leading '$' is trimmed here. Each later key keeps its '$' unless the Constants
-            // values match that form.
+            // One leading '$' is trimmed here, and each "&$" between options becomes the '?' they
+            // are split on, so no key keeps its '$'.
             var options = arr[1].TrimStart( '$' ).Replace( Constants.RESERVED_LISTSEPERATOR, Constants.SELECT_ALL_KEY );
             if( string.IsNullOrWhiteSpace( options ) )
                 return;
@@ -241,17 +244,17 @@ namespace galvotor.Library.DataProviders.OData.ODataParser
         /// </summary>
         public string ToString( bool pagingNotSupported )
         {
-            var s = new Helpers.QueryStringBuilder( this.Start + this.Table, Constants.RESERVED_NAMEVALUESEPERATOR, Constants.RESERVED_LISTSEPERATOR );
-            s.Append( new Helpers.KeyValueString( Constants.SYSTEM_QUERY_TOP, this.Top ) );
+            var s = new QueryStringBuilder( this.Start + this.Table, Constants.RESERVED_NAMEVALUESEPERATOR, Constants.RESERVED_LISTSEPERATOR );
+            s.Append( new KeyValueString( Constants.SYSTEM_QUERY_TOP, this.Top ) );
             if( !pagingNotSupported ) {
-                s.Append( new Helpers.KeyValueString( Constants.SYSTEM_QUERY_SKIP, this.Skip ) );
+                s.Append( new KeyValueString( Constants.SYSTEM_QUERY_SKIP, this.Skip ) );
             }
-            s.Append( new Helpers.KeyValueString( Constants.SYSTEM_QUERY_ORDERBY, new ListString( this.OrderBy ).ToString() ) );
-            s.Append( new Helpers.KeyValueString( Constants.SYSTEM_QUERY_SEARCH, this.Search ) );
-            s.Append( new Helpers.KeyValueString( Constants.SYSTEM_QUERY_FILTER, this.Filter ) );
-            s.Append( new Helpers.KeyValueString( Constants.SYSTEM_QUERY_FORMAT, this.Format ) );
-            s.Append( new Helpers.KeyValueString( Constants.SYSTEM_QUERY_SELECT, new ListString( this.Select ).ToString() ) );
-            s.Append( new Helpers.KeyValueString( Constants.SYSTEM_QUERY_EXPAND, new ListString( this.Expand ).ToString() ) );
+            s.Append( new KeyValueString( Constants.SYSTEM_QUERY_ORDERBY, new ListString( this.OrderBy ).ToString() ) );
+            s.Append( new KeyValueString( Constants.SYSTEM_QUERY_SEARCH, this.Search ) );
+            s.Append( new KeyValueString( Constants.SYSTEM_QUERY_FILTER, this.Filter ) );
+            s.Append( new KeyValueString( Constants.SYSTEM_QUERY_FORMAT, this.Format ) );
+            s.Append( new KeyValueString( Constants.SYSTEM_QUERY_SELECT, new ListString( this.Select ).ToString() ) );
+            s.Append( new KeyValueString( Constants.SYSTEM_QUERY_EXPAND, new ListString( this.Expand ).ToString() ) );
             return s.ToString();
         }
         #endregion

@@ -2,10 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using galvotor.Library.Mapping.ConfigItems;
-using galvotor.Library.Mapping.Orm.ClassGenerators;
-using galvotor.Library.Orm.Objects.Interfaces;
-using galvotor.StringHelpers;
 
 namespace galvotor.Library.Mapping.Processors
 {

@@ -1,5 +1,4 @@
 using galvotor.Library.ConfigItems;
-using galvotor.Library.Contracts;
 using galvotor.Library.Language.Objects.Attributes;
 using System;
 
@@ -35,6 +34,17 @@ namespace galvotor.Library.Mapping.Processors
 		[LanguageDisplayName("Flags")]
 		[LanguageDescription("FlagsDescription")]
 		public virtual ProcessorParameterFlags Flags
+		{
+			get; set;
+		}
+
+		/// <summary>
+		/// When true the processor gets a Func&lt;object&gt; for this parameter and decides itself
+		/// whether and when the value is computed.
+		/// </summary>
+		[LanguageDisplayName("IsLazyEvaluated")]
+		[LanguageDescription("IsLazyEvaluatedDescription")]
+		public virtual bool IsLazyEvaluated
 		{
 			get; set;
 		}

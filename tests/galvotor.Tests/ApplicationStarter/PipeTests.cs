@@ -11,6 +11,7 @@ namespace galvotor.Tests.ApplicationStarter
     /// The pipe between the starter (ApplicationStarterBaseServer on 057's PipeServer, named after
     /// this process id) and the product host (ApplicationStarterBaseClient on 057's PipeClient).
     /// </summary>
+    [Collection("Pipe")]
     public class PipeTests
     {
         private const int WaitMilliseconds = 5000;
@@ -152,5 +153,15 @@ namespace galvotor.Tests.ApplicationStarter
                     break;
             }
         }
+    }
+
+    /// <summary>
+    /// The pipe tests run alone, after the others: the pipe's connect and read callbacks run on
+    /// thread-pool workers, which the other collections' blocking database, web service and
+    /// compiler calls can all hold for longer than the tests wait.
+    /// </summary>
+    [CollectionDefinition("Pipe", DisableParallelization = true)]
+    public class PipeCollection
+    {
     }
 }

@@ -1,4 +1,3 @@
-using galvotor.Library.Mapping.ConfigItems;
 using System;
 
 namespace galvotor.Library.Mapping.Processors.BoolProcessors

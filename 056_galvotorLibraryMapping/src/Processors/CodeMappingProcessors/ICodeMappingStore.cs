@@ -10,7 +10,13 @@ namespace galvotor.Library.Mapping.Processors.CodeMappingProcessors
     {
 		Correct = 0,
 		FoundButNotMapped = 1,
-		NotFound = 2
+		NotFound = 2,
+
+		// Other names the callers use for the values above.
+		Valid = Correct,
+		None = Correct,
+		MappedToNull = FoundButNotMapped,
+		NotMappedYet = NotFound
     }
 
 	public interface ICodeMappingStore

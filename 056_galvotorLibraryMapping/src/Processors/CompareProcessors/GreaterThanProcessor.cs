@@ -1,4 +1,3 @@
-using galvotor.Library.Mapping.ConfigItems;
 
 namespace galvotor.Library.Mapping.Processors.CompareProcessors
 {

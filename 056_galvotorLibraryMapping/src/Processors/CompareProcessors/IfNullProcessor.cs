@@ -1,5 +1,4 @@
 using galvotor.Library.Language.Objects.Attributes;
-using galvotor.Library.Mapping.ConfigItems;
 
 namespace galvotor.Library.Mapping.Processors.CompareProcessors
 {

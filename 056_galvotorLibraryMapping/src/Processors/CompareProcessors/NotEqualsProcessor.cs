@@ -1,4 +1,3 @@
-using galvotor.Library.Mapping.ConfigItems;
 using galvotor.Library.Mapping.Helpers;
 using System.Collections.Generic;
 

@@ -15,7 +15,7 @@ namespace galvotor.Library.TabularData
         /// Evaluators fill pendingItems as a side effect, and items are flushed after every row.
         /// Row numbers count skipped empty rows too.
         /// </summary>
-        private IEnumerable<object> CreateReaderEnumerable(IDataReader reader, IEnumerable<TabularDataTemplateEvaluator> evaluators, int[] emptyColumnIndexes)
+        private IEnumerable<object> CreateReaderEnumerable(IDataReader reader, List<TabularDataTemplateEvaluator> evaluators, int[] emptyColumnIndexes)
         {
             var rowNumber = 0;
             var skipEmptyRows = emptyColumnIndexes != null && emptyColumnIndexes.Length != 0;

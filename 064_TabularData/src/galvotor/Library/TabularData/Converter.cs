@@ -16,7 +16,7 @@ namespace galvotor.Library.TabularData
     /// Streams typed objects out of a data connection; each row accepted by the evaluators can
     /// complete a document, whose objects are queued in pendingItems and yielded after that row.
     /// </summary>
-    public class Converter
+    public partial class Converter
     {
         /// <summary>
         /// Filled by DocumentComplete handlers during PushRow and drained right after, so one
@@ -89,7 +89,7 @@ namespace galvotor.Library.TabularData
                 // own DataType.
                 tabularDataEvaluator.DocumentComplete += (sender, args) =>
                 {
-                    foreach (var x in TabularDataDocumentEvaluator.EvaluateDocument(ormTypeInfoContainer, definition, args.Document))
+                    foreach (var x in TabularDataDocumentEvaluator.EvaluateDocument(ormTypeInfoContainer == null ? null : new ExtendedTypeProvider(ormTypeInfoContainer), definition, args.Document))
                     {
                         pendingItems.Add(x);
                     }
@@ -126,12 +126,12 @@ namespace galvotor.Library.TabularData
             foreach (var item in dataProvider.GetDatabases())
             {
                 // iterate trough schemas
-                foreach (var schema in item.GetSchemas())
+                foreach (var schema in item.Schemas)
                 {
-                    foreach (var tableOrView in schema.GetTablesAndViews())
+                    foreach (var tableOrView in schema.Tables.Cast<IDataProviderTableOrView>().Union(schema.Views))
                     {
                         // check if tab is filtered
-                        if (tabsInDataProvider.Count > 0 && !tabsInDataProvider.Contains(tableOrView.Name.ToLower()))
+                        if (tabsInDataProvider.Count > 0 && !tabsInDataProvider.Select(x => x.ToLower()).Contains(tableOrView.Name.ToLower()))
                         {
                             // do nothing since the tab isnt part of the exlusion list, we need to find another tab that is
                         }
@@ -143,16 +143,16 @@ namespace galvotor.Library.TabularData
                             if (fixedLenghtColumns != null)
                             {
                                 // read all records as strings
-                                ((DataProviderTableOrViewBase)tableOrView).FixedLenghtColumns = fixedLenghtColumns;
+                                tableOrView.Columns = fixedLenghtColumns;
                                 while (true)
                                 {
-                                    foreach (var x in CreateReaderEnumerable(tableOrView.GetDataReader(), tabularDataEvaluators, columnsToCheckForAValue))
+                                    foreach (var x in CreateReaderEnumerable(dataProvider.GetReader(tableOrView), tabularDataEvaluators, columnsToCheckForAValue))
                                     {
                                         yield return x;
                                     }
 
-                                    // read next tab if its there
-                                    if (!tableOrView.NextResult()) break;
+                                    // the reader itself moves on to its next result (CreateReaderEnumerable)
+                                    break;
                                 }
                             }
                             else
@@ -160,13 +160,13 @@ namespace galvotor.Library.TabularData
                                 // tabular way
                                 while (true)
                                 {
-                                    foreach (var x in CreateReaderEnumerable(tableOrView.GetDataReader(), tabularDataEvaluators, columnsToCheckForAValue))
+                                    foreach (var x in CreateReaderEnumerable(dataProvider.GetReader(tableOrView), tabularDataEvaluators, columnsToCheckForAValue))
                                     {
                                         yield return x;
                                     }
 
-                                    // read next tab if its there
-                                    if (!tableOrView.NextResult()) break;
+                                    // the reader itself moves on to its next result (CreateReaderEnumerable)
+                                    break;
                                 }
                             }
                         }
@@ -203,7 +203,7 @@ namespace galvotor.Library.TabularData
 
                 for (int i = 0; i < dataReader.FieldCount; i++)
                 {
-                    tabularDataRow.SetColumnValue(i, DBNull.Value.Equals(dataReader[i]) ? null : dataReader[i]);
+                    tabularDataRow.SetColumnValue(i, DBNull.Value.Equals(dataReader.GetValue(i)) ? null : dataReader.GetValue(i));
                 }
 
                 if (tabularDataEvaluators.Any(x => x.AcceptRow(tabularDataRow)) && (columnsToCheckForAValue == null || columnsToCheckForAValue.Length == 0 || !AreColumnsEmpty(tabularDataRow, columnsToCheckForAValue)))

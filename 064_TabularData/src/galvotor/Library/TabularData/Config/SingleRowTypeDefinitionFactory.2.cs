@@ -10,14 +10,14 @@ using galvotor.Library.DataProviders;
 
 namespace galvotor.Library.TabularData.Config
 {
-    public static class SingleRowTypeDefinitionFactory
+    public static partial class SingleRowTypeDefinitionFactory
     {
         /// <summary>
         /// Absolute row numbers keep counting across every table and view, so start and take refer
         /// to the combined stream. The start row is also returned even when it lies outside
         /// start..end.
         /// </summary>
-        public static IEnumerable<TabularDataRow> EnumerableTabularDataRows(IDataProviderExt dataProvider, IEnumerable<string> tableOrViewNamesOrNull, int start, int take, int absoluteRowNumberStart, bool assertAnyTableExists)
+        public static IEnumerable<TabularDataRow> EnumerableTabularDataRows(IDataProvider dataProvider, IEnumerable<string> tableOrViewNamesOrNull, int start, int take, int absoluteRowNumberStart, bool assertAnyTableExists)
         {
             // Example: start 5 and take 3 give end 7. If absoluteRowNumberStart is 9, reading
             // continues up to 9.

@@ -20,7 +20,7 @@ using System.Linq;
 
 namespace galvotor.Library.TabularData.Config
 {
-    public static class SingleRowTypeDefinitionFactory
+    public static partial class SingleRowTypeDefinitionFactory
     {
         public static TabularDataDefinition CreateDefinition(SingleRowTypeConfig config, IDataProvider provider, OrmTypeInfoContainer ormTypeInfoContainer)
         {
@@ -249,7 +249,7 @@ namespace galvotor.Library.TabularData.Config
                         fieldType = FieldTypeEnum.DateTime;
                         break;
                     case TypeConversionEnum.Decimal:
-                        fieldType = FieldTypeEnum.BigDecimal;
+                        fieldType = FieldTypeEnum.Decimal;
                         break;
                     case TypeConversionEnum.Int:
                         fieldType = FieldTypeEnum.Int64;
@@ -288,17 +288,17 @@ namespace galvotor.Library.TabularData.Config
             foreach (var item in dataProvider.GetDatabases())
             {
                 // iterate trough schemas
-                foreach (var schema in item.GetSchemas())
+                foreach (var schema in item.Schemas)
                 {
-                    foreach (var tableOrView in schema.GetTablesAndViews())
+                    foreach (var tableOrView in schema.Tables.Cast<IDataProviderTableOrView>().Union(schema.Views))
                     {
                         // check if tab is filtered
-                        if (tabsInDataProvider.Count > 0 && !tabsInDataProvider.Contains(tableOrView.Name.ToLower()))
+                        if (tabsInDataProvider.Count > 0 && !tabsInDataProvider.Select(x => x.ToLower()).Contains(tableOrView.Name.ToLower()))
                         {
                             continue;
                         }
 
-                        IDataReader idr = tableOrView.GetDataReader();
+                        IDataReader idr = dataProvider.GetReader(tableOrView);
 
 
                         // increase the firstHeaderRow and firstDataRow with one to match the counter sarting on 0

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 namespace galvotor.Library.TabularData.Evaluators
 {
-    public class DataFieldEvaluator
+    public partial class DataFieldEvaluator
     {
         public DataFieldEvaluator()
         {

@@ -2,8 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using galvotor.Library.Orm.Helpers;
-using galvotor.Library.TabularData.Document;
+using galvotor.Library.Reflection;
+using galvotor.Library.TabularData.Objects;
 
 namespace galvotor.Library.TabularData.Evaluators {
     public partial class TabularDataDocumentEvaluator {

@@ -10,7 +10,7 @@ using System.Reflection;
 
 namespace galvotor.Library.TabularData.Evaluators
 {
-    public class TabularDataDocumentEvaluator
+    public partial class TabularDataDocumentEvaluator
     {
         public TabularDataDocumentEvaluator()
         {
@@ -57,7 +57,11 @@ namespace galvotor.Library.TabularData.Evaluators
             }
         }
 
-        private static IEnumerable<object> SelectPathValues(IExtendedTypeProvider extendedTypeProvider, object[] parents, string pathString)
+        /// <summary>
+        /// Only the objects that already exist along the path; EvaluateDocumentTree uses
+        /// SelectPathValues, which creates the missing ones.
+        /// </summary>
+        private static IEnumerable<object> SelectExistingPathValues(IExtendedTypeProvider extendedTypeProvider, object[] parents, string pathString)
         {
             foreach (var parent in parents)
             {

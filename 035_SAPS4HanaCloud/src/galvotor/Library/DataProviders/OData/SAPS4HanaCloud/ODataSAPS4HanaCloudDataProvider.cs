@@ -101,7 +101,7 @@ namespace galvotor.Library.DataProviders.OData.SAPS4HanaCloud
             // unchanged as an OData request.
             if (Utils.GetQueryType(commandText) == QueryType.SQL)
             {
-                TSqlToOdata parser = new TSqlToOdata(commandText);
+                ODataParser.TSqlToOdata parser = new ODataParser.TSqlToOdata(commandText);
                 commandTextInternal = parser.ToString();
             }
 

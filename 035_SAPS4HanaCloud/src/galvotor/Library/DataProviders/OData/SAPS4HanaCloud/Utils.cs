@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using galvotor.Library.DataProviders.OData.SAPS4HanaCloud.Helpers;
 
 namespace galvotor.Library.DataProviders.OData.SAPS4HanaCloud
 {

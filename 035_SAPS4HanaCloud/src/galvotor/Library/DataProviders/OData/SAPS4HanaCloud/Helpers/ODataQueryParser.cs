@@ -35,16 +35,14 @@ namespace galvotor.Library.DataProviders.OData.SAPS4HanaCloud.Helpers
             if (query.Length < 2)
                 return;
 
-            // Encoded "%24" is turned back into '$'; the leading '$' is stripped here and added
-            // back only on the first option, so later options must still carry their own '$'.
-            string qry = query[1].TrimStart('$').Replace("%24", "$");
+            // Encoded "%24" is turned back into '$'; every option keeps its own '$'.
+            string qry = query[1].Replace("%24", "$");
             
             if (string.IsNullOrWhiteSpace(qry))
                 return;
             
-            // Options are split on '?', not on '&', so they must be joined with '?' to be
-            // recognised.
-            query = qry.Split('?');
+            // Options are joined with '&', as in "Entity?$top=10&$skip=20".
+            query = qry.Split('&');
 
             foreach (string aquery in query)
             {
@@ -223,7 +221,7 @@ namespace galvotor.Library.DataProviders.OData.SAPS4HanaCloud.Helpers
         {
             // Start + Table rebuild the original path; empty options are dropped by KeyValueString
             // and QueryStringBuilder.
-            QueryStringBuilder qsb = new QueryStringBuilder(Start + Table, "?", "$");
+            QueryStringBuilder qsb = new QueryStringBuilder(Start + Table, "?", "&");
 
             qsb.Append(new KeyValueString("$top", Top));
             qsb.Append(new KeyValueString("$skip", Skip));

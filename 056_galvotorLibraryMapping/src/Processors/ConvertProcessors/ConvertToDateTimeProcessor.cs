@@ -1,0 +1,76 @@
+using galvotor.Library.Language.Objects.Attributes;
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+
+namespace galvotor.Library.Mapping.Processors.ConvertProcessors
+{
+    [LanguageDescription("Converts a text to a date; an empty text gives null.")]
+    [LanguageDisplayName("ConvertToDateTime")]
+    public class ConvertToDateTimeProcessor : BaseProcessor
+    {
+        public override int MinAmountOfParameters
+        {
+            get { return 1; }
+        }
+
+        public override int MaxAmountOfParameters
+        {
+            get { return 1; }
+        }
+
+        static List<ProcessorParameterDefinition> processorParameterDefinitions;
+        public override List<ProcessorParameterDefinition> ProcessorParameterDefinitions
+        {
+            get
+            {
+                if (processorParameterDefinitions == null)
+                {
+                    processorParameterDefinitions = new List<ProcessorParameterDefinition>();
+
+                    processorParameterDefinitions.Add(new ProcessorParameterDefinition { Name = "value", Description = "The value to convert." });
+                }
+
+                return processorParameterDefinitions;
+            }
+        }
+
+        /// <summary>
+        /// A text is read with the invariant culture, then with the current culture; a text
+        /// neither reads throws FormatException. Other values are converted directly.
+        /// </summary>
+        public override object Execute()
+        {
+            object value = this.ParameterValues.Count > 0 ? this.ParameterValues[0] : null;
+
+            if (value == null)
+            {
+                return null;
+            }
+
+            string text = value as string;
+            if (text == null)
+            {
+                return Convert.ToDateTime(value, CultureInfo.InvariantCulture);
+            }
+
+            if (string.IsNullOrWhiteSpace(text))
+            {
+                return null;
+            }
+
+            foreach (var culture in new[] { CultureInfo.InvariantCulture, CultureInfo.CurrentCulture })
+            {
+                try
+                {
+                    return DateTime.Parse(text, culture, DateTimeStyles.AllowWhiteSpaces);
+                }
+                catch (FormatException)
+                {
+                }
+            }
+
+            throw new FormatException(string.Format("'{0}' is not a valid date.", text));
+        }
+    }
+}

@@ -1,0 +1,130 @@
+// Stand-in of the vendor's portal: what its store holds after the first start. One account with one
+// contract, two users (user name = password), two roles, two companies, the program as a product and
+// one plugin product with their builds and files, a default theme and a client theme with logos,
+// German and English texts and a news item.
+using System;
+using System.Collections.Generic;
+using System.Text;
+using galvotor.Library.FileHandlers;
+using galvotor.Library.Language.Objects;
+using Sync = galvotor.Library.WcfClientManager.SynchronizationService;
+
+namespace PortalServer.Store
+{
+    public static class PortalSeed
+    {
+        public static readonly Guid AccountId = new Guid("a0000000-0000-4000-8000-000000000001");
+        public static readonly Guid ContractId = new Guid("c0000000-0000-4000-8000-000000000001");
+        public static readonly Guid DemoUserId = new Guid("d0000000-0000-4000-8000-000000000001");
+        public static readonly Guid ViewerUserId = new Guid("d0000000-0000-4000-8000-000000000002");
+        public static readonly Guid AdministratorRoleId = new Guid("e0000000-0000-4000-8000-000000000001");
+        public static readonly Guid UserRoleId = new Guid("e0000000-0000-4000-8000-000000000002");
+        public static readonly Guid OwnerCompanyId = new Guid("f0000000-0000-4000-8000-000000000001");
+        public static readonly Guid PartnerCompanyId = new Guid("f0000000-0000-4000-8000-000000000002");
+        public static readonly Guid ProgramProductId = new Guid("90000000-0000-4000-8000-000000000001");
+        public static readonly Guid PluginProductId = new Guid("90000000-0000-4000-8000-000000000002");
+        public static readonly Guid DefaultThemeId = new Guid("70000000-0000-4000-8000-000000000001");
+        public static readonly Guid ClientThemeId = new Guid("70000000-0000-4000-8000-000000000002");
+        public const string ProgramProductName = "OffSite";
+        public const string PluginTypeName = "galvotor.Plugins.Example.ExamplePlugin";
+        public const long ContractVersion = 1;
+
+        /// <summary>32x32 PNG logos, one colour each.</summary>
+        const string BlueLogo = "iVBORw0KGgoAAAANSUhEUgAAACAAAAAgCAIAAAD8GO2jAAAAKklEQVR42mOQt4qnKWIYtWDUglELRi0YtWDUglELRi0YtWDUglELhooFABGS4B8StN70AAAAAElFTkSuQmCC";
+        const string GreenLogo = "iVBORw0KGgoAAAANSUhEUgAAACAAAAAgCAIAAAD8GO2jAAAAKElEQVR42u3NMQ0AAAgDsElFCtKngoOkSf8mO7cEAoFAIBAIBALBl6DKWYAuSSTHIgAAAABJRU5ErkJggg==";
+
+        public static void Seed(PortalStore store)
+        {
+            PortalState s = store.State;
+            var account = new Sync.OfflineAccount { Id = AccountId, Name = "Demo account", MinimalVersion = 0, LastModifiedOn = store.Stamp() };
+            s.Accounts.Add(new AccountRecord { Account = account, CompaniesResetOn = store.Stamp() });
+            s.Companies.Add(new CompanyRecord { AccountId = AccountId, Company = new Sync.OfflineCompany { Id = OwnerCompanyId, Name = "Demo", DisplayName = "Demo Ltd", BUSAStreet = "Main Street", BUSAHouseNumber = "1", BUSAPostalCode = "1000", BUSACity = "Springfield", CountryName = "Netherlands", VatIdentifier = "NL000099998B57", ServerTimeStamp = store.Stamp() } });
+            s.Companies.Add(new CompanyRecord { AccountId = AccountId, Company = new Sync.OfflineCompany { Id = PartnerCompanyId, Name = "Partner", DisplayName = "Partner GmbH", BUSACity = "Shelbyville", CountryName = "Germany", PartnerSupportEmail = "support@partner.invalid", PartnerReportingEmail = "reports@partner.invalid", PartnerSupportTelephone = "+49 30 000000", ServerTimeStamp = store.Stamp() } });
+            s.Contracts.Add(new ContractRecord
+            {
+                AccountId = AccountId,
+                ThemeIds = new List<Guid> { ClientThemeId },
+                ManagedListsResetOn = store.Stamp(),
+                Contract = new Sync.OfflineContract { Id = ContractId, ContractNumber = "C-1001", Description = "Demo contract", ProductId = ProgramProductName, Version = ContractVersion, StartDate = new DateTimeOffset(2024, 1, 1, 0, 0, 0, TimeSpan.Zero), ContractOwnerId = OwnerCompanyId.ToString(), PartnerId = PartnerCompanyId.ToString(), Platform = Sync.PlatformEnum.Release, ServerTimeStamp = store.Stamp() }
+            });
+            s.Users.Add(new UserRecord { Id = DemoUserId, Name = "demo", FullName = "Demo User", PasswordHash = PortalStore.HashPassword(DemoUserId, "demo"), AccountIds = { AccountId }, ServerTimeStamp = store.Stamp() });
+            s.Users.Add(new UserRecord { Id = ViewerUserId, Name = "viewer", FullName = "Viewer User", PasswordHash = PortalStore.HashPassword(ViewerUserId, "viewer"), AccountIds = { AccountId }, ServerTimeStamp = store.Stamp() });
+            s.Roles.Add(new Sync.OfflineRole { Id = AdministratorRoleId, Name = "Administrator", ServerTimeStamp = store.Stamp() });
+            s.Roles.Add(new Sync.OfflineRole { Id = UserRoleId, Name = "User", ServerTimeStamp = store.Stamp() });
+            s.UserContractRoles.Add(new Sync.OfflineUserContractRole { Id = new Guid("e1000000-0000-4000-8000-000000000001"), UserId = DemoUserId, ContractId = ContractId.ToString(), RoleId = AdministratorRoleId, ServerTimeStamp = store.Stamp() });
+            s.UserContractRoles.Add(new Sync.OfflineUserContractRole { Id = new Guid("e1000000-0000-4000-8000-000000000002"), UserId = ViewerUserId, ContractId = ContractId.ToString(), RoleId = UserRoleId, ServerTimeStamp = store.Stamp() });
+            SeedProducts(store);
+            SeedThemes(store);
+            SeedTexts(store);
+            s.News.Add(new Sync.OffSiteNewsItem { Id = "5e000000-0000-4000-8000-000000000001", Title = "Welcome", Summary = "The demo portal is running.", Content = "This portal is a local stand-in.", CreatedOn = store.Stamp(), ServerTimeStamp = store.Stamp() });
+        }
+
+        static void SeedProducts(PortalStore store)
+        {
+            PortalState s = store.State;
+            var program = new ProductRecord { Id = ProgramProductId, Name = ProgramProductName, AssemblyName = "galvotor", AssemblyFile = "galvotor.dll", ProductScope = Sync.ProductScopeEnum.System, ProductType = Sync.ProductTypeEnum.Application };
+            program.Builds.Add(Build(store, "b0000000-0000-4000-8000-000000000001",
+                File(store, "b1000000-0000-4000-8000-000000000001", "version.json", "", "{\"ProductName\":\"" + ProgramProductName + "\",\"SolutionChangeSet\":" + ContractVersion + "}"),
+                File(store, "b1000000-0000-4000-8000-000000000002", "readme.txt", "docs", "The program as the demo portal delivers it.\n")));
+            var plugin = new ProductRecord
+            {
+                Id = PluginProductId, Name = "Example plugin", AssemblyName = "galvotor.Plugins.Example", AssemblyFile = "galvotor.Plugins.Example.dll", ClassName = PluginTypeName,
+                ProductScope = Sync.ProductScopeEnum.Offsite, ProductType = Sync.ProductTypeEnum.Plugin,
+                PluginTypeNames = { PluginTypeName },
+                ActionTypeNames = { "galvotor.Plugins.Example.ExampleImportAction", "galvotor.Plugins.Example.ExampleExportAction" }
+            };
+            plugin.Builds.Add(Build(store, "b0000000-0000-4000-8000-000000000002",
+                File(store, "b1000000-0000-4000-8000-000000000003", "plugin.json", "", "{\"AssemblyName\":\"galvotor.Plugins.Example\",\"ClassName\":\"" + PluginTypeName + "\"}")));
+            s.Products.Add(program);
+            s.Products.Add(plugin);
+            s.ContractProducts.Add(new Sync.OfflineContractProduct { Id = new Guid("91000000-0000-4000-8000-000000000001"), ContractId = ContractId, ProductId = ProgramProductId, Description = program.Name, SortOrder = 0, ServerTimeStamp = store.Stamp() });
+            s.ContractProducts.Add(new Sync.OfflineContractProduct { Id = new Guid("91000000-0000-4000-8000-000000000002"), ContractId = ContractId, ProductId = PluginProductId, Description = plugin.Name, SortOrder = 1, ServerTimeStamp = store.Stamp() });
+        }
+
+        static BuildRecord Build(PortalStore store, string id, params FileHash[] files)
+        {
+            return new BuildRecord { Id = new Guid(id), Version = ContractVersion, Files = new List<FileHash>(files), ServerTimeStamp = store.Stamp() };
+        }
+
+        static FileHash File(PortalStore store, string id, string fileName, string relativeLocation, string content)
+        {
+            byte[] bytes = Encoding.UTF8.GetBytes(content);
+            store.WriteFile(new Guid(id), bytes);
+            return new FileHash { Id = new Guid(id), FileName = fileName, RelativeLocation = relativeLocation, Hash = PortalStore.HashFile(bytes) };
+        }
+
+        static void SeedThemes(PortalStore store)
+        {
+            Theme(store, DefaultThemeId, "Default", "71000000-0000-4000-8000-000000000001", BlueLogo, "#1F3A5F");
+            Theme(store, ClientThemeId, "Demo client", "71000000-0000-4000-8000-000000000002", GreenLogo, "#008060");
+        }
+
+        static void Theme(PortalStore store, Guid themeId, string name, string logoId, string logo, string headerColor)
+        {
+            byte[] bytes = Convert.FromBase64String(logo);
+            store.WriteFile(new Guid(logoId), bytes);
+            store.State.ThemeFiles.Add(new ThemeFileRecord { Id = new Guid(logoId), ThemeId = themeId, FileName = "smalllogo.png", MimeType = "image/png", Hash = PortalStore.HashFile(bytes), ThemeFileType = Sync.ThemeFileTypeEnum.SmallLogo, ServerTimeStamp = store.Stamp() });
+            string content = "{\"Name\":\"" + name + "\",\"HeaderBackColor\":\"" + headerColor + "\",\"FooterBackColor\":\"#F2F2F2\",\"ContentBackColor\":\"#FFFFFF\",\"ForeColor\":\"#202020\",\"ColorHeading1\":\"" + headerColor + "\"}";
+            store.State.Themes.Add(new ThemeRecord { Id = themeId, Name = name, Content = content, SmallLogoFileId = new Guid(logoId), ServerTimeStamp = store.Stamp() });
+        }
+
+        static void SeedTexts(PortalStore store)
+        {
+            const string proxyItems = "galvotor.Common.UI.Config.Editor.LanguageItems";
+            Text(store, "de", proxyItems, "ProxySettingsUserName", "Benutzername");
+            Text(store, "de", proxyItems, "ProxySettingsPassWord", "Passwort");
+            Text(store, "en", proxyItems, "ProxySettingsUserName", "User name");
+            Text(store, "en", proxyItems, "ProxySettingsPassWord", "Password");
+        }
+
+        static void Text(PortalStore store, string languageCode, string className, string memberName, string text)
+        {
+            var item = new TranslationItem
+            {
+                MemberClassName = className, MemberName = memberName,
+                MemberAttribute = new List<MemberAttribute> { new MemberAttribute { LanguageAttributeType = LanguageAttributeTypeEnum.LanguageItem, MemberText = text } }
+            };
+            store.State.Texts.Add(new TextRecord { LanguageCode = languageCode, Item = item, ServerTimeStamp = store.Stamp() });
+        }
+    }
+}
