@@ -746,7 +746,9 @@ namespace galvotor.Common.WCFClients
                 Id = e.Id.ToString(),
                 ServerTimeStamp = e.ServerTimeStamp,
                 Name = e.Name,
-                AdditionalSettings = e.AdditionalSettings
+                AdditionalSettings = e.AdditionalSettings,
+                Content = e.Content,
+                SmallLogoFileId = e.SmallLogoFileId
             }).ToList();
 
             //FileMetastore

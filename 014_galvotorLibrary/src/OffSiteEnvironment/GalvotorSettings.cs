@@ -23,7 +23,11 @@ namespace galvotor.Library.OffSiteEnvironment
 
         public static bool DoNotShowWaitingFormGalvotor { get; } = false;
 
-        public static bool DoNotUseEncryption { get; } = false;
+        /// <summary>
+        /// The SQLite databases are not encrypted: the platform's SQLite has no encryption
+        /// (sqlite3_key/sqlite3_rekey), and this is the way the code offers to run without it.
+        /// </summary>
+        public static bool DoNotUseEncryption { get; } = true;
 
         /// <summary>
         /// Only read together with <see cref="IsDebug"/>: a debug build then still asks for the

@@ -135,6 +135,9 @@ namespace galvotor.Library.WcfClientManager.SynchronizationService {
         [DataMember] public string Name { get; set; }
         [DataMember] public string AdditionalSettings { get; set; }
         [DataMember] public DateTimeOffset ServerTimeStamp { get; set; }
+        // The theme's settings (written to settings.json) and the id of its logo (GetFileBlob).
+        [DataMember] public string Content { get; set; }
+        [DataMember] public string SmallLogoFileId { get; set; }
     }
 
     [DataContract(Name="OfflineThemeFile", Namespace="http://schemas.datacontract.org/2004/07/galvotor.Common.Objects.Account")]

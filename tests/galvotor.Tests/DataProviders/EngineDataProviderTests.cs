@@ -31,6 +31,8 @@ namespace galvotor.Tests.DataProviders
     /// connection test, with the provider made as a configured connection makes it, goes through the
     /// provider's code to the call of the missing engine and fails there with that call's error.
     /// </summary>
+    // The SAP connector keeps process-wide state: the classes that reach it run one after the other.
+    [Collection("SAP RFC")]
     public class EngineDataProviderTests
     {
         private static IDataProvider CreateProvider(Type providerType, string connectionString)

@@ -11,6 +11,8 @@ namespace galvotor.Tests.DataProviders
     /// The SAP RFC provider turns a SELECT into an RFC_READ_TABLE call: the query is checked before
     /// the system is called, and the call goes through the connector (no SAP system here).
     /// </summary>
+    // The SAP connector keeps process-wide state: the classes that reach it run one after the other.
+    [Collection("SAP RFC")]
     public class SapRfcDataProviderTests
     {
         private static IDataProvider CreateProvider()

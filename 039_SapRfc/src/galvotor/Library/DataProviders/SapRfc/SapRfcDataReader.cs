@@ -7,6 +7,9 @@ using System.Linq;
 
 namespace galvotor.Library.DataProviders.SapRfc
 {
+    // 035's global IColumnReader would hide the imported one.
+    using IColumnReader = galvotor.Library.DataProviders.SapRfc.Objects.IColumnReader;
+
     /// <summary>
     /// Rows of an RFC table read (RfcTableReader) as a data reader. The columns are the returned
     /// fields in the order of the query; a field selected under an alias is named by its alias.
