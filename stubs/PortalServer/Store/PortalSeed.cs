@@ -1,7 +1,7 @@
 // Stand-in of the vendor's portal: what its store holds after the first start. One account with one
 // contract, two users (user name = password), two roles, two companies, the program as a product and
 // one plugin product with their builds and files, a default theme and a client theme with logos,
-// German and English texts and a news item.
+// German and English texts (one German text removed) and a news item.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -113,17 +113,19 @@ namespace PortalServer.Store
             const string proxyItems = "galvotor.Common.UI.Config.Editor.LanguageItems";
             Text(store, "de", proxyItems, "ProxySettingsUserName", "Benutzername");
             Text(store, "de", proxyItems, "ProxySettingsPassWord", "Passwort");
+            Text(store, "de", proxyItems, "ProxySettingsHostAndPortDescription", null);
             Text(store, "en", proxyItems, "ProxySettingsUserName", "User name");
             Text(store, "en", proxyItems, "ProxySettingsPassWord", "Password");
         }
 
+        /// <summary>A text; without one, a text the portal removed (sent as deleted).</summary>
         static void Text(PortalStore store, string languageCode, string className, string memberName, string text)
         {
-            var item = new TranslationItem
+            var item = new TranslationItem { MemberClassName = className, MemberName = memberName, IsDeleted = text == null };
+            if (text != null)
             {
-                MemberClassName = className, MemberName = memberName,
-                MemberAttribute = new List<MemberAttribute> { new MemberAttribute { LanguageAttributeType = LanguageAttributeTypeEnum.LanguageItem, MemberText = text } }
-            };
+                item.MemberAttribute = new List<MemberAttribute> { new MemberAttribute { LanguageAttributeType = LanguageAttributeTypeEnum.LanguageItem, MemberText = text } };
+            }
             store.State.Texts.Add(new TextRecord { LanguageCode = languageCode, Item = item, ServerTimeStamp = store.Stamp() });
         }
     }

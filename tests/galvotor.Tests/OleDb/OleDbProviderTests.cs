@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.Common;
 using fendevio.data.oledb;
 using fendevio.lib.com;
+using galvotor.Library.DataProviders.Interbase;
 using Xunit;
 
 namespace galvotor.Tests.OleDb
@@ -44,16 +45,16 @@ namespace galvotor.Tests.OleDb
         }
 
         [Fact]
-        public void OpeningAConnectionOfAnUnregisteredProviderEndsInOleDbException()
+        public void TheInterbaseProvidersTestConnectionEndsInOleDbExceptionForTheUnregisteredProvider()
         {
-            DbConnection cn = OleDbFactory.Instance.CreateConnection();
-            cn.ConnectionString = InterbaseConnectionString;
+            var provider = new InterbaseDataProvider { ConnectionString = InterbaseConnectionString };
 
-            var e = Assert.Throws<OleDbException>(() => cn.Open());
+            var response = provider.TestConnection();
 
+            Assert.False(response.Success);
+            var e = Assert.IsType<OleDbException>(response.Exception);
             Assert.Equal(HResultCode.REGDB_E_CLASSNOTREG, e.ErrorCode);
             Assert.Contains("LCPI.IBProvider.5", e.Message);
-            Assert.Equal(ConnectionState.Closed, cn.State);
         }
 
         [Fact]

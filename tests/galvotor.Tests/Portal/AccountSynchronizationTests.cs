@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using galvotor.Common.Objects.Account.Enums;
 using galvotor.Common.WCFClients;
+using PortalServer.Store;
 using Xunit;
 
 namespace galvotor.Tests.Portal
@@ -9,47 +10,52 @@ namespace galvotor.Tests.Portal
     [Collection("Portal")]
     public class AccountSynchronizationTests
     {
+        readonly PortalFixture portal;
+
         public AccountSynchronizationTests(PortalFixture portal)
         {
+            this.portal = portal;
         }
 
         [Fact]
         public void TheSeededAccountWithItsContractsUsersRolesAndCompaniesIsFetched()
         {
             var client = new SynchronizationClient();
-            string accountId = PortalData.AccountId.ToString();
+            string accountId = PortalSeed.AccountId.ToString();
+            AccountRecord held = portal.Store.State.Account(PortalSeed.AccountId);
 
             var accounts = client.GetAccountByAccountId(accountId, null);
             var account = Assert.Single(accounts.Result);
             Assert.Equal(accountId, account.Id);
-            Assert.Equal("Test account", account.Name);
-            Assert.Equal(PortalData.Account.LastModifiedOn, account.ServerTimeStamp);
-            Assert.Equal(PortalData.Account.LastModifiedOn, accounts.ServerSideMaxTimeStamp);
+            Assert.Equal("Demo account", account.Name);
+            Assert.Equal(held.Account.LastModifiedOn, account.ServerTimeStamp);
+            Assert.Equal(held.Account.LastModifiedOn, accounts.ServerSideMaxTimeStamp);
 
             var contract = Assert.Single(client.GetContractsByAccountId(accountId, null).Result);
-            Assert.Equal(PortalData.ContractId.ToString(), contract.Id);
+            Assert.Equal(PortalSeed.ContractId.ToString(), contract.Id);
             Assert.Equal("C-1001", contract.ContractNumber);
-            Assert.Equal(7, contract.Version);
+            Assert.Equal(PortalSeed.ContractVersion, contract.Version);
             Assert.Equal(PlatformEnum.Release, contract.Platform);
 
             var users = client.GetUsersByAccountId(accountId, null);
-            Assert.Equal(new[] { "alice", "bob" }, users.Result.Select(u => u.Name));
-            Assert.Equal("hash-of-alice", users.Result[0].PasswordHash);
+            Assert.Equal(new[] { "demo", "viewer" }, users.Result.Select(u => u.Name));
+            // The program's login accepts the password against the hash the portal sent.
+            var demo = new galvotor.OfflineAccount.Objects.AccountDatabaseUser { UserId = users.Result[0].Id, PasswordHash = users.Result[0].PasswordHash };
+            Assert.True(demo.ComparePasswordHash("demo"));
             Assert.Equal(2, users.ServerSideCount);
-            Assert.Equal(PortalData.Users[1].ServerTimeStamp, users.ServerSideMaxTimeStamp);
+            Assert.Equal(portal.Store.State.Users.Max(u => u.ServerTimeStamp), users.ServerSideMaxTimeStamp);
 
-            Assert.Equal("Administrator", Assert.Single(client.GetRoles(null).Result).Name);
+            Assert.Equal(new[] { "Administrator", "User" }, client.GetRoles(null).Result.Select(r => r.Name));
 
-            var role = Assert.Single(client.GetUserContractRolesByAccountId(accountId, null).Result);
-            Assert.Equal(PortalData.Users[0].Id.ToString(), role.UserId);
-            Assert.Equal(PortalData.ContractId.ToString(), role.ContractId);
-            Assert.Equal(PortalData.RoleId.ToString(), role.RoleId);
+            var role = client.GetUserContractRolesByAccountId(accountId, null).Result.Single(r => r.UserId == PortalSeed.DemoUserId.ToString());
+            Assert.Equal(PortalSeed.ContractId.ToString(), role.ContractId);
+            Assert.Equal(PortalSeed.AdministratorRoleId.ToString(), role.RoleId);
 
             var companies = client.GetCompaniesByAccountId(accountId, null, null);
-            var company = Assert.Single(companies.Result);
-            Assert.Equal("Acme Ltd", company.DisplayName);
+            var company = companies.Result.Single(c => c.Id == PortalSeed.OwnerCompanyId.ToString());
+            Assert.Equal("Demo Ltd", company.DisplayName);
             Assert.Equal("NL000099998B57", company.VatIdentifier);
-            Assert.Equal(PortalData.CompaniesExtraTimeStamp, companies.ServerSideMaxTimeStampExtra1);
+            Assert.Equal(held.CompaniesResetOn, companies.ServerSideMaxTimeStampExtra1);
         }
 
         [Fact]

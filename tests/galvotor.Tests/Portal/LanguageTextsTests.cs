@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using galvotor.Library.Language.Objects;
 using galvotor.Library.WCFClients;
 using Xunit;
@@ -8,8 +9,11 @@ namespace galvotor.Tests.Portal
     [Collection("Portal")]
     public class LanguageTextsTests
     {
+        readonly PortalFixture portal;
+
         public LanguageTextsTests(PortalFixture portal)
         {
+            this.portal = portal;
         }
 
         [Fact]
@@ -18,13 +22,13 @@ namespace galvotor.Tests.Portal
             var result = new LanguageClient().SynchLanguageItemsForLanguage("de", null);
 
             Assert.True(result.IsSuccessful);
-            Assert.Equal(PortalData.TextsChangedOn, result.LastServerTimeStamp);
-            Assert.Equal(2, result.Result.Count);
-            Assert.Equal("FrmGalvotorProxyTitle", result.Result[0].MemberName);
+            Assert.Equal(portal.Store.State.Texts.Where(t => t.LanguageCode == "de").Max(t => t.ServerTimeStamp), result.LastServerTimeStamp);
+            Assert.Equal(3, result.Result.Count);
+            Assert.Equal("ProxySettingsUserName", result.Result[0].MemberName);
             var text = Assert.Single(result.Result[0].MemberAttribute);
             Assert.Equal(LanguageAttributeTypeEnum.LanguageItem, text.LanguageAttributeType);
-            Assert.Equal("Proxy-Einstellungen", text.MemberText);
-            Assert.True(result.Result[1].IsDeleted);
+            Assert.Equal("Benutzername", text.MemberText);
+            Assert.True(result.Result[2].IsDeleted);
         }
 
         [Fact]

@@ -5,6 +5,7 @@ using System.Linq;
 using galvotor.Common.WCFClients;
 using galvotor.Library.OffSiteEnvironment;
 using galvotor.Library.Wrappers;
+using PortalServer.Store;
 using Xunit;
 
 namespace galvotor.Tests.Portal
@@ -27,20 +28,25 @@ namespace galvotor.Tests.Portal
             return copy.ToArray();
         }
 
+        byte[] Content(Guid fileId)
+        {
+            return File.ReadAllBytes(portal.Store.FilePath(fileId));
+        }
+
         [Fact]
         public void TheLatestVersionDefinitionAndItsFilesComeFromThePortal()
         {
             var client = new SystemClient();
             Assert.True(client.IsServiceOnline(true));
 
-            DownloadProductDefinitionWrapper definition = client.GetLatestVersionDefinitionForProduct(PortalData.ProductName, EnvironmentEnum.Production);
+            DownloadProductDefinitionWrapper definition = client.GetLatestVersionDefinitionForProduct(PortalSeed.ProgramProductName, EnvironmentEnum.Production);
 
-            Assert.Equal(new[] { "OffSite.exe", "readme.txt" }, definition.FileHashes.Select(f => f.FileName));
-            Assert.Equal(PortalData.SecondFileId, definition.FileHashes[1].Id);
+            Assert.Equal(new[] { "version.json", "readme.txt" }, definition.FileHashes.Select(f => f.FileName));
+            Assert.Equal(portal.ProgramFiles[1].Id, definition.FileHashes[1].Id);
             Assert.Equal("docs", definition.FileHashes[1].RelativeLocation);
             foreach (var file in definition.FileHashes)
             {
-                Assert.Equal(PortalData.FileContents[file.Id.Value], Read(client.GetSpecificFile(file.Id.Value, new List<HostDefinition>(), EnvironmentEnum.Production)));
+                Assert.Equal(Content(file.Id.Value), Read(client.GetSpecificFile(file.Id.Value, new List<HostDefinition>(), EnvironmentEnum.Production)));
             }
         }
 
@@ -48,14 +54,15 @@ namespace galvotor.Tests.Portal
         public void AnAlternateHostServesTheFileInsteadOfThePortal()
         {
             var client = new SystemClient();
-            int central = portal.SystemService.CentralDownloads, alternate = portal.DownloadService.Downloads;
+            Guid fileId = portal.ProgramFiles[0].Id.Value;
+            int central = portal.Downloads("ISystemService"), alternate = portal.Downloads("IDownloadService");
             var hosts = new List<HostDefinition> { new HostDefinition { Binding = "HTTP", Host = portal.Host, Port = portal.Port } };
 
-            var content = Read(client.GetSpecificFile(PortalData.FirstFileId, hosts, EnvironmentEnum.Production));
+            var content = Read(client.GetSpecificFile(fileId, hosts, EnvironmentEnum.Production));
 
-            Assert.Equal(PortalData.FileContents[PortalData.FirstFileId], content);
-            Assert.Equal(alternate + 1, portal.DownloadService.Downloads);
-            Assert.Equal(central, portal.SystemService.CentralDownloads);
+            Assert.Equal(Content(fileId), content);
+            Assert.Equal(alternate + 1, portal.Downloads("IDownloadService"));
+            Assert.Equal(central, portal.Downloads("ISystemService"));
         }
 
         [Fact]
@@ -63,13 +70,14 @@ namespace galvotor.Tests.Portal
         {
             var client = new SystemClient();
             Assert.True(client.IsServiceOnline(true));
-            int central = portal.SystemService.CentralDownloads;
+            Guid fileId = portal.ProgramFiles[1].Id.Value;
+            int central = portal.Downloads("ISystemService");
             var hosts = new List<HostDefinition> { new HostDefinition { Binding = "HTTP", Host = portal.Host, Port = PortalFixture.FreePort() } };
 
-            var content = Read(client.GetSpecificFile(PortalData.SecondFileId, hosts, EnvironmentEnum.Production));
+            var content = Read(client.GetSpecificFile(fileId, hosts, EnvironmentEnum.Production));
 
-            Assert.Equal(PortalData.FileContents[PortalData.SecondFileId], content);
-            Assert.Equal(central + 1, portal.SystemService.CentralDownloads);
+            Assert.Equal(Content(fileId), content);
+            Assert.Equal(central + 1, portal.Downloads("ISystemService"));
         }
 
         [Fact]
