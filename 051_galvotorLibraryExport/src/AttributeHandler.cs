@@ -10,7 +10,6 @@ using System.Reflection;
 using System.Linq.Expressions;
 using galvotor.Library.Generics;
 using galvotor.Library.Reflection;
-using galvotor.Library.Text.Extensions;
 using galvotor.Library.Extensions;
 using System.Collections.Concurrent;
 

@@ -60,13 +60,13 @@ namespace galvotor.Library.Reporting
             // Numbering runs across all nodes. With 14 children per holder, the first holder is 1,
             // its children are 2 to 15, and the next holder is 16.
             var counter = 1;
-            foreach (var propertyInfo in typeof(ReportStyle).GetProperties().Where(q=> q.PropertyType.IsClass))
+            foreach (var propertyInfo in typeof(ReportStyle).GetProperties().Where(q=> q.PropertyType.IsClass && q.PropertyType != typeof(string)))
             {
                 var nodeText = $"{StyleRootNodeIdentification}.{propertyInfo.Name}";
                 var value = (ReportStyleHolder) propertyInfo.GetValue(tempReportStyle);
                 retValue.Add(BuildNiceJsonFromReportstyle(value,nodeText, counter));
                 counter++;
-                foreach (var childPropertyInfo in typeof(ReportStyleHolder).GetProperties().Where(x => x.PropertyType.IsClass))
+                foreach (var childPropertyInfo in typeof(ReportStyleHolder).GetProperties().Where(x => x.PropertyType.IsClass && x.PropertyType != typeof(string)))
                 {
                     // The child getters create an empty child when none is set, so childValue is
                     // never null here.
@@ -110,7 +110,7 @@ namespace galvotor.Library.Reporting
             // A null identifier gives an empty array, so no node is forced to take its parent's
             // values.
             var necessaryInheritance = itemIdentifier?.Split('.') ?? new string[] { };
-            foreach (var propertyInfo in typeof(ReportStyle).GetProperties().Where(x => x.PropertyType.IsClass))
+            foreach (var propertyInfo in typeof(ReportStyle).GetProperties().Where(x => x.PropertyType.IsClass && x.PropertyType != typeof(string)))
             {
                 
                 var value = (ReportStyleHolder) propertyInfo.GetValue(reportStyle);
@@ -134,7 +134,7 @@ namespace galvotor.Library.Reporting
                 }
 
                 foreach (var childPropertyInfo in
-                    typeof(ReportStyleHolder).GetProperties().Where(x => x.PropertyType.IsClass))
+                    typeof(ReportStyleHolder).GetProperties().Where(x => x.PropertyType.IsClass && x.PropertyType != typeof(string)))
                 {
                     var childValue = (ReportStyleBase) childPropertyInfo.GetValue(value);
                     

@@ -1,7 +1,6 @@
 using galvotor.Library.Language;
 using galvotor.Library.Language.Objects;
 using galvotor.Library.Language.Objects.Attributes;
-using galvotor.Library.Language.Objects.Serialization;
 using galvotor.Library.Orm;
 namespace galvotor.OffSite.Objects
 {

@@ -11,5 +11,11 @@ namespace galvotor.Common.Objects.Profile
         /// Another name of User: profiles the user manages.
         /// </summary>
         UserManaged = User,
+        /// <summary>
+        /// The names the profile managers use: a manager without an editor is custom (user
+        /// managed), one with an editor is a default (system) manager.
+        /// </summary>
+        Custom = User,
+        Default = System,
     }
 }

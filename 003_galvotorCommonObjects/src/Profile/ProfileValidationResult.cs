@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Reflection;
+using galvotor.Library.Language.Objects;
 
 namespace galvotor.Common.Objects.Profile
 {
@@ -53,7 +55,7 @@ namespace galvotor.Common.Objects.Profile
                 // A value that was set explicitly wins. Otherwise validity is worked out once from
                 // the raw message and property errors, then cached, so errors added later do not
                 // change it. The constructor always sets the value.
-                return _isValid ?? (_isValid = _message == null && (PropertyErrors == null || PropertyErrors.Count == 0)) == true;
+                return ProfileValidationMessages.Count == 0 && (_isValid ?? (_isValid = _message == null && (PropertyErrors == null || PropertyErrors.Count == 0)) == true);
             }
             set
             {
@@ -67,6 +69,23 @@ namespace galvotor.Common.Objects.Profile
         /// </summary>
         private const int WarningInt32Value = 1;
         private const int OkInt32Value = 2;
+
+        /// <summary>
+        /// The messages the profile managers add; the result is invalid while it holds any.
+        /// </summary>
+        public List<ProfileValidationMessage> ProfileValidationMessages { get; } = new List<ProfileValidationMessage>();
+
+        /// <summary>
+        /// A valid result without messages, to which the profile managers add theirs.
+        /// </summary>
+        public ProfileValidationResult()
+        {
+        }
+
+        public void Add(ILocalizedString message, PropertyInfo property = null)
+        {
+            ProfileValidationMessages.Add(new ProfileValidationMessage(message, property));
+        }
 
         public ProfileValidationResult(bool isValid, Image icon, string message)
         {

@@ -31,7 +31,7 @@ namespace galvotor.Common.Profile.ProfileManagers
         {
             var result = new BaseLocalizableResultWrapper();
             // Works on a JSON copy so the test never alters the profile object the caller holds.
-            AzureBlobTransferSettings profileSettings = JsonConverter.JsonCopy((AzureBlobTransferSettings)profileObject);
+            AzureBlobTransferSettings profileSettings = JsonConverter.JsonCopy<AzureBlobTransferSettings>((AzureBlobTransferSettings)profileObject);
 
             try
             {

@@ -27,7 +27,7 @@ namespace galvotor.Common.Profile.ProfileManagers
         public BaseLocalizableResultWrapper TestProfile(object profileObject)
         {
             var result = new BaseLocalizableResultWrapper();
-            var profileSettings = JsonConverter.JsonCopy((FTPTransferSettings)profileObject);
+            var profileSettings = JsonConverter.JsonCopy<FTPTransferSettings>((FTPTransferSettings)profileObject);
 
             try
             {
@@ -55,11 +55,11 @@ namespace galvotor.Common.Profile.ProfileManagers
                 // are reported apart.
                 if (profileSettings.EnableSSL)
                 {
-                    result.AddInfoMessage(item => item.FTPSConnectionTestOk);
+                    result.AddInfoMessage((LanguageItems item) => item.FTPSConnectionTestOk);
                 }
                 else
                 {
-                    result.AddInfoMessage(item => item.FTPConnectionTestOk);
+                    result.AddInfoMessage((LanguageItems item) => item.FTPConnectionTestOk);
                 }
             }
             catch (Exception ex)

@@ -27,7 +27,7 @@ namespace galvotor.Common.Profile.ProfileManagers
         public BaseLocalizableResultWrapper TestProfile(object profileObject)
         {
             var result = new BaseLocalizableResultWrapper();
-            var profileSettings = JsonConverter.JsonCopy((SFTPTransferSettings)profileObject);
+            var profileSettings = JsonConverter.JsonCopy<SFTPTransferSettings>((SFTPTransferSettings)profileObject);
 
             try
             {
@@ -40,7 +40,7 @@ namespace galvotor.Common.Profile.ProfileManagers
                         {
                             // Even after a successful test, any entry in the error log makes the
                             // test fail and shows the joined log lines.
-                            if (client.errorLog != null && client.errorLog.Length > 0)
+                            if (client.errorLog != null && client.errorLog.Count > 0)
                             {
                                 var errorMessage = new StringBuilder();
 
@@ -54,7 +54,7 @@ namespace galvotor.Common.Profile.ProfileManagers
                         }
                         else
                         {
-                            if (client.errorLog != null && client.errorLog.Length > 0)
+                            if (client.errorLog != null && client.errorLog.Count > 0)
                             {
                                 var errorMessage = new StringBuilder();
 
@@ -73,7 +73,7 @@ namespace galvotor.Common.Profile.ProfileManagers
                                     + "for additional information.");
                             }
                         }
-                        result.AddInfoMessage(item => item.SFTPConnectionTestOk);
+                        result.AddInfoMessage((LanguageItems item) => item.SFTPConnectionTestOk);
                     }
                 }
                 else
@@ -95,7 +95,7 @@ namespace galvotor.Common.Profile.ProfileManagers
                             }
                             // Reached only when connect, directory change and disconnect all
                             // succeed without throwing.
-                            result.AddInfoMessage(item => item.SFTPConnectionTestOk);
+                            result.AddInfoMessage((LanguageItems item) => item.SFTPConnectionTestOk);
                         }
                         finally
                         {
@@ -121,7 +121,7 @@ namespace galvotor.Common.Profile.ProfileManagers
         public BaseLocalizableResultWrapper AcceptNewFingerprint(object profileObject)
         {
             var result = new BaseLocalizableResultWrapper();
-            var profileSettings = JsonConverter.JsonCopy((SFTPTransferSettings)profileObject);
+            var profileSettings = JsonConverter.JsonCopy<SFTPTransferSettings>((SFTPTransferSettings)profileObject);
 
             if (profileSettings.UsePutty)
             {
@@ -133,7 +133,7 @@ namespace galvotor.Common.Profile.ProfileManagers
                         // Any failure from this call shows up only in the error log that is
                         // checked next, unless it throws.
                         client.GetFingerprint();
-                        if (client.errorLog != null && client.errorLog.Length > 0)
+                        if (client.errorLog != null && client.errorLog.Count > 0)
                         {
                             var errorMessage = new StringBuilder();
 
@@ -145,7 +145,7 @@ namespace galvotor.Common.Profile.ProfileManagers
                             throw new Exception(string.Format("sFTP encountered an error message: {0} Please review the SFTP Log for additional information.", errorMessage));
                         }
 
-                        result.AddInfoMessage(item => item.FingerprintAdded);
+                        result.AddInfoMessage((LanguageItems item) => item.FingerprintAdded);
                     }
                 }
                 catch (Exception ex)

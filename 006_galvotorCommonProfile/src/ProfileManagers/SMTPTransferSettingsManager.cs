@@ -31,7 +31,7 @@ namespace galvotor.Common.Profile.ProfileManagers
             var result = new BaseLocalizableResultWrapper();
             // Defaults are written to a copy, so the caller's profile keeps its empty subject and
             // body.
-            var profileSettings = JsonConverter.JsonCopy((SMTPTransferSettings)profileObject);
+            var profileSettings = JsonConverter.JsonCopy<SMTPTransferSettings>((SMTPTransferSettings)profileObject);
 
             if (string.IsNullOrEmpty(profileSettings.Subject))
             {
@@ -48,7 +48,7 @@ namespace galvotor.Common.Profile.ProfileManagers
             {
                 SmtpMailer.Send(profileSettings);
 
-                result.AddInfoMessage(item => item.SMTPTransferSettingsManagerTestProfileSuccessInfo);
+                result.AddInfoMessage((LanguageItems item) => item.SMTPTransferSettingsManagerTestProfileSuccessInfo);
             }
             catch (Exception ex)
             {

@@ -9,7 +9,7 @@ namespace galvotor.Common.Profile.ProfileObjectTypes
     /// Azure Blob Storage transfer
     /// </summary>
     [System.Runtime.Serialization.DataContract]
-    [LanguageDisplayName(name: "Azure Blob")]
+    [LanguageDisplayName("Azure Blob")]
     public class AzureBlobTransferSettings : Interfaces.IFileTransferSettings
     {
 
@@ -17,14 +17,14 @@ namespace galvotor.Common.Profile.ProfileObjectTypes
         /// Container name
         /// </summary>
         [System.Runtime.Serialization.DataMember]
-        [LanguageDisplayName(name: "Container Name")]
+        [LanguageDisplayName("Container Name")]
         public string ContainerName { get; set; } = string.Empty;
 
         /// <summary>
         /// Connection string
         /// </summary>
         [System.Runtime.Serialization.DataMember]
-        [LanguageDisplayName(name: "ConnectionString")]
+        [LanguageDisplayName("ConnectionString")]
         public ContractEncryptedString ConnectionString { get; set; }
     }
 }

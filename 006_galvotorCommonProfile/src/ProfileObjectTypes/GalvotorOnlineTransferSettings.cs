@@ -1,6 +1,5 @@
 using galvotor.Library.Language.Objects.Attributes;
 
-using galvotor.Common.Profile.Enums;
 
 namespace galvotor.Common.Profile.ProfileObjectTypes
 {
@@ -10,7 +9,7 @@ namespace galvotor.Common.Profile.ProfileObjectTypes
     /// Has no settings of its own, so validation relies entirely on the base manager.
     /// </summary>
     [DataContract]
-    [LanguageDisplayName(name: "Send to d-basics Portal")]
+    [LanguageDisplayName("Send to d-basics Portal")]
     public class GalvotorOnlineTransferSettings : Interfaces.IFileTransferSettings
     { }
 }

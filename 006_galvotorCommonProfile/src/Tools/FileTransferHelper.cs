@@ -32,7 +32,7 @@ namespace galvotor.Common.Profile.Tools
 		private PsftpConnection _psftpConnection;
 		private SftpClient _sshClient;
 		private PSCP _pscpClient;
-		private PSFTP _psftpClient;
+		private PsftpClient _psftpClient;
 		private List<Attachment> _smtpAttachments;
 		private Stream _stream;
 		private string _streamName = string.Empty;
@@ -302,7 +302,7 @@ namespace galvotor.Common.Profile.Tools
 				}
 			}
 
-			public void SendPSFTP(PSFTP client, string source, string destination)
+			public void SendPSFTP(PsftpClient client, string source, string destination)
 			{
 				if (client.Transfer(source, destination, true))
 				{
@@ -722,16 +722,16 @@ namespace galvotor.Common.Profile.Tools
 		{
 		}
 
-		public PSFTP GetClient()
+		public PsftpClient GetClient()
 		{
 			if (string.IsNullOrEmpty(this._settings.PrivateKeyFile))
 			{
-				return new PSFTP(this._settings.HostName, this._settings.UserName, this._settings.UserPassword.GetDecryptedString(), this._settings.PortNumber.ToString(), this._settings.ServerFingerPrint);
+				return new PsftpClient(this._settings.HostName, this._settings.UserName, this._settings.UserPassword.GetDecryptedString(), this._settings.PortNumber.ToString(), this._settings.ServerFingerPrint);
 			}
 			else
 			{
 				string passPhrase = this._settings.PrivateKeyPassphrase?.GetDecryptedString();
-				return new PSFTP(this._settings.HostName, this._settings.UserName, passPhrase, this._settings.PortNumber.ToString(), this._settings.PrivateKeyFile, this._settings.ServerFingerPrint);
+				return new PsftpClient(this._settings.HostName, this._settings.UserName, passPhrase, this._settings.PortNumber.ToString(), this._settings.PrivateKeyFile, this._settings.ServerFingerPrint);
 			}
 		}
 	}
@@ -852,11 +852,11 @@ namespace galvotor.Common.Profile.Tools
 			{
 				case Library.Enums.ProfileProxyTypeEnum.None:
 					return ProxyTypes.None;
-				case Library.Enums.ProfileProxyTypeEnum.Socks4:
+				case Library.Enums.ProfileProxyTypeEnum.SOCKS4:
 					return ProxyTypes.Socks4;
-				case Library.Enums.ProfileProxyTypeEnum.Socks5:
+				case Library.Enums.ProfileProxyTypeEnum.SOCKS5:
 					return ProxyTypes.Socks5;
-				case Library.Enums.ProfileProxyTypeEnum.HttpProxy:
+				case Library.Enums.ProfileProxyTypeEnum.HTTP1_1:
 					return ProxyTypes.Http;
 				default:
 					return ProxyTypes.None;

@@ -113,10 +113,10 @@ namespace galvotor.Common.Profile.Tools
       else
         message.From = new MailAddress(smtpSettings.UserName, smtpSettings.MailFrom.DisplayName);
 
-      smtpSettings.MailReplyToList.ForEach(r => message.ReplyToList.Add(r));
-      smtpSettings.MailToList.ForEach(r => message.To.Add(r));
-      smtpSettings.MailCCList.ForEach(r => message.CC.Add(r));
-      smtpSettings.MailBccList.ForEach(r => message.Bcc.Add(r));
+      smtpSettings.MailReplyToList.ForEach(r => message.ReplyToList.Add(new MailAddress(r.Address, r.DisplayName)));
+      smtpSettings.MailToList.ForEach(r => message.To.Add(new MailAddress(r.Address, r.DisplayName)));
+      smtpSettings.MailCCList.ForEach(r => message.CC.Add(new MailAddress(r.Address, r.DisplayName)));
+      smtpSettings.MailBccList.ForEach(r => message.Bcc.Add(new MailAddress(r.Address, r.DisplayName)));
 
       message.Subject = smtpSettings.Subject;
       message.Body = smtpSettings.Body;

@@ -96,7 +96,7 @@ namespace galvotor.Library.Assemblies
 
         #region Types
 
-        public static string GetFullyQualifiedName(Type type)
+        public static string GetFullyQualifiedName(this Type type)
         {
             if (type == null)
             {

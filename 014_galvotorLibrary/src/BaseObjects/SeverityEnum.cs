@@ -18,6 +18,16 @@ namespace galvotor.Library.BaseObjects
         /// </summary>
         Validation = ErrorSkip,
         Fail = ErrorSkip,
-        Error = ErrorSkip
+        Error = ErrorSkip,
+        /// <summary>
+        /// Names of the action-data and export code: NoChange = None, Information = Info, Warning =
+        /// WarningContinue, ContinueWithActionState = WarningContinue (the highest level that goes on
+        /// with the record), Critical = WarningSkip (the highest warning; above it is an error).
+        /// </summary>
+        NoChange = None,
+        Information = Info,
+        Warning = WarningContinue,
+        ContinueWithActionState = WarningContinue,
+        Critical = WarningSkip
     }
 }

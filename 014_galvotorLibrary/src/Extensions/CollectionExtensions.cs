@@ -29,5 +29,18 @@ namespace galvotor
         {
             return source.HasAny();
         }
+
+        public static bool IsNotNullOrEmpty<T>(this IEnumerable<T> source)
+        {
+            return source.HasAny();
+        }
+
+        /// <summary>
+        /// The elements' texts joined into one string, by default without a separator.
+        /// </summary>
+        public static string JoinToString<T>(this IEnumerable<T> source, string separator = "")
+        {
+            return string.Join(separator, source);
+        }
     }
 }

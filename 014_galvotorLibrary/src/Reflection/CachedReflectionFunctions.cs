@@ -32,6 +32,14 @@ namespace galvotor.Library.Reflection
         }
 
         /// <summary>
+        /// The PropertyInfos of the type's public properties, from the cache.
+        /// </summary>
+        public static IEnumerable<PropertyInfo> GetPropertiesPropertyInfo(this Type type)
+        {
+            return GetProperties(type).Select(p => p.Property);
+        }
+
+        /// <summary>
         /// The public property of that name, or null. Where a property is hidden by one of the
         /// same name, the one reflected first (the most derived) is returned.
         /// </summary>

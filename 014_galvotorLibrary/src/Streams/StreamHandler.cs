@@ -23,5 +23,33 @@ namespace galvotor.Library.Streams
                 target.Write(buffer, 0, read);
             }
         }
+
+        /// <summary>
+        /// A new MemoryStream over a copy of the bytes, positioned at its start.
+        /// </summary>
+        public static Stream ReadByteArrayToStream(byte[] data)
+        {
+            return new MemoryStream(data);
+        }
+
+        /// <summary>
+        /// The text as UTF-8 bytes in a new MemoryStream, positioned at its start.
+        /// </summary>
+        public static Stream GenerateStreamFromString(this string text)
+        {
+            return new MemoryStream(System.Text.Encoding.UTF8.GetBytes(text ?? string.Empty));
+        }
+
+        /// <summary>
+        /// Reads the stream from its current position to its end.
+        /// </summary>
+        public static byte[] GetByteArrayFromStream(Stream stream)
+        {
+            using (var memoryStream = new MemoryStream())
+            {
+                stream.CopyTo(memoryStream);
+                return memoryStream.ToArray();
+            }
+        }
     }
 }

@@ -7,6 +7,10 @@ namespace galvotor.Library.Attributes.Xml
 	public enum XmlListAttributeTypeEnum
 	{
 		None,
-		SOAP_ENC_Array
+		SOAP_ENC_Array,
+		/// <summary>
+		/// The list element carries the attribute List="unordered".
+		/// </summary>
+		Unordered
 	}
 }

@@ -263,7 +263,7 @@ namespace galvotor.Library.UI.DataProviders.Controller
                     }
 
                     var taskResult =
-                        dbPackageManager.ExportDataProviderObjectTablesAndViewsToProtectedNrpZipFileInPath(dataTables, fbd.SelectedPath);
+                        dbPackageManager.CreatePackage(new DirectoryInfo(fbd.SelectedPath), dataTables);
 
                     return taskResult;
                 });

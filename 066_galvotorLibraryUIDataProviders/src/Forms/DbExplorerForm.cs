@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
 using galvotor.Library.DataProviders;
-using galvotor.Library.DataProviders.TableDefinition;
 using galvotor.Library.UI.DataProviders.Controller;
 using galvotor.Library.UI.DataProviders.View;
 using galvotor.Library.UI.Style.ThemeableForms;

@@ -158,7 +158,7 @@ namespace galvotor.Library.UI.DataProviders.View
 
         private TreeListNode AddSingleNode(TreeNodeModel element, TreeListNode parentNode)
         {
-            var node = this.treelistContainer.TreeList.AppendNode(new[] { element.DisplayName, element }, parentNode);
+            var node = this.treelistContainer.TreeList.AppendNode(new object[] { element.DisplayName, element }, parentNode);
             // HasChildren is forced to true so the expand button shows before the children are
             // loaded; it is reset when the load runs.
             node.HasChildren = true;
@@ -471,7 +471,7 @@ namespace galvotor.Library.UI.DataProviders.View
                                 // Add submenu
                                 ((DXSubMenuItem)e.Menu).Items.Add(new DXMenuItem(this.Language<LanguageItems>().RemoveDataSource, (s, ea) =>
                                 {
-                                    this.controller.RemoveDataSource(element as DataProviderModel);
+                                    this.controller.RemoveDataProvider(element as DataProviderModel);
                                 }));
                             }
                             ((DXSubMenuItem)e.Menu).Items.Add(new DXMenuItem(this.Language<LanguageItems>().TreeListPopupMenuQuery, (s, ea) =>

@@ -387,8 +387,8 @@ namespace galvotor.Library.WcfClientManager.SynchronizationService {
         [DataMember] public Guid Id { get; set; }
         [DataMember] public Guid WorkflowId { get; set; }
         [DataMember] public string WorkflowName { get; set; }
-        [DataMember] public AutoExecuteTypesEnum AutoExecuteTypes { get; set; }
-        [DataMember] public OffSiteDatabaseSessionStatusEnum Status { get; set; }
+        [DataMember] public galvotor.OffSite.Objects.OffSite.Enums.AutoExecuteTypesEnum AutoExecuteTypes { get; set; }
+        [DataMember] public galvotor.OffSite.Objects.OffSite.Enums.OffSiteDatabaseSessionStatusEnum Status { get; set; }
         [DataMember] public string StatusDescription { get; set; }
         [DataMember] public DateTimeOffset StartTime { get; set; }
         [DataMember] public long DurationInTicks { get; set; }
@@ -414,7 +414,7 @@ namespace galvotor.Library.WcfClientManager.SynchronizationService {
         [DataMember] public Guid Id { get; set; }
         [DataMember] public Guid SessionId { get; set; }
         [DataMember] public Guid ActionId { get; set; }
-        [DataMember] public OffSiteSessionActionClassificationEnum ActionClassification { get; set; }
+        [DataMember] public galvotor.OffSite.Objects.OffSite.Enums.OffSiteSessionActionClassificationEnum ActionClassification { get; set; }
         [DataMember] public string ActionType { get; set; }
         [DataMember] public galvotor.Common.Objects.Account.Enums.SessionActionStateEnum ActionState { get; set; }
         [DataMember] public string ActionStateDescription { get; set; }
@@ -426,35 +426,6 @@ namespace galvotor.Library.WcfClientManager.SynchronizationService {
         [DataMember] public string ActionExecutionContextContent { get; set; }
     }
 
-    [DataContract(Name="AutoExecuteTypesEnum", Namespace="http://schemas.datacontract.org/2004/07/galvotor.OffSite.Objects.OffSite.Enums")]
-    [Flags]
-    public enum AutoExecuteTypesEnum : int {
-        [EnumMember] Import = 1,
-        [EnumMember] Validate = 2,
-        [EnumMember] Export = 4,
-    }
-
-    [DataContract(Name="OffSiteDatabaseSessionStatusEnum", Namespace="http://schemas.datacontract.org/2004/07/galvotor.OffSite.Objects.OffSite.Enums")]
-    public enum OffSiteDatabaseSessionStatusEnum : int {
-        [EnumMember] Created = 0,
-        [EnumMember] ImportedWithError = 1,
-        [EnumMember] ImportedSuccesfully = 2,
-        [EnumMember] ValidatedWithError = 3,
-        [EnumMember] ValidatedSuccesfully = 4,
-        [EnumMember] ExportedWithError = 5,
-        [EnumMember] ExportedSuccessfully = 6,
-    }
-
-    [DataContract(Name="OffSiteSessionActionClassificationEnum", Namespace="http://schemas.datacontract.org/2004/07/galvotor.OffSite.Objects.OffSite.Enums")]
-    public enum OffSiteSessionActionClassificationEnum : int {
-        [EnumMember] Import = 0,
-        [EnumMember] Validate = 1,
-        [EnumMember] Export = 2,
-        [EnumMember] PostImport = 3,
-        [EnumMember] Enrichment = 4,
-        [EnumMember] FixedPostImport = 5,
-    }
-
     /// <summary>
     /// The kind of a collector upload; its members are those of the shared
     /// galvotor.Library.SynchronizationObjects.Enums.CollectorUploadTableTypeEnum, whose numbers
@@ -462,5 +433,7 @@ namespace galvotor.Library.WcfClientManager.SynchronizationService {
     /// </summary>
     [DataContract(Name="CollectorUploadTableTypeEnum", Namespace="http://schemas.datacontract.org/2004/07/galvotor.Library.SynchronizationObjects.Enums")]
     public enum CollectorUploadTableTypeEnum : int {
+        [EnumMember] Undefined = 0,
+        [EnumMember] Data = 1,
     }
 }

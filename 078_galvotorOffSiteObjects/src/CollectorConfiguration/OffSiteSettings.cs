@@ -7,7 +7,6 @@ using galvotor.Library.ConfigItems.Config.ConfigItems;
 using galvotor.Library.ConfigItems.UIDefinition;
 using galvotor.Library.Language.Objects.Attributes;
 using galvotor.Library.SynchronizationObjects;
-using galvotor.Library.Types;
 using galvotor.Storage;
 
 namespace galvotor.OffSite.Objects.CollectorConfiguration

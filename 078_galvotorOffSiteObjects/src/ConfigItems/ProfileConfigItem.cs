@@ -1,8 +1,6 @@
 using System;
 using galvotor.Common.ServiceLayer.Interfaces.Profile;
-using galvotor.Common.ServiceLayer.Interfaces.Profile.Objects;
 using galvotor.Library.ConfigItems.Config;
-using galvotor.Library.Crypto;
 using galvotor.Library.Language.Objects;
 using galvotor.OffSite.Objects.CollectorConfiguration;
 

@@ -1,6 +1,5 @@
 using System;
 using galvotor.Library.ConfigItems.Config.ConfigItems;
-using galvotor.Library.Orm.Attributes.Query;
 using galvotor.Library.Orm.DataQuery;
 
 namespace galvotor.OffSite.Objects.DbDataQuery

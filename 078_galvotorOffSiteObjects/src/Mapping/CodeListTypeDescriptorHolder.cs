@@ -1,6 +1,5 @@
 using System;
 using galvotor.Library.Mapping;
-using galvotor.Library.Mapping.Objects;
 
 namespace galvotor.OffSite.Objects.Mapping
 {

@@ -4,15 +4,9 @@ using galvotor.Library.Orm.CustomFields.Objects;
 using galvotor.Library.Orm.TypeInfo;
 using galvotor.Library.Orm.Interfaces;
 using galvotor.Library.TabularData;
-using galvotor.Library.Orm.CustomFields.DataProviders;
 using System.Runtime.Serialization;
 using galvotor.Library.Converters;
-using galvotor.Library.AttributeOperator;
-using galvotor.Common.Objects.Common;
-using galvotor.Common.ServiceLayer.Interfaces.Language;
 using galvotor.Library.Language.Serialization;
-using galvotor.Library.Language.Serialization.Models;
-using galvotor.Library.Database;
 using galvotor.Common.Resources;
 
 namespace galvotor.OffSite.Objects.OffSite

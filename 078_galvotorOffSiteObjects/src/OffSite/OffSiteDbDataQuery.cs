@@ -2,7 +2,6 @@ using System;
 using galvotor.Library.Orm.DataQuery;
 using galvotor.Library.Orm.Interfaces;
 using galvotor.Library.Orm.TypeInfo;
-using galvotor.Library.TabularData.Enums;
 using galvotor.OffSite.Objects.OffSite.Enums;
 using Newtonsoft.Json;
 using System.Runtime.Serialization;

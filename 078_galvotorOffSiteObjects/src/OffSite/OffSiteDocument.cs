@@ -2,9 +2,7 @@ using System;
 using System.Xml.Serialization;
 using galvotor.Library.Orm.Interfaces;
 using galvotor.Library.Orm.TypeInfo;
-using galvotor.Library.SynchronizationObjects.Interfaces;
 using galvotor.OffSite.Objects.OffSite.Enums;
-using galvotor.OffSite.Objects.Session;
 using System.Runtime.Serialization;
 
 namespace galvotor.OffSite.Objects.OffSite

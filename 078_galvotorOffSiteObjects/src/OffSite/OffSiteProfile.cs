@@ -2,7 +2,6 @@ using System;
 using galvotor.Library.Orm.Interfaces;
 using galvotor.Library.Orm.TypeInfo;
 using System.Runtime.Serialization;
-using galvotor.OffSite.Objects.Objects.ClientProfiles;
 
 namespace galvotor.OffSite.Objects.OffSite
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using galvotor.Library.Orm.Interfaces;
 using galvotor.Library.Orm.TypeInfo;
-using galvotor.OffSite.Objects.Session;
 using System.Runtime.Serialization;
 using galvotor.Common.Objects.Account.Enums;
 

@@ -3,9 +3,7 @@ using System.Xml.Serialization;
 using galvotor.Common.Objects.Account.Enums;
 using galvotor.Library.Orm.Interfaces;
 using galvotor.Library.Orm.TypeInfo;
-using galvotor.Library.SynchronizationObjects.Interfaces;
 using galvotor.OffSite.Objects.OffSite.Enums;
-using galvotor.OffSite.Objects.Session;
 using System.Runtime.Serialization;
 
 namespace galvotor.OffSite.Objects.OffSite

@@ -2,8 +2,6 @@ using System;
 using System.Xml.Serialization;
 using galvotor.Library.Orm.Interfaces;
 using galvotor.Library.Orm.TypeInfo;
-using galvotor.Library.SynchronizationObjects.Interfaces;
-using galvotor.OffSite.Objects.Session;
 using System.Runtime.Serialization;
 
 namespace galvotor.OffSite.Objects.OffSite
@@ -23,6 +21,25 @@ namespace galvotor.OffSite.Objects.OffSite
         public OffSiteTheme()
         {
 
+        }
+
+        /// <summary>
+        /// Copies a theme as the portal's synchronization service sends it, with the logo files it
+        /// carries.
+        /// </summary>
+        public OffSiteTheme(Library.WcfClientManager.SynchronizationService.OffSiteTheme theme)
+        {
+            Id = theme.Id;
+            Name = theme.Name;
+            Content = theme.Content;
+            SmallLogoFileId = theme.SmallLogoFileId;
+            SmallLogoFile = theme.SmallLogoFile == null ? null : new OffSiteThemeFile(theme.SmallLogoFile);
+            LargeLogoFileId = theme.LargeLogoFileId;
+            LargeLogoFile = theme.LargeLogoFile == null ? null : new OffSiteThemeFile(theme.LargeLogoFile);
+            PrintLogoFileId = theme.PrintLogoFileId;
+            PrintLogoFile = theme.PrintLogoFile == null ? null : new OffSiteThemeFile(theme.PrintLogoFile);
+            IsDeleted = theme.IsDeleted;
+            ServerTimeStamp = theme.ServerTimeStamp;
         }
 
 

@@ -22,6 +22,20 @@ namespace galvotor.OffSite.Objects.OffSite
 
 		}
 
+		/// <summary>
+		/// Copies a file as the portal's synchronization service sends it.
+		/// </summary>
+		public OffSiteThemeFile(Library.WcfClientManager.SynchronizationService.OffSiteThemeFile file)
+		{
+			Id = file.Id;
+			FileName = file.FileName;
+			MimeType = file.MimeType;
+			Hash = file.Hash;
+			Content = file.Content;
+			IsDeleted = file.IsDeleted;
+			ServerTimeStamp = file.ServerTimeStamp;
+		}
+
 
 		[DataMember]
 		[PrimaryKey(0)]

@@ -1,4 +1,3 @@
-using galvotor.Library.Objects;
 using galvotor.Library.Orm.Interfaces;
 using galvotor.Library.Orm.TypeInfo;
 using galvotor.OffSite.Objects.OffSite.Enums;

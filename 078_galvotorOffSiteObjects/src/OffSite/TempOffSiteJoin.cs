@@ -1,5 +1,4 @@
 using galvotor.Library.Attributes;
-using galvotor.Library.Objects;
 using galvotor.Library.Orm.Interfaces;
 using galvotor.Library.Orm.TypeInfo;
 using System;

@@ -40,7 +40,7 @@ namespace galvotor.OffSite.Objects.PluginManager {
         /// <summary>
         /// Resolved on each read, so the text follows the current language.
         /// </summary>
-        public override string Message => message.GetString();
+        public override string Message => message.GetString(Library.UI.Style.Helper.LanguageSetter.GlobalLanguageCode);
         public ILocalizedString LocalizedMessage => message;
 
         public virtual IList<IField> MissingImportFields => missingImportFields;
@@ -50,9 +50,8 @@ namespace galvotor.OffSite.Objects.PluginManager {
         /// blank line, "A", "B".
         /// </summary>
         public static ILocalizedString MessageForMissingFields( IList<IField> missingImportFields ) {
-            // The format has two slots: slot one takes the heading and slot two takes the extra
-            // NewLine, so the joined names are passed but not placed by this format string.
-            return LocalizedString.Format(LanguageItems.Resolver,"{0}" + Environment.NewLine + "{1}",new LocalizedString<LanguageItems>(item => item.MissingImportFieldExceptionMessageForMissingFields),Environment.NewLine, LocalizedString.Join( Environment.NewLine, missingImportFields.Select( item => item.DisplayNameString ).ToArray() ) );
+            // Slot one takes the heading, slot two the extra NewLine and slot three the joined names.
+            return LocalizedString.Format("{0}" + Environment.NewLine + "{1}{2}",new LocalizedString<LanguageItems>(item => item.MissingImportFieldExceptionMessageForMissingFields),Environment.NewLine, LocalizedString.Join( Environment.NewLine, missingImportFields.Select( item => item.DisplayName ).ToArray() ) );
         }
 
         #endregion

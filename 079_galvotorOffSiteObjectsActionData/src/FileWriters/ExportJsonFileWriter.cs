@@ -5,7 +5,6 @@ using galvotor.Library.Attributes.Interfaces;
 using galvotor.Library.Attributes.Json;
 using galvotor.Library.BaseObjects;
 using galvotor.Library.Export;
-using galvotor.Library.Types;
 using galvotor.OffSite.Objects.ActionData.BaseClasses;
 using Newtonsoft.Json;
 using System;
@@ -237,7 +236,7 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters
 				IAttribute meth = null;
 				foreach (IAttribute attr in aod.Operations)
 				{
-					if (attr.AttributeType == AttributeTypeEnum.ostructuralexport)
+					if (attr.AttributeType == AttributeTypeEnum.Json)
 						meth = attr;
 					//if there is any export formatting, always do that directly
 					Type attributeType = attr.GetType();
@@ -252,12 +251,12 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters
 						result.ListOfResultInfo.AddRange(rs.ListOfResultInfo);
 						// The first validation result above Information stops the remaining
 						// attributes of this field.
-						if (rs.Severity > ResultSeverityEnum.Information) break;
+						if (rs.Severity > SeverityEnum.Information) break;
 					}
 				}
 				// The same check then stops all remaining fields, so the object is closed with
 				// only the fields written so far.
-				if (rs.Severity > ResultSeverityEnum.Information)
+				if (rs.Severity > SeverityEnum.Information)
 					break;
 
 

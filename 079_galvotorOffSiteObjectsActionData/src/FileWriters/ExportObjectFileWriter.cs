@@ -121,7 +121,7 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters
 
         /// <summary>
         /// Checks and formats the fields of source through a delegate compiled once per pair of
-        /// runtime type and attributeHandler instance, then cached in _dynamicAttributeList for
+        /// runtime type and attributeHandler instance, then cached in _AttributeCompilationHolder for
         /// later calls.
         /// </summary>
         public BaseResultInfoWrapper ValidateObject<X>(X source, AttributeHandler attributeHandler)
@@ -130,7 +130,7 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters
             Type sourceType = source.GetType();
             // The cache key uses the runtime type, not X, and compares the handler by reference,
             // so a new AttributeHandler instance compiles and caches another delegate.
-            AttributeCompilationHolder attHolder = _dynamicAttributeList.Where(x => x.SourceType == sourceType && x.AttributeHandler == attributeHandler).FirstOrDefault();
+            AttributeCompilationHolder attHolder = _AttributeCompilationHolder.Where(x => x.SourceType == sourceType && x.AttributeHandler == attributeHandler).FirstOrDefault();
 
             if (attHolder == null)
             {
@@ -250,7 +250,7 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters
                 // them before reading.
                 attHolder.CompiledValidateFunction = (Func<object, BaseResultInfoWrapper, BaseResultInfoWrapper, object, BaseResultInfoWrapper>)Expression.Lambda(body, inputParam, brw, locationOfHNF, lastExecutedAttributeValue).Compile();
 
-                _dynamicAttributeList.Add(attHolder);
+                _AttributeCompilationHolder.Add(attHolder);
             }
 
             BaseResultInfoWrapper bt = new BaseResultInfoWrapper();
@@ -265,7 +265,7 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters
         {
             // Built lazily and kept, because building an XmlSerializer costs a lot and the type
             // never changes.
-            return this.xmlSerializer ?? (this.xmlSerializer = new XmlSerializer(typeof(EOH)));
+            return this.xmlSerializer ?? (this.xmlSerializer = new XmlSerializer(typeof(ExportObjectHolder)));
         }
 
         private void Write(XmlSerializer s)
@@ -277,9 +277,9 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters
 
         public void WriteObject(T source)
         {
-            // Each record is stored as JSON text in the D field of an EOH element, and the file is
+            // Each record is stored as JSON text in the D field of an ExportObjectHolder element, and the file is
             // flushed after every record.
-            GetSerializer().Serialize(xmlWriter, new EOH() { D = JsonObjectHandler.SerializeToJson(source) });
+            GetSerializer().Serialize(xmlWriter, new ExportObjectHolder() { D = JsonObjectHandler.SerializeToJson(source) });
             Flush();
         }
 
@@ -317,9 +317,9 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters
                         var trimmedReadValue = currentReadValue.Trim();
                         if (!string.IsNullOrWhiteSpace(trimmedReadValue))
                         {
-                            // The gathered text is wrapped in a small element so the EOH
+                            // The gathered text is wrapped in a small element so the ExportObjectHolder
                             // serializer can unescape it before JSON parsing.
-                            EOH element = this.GetSerializer().Deserialize(new StringReader("<SourceObject><D>" + currentReadValue + "</D></SourceObject>")) as EOH;
+                            ExportObjectHolder element = this.GetSerializer().Deserialize(new StringReader("<SourceObject><D>" + currentReadValue + "</D></SourceObject>")) as ExportObjectHolder;
                             T returnValue = JsonObjectHandler.DeserializeFromJson<T>(element.D as string);
                             yield return returnValue;
                         }

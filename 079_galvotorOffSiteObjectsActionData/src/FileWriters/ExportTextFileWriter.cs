@@ -271,7 +271,7 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters
             // The cache is keyed by the runtime type of the source and by the handler reference.
             // The field list and attribute instances are baked into the delegate from the first
             // object seen, and later objects of the same type and handler reuse it unchanged.
-            var acch = _AttributeCompilationHolderCollection.Where(s => s.SourceType == type && s.AttributeHandler == attributeHandler).OfType<AttributeCompilationHolderForExportTextFileWriter>().FirstOrDefault();
+            var acch = _AttributeCompilationHolder.Where(s => s.SourceType == type && s.AttributeHandler == attributeHandler).OfType<AttributeCompilationHolderForExportTextFileWriter>().FirstOrDefault();
             if (acch == null)
             {
                 acch = new AttributeCompilationHolderForExportTextFileWriter();
@@ -417,7 +417,7 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters
                 // parameters, not block locals, so every call must supply them. WriteObject passes
                 // a fresh holder, an empty wrapper and null for the current value.
                 acch.CompiledWriteFunction = Expression.Lambda<Func<FileBase, object, ResultHolderForClassTextFileWriter, BaseResultInfoWrapper, object, ResultHolderForClassTextFileWriter>>(fileCompFunction, fileBase, sourceObj, returnResHolder, retVal, currentVal).Compile();
-                _AttributeCompilationHolderCollection.Add(acch);
+                _AttributeCompilationHolder.Add(acch);
             }
 
             var returnVal = new ResultHolderForClassTextFileWriter();

@@ -155,7 +155,7 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters {
         /// </summary>
         public override BaseResultInfoWrapper WriteObject<T>(T source, AttributeHandler attributeHandler) {
             BaseResultInfoWrapper result = new BaseResultInfoWrapper();
-            var ap = attributeHandler.GetIAttributeOfTypeOnType(typeof(T), typeof(XmlNodeAttribute)) as XmlNodeAttribute;
+            var ap = attributeHandler.GetIAttributeOfTypeOnType(typeof(T), typeof(XmlNodeAttribute)).FirstOrDefault() as XmlNodeAttribute;
             // With XmlNodeAttribute on the type, RootName wraps the output. Without it, the fields
             // go into whatever element is currently open.
             if (ap != null) {
@@ -232,7 +232,7 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters {
                         result.ListOfResultInfo.AddRange(fieldResult.ListOfResultInfo);
 
                         // An error above Warning stops the remaining operations on this field.
-                        if (fieldResult.Severity > Library.BaseObjects.ResultInfo.ResultSeverityEnum.Warning) {
+                        if (fieldResult.Severity > Library.BaseObjects.SeverityEnum.Warning) {
                             break;
                         }
                     }
@@ -240,7 +240,7 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters {
 
                 // An error above Warning also stops all remaining fields. Fields already written
                 // stay in the output.
-                if (fieldResult.Severity > Library.BaseObjects.ResultInfo.ResultSeverityEnum.Warning) {
+                if (fieldResult.Severity > Library.BaseObjects.SeverityEnum.Warning) {
                     break;
                 }
 

@@ -57,7 +57,7 @@ namespace galvotor.OffSite.ServiceLayer.Helpers
         #region Generic MethodInfo's
 
         /// <summary>
-        /// Looks up the method once by its name among the non-public static methods and caches it;
+        /// Looks up AddToPolicy once by its name among the non-public static methods and caches it;
         /// when nothing is found it logs and returns null, so the next call searches again.
         /// </summary>
         internal static MethodInfo GetDataSourceMethod()
@@ -65,10 +65,10 @@ namespace galvotor.OffSite.ServiceLayer.Helpers
             if (_registerForeignKeysGenericMethodInfo == null)
             {
                 _registerForeignKeysGenericMethodInfo = typeof(OrmTypeInfoHelper)
-                    .GetMethods(BindingFlags.NonPublic | BindingFlags.Static).Where(m => m.Name == "GetIqueryableDataSource").FirstOrDefault();
+                    .GetMethods(BindingFlags.NonPublic | BindingFlags.Static).Where(m => m.Name == "AddToPolicy").FirstOrDefault();
                 if (_registerForeignKeysGenericMethodInfo == null)
                 {
-                    Logger.Instance.Debug("Could not Reflect to GetIqueryable method \"_registerOrmTypeEntityPolicy\"");
+                    Logger.Instance.Debug("Could not Reflect to method \"AddToPolicy\"");
                 }
             }
 

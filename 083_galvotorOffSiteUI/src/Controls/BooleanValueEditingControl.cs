@@ -260,17 +260,17 @@ namespace galvotor.OffSite.UI.Controls
             {
                 ThemeableLabel labelUnSelected = new ThemeableLabel
                 {
-                    Text = LanguageManager.GetLanguageItemTranslation(LanguageItems => LanguageItems.BooleanValueEditingControlUnSelected).GetString(SelectedLanguage)
+                    Text = LanguageManager.GetLanguageItemTranslation<LanguageItems>(LanguageItems => LanguageItems.BooleanValueEditingControlUnSelected).GetString(SelectedLanguage)
                 };
 
                 ThemeableLabel labelWhereaboutsUnSet = new ThemeableLabel
                 {
-                    Text = LanguageManager.GetLanguageItemTranslation(LanguageItems => LanguageItems.BooleanValueEditingControlNotSet).GetString(SelectedLanguage)
+                    Text = LanguageManager.GetLanguageItemTranslation<LanguageItems>(LanguageItems => LanguageItems.BooleanValueEditingControlNotSet).GetString(SelectedLanguage)
                 };
 
                 ThemeableLabel labelSelected = new ThemeableLabel
                 {
-                    Text = LanguageManager.GetLanguageItemTranslation(LanguageItems => LanguageItems.BooleanValueEditingControlSelected).GetString(SelectedLanguage)
+                    Text = LanguageManager.GetLanguageItemTranslation<LanguageItems>(LanguageItems => LanguageItems.BooleanValueEditingControlSelected).GetString(SelectedLanguage)
                 };
 
                 tableLayoutPanelCenter.Controls.Add(labelWhereaboutsUnSet, 0, 0);
@@ -289,7 +289,7 @@ namespace galvotor.OffSite.UI.Controls
                 // longer translations are not clipped.
                 using (var graphics = button.CreateGraphics())
                 {
-                    buttonText = LanguageManager.GetLanguageItemTranslation(LanguageItems => LanguageItems.BooleanValueEditingControlButtonManageManualItems).GetString(SelectedLanguage);
+                    buttonText = LanguageManager.GetLanguageItemTranslation<LanguageItems>(LanguageItems => LanguageItems.BooleanValueEditingControlButtonManageManualItems).GetString(SelectedLanguage);
 
                     SizeF size = graphics.MeasureString(buttonText, button.Font);
                     size.Width += 15;
@@ -302,7 +302,7 @@ namespace galvotor.OffSite.UI.Controls
             button.Click += this.ManageItemsButton_Click;
             tableLayoutPanelCenter.Controls.Add(button, 3, 0);
 
-            buttonText = LanguageManager.GetLanguageItemTranslation(LanguageItems => LanguageItems.BooleanValueEditingControlButtonAddManualItems).GetString(SelectedLanguage);
+            buttonText = LanguageManager.GetLanguageItemTranslation<LanguageItems>(LanguageItems => LanguageItems.BooleanValueEditingControlButtonAddManualItems).GetString(SelectedLanguage);
 
             // All three apply buttons share one size, measured with the first button's font,
             // because they show the same text.

@@ -6,7 +6,6 @@ using System.Resources;
 
 using galvotor.Common.UI.Profile;
 using galvotor.Library.UI.Style.ThemeableForms;
-using galvotor.Library.UI.Style.Language;
 using galvotor.Library.Orm.TypeInfo;
 using galvotor.Library.BaseObjects;
 

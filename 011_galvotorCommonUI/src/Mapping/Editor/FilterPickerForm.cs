@@ -311,7 +311,7 @@ namespace galvotor.Common.UI.Mapping.Editor
 									column.Children.Add(foreignFilterColumn);
 									// A nested single reference with no children of its own is
 									// shown as one column instead of an expandable node.
-									if (!IsTypeIEnumerable(fieldType) && TextHelpers.cv<IBoundProperty>(foreignFilterColumn.Children) && !foreignFilterColumn.HasChildren)
+									if (!IsTypeIEnumerable(fieldType) && !foreignFilterColumn.Children.HasAny() && !foreignFilterColumn.HasChildren)
 									{
 										foreignFilterColumn.SetRepresentAsSingleColumn(true);
 									}
@@ -421,8 +421,7 @@ namespace galvotor.Common.UI.Mapping.Editor
 				}
 			}
 			/// <summary>
-			/// The child cache is never assigned anywhere shown, so this always defers to the base
-			/// class.
+			/// Set by SetRepresentAsSingleColumn; while unset this defers to the base class.
 			/// </summary>
 			public override bool HasChildren
 			{

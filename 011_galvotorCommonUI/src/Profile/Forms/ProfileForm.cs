@@ -9,7 +9,6 @@ using galvotor.Library.UI.Style.DevExpressControls.ThemeableControls;
 using galvotor.Library.Language;
 using galvotor.Library.UI.Style.Helper;
 using galvotor.Library.UI.Style.ThemeableForms;
-using galvotor.Library.UI.Style.Theming;
 
 namespace galvotor.Common.UI.Profile.Forms
 {

@@ -8,3 +8,13 @@ namespace galvotor.OffSite.Objects.ActionData.BaseClasses
         T SummaryData { get; set; }
     }
 }
+
+namespace galvotor.OffSite.Objects.ActionData.BaseClasses
+{
+    /// <summary>
+    /// Summary of an action (counts, sums).
+    /// </summary>
+    public interface IActionDataSummary
+    {
+    }
+}

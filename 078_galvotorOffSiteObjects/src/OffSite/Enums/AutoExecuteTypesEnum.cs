@@ -9,6 +9,10 @@ namespace galvotor.OffSite.Objects.OffSite.Enums {
     public enum AutoExecuteTypesEnum {
         [LanguageDisplayName("Import")] Import = 1,
         [LanguageDisplayName("Validate")] Validate = 2,
-        [LanguageDisplayName("Export")] Export = 4
+        [LanguageDisplayName("Export")] Export = 4,
+        // The names the plugin manager uses for the stages to run.
+        [LanguageDisplayName("Import")] ExecuteImport = Import,
+        [LanguageDisplayName("Validate")] ExecuteValidate = Validate,
+        [LanguageDisplayName("Export")] ExecuteExport = Export
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using galvotor.Common.Objects.Account;
-using galvotor.OffSite.Objects.OffSite.ActionQuery;
 using galvotor.OffSite.Objects.OffSite.TabularData;
 using galvotor.OffSite.Objects.OffSite.Mapping;
 

@@ -19,6 +19,18 @@ namespace galvotor.OffSite.Objects.OffSite.Enums
         [LanguageDisplayName("Enrichment")]
         Enrichment,
         [LanguageDisplayName("Fixed post import")]
-        FixedPostImport    
+        FixedPostImport,
+
+        // The names the service layer uses: the import stage runs the import actions, then the
+        // post-import actions (Cancel), then the fixed post-import actions (ForceFailed); the fixed
+        // post-import actions are the ones every session gets (AutoExecuteAction).
+        [LanguageDisplayName("Import")]
+        ImportAction = Import,
+        [LanguageDisplayName("Post import")]
+        Cancel = PostImport,
+        [LanguageDisplayName("Fixed post import")]
+        ForceFailed = FixedPostImport,
+        [LanguageDisplayName("Fixed post import")]
+        AutoExecuteAction = FixedPostImport
     }
 }

@@ -241,9 +241,9 @@ namespace galvotor.Common.UI.Config.Editor.Controls
 
         private IEnumerable<IConfigItem> GetConfigItems()
         {
-            // Items without ConfigItemInfo, or without an OriginalProperty, sort last
+            // Items without ConfigItemOrdinal, or without an OriginalProperty, sort last
             // (int.MaxValue). For example, orders 2, none and 1 come out as 1, 2, none.
-            return this.configuration.GetConfigItems(this.group).OrderBy(x => x.OriginalProperty?.GetCustomAttributes(true).OfType<ConfigItemInfoAttribute>().FirstOrDefault()?.Order ?? int.MaxValue);
+            return this.configuration.GetConfigItems(this.group).OrderBy(x => x.OriginalProperty?.GetCustomAttributes(true).OfType<ConfigItemOrdinalAttribute>().FirstOrDefault()?.Ordinal ?? int.MaxValue);
         }
 
         protected override void Dispose(bool disposing)

@@ -15,7 +15,7 @@ using ButtonBase = galvotor.Library.ConfigItems.Config.ConfigItems.ButtonBase;
 
 namespace galvotor.Common.UI.Config.Editor.Controls.ConfigItems {
    /// <summary>
-   /// Shows the buttons of a ButtonConfigItem&lt;object&gt; as themed buttons in a flow panel,
+   /// Shows the buttons of a ButtonConfigItem&lt;T&gt; as themed buttons in a flow panel,
    /// keyed by the config item's button so clicks and property changes can be routed back.
    /// </summary>
    public class ButtonControl<T> : ConfigItemControlBase<T> {
@@ -51,9 +51,9 @@ namespace galvotor.Common.UI.Config.Editor.Controls.ConfigItems {
          // would otherwise add duplicates and duplicate dictionary keys.
          RemoveButtons();
 
-         // Assumes the config item is a ButtonConfigItem<object>; any other item makes the cast
+         // Assumes the config item is a ButtonConfigItem<T>; any other item makes the cast
          // yield null and the loop throw.
-         foreach (ButtonBase button in ((this.ConfigItem as ButtonConfigItem<object>).Buttons)) {
+         foreach (ButtonBase button in ((this.ConfigItem as ButtonConfigItem<T>).Buttons)) {
             AddButton(button);
          }
 

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using galvotor.Library.ConfigItems.Config;
 using galvotor.Library.Generics;
 using galvotor.Library.Language.Objects;
-using galvotor.Library.UI.IconHelper;
 using galvotor.Library.UI.Style;
 using galvotor.Library.UI.Style.ThemeableComponents;
 using galvotor.Library.UI.Style.ThemeableControls;

@@ -6,8 +6,6 @@ using galvotor.Library.Language;
 using galvotor.Library.ConfigItems.Config.ConfigItems;
 using galvotor.Library.UI.Style;
 using galvotor.Library.Orm.TypeInfo;
-using galvotor.Common.PluginFramework;
-using galvotor.Common.Integration;
 using galvotor.Common.ServiceLayer.Interfaces;
 
 namespace galvotor.Common.UI.Config.Editor.Controls.ConfigItems

@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using galvotor.Library.Config.ConfigItems;
-using galvotor.Library.Config.ConfigItems.Xml;
 using galvotor.Common.ServiceLayer.Interfaces;
 
 namespace galvotor.Common.UI.Config.Editor.Controls.ConfigItems

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using galvotor.Library.Config.ConfigItems;
 using galvotor.Library.Language;
 using galvotor.Common.ServiceLayer.Interfaces;
 

@@ -1,5 +1,4 @@
 using galvotor.Library.DataProviders.DB2.Objects;
-using galvotor.Library.ErrorHandling;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;

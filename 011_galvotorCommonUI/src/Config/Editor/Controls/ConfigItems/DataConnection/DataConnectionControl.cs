@@ -1,5 +1,4 @@
 using galvotor.Common.ServiceLayer.Interfaces;
-using galvotor.Library.ErrorHandling;
 using galvotor.Library.ConfigItems.Config.ConfigItems;
 using galvotor.Library.Language;
 using System.ComponentModel;

@@ -8,6 +8,7 @@ namespace galvotor.Common.UI.Config.Editor.Controls.ConfigItems.DataConnection
     using galvotor.Library.Language.Objects;
     using galvotor.Library.UI.Style;
     using galvotor.Library.UI.Style.ThemeableControls;
+    using LanguageItems = galvotor.Common.UI.Config.Editor.LanguageItems;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;

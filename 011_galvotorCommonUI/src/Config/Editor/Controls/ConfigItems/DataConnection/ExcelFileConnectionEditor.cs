@@ -56,7 +56,7 @@ namespace galvotor.Common.UI.Config.Editor.Controls.ConfigItems.DataConnection
             ExcelConnectionObject excelConnectionObject = new ExcelConnectionObject();
             // Only each row's Location goes into the connection object; with no rows the object
             // carries an empty location list.
-            excelConnectionObject.FileLocations.AddRange(_locations.Select(x=>x.Location));
+            excelConnectionObject.FileLocations.AddRange(_locations.Select(x=>x.FileLocation));
 
 
             ExcelConnectionStringBuilder excelConnectionStringBuilder = new ExcelConnectionStringBuilder();

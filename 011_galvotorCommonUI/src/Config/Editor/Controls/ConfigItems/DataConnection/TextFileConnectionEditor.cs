@@ -9,7 +9,6 @@ using galvotor.Library.UI.Style;
 using galvotor.Library.UI.Style.ThemeableControls;
 using galvotor.Library.UI.Style.DevExpressControls.ThemeableControls;
 using galvotor.Library.UI.Style.DevExpressControls.ThemeableControls.CustomEditForms;
-using galvotor.Common.Resources.Language;
 using DevExpress.XtraGrid.Views.Grid;
 
 namespace galvotor.Common.UI.Config.Editor.Controls.ConfigItems.DataConnection
@@ -92,7 +91,7 @@ namespace galvotor.Common.UI.Config.Editor.Controls.ConfigItems.DataConnection
 
             // _fileLocations is assigned only in ParseConnectionString, so ConnectionString must
             // be set before it is read. Only the Path of each row is stored, in grid order.
-            connectionObject.FileLocations.AddRange(_fileLocations.Select(o => o.Path));
+            connectionObject.FileLocations.AddRange(_fileLocations.Select(o => o.FileLocation));
             connectionObject.Delimiter = ParseChar(themeableTextBox1.Text);
             connectionObject.Quote = ParseChar(themeableTextBox2.Text);
             connectionObject.Escape = ParseChar(themeableTextBox3.Text);

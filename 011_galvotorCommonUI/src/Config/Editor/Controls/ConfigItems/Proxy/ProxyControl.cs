@@ -1,9 +1,7 @@
 using System;
 using System.ComponentModel;
 
-using galvotor.Library.Config.ConfigItems;
 using galvotor.Library.Language;
-using galvotor.Library.Logger;
 using galvotor.Library.UI.Style;
 using galvotor.Common.ServiceLayer.Interfaces;
 

@@ -1,0 +1,14 @@
+namespace galvotor.Common.Profile.Tools
+{
+    /// <summary>
+    /// Resolves the part's hidden texts by their ids. Stand-in that decodes nothing: each text is
+    /// a placeholder made from its id.
+    /// </summary>
+    internal static class ResourceStrings
+    {
+        public static string GetString(int id)
+        {
+            return "[str " + id + "]";
+        }
+    }
+}
