@@ -1,17 +1,18 @@
 #!/usr/bin/env bash
 # Database servers for the provider tests: installs (if missing) and starts MariaDB, PostgreSQL and
-# Firebird on localhost, unixODBC with the MariaDB, PostgreSQL and SQLite ODBC drivers, and creates the
-# test user and database in each server (user galvotor, password galvotor, database galvotor_test; for
-# Firebird the file /var/lib/firebird/3.0/data/galvotor_test.fdb). Idempotent; runs as root with no
-# display. The tests read GALVOTOR_MYSQL, GALVOTOR_PG, GALVOTOR_ODBC and GALVOTOR_FIREBIRD (connection
-# strings) and default to these values.
+# Firebird on localhost, FTP (vsftpd) and SFTP (OpenSSH) for the profile tests, unixODBC with the
+# MariaDB, PostgreSQL and SQLite ODBC drivers, and creates the test user and database in each
+# server (user galvotor, password galvotor, database galvotor_test; for Firebird the file
+# /var/lib/firebird/3.0/data/galvotor_test.fdb). Idempotent; runs as root with no display. The
+# tests read GALVOTOR_MYSQL, GALVOTOR_PG, GALVOTOR_ODBC and GALVOTOR_FIREBIRD (connection strings)
+# and default to these values.
 set -u
 export DEBIAN_FRONTEND=noninteractive
 DB=galvotor_test; USR=galvotor; PW=galvotor
 
 need=""
 for p in mariadb-server mariadb-client postgresql unixodbc odbc-mariadb odbc-postgresql libsqliteodbc \
-    firebird3.0-server firebird3.0-utils; do
+    firebird3.0-server firebird3.0-utils vsftpd openssh-server; do
   dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"
 done
 if [ -n "$need" ]; then
@@ -65,6 +66,43 @@ GRANT CREATE VIEW TO USER $USR;
 SQL
 ) || exit 1
 
+# FTP and SFTP for the profile tests: the local user galvotorftp (password galvotor) whose home is
+# the root of both. vsftpd on 127.0.0.1:2121 (passive ports 40000-40100), OpenSSH on 127.0.0.1:2222;
+# each is started unless its port answers. The tests read GALVOTOR_FTP and GALVOTOR_SFTP (host:port).
+FTPUSER=galvotorftp
+id "$FTPUSER" >/dev/null 2>&1 || useradd -m -s /bin/bash "$FTPUSER" || exit 1
+echo "$FTPUSER:$PW" | chpasswd || exit 1
+if ! (exec 3<>/dev/tcp/127.0.0.1/2121) 2>/dev/null; then
+  mkdir -p /var/run/vsftpd/empty
+  cat > /etc/vsftpd-galvotor.conf <<CONF
+listen=YES
+listen_ipv6=NO
+listen_address=127.0.0.1
+listen_port=2121
+background=YES
+anonymous_enable=NO
+local_enable=YES
+write_enable=YES
+local_umask=022
+pasv_enable=YES
+pasv_address=127.0.0.1
+pasv_min_port=40000
+pasv_max_port=40100
+seccomp_sandbox=NO
+secure_chroot_dir=/var/run/vsftpd/empty
+pam_service_name=vsftpd
+CONF
+  vsftpd /etc/vsftpd-galvotor.conf || exit 1
+fi
+if ! (exec 3<>/dev/tcp/127.0.0.1/2222) 2>/dev/null; then
+  mkdir -p /run/sshd
+  ssh-keygen -A >/dev/null || exit 1
+  /usr/sbin/sshd -p 2222 -o ListenAddress=127.0.0.1 -o PasswordAuthentication=yes || exit 1
+fi
+for port in 2121 2222; do
+  for i in $(seq 1 30); do (exec 3<>/dev/tcp/127.0.0.1/$port) 2>/dev/null && break; sleep 1; done
+done
+
 # ODBC: the drivers' packages register themselves in /etc/odbcinst.ini; list them for the log.
 odbcinst -q -d 2>/dev/null | tr '\n' ' '; echo
-echo "services: MariaDB, PostgreSQL and Firebird up, database $DB"
+echo "services: MariaDB, PostgreSQL and Firebird up, database $DB; FTP on 2121, SFTP on 2222"

@@ -15,8 +15,8 @@ namespace galvotor.CommandRelayer.Objects
     /// </summary>
     public static class CommandManager
     {
-        public static string RelayerFileName = @"AppRelayer.xml";
-        public static string RelayerObjectsFileName = @"CommandRelayer.Objects.dll";
+        public static string RelayerFileName = @"CommandLauncher.exe";
+        public static string RelayerObjectsFileName = @"galvotor.dll";
 
         static string LogFolderPath = string.Empty;
         static string LogFilePath = string.Empty;
@@ -209,11 +209,27 @@ namespace galvotor.CommandRelayer.Objects
         /// <param name="command"></param>
         public static void ExecuteCommandExtractZipFileToDirectory(CommandTypeHolder command)
         {
-            // A missing archive is skipped silently; ExtractToDirectory throws if any extracted
-            // file already exists in the destination.
+            // A missing archive is skipped silently; extracted files replace existing ones in the
+            // destination.
             if (File.Exists(command.Archive))
             {
-                ZipFile.ExtractToDirectory(command.Archive, command.DestinationFolder);
+                string destination = Path.GetFullPath(command.DestinationFolder);
+                using (ZipArchive archive = ZipFile.OpenRead(command.Archive))
+                {
+                    foreach (ZipArchiveEntry entry in archive.Entries)
+                    {
+                        string path = Path.GetFullPath(Path.Combine(destination, entry.FullName));
+                        if (!path.StartsWith(destination.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
+                        {
+                            throw new IOException("Zip entry '" + entry.FullName + "' lies outside the destination folder.");
+                        }
+                        Directory.CreateDirectory(Path.GetDirectoryName(path));
+                        if (entry.Name.Length > 0)
+                        {
+                            entry.ExtractToFile(path, true);
+                        }
+                    }
+                }
             }
         }
 

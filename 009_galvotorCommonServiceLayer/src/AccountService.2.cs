@@ -5,31 +5,21 @@ using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Threading;
-using galvotor.Common.ExtensionMethods;
-using galvotor.Common.Interfaces;
 using galvotor.Common.Objects.Account;
-using galvotor.Common.Objects.Account.Base;
 using galvotor.Common.Objects.Account.Collections;
 using galvotor.Common.Objects.Account.Enums;
 using galvotor.Common.Objects.Communication;
-using galvotor.Common.Objects.Communication.Http.Responses;
 using galvotor.Common.Objects.IoC;
-using galvotor.Common.Objects.Log;
 using galvotor.Common.Objects.Managers;
-using galvotor.Common.Objects.Models.Base;
 using galvotor.Common.ServiceLayer.Base;
 using galvotor.Common.ServiceLayer.Helpers;
 using galvotor.Common.ServiceLayer.Interfaces;
-using galvotor.Library.ExtensionMethods;
 using galvotor.Library.Logging;
 using galvotor.Library.BaseObjects;
 using galvotor.Library.Orm;
-using galvotor.Library.Orm.Helpers;
-using galvotor.Library.Orm.Security;
 using galvotor.Library.Orm.TypeInfo;
 using galvotor.Library.Language;
 using galvotor.Library.ProductUpdater;
-using galvotor.Library.ProductUpdater.ProductUpdaterSource.UpdateViewer;
 using galvotor.Library.UI.Style;
 using galvotor.Storage;
 using Newtonsoft.Json;
@@ -70,10 +60,12 @@ namespace galvotor.Common.ServiceLayer
             #region Create Lock if not readonly
 
             // A migrated session creates no lock file; only a writable session holds the lock
-            // stream on pendingAccountId.
+            // stream on pendingAccountId. The lock on its first byte is what other processes see
+            // (FileStreamHandler.IsFileLocked); under Mono the open stream alone keeps none out.
             if (!isMigrated) //create lock
             {
                 secondaryFileStream = new FileStream(pendingAccountId, FileMode.Create, FileAccess.ReadWrite);
+                secondaryFileStream.Lock(0, 1);
             }
 
             #endregion
@@ -282,7 +274,8 @@ namespace galvotor.Common.ServiceLayer
 
         /// <summary>
         /// Built lazily on first access by registering every type carrying EntityAttribute,
-        /// including inherited ones, from the assembly that holds OfflineAccount.
+        /// including inherited ones, from the namespace of OfflineAccount in its assembly (the
+        /// assembly holds the entities of the contract databases too).
         /// </summary>
         public OrmTypeInfoContainer OrmTypeInfoContainer
         {
@@ -295,6 +288,8 @@ namespace galvotor.Common.ServiceLayer
                     foreach (var type in allTypes)
                     {
                         if (Attribute.GetCustomAttribute(type, typeof(EntityAttribute), true) == null)
+                            continue;
+                        if (type.Namespace != typeof(OfflineAccount).Namespace)
                             continue;
                         this.ormTypeInfoCache.ForceRegisterOrmType(type);
                     }
@@ -322,7 +317,7 @@ namespace galvotor.Common.ServiceLayer
         /// </summary>
         private bool CloseOtherSessions(DBVersionWithOnlineCheck lastCheck)
         {
-            var result = this.UpdateLocalEntities<OfflineAccount>(
+            var result = this.SynchOfflineTable<OfflineAccount>(
                 ((CommunicationResultWrapper<List<OfflineAccount>>)_ServiceContext.SynchronizationClient
                     .GetAccountByAccountId(AccountId, this.GetLastChangeDate<OfflineAccount>())).Result, false);
             if (lastCheck != null)

@@ -8,7 +8,7 @@ using galvotor.Common.ServiceLayer.Interfaces;
 using galvotor.Storage;
 using IQToolkit;
 using galvotor.Common.Objects.Communication;
-using galvotor.Common.WCFClients.SynchronizationClient;
+using galvotor.Common.WCFClients;
 using galvotor.Library.Converters;
 using galvotor.Library.Orm;
 using Newtonsoft.Json;
@@ -141,7 +141,7 @@ namespace galvotor.Common.ServiceLayer
             // returns.
             DateTimeOffset? maxTimeStampServerSide = null;
             if (kvp?.Value != null)
-                maxTimeStampServerSide = kvp.Value.DeserializeObject<DateTimeOffset?>();
+                maxTimeStampServerSide = galvotor.Library.Converters.JsonConverter.DeserializeObject<DateTimeOffset?>(kvp.Value);
             CommunicationSynchronisationResultWrapper<List<OfflineCompany>> communicationResult =
                 _ServiceContext.SynchronizationClient.GetCompaniesByAccountId(AccountId, HasOfflineWrite<OfflineCompany>(), maxTimeStampServerSide);
             List<OfflineCompany> updatedOfflineCompanies = communicationResult.Result;
@@ -154,12 +154,12 @@ namespace galvotor.Common.ServiceLayer
             {
                 kvp = new OfflineKeyValuePair();
                 kvp.Id = companiesSyncKey;
-                kvp.Value = communicationResult.ServerSideMaxTimeStampExtra1.SerializeObject();
+                kvp.Value = galvotor.Library.Converters.JsonConverter.SerializeObject(communicationResult.ServerSideMaxTimeStampExtra1);
                 storage.Session().GetTable<OfflineKeyValuePair>().Insert(kvp);
             }
             else
             {
-                kvp.Value = communicationResult.ServerSideMaxTimeStampExtra1.SerializeObject();
+                kvp.Value = galvotor.Library.Converters.JsonConverter.SerializeObject(communicationResult.ServerSideMaxTimeStampExtra1);
                 storage.Session().GetTable<OfflineKeyValuePair>().Update(kvp);
             }
         }        

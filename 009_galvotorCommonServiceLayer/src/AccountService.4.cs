@@ -5,23 +5,17 @@ using galvotor.Common.Objects.Account;
 using galvotor.Common.Objects.Communication;
 using galvotor.Common.Objects.Communication.Theme;
 using galvotor.Common.Objects.ContextInterfaces;
-using galvotor.Common.Objects.ContextInterfaces.Misc;
 using galvotor.Common.ServiceLayer.Base;
 using galvotor.Common.ServiceLayer.Interfaces;
-using galvotor.Common.ServiceLayer.Misc;
-using galvotor.Common.ServiceLayer.Misc.Theme;
-using galvotor.Common.ServiceLayer.Misc.Translation;
 using galvotor.Library;
 using galvotor.Library.WcfClientManager;
 using galvotor.Storage;
 using Profile = galvotor.Common.Profile;
-using galvotor.Common.ServiceLayer.Data.Cache;
 using galvotor.Common.Objects.IoC;
 using Newtonsoft.Json;
 using IQToolkit;
 using IQToolkit.Ordering;
 using galvotor.Library.ProductUpdater;
-using galvotor.Common.Profile.Internals;
 using System.ComponentModel.Design;
 
 namespace galvotor.Common.ServiceLayer
@@ -93,26 +87,26 @@ namespace galvotor.Common.ServiceLayer
         
         private void SyncRoles()
         {
-            SyncMasterData(_ServiceContext.SynchronizationClient.GetRoles(GetExsit<OfflineRole>()).Result, false);
+            SynchOfflineTable(_ServiceContext.SynchronizationClient.GetRoles(GetLastChangeDate<OfflineRole>()).Result, false);
         }
 
         private void SyncUserContractRoles()
         {
-            SyncMasterData(_ServiceContext.SynchronizationClient.GetUserContractRolesByAccountId(AccountId, GetExsit<OfflineUserContractRole>()).Result, false);
+            SynchOfflineTable(_ServiceContext.SynchronizationClient.GetUserContractRolesByAccountId(AccountId, GetLastChangeDate<OfflineUserContractRole>()).Result, false);
 
         }
 
         private void SyncUsers()
         {
-            SyncMasterData(_ServiceContext.SynchronizationClient.GetUsersByAccountId(AccountId, GetExsit<OfflineUser>()).Result, false);
+            SynchOfflineTable(_ServiceContext.SynchronizationClient.GetUsersByAccountId(AccountId, GetLastChangeDate<OfflineUser>()).Result, false);
         }
 
         private void SyncThemes(ThemeSyncResult themesMeta)
         {
             // Ablegen der Dateimetadaten
-            SyncMasterData(themesMeta.FileMetas, false);
+            SynchOfflineTable(themesMeta.FileMetas, false);
             // Ablegen der Themenmetadaten
-            SyncMasterData(themesMeta.Themes, false);
+            SynchOfflineTable(themesMeta.Themes, false);
             
         }
 

@@ -11,16 +11,10 @@ using galvotor.Common.Objects.Managers;
 using galvotor.Common.ServiceLayer.Base;
 using galvotor.Common.ServiceLayer.Helpers;
 using galvotor.Common.ServiceLayer.Interfaces;
-using galvotor.Common.WCFClients.SystemInterfaces.DataContracts.BaseDataContracts;
-using galvotor.Common.WCFClients.SystemInterfaces.DataContracts.BaseDataContracts.ConfigDataContracts;
-using galvotor.Common.WCFClients.SystemInterfaces.DataContracts.BaseDataContracts.UserDataContracts;
 using galvotor.Library.FileHandlers;
 using galvotor.Library.OffSiteEnvironment;
 using galvotor.Library.Orm;
-using galvotor.Library.Orm.Base;
 using galvotor.Library.Orm.Interfaces;
-using galvotor.Library.WCF;
-using galvotor.Library.Wrapper;
 using galvotor.Storage;
 using IQToolkit;
 using Newtonsoft.Json;
@@ -110,7 +104,7 @@ namespace galvotor.Common.ServiceLayer
             {
                 // Each content row holds a JSON list of file hashes, and only the file names are
                 // kept.
-                var assemblies = JsonConvert.DeserializeObject<List<FileHash>>(p.ContentJson).Select(_ => _.File);
+                var assemblies = JsonConvert.DeserializeObject<List<FileHash>>(p.ContentJson).Select(_ => _.FileName);
                 foreach (var assembly in assemblies)
                 {
                     // Keeps each file name once, even when several versions list it.
@@ -236,12 +230,12 @@ namespace galvotor.Common.ServiceLayer
                     {
                         var versionList =
                             AccountDatabase.Session().GetTable<OfflineProductVersion>().ToList();
-                        // Walks backwards for the same reason as the folder loop. Versions whose
-                        // user id is returned are kept, and the rest stay in the list to be
+                        // Walks backwards for the same reason as the folder loop. Versions of a
+                        // contract version the portal returned are kept, and the rest stay in the list to be
                         // deleted, but only when at least one version matched.
                         for (var i = versionList.Count - 1; i >= 0; i--)
                         {
-                            if (!versions.Result.Any(_ => _ == versionList[i].UserId)) continue;
+                            if (!versions.Result.Any(_ => _ == versionList[i].Version)) continue;
                             var ver = versionList[i];
                             isLibDirty = true;
                             versionList.Remove(ver);
@@ -351,9 +345,14 @@ namespace galvotor.Common.ServiceLayer
         public SettingsUnlockRequestStateEnum RequestSettingsUnlock() => RequestSettingsUnlock(authenticationService);
 
         /// <summary>
-        /// The property value is discarded, and it is read only for its effect.
+        /// Ends the unlock now; the property is then read only for its effect, raising
+        /// SettingsLockChanged when the settings were unlocked.
         /// </summary>
-        public void LockSettings() => _ = AreSettingsUnLocked;
+        public void LockSettings()
+        {
+            SetSettingsUnlockExpiry(null);
+            _ = AreSettingsUnLocked;
+        }
         #endregion
     }
 }

@@ -284,6 +284,13 @@ namespace galvotor.Common.ServiceLayer
 
         private void UpgradeDatabaseSchema(Dictionary<string, string> migrationCheck)
         {
+            // The account tables come from the entity classes: missing tables are created and
+            // missing columns added, before the version row is read.
+            foreach (OrmTypeInfo ormTypeInfo in this.OrmTypeInfoContainer.OrmTypeInfos.ToList())
+            {
+                this.storage.CreateTable(ormTypeInfo, true);
+            }
+
             // The version row is keyed "Account". A database without it is treated as version 0,
             // so every migration from AccountMigration0 onward runs.
             var dbVersion = storage.Session().GetTable<DBVersion>().Where(v => v.Id == "Account").FirstOrDefault();

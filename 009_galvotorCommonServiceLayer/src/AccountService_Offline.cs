@@ -3,7 +3,7 @@ using galvotor.Common.Objects.Account.Collections;
 using galvotor.Common.Objects.Account.Enums;
 using galvotor.Common.ServiceLayer.Base;
 using galvotor.Common.ServiceLayer.Interfaces;
-using galvotor.Common.WCFClient;
+using galvotor.Common.WCFClients;
 using galvotor.Library.OffSiteEnvironment;
 using System;
 using System.Collections.Generic;
@@ -63,11 +63,11 @@ namespace galvotor.Common.ServiceLayer
                     AccountDatabase.Session().BeginTransaction();
                     try
                     {
-                        // Each product is synched once, even if several configs in the list share
+                        // Each contract is synched once, even if several configs in the list share
                         // it.
-                        foreach (var productId in source.Select(p => p.OfflineContractProduct.ProductId).Distinct())
+                        foreach (var contractId in source.Select(p => p.OfflineContractProduct.ContractId).Distinct())
                         {
-                            SynchOfflineContractProductTables(productId);
+                            SynchOfflineContractProductTables(contractId);
                         }
                     }
                     catch

@@ -5,8 +5,10 @@ using galvotor.Library.Language.Objects;
 using galvotor.Library.Orm.TypeInfo;
 using galvotor.Library.UI.Style.Helper;
 using System;
-using galvotor.Library.Objects;
+using System.Collections.Generic;
 using System.Windows.Forms;
+using ButtonBase = galvotor.Library.ConfigItems.Config.ConfigItems.ButtonBase;
+using LanguageItems = galvotor.Common.UI.Config.Editor.LanguageItems;
 
 internal static class ConfigEditorHost
 {
@@ -141,6 +143,23 @@ internal static class ConfigEditorHost
     private static void SetLanguage(String language)
     {
         _language = language;
+    }
+
+    /// <summary>The start value of every test item; it names no file, so File items start invalid.</summary>
+    private static String TestPassword()
+    {
+        return "TestPassword";
+    }
+
+    /// <summary>The choices of the test items; the first one is the start value.</summary>
+    private static IList<ILocalizedListItem> GetListItems()
+    {
+        return new List<ILocalizedListItem>
+        {
+            new LocalizedListItem(TestPassword(), TestPassword()),
+            new LocalizedListItem("Option 2", "Option 2"),
+            new LocalizedListItem("Option 3", "Option 3")
+        };
     }
 
     /// <summary>Creates a localized string for the given text.</summary>

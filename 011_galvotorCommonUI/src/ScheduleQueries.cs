@@ -21,7 +21,7 @@ internal static class ScheduleQueries
     {
         // Task ids for the given culture; only schedules whose TaskType is among them are kept, so
         // schedules of unknown task types never reach the list.
-        List<String> taskTypes = GetOfflineTaskList(service, cultureInfo).Select(t => t.TaskId).Distinct().ToList();
+        List<String> taskTypes = GetOfflineTaskList(service, cultureInfo).Select(t => t.Id).Distinct().ToList();
         List<OfflineSchedule> offlineSchedules = service.GetScheduleConfigsForAccountAndUser(service.AccountId, username, password)
                                                         .Where(s => taskTypes.Contains(s.TaskType))
                                                         .ToList();
@@ -35,7 +35,7 @@ internal static class ScheduleQueries
         foreach (OfflineSchedule offlineSchedule in offlineSchedules)
         {
             offlineSchedule.LastRunDateTime = GetLastRunDateTime(historyDb, offlineSchedule);
-            offlineSchedule.NextRunDateTime = GetNextRunDateTime(historyDb, offlineSchedule);
+            offlineSchedule.NextScheduledRunDateTime = GetNextRunDateTime(historyDb, offlineSchedule);
         }
 
         service.AccountDatabase.RemoveSession(historyDb);

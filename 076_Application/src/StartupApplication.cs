@@ -15,7 +15,7 @@ public sealed class StartupApplication : ApplicationBase<ResolverClass>
         // once the update call returns.
         if (!userIsValidated)
         {
-            UpdaterAndStarter.UpdateSelf(string.Format("UpdateSelf", true), false);
+            UpdaterAndStarter.UpdateSelf(null, false);
         }
         Application.Run(new MainForm());
     }

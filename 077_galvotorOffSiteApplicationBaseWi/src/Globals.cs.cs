@@ -1,4 +1,7 @@
 using galvotor.Common.Objects.Account.Collections;
+using galvotor.Library.Assemblies;
+using galvotor.Library.OffSiteEnvironment;
+using galvotor.Library.UI.Style.Helper;
 using galvotor.Library.Users;
 
 namespace galvotor.OffSite.ApplicationBase.Win {
@@ -26,6 +29,21 @@ namespace galvotor.OffSite.ApplicationBase.Win {
         public static string ContractProductId {
             get => _contractProductId;
             set => _contractProductId = value;
+        }
+
+        /// <summary>
+        /// The program's version: the change set of the version file beside the program (0 without
+        /// one).
+        /// </summary>
+        public static string galvotorVersion {
+            get => VersionFile.GetVersionInfoFromDirectory(AssemblyFunctions.GetExecutingAssemblyLocation().Directory).SolutionChangeSet.ToString();
+        }
+
+        /// <summary>
+        /// The language the program shows its texts in.
+        /// </summary>
+        public static string CurrentLanguageCode {
+            get => LanguageSetter.GlobalLanguageCode;
         }
     }
 }

@@ -75,7 +75,7 @@ namespace galvotor.Common.ServiceLayer.Profile {
                 if (profileManager.ProfileManagerType == ProfileManagerTypeEnum.System) {
                     // Removes every system profile of the manager's profile type, including those
                     // added by another system manager of the same type.
-                    this.systemProfiles.RemoveAll(m => m.ProfileObjectType == profileManager.ProfileType);
+                    this.systemProfiles.RemoveAll(m => m.ProfileObjectType == profileManager.ProfileObjectType);
                 }
             }
          }
@@ -185,7 +185,7 @@ namespace galvotor.Common.ServiceLayer.Profile {
         private IProfileManager FindProfileManager(string contextId, Type profileObjectType) {
             // A null or empty contextId matches a manager of any context; the first registered
             // match wins.
-            return this.profileManagers.Where(m => (String.IsNullOrEmpty(contextId) ||  String.Equals(m.ContextId, contextId, StringComparison.CurrentCultureIgnoreCase)) && m.ProfileType == profileObjectType).FirstOrDefault();
+            return this.profileManagers.Where(m => (String.IsNullOrEmpty(contextId) ||  String.Equals(m.ContextId, contextId, StringComparison.CurrentCultureIgnoreCase)) && m.ProfileObjectType == profileObjectType).FirstOrDefault();
         }
 
         /// <summary>

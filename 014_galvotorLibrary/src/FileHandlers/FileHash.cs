@@ -15,5 +15,10 @@ namespace galvotor.Library.FileHandlers
         public string RelativeLocation { get; set; }
 
         public string Hash { get; set; }
+
+        /// <summary>
+        /// The algorithm of <see cref="Hash"/>: "MD5" (Base64 of the MD5 of the content).
+        /// </summary>
+        public string HashType { get; set; }
     }
 }

@@ -12,9 +12,9 @@ namespace galvotor.Library.OffSiteEnvironment
     {
         /// <summary>
         /// Name of the update archive that the updater places in a product folder and the starter
-        /// unpacks over its own folder.
+        /// unpacks over its own folder (the updater builds it as "Update.dbp" and renames it to this).
         /// </summary>
-        public static string UpdateFileName = "Update.dbp";
+        public static string UpdateFileName = "Update.zip";
 
         /// <summary>
         /// Local application data\galvotor; created when missing. Installed product versions live

@@ -11,5 +11,20 @@ namespace galvotor.Library.OffSiteEnvironment
         public EnvironmentEnum Branch { get; set; }
 
         public long SolutionChangeSet { get; set; }
+
+        /// <summary>
+        /// Name of the installed product (OfflineProductVersion.Name).
+        /// </summary>
+        public string Name { get; set; }
+
+        /// <summary>
+        /// Folder below the version folder that holds the product (OfflineProductVersion.AssemblyName).
+        /// </summary>
+        public string AssemblyName { get; set; }
+
+        /// <summary>
+        /// Version number of the installed product, the contract version it belongs to.
+        /// </summary>
+        public long Version { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using galvotor.Library.Converters;
 
@@ -26,6 +27,24 @@ namespace galvotor.Library.OffSiteEnvironment
             }
 
             return JsonConverter.DeserializeObject<GalvotorVersion>(File.ReadAllText(file.FullName));
+        }
+
+        /// <summary>
+        /// The version files of the folder and of every folder below it (one per installed product);
+        /// empty when the folder does not exist.
+        /// </summary>
+        public static List<GalvotorVersion> GetAllVersionsFromRootDirectory(DirectoryInfo directory)
+        {
+            List<GalvotorVersion> versions = new List<GalvotorVersion>();
+            if (directory.Exists)
+            {
+                foreach (FileInfo file in directory.GetFiles(GetVersionFileName, SearchOption.AllDirectories))
+                {
+                    versions.Add(JsonConverter.DeserializeObject<GalvotorVersion>(File.ReadAllText(file.FullName)));
+                }
+            }
+
+            return versions;
         }
     }
 }

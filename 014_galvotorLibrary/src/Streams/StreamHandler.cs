@@ -25,6 +25,15 @@ namespace galvotor.Library.Streams
         }
 
         /// <summary>
+        /// Copies the source from its current position to its end into the target, at the target's
+        /// current position.
+        /// </summary>
+        public static void CopyStream(Stream source, Stream target)
+        {
+            source.CopyTo(target);
+        }
+
+        /// <summary>
         /// A new MemoryStream over a copy of the bytes, positioned at its start.
         /// </summary>
         public static Stream ReadByteArrayToStream(byte[] data)

@@ -284,7 +284,7 @@ namespace galvotor.Library.UI.DataProviders.View
             this.treelistContainer.DragOver += this.Handle_TreeList_DragOver;
             this.treelistContainer.DragLeave += this.Handle_TreeList_DragLeave;
 
-            this.doubleClickFilter = new DoubleClickFilter(this.treelistContainer);
+            this.doubleClickFilter = new DoubleClickFilter(this.treelistContainer.TreeList);
             this.doubleClickFilter.MouseDoubleClick += this.Handle_TreeList_DoubleClick;
 
             this.doubleClickFilter.MouseDown += this.Handle_TreeList_MouseDown;

@@ -45,6 +45,8 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters
 		{
 			CommonInit(false);
 			base.OpenFromAction(directory, actionData, readOnly);
+			StreamWriter = new StreamWriter(FileStream);
+			Writer = new JsonTextWriter(StreamWriter);
 		}
 
 		public override void OpenStream(Stream fileStream)
@@ -61,9 +63,10 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters
 
 		private void CommonInit(DirectoryInfo s, Encoding encoding)
 		{
-			//Finish the constructor part before writing anything
+			//Finish the constructor part before writing anything: the writers in the given encoding
 
-			Writer.WriteStartObject();
+			StreamWriter = new StreamWriter(FileStream, encoding);
+			Writer = new JsonTextWriter(StreamWriter);
 			CommonInit(false);
 			_RootWritten = false;
 		}
@@ -307,9 +310,7 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters
 							// the parent.
 							foreach (var item in value as System.Collections.IEnumerable)
 							{
-								// The method is private, so a lookup with Public | Instance flags
-								// finds nothing, and FirstOrDefault then returns null.
-								BaseResultInfoWrapper rs1 = (BaseResultInfoWrapper)GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+								BaseResultInfoWrapper rs1 = (BaseResultInfoWrapper)GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Instance)
 									.Where(s => s.Name == "WriteObjectInternal" && s.IsGenericMethodDefinition).FirstOrDefault().GetGenericMethodDefinition()
 									.MakeGenericMethod(item.GetType()).Invoke(this, new object[] { item, attributeHandler });
 								if (rs1.ListOfResultInfo != null && rs1.ListOfResultInfo.IsNotNullOrEmpty())
@@ -324,7 +325,7 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters
 						{
 							//Write fields contained in element under a new node name aod.FieldName as an coherent json node
 							//the calling function knows which datatype to what declare the function with, so we can just execute it:
-							var md = GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+							var md = GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Instance)
 									.Where(s => s.Name == "WriteObjectInternal" && s.IsGenericMethodDefinition).FirstOrDefault();
 							MethodInfo miConstructed = md.GetGenericMethodDefinition();
 							// When empty elements must be written, a null child is replaced by a

@@ -42,7 +42,7 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters
         {
             // Field initialisers run before this body, so the init list is still empty here. No
             // header can have been registered through this constructor path.
-            SetWriter(new StreamWriter(FileStream));
+            SetWriter(new StreamWriter(FileStream, new UTF8Encoding(false), 1024, true));
             WriteLinesToWriter(_Writer, _WriteAtInitList);
         }
         /// <summary>
@@ -51,7 +51,7 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters
         /// <param name="fileStream"></param>
         public ExportTextFileWriter(Stream fileStream) : base(fileStream)
         {
-            SetWriter(new StreamWriter(FileStream));
+            SetWriter(new StreamWriter(FileStream, new UTF8Encoding(false), 1024, true));
             WriteLinesToWriter(_Writer, _WriteAtInitList);
         }
         /// <summary>
@@ -61,7 +61,7 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters
         /// <param name="encoding"></param>
         public ExportTextFileWriter(Stream fileStream, Encoding encoding) : base(fileStream)
         {
-            SetWriter(new StreamWriter(FileStream, encoding));
+            SetWriter(new StreamWriter(FileStream, encoding, 1024, true));
             WriteLinesToWriter(_Writer, _WriteAtInitList);
         }
 
@@ -96,12 +96,13 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters
         private StreamWriter GetStreamWriter()
         {
             // Without an encoding, StreamWriter uses its default, which is UTF-8 without a byte
-            // order mark.
+            // order mark. The writer leaves the stream open: FileBase closes it after its last
+            // flush into the archive.
             if (_encoding == null)
             {
-                return new StreamWriter(FileStream);
+                return new StreamWriter(FileStream, new UTF8Encoding(false), 1024, true);
             }
-            return new StreamWriter(FileStream, _encoding);
+            return new StreamWriter(FileStream, _encoding, 1024, true);
         }
         /// <summary>
         /// <inheritdoc cref="FileBase.OpenStream(Stream)"/>
@@ -552,6 +553,7 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters
                 _Writer.Write(_bufferValue);
                 // Each record is flushed as soon as it is written, so a finished line reaches the
                 // stream even if the writer is never closed.
+                _Writer.Flush();
                 Flush();
             }
         }

@@ -63,6 +63,7 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters {
 
         public override void OpenFromAction(DirectoryInfo directory, IActionDataHolder<ActionDataFileClass> actionData, bool readOnly = true) {
             base.OpenFromAction(directory, actionData, readOnly);
+            this.CreateWriter();
         }
 
         /// <summary>
@@ -72,7 +73,10 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters {
         /// </summary>
         public override void OpenStream(Stream fileStream) {
             base.OpenStream(fileStream);
+            this.CreateWriter();
+        }
 
+        private void CreateWriter() {
             if (!OpenStreamWithSettings) {
                 this.Settings = new XmlWriterSettings();
                 this.Settings.Indent = true;
@@ -197,7 +201,7 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters {
 
         /// <summary>
         /// Formatting attributes change the value in declaration order. Validation results are
-        /// collected. The last attribute of Validation type decides whether the field becomes an
+        /// collected. The last attribute of Xml type decides whether the field becomes an
         /// attribute, an element, text, a list or a nested node.
         /// </summary>
         private BaseResultInfoWrapper WriteBaseObject<T>(T s, AttributeHandler attributeHandler, ModeEnum mode) {
@@ -214,7 +218,7 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters {
                 bool shouldWriteCData = false;
                 Library.Attributes.Interfaces.IAttribute xbaXA = null;
                 foreach (var x in abstractContainerDefinition.Operations) {
-                    if (x.AttributeType == Library.Attributes.Interfaces.AttributeTypeEnum.Validation) {
+                    if (x.AttributeType == Library.Attributes.Interfaces.AttributeTypeEnum.Xml) {
                         xbaXA = x;
                     }
 

@@ -75,9 +75,8 @@ namespace galvotor.OffSite.UI.Controls
         #region Public Constructors
 
         /// <summary>
-        /// The three drag-and-drop update statements are built once here. Their value expressions
-        /// keep a literal {0} that is filled with the temporary table name only when a statement
-        /// runs.
+        /// The three drag-and-drop update statements are built once here. They keep a literal {0}
+        /// that is filled with the name of the temporary keys only when a statement runs.
         /// </summary>
         public BooleanValueEditingControl(IStorage storage,
             OrmTypeInfo sourceOrmTypeInfo,
@@ -97,9 +96,9 @@ namespace galvotor.OffSite.UI.Controls
             // actual type.
             this.sourceType = sourceOrmTypeInfo.DatabaseType ?? sourceOrmTypeInfo.ActualType;
 
-            this.updateSqlNotSet = this.BuildUpdateSql("1 = 1", null);
-            this.updateSqlChecked = this.BuildUpdateSql("NOT ([{0}].[Temp] IS NULL) AND [{0}].[Temp] = " + true.SqlFormat(), null);
-            this.updateSqlUnchecked = this.BuildUpdateSql("NOT ([{0}].[Temp] IS NULL) AND [{0}].[Temp] = " + false.SqlFormat(), null);
+            this.updateSqlNotSet = this.BuildUpdateSql("NULL", null);
+            this.updateSqlChecked = this.BuildUpdateSql(true.SqlFormat(), null);
+            this.updateSqlUnchecked = this.BuildUpdateSql(false.SqlFormat(), null);
         }
 
         #endregion Public Constructors
@@ -388,9 +387,8 @@ namespace galvotor.OffSite.UI.Controls
         private void RefreshDataGrids()
         {
             storage.ResetContext();
-            // When destination differs from source, the filter uses the alias g1_0, otherwise g_0.
-            // Each must match the alias in the query that the data source helper generates for
-            // that case.
+            // When destination differs from source, the filter uses the alias g1_0 of the joined
+            // destination; otherwise the filter is a System.Linq.Dynamic expression on the field.
             if (sourceOrmTypeInfo != destinationOrmTypeInfo)
             {
                 dataSourceNotSet = this.sourceOrmTypeInfo.GetIQueryableDataSourceFromOrmTypeInfo(storage, "NOT ([g1_0].[" + fieldName + "] IN (" + false.SqlFormat() + ", " + true.SqlFormat() + "))");
@@ -399,9 +397,9 @@ namespace galvotor.OffSite.UI.Controls
             }
             else
             {
-                dataSourceNotSet = this.sourceOrmTypeInfo.GetIQueryableDataSourceFromOrmTypeInfo(storage, "[g_0].[" + fieldName + "] IS NULL");
-                dataSourceChecked = this.sourceOrmTypeInfo.GetIQueryableDataSourceFromOrmTypeInfo(storage, "[g_0].[" + fieldName + "] = " + false.SqlFormat());
-                dataSourceUnchecked = this.sourceOrmTypeInfo.GetIQueryableDataSourceFromOrmTypeInfo(storage, "[g_0].[" + fieldName + "] = " + true.SqlFormat());
+                dataSourceNotSet = this.sourceOrmTypeInfo.GetIQueryableDataSourceFromOrmTypeInfo(storage, fieldName + " == null");
+                dataSourceChecked = this.sourceOrmTypeInfo.GetIQueryableDataSourceFromOrmTypeInfo(storage, fieldName + " == true");
+                dataSourceUnchecked = this.sourceOrmTypeInfo.GetIQueryableDataSourceFromOrmTypeInfo(storage, fieldName + " == false");
             }
 
             this.dataGridNotSet.SetDataSource(this.sourceType, dataSourceNotSet, sourceOrmTypeInfo);
@@ -457,11 +455,12 @@ namespace galvotor.OffSite.UI.Controls
             // that has none yet, so the update that follows has a row to set.
             string insertSql = "INSERT INTO [" + destinationOrmTypeInfo.TableName + "] ([" + destinationOrmTypeInfo.PrimaryKey.Fields.Single().FieldName + "], [" + keyFieldName + "]) ";
             insertSelectSql = "SELECT NEWID(), V.[" + sourceOrmTypeInfo.PrimaryKey.Fields.Single().FieldName;
-            insertSelectSql = insertSelectSql + "] FROM [" + sourceOrmTypeInfo.TableName + "] AS V WHERE V.[" + matchFieldName + "] IN (SELECT * FROM {0})";
+            insertSelectSql = insertSelectSql + "] FROM [" + sourceOrmTypeInfo.TableName + "] AS V WHERE V.[" + matchFieldName + "] IN (SELECT [JoinKey] FROM [TempOffSiteJoin] WHERE [TempName] = '{0}')";
             insertSelectSql = insertSelectSql + " AND NOT EXISTS (SELECT [" + keyFieldName + "] FROM [" + destinationOrmTypeInfo.TableName + "] WHERE [" + keyFieldName + "] = V.[" + sourceOrmTypeInfo.PrimaryKey.Fields.First().FieldName + "])";
             // Example, same table T with key Id and field Flag: "UPDATE [T] SET [Flag] = <value>
-            // FROM [T] AS V WHERE V.[Id] IN (SELECT * FROM {0}) AND V.[Id] = [T].[Id]; ".
-            updateSql = "UPDATE [" + destinationOrmTypeInfo.TableName + "] SET [" + this.fieldName + "] = " + value + " FROM [" + sourceOrmTypeInfo.TableName + "] AS V WHERE V.[" + matchFieldName + "] IN (SELECT * FROM {0}) AND V.[" + sourceOrmTypeInfo.PrimaryKey.Fields.Single().FieldName + "] = [" + destinationOrmTypeInfo.TableName + "].[" + keyFieldName + "]";
+            // FROM [T] AS V WHERE V.[Id] IN (SELECT [JoinKey] FROM [TempOffSiteJoin] WHERE
+            // [TempName] = '{0}') AND V.[Id] = [T].[Id]; ".
+            updateSql = "UPDATE [" + destinationOrmTypeInfo.TableName + "] SET [" + this.fieldName + "] = " + value + " FROM [" + sourceOrmTypeInfo.TableName + "] AS V WHERE V.[" + matchFieldName + "] IN (SELECT [JoinKey] FROM [TempOffSiteJoin] WHERE [TempName] = '{0}') AND V.[" + sourceOrmTypeInfo.PrimaryKey.Fields.Single().FieldName + "] = [" + destinationOrmTypeInfo.TableName + "].[" + keyFieldName + "]";
             if (this.sourceOrmTypeInfo != this.destinationOrmTypeInfo)
             {
                 // The insert must come before the update in the batch. Otherwise source rows
@@ -482,17 +481,17 @@ namespace galvotor.OffSite.UI.Controls
 
         private void UncheckedButton_Click(object sender, EventArgs e)
         {
-            this.UpdateItems(this.listOfItems, "NOT ([{0}].[Temp] IS NULL) AND [{0}].[Temp] = " + false.SqlFormat());
+            this.UpdateItems(this.listOfItems, false.SqlFormat());
         }
 
         private void CheckedButton_Click(object sender, EventArgs e)
         {
-            this.UpdateItems(this.listOfItems, "NOT ([{0}].[Temp] IS NULL) AND [{0}].[Temp] = " + true.SqlFormat());
+            this.UpdateItems(this.listOfItems, true.SqlFormat());
         }
 
         private void NotSetButton_Click(object sender, EventArgs e)
         {
-            this.UpdateItems(this.listOfItems, "1 = 1");
+            this.UpdateItems(this.listOfItems, "NULL");
         }
 
         /// <summary>

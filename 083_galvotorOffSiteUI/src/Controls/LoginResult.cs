@@ -5,6 +5,10 @@ namespace galvotor.OffSite.UI.Controls {
 	public enum LoginResult {
 		Fail,
 		Success,
-		Cancel
+		Cancel,
+		/// <summary>
+		/// The name the main form uses for Success.
+		/// </summary>
+		LoggedIn = Success
 	}
 }

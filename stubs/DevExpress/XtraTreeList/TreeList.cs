@@ -42,6 +42,10 @@ namespace DevExpress.XtraTreeList
             _tree.AfterCheck += TreeAfterCheck;
             _tree.MouseUp += TreeMouseUp;
             _tree.KeyDown += (s, e) => OnKeyDown(e);
+            // Clicks on the nodes are the tree list's own, in its client coordinates (the find panel lies above the tree).
+            _tree.MouseDown += (s, e) => OnMouseDown(ToTreeList(e));
+            _tree.MouseClick += (s, e) => OnMouseClick(ToTreeList(e));
+            _tree.MouseDoubleClick += (s, e) => OnMouseDoubleClick(ToTreeList(e));
             _findBox.TextChanged += (s, e) => FindNode(_findBox.Text);
 
             Controls.Add(_tree);
@@ -286,6 +290,11 @@ namespace DevExpress.XtraTreeList
                 if (parent == ancestor)
                     return true;
             return false;
+        }
+
+        private MouseEventArgs ToTreeList(MouseEventArgs e)
+        {
+            return new MouseEventArgs(e.Button, e.Clicks, e.X + _tree.Left, e.Y + _tree.Top, e.Delta);
         }
 
         private void TreeMouseUp(object sender, MouseEventArgs e)

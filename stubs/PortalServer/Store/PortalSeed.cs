@@ -4,9 +4,11 @@
 // German and English texts (one German text removed) and a news item.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Text;
 using galvotor.Library.FileHandlers;
 using galvotor.Library.Language.Objects;
+using galvotor.Library.Zips;
 using Sync = galvotor.Library.WcfClientManager.SynchronizationService;
 
 namespace PortalServer.Store
@@ -86,11 +88,17 @@ namespace PortalServer.Store
             return new BuildRecord { Id = new Guid(id), Version = ContractVersion, Files = new List<FileHash>(files), ServerTimeStamp = store.Stamp() };
         }
 
-        static FileHash File(PortalStore store, string id, string fileName, string relativeLocation, string content)
+        /// <summary>A file of a product build. It is handed out packed, as the updater reads it: a zip
+        /// holding only the file; its hash is that of the content.</summary>
+        public static FileHash File(PortalStore store, string id, string fileName, string relativeLocation, string content)
         {
             byte[] bytes = Encoding.UTF8.GetBytes(content);
-            store.WriteFile(new Guid(id), bytes);
-            return new FileHash { Id = new Guid(id), FileName = fileName, RelativeLocation = relativeLocation, Hash = PortalStore.HashFile(bytes) };
+            var packed = new MemoryStream();
+            Stream zip = ZipHandler.CreateZipOutputStream(packed, 3);
+            ZipHandler.AddStreamToZipStream(zip, new MemoryStream(bytes), null, fileName);
+            ZipHandler.FlushAndCloseZipStream(ref zip);
+            store.WriteFile(new Guid(id), packed.ToArray());
+            return new FileHash { Id = new Guid(id), FileName = fileName, RelativeLocation = relativeLocation, Hash = PortalStore.HashFile(bytes), HashType = "MD5" };
         }
 
         static void SeedThemes(PortalStore store)

@@ -31,6 +31,39 @@ namespace galvotor.Common.Objects.Account.SchedulerParamTypes
     }
 
 
+    // Weekly -------------------------------------------------------------------------------------
+
+    /// <summary>
+    /// Weekly on the selected weekdays, every N weeks.
+    /// </summary>
+    public class ScheduleRecurrenceWeekly
+    {
+        [DataMember]
+        public string WeeklyEveryNWeeksNumericParam1 { get; set; }
+
+        [DataMember]
+        public bool MondaySelected { get; set; }
+
+        [DataMember]
+        public bool TuesdaySelected { get; set; }
+
+        [DataMember]
+        public bool WednesdaySelected { get; set; }
+
+        [DataMember]
+        public bool ThursdaySelected { get; set; }
+
+        [DataMember]
+        public bool FridaySelected { get; set; }
+
+        [DataMember]
+        public bool SaturdaySelected { get; set; }
+
+        [DataMember]
+        public bool SundaySelected { get; set; }
+    }
+
+
     // Monthly ------------------------------------------------------------------------------------
 
     /// <summary>

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using galvotor.Common.Objects.Account;
 using galvotor.Common.Objects.Account.SchedulerParamTypes;
 using galvotor.Common.Scheduling.Cron;
+using CronFunctions = galvotor.Common.Scheduling.Cron.galvotor.Common.Scheduling.CronFunctions;
 using galvotor.Library.UI.Style;
 using galvotor.Library.UI.Style.ThemeableControls;
 using galvotor.Library.UI.Style.ThemeableControls.Enum;

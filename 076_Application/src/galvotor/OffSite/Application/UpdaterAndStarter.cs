@@ -106,7 +106,7 @@ namespace galvotor.OffSite.Application
                 }
 
                 // Now update our little starter folder...
-                ProductUpdater.UpdateProductMandatoryBasedOnDirectory(GalvotorFolders.OffSiteStarterFolder);
+                ProductUpdater.UpdateProductMandatoryBasedOnDirectory(GalvotorFolders.OffSiteStarterFolder, null, null, true);
 
                 if (File.Exists(Path.Combine(GalvotorFolders.OffSiteStarterFolder.FullName, GalvotorFolders.UpdateFileName)))
                 {
@@ -123,15 +123,15 @@ namespace galvotor.OffSite.Application
                     // The order matters. This process is killed first so its files are no longer
                     // in use, then the folder is copied, the archive unpacked over the starter
                     // folder and the archive deleted. Only after that is the starter restarted.
-                    commands.Commands.Add(new CommandTypeHolder { CommandType = CommandTypesEnum.Kill, ProcessId = Process.GetCurrentProcess().Id });
-                    commands.Commands.Add(new CommandTypeHolder { CommandType = CommandTypesEnum.CopyFolder, DestinationFolder = GalvotorFolders.OffSiteStarterFolder.FullName });
-                    commands.Commands.Add(new CommandTypeHolder { CommandType = CommandTypesEnum.UnzipFile, Archive = Path.Combine(GalvotorFolders.UpdateStarterTempFolder.FullName, GalvotorFolders.UpdateFileName), DestinationFolder = GalvotorFolders.OffSiteStarterFolder.FullName });
+                    commands.Commands.Add(new CommandTypeHolder { CommandType = CommandTypesEnum.WaitForProcessEndById, ProcessId = Process.GetCurrentProcess().Id });
+                    commands.Commands.Add(new CommandTypeHolder { CommandType = CommandTypesEnum.CopyDirectory, DestinationFolder = GalvotorFolders.OffSiteStarterFolder.FullName });
+                    commands.Commands.Add(new CommandTypeHolder { CommandType = CommandTypesEnum.ExtractZipFileToDirectory, Archive = Path.Combine(GalvotorFolders.UpdateStarterTempFolder.FullName, GalvotorFolders.UpdateFileName), DestinationFolder = GalvotorFolders.OffSiteStarterFolder.FullName });
                     commands.Commands.Add(new CommandTypeHolder { CommandType = CommandTypesEnum.DeleteFile, DestinationFolder = Path.Combine(GalvotorFolders.UpdateStarterTempFolder.FullName, GalvotorFolders.UpdateFileName) });
                     if (!updateOnly)
                     {
                         // The restart reuses the same parameters this run received, so the new
                         // starter continues where this one stopped.
-                        commands.Commands.Add(new CommandTypeHolder { CommandType = CommandTypesEnum.Start, LiteralCommandFile = System.Reflection.Assembly.GetExecutingAssembly().Location, LiteralCommandArguments = parameters });
+                        commands.Commands.Add(new CommandTypeHolder { CommandType = CommandTypesEnum.Literal, LiteralCommandFile = System.Reflection.Assembly.GetExecutingAssembly().Location, LiteralCommandArguments = parameters });
                     }
                     string commandFile = Path.Combine(GalvotorFolders.UpdateStarterTempFolder.FullName, "update.commands.xml");
                     CommandManager.SaveCommandsToFile(commands, commandFile);
@@ -145,7 +145,7 @@ namespace galvotor.OffSite.Application
                     processStartInfo.ErrorDialog = false;
                     processStartInfo.UseShellExecute = false;
                     processStartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-                    processStartInfo.Arguments = string.Format("\"{0}\" --destinationFolder \"{1}\"", commandFile, GalvotorFolders.LogFolder);
+                    processStartInfo.Arguments = string.Format("\"{0}\" \"{1}\"", commandFile, GalvotorFolders.LogFolder);
                     // The relayer runs from its copy in the temp folder. Its own files in the
                     // starter folder can then be overwritten while it runs.
                     processStartInfo.FileName = Path.Combine(GalvotorFolders.UpdateStarterTempFolder.FullName, CommandManager.RelayerFileName);

@@ -1,0 +1,242 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.Utils.Menu;
+using DevExpress.XtraTreeList;
+using galvotor.Library.DataProviders;
+using galvotor.Library.DataProviders.Text;
+using galvotor.Library.Language;
+using galvotor.Library.UI.DataProviders;
+using galvotor.Library.UI.DataProviders.Controller;
+using galvotor.Library.UI.DataProviders.Controls;
+using galvotor.Library.UI.DataProviders.Forms;
+using galvotor.Library.UI.Style.DevExpressControls.ThemeableControls;
+using galvotor.Library.UI.Style.ThemeableForms;
+using galvotor.Library.Zips;
+using galvotor.Tests.DataProviders;
+using galvotor.Tests.UI;
+using Xunit;
+
+namespace galvotor.Tests.Explorer
+{
+    /// <summary>
+    /// The database explorer (066 DbExplorerForm) as a caller opens it: data providers added, the
+    /// tree browsed through the tree view the DevExpress stand-in shows it in, query windows and the
+    /// package export started from the tree.
+    /// </summary>
+    [Collection(ExplorerCollection.Name)]
+    public class DbExplorerTests
+    {
+        static IDataProvider CsvProvider(out string location)
+        {
+            var dir = TestFiles.NewFolder("explorer_csv");
+            File.WriteAllText(Path.Combine(dir, "orders.csv"), "1;Ann;10\n2;Bob;20\n3;Cy;30\n");
+            location = Path.Combine(dir, "*.csv");
+            var connection = new TextConnectionObject { Delimiter = ';' };
+            connection.FileLocations.Add(location);
+            var builder = new TextConnectionStringBuilder();
+            builder.SetTextConnectionObject(connection);
+            return new TextDataProvider { ConnectionString = builder.ConnectionString };
+        }
+
+        static DbExplorerForm Open(params IDataProvider[] dataProviders)
+        {
+            var form = new DbExplorerForm { Size = new Size(1000, 700) };
+            foreach (var dataProvider in dataProviders)
+                form.AddDataProvider(dataProvider);
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        static LanguageItems Texts(DbExplorerForm form)
+        {
+            return LanguageManager.Language<LanguageItems>(form.SelectedLanguage);
+        }
+
+        static TreeNode Child(TreeNode node, string text)
+        {
+            if (!node.IsExpanded) node.Expand();
+            Application.DoEvents();
+            return node.Nodes.Cast<TreeNode>().Single(n => n.Text == text);
+        }
+
+        static TreeNode NodeAt(TreeView tree, params string[] texts)
+        {
+            var node = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == texts[0]);
+            foreach (var text in texts.Skip(1))
+                node = Child(node, text);
+            return node;
+        }
+
+        static string[] ChildTexts(TreeNode node)
+        {
+            if (!node.IsExpanded) node.Expand();
+            Application.DoEvents();
+            return node.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+        }
+
+        /// <summary>A mouse event of the tree view at the middle of the node, as the user's click raises it.</summary>
+        static void Mouse(TreeView tree, TreeNode node, string onEvent, MouseButtons button, int clicks)
+        {
+            var point = new Point(node.Bounds.Left + node.Bounds.Width / 2, node.Bounds.Top + node.Bounds.Height / 2);
+            typeof(Control).GetMethod(onEvent, BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(tree, new object[] { new MouseEventArgs(button, clicks, point.X, point.Y, 0) });
+        }
+
+        /// <summary>
+        /// Right-clicks the node and clicks the entry of its popup menu, as the user picks it.
+        /// </summary>
+        static void PopupMenuClick(DbExplorerForm form, TreeNode node, string caption)
+        {
+            var treeList = ExplorerCollection.Find<TreeList>(form);
+            var found = false;
+            PopupMenuShowingEventHandler pick = (s, e) =>
+            {
+                var item = e.Menu.Items.FirstOrDefault(i => (string)typeof(DXMenuItem).GetProperty("Caption", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(i) == caption);
+                e.Menu.Items.Clear();
+                if (item == null) return;
+                found = true;
+                typeof(DXMenuItem).GetMethod("RaiseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(item, null);
+            };
+            treeList.PopupMenuShowing += pick;
+            try
+            {
+                Mouse(ExplorerCollection.Find<TreeView>(form), node, "OnMouseUp", MouseButtons.Right, 1);
+            }
+            finally
+            {
+                treeList.PopupMenuShowing -= pick;
+            }
+            Assert.True(found, "no menu entry " + caption);
+        }
+
+        [Fact]
+        public void ListsAnSQLiteAndACsvDataSourceAsATree()
+        {
+            var sqliteFile = SQLiteDataProviderTests.CreateDatabase();
+            string csvLocation;
+            var form = Open(SQLiteDataProviderTests.CreateProvider(sqliteFile), CsvProvider(out csvLocation));
+            try
+            {
+                var texts = Texts(form);
+                var tree = ExplorerCollection.Find<TreeView>(form);
+                var root = tree.Nodes.Cast<TreeNode>().Single();
+                Assert.Equal(texts.RootDataProviderModelDisplayName, root.Text);
+                Assert.Equal(new[] { "0. DataProvider: SQLiteConnectionDataProvider", "1. DataProvider: TextDataProvider" }, ChildTexts(root));
+
+                // Provider, database and schema levels with a single entry open by themselves.
+                var main = NodeAt(tree, root.Text, "0. DataProvider: SQLiteConnectionDataProvider", texts.RootDatabaseModelDisplayName,
+                    NodeAt(tree, root.Text, "0. DataProvider: SQLiteConnectionDataProvider", texts.RootDatabaseModelDisplayName).Nodes[0].Text,
+                    texts.RootSchemaModelDisplayName, "main");
+                Assert.True(main.IsExpanded);
+                Assert.Equal(new[] { texts.RootTableModelDisplayName, texts.RootViewModelDisplayName }, ChildTexts(main));
+                Assert.Equal(new[] { "balance", "id", "name" }, ChildTexts(Child(Child(main, texts.RootTableModelDisplayName), "customer")));
+                Assert.Equal(new[] { "name" }, ChildTexts(Child(Child(main, texts.RootViewModelDisplayName), "rich")));
+
+                var csvSchema = NodeAt(tree, root.Text, "1. DataProvider: TextDataProvider", texts.RootDatabaseModelDisplayName, csvLocation,
+                    texts.RootSchemaModelDisplayName, "(arbitrary)");
+                var orders = Path.Combine(Path.GetDirectoryName(csvLocation), "orders.csv");
+                // The text provider lists its files as tables; it reads their columns only with the rows.
+                Assert.Equal(new[] { orders }, ChildTexts(Child(csvSchema, texts.RootTableModelDisplayName)));
+                Assert.Empty(ChildTexts(Child(csvSchema, texts.RootViewModelDisplayName)));
+            }
+            finally
+            {
+                form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void RunsTheQueryOfADoubleClickedTableInAQueryWindowAndShowsTheRows()
+        {
+            string csvLocation;
+            var form = Open(CsvProvider(out csvLocation));
+            try
+            {
+                var texts = Texts(form);
+                var tree = ExplorerCollection.Find<TreeView>(form);
+                var orders = Path.Combine(Path.GetDirectoryName(csvLocation), "orders.csv");
+                var table = NodeAt(tree, texts.RootDataProviderModelDisplayName, "0. DataProvider: TextDataProvider", texts.RootDatabaseModelDisplayName,
+                    csvLocation, texts.RootSchemaModelDisplayName, "(arbitrary)", texts.RootTableModelDisplayName, orders);
+
+                Mouse(tree, table, "OnMouseDoubleClick", MouseButtons.Left, 2);
+                var query = ExplorerCollection.Find<QueryControl>(form);
+                Assert.Equal("SELECT * FROM [" + csvLocation + "].[(arbitrary)].[" + orders + "]", query.Query);
+
+                ExplorerCollection.Descendants(query).OfType<Button>().Single(b => b.Text == texts.QueryControlButtonExecuteText).PerformClick();
+                var grid = ExplorerCollection.Find<DataGridContainerWithToolbar>(query).GridView.GridControl.Controls.OfType<DataGridView>().Single();
+                Assert.True(UiCollection.PumpUntil(() => grid.RowCount == 3));
+                var rows = Enumerable.Range(0, 3).Select(r => string.Join("|", new[] { "#", "Column0", "Column1", "Column2" }
+                    .Select(c => grid[grid.Columns[c].Index, r].FormattedValue))).ToList();
+                Assert.Equal(new[] { "1|1|Ann|10", "2|2|Bob|20", "3|3|Cy|30" }, rows);
+
+                // A second window on the same provider opens beside the first and keeps the full text.
+                ExplorerCollection.Descendants(query).OfType<Button>().Single(b => b.Text == texts.QueryControlButtonCloneText).PerformClick();
+                var windows = ExplorerCollection.Descendants(form).OfType<QueryControl>().ToList();
+                Assert.Equal(2, windows.Count);
+                Assert.Equal(query.Query, windows[1].Query);
+                Assert.Same(query.DataProvider, windows[1].DataProvider);
+            }
+            finally
+            {
+                form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void ExportsTheCheckedTablesToAPackageInTheChosenFolder()
+        {
+            var form = Open(SQLiteDataProviderTests.CreateProvider(SQLiteDataProviderTests.CreateDatabase()));
+            var folder = Path.Combine(TestFiles.NewFolder("explorer_export"), "new folder");
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                var browser = Application.OpenForms.OfType<ThemeableFolderBrowserWithInput>().FirstOrDefault();
+                if (browser == null) return;
+                timer.Stop();
+                browser.SelectedPath = folder;
+                browser.AcceptButton.PerformClick();
+            };
+            try
+            {
+                var texts = Texts(form);
+                var tree = ExplorerCollection.Find<TreeView>(form);
+                var root = tree.Nodes[0];
+                var provider = Child(root, "0. DataProvider: SQLiteConnectionDataProvider");
+                var main = NodeAt(tree, root.Text, provider.Text, texts.RootDatabaseModelDisplayName, Child(provider, texts.RootDatabaseModelDisplayName).Nodes[0].Text,
+                    texts.RootSchemaModelDisplayName, "main");
+                var tables = Child(main, texts.RootTableModelDisplayName);
+
+                // Tables can be ticked only in export mode.
+                Child(tables, "customer").Checked = true;
+                Assert.False(Child(tables, "customer").Checked);
+                PopupMenuClick(form, tables, texts.ActivateExportMode);
+                Child(tables, "customer").Checked = true;
+                Assert.True(Child(tables, "customer").Checked);
+
+                var files = new List<FileInfo>();
+                form.FileCreated += (s, e) => files.Add(e.FileInfo);
+                timer.Start();
+                PopupMenuClick(form, tables, texts.ExportSelectedTablesAndViews);
+                Assert.True(UiCollection.PumpUntil(() => files.Count == 1));
+
+                var package = files.Single();
+                Assert.Equal(folder, package.DirectoryName);
+                var unpacked = TestFiles.NewFolder("explorer_unpacked");
+                ZipHandler.ExtractZipFile(package.FullName, package.Name, unpacked);
+                Assert.Equal(new[] { "main.customer.dat", "main.customer.info" }, Directory.GetFiles(unpacked).Select(Path.GetFileName).OrderBy(n => n));
+            }
+            finally
+            {
+                timer.Dispose();
+                form.Dispose();
+            }
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace galvotor.Tests.Explorer
+{
+    /// <summary>
+    /// The stand-alone screens (database explorer, storage viewer, flag editor) run alone, after the
+    /// other tests: they share the WinForms message loop of the display and 087's static SQLite
+    /// connections.
+    /// </summary>
+    [CollectionDefinition(Name, DisableParallelization = true)]
+    public class ExplorerCollection
+    {
+        public const string Name = "Explorer";
+
+        /// <summary>The control and every control inside it, depth first.</summary>
+        public static IEnumerable<Control> Descendants(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                yield return child;
+                foreach (var grandChild in Descendants(child))
+                    yield return grandChild;
+            }
+        }
+
+        public static T Find<T>(Control control) where T : Control
+        {
+            return Descendants(control).OfType<T>().First();
+        }
+    }
+}
