@@ -421,14 +421,10 @@ namespace galvotor.Common.ServiceLayer
                         case 25:
                             // This step creates the DatabaseId row for databases older than this
                             // version. Because of INSERT OR IGNORE, an identity already present is
-                            // kept.
+                            // kept. It runs inside the transaction the migrations share.
                             string scriptString9 = string.Concat(new string[] { @"
-                                BEGIN TRANSACTION;
-
                                 INSERT OR IGNORE INTO KeyValuePair (Id, Value)
-                                VALUES ('", AccountService.databaseIdKey, "', '", Guid.NewGuid().ToString(), @"');
-
-                                COMMIT TRANSACTION;" });
+                                VALUES ('", AccountService.databaseIdKey, "', '", Guid.NewGuid().ToString(), @"');" });
                             this.storage.ExecuteNonQuery(scriptString9);
                             dbVersion.Version++;
                             break;

@@ -52,7 +52,7 @@ internal static class ConfigEditorHost
 		// Builds 4 sections of 3 groups with 5 items each, so 60 items in total.
 		for (Int32 i = 0; i < 4; i++)
 		{
-            ISection section = new Section(LocalizedString.Format(new LocalizedString("Secti_on {_0}"), i + 1), (i + 1).ToString(), i);
+            ISection section = new Section(LocalizedString.Format(new LocalizedString("Secti_on {0}"), i + 1), (i + 1).ToString(), i);
 
 			//For testing purposes:
 			ISection parentSection = null;
@@ -61,7 +61,7 @@ internal static class ConfigEditorHost
 			{
 				// Section index 2 gets a parent section, and its three groups each land in their
 				// own sub-section below it.
-				parentSection = new Section(LocalizedString.Format(new LocalizedString("Sect_ion {_0} Is Used To Testcvclsosiddslsikopkf Certain Items. cvclsosiddslsikopkf His Sectionogically Located cvclsosiddslsikopkf Ticked {_0}"), 1), section, "1", 0);
+				parentSection = new Section(LocalizedString.Format(new LocalizedString("Sect_ion {0} Is Used To Testcvclsosiddslsikopkf Certain Items. cvclsosiddslsikopkf His Sectionogically Located cvclsosiddslsikopkf Ticked {0}"), 1), section, "1", 0);
 			}
 
 
@@ -72,10 +72,10 @@ internal static class ConfigEditorHost
 				{
 					// Replaces the section for each group, so for i == 2 every group sits under a
 					// different sub-section.
-					section = new Section(LocalizedString.Format(new LocalizedString("Sub-_Section {_0}"), j + 1), parentSection, (j + 1).ToString(), 0);
+					section = new Section(LocalizedString.Format(new LocalizedString("Sub-_Section {0}"), j + 1), parentSection, (j + 1).ToString(), 0);
 				}
 
-				Group group = new Group(section, LocalizedString.Format(new LocalizedString("Group {_0}"), j + 1), j);
+				Group group = new Group(section, LocalizedString.Format(new LocalizedString("Group {0}"), j + 1), j);
 				for (Int32 k = 0; k < 5; k++)
 				{
 					IConfigItem item = GetConfigItem(group);
@@ -179,7 +179,7 @@ internal static class ConfigEditorHost
 		internal FilePathConfigItem(IGroup group)
 		{
 
-			DisplayName = LocalizedString.Format(new LocalizedString("GetConfigItem{_0}"), _cnt);
+			DisplayName = LocalizedString.Format(new LocalizedString("GetConfigItem{0}"), _cnt);
 			Group = group;
 			HelpText = LocalizedString.Format(new LocalizedString<LanguageItems>(x => x.TestAndStandAloneGetConfigItemHelpText), DisplayName);
 			/*alternates */

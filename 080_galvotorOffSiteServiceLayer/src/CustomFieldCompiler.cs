@@ -1,5 +1,4 @@
 using galvotor.Library.Assemblies;
-using galvotor.Library.Independent.SystemObjects;
 using galvotor.Library.Language.Objects;
 using galvotor.Library.Orm.CustomFields;
 using galvotor.Library.Orm.CustomFields.CompileClasses;

@@ -1,5 +1,4 @@
 using galvotor.Library.ConfigItems.Config;
-using galvotor.Library.ConfigItems.Interfaces;
 using galvotor.Library.Generics;
 using galvotor.Library.Language.Objects;
 using galvotor.Library.Mapping;

@@ -50,7 +50,15 @@ namespace galvotor.OffSite.ServiceLayer.Interfaces
             /// <summary>
             /// Customer created
             /// </summary>
-            User
+            User,
+            /// <summary>
+            /// Registered by an action of a plugin (RegisterActionDependency)
+            /// </summary>
+            Action,
+            /// <summary>
+            /// Loaded from the contract database (OffSiteActionDependency)
+            /// </summary>
+            Database
         }
 
     }

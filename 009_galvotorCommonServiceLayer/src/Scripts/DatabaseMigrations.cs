@@ -3,12 +3,12 @@ namespace galvotor.Common.ServiceLayer.Scripts
     /// <summary>
     /// The numbered migration scripts of the account database. Its tables and columns come from
     /// the entity classes (AccountService.UpgradeDatabaseSchema creates them before the steps
-    /// run), so no step has anything left to change: each is an empty script and only moves the
-    /// stored version on.
+    /// run), so no step has anything left to change: each is a statement that changes nothing
+    /// (the database driver runs no empty script), and the step only moves the stored version on.
     /// </summary>
     internal static class DatabaseMigrations
     {
-        private const string NoChange = "";
+        private const string NoChange = "SELECT 1;";
 
         internal static string AccountMigration0 => NoChange;
 

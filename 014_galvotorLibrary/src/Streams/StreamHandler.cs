@@ -5,15 +5,21 @@ namespace galvotor.Library.Streams
     public static class StreamHandler
     {
         /// <summary>
-        /// Reads the source to its end and appends everything to the target; a null target
-        /// becomes a new MemoryStream. The target is left positioned after the written data, so
-        /// callers rewind it before reading.
+        /// Reads the source to its end (from its start when it can seek, as a stream another read
+        /// filled) and appends everything to the target; a null target becomes a new MemoryStream.
+        /// The target is left positioned after the written data, so callers rewind it before
+        /// reading.
         /// </summary>
         public static void ReadToEnd(Stream source, ref Stream target)
         {
             if (target == null)
             {
                 target = new MemoryStream();
+            }
+
+            if (source.CanSeek)
+            {
+                source.Position = 0;
             }
 
             byte[] buffer = new byte[81920];

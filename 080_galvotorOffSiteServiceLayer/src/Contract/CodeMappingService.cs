@@ -3,7 +3,6 @@ using galvotor.OffSite.ServiceLayer.ManagedLists;
 using galvotor.Common.Objects.CodeLists;
 using galvotor.Library.Converters;
 using galvotor.Library.Generics;
-using galvotor.Library.Identification.Processors;
 using galvotor.Library.Logging;
 using galvotor.Library.Mapping;
 using galvotor.Library.Mapping.Processors.CodeMappingProcessors;

@@ -1,12 +1,9 @@
 using galvotor.Common.Objects.Account;
 using galvotor.Common.Objects.ContextInterfaces;
-using galvotor.Library.Enums.PreferenceEngine;
 using galvotor.Library.Mapping;
-using galvotor.Library.Models;
 using galvotor.Library.OffSiteEnvironment;
 using galvotor.Library.Orm;
 using galvotor.OffSite.Objects;
-using galvotor.OffSite.Objects.Context;
 using galvotor.OffSite.ServiceLayer.Base;
 using galvotor.OffSite.ServiceLayer.Helpers;
 using galvotor.OffSite.ServiceLayer.Interfaces.Contract;
@@ -19,21 +16,11 @@ using System.IO;
 using System.Linq;
 using galvotor.Common.Objects;
 using galvotor.Library.Attributes;
-using galvotor.Library.Objects.Common;
-using galvotor.Library.Serialization.UniversalMxSerialization;
-using galvotor.Library.Serialization.UniversalMxSerialization.PrimitiveHandlers;
-using galvotor.Library.Serialization.UniversalMxSerialization.Services;
-using galvotor.Library.Storage.Caching;
-using galvotor.Library.Storage.NotificationEvents;
 using galvotor.Library.Wrappers;
-using galvotor.Library.Wrappers.OffSite;
 using galvotor.OffSite.Objects.Helpers;
 using galvotor.OffSite.Objects.OffSite;
 using galvotor.OffSite.Objects.OffSite.Mapping;
-using galvotor.OffSite.ServiceLayer.Cache;
 using galvotor.OffSite.ServiceLayer.Interfaces;
-using galvotor.OffSite.ServiceLayer.Misc;
-using galvotor.OffSite.ServiceLayer.WCFClients.Chat;
 using IQToolkit;
 
 namespace galvotor.OffSite.ServiceLayer.Contract

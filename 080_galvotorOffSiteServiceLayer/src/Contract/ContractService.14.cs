@@ -10,7 +10,6 @@ using galvotor.Common.Tools;
 using galvotor.Common.UI.Reporting;
 using galvotor.Library.BaseObjects;
 using galvotor.Library.Encryption;
-using galvotor.Library.ModelExtensions;
 using galvotor.Library.OffSiteEnvironment;
 using galvotor.Library.SynchronizationObjects.Enums;
 using galvotor.Library.WcfClientManager;

@@ -1,25 +1,17 @@
 using galvotor.Common.Objects.Account.Collections;
 using galvotor.Common.ServiceLayer.Interfaces;
-using galvotor.Library.Addons.Collections;
 using galvotor.Library.Assemblies;
 using galvotor.Library.Encryption;
-using galvotor.Library.Encryption.Serialization.Collections;
 using galvotor.Library.Logging;
 using galvotor.Library.Orm.TypeInfo;
-using galvotor.Library.OrmTypes.Collections;
-using galvotor.Library.References;
-using galvotor.Library.Serialization.Collections;
 using galvotor.OffSite.Objects.CollectorConfiguration;
 using galvotor.OffSite.ServiceLayer.Interfaces;
 using galvotor.OffSite.ServiceLayer.Interfaces.Contract;
-using galvotor.OffSite.ServiceLayer.Interfaces.DevConfigFile;
 using galvotor.OffSite.ServiceLayer.Interfaces.DocumentManager;
 using galvotor.OffSite.ServiceLayer.Interfaces.LicenseManager;
-using galvotor.OffSite.ServiceLayer.Interfaces.Plugin;
 using galvotor.OffSite.ServiceLayer.Interfaces.PluginManager;
 using galvotor.OffSite.ServiceLayer.Interfaces.PluginSettingsManager;
 using galvotor.OffSite.ServiceLayer.Interfaces.Workflow;
-using galvotor.OffSite.WCFClients.Contracts;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -27,49 +19,29 @@ using System.Linq.Expressions;
 using System.Reflection;
 using IQToolkit;
 using galvotor.OffSite.Objects.OffSite;
-using galvotor.Library.Orm.TypeInfo.Collections;
 using galvotor.OffSite.ServiceLayer.Base;
 using galvotor.OffSite.ServiceLayer.PluginManager;
 using galvotor.Storage.Sqlite;
-using galvotor.OffSite.Objects.Common.Plugin.Document;
 using galvotor.OffSite.ServiceLayer.PluginSettings;
 using galvotor.OffSite.ServiceLayer.Workflow;
 using galvotor.Library.Encryption.Services;
 using galvotor.Library.Serialization;
-using galvotor.Common.Objects.Account.Collections.Storage;
 using galvotor.OffSite.ServiceLayer.LicenseManager;
 using galvotor.OffSite.ServiceLayer.DocumentManager;
 using galvotor.CompanyData.Model;
 using System.Windows.Forms;
-using galvotor.OffSite.ServiceLayer.Functionality.ActionExecution.Storage;
 using System.IO;
 using System.Threading;
 using galvotor.Plugins.Base;
-using galvotor.Common.Objects.Calendar;
 using galvotor.Common.Objects.Account;
-using galvotor.Common.Objects.Common.ServiceLayer.HelperClasses;
-using galvotor.Common.Objects.Common.Plugin;
 using galvotor.Common.Objects.IoC;
 using galvotor.Library.Language.Serialization;
 using galvotor.OffSite.Objects.ActionDataClasses;
-using galvotor.Library.NewApi.Transport;
 using galvotor.Library.Streams;
 using System.Windows;
-using galvotor.CompanyData.Model.CorporateRating_sc;
 using galvotor.Library.Identification.CorporateRating;
-using galvotor.Library.Language.Serialization.Collections;
-using galvotor.Storage.Ef.Collections.Security;
-using galvotor.OffSite.ServiceLayer.HelperClasses;
 using galvotor.Library.Users;
-using galvotor.CompanyData.Model.Security_sc;
-using galvotor.OffSite.Objects.ActionDataClasses.Company;
 using galvotor.Library.OffSiteEnvironment;
-using galvotor.Storage.Ef.Collections;
-using galvotor.OffSite.Objects.Package;
-using galvotor.OffSite.Tools.Helpers;
-using galvotor.Common.Objects.Common.ServiceLayer;
-using galvotor.Common.Objects.Common.ServiceLayer.HelperClasses.PluginStatus;
-using galvotor.OffSite.Tools.Helpers.CompanyRating;
 
 namespace galvotor.OffSite.ServiceLayer.Contract
 {
@@ -83,7 +55,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         /// </summary>
         public IQueryable<OffSiteDatabaseSession> GetAllHistoricalDatabaseSessionsWithAPostValidationState()
         {
-            IEntityTable<OffSiteDatabaseSession> databaseSessions = tw.Session().GetTable<OffSiteDatabaseSession>();
+            IEntityTable<OffSiteDatabaseSession> databaseSessions = storage.Session().GetTable<OffSiteDatabaseSession>();
             return databaseSessions.Where(m => (int)m.Status > 4 || m.IsActive).OrderByDescending(m => m.StartTime);
         }
 
@@ -97,7 +69,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
 
             policy.IncludeWith<OffSiteDatabaseSession>(me => me.CreatedBySession);
 
-            IEntityTable<OffSiteDatabaseSession> databaseSessions = this.tw.Session(null, policy).GetTable<OffSiteDatabaseSession>();
+            IEntityTable<OffSiteDatabaseSession> databaseSessions = this.storage.Session(null, policy).GetTable<OffSiteDatabaseSession>();
             return databaseSessions.Where(m => ! m.IsDeleted).OrderByDescending(m => m.StartTime);
         }
                 
@@ -107,24 +79,24 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         /// </summary>
         private Assembly HandlerAssemblyResolve(object sender, ResolveEventArgs args)
         {
-            // While vm is set, this call waits in 50 ms steps and keeps the message loop running.
-            while (this.vm)
+            // While isAssemblyScanDone is set, this call waits in 50 ms steps and keeps the message loop running.
+            while (this.isAssemblyScanDone)
             {
                 Application.DoEvents();
                 Thread.Sleep(50);
             }
             // The descriptor list is built once and reused by every later resolve.
-            if (this.vl == null)
+            if (this.assemblyDescriptors == null)
             {
                 try
                 {
-                    this.vm = true;
+                    this.isAssemblyScanDone = true;
 
                     List<DirectoryInfo> directories = new List<DirectoryInfo>();
 
-                    foreach (OfflineContractProductConfig offlineContractProductConfig in this.uf.ContractProductConfigs)
+                    foreach (OfflineContractProductConfig offlineContractProductConfig in this.offlineContractConfig.ContractProductConfigs)
                     {
-                        string dir = galvotor.Common.Tools.Helpers.PluginHelper.GetPluginDir(offlineContractProductConfig.OfflineProductVersion, this.uf.Contract.Version);
+                        string dir = galvotor.Common.Tools.Helpers.PluginHelper.GetPluginDir(offlineContractProductConfig.OfflineProductVersion, this.offlineContractConfig.Contract.Version);
 
                         // Blank or missing plugin directories are skipped, so one of them does not
                         // fail the whole list.
@@ -136,18 +108,18 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                         }
                     }
 
-                    this.vl = AssemblyFunctions.GetAllAvailableAssemblyDescriptorsFromDirectories(directories);
-                    this.vm = false;
+                    this.assemblyDescriptors = AssemblyFunctions.GetAllAvailableAssemblyDescriptorsFromDirectories(directories);
+                    this.isAssemblyScanDone = false;
                 }
                 catch
                 {
-                    // On failure vl stays null, so the next resolve builds the list again. vm is
+                    // On failure assemblyDescriptors stays null, so the next resolve builds the list again. isAssemblyScanDone is
                     // cleared on both paths so that waiting calls leave the loop.
-                    this.vm = false;
+                    this.isAssemblyScanDone = false;
                 }
             }
 
-            List<FileInfo> entries = galvotor.Library.Assemblies.AssemblyFunctions.GetAssembliesFromListThatConfirmToDescriptor(this.vl, args.Name);
+            List<FileInfo> entries = galvotor.Library.Assemblies.AssemblyFunctions.GetAssembliesFromListThatConfirmToDescriptor(this.assemblyDescriptors, args.Name);
 
             if (entries.IsNotNullWithAny())
             {
@@ -173,19 +145,19 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         }
 
         /// <summary>
-        /// Roles are read once and cached until Initialize clears vn. Callers get the cached list
+        /// Roles are read once and cached until Initialize clears skippedTables. Callers get the cached list
         /// itself, so any change they make lasts until then.
         /// </summary>
         public List<string> GetCurrentUserRoles()
         {
-            if (this.vn == null)
+            if (this.skippedTables == null)
             {
                 List<string> roleList = new List<string>();
 
                 // Only links not flagged deleted count, and each link costs its own role lookup.
-                foreach (OfflineUserContractRole userContractRole in this.uj.AccountDatabase.Session().GetTable<OfflineUserContractRole>().Where(m => m.ContractId == this.uo && m.UserId == this.LoggedInUser.UserId && m.IsDeleted == false))
+                foreach (OfflineUserContractRole userContractRole in this.accountService.AccountDatabase.Session().GetTable<OfflineUserContractRole>().Where(m => m.ContractId == this.contractId && m.UserId == this.LoggedInUser.UserId && m.IsDeleted == false))
                 {
-                    OfflineRole role = this.uj.AccountDatabase.Session().GetTable<OfflineRole>().Where(m => m.Id == userContractRole.RoleId).FirstOrDefault();
+                    OfflineRole role = this.accountService.AccountDatabase.Session().GetTable<OfflineRole>().Where(m => m.Id == userContractRole.RoleId).FirstOrDefault();
 
                     // A link whose role row is missing is skipped without error.
                     if (role != null)
@@ -194,84 +166,84 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                     }
                 }
 
-                this.vn = roleList;
+                this.skippedTables = roleList;
             }
 
 
-            return this.vn;
+            return this.skippedTables;
         }
 
         public Library.Users.User LoggedInUser
         {
-            get { return this.vo; }
+            get { return this.currentUser; }
         }
 
         #endregion
 
         #region Private functions
-        private string Encrypt(string stringToEncrypt)
+        private string EncryptPrivateData(string stringToEncrypt)
         {
-            return StringCipher.Encrypt(stringToEncrypt, this.vq);
+            return StringCipher.Encrypt(stringToEncrypt, this.defaultTokenKey);
         }
 
         private string Decrypt(string stringToDecrypt)
         {
-            return StringCipher.Decrypt(stringToDecrypt, this.vq);
+            return StringCipher.Decrypt(stringToDecrypt, this.defaultTokenKey);
         }
 
         /// <summary>
         /// The result is compared as a string with Contract.PrivateKeyHash. Any change here makes
         /// every stored key fail that check.
         /// </summary>
-        private string GetHashString(string stringToHash)
+        private string HashPrivateKey(string stringToHash)
         {
-            return PasswordHasher.GetHashString(stringToHash, this.vr);
+            return PasswordHasher.GetHashString(stringToHash, this.authTokenName);
         }
         #endregion
 
         #region Initialization 
         public void Initialize(string contractId, string applicationProductId, OrmTypeInfoContainer ormTypeInfoContainer, IEnumerable<Assembly> entityAssemblies, IAccountService accountService, IMappingRegistrationService mappingRegistratinService, IAuthenticationService authenticationService, string selectedLanguage, OfflineUserConfigAccount offlineUserConfigAccount, galvotor.Library.Users.User loggedInUser, string contractProductId, ref OffSiteSettings contractSettings, IContractKeySelector contractKeySelector)
         {
-            this.uy = null;
+            this.lastRefreshTime = null;
 
             Logger.Instance.Info(string.Format("Initializing Contract Service for in plugin context with contract id: {0}.", contractId));
 
-            this.uj = accountService;
+            this.accountService = accountService;
             // Registered once per process through a static flag. The handler stays bound to the
             // instance that first ran this.
-            if (ContractService.vj == false)
+            if (ContractService.assemblyResolverRegistered == false)
             {
                 AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(HandlerAssemblyResolve);
-                ContractService.vj = true;
+                ContractService.assemblyResolverRegistered = true;
             }
 
             // Clears the cached roles so they are read again for this user and contract.
-            this.vn = null;
-            this.vo = loggedInUser;
-            this.ue = applicationProductId;
+            this.skippedTables = null;
+            this.currentUser = loggedInUser;
+            this.applicationProductId = applicationProductId;
             this.ContractId = contractId;
-            this.ul = mappingRegistratinService;
-            this.ud = entityAssemblies;
-            this.uq = ormTypeInfoContainer;
+            this.mappingRegistrationService = mappingRegistratinService;
+            this.entityAssemblies = entityAssemblies;
+            this.ormTypeInfoContainer = ormTypeInfoContainer;
             this.AuthenticationService = authenticationService;
-            this.vp = selectedLanguage;
-            this.up = contractSettings;
+            this.currentUserName = selectedLanguage;
+            this.offSiteSettings = contractSettings;
 
-            this.tv = this.AccountService.GetContractDatabasePath();
+            this.contractDatabasePath = this.AccountService.GetContractDatabasePath();
             // contractSettings must not be null here.
-            this.tw = new Database(ormTypeInfoContainer, this.AccountService.GetContractDbFile(contractId), contractSettings.ShouldSerializeEntityInError.Value);
-            this.tx = this.uj.GetContractPrivateKeyFile(contractId);
-            this.uu = new WorkflowService(this);
-            this.ur = new CodeMappingService();
-            this.vb = new LicenseService(this);
-            this.vc = new DocumentService(this);
+            this.storage = new Database(ormTypeInfoContainer, this.AccountService.GetContractDbFile(contractId), contractSettings.ShouldSerializeEntityInError.Value);
+            this.connectionString = this.accountService.GetContractPrivateKeyFile(contractId);
+            this.workflowService = new WorkflowService(this);
+            this.codeMappingService = new CodeMappingService();
+            this.licenseService = new LicenseService(this);
+            this.documentService = new DocumentService(this);
             // Must be loaded before the version, the settings manager and the key-file check,
             // because all of them read it.
-            this.uf = accountService.GetOfflineContractConfigByContractId(contractId);
-            this.vf = false; this.vd = false;
-            this.uk = this.uf.Contract.Version;
-            this.um = new galvotor.OffSite.ServiceLayer.PluginManager.PluginManager(this.uj, this, this.AuthenticationService, this.vp);
-            this.un = new PluginSettingsManager(this, this.vp, this.up, this.uf);
+            this.offlineContractConfig = accountService.GetOfflineContractConfigByContractId(contractId);
+            this.contractOwnerLoaded = false; this.contractPartnerLoaded = false;
+            this.contractVersion = this.offlineContractConfig.Contract.Version;
+            this.pluginManager = new galvotor.OffSite.ServiceLayer.PluginManager.PluginManager(this.accountService, this, this.AuthenticationService, this.currentUserName);
+            this.pluginSettingsManager = new PluginSettingsManager(this, this.currentUserName, this.offSiteSettings, this.offlineContractConfig);
 
             // The bootstrap script runs only when the schema version table is not reported as
             // existing.
@@ -299,7 +271,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             if (data != null)
             {
 
-                this.tw.ExecuteNonQuery("PLACEHOLDER_SQL_STATEMENT");
+                this.storage.ExecuteNonQuery("PLACEHOLDER_SQL_STATEMENT");
 
                 if (string.IsNullOrWhiteSpace(data.CorporateRatingRelatedCompanyIds) == false)
                 {
@@ -318,22 +290,22 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                         }
                     }
 
-                    this.tw.Session().InsertEntities<OffSiteCRContractRelatedCompany>(list);
+                    this.storage.Session().InsertEntities<OffSiteCRContractRelatedCompany>(list);
                 }
 
 
             }
 
-            this.ux = this.GetThemeByContractId(this.ContractId);
-            // Returns this.up through ref, so a replacement made during initialization reaches the
+            this.contractTheme = this.GetThemeByContractId(this.ContractId);
+            // Returns this.offSiteSettings through ref, so a replacement made during initialization reaches the
             // caller.
-            contractSettings = this.up;
+            contractSettings = this.offSiteSettings;
             Logger.Instance.Info(string.Format("Contract Service for contract id: {0} initialized.", contractId));
         }
 
         public void ResetContractDatabaseContext()
         {
-            this.tw.ResetContext();
+            this.storage.ResetContext();
         }
 
         /// <summary>
@@ -348,7 +320,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             policy.IncludeWith<OffSiteTheme>(m => m.PrintLogoFile);
             policy.IncludeWith<OffSiteTheme>(m => m.LargeLogoFile);
 
-            IEntityTable<OffSiteTheme> themes = this.tw.Session(null, policy).GetTable<OffSiteTheme>();
+            IEntityTable<OffSiteTheme> themes = this.storage.Session(null, policy).GetTable<OffSiteTheme>();
 
             return themes.Where(m => m.IsDeleted == false).FirstOrDefault();
             
@@ -359,11 +331,11 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         /// </summary>
         public string GetPrivateKey()
         {
-            if (File.Exists(this.tx) == true)
+            if (File.Exists(this.connectionString) == true)
             {
                 string contractPrivateKeyLocked;
 
-                using (var sr = new StreamReader(this.tx))
+                using (var sr = new StreamReader(this.connectionString))
                 {
                     contractPrivateKeyLocked = sr.ReadToEnd();
                 }
@@ -378,7 +350,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
 
         public bool IsCorporateRatingEnabled()
         {
-           return this.uf.Contract.IsCorporateRatingEnabled;
+           return this.offlineContractConfig.Contract.IsCorporateRatingEnabled;
         }
 
         /// <summary>
@@ -390,19 +362,19 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         {
             bool status = false;
 
-            if (this.uf.Contract.PrivateKeyHash != null && this.uf.Contract.PrivateKeyHash != string.Empty)
+            if (this.offlineContractConfig.Contract.PrivateKeyHash != null && this.offlineContractConfig.Contract.PrivateKeyHash != string.Empty)
             {
-                if (File.Exists(this.tx) == true)
+                if (File.Exists(this.connectionString) == true)
                 {             
                     string contractPrivateKeyLocked;
-                    using (var sr = new StreamReader(this.tx))
+                    using (var sr = new StreamReader(this.connectionString))
                     {
                         contractPrivateKeyLocked = sr.ReadToEnd();
                     }
 
                     string privateKey = Decrypt(contractPrivateKeyLocked);
 
-                    if (GetHashString(privateKey) != this.uf.Contract.PrivateKeyHash)
+                    if (HashPrivateKey(privateKey) != this.offlineContractConfig.Contract.PrivateKeyHash)
                     {
                         status = this.ChangePrivateKey(contractKeySelector, false);
                     }

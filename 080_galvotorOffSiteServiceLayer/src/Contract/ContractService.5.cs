@@ -8,7 +8,6 @@ using galvotor.OffSite.ServiceLayer.Base;
 using galvotor.OffSite.ServiceLayer.Helpers;
 using galvotor.OffSite.ServiceLayer.Interfaces.Contract;
 using galvotor.OffSite.Objects.OffSite;
-using galvotor.Library.UI.Language;
 using galvotor.Library.Orm.Interfaces;
 using IQToolkit.Data;
 
@@ -32,7 +31,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             {
                 // When there is no session yet, the conditional access yields null and the default
                 // workflow is used.
-                Int64? workflowId = ((IOffSiteDatabaseSession)databaseSession)?.WorkflowId;
+                string workflowId = ((IOffSiteDatabaseSession)databaseSession)?.WorkflowId;
                 if (workflowId == null)
                 {
                     wfc = workflowService.GetDefaultWorkflow();
@@ -111,7 +110,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             // Extension types are skipped here because their code list descriptors only become
             // known after the plugin config items are processed; their tables are created in the
             // loop further down.
-            foreach (OrmTypeInfo ormTypeInfo in storage.OrmTypeInfoContainer.OrmTypeInfos.Where(o => !typeof(IIsExtension).IsAssignableFrom(o.Type)))
+            foreach (OrmTypeInfo ormTypeInfo in storage.OrmTypeInfoContainer.OrmTypeInfos.Where(o => !typeof(IIsExtension).IsAssignableFrom(o.ActualType)))
             {
                 storage.CreateTable(ormTypeInfo, true);
             }
@@ -120,12 +119,11 @@ namespace galvotor.OffSite.ServiceLayer.Contract
 
 
             EnvironmentHandler.ProcessPluginConfigItems(this.PluginManager, mappingRegistrationService, OrmTypeInfoContainer);
-            foreach (var codeListTableDescriptor in mappingRegistrationService.ListOfCodeListTables.Values.Where(c => typeof(IIsExtension).IsAssignableFrom(c.InterfaceType)))
+            foreach (var codeListTableDescriptor in mappingRegistrationService.ListOfCodeListTables.Values.Where(c => typeof(IIsExtension).IsAssignableFrom(c.CodeListObjectTypeDescriptor.TypeHolder)))
             {
-                // The lookup matches on both the domain entity name and the interface type; a
-                // descriptor with no registered type info gets no table.
-                var ormTypeInfo = storage.OrmTypeInfoContainer.OrmTypeInfos.Where(o => o.DomainEntityName == codeListTableDescriptor.DomainEntity.Name 
-                                                         && o.InterfaceType == codeListTableDescriptor.InterfaceType).FirstOrDefault();
+                // The lookup matches on the list item type; a descriptor with no registered type
+                // info gets no table.
+                var ormTypeInfo = storage.OrmTypeInfoContainer.OrmTypeInfos.Where(o => o.ActualType == codeListTableDescriptor.CodeListObjectTypeDescriptor.TypeHolder).FirstOrDefault();
                 if (ormTypeInfo != null)
                 {
                     storage.CreateTable(ormTypeInfo, true);
@@ -136,9 +134,8 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             EnvironmentHandler.TagImportAndSourceFields(GetImportedFields(allActiveActionIds), GetSourceFields(allActiveActionIds, null), OrmTypeInfoContainer);
 
             this.PluginSettingsManager.Refresh();
-            // Settings are synchronized silently, without a confirmation prompt and without
-            // starting the application.
-            this.SynchronizeSettings(showConfirmation: false, startApplication: false);
+            // Settings are synchronized without the forced server pull and not as part of closing.
+            this.SynchronizeSettings(false, false);
         }
     }
 }

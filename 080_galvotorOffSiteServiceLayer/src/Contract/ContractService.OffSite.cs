@@ -1,4 +1,3 @@
-using galvotor.Library.Mapping.Templates;
 using System;
 using System.Linq;
 using galvotor.Common.Objects.Communication;
@@ -6,11 +5,9 @@ using galvotor.OffSite.ServiceLayer.Base;
 using galvotor.OffSite.ServiceLayer.Interfaces.Contract;
 using galvotor.Storage;
 using galvotor.OffSite.Objects;
-using galvotor.Library.WCFClients.OffSite;
 using galvotor.OffSite.Objects.OffSite;
 using galvotor.Common.Objects;
 using galvotor.OffSite.Objects.Collections;
-using galvotor.OffSite.ServiceLayer.Contract.TemplateExtension;
 using galvotor.Library.WCFClients;
 using galvotor.Library.Reporting;
 using IQToolkit;

@@ -2,14 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Security.Principal;
-using galvotor.Common.Objects.Exceptions;
-using galvotor.Library.Orm.EntityFramework;
 using galvotor.Library.Orm;
 using galvotor.OffSite.Objects.ContextInterfaces;
 using galvotor.OffSite.Objects.OffSite;
 using galvotor.OffSite.Objects.OffSite.TabularData;
 using galvotor.OffSite.Tools;
-using galvotor.OffSite.Tools.Exceptions;
 using galvotor.Storage;
 using Type = System.Type;
 

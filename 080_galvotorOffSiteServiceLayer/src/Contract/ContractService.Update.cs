@@ -3,7 +3,6 @@ using galvotor.Common.Objects.Communication;
 using galvotor.Common.Objects.ContextInterfaces;
 using galvotor.Common.Objects.IoC;
 using galvotor.Common.Objects.ManagedLists;
-using galvotor.Library.DateTimes;
 using galvotor.OffSite.Objects.Mapping;
 using galvotor.OffSite.Objects.OffSite;
 using IQToolkit;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 
 using galvotor.Common.Objects.Communication;
-using galvotor.Common.Objects.Communication.Header;
 using galvotor.OffSite.Objects.Collections;
 using galvotor.OffSite.Objects.OffSite;
 

@@ -46,6 +46,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
 
         #region private members
 
+        private string contractDatabasePath;
         private IStorage storage;
         private String connectionString;
         private String sessionKey = String.Empty;

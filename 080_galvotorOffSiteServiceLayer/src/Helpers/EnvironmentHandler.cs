@@ -27,7 +27,6 @@ using galvotor.OffSite.Objects.OffSite.Mapping;
 
 using galvotor.Library.BaseObjects;
 using galvotor.Library.Orm.DataQuery;
-using galvotor.Library.Strings;
 using galvotor.Library.Wrappers;
 using galvotor.OffSite.ServiceLayer.Interfaces.PluginManager;
 
@@ -35,7 +34,6 @@ using galvotor.OffSite.Objects.Templates;
 
 
 using galvotor.OffSite.Tools.Mapping;
-using galvotor.OffSite.Tools.TabularData;
 using galvotor.Storage;
 using System.Collections;
 using galvotor.OffSite.Objects.DbDataQuery;
@@ -46,7 +44,6 @@ using galvotor.OffSite.Objects.OffSite.TabularData;
 using galvotor.Library.Mapping.Processors;
 using galvotor.OffSite.Objects.Mapping;
 
-using galvotor.Library.Orm.TypeInfo.Attributes;
 
 using IQToolkit;
 

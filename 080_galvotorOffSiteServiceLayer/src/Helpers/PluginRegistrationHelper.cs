@@ -7,7 +7,6 @@ using galvotor.Library.ConfigItems.Config;
 using galvotor.Library.Generics;
 using galvotor.Library.Mapping;
 using galvotor.Library.Reflection;
-using galvotor.Library.Reflection.Objects;
 using galvotor.OffSite.ServiceLayer.Interfaces;
 using galvotor.OffSite.ServiceLayer.Interfaces.Contract;
 using galvotor.OffSite.ServiceLayer.Interfaces.Plugins;

@@ -10,7 +10,6 @@ using galvotor.OffSite.Objects.Collections;
 using galvotor.Common.ServiceLayer.Interfaces;
 using galvotor.Common.Objects.Account.Collections;
 using galvotor.OffSite.ServiceLayer.Interfaces.Contract;
-using galvotor.Common.Objects.Account.Configuration;
 using galvotor.Library.ConfigItems.Config;
 using galvotor.Library.Generics;
 using galvotor.Library.Reflection;
@@ -18,7 +17,6 @@ using galvotor.Common.Objects.Account.Enums;
 using galvotor.Plugins;
 using galvotor.OffSite.Tools;
 using galvotor.Plugins.Base;
-using galvotor.Common.Objects.Identification;
 using galvotor.Common.Objects;
 using galvotor.Common.Tools.Helpers;
 

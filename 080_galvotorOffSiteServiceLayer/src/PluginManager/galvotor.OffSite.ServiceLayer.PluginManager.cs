@@ -5,11 +5,8 @@ using galvotor.Common.Objects.IoC;
 using galvotor.Library.ConfigItems;
 using galvotor.OffSite.ServiceLayer.Base;
 using galvotor.OffSite.ServiceLayer.Interfaces.PluginManager;
-using galvotor.OffSite.ServiceLayer.Interfaces.Base;
-using galvotor.OffSite.ServiceLayer.Interfaces.Base.Registration;
 using galvotor.OffSite.ServiceLayer.Interfaces;
 using galvotor.OffSite.Objects.DbDataQuery;
-using galvotor.OffSite.Objects.Ef.MappingModel;
 using galvotor.OffSite.Objects.ConfigItems;
 
 namespace galvotor.OffSite.ServiceLayer.PluginManager

@@ -1,14 +1,9 @@
-using galvotor.CompanyData.Model.CollectorConfiguration_sc;
 using galvotor.Library.ConfigItems;
 using galvotor.Library.Encryption;
-using galvotor.Library.Encryption.Serialization;
 using galvotor.Library.Logging;
 using galvotor.OffSite.ServiceLayer.Interfaces;
 using galvotor.OffSite.ServiceLayer.Interfaces.Contract;
 using galvotor.OffSite.ServiceLayer.Interfaces.PluginSettingsManager;
-using galvotor.OffSite.Objects.PluginSettingsMangager;
-using galvotor.Library.Internationalisation.Languages.Serialization;
-using galvotor.OffSite.ServiceLayer.Interfaces.Plugin;
 using galvotor.OffSite.Tools;
 using galvotor.Common.Objects.Account.Collections;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using galvotor.Library.Orm.TypeInfo;
 using galvotor.OffSite.ServiceLayer.Interfaces.Contract;
 using galvotor.Library.Extensions;
-using galvotor.Orm.TypeSystem;
 
 namespace galvotor.OffSite.ServiceLayer.TablePersistentBoolService
 {

@@ -1,10 +1,8 @@
 using galvotor.Library.ConfigItems.Config;
 using galvotor.Library.Language.Objects;
-using galvotor.Library.Orm.ObjectMapping;
 using galvotor.OffSite.Objects.ActionExecution;
 using galvotor.OffSite.Objects.OffSite;
 using galvotor.OffSite.ServiceLayer.Interfaces.Contract;
-using galvotor.OffSite.ServiceLayer.Interfaces.MappingManager;
 using galvotor.OffSite.ServiceLayer.Interfaces.Session;
 using galvotor.OffSite.ServiceLayer.Session;
 

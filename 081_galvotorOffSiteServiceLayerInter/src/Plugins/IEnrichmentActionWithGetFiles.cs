@@ -1,13 +1,10 @@
 using System.Linq;
 using galvotor.Library.ConfigItems.Config;
 using galvotor.Library.Language.Objects;
-using galvotor.Library.Orm.ObjectMapping;
-using galvotor.Library.Orm.Orm;
 using galvotor.OffSite.Objects.DataTransfer;
 using galvotor.OffSite.Objects.OffSite;
 using galvotor.OffSite.Objects.OffSite.Enums;
 using galvotor.OffSite.ServiceLayer.Interfaces.Contract;
-using galvotor.OffSite.ServiceLayer.Interfaces.MappingManager;
 
 namespace galvotor.OffSite.ServiceLayer.Interfaces.Plugins
 {

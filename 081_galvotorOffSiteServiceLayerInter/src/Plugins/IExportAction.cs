@@ -1,5 +1,4 @@
 using galvotor.Library.ConfigItems.Config;
-using galvotor.Library.Orm.ObjectMapping;
 
 namespace galvotor.OffSite.ServiceLayer.Interfaces.Plugins
 {

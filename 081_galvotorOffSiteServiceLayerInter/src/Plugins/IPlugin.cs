@@ -3,8 +3,6 @@ using System.Linq;
 using galvotor.Common.Objects;
 using galvotor.Library.ConfigItems.Config;
 using galvotor.Library.Language.Objects;
-using galvotor.Library.Orm.ObjectMapping;
-using galvotor.Library.Orm.Orm;
 using galvotor.OffSite.Objects.Collections;
 using galvotor.OffSite.Objects.DataTransfer;
 using galvotor.OffSite.Objects.OffSite.Enums;

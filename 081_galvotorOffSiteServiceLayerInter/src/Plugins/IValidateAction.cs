@@ -1,5 +1,4 @@
 using galvotor.Library.ConfigItems.Config;
-using galvotor.Library.Orm.ObjectMapping;
 using galvotor.OffSite.Objects.OffSite;
 using galvotor.OffSite.ServiceLayer.Interfaces.Contract;
 

@@ -1,16 +1,12 @@
-using galvotor.Common.DataContracts;
-using galvotor.Common.DataContracts.Profile;
 using galvotor.Common.Objects.Profile;
 using galvotor.Library.Export;
 using galvotor.Library.Generics;
 using galvotor.OffSite.Objects.ActionData.BaseClasses;
 using galvotor.OffSite.Objects.ActionDataClasses.FileWriters;
-using galvotor.OffSite.ServiceLayer.Enumerations;
 using galvotor.OffSite.ServiceLayer.Interfaces;
 using galvotor.OffSite.ServiceLayer.Interfaces.Contract;
 using galvotor.OffSite.ServiceLayer.Interfaces.Session;
 using galvotor.OffSite.ServiceLayer.Session;
-using galvotor.OffSite.ServiceLayer.Tables;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -14,15 +14,10 @@ using System.Reflection;
 using System.Linq.Expressions;
 using System.Collections.Generic;
 using galvotor.Storage;
-using galvotor.Library.DataContracts.Contracts;
 using galvotor.OffSite.Objects.OffSite.Enums;
 using galvotor.OffSite.Objects.OffSite.Mapping;
 using galvotor.OffSite.ServiceLayer.Interfaces.Contract;
-using galvotor.Library.DataContracts.Model;
 using galvotor.Library.Export;
-using galvotor.OffSite.Objects.OffSite.Profile;
-using galvotor.Library.DataContracts.Templates;
-using galvotor.Library.Generics.XSD;
 
 using galvotor.Library.Reflection;
 using galvotor.Plugins.Base.Actions;

@@ -6,20 +6,13 @@ using System.Linq;
 using System.Reflection;
 using System.Data;
 using System.Linq.Expressions;
-using galvotor.Plugins.Base.Attributes;
 using galvotor.Plugins.Base.Enums;
-using galvotor.Plugins.Base.Extensions;
 using galvotor.Library.ConfigItems.Config;
-using galvotor.Library.Enums.Other;
 using galvotor.Library.Generics;
-using galvotor.Library.Generics.Helpers;
 using galvotor.Library.Mapping;
 using galvotor.Library.Mapping.Helpers;
 using galvotor.Library.Mapping.Processors.CodeMappingProcessors;
 using galvotor.Library.Orm.TypeInfo;
-using galvotor.Library.Orm.TypeInfo.CodeGeneration;
-using galvotor.Library.Orm.TypeInfo.CodeGeneration.Attributes;
-using galvotor.Library.Orm.TypeInfo.CodeGeneration.Classes;
 using galvotor.OffSite.Objects.ActionData.BaseClasses;
 using galvotor.OffSite.Objects.ActionDataClasses.Import;
 using galvotor.OffSite.Objects.OffSite;
@@ -28,9 +21,6 @@ using galvotor.OffSite.ServiceLayer.Session;
 using galvotor.CompanyData.Model;
 using galvotor.Common.Objects;
 using galvotor.Library.Compilation.Helpers;
-using galvotor.Library.Exceptions.Other;
-using galvotor.Library.Export.Other.dBase;
-using galvotor.Plugins.Base.DataHelpers;
 
 namespace galvotor.Plugins.Base.DataProviders
 {

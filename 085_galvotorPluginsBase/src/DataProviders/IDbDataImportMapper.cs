@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
-using galvotor.Library.DataProviders.Interfaces;
 using galvotor.Library.Mapping;
 using galvotor.Plugins.Base.Enums;
 

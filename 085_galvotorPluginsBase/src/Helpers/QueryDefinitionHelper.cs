@@ -22,7 +22,7 @@ namespace galvotor.Plugins.Base.Helpers
     /// </summary>
     public static class QueryDefinitionHelper
     {
-        public static QueryDefinitionHolder GetDefinitionHolderFromMappingContainer(IStorage storage, List<MappingContainer> mappingContainers, List<FilterConfigItem> filters, EntityPolicy preConfiguredPolicy = null, List<PropertyInfo> propertiesToInclude = null)
+        public static QueryDefinitionHolder GetDefinitionHolderFromMappingContainer(IStorage storage, List<MappingContainer> mappingContainers, List<FilterConfigItem> filters, EntityPolicy preConfiguredPolicy = null, List<PropertyInfo> propertiesToInclude = null, Dictionary<string, bool> excludeFromSelect = null)
         {
             var queryDefinitionHolder = new QueryDefinitionHolder();
             queryDefinitionHolder.OrmTypeInfoMapping = new OrmTypeInfoMapping(storage.OrmTypeInfoContainer);
@@ -60,7 +60,7 @@ namespace galvotor.Plugins.Base.Helpers
                                     // When the property is a foreign key, its key fields are added
                                     // so the columns needed to load the related entity are
                                     // selected.
-                                    var key = ormTypeInfo.ForeignKeys.Where(x => x.Name == currentProerty.Name).FirstOrDefault();
+                                    var key = ormTypeInfo.ForeignKeys.Where(x => x.NavigationMember.Name == currentProerty.Name).FirstOrDefault();
                                     if (key != null)
                                     {
                                         ((OrmTypeInfoMapping)queryDefinitionHolder.OrmTypeInfoMapping).RestrictedFields.AddRange(key.Fields);
@@ -126,7 +126,7 @@ namespace galvotor.Plugins.Base.Helpers
                             var ormTypeInfo = storage.OrmTypeInfoContainer.TryGetAndRegisterOrmType(currentProerty.ReflectedType);
                             if (ormTypeInfo != null)
                             {
-                                var key = ormTypeInfo.ForeignKeys.Where(x => x.Name == currentProerty.Name).FirstOrDefault();
+                                var key = ormTypeInfo.ForeignKeys.Where(x => x.NavigationMember.Name == currentProerty.Name).FirstOrDefault();
                                 if (key != null)
                                 {
                                     ((OrmTypeInfoMapping)queryDefinitionHolder.OrmTypeInfoMapping).RestrictedFields.AddRange(key.Fields);
@@ -136,12 +136,12 @@ namespace galvotor.Plugins.Base.Helpers
                     }
                 }
 
-                ((OrmTypeInfoMapping)queryDefinitionHolder.OrmTypeInfoMapping).RestrictedFields = ((OrmTypeInfoMapping)queryDefinitionHolder.OrmTypeInfoMapping).RestrictedFields.Union(filters.SelectMany(x => x.PropertiesList.SelectMany(z => z.ReflectedType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.GetField | BindingFlags.FlattenHierarchy).ToList())).ToList()).ToList().Distinct().ToList();
+                ((OrmTypeInfoMapping)queryDefinitionHolder.OrmTypeInfoMapping).RestrictedFields = ((OrmTypeInfoMapping)queryDefinitionHolder.OrmTypeInfoMapping).RestrictedFields.Union(filters.SelectMany(x => x.PropertiesList.SelectMany(z => storage.OrmTypeInfoContainer.TryGetAndRegisterOrmType(z.ReflectedType).OrmFields)).ToList()).ToList().Distinct().ToList();
 
                 // Types that implement IIsExtension take their property name from their own type
                 // name minus its last four characters. For example, a type AbcdWxyz maps to
                 // property Abcd. The extended-properties member of that property is then included.
-                foreach (var field in filters.SelectMany(x => x.PropertiesList.SelectMany(z => z.ReflectedType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.GetField | BindingFlags.FlattenHierarchy).ToList())))
+                foreach (var field in filters.SelectMany(x => x.PropertiesList.SelectMany(z => storage.OrmTypeInfoContainer.TryGetAndRegisterOrmType(z.ReflectedType).OrmFields)))
                 {
                     var propertyInfo = storage.OrmTypeInfoContainer.GetOrmTypeInfoByOrmTypeName(field.OrmTypeName);
                     // DatabaseType takes precedence when set, and ActualType is used otherwise.
@@ -162,6 +162,13 @@ namespace galvotor.Plugins.Base.Helpers
                 }
             }        
 
+
+            // Fields marked true in excludeFromSelect (by field name) are not selected; primary keys
+            // are added back below.
+            if (excludeFromSelect != null && ((OrmTypeInfoMapping)queryDefinitionHolder.OrmTypeInfoMapping).RestrictedFields != null)
+            {
+                ((OrmTypeInfoMapping)queryDefinitionHolder.OrmTypeInfoMapping).RestrictedFields.RemoveAll(x => excludeFromSelect.TryGetValue(x.FieldName, out bool exclude) && exclude);
+            }
 
             // Every included or deferred type adds its primary-key fields so loaded entities can
             // be identified and joined. Unregistered types and types with no primary key are

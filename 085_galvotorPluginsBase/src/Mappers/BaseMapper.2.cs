@@ -4,11 +4,8 @@ namespace galvotor.Plugins.Base.Mappers
     using System.Collections.Generic;
     using galvotor.Library.ConfigItems.Config.ConfigItems;
     using galvotor.Library.Mapping;
-    using galvotor.OffSite.ServiceLayer.Interfaces.ObjectConversion;
     using galvotor.Plugins.Base.Helpers;
-    using galvotor.Plugins.Base.Jobs;
     using galvotor.Storage;
-    using galvotor.Storage.NonSqlClientDb;
 
     public partial class BaseMapper<T, E> where E : class
     {
@@ -61,8 +58,9 @@ namespace galvotor.Plugins.Base.Mappers
                 childStorage,
                 mappingContainers,
                 filterConfigItems,
-                excludeFromSelect,
-                null);
+                null,
+                null,
+                excludeFromSelect);
 
             List<string> filteringConditions = new List<string>();
 

@@ -6,19 +6,16 @@ using galvotor.Library.ConfigItems.Config;
 using galvotor.Library.Generics;
 using galvotor.Library.Logging;
 using galvotor.Library.Mapping;
-using galvotor.Library.Processors.MappingProcessors;
 using galvotor.Library.Mapping.Helpers;
 using galvotor.Library.Extensions;
 using galvotor.Library.ConfigItems.Config.ConfigItems;
 using galvotor.Library.Helpers;
 using galvotor.Library.BaseObjects;
 using galvotor.Plugins.Base.DataProviders;
-using galvotor.Library.DataProviders.Interfaces;
 using galvotor.Library.Mapping.Processors.CodeMappingProcessors;
 using galvotor.Library.Interfaces;
 using galvotor.OffSite.ServiceLayer.Interfaces.Contract;
 using galvotor.Library.Orm;
-using galvotor.Library.Orm.Util;
 using IQToolkit.Data;
 using galvotor.Storage;
 
@@ -29,16 +26,13 @@ namespace galvotor.Plugins.Base.Mappers
     /// the load hook, post-load processors, the hook after them, mappings, post-mapping processors
     /// and the final hook.
     /// </summary>
-    public class BaseMapper<T, E> where E : class
+    public partial class BaseMapper<T, E> where E : class
     {
         private IPluginConfigItemContainer _CurrentConfig;
         private IContractService _ContractService;
         private Type _TRegistered;
         private Type _ERegistered;
 
-
-        // The most recently-IEnumerated record of type T
-        public T CurrentRecord;
 
         /// <summary>
         /// Looks up the registered concrete types once so that each record does not need the lookup
@@ -95,7 +89,7 @@ namespace galvotor.Plugins.Base.Mappers
         }
 
         /// <summary>
-        /// Yields one statically mapped entity per element; the elements themselves are never read.
+        /// Yields one mapped entity per element of data.
         /// </summary>
         public IEnumerable<E> GetData(IEnumerable data, MappingContainer currentMappingContainer, E destination = default(E))
         {
@@ -103,7 +97,7 @@ namespace galvotor.Plugins.Base.Mappers
             {
                 // When a destination is passed, every yield returns that same object filled in
                 // again.
-                yield return GetDataStatic(currentMappingContainer, destination);
+                yield return ApplyMapping(currentMappingContainer, destination, (T)record);
             }
         }
 

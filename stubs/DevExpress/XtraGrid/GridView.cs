@@ -290,6 +290,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         internal void SetDataSource(object dataSource)
         {
+            // The selected rows are taken from the rows shown so far, before the new list replaces them.
+            BeginSelectionUpdate();
             if (_observedList != null) _observedList.ListChanged -= ObservedListChanged;
             _observedList = null;
             _dataSource = dataSource;
@@ -313,6 +315,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (OptionsBehavior.AutoPopulateColumns) PopulateColumns();
             ColumnsChanged();
             RefreshData();
+            EndSelectionUpdate();
         }
 
         private static Type ItemType(object dataSource, IList list)

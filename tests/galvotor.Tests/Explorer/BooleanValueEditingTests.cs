@@ -9,7 +9,6 @@ using galvotor.OffSite.UI.Controls;
 using galvotor.Storage;
 using galvotor.Storage.Sqlite;
 using galvotor.Tests.Storage;
-using galvotor.Tests.UI;
 using Xunit;
 
 namespace galvotor.Tests.Explorer
@@ -76,7 +75,7 @@ namespace galvotor.Tests.Explorer
                 var stored = storage.Session().GetTable<FlagItem>().ToList().OrderBy(i => i.Id).Select(i => i.Name + "=" + i.Selected).ToList();
                 Assert.Equal(new[] { "Ann=True", "Bob=", "Cy=True" }, stored);
                 Assert.Empty(storage.Session().GetTable<TempOffSiteJoin>().ToList());
-                Assert.True(UiCollection.PumpUntil(() => RowCount(panel, 0, 3) == 2));
+                Assert.True(ExplorerCollection.PumpUntil(() => RowCount(panel, 0, 3) == 2));
                 Assert.Equal(1, RowCount(panel, 0, 1));
                 Assert.Equal(0, RowCount(panel, 2, 3));
             }

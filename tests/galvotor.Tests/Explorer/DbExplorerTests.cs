@@ -10,16 +10,19 @@ using DevExpress.Utils.Menu;
 using DevExpress.XtraTreeList;
 using galvotor.Library.DataProviders;
 using galvotor.Library.DataProviders.Text;
+using galvotor.Library.ConfigItems.Config.ConfigItems;
+using galvotor.Library.DataProviders.SQLite.Objects;
 using galvotor.Library.Language;
+using galvotor.Library.OffSiteEnvironment;
 using galvotor.Library.UI.DataProviders;
 using galvotor.Library.UI.DataProviders.Controller;
 using galvotor.Library.UI.DataProviders.Controls;
 using galvotor.Library.UI.DataProviders.Forms;
 using galvotor.Library.UI.Style.DevExpressControls.ThemeableControls;
+using galvotor.Library.UI.Style.ThemeableControls;
 using galvotor.Library.UI.Style.ThemeableForms;
 using galvotor.Library.Zips;
 using galvotor.Tests.DataProviders;
-using galvotor.Tests.UI;
 using Xunit;
 
 namespace galvotor.Tests.Explorer
@@ -90,7 +93,8 @@ namespace galvotor.Tests.Explorer
         }
 
         /// <summary>
-        /// Right-clicks the node and clicks the entry of its popup menu, as the user picks it.
+        /// Right-clicks the node (or, for null, the empty space below the nodes) and clicks the entry
+        /// of its popup menu, as the user picks it.
         /// </summary>
         static void PopupMenuClick(DbExplorerForm form, TreeNode node, string caption)
         {
@@ -107,7 +111,12 @@ namespace galvotor.Tests.Explorer
             treeList.PopupMenuShowing += pick;
             try
             {
-                Mouse(ExplorerCollection.Find<TreeView>(form), node, "OnMouseUp", MouseButtons.Right, 1);
+                var tree = ExplorerCollection.Find<TreeView>(form);
+                if (node != null)
+                    Mouse(tree, node, "OnMouseUp", MouseButtons.Right, 1);
+                else
+                    typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, tree.ClientSize.Height - 5, 0) });
             }
             finally
             {
@@ -171,7 +180,7 @@ namespace galvotor.Tests.Explorer
 
                 ExplorerCollection.Descendants(query).OfType<Button>().Single(b => b.Text == texts.QueryControlButtonExecuteText).PerformClick();
                 var grid = ExplorerCollection.Find<DataGridContainerWithToolbar>(query).GridView.GridControl.Controls.OfType<DataGridView>().Single();
-                Assert.True(UiCollection.PumpUntil(() => grid.RowCount == 3));
+                Assert.True(ExplorerCollection.PumpUntil(() => grid.RowCount == 3));
                 var rows = Enumerable.Range(0, 3).Select(r => string.Join("|", new[] { "#", "Column0", "Column1", "Column2" }
                     .Select(c => grid[grid.Columns[c].Index, r].FormattedValue))).ToList();
                 Assert.Equal(new[] { "1|1|Ann|10", "2|2|Bob|20", "3|3|Cy|30" }, rows);
@@ -218,13 +227,17 @@ namespace galvotor.Tests.Explorer
                 Assert.False(Child(tables, "customer").Checked);
                 PopupMenuClick(form, tables, texts.ActivateExportMode);
                 Child(tables, "customer").Checked = true;
-                Assert.True(Child(tables, "customer").Checked);
+                Assert.True(Child(tables, "customer").Checked, "not ticked in export mode");
 
                 var files = new List<FileInfo>();
                 form.FileCreated += (s, e) => files.Add(e.FileInfo);
+                Application.ThreadException += (s2, e2) => System.Console.WriteLine("DBG TE " + e2.Exception);
+                System.AppDomain.CurrentDomain.UnhandledException += (s2, e2) => System.Console.WriteLine("DBG UE " + e2.ExceptionObject);
+                System.Console.WriteLine("DBG ctx " + System.Threading.SynchronizationContext.Current + " thread " + System.Threading.Thread.CurrentThread.ManagedThreadId);
                 timer.Start();
                 PopupMenuClick(form, tables, texts.ExportSelectedTablesAndViews);
-                Assert.True(UiCollection.PumpUntil(() => files.Count == 1));
+                System.Console.WriteLine("DBG after click " + System.IO.Directory.Exists(folder));
+                Assert.True(ExplorerCollection.PumpUntil(() => files.Count == 1), "no package file");
 
                 var package = files.Single();
                 Assert.Equal(folder, package.DirectoryName);
@@ -236,6 +249,58 @@ namespace galvotor.Tests.Explorer
             {
                 timer.Dispose();
                 form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void KeepsAnAddedDataSourceForTheNextExplorerUntilItIsRemoved()
+        {
+            var file = SQLiteDataProviderTests.CreateDatabase();
+            var builder = new galvotor.Library.DataProviders.SQLite.Objects.SQLiteConnectionStringBuilder();
+            builder.SetConnectionObject(new SQLiteConnectionObject { DataSource = file });
+            var store = Path.Combine(GalvotorFolders.LocalRootFolder.FullName, "DataSources.json");
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<DataSourceSelectionForm>().FirstOrDefault();
+                if (dialog == null) return;
+                timer.Stop();
+                ExplorerCollection.Find<ThemeableComboBox>(dialog).SelectedItem = DataConnectionTypeEnum.SQLiteConnection;
+                ExplorerCollection.Find<ThemeableTextBox>(dialog).Text = builder.ConnectionString;
+                dialog.AcceptButton.PerformClick();
+            };
+            var forms = new List<DbExplorerForm>();
+            try
+            {
+                var form = Open();
+                forms.Add(form);
+                var texts = Texts(form);
+                var tree = ExplorerCollection.Find<TreeView>(form);
+                PopupMenuClick(form, null, texts.ActivateExportMode);
+                timer.Start();
+                PopupMenuClick(form, null, texts.AddDataSource);
+                Assert.Equal(new[] { "0. DataProvider: SQLiteConnectionDataProvider" }, ChildTexts(tree.Nodes[0]));
+                Assert.True(File.Exists(store));
+
+                form = Open();
+                forms.Add(form);
+                tree = ExplorerCollection.Find<TreeView>(form);
+                var provider = Child(tree.Nodes[0], "0. DataProvider: SQLiteConnectionDataProvider");
+                Assert.Equal("main", Child(Child(Child(provider, texts.RootDatabaseModelDisplayName).Nodes[0], texts.RootSchemaModelDisplayName), "main").Text);
+
+                // A stored data source can be removed in export mode; it is then gone from the store too.
+                PopupMenuClick(form, tree.Nodes[0], texts.ActivateExportMode);
+                PopupMenuClick(form, provider, texts.RemoveDataSource);
+                Assert.Empty(ChildTexts(tree.Nodes[0]));
+                form = Open();
+                forms.Add(form);
+                Assert.Empty(ExplorerCollection.Find<TreeView>(form).Nodes);
+            }
+            finally
+            {
+                timer.Dispose();
+                forms.ForEach(f => f.Dispose());
+                File.Delete(store);
             }
         }
     }

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -14,6 +16,23 @@ namespace galvotor.Tests.Explorer
     public class ExplorerCollection
     {
         public const string Name = "Explorer";
+
+        /// <summary>
+        /// Handles the queued window messages until the condition holds or 30 s passed (the
+        /// package export and the queries run beside the message loop).
+        /// </summary>
+        public static bool PumpUntil(Func<bool> condition)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!condition())
+            {
+                if (watch.ElapsedMilliseconds > 30000) return false;
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+
+            return true;
+        }
 
         /// <summary>The control and every control inside it, depth first.</summary>
         public static IEnumerable<Control> Descendants(Control control)

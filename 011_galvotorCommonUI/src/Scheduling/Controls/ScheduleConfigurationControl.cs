@@ -301,6 +301,13 @@ namespace galvotor.Common.UI.Scheduling.Controls
                         Schedule.OfflineScheduledTasks.Add(form.OfflineScheduleTask);
                     }
 
+                    // The schedule's task type is the task it runs first; the schedule list shows
+                    // only schedules whose task type is one of the available tasks.
+                    if (string.IsNullOrEmpty(Schedule.TaskType))
+                    {
+                        Schedule.TaskType = form.OfflineScheduleTask.TaskId;
+                    }
+
                     UpdateTaskGrid();
                     OnConfigurationChanged();
                 }

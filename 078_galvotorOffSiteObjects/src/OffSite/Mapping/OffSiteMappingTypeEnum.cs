@@ -6,6 +6,11 @@ namespace galvotor.OffSite.Objects.OffSite.Mapping
     public enum OffSiteMappingTypeEnum
     {
         Default,
-        Template
+        Template,
+        // Mappings a plugin's configuration registers, those made by the user, and those towards
+        // an external output.
+        Configuration,
+        Custom,
+        Outbound
     }
 }

@@ -1,8 +1,6 @@
-using galvotor.Common.ServiceLayer.Interfaces.Plugins;
 using galvotor.Library.ConfigItems.Config;
 using galvotor.Library.Language.Objects.Attributes;
 using galvotor.Library.Mapping;
-using galvotor.Library.Objects.Types;
 using galvotor.Library.Orm;
 using galvotor.OffSite.Objects.ActionDataClasses;
 using galvotor.OffSite.Objects.Collections;

@@ -4,14 +4,12 @@ using galvotor.Library.Generics;
 using galvotor.Library.Language.Objects.Attributes;
 using galvotor.Library.Logging;
 using galvotor.Library.Mapping;
-using galvotor.Library.Objects.Types;
 using galvotor.OffSite.ServiceLayer.PostImportActions.Base;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using galvotor.Library.BaseObjects;
-using galvotor.Common.ServiceLayer.Interfaces.Database;
 using IQToolkit.Data;
 using System.Linq.Expressions;
 

@@ -1,12 +1,9 @@
 using System;
 using System.Linq;
-using galvotor.Common.Enum;
 using galvotor.Common.Objects.IoC;
 using galvotor.Library.ConfigItems.UIDefinition;
 using galvotor.Library.Language.Objects.Attributes;
 using galvotor.Library.Logging;
-using galvotor.Library.Mapping.MappingConfigurations;
-using galvotor.Library.Storages.NoSql;
 using galvotor.OffSite.Objects;
 using galvotor.OffSite.ServiceLayer.PostImportActions.Base;
 using galvotor.Plugins.Base;

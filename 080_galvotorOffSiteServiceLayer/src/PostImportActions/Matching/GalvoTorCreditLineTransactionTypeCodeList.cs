@@ -1,14 +1,9 @@
 using galvotor.Common.Objects;
 using galvotor.Common.Objects.CodeLists;
-using galvotor.Library.Entity;
 using galvotor.Library.Orm.TypeInfo;
 using galvotor.Library.Language.Objects;
-using galvotor.Library.Language.Objects.Base;
-using galvotor.Library.Language.Objects.ContextInterfaces;
 using galvotor.Library.Language.Objects.Attributes;
-using galvotor.Library.Language.ContextInterfaces;
 using galvotor.Library.Logging;
-using galvotor.Common.MacroMan;
 using System;
 
 namespace galvotor.OffSite.ServiceLayer.PostImportActions.Matching

@@ -34,7 +34,6 @@ namespace galvotor.Common.UI.Config.Editor.Controls
             }
 
             control.ConfigItemBase = configItem;
-            control.Visible = configItem.Visible;
 
             if (registerSettingsLock && settingsLockService != null)
             {

@@ -63,7 +63,8 @@ namespace galvotor.Common.UI.Config.Editor.Controls
                     // are released from the lock service first.
                     if (c is ConfigItemControlBase clc)
                     {
-                        this.settingsLockService.SettingsLockChanged -= clc.SettingsLockService_SettingsLockChanged;
+                        if (this.settingsLockService != null)
+                            this.settingsLockService.SettingsLockChanged -= clc.SettingsLockService_SettingsLockChanged;
                         clc.Cleanup();
                     }
                 }

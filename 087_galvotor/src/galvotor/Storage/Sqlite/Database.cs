@@ -117,12 +117,12 @@ namespace galvotor.Storage.Sqlite
         public string FileName => _fileName;
 
         /// <summary>
-        /// This is an iterator, so the connection opens on first enumeration and stays open until
-        /// enumeration finishes or the enumerator is disposed.
+        /// This is an iterator, so the query runs on first enumeration, on the connection that
+        /// ConnectionHelper keeps open for the file.
         /// </summary>
         public IEnumerable<string> GetTables()
         {
-            using (var cnn = ConnectionHelper.CreateOpenConnection(_fileName))
+            var cnn = ConnectionHelper.CreateOpenConnection(_fileName);
            
                 using (var cmd = new SQLiteCommand(cnn))
                 using (var list = new StringWriter())

@@ -6,8 +6,6 @@ using galvotor.Library.Attributes;
 using galvotor.Library.BaseObjects;
 using galvotor.Library.ConfigItems;
 using galvotor.Library.Wrappers;
-using galvotor.OffSite.ActionDataClasses;
-using galvotor.OffSite.ActionDataClasses.Domain;
 using galvotor.OffSite.Objects.ActionData.BaseClasses;
 using galvotor.OffSite.Objects.OffSite;
 using galvotor.OffSite.ServiceLayer.Interfaces.Session;
