@@ -231,8 +231,8 @@ namespace galvotor.Common.ServiceLayer
                         var versionList =
                             AccountDatabase.Session().GetTable<OfflineProductVersion>().ToList();
                         // Walks backwards for the same reason as the folder loop. Versions of a
-                        // contract version the portal returned are kept, and the rest stay in the list to be
-                        // deleted, but only when at least one version matched.
+                        // contract version the portal returned are kept, and the rest stay in
+                        // the list to be deleted, but only when at least one version matched.
                         for (var i = versionList.Count - 1; i >= 0; i--)
                         {
                             if (!versions.Result.Any(_ => _ == versionList[i].Version)) continue;

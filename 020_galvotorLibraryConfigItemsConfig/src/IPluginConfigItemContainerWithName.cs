@@ -3,8 +3,7 @@ namespace galvotor.Library.ConfigItems.Config
     /// <summary>
     /// A plugin container with a user-editable Name.
     /// </summary>
-    public interface IPluginConfigItemContainerWithName : IPluginConfigItemContainer
+    public interface IPluginConfigItemContainerWithName : IPluginConfigItemContainer, IConfigItemContainerWithName
     {
-        ConfigItemBase<string> Name { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using galvotor.OffSite.Objects.DbDataQuery;
 
 namespace galvotor.OffSite.ServiceLayer.Interfaces
@@ -43,5 +44,12 @@ namespace galvotor.OffSite.ServiceLayer.Interfaces
         /// The object for the left hand side container to add to configItemContainer (tree)
         /// </summary>
         public IDataQueryContainer? DataQueryContainer { get => _dataQueryContainer; set => _dataQueryContainer = value; }
+        /// <summary>
+        /// The queries a plugin provides for its action (IPluginWithInputSources and
+        /// IPluginWithoutInputSources.ProvideDataQuery); never null.
+        /// </summary>
+        public List<IDataQueryContainer> Queries { get => _queries; set => _queries = value ?? new List<IDataQueryContainer>(); }
+
+        private List<IDataQueryContainer> _queries = new List<IDataQueryContainer>();
     }
 }

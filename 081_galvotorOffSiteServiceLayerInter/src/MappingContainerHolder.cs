@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using galvotor.Library.Mapping;
 using galvotor.OffSite.Objects.OffSite.Mapping;
 
@@ -60,5 +61,20 @@ namespace galvotor.OffSite.ServiceLayer.Interfaces
         /// The object for the left hand side container to add to configItemContainer (tree)
         /// </summary>
         public MappingContainer? MappingContainer { get => _mappingContainer; set => _mappingContainer = value; }
+
+        /// <summary>
+        /// The technical name the container is registered under (its Name).
+        /// </summary>
+        public string? TechnicalName => Name;
+
+        /// <summary>
+        /// A holder is active while it holds a mapping container.
+        /// </summary>
+        public bool IsActive => MappingContainer != null;
+
+        /// <summary>
+        /// The mappings of the held container; empty when it holds none.
+        /// </summary>
+        public List<Mappings> Mappings => MappingContainer?.Mappings ?? new List<Mappings>();
     }
 }

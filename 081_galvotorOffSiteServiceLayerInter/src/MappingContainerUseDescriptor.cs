@@ -45,5 +45,13 @@ namespace galvotor.OffSite.ServiceLayer.Interfaces
         /// CodeList or ManagedConfigItem type.
         /// </summary>
         public OffSiteMappingTypeEnum MappingType { get => _mappingType; set => _mappingType = value; }
+        /// <summary>
+        /// Name of the used mapping container (Name).
+        /// </summary>
+        public string? MappingContainerName => Name;
+        /// <summary>
+        /// The action that uses the container: the linked config item container.
+        /// </summary>
+        public string? ActionId => LinkedConfigItemContainerId;
     }
 }

@@ -97,6 +97,18 @@ namespace galvotor.Plugins.Base
         [LanguageItem("{0} records have a property '{1}' with an unexpected null value (e.g. records with code {2})")]
         public string PostImportActionUnexpectedNullValueInProperty { get; set; }
 
+        /// <summary>
+        /// Format placeholders: {0} records read, {1} records matched.
+        /// </summary>
+        [LanguageItem("{0} records read, {1} matched. ")]
+        public string PostImportActionMatchingProcessMessage { get; set; }
+
+        /// <summary>
+        /// Format placeholders: {0} open amount, {1} original amount, {2} VAT amount (foreign currency).
+        /// </summary>
+        [LanguageItem("Sums (FC): open amount {0}, original amount {1}, VAT amount {2}.")]
+        public string PostImportActionMatchingSumWriteInfoMessage { get; set; }
+
         [LanguageItem("Test options")]
         public string DisplayNameTestOptionsGroup { get; set; }
     }

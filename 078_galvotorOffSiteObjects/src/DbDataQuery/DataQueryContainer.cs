@@ -29,6 +29,10 @@ namespace galvotor.OffSite.Objects.DbDataQuery
             set { _QueryDefinition = value; }
         }
 
+        public string ContainerOwnerId { get; set; }
+
+        public string OuterId { get; set; }
+
         /// <summary>
         /// The result type.
         /// </summary>

@@ -30,6 +30,10 @@ namespace galvotor.OffSite.Objects.DbDataQuery
             }
         }
 
+        public string ContainerOwnerId { get; set; }
+
+        public string OuterId { get; set; }
+
         public Type DataType
         {
             get

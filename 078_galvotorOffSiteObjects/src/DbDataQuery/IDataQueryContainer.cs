@@ -10,5 +10,15 @@ namespace galvotor.OffSite.Objects.DbDataQuery
     public interface IDataQueryContainer
     {
         IQueryDefinition QueryDefinition { get; set; }
+
+        /// <summary>
+        /// Id of the action that provides this query.
+        /// </summary>
+        string ContainerOwnerId { get; set; }
+
+        /// <summary>
+        /// Id of the action whose query this one is an outer dependency of; null when none.
+        /// </summary>
+        string OuterId { get; set; }
     }
 }

@@ -130,6 +130,14 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         {
             SessionHelper.CloseSession(storage, ref offSiteSession, ref lockFileStream, ref lockFilePath, ref sessionKey);
         }
+
+        /// <summary>
+        /// Releases what the open contract holds, as Dispose does: the session and its lock file.
+        /// </summary>
+        public void CleanUp()
+        {
+            Dispose();
+        }
         #endregion IDisposable
 
         #region Private Methods

@@ -28,7 +28,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract {
 			entityPolicy.Include(childLinkPropInfo, false);
 
 			var configs =
-				ContractDatabase.Session(entityPolicy:entityPolicy).GetTable<OffSiteConfigTree>().Where(nd => nd.IsDeleted == false);
+				ContractDatabase.Session(policy:entityPolicy).GetTable<OffSiteConfigTree>().Where(nd => nd.IsDeleted == false);
 
 			// Each null or empty filter argument is skipped rather than matched, so passing all
 			// four as null returns every non-deleted tree.
@@ -114,14 +114,14 @@ namespace galvotor.OffSite.ServiceLayer.Contract {
 			OrmTypeEntityPolicy entityPolicy = new OrmTypeEntityPolicy(OrmTypeInfoContainer);
 			entityPolicy.IncludeWith<OffSiteMapping>(m => m.MappingProcessors);
 
-			return storage.Session(entityPolicy: entityPolicy).GetTable<OffSiteMapping>()
+			return storage.Session(policy: entityPolicy).GetTable<OffSiteMapping>()
 				.Where(m => m.ContractProductId == contractProductId && m.IsDeleted == false);
 		}
 
 		public IQueryable<OffSiteValueExpression> GetOfflineValueExpressions(string contractProductId) {
 			OrmTypeEntityPolicy entityPolicy = new OrmTypeEntityPolicy(OrmTypeInfoContainer);
 
-			return storage.Session(entityPolicy: entityPolicy).GetTable<OffSiteValueExpression>()
+			return storage.Session(policy: entityPolicy).GetTable<OffSiteValueExpression>()
 				.Where(m => m.ContractProductId == contractProductId && m.IsDeleted == false);
 		}
 

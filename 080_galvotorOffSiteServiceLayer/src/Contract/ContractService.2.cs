@@ -556,7 +556,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                 // DocumentSourcePriority decides whether plugin or record documents are tried
                 // first. The second source is consulted only when the first yields nothing. Each
                 // source is also gated by its own Use flag.
-                if (this.offSiteSettings.DocumentSourcePriority.Value == OffSiteSettings.DocumentSourcePriorityEnum.Plugin)
+                if (this.offSiteSettings.DocumentSourcePriority.Value == OffSiteSettings.DocumentSourcePriorityEnum.UsePluginThenRecord)
                 {
                     if (this.offSiteSettings.UsePluginAsDocumentSource.Value)
                     {

@@ -121,7 +121,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
 
             List<FileInfo> entries = galvotor.Library.Assemblies.AssemblyFunctions.GetAssembliesFromListThatConfirmToDescriptor(this.assemblyDescriptors, args.Name);
 
-            if (entries.IsNotNullWithAny())
+            if (entries.HasAny())
             {
                 try
                 {
@@ -259,6 +259,8 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             // is the one registered. GetPrivateKey yields null when the file is absent.
             CryptoServiceManager.Instance.RegisterService(EncryptionMethodEnum.Aes256CbcPkcs7, EncryptionScopeEnum.DataCollectorPlugin, this.GetPrivateKey());
             CryptoServiceManager.Instance.RegisterService(EncryptionMethodEnum.Aes256CbcPkcs7, EncryptionScopeEnum.DataCollectorActionService, "PLACEHOLDER_FALLBACK_ENCRYPTION_KEY");
+            // Values kept as ContractEncryptedString are encrypted with the key of this contract.
+            ContractEncryptedString.ContractKeyProvider = this.GetPrivateKey;
 
             // Runs only after both crypto services are registered.
             this.InitializeContract();

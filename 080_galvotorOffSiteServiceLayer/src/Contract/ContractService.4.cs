@@ -38,9 +38,9 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                 if (@as != null)
                 {
                     DialogResult db;
-                    if (OffSiteEnvironment.GalvotorSettings.IsDebug)
+                    if (Library.OffSiteEnvironment.GalvotorSettings.IsDebug)
                     {
-                        db = @as.GetPrivateKey(offlineContractConfig.Contract.PrivateKeyHash, HashPrivateKey, by, OffSiteEnvironment.GalvotorSettings.GalvotorInternalDevelopmentPrivateKey);
+                        db = @as.GetPrivateKey(offlineContractConfig.Contract.PrivateKeyHash, HashPrivateKey, by, Library.OffSiteEnvironment.GalvotorSettings.GalvotorInternalDevelopmentPrivateKey);
                     }
                     else
                     {
@@ -82,6 +82,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         {
             ormTypeInfoContainer.ClearCache();
             RegisterOrmTypes();
+            CreateContractTables();
             mappingRegistrationService.Clear();
 
             // Any session already held by this instance is closed before a new one is opened, so

@@ -10,6 +10,7 @@ using galvotor.OffSite.ServiceLayer.Interfaces.Contract;
 using galvotor.OffSite.Objects.OffSite;
 using galvotor.Library.Orm.Interfaces;
 using IQToolkit.Data;
+using galvotor.OffSite.ServiceLayer.Resources.Locale;
 
 namespace galvotor.OffSite.ServiceLayer.Contract
 {

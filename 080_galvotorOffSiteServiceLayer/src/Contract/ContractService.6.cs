@@ -36,7 +36,7 @@ public partial class ContractService : BaseService, IContractService
         {
             // Children are linked only among the loaded, non-deleted expressions and are ordered
             // by ChildIndex; a child whose parent was filtered out stays unlinked.
-            expression.Children = tabularDataExpressions.Where(x => x.ParentTabularDataExpressionId == expression.TabularDataExpressionId).OrderBy(x => x.ChildIndex).Select(x => x).ToList();
+            expression.Children = tabularDataExpressions.Where(x => x.ParentId == expression.Id).OrderBy(x => x.ChildIndex).Select(x => x).ToList();
         }
 
         return tabularDataExpressions;
@@ -54,7 +54,7 @@ public partial class ContractService : BaseService, IContractService
 
         tabularDataQueries = disjunction.ToList();
 
-        var ids = tabularDataQueries.Select(x => x.TabularDataQueryId).ToList();
+        var ids = tabularDataQueries.Select(x => x.Id).ToList();
         var tabularDataExpressions = QueryExpressions(ids);
 
         var entityPolicy = new EntityPolicy();
@@ -72,8 +72,8 @@ public partial class ContractService : BaseService, IContractService
             templateDisjunction = templateDisjunction.Where(x => joinProvider.GetQueryable().Any(y => y.JoinKey == x.TabularDataQueryId));
         }
 
-        // ToDictionary throws if two loaded templates share a TabularDataTemplateId.
-        var tabularDataTemplatesDict = templateDisjunction.ToDictionary(x => x.TabularDataTemplateId);
+        // ToDictionary throws if two loaded templates share an Id.
+        var tabularDataTemplatesDict = templateDisjunction.ToDictionary(x => x.Id);
 
         foreach (var template in tabularDataTemplatesDict.Values)
         {
@@ -82,7 +82,7 @@ public partial class ContractService : BaseService, IContractService
             // unattached.
             if (string.IsNullOrEmpty(template.ParentTemplateId))
             {
-                var query = tabularDataQueries.Where(x => x.TabularDataQueryId == template.TabularDataQueryId).FirstOrDefault();
+                var query = tabularDataQueries.Where(x => x.Id == template.TabularDataQueryId).FirstOrDefault();
                 if (query != null)
                 {
                     if (query.Templates == null)
@@ -130,7 +130,7 @@ public partial class ContractService : BaseService, IContractService
 
     private static OffSiteTabularDataExpression FindExpressionById(List<OffSiteTabularDataExpression> tabularDataExpressions, string id)
     {
-        return tabularDataExpressions.Where(x => x.TabularDataExpressionId == id).FirstOrDefault();
+        return tabularDataExpressions.Where(x => x.Id == id).FirstOrDefault();
     }
 
     public void Reload(bool createNewDatabaseSession)

@@ -16,6 +16,7 @@ using galvotor.Library.SynchronizationObjects.CompanyIdentification;
 using galvotor.Library.Users;
 using galvotor.OffSite.Objects.ActionDataClasses;
 using galvotor.OffSite.Objects.Collections;
+using galvotor.OffSite.Objects.DataTransfer;
 using galvotor.OffSite.Objects.ContextInterfaces;
 using galvotor.OffSite.Objects.OffSite;
 using galvotor.OffSite.Objects.OffSite.Enums;
@@ -145,11 +146,11 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                 // upload marks outgoing traffic, and otherwise the entry counts as incoming.
                 if (upload)
                 {
-                    offsiteCommunicationLog.CommunicationDirection = CommunicationDirectionEnum.Out;
+                    offsiteCommunicationLog.CommunicationDirection = CommunicationDirectionEnum.upload;
                 }
                 else
                 {
-                    offsiteCommunicationLog.CommunicationDirection = CommunicationDirectionEnum.In;
+                    offsiteCommunicationLog.CommunicationDirection = CommunicationDirectionEnum.download;
                 }
                 offsiteCommunicationLog.Content = JsonConverter.SerializeObject(item);
             }
@@ -164,11 +165,9 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                 // The null-conditional only covers the container. If OrmTypeInfos is null, or the
                 // container is null, the next line throws and the catch silences it.
                 var ormTypeInfos = OrmTypeInfoContainer?.OrmTypeInfos
-                    .ToList().Where(op => op.ClientId && op.ServerId).ToList();
-                // Takes types that have both client and server ids, no caching, and a synced
-                // schema, and that are neither custom nor global. The entity type must also be
-                // Custom, or the type must be volatile while also allowing persistent storage.
-                var ormTypeInfosToMigrate = ormTypeInfos.ToList().Where(op => (!op.CachingEnabled) && op.IsSchemaSynced == true && (op.EntityType == EntityType.Custom || op.PersistencyStrategy == PersistencyStrategy.VolatileInDatabases && op.PersistencyStrategies.Contains(PersistencyStrategy.PersistentInDatabase)) && !op.IsCustom && op.IsGlobal != true).ToList();
+                    .ToList().Where(op => op.IsEntity).ToList();
+                // Takes the entity types whose rows are stored in the contract database.
+                var ormTypeInfosToMigrate = ormTypeInfos.ToList().Where(op => op.IsPersistent).ToList();
                 // The key/value and key registration tables are always added to the backup,
                 // whatever the filter above selects.
                 ormTypeInfosToMigrate.Add(OrmTypeInfoContainer.TryGetAndRegisterOrmType(typeof(OffSiteKeyValuePair)));
@@ -347,7 +346,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                 }.Max();
             }
 
-            var clientThemes = _ServiceContext.OffSiteSynchronizationClient.GetClientThemesByContractId(Guid.Parse(contractId), offSiteContractThemesTable.Select(kp => kp.OffSiteContractThemeId).ToList(), dt);
+            var clientThemes = _ServiceContext.OffSiteSynchronizationClient.GetClientThemesByContractId(Guid.Parse(contractId), offSiteContractThemesTable.Select(kp => Guid.Parse(kp.Id)).ToList(), dt);
             // Result blocks until the server call completes, and it rethrows any failure from that
             // call.
             SyncContractThemes(clientThemes.Result);

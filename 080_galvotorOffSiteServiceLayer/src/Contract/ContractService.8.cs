@@ -27,7 +27,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                     .OrderBy(t => t.CreatedOn).AsQueryable();
             // Without a stored time every row is uploaded. With one, only strictly newer rows are
             // sent, so a row sharing the stored CreatedOn is not sent again.
-            if (TryGetKeyValuePairValue(Settings.Default.keyname_CollectorUploadTable, out DateTime? lastSyncTime) == true && lastSyncTime.HasValue)
+            if (TryGetKeyValuePairValue(SyncUploadTableHighestDateTime, out DateTime? lastSyncTime) == true && lastSyncTime.HasValue)
             {
                 localCollectorUploadTable = localCollectorUploadTable.Where(t =>
                     t.CreatedOn > lastSyncTime || lastSyncTime == null);
@@ -67,7 +67,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                 }
                 if (syncFailed == true)
                 {
-                    SaveKeyValuePairValue(Settings.Default.keyname_CollectorUploadTable, lastCreationDate);
+                    SaveKeyValuePairValue(SyncUploadTableHighestDateTime, lastCreationDate);
                 }
             }
             catch

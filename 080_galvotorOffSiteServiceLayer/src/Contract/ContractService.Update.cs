@@ -1,10 +1,12 @@
 using galvotor.Common.Objects;
+using galvotor.Common.Objects.CodeLists;
 using galvotor.Common.Objects.Communication;
 using galvotor.Common.Objects.ContextInterfaces;
 using galvotor.Common.Objects.IoC;
 using galvotor.Common.Objects.ManagedLists;
 using galvotor.OffSite.Objects.Mapping;
 using galvotor.OffSite.Objects.OffSite;
+using galvotor.Library.DateTimes;
 using IQToolkit;
 using System;
 using System.Collections.Generic;
@@ -131,7 +133,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             // Countries are left out of the managed list synchronization.
             var codeListTypes =
                 mappingRegistrationService.ListOfCodeListTables.Values
-                    .Where(item => item.ObjectTypeDescriptor.TypeName != typeof(OffSiteCountry).Name);
+                    .Where(item => item.CodeListObjectTypeDescriptor.TypeHolder.Name != typeof(OfflineISOCountry).Name);
 
             if (codeListTypes.Any())
             {
@@ -140,7 +142,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                 DateTimeOffset? localLastUpdate;
 
                 // A missing setting or a null stored value both fall back to the fixed start date.
-                if (!this.TryGetKeyValuePairValue(SettingsKey.LastManagedListsBlockSynchronization, out localLastUpdate))
+                if (!this.TryGetKeyValuePairValue(SyncManagedListsServerDateTimeExtra1, out localLastUpdate))
                 {
                     localLastUpdate = new DateTimeOffset(2000, 1, 1, 1, 1, 1, TimeSpan.Zero);
                 }
@@ -153,7 +155,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                 foreach (CodeListTypeDescriptorHolder codeListType in codeListTypes)
                 {
                     var localCodeListTable =
-                        this.storage.OrmTypeInfoContainer.OrmTypeInfos.Where(item => item.TableNameInDecoratedForm == codeListType.CodeListObjectTypeDescriptor.TypeHolder.Name)
+                        this.storage.OrmTypeInfoContainer.OrmTypeInfos.Where(item => item.TableName == codeListType.CodeListObjectTypeDescriptor.TypeHolder.Name)
                             .FirstOrDefault();
 
                     // List types with no matching local table are skipped and add nothing to
@@ -200,7 +202,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
 
                 // Stored only after every list type has been processed; serverMaxTimeStamp keeps
                 // the fallback date when no wrapper reported ServerSideMaxTimeStampExtra1.
-                SaveKeyValuePairValue(SettingsKey.LastManagedListsBlockSynchronization, serverMaxTimeStamp);
+                SaveKeyValuePairValue(SyncManagedListsServerDateTimeExtra1, serverMaxTimeStamp);
             }
         }
     }

@@ -100,7 +100,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         private OfflineCompany contractOwnerCache;
         private List<IEnrichmentActionWithGetFiles> enrichmentActions;
         private bool isPluginsLoaded;
-        private List<AssemblyDescriptor> assemblyDescriptors;
+        private Dictionary<FileInfo, AssemblyName> assemblyDescriptors;
         private bool isAssemblyScanDone;
         private List<string> skippedTables;
         private User currentUser;

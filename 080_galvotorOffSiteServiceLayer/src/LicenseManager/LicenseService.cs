@@ -44,7 +44,7 @@ namespace galvotor.OffSite.ServiceLayer.LicenseManager
 		public bool EvaluateVisibility(object objectToTest)
 			{
 			bool toReturn = true;
-			if (!OffSiteEnvironment.GalvotorSettings.DisableLicencingCheck)
+			if (!Library.OffSiteEnvironment.GalvotorSettings.DisableLicencingCheck)
 				{
 				Type type = objectToTest.GetType();
 				if (typeof(IPlugin).IsAssignableFrom(type))

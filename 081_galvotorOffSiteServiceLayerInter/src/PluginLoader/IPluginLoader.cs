@@ -11,6 +11,11 @@ namespace galvotor.OffSite.ServiceLayer.Interfaces.PluginLoader
     {
         List<IPlugin> Plugins { get; }
 
+        /// <summary>
+        /// The query dependencies between the loaded plugins' actions.
+        /// </summary>
+        PluginWorkflow Workflow { get; }
+
         void LoadPlugins(OffSiteContractConfigCollection offSiteContractConfig);
     }
 }

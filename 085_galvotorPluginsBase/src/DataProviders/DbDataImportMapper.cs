@@ -1250,6 +1250,14 @@ namespace galvotor.Plugins.Base.DataProviders
 			return Expression.Lambda<Func<bool, object>>(_Expression, parm).Compile();
 		}
 
+		// Source text of a generated class file: the namespace holds the class, the class one public
+		// field per line.
+		private const string template = "namespace %NAMESPACE%\r\n{\r\n%CLASSES%\r\n}\r\n";
+
+		private const string subtemplatebegin = "\tpublic partial class %CLASSNAME%\r\n\t{\r\n%FIELDS%\r\n\t}";
+
+		private const string subtemplatefield = "\t\tpublic %FIELDTYPE% %FIELDNAME%;";
+
 		public void CreateClassFile(List<ClassFieldDescriptor> classDescription, string nameSpace, string className)
 		{
 			string filepath = string.Format(@"testgeneratedclass.cs", className);

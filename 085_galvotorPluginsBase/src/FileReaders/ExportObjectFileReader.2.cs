@@ -9,6 +9,35 @@ namespace galvotor.Plugins.Base.FileReaders
 
     public partial class ExportObjectFileReader<T> : IDisposable
     {
+        private Stream fileStream;
+        private System.Xml.Serialization.XmlSerializer exportObjectHolderXmlSerializer;
+
+        /// <summary>
+        /// Reads the records of an export-object file (an "Objects" element with one
+        /// ExportObjectHolder per record, as ExportObjectFileWriter writes it) from the stream.
+        /// </summary>
+        public ExportObjectFileReader( Stream s )
+        {
+            this.fileStream = s;
+        }
+
+        private System.Xml.Serialization.XmlSerializer GetExportObjectHolderXmlSerializer()
+        {
+            return this.exportObjectHolderXmlSerializer ?? ( this.exportObjectHolderXmlSerializer = new System.Xml.Serialization.XmlSerializer( typeof( ExportObjectHolder ) ) );
+        }
+
+        /// <summary>
+        /// Closes the stream handed in.
+        /// </summary>
+        public void Dispose()
+        {
+            if( this.fileStream != null )
+            {
+                this.fileStream.Close();
+                this.fileStream.Dispose();
+            }
+        }
+
         /// <summary>
         /// Iterator method: nothing runs, including the rewind, until enumeration starts, and each
         /// new enumeration rewinds and re-reads the whole stream.

@@ -5,9 +5,10 @@ namespace galvotor.Plugins.Base.FileReaders
     using System.Xml;
     using System.Xml.Serialization;
     using galvotor.OffSite.Objects.ActionDataClasses.FileWriters;
+    using galvotor.Library.FileHandlers;
     using galvotor.OffSite.Objects.ActionDataClasses.Helpers;
 
-    public static class ExportObjectProvider
+    public static partial class ExportObjectProvider
     {
         /// <summary>
         /// Lazy: the file is opened only when enumeration begins, and the stream and reader are
@@ -18,7 +19,7 @@ namespace galvotor.Plugins.Base.FileReaders
             DirectoryInfo exportedFilesPath )
         {
             // The stream is owned here; the reader wraps it but the outer using still disposes it.
-            using( var memoryFileStream = ( (FileBase)new ExportedFileStreamReader( new DirectoryInfo( exportObject.ExportPath.FullName ), exportedFilesPath ) ).FileStream )
+            using( var memoryFileStream = ( (FileBase)new ExportedFileStreamReader( new DirectoryInfo( exportObject.ExportPath.FullName ), exportObject.ActionData ) ).FileStream )
             {
                 using( var exportObjectFileReader = new ExportObjectFileReader<T>( memoryFileStream ) )
                 {

@@ -6,7 +6,7 @@ using galvotor.OffSite.Objects.ActionData.BaseClasses;
 
 namespace galvotor.Plugins.Base.FileReaders
 {
-    public static class ExportObjectProvider
+    public static partial class ExportObjectProvider
     {
         internal static IEnumerable<T> GetElementsForReflection<T>(IContractService contractService, IActionDataHolder<galvotor.OffSite.Objects.ActionData.BaseClasses.ActionDataFileClass> actionData)
         {

@@ -704,7 +704,7 @@ namespace galvotor.Plugins.Base.Helpers
                 // DebtorOpenItem, not by comparing type identity.
                 ImportType curActionData = this._sessionAction.ActionDataHolders.OfType<ImportType>().Where(delegate (ImportType curActionDataHolderLoop)
                 {
-                    return curActionDataHolderLoop.ContentType.Name == curPropertyType.Name;
+                    return curActionDataHolderLoop.GetContentType().Name == curPropertyType.Name;
                 }).FirstOrDefault();
 
                 if (curActionData == null)

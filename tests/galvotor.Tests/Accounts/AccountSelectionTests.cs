@@ -45,6 +45,7 @@ namespace galvotor.Tests.Accounts
                 string databaseId = UserConfigFileManager.GetUserConfigById(authentication.UserId).Accounts.Single(a => a.AccountId == accountId).DatabaseId;
                 Assert.Equal(portal.Store.State.Account(PortalSeed.AccountId).DatabaseId.ToString(), databaseId);
                 Assert.True(accountService.IsValidDatabaseId(databaseId, accountId, accountPath, authentication));
+                Assert.False(accountService.IsValidDatabaseId(System.Guid.NewGuid().ToString(), accountId, accountPath, authentication));
 
                 var contracts = accountService.GetOfflineAccountConfigByUserId(authentication.UserId).Contracts
                     .Select(c => accountService.GetOfflineContractConfigByContractId(c.Id))

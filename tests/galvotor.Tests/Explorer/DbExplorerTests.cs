@@ -203,7 +203,7 @@ namespace galvotor.Tests.Explorer
         {
             var form = Open(SQLiteDataProviderTests.CreateProvider(SQLiteDataProviderTests.CreateDatabase()));
             var folder = Path.Combine(TestFiles.NewFolder("explorer_export"), "new folder");
-            var timer = new Timer { Interval = 50 };
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
                 var browser = Application.OpenForms.OfType<ThemeableFolderBrowserWithInput>().FirstOrDefault();
@@ -231,13 +231,12 @@ namespace galvotor.Tests.Explorer
 
                 var files = new List<FileInfo>();
                 form.FileCreated += (s, e) => files.Add(e.FileInfo);
-                Application.ThreadException += (s2, e2) => System.Console.WriteLine("DBG TE " + e2.Exception);
-                System.AppDomain.CurrentDomain.UnhandledException += (s2, e2) => System.Console.WriteLine("DBG UE " + e2.ExceptionObject);
-                System.Console.WriteLine("DBG ctx " + System.Threading.SynchronizationContext.Current + " thread " + System.Threading.Thread.CurrentThread.ManagedThreadId);
                 timer.Start();
-                PopupMenuClick(form, tables, texts.ExportSelectedTablesAndViews);
-                System.Console.WriteLine("DBG after click " + System.IO.Directory.Exists(folder));
-                Assert.True(ExplorerCollection.PumpUntil(() => files.Count == 1), "no package file");
+                using (ExplorerCollection.ContinuationsOnThisThread())
+                {
+                    PopupMenuClick(form, tables, texts.ExportSelectedTablesAndViews);
+                    Assert.True(ExplorerCollection.PumpUntil(() => files.Count == 1), "no package file");
+                }
 
                 var package = files.Single();
                 Assert.Equal(folder, package.DirectoryName);
@@ -259,7 +258,7 @@ namespace galvotor.Tests.Explorer
             var builder = new galvotor.Library.DataProviders.SQLite.Objects.SQLiteConnectionStringBuilder();
             builder.SetConnectionObject(new SQLiteConnectionObject { DataSource = file });
             var store = Path.Combine(GalvotorFolders.LocalRootFolder.FullName, "DataSources.json");
-            var timer = new Timer { Interval = 50 };
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
                 var dialog = Application.OpenForms.OfType<DataSourceSelectionForm>().FirstOrDefault();

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -32,6 +33,41 @@ namespace galvotor.Tests.Explorer
             }
 
             return true;
+        }
+
+        /// <summary>
+        /// Mono's WindowsFormsSynchronizationContext posts every continuation (the code after an
+        /// await on the UI thread) to one control made by the thread that used it first, which need
+        /// not be the thread that runs this test; until the result is disposed they go to this
+        /// thread's message loop, as they do in the program with its one UI thread.
+        /// </summary>
+        public static IDisposable ContinuationsOnThisThread()
+        {
+            var field = typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic);
+            var before = field?.GetValue(null);
+            var control = new Control();
+            control.CreateControl();
+            field?.SetValue(null, control);
+            return new Restore(() =>
+            {
+                field?.SetValue(null, before);
+                control.Dispose();
+            });
+        }
+
+        private sealed class Restore : IDisposable
+        {
+            private readonly Action action;
+
+            public Restore(Action action)
+            {
+                this.action = action;
+            }
+
+            public void Dispose()
+            {
+                action();
+            }
         }
 
         /// <summary>The control and every control inside it, depth first.</summary>

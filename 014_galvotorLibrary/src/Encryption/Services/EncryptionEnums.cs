@@ -8,7 +8,8 @@ namespace galvotor.Library.Encryption.Services
         Undefined,
         DateTimeCipher,
         PasswordHasher,
-        StringCipher
+        StringCipher,
+        Aes256CbcPkcs7
     }
 
 
@@ -18,6 +19,8 @@ namespace galvotor.Library.Encryption.Services
     public enum EncryptionScopeEnum
     {
         ContractPrivateKey,
-        GalvotorProfile
+        GalvotorProfile,
+        DataCollectorPlugin,
+        DataCollectorActionService
     }
 }

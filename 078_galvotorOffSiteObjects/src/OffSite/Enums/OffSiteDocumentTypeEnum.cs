@@ -17,5 +17,7 @@ namespace galvotor.OffSite.Objects.OffSite.Enums
         InvoiceGeneralConditions,
         [LanguageDisplayName( "Invoice additional documents" )]
         InvoiceAdditional,
+        [LanguageDisplayName( "File" )]
+        File,
     }
 }
