@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using galvotor.OffSite.Objects.OffSite.Enums;
 using galvotor.OffSite.ServiceLayer.Interfaces.Plugins;
 
@@ -50,8 +51,9 @@ namespace galvotor.OffSite.Tools
         public static IEnumerable<OffSiteSessionActionClassificationEnum> GetActionClassifications(IBaseAction action)
         {
             // One action can yield several classifications, one per interface it implements; the
-            // sequence is lazy, so nothing is checked until it is enumerated.
-            foreach (OffSiteSessionActionClassificationEnum action2 in Enum.GetValues(typeof(OffSiteSessionActionClassificationEnum)))
+            // sequence is lazy, so nothing is checked until it is enumerated. Aliases repeat a
+            // value in GetValues, so each value is taken once.
+            foreach (OffSiteSessionActionClassificationEnum action2 in Enum.GetValues(typeof(OffSiteSessionActionClassificationEnum)).Cast<OffSiteSessionActionClassificationEnum>().Distinct())
             {
                 if (ActionHasClassification(action, action2))
                     yield return action2;

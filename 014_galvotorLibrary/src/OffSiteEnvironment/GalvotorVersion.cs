@@ -26,5 +26,16 @@ namespace galvotor.Library.OffSiteEnvironment
         /// Version number of the installed product, the contract version it belongs to.
         /// </summary>
         public long Version { get; set; }
+
+        /// <summary>
+        /// File version of the build, when the version file names one (shown in the program's info).
+        /// </summary>
+        public string FileVersion { get; set; }
+
+        /// <summary>
+        /// Assembly version of the build, when the version file names one (shown in the program's
+        /// info).
+        /// </summary>
+        public System.Version AssemblyVersion { get; set; }
     }
 }

@@ -16,7 +16,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using ObjectId = galvotor.OffSite.Objects.OffSite.ObjectId;
 
 namespace galvotor.OffSite.ServiceLayer.Contract
 {

@@ -105,7 +105,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                             // A destination type contributes its mapped fields only when at least
                             // one of its properties is already in the result. Unreferenced
                             // destination types add nothing.
-                            if (result.Any(x => ormType.PropertyInfos.Contains(x.PropertyInfo)))
+                            if (result.Any(x => x.OrmTypeName == ormType.OrmTypeName))
                             {
                                 var properties = CachedReflectionFunctions.GetPropertiesFromPath(mapping.Destination.MappingObject.ObjectType.TypeHolder, mapping.Destination.MappingObject.ObjectValue);
                                 foreach (PropertyInfo propInfo in properties)
@@ -142,10 +142,10 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             }
             // there is ugly hardcoded for needed parameters
             // add primary keys
-            var alreadyProcessedOrmTypes = result.Select(x => x.PropertyInfo.ReflectedType.FullName).ToList().Distinct();
+            var alreadyProcessedOrmTypes = result.Select(x => x.OrmTypeName).ToList().Distinct();
             foreach (var item in alreadyProcessedOrmTypes)
             {
-                var ormType = OrmTypeInfoContainer.OrmTypeInfos.Where(x => x.ActualType.FullName == item)
+                var ormType = OrmTypeInfoContainer.OrmTypeInfos.Where(x => x.OrmTypeName == item)
                     .FirstOrDefault();
                 if (ormType != null)
                 {

@@ -18,8 +18,8 @@ namespace galvotor.OffSite.ServiceLayer.Contract {
 
 
 	public partial class ContractService : BaseService, IContractService {
-		public List<OffSiteConfigTree> GetConfigurations(string contractId, string productId, string contractProductId,
-			string parentId) {
+		public List<OffSiteConfigTree> GetConfigurations(string contractId, string productId = null, string contractProductId = null,
+			string parentId = null) {
 			OrmTypeEntityPolicy entityPolicy = new OrmTypeEntityPolicy(OrmTypeInfoContainer);
 			var childLinkPropInfo =
 				ReflectionHelper.GetPropertyInfoFromExpression<OffSiteConfigTree, List<OffSiteConfigItem>>(t =>
@@ -67,7 +67,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract {
 					ref cfgSource,
 					ref configs,
 					ContractId,
-					parentId: null,
+					currentParentBinding: null,
 					productId: offlineContractConfig.Contract.ProductId,
 					contractProductId: null)) {
 				OffSiteConfigSync.SyncContractConfiguration(
@@ -91,7 +91,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract {
 				// Null or false on ShouldSerializeEntityInError, or a non-OffSiteSettings
 				// container, turns error serialization off.
 				storage.SerializeEntityInError =
-					offSiteSettings != null && offSiteSettings.ShouldSerializeEntityInError.HasValue &&
+					offSiteSettings != null && offSiteSettings.ShouldSerializeEntityInError != null &&
 					offSiteSettings.ShouldSerializeEntityInError.Value;
 			}
 		}

@@ -79,9 +79,9 @@ namespace galvotor.OffSite.ServiceLayer.Contract
 
                 foreach (var invalidMapping in MappingRegistrationService.InvalidMappings.Where(x=>x.IsDeleted == false))
                 {
-                    // Only the first stored mapping with the same source, destination and
-                    // destination type is taken. An invalid entry with no stored match is skipped.
-                    var mp = Mappings.Where(x => x.SourceId == invalidMapping.SourceId && x.DestinationId == invalidMapping.DestinationId && x.DestinationTypeName == invalidMapping.DestinationTypeName).FirstOrDefault();
+                    // Only the first stored mapping with the same source and destination is taken.
+                    // An invalid entry with no stored match is skipped.
+                    var mp = Mappings.Where(x => x.SourceId == invalidMapping.SourceId && x.DestinationId == invalidMapping.DestinationId).FirstOrDefault();
 
                     if (mp != null)
                         markedDeleted.Add(mp);
@@ -176,7 +176,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
 
                 var title = file.Name;
 
-                var contractId = offlineContractConfig.Contract.ContractNumber.Replace(KindOfLicenses.ContractExtensionSeperator, String.Empty);
+                var contractId = offlineContractConfig.Contract.ContractNumber;
 
                  // The file name overwrites the contract number computed above, so that value is
                  // what is sent as contractId.

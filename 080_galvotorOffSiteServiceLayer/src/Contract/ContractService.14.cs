@@ -42,7 +42,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                 // The query is deferred, so Any, the progress loop and the zip loop each enumerate
                 // the folder again. Only files created within the last 8 days are taken, newest
                 // write first.
-                var files = logFolder.GetFiles(Resources.fpUploaded).OrderByDescending(c => c.LastWriteTime)
+                var files = logFolder.GetFiles(Resources.Locale.Texts.Instance.fpUploaded).OrderByDescending(c => c.LastWriteTime)
                     .Where(c => c.CreationTime >= DateTime.Now.AddDays(-days));
 
                 var progressElements = new List<ProgressElements>();
@@ -65,7 +65,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                 {
                     try
                     {
-                        ManageProgress.Start(Resources.ctpUpload);
+                        ManageProgress.Start(Resources.Locale.Texts.Instance.ctpUpload);
 
                         if (!Directory.Exists(logFolder.FullName))
                         {
@@ -86,7 +86,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                             var name = file.Name;
 
                             ManageProgress.StartingProgessElement(name);
-                            ManageProgress.SetCurrentAction(Resources.cpaCompress + name);
+                            ManageProgress.SetCurrentAction(Resources.Locale.Texts.Instance.cpaCompress + name);
 
                             // FileShare.ReadWrite allows reading log files that the logger still
                             // holds open for writing.
@@ -127,7 +127,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                     try
                     {
                         // Use alternative options
-                        ManageProgress.SetCurrentAction(Resources.cpaSearchAlternativeServers);
+                        ManageProgress.SetCurrentAction(Resources.Locale.Texts.Instance.cpaSearchAlternativeServers);
                         var altenateDistributionHosts =
                             _ServiceContext.SystemClient.GetAlternateDownloadLocations(GalvotorSettings.Branch);
 
@@ -144,7 +144,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                         var id = offlineContractConfig.Contract.ContractNumber.Replace("WS", string.Empty);
                         id = id + DateTimeOffset.UtcNow.ToString("yyyyMMdd");
                         id = ufi.Name;
-                        var info = Resources.dcLogFileUpload +
+                        var info = Resources.Locale.Texts.Instance.dcLogFileUpload +
                                    $" _{offlineContractConfig.Contract.Description}-{DateTimeOffset.UtcNow.ToString("dd.MM.yyyy H:mm:ss")}";
 
                         _ServiceContext.SystemClient.CreateDistributedDocumentMetaDataForLogFilesUpload(filename2, id,
@@ -202,7 +202,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                 {
                     try
                     {
-                        ManageProgress.Start(Resources.cpaCompress);
+                        ManageProgress.Start(Resources.Locale.Texts.Instance.cpaCompress);
 
                         if (!Directory.Exists(GalvotorFolders.LogFolder.FullName))
                         {
@@ -234,7 +234,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                             var name = file.GetTokenName();
 
                             ManageProgress.StartingProgessElement(name);
-                            ManageProgress.SetCurrentAction(Resources.cpaCompress + name);
+                            ManageProgress.SetCurrentAction(Resources.Locale.Texts.Instance.cpaCompress + name);
 
                             // The folder comes from the token value and the file name from the
                             // token name, the same pair that GetContractFiles checked for
@@ -273,7 +273,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                     try
                     {
                         // Use alternative options
-                        ManageProgress.SetCurrentAction(Resources.cpaSearchAlternativeServers);
+                        ManageProgress.SetCurrentAction(Resources.Locale.Texts.Instance.cpaSearchAlternativeServers);
                         var altenateDistributionHosts =
                             _ServiceContext.SystemClient.GetAlternateDownloadLocations(GalvotorSettings.Branch);
 
@@ -288,7 +288,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                         var id = offlineContractConfig.Contract.ContractNumber.Replace("WS", string.Empty);
                         id = id + DateTimeOffset.UtcNow.ToString("yyyyMMdd");
                         id = ufi.Name;
-                        var info = Resources.dcDbUpload +
+                        var info = Resources.Locale.Texts.Instance.dcDbUpload +
                                    $" _{offlineContractConfig.Contract.Description}-{DateTimeOffset.UtcNow.ToString("dd.MM.yyyy H:mm:ss")}";
 
                         _ServiceContext.SystemClient.CreateDistributedDocumentMetaDataForGalvotorAccountAndContractDatabaseUpload(

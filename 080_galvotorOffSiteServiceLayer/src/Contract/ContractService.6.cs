@@ -35,8 +35,8 @@ public partial class ContractService : BaseService, IContractService
         foreach (var expression in tabularDataExpressions)
         {
             // Children are linked only among the loaded, non-deleted expressions and are ordered
-            // by ChildIndex; a child whose parent was filtered out stays unlinked.
-            expression.Children = tabularDataExpressions.Where(x => x.ParentId == expression.Id).OrderBy(x => x.ChildIndex).Select(x => x).ToList();
+            // by OrderNumber; a child whose parent was filtered out stays unlinked.
+            expression.Children = tabularDataExpressions.Where(x => x.ParentId == expression.Id).OrderBy(x => x.OrderNumber).Select(x => x).ToList();
         }
 
         return tabularDataExpressions;

@@ -186,7 +186,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
 
                 foreach (var ormTypeInfo in ormTypeInfosToMigrate)
                 {
-                    var allData = JsonConverter.SerializeObject(storage.Session(null, null).GetEntities(ormTypeInfo.ActualType, null));
+                    var allData = JsonConverter.SerializeObject(storage.Session(null, null).GetTable(ormTypeInfo.ActualType));
                     pluginData.Add(ormTypeInfo.ActualType.FullName, allData);
                 }
 

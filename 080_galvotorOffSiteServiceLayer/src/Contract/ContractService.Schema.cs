@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using galvotor.Common.Objects.IoC;
+using galvotor.Common.ServiceLayer.Interfaces;
 using galvotor.Library.Orm.TypeInfo;
 using galvotor.OffSite.Objects.OffSite;
 using galvotor.OffSite.ServiceLayer.Base;

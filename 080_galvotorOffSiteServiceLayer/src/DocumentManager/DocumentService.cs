@@ -91,7 +91,7 @@ namespace galvotor.OffSite.ServiceLayer.DocumentManager {
             if (documentData.DocumentType != null)
             {
                 query = (from item in query
-                         where item.DocumentType == (int)documentData.DocumentType
+                         where item.DocumentType == documentData.DocumentType
                          select item).AsQueryable();
             }
 
@@ -205,7 +205,7 @@ namespace galvotor.OffSite.ServiceLayer.DocumentManager {
             result.ExternalFilePath = data.ExternalFilePath;
             // DocumentType must be set on the DTO: casting a null nullable enum throws
             // InvalidOperationException.
-            result.DocumentType = (int)data.DocumentType;
+            result.DocumentType = (OffSiteDocumentTypeEnum)data.DocumentType;
             result.DocumentId = data.DocumentId;
             result.ReferenceTypeDescriptor = data.ReferenceTypeDescriptor;
             result.ReferenceId = data.ReferenceId;

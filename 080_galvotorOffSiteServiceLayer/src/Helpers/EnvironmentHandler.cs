@@ -327,10 +327,10 @@ namespace galvotor.OffSite.ServiceLayer.Helpers
                 // override and merge are ignored.
                 switch (offSiteDbDataQuery.DbDataQueryType)
                 {
-                    case DbDataQueryTypeEnum.OverrideQuery:
+                    case DbDataQueryTypeEnum.Override:
                         dqcwc.Value.OverrideQuery = offSiteDbDataQuery;
                         break;
-                    case DbDataQueryTypeEnum.MergeQuery:
+                    case DbDataQueryTypeEnum.Merge:
                         dqcwc.Value.MergeQuery = offSiteDbDataQuery;
                         break;
                 }

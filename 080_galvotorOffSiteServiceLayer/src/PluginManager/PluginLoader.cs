@@ -66,6 +66,17 @@ namespace galvotor.OffSite.ServiceLayer.PluginManager
             get { return _plugins;}
         }
 
+        /// <summary>
+        /// The query dependencies between the loaded plugins' actions; none are known to the
+        /// loader, so both lists stay empty.
+        /// </summary>
+        public PluginWorkflow Workflow
+        {
+            get { return _workflow; }
+        }
+
+        private PluginWorkflow _workflow = new PluginWorkflow();
+
         #endregion
 
         #region Static Properties

@@ -42,7 +42,7 @@ using IQToolkit.Data.Common;
 
 namespace galvotor.OffSite.ServiceLayer.PluginManager
 {
-    public class PluginManager : BaseService, IPluginManager, IIoC
+    public partial class PluginManager : BaseService, IPluginManager, IIoC
     {
         private LanguageItems LanguageItems;
         private string selectedLanguage;
@@ -401,7 +401,7 @@ namespace galvotor.OffSite.ServiceLayer.PluginManager
         private void ExecuteSessionActions(ActionExecutionResultWrapper result,
             List<ISessionAction> listOfSessionActions)
         {
-            List<IBaseAction> activeActions = ((SessionHelper.GetActiveActions(contractService)));
+            List<IBaseAction> activeActions = ((SessionHelper.GetActiveActions(contractService, null)));
             List<ProgressElements> progressList = new List<ProgressElements>();
             foreach (ISessionAction sessionAction in listOfSessionActions)
             {
@@ -559,7 +559,7 @@ namespace galvotor.OffSite.ServiceLayer.PluginManager
 
         public List<string> GetAllActiveActionIds()
         {
-            return SessionHelper.GetActiveActions(contractService).Select(y => y.Id).ToList();
+            return SessionHelper.GetActiveActions(contractService, null).Select(y => y.Id).ToList();
         }
 
         private IList<IField> GetImportMappedFields(List<string> selectedActions)
@@ -604,7 +604,7 @@ namespace galvotor.OffSite.ServiceLayer.PluginManager
             // one of these names are kept.
             var headerIds = containerTypes.Select(z => z.Name).Where(z => !string.IsNullOrEmpty(z)).ToList();
 
-            return contractService.GetSourceFields(listOfOuterIds).Distinct().Where(y => (y.ParentOrmTypeInfo != null) && headerIds.Contains(y.ParentOrmTypeInfo.TableName))
+            return contractService.GetSourceFields(listOfOuterIds).Distinct().Where(y => ((y as OrmField)?.OrmTypeInfo != null) && headerIds.Contains(((OrmField)y).OrmTypeInfo.TableName))
                 .ToList();
         }
 

@@ -26,7 +26,7 @@ namespace galvotor.OffSite.ServiceLayer.PluginManager
             }
             // Duplicate identifiers never duplicate a holder, and the identifiers are scanned
             // again for every holder.
-            var   holders = this.contractService.MappingRegistrationService.DataQueryContainerHolders.Where(holder =>   actionIds.Contains( holder.ActionId ) );
+            var   holders = this.contractService.MappingRegistrationService.DataQueryContainerHolders.Where(holder =>   actionIds.Contains( holder.ConfigItemContainerId ) );
             foreach  ( var  holder in  holders )
             {
                 yield   return  holder.DataQueryContainer;

@@ -6,5 +6,10 @@ namespace galvotor.OffSite.ServiceLayer.Interfaces.Plugins
     /// </summary>
     public interface IEnrichmentAction : IBaseAction
     {
+        /// <summary>
+        /// Id of the action whose data this action enriches (it also answers for that id); null
+        /// when none.
+        /// </summary>
+        string SourceActionId { get; }
     }
 }

@@ -140,7 +140,7 @@ namespace galvotor.OffSite.UI.Controls
             }
 
             //Anwendung
-            var versionInfoI = VersionFile.GetVersionInfoFromDirectory(new DirectoryInfo(Assembly.GetExecutingAssembly().Location));
+            var versionInfoI = VersionFile.GetVersionInfoFromDirectory(new FileInfo(Assembly.GetExecutingAssembly().Location).Directory);
             if (versionInfoI != null)
             {
                 lblInfoVersionTextVersionNumber.Text = versionInfoI.FileVersion;

@@ -28,6 +28,11 @@ namespace galvotor.Plugins.Base.Actions
 		}
 
 		/// <summary>
+		/// Id of the action whose data this action enriches; none unless a plugin sets it.
+		/// </summary>
+		public virtual string SourceActionId { get; set; }
+
+		/// <summary>
 		/// Returns the template name the mapping yields for the given facts, or null when no
 		/// mapping exists or it yields an empty template.
 		/// </summary>

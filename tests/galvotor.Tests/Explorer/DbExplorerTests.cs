@@ -140,8 +140,7 @@ namespace galvotor.Tests.Explorer
                 Assert.Equal(new[] { "0. DataProvider: SQLiteConnectionDataProvider", "1. DataProvider: TextDataProvider" }, ChildTexts(root));
 
                 // Provider, database and schema levels with a single entry open by themselves.
-                var main = NodeAt(tree, root.Text, "0. DataProvider: SQLiteConnectionDataProvider", texts.RootDatabaseModelDisplayName,
-                    NodeAt(tree, root.Text, "0. DataProvider: SQLiteConnectionDataProvider", texts.RootDatabaseModelDisplayName).Nodes[0].Text,
+                var main = NodeAt(tree, root.Text, "0. DataProvider: SQLiteConnectionDataProvider", texts.RootDatabaseModelDisplayName, "main",
                     texts.RootSchemaModelDisplayName, "main");
                 Assert.True(main.IsExpanded);
                 Assert.Equal(new[] { texts.RootTableModelDisplayName, texts.RootViewModelDisplayName }, ChildTexts(main));
@@ -216,9 +215,7 @@ namespace galvotor.Tests.Explorer
             {
                 var texts = Texts(form);
                 var tree = ExplorerCollection.Find<TreeView>(form);
-                var root = tree.Nodes[0];
-                var provider = Child(root, "0. DataProvider: SQLiteConnectionDataProvider");
-                var main = NodeAt(tree, root.Text, provider.Text, texts.RootDatabaseModelDisplayName, Child(provider, texts.RootDatabaseModelDisplayName).Nodes[0].Text,
+                var main = NodeAt(tree, texts.RootDataProviderModelDisplayName, "0. DataProvider: SQLiteConnectionDataProvider", texts.RootDatabaseModelDisplayName, "main",
                     texts.RootSchemaModelDisplayName, "main");
                 var tables = Child(main, texts.RootTableModelDisplayName);
 
@@ -285,7 +282,7 @@ namespace galvotor.Tests.Explorer
                 forms.Add(form);
                 tree = ExplorerCollection.Find<TreeView>(form);
                 var provider = Child(tree.Nodes[0], "0. DataProvider: SQLiteConnectionDataProvider");
-                Assert.Equal("main", Child(Child(Child(provider, texts.RootDatabaseModelDisplayName).Nodes[0], texts.RootSchemaModelDisplayName), "main").Text);
+                Assert.True(NodeAt(tree, tree.Nodes[0].Text, provider.Text, texts.RootDatabaseModelDisplayName, "main", texts.RootSchemaModelDisplayName, "main").IsExpanded);
 
                 // A stored data source can be removed in export mode; it is then gone from the store too.
                 PopupMenuClick(form, tree.Nodes[0], texts.ActivateExportMode);

@@ -11,6 +11,8 @@ using galvotor.OffSite.ServiceLayer.Interfaces.Contract;
 using galvotor.OffSite.ServiceLayer.Interfaces.Plugins;
 using galvotor.Plugins.Base.Actions;
 using System.Linq.Expressions;
+using System.Linq;
+using galvotor.OffSite.Objects.DataTransfer;
 
 namespace galvotor.OffSite.ServiceLayer.PostImportActions.Base
 {
@@ -18,11 +20,10 @@ namespace galvotor.OffSite.ServiceLayer.PostImportActions.Base
     /// Base for actions run after an import; subclasses supply the Mapping container and implement
     /// ExecutePostImport.
     /// </summary>
-    public abstract class PostImportActionBase : BaseAction, IPostImportAction
+    public abstract class PostImportActionBase : BaseAction, IPostImportAction, IPlugin
     {
         #region privFields
 
-        private IContractService _ContractService;
         protected MappingContainer _Mapping;
         private IPluginContext _Context;
         private OffSiteContractProductConfigCollection _ContractProductConfig;
@@ -129,6 +130,14 @@ namespace galvotor.OffSite.ServiceLayer.PostImportActions.Base
 
         public virtual void Dispose()
         {
+        }
+
+        /// <summary>
+        /// The documents of the item as the contract provides them for this action.
+        /// </summary>
+        public IQueryable<dtoOffSiteDocumentWithDataAsStream> GetFiles<T>(T item, params OffSiteDocumentTypeEnum[] documentTypes) where T : Common.Objects.IContainsCreatedByContextId
+        {
+            return ContractService.GetFiles<T>(item, Id, documentTypes);
         }
         #endregion Methods
     }

@@ -34,7 +34,7 @@ namespace galvotor.OffSite.ServiceLayer.PostImportActions.Conversion
 		public MultipleDebtorsPostImportAction()
 		{
 			// The step runs outside the import transaction rather than inside it.
-			DoNotEncapsulateInTransaction = DoNotEncapsulateInTransaction.ExecuteOutsideTransaction;
+			DoNotEncapsulateInTransaction = DoNotEncapsulateInTransaction.PostImport;
 		}
 
 		public override MappingContainer Mapping

@@ -22,7 +22,7 @@ namespace galvotor.OffSite.ServiceLayer.PostImportActions.General
         {
             // The action manages its own transaction in TestQuery, so the base class is told not
             // to wrap it in another one.
-            base.DoNotEncapsulateInTransaction = Actions.DoNotEncapsulateInTransaction.Yes;
+            base.DoNotEncapsulateInTransaction = Plugins.Base.Actions.DoNotEncapsulateInTransaction.PostImport;
         }
 
         [LanguageDisplayName("Query")]

@@ -8,6 +8,7 @@ using galvotor.OffSite.Objects;
 using galvotor.OffSite.ServiceLayer.PostImportActions.Base;
 using galvotor.Plugins.Base;
 using IQToolkit.Data.Common;
+using IQToolkit.Data;
 using galvotor.CompanyData.Model;
 using galvotor.Library.Mapping;
 using galvotor.Library.ConfigItems.Config;

@@ -5,8 +5,8 @@ using galvotor.Library.Language.Objects.Attributes;
 namespace galvotor.OffSite.ServiceLayer.Resources.Locale
 {
     /// <summary>
-    /// Progress texts of the settings synchronization; each property holds a translatable text and
-    /// its attribute gives the default English wording.
+    /// Texts of the service layer (progress of the settings synchronization and of the uploads);
+    /// each property holds a translatable text and its attribute gives the default English wording.
     /// </summary>
     public class Texts : LanguageItemsBase
     {
@@ -89,5 +89,26 @@ namespace galvotor.OffSite.ServiceLayer.Resources.Locale
 
         [LanguageItem("Sending the execution state")]
         public string SynchronisationSendExecutionState { get; set; }
+
+        /// <summary>
+        /// File name pattern of the log files that are uploaded.
+        /// </summary>
+        [LanguageItem("*log*")]
+        public string fpUploaded { get; set; }
+
+        [LanguageItem("Uploading")]
+        public string ctpUpload { get; set; }
+
+        [LanguageItem("Compressing ")]
+        public string cpaCompress { get; set; }
+
+        [LanguageItem("Searching alternative servers")]
+        public string cpaSearchAlternativeServers { get; set; }
+
+        [LanguageItem("Log files upload")]
+        public string dcLogFileUpload { get; set; }
+
+        [LanguageItem("Database upload")]
+        public string dcDbUpload { get; set; }
     }
 }

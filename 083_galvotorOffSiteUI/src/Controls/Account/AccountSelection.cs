@@ -15,7 +15,7 @@ namespace galvotor.OffSite.UI.Controls.Account
     {
         #region Fields
 
-        private LanguageItems _LanguageItems;
+        private galvotor.OffSite.UI.LanguageItems _LanguageItems;
         private EventHandler<OfflineUserConfigAccountSelectedEventArgs> _OfflineUserConfigAccountSelected;
         private List<OfflineUserConfigAccount> _UserConfigAccountSummaries;
         private readonly string _PropertyName;
@@ -65,7 +65,7 @@ namespace galvotor.OffSite.UI.Controls.Account
         protected override void UpdateLanguage()
         {
             base.UpdateLanguage();
-            _LanguageItems = LanguageManager.Language<LanguageItems>(SelectedLanguage);
+            _LanguageItems = LanguageManager.Language<galvotor.OffSite.UI.LanguageItems>(SelectedLanguage);
             themeableLabel_SelectAccount.Text = _LanguageItems.AccountLabelSelectAnAccount;
         }
 

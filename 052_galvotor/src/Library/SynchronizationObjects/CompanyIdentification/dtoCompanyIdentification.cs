@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 namespace galvotor.Library.SynchronizationObjects.CompanyIdentification
 {
@@ -20,5 +21,23 @@ namespace galvotor.Library.SynchronizationObjects.CompanyIdentification
         /// newest one.
         /// </summary>
         public DateTimeOffset LastModified { get; set; }
+
+        /// <summary>
+        /// A new T with the values of the properties of the same name and type (the stored row of
+        /// this match).
+        /// </summary>
+        public T ToEntity<T>() where T : new()
+        {
+            T entity = new T();
+            foreach (var property in typeof(T).GetProperties().Where(p => p.CanWrite))
+            {
+                var source = GetType().GetProperty(property.Name);
+                if (source != null && source.CanRead && property.PropertyType.IsAssignableFrom(source.PropertyType))
+                {
+                    property.SetValue(entity, source.GetValue(this));
+                }
+            }
+            return entity;
+        }
     }
 }

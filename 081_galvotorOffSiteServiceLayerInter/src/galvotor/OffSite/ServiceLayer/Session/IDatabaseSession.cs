@@ -8,9 +8,10 @@ namespace galvotor.OffSite.ServiceLayer.Session
     public interface IDatabaseSession : IOffSiteDatabaseSession
     {
         /// <summary>
-        /// The action is passed by ref and closed with a state and a localized description.
+        /// The action is passed by ref and closed with a state and a localized description (none
+        /// when omitted).
         /// </summary>
-        void CloseAction(ref ISessionAction action, SessionActionStateEnum state, ILocalizedString stateDescription);
+        void CloseAction(ref ISessionAction action, SessionActionStateEnum state, ILocalizedString stateDescription = null);
 
         List<ISessionAction> SessionActions { get; set; }
 
