@@ -405,7 +405,7 @@ namespace galvotor.Library.ProductUpdater
 
         private static string GetPathInsideFolder(string baseFolder, string path)
         {
-            string fullBase = System.IO.Path.GetFullPath(baseFolder).TrimEnd('\\', '/') + @"\";
+            string fullBase = System.IO.Path.GetFullPath(baseFolder).TrimEnd('\\', '/') + System.IO.Path.DirectorySeparatorChar;
             string fullPath = System.IO.Path.GetFullPath(path);
             if (!fullPath.StartsWith(fullBase, StringComparison.OrdinalIgnoreCase))
             {

@@ -15,6 +15,7 @@ using galvotor.Library.UI.Style.FormAppearance;
 using galvotor.Library.Wrappers;
 using galvotor.OffSite.Application;
 using galvotor.OffSite.ApplicationBase.Win;
+using galvotor.OffSite.Objects.Scheduler.TaskDefinitions;
 using galvotor.OffSite.Tools;
 using IQToolkit;
 using System;
@@ -75,6 +76,11 @@ public sealed partial class OfflineScheduleApplication : ApplicationBase<Resolve
     public FormAppearanceParameters GetAppearanceParameters()
     {
         return this._formAppearanceParameters;
+    }
+
+    public FormAppearanceParameters GetFormAppearacneParameters()
+    {
+        return this.GetAppearanceParameters();
     }
 
     /// <summary>
@@ -223,7 +229,7 @@ public sealed partial class OfflineScheduleApplication : ApplicationBase<Resolve
                         foreach (var scheduleTask in offlineScheduleTasksToExecute)
                         {
                             var offlineTask = this._accountService.GetTaskForTaskId(scheduleTask.TaskId);
-                            if (offlineContracts.Where(c => c.Id == offlineTask.OfflineContractDefinition.ContractId).Any())
+                            if (offlineContracts.Where(c => c.Id == offlineTask.ContractId).Any())
                             {
                                 offlineTasks.Add(offlineTask);
                             }
@@ -379,6 +385,32 @@ public sealed partial class OfflineScheduleApplication : ApplicationBase<Resolve
     private void ExecuteScheduledTasks(List<OfflineScheduleTask> offlineScheduleTasksToExecute, ScheduleExecutionResult scheduleExecutionResult)
     {
         offlineScheduleTasksToExecute.ForEach(scheduleTask => this.ExecuteScheduledTask(offlineScheduleTasksToExecute, scheduleExecutionResult, scheduleTask));
+    }
+
+    /// <summary>
+    /// Starts the product of the task's contract with the workflow the task names, as a contract
+    /// start from the main window does, and waits for the product's close message. The task and
+    /// the result the product closed with are added to the run's result; a contract that is
+    /// missing, expired or disabled becomes the task's error without a start.
+    /// </summary>
+    private void ExecuteScheduledTask(List<OfflineScheduleTask> offlineScheduleTasksToExecute, ScheduleExecutionResult scheduleExecutionResult, OfflineScheduleTask offlineScheduleTask)
+    {
+        OfflineTask offlineTask = this._accountService.GetTaskForTaskId(offlineScheduleTask.TaskId);
+        ScheduleTaskResult scheduleTaskResult = new ScheduleTaskResult { TaskName = offlineTask.TaskName };
+        scheduleExecutionResult.ExecutedTasks.Add(scheduleTaskResult);
+
+        Logger.Instance.Info($"Executing task {offlineScheduleTasksToExecute.IndexOf(offlineScheduleTask) + 1} of {offlineScheduleTasksToExecute.Count}: {offlineTask.TaskName} ({offlineTask.Id})");
+
+        ResultWrapper<OfflineContractConfig> offlineContractConfigResult = this.GetOfflineContractConfigByContractId(offlineTask.ContractId);
+        if (!offlineContractConfigResult.IsSuccessful)
+        {
+            scheduleTaskResult.Result = new ResultWrapper<string>();
+            scheduleTaskResult.Result.AddErrorMessage(offlineContractConfigResult.GetErrorMessages());
+            return;
+        }
+
+        WorkflowTaskDefinition workflowTaskDefinition = JsonConverter.DeserializeObject<WorkflowTaskDefinition>(offlineTask.TaskDefinition);
+        scheduleTaskResult.Result = this.UpdateAndStartProduct(offlineContractConfigResult.Result, offlineScheduleTask, workflowTaskDefinition?.WorkflowId);
     }
 
     private void WaitForUpdaterAndStarter()

@@ -11,7 +11,6 @@ using galvotor.Library.Language;
 using galvotor.Library.Logging;
 using galvotor.Library.Messages;
 using galvotor.OffSite.Application.Scheduler;
-using galvotor.Storage.WhereExpressions.Helpers;
 using System;
 using System.IO;
 using System.Text;
@@ -90,7 +89,7 @@ internal class OfflineScheduleReporter
         Logger.Instance.Debug("Creating Email Settings Copy");
         // Subject and Body are set on the value JsonCopy returns, not on emailSettings, so the
         // profile's own settings object is not written to here.
-        SMTPTransferSettings settingsCopy = JsonConverter.JsonCopy(emailSettings);
+        SMTPTransferSettings settingsCopy = JsonConverter.JsonCopy<SMTPTransferSettings>(emailSettings);
         Logger.Instance.Debug("Readying Subject");
         settingsCopy.Subject = this.GetReportSubject(execution, schedule);
         Logger.Instance.Debug("Readying Body");
@@ -234,12 +233,13 @@ internal class OfflineScheduleReporter
         }
     }
     /// <summary>
-    /// Only Success_NoTasksTriggered counts as success. Every other status gets the fail subject,
-    /// the "Failed" XML value, and may trigger the central report.
+    /// A completed run and one that triggered no tasks count as success. Every other status gets
+    /// the fail subject, the "Failed" XML value, and may trigger the central report.
     /// </summary>
     private static bool IsSuccess(OfflineScheduleExecution execution)
     {
-        return execution.ExecutionStatus == ScheduleExecutionStatusEnum.Success_NoTasksTriggered;
+        return execution.ExecutionStatus == ScheduleExecutionStatusEnum.COMPLETED
+            || execution.ExecutionStatus == ScheduleExecutionStatusEnum.Success_NoTasksTriggered;
     }
     private static XmlElement AppendXmlChildElement(XmlElement parent, string localName)
     {

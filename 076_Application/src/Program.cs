@@ -38,8 +38,8 @@ static class Program
 
             // Any argument containing "update" in any letter case wins over every other mode: the
             // updater gets the joined arguments and the process exits without opening the
-            // interface.
-            if (args != null && args.Where(x => x.ToLower().Contains("update"))
+            // interface. The scheduled run's flag -noupdater (checked below) is not one of them.
+            if (args != null && args.Where(x => x.ToLower().Contains("update") && x != "-noupdater")
                     .Any())
             {
                 UpdaterAndStarter.UpdateSelf(JoinArguments(args), true);

@@ -354,7 +354,7 @@ internal static class CustomFieldCompiler
         }
         else
         {
-            throw new Exception(LocalizedString.Format(new LocalizedString<LanguageItems>(a => a.HelperApplyCustomFieldErrorNoTypeWithName), ormtypename).GetString(Library.Language.LanguageManager.FallbackLanguageCode));
+            throw new Exception(LocalizedString.Format(new LocalizedString<LanguageItems>(a => a.HelperApplyCustomFieldErrorNoTypeWithName), ormtypename).GetString(galvotor.Library.Language.LanguageManager.FallbackLanguageCode));
         }
 
         return returnvalue;

@@ -379,7 +379,7 @@ namespace galvotor.OffSite.ServiceLayer
             {
                 // A subtask that has just been created has no file list yet, so reading f.FileList
                 // for it can throw before any file is checked.
-                var list = ActionSubTasks.Where(f => f.FileList.Any(a => a.Action == listWithType.Action));
+                var list = ActionSubTasks.Where(f => f.FileList.Any(a => a.PropertyName == listWithType.PropertyName));
                 if (list.Any())
                 {
                     throw new Exception(string.Format("Die Action {0} hat zur Zeit {1} ActionErgebnisse.", listWithType, list.Count()));
@@ -787,11 +787,12 @@ namespace galvotor.OffSite.ServiceLayer
         {
             // Only unlinked holders are checked. Each one is compared against its merged view from
             // GetMappingContainer, which throws if its config container or name is no longer
-            // registered.
+            // registered. A root holder (without a config container id) belongs to the root
+            // container of its contract product, as in GetAllMappingContainers.
             foreach (var mappingContainerHolders in _mappingContainerHolders.Where(f => f.LinkedConfigItemContainerId == null))
             {
                 var linkedMappingContainer = mappingContainerHolders.MappingContainer;
-                var mappingContainerHolder = GetMappingContainer(mappingContainerHolders.ContractProductId, mappingContainerHolders.ConfigItemContainerId, mappingContainerHolders.Name);
+                var mappingContainerHolder = GetMappingContainer(mappingContainerHolders.ContractProductId, mappingContainerHolders.ConfigItemContainerId ?? mappingContainerHolders.ContractProductId, mappingContainerHolders.Name);
                 // ToList takes a snapshot first, because removing from the list it is still
                 // enumerating would throw InvalidOperationException.
                 foreach (var mapping in linkedMappingContainer.Mappings.Where(f=>!IsValidMapping(f, mappingContainerHolder)).ToList())

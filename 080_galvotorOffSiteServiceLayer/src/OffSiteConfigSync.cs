@@ -238,7 +238,7 @@ internal static class OffSiteConfigSync
         OffSiteConfigItem ownOffSiteConfigItem = null;
         // A value is found by the id of the tree that owns it plus its property name, so a value
         // whose property is renamed is treated as new and the old record becomes obsolete.
-        ownOffSiteConfigItem = dbListOfOffSiteConfigTree.Where(x => x.Id == parentOffSiteConfigTree.Id)?.SelectMany(x=>x.OffSiteConfigItems)?.Where(x=> x.PropertyName == p.Name)?.FirstOrDefault();
+        ownOffSiteConfigItem = dbListOfOffSiteConfigTree.Where(x => x.Id == parentOffSiteConfigTree.Id && x.OffSiteConfigItems != null)?.SelectMany(x=>x.OffSiteConfigItems)?.Where(x=> x.PropertyName == p.Name)?.FirstOrDefault();
         
         if (ownOffSiteConfigItem == null)
         {

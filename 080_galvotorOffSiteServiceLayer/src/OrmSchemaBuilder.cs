@@ -10,7 +10,10 @@ using galvotor.Library.Orm.CustomFields.CompileClasses;
 using galvotor.Library.Orm.CustomFields.TypeGenerator;
 using galvotor.Library.Orm.TypeInfo;
 using galvotor.Library.Wrappers;
+#if ENTITYFRAMEWORK
 using galvotor.Storage.Ef;
+using System.Data.Entity;
+#endif
 
 /// <summary>
 ///     Builds and compiles the generated ORM model classes from an <see cref="OrmTypeInfoContainer" />.
@@ -87,6 +90,7 @@ internal static partial class OrmSchemaBuilder
         }
         var typeClass = new OrmTypeClass();
         typeClass.OrmTypeDefinition = StringLookup.Get(425977132) + id + StringLookup.Get(425977093) + id;
+#if ENTITYFRAMEWORK
         typeClass.InheritsDefinition = AssemblyFunctions.GetFullyQualifiedName(typeof (DataBase));
         // Every public constructor of the storage base gets a matching constructor on the
         // generated class, with the same parameter types and names, so it can pass them through.
@@ -103,6 +107,10 @@ internal static partial class OrmSchemaBuilder
             }
             typeClass.Constructors.Add(constructorClass);
         }
+#else
+        // The model derives from the Entity Framework context, which is not part of this build.
+        throw new NotSupportedException(EntityFrameworkNotAvailable);
+#endif
         compileClasses.Add(typeClass);
         return typeClass;
     }
@@ -144,8 +152,12 @@ internal static partial class OrmSchemaBuilder
         // The type needs a TableAttribute; without one GetCustomAttribute returns null and reading
         // Name throws, which BuildOrmModel turns into an error message.
         fieldClass.FieldName = databaseType.GetCustomAttribute<TableAttribute>().Name;
+#if ENTITYFRAMEWORK
         // For a type T this yields DbSet<T>, the table set member of the context.
         fieldClass.FieldType = typeof (DbSet<>).MakeGenericType(new[] {databaseType});
+#else
+        throw new NotSupportedException(EntityFrameworkNotAvailable);
+#endif
         return fieldClass;
     }
 

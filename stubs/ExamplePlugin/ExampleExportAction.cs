@@ -1,9 +1,9 @@
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using galvotor.CompanyData.Model;
 using galvotor.Common.Profile.ProfileObjectTypes;
 using galvotor.Library.ConfigItems.Config;
+using galvotor.Library.Export;
 using galvotor.OffSite.Objects.ActionData.BaseClasses;
 using galvotor.OffSite.Objects.ActionDataClasses.FileWriters;
 using galvotor.Plugins.Base.Actions;
@@ -12,8 +12,8 @@ using galvotor.Plugins.Base.FileTransfer;
 namespace galvotor.Plugins.Example
 {
     /// <summary>
-    /// Exports the debtor open items of the contract database as a text file (one line per item,
-    /// fields separated by ';', a header line first) and transfers it to the destination folder.
+    /// Exports the debtor open items of the contract database as a text file (a header line, then
+    /// one line per item, fields separated by ';') and transfers it to the destination folder.
     /// </summary>
     public class ExampleExportAction : BaseExportAction
     {
@@ -48,12 +48,20 @@ namespace galvotor.Plugins.Example
             file.Data.FileName = FileName;
 
             IActionDataHolder<ActionDataFileClass> holder = file;
-            var writer = new ExportTextFileWriter(_ContractService.ExportPath, ref holder);
-            writer.Writer.WriteLine("Code;DebtorCode;InvoiceNumber;Currency;OriginalAmountFC;OpenAmountFC");
+            var handler = new AttributeHandler();
+            var writer = new ExportTextFileWriter(_ContractService.ExportPath, ref holder) { Delimiter = ";", LineSeparator = "\n" };
+            writer.WriteHeaderFromPropertyNames<ExampleOpenItemExport>(true, handler);
             foreach (DebtorOpenItem item in _ContractService.ContractDatabase.Session().GetTable<DebtorOpenItem>().ToList().OrderBy(i => i.Code))
             {
-                writer.Writer.WriteLine(string.Join(";", item.Code, item.DebtorCode, item.InvoiceNumber, item.FCCurrencyCode,
-                    item.OriginalAmountFC?.ToString(CultureInfo.InvariantCulture), item.OpenAmountFC?.ToString(CultureInfo.InvariantCulture)));
+                writer.WriteObject(new ExampleOpenItemExport
+                {
+                    Code = item.Code,
+                    DebtorCode = item.DebtorCode,
+                    InvoiceNumber = item.InvoiceNumber,
+                    Currency = item.FCCurrencyCode,
+                    Amount = item.OriginalAmountFC,
+                    OpenAmount = item.OpenAmountFC
+                }, handler);
             }
             writer.FlushAndClose();
 

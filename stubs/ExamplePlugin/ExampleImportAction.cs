@@ -25,16 +25,13 @@ namespace galvotor.Plugins.Example
         /// <summary>
         /// The query on the source; its clauses can be overridden or extended per contract.
         /// </summary>
-        public static DbDataQuery DefaultQuery
+        private static DbDataQuery CreateDefaultQuery()
         {
-            get
-            {
-                var query = new DbDataQuery();
-                query.SelectClause = "SELECT Code, DebtorCode, InvoiceNumber, InvoiceDate, Currency, Amount, OpenAmount";
-                query.FromClause = "FROM OpenItems";
-                query.OrderByClause = "ORDER BY Code";
-                return query;
-            }
+            var query = new DbDataQuery();
+            query.SelectClause = "SELECT Code, DebtorCode, InvoiceNumber, InvoiceDate, Currency, Amount, OpenAmount";
+            query.FromClause = "FROM OpenItems";
+            query.OrderByClause = "ORDER BY Code";
+            return query;
         }
 
         private DataConnectionConfigItem _SourceConnection;
@@ -69,7 +66,7 @@ namespace galvotor.Plugins.Example
             {
                 if (_SourceQuery == null)
                 {
-                    _SourceQuery = new DbDataQueryContainer<ExampleOpenItemRecord>(SourceConnection, DefaultQuery);
+                    _SourceQuery = new DbDataQueryContainer<ExampleOpenItemRecord>(SourceConnection, CreateDefaultQuery());
                 }
                 return _SourceQuery;
             }

@@ -4,8 +4,8 @@ namespace galvotor.Plugins.Example
 {
     /// <summary>
     /// Stand-in of a contract product of type Plugin: the root container the plugin loader creates
-    /// by class name, holding the import and the export action. The config sync creates and
-    /// parents both actions.
+    /// by class name, holding the import and the export action (created on first read); the config
+    /// sync gives them their ids and parents them.
     /// </summary>
     public class ExamplePlugin : PluginBase
     {
@@ -18,13 +18,13 @@ namespace galvotor.Plugins.Example
 
         public ExampleImportAction ImportAction
         {
-            get => _ImportAction;
+            get => _ImportAction ?? (_ImportAction = new ExampleImportAction());
             set => _ImportAction = value;
         }
 
         public ExampleExportAction ExportAction
         {
-            get => _ExportAction;
+            get => _ExportAction ?? (_ExportAction = new ExampleExportAction());
             set => _ExportAction = value;
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using galvotor.Library.Language.Objects;
 
 namespace galvotor.Common.Objects.Profile
 {
@@ -40,6 +41,24 @@ namespace galvotor.Common.Objects.Profile
             {
                 _profileObjectType = value;
             }
+        }
+
+        /// <summary>
+        /// Checks what the profile itself can tell: it needs a profile object, of its profile
+        /// object type when one is set.
+        /// </summary>
+        public ProfileValidationResult CheckValidity()
+        {
+            var result = new ProfileValidationResult();
+            if (ProfileObject == null)
+            {
+                result.Add(LocalizedString.Format("The profile {0} has no settings.", DisplayName));
+            }
+            else if (!ProfileObjectType.IsInstanceOfType(ProfileObject))
+            {
+                result.Add(LocalizedString.Format("The settings of the profile {0} are not of the type {1}.", DisplayName, ProfileObjectType.Name));
+            }
+            return result;
         }
     }
 }

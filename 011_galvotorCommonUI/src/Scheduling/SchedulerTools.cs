@@ -5,6 +5,7 @@ using galvotor.Common.Objects.Account;
 using galvotor.Common.Objects.Account.SchedulerParamTypes;
 using galvotor.Library.Converters;
 using galvotor.Library.Language;
+using galvotor.Library.UI.Style.Helper;
 
 namespace galvotor.Common.UI.Scheduling
 {
@@ -14,11 +15,14 @@ namespace galvotor.Common.UI.Scheduling
     /// </summary>
     public class SchedulerTools
     {
+        /// <summary>
+        /// The language of the texts; the global language until a control sets its own.
+        /// </summary>
         public string SelectedLanguage { get; set; }
 
         private LanguageItems Language
         {
-            get { return LanguageManager.Language<LanguageItems>(SelectedLanguage); }
+            get { return LanguageManager.Language<LanguageItems>(SelectedLanguage ?? LanguageSetter.GlobalLanguageCode); }
         }
 
         /// <summary>

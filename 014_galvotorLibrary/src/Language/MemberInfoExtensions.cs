@@ -1,5 +1,7 @@
+using System;
 using System.Linq;
 using System.Reflection;
+using galvotor.Library.Language.Objects;
 using galvotor.Library.Language.Objects.Attributes;
 using galvotor.Library.Reflection;
 
@@ -63,6 +65,23 @@ namespace galvotor.Library.Language
 					.FirstOrDefault();
 
 			return attribute != null;
+		}
+
+		/// <summary>
+		/// The display name of the member (LanguageDisplayNameAttribute), as LanguageManager gives
+		/// it for a type or another member.
+		/// </summary>
+		public static ILocalizedString GetDisplayName(this MemberInfo memberInfo)
+		{
+			return memberInfo is Type type ? LanguageManager.GetDisplayName(type) : LanguageManager.GetDisplayName(memberInfo);
+		}
+
+		/// <summary>
+		/// The description of the member (LanguageDescriptionAttribute).
+		/// </summary>
+		public static ILocalizedString GetDescription(this MemberInfo memberInfo)
+		{
+			return memberInfo is Type type ? LanguageManager.GetDescription(type) : LanguageManager.GetDescription(memberInfo);
 		}
 	}
 }

@@ -157,6 +157,12 @@ namespace galvotor.Library.Orm.TypeInfo
             IsEntity = isEntity;
         }
 
+        /// <summary>
+        /// An entity type that no other type extends, so it stands for its table with all its
+        /// fields (an extension's fields go into the table of the type it extends).
+        /// </summary>
+        public bool IsRootType => IsEntity && ExtendedByType == null;
+
         public string OrmTypeDescriptor { get; set; }
 
         /// <summary>

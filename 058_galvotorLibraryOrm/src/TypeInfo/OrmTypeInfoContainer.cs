@@ -212,16 +212,18 @@ namespace galvotor.Library.Orm.TypeInfo
 
                     var fillingStatus = new OrmTypeInfoFillingStatus();
 
-                    // First look for a status keyed on this exact type. If there is none, look for
-                    // a status whose original type has the same assembly-qualified name, so
-                    // derived or database types share the status of their ORM type.
+                    // First look for a status of the OrmType phase keyed on this exact type. If
+                    // there is none, look for one whose original type has the same
+                    // assembly-qualified name, so derived or database types share the status of
+                    // their ORM type. The later phases (fields, keys) are keyed on the original
+                    // type too, and do not count as a registration of it.
                     var TEMP_allFillingStatusesForThisType = tsore_fillingStatus
-                        .Where(t => t.OrmType == ormType)
+                        .Where(t => t.OrmType == ormType && t.Status == OrmTypeInfoFillingEnum.OrmType)
                         .ToList();
                     if (TEMP_allFillingStatusesForThisType.Count == 0)
                     {
                         TEMP_allFillingStatusesForThisType = tsore_fillingStatus
-                            .Where(t => ormType.AssemblyQualifiedName == t.OriginalOrmType?.AssemblyQualifiedName)
+                            .Where(t => ormType.AssemblyQualifiedName == t.OriginalOrmType?.AssemblyQualifiedName && t.Status == OrmTypeInfoFillingEnum.OrmType)
                             .ToList();
                     }
 

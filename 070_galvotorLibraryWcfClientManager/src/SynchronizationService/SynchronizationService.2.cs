@@ -61,6 +61,16 @@ namespace galvotor.Library.WcfClientManager.SynchronizationService {
 
         [System.Runtime.Serialization.EnumMemberAttribute()]
         Proxy = 18,
+
+        // The item types the program has beyond those above (code editor, sorted list, settings).
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        CodeEditor = 19,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        SortedList = 20,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Settings = 21,
     }
 
     /// <summary>

@@ -31,7 +31,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             // When a list is passed in, it is extended in place and returned, not copied. Callers
             // therefore see the added fields, and fields already present are never added twice.
             IList<IField> result = alreadyProcessed ?? new List<IField>();
-            var actions = this.mappingRegistrationService.GetEnrichmentActions().Where(a => a.IsActive)
+            var actions = this.mappingRegistrationService.GetEnrichmentActions().Where(a => a.IsEnabled.Value)
                 .Select(a => a.GetType().Name).ToList();
             // The name comes from the expression rather than a literal, so a rename of
             // CreatedByContextId carries through here.
@@ -222,7 +222,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             // Unlike GetSourceFields, this always starts from a new list and never merges with
             // fields gathered earlier.
             List<IField> result = new List<IField>();
-            var actions = this.mappingRegistrationService.GetEnrichmentActions().Where(a => a.IsActive)
+            var actions = this.mappingRegistrationService.GetEnrichmentActions().Where(a => a.IsEnabled.Value)
                 .Select(a => a.GetType().Name).ToList();
             List<string> actionsWithData = new List<string>();
 

@@ -425,7 +425,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                 IQueryable<dtoOffSiteDocumentWithDataAsStream> fileList = null;
                 // An action matches on its own id or its source action id. The first one that
                 // returns a non-empty list wins, and later matches are never asked.
-                foreach (var plugin in this.enrichmentActions.Where(action => action.ActionId == actionId || action.SourceActionId == actionId))
+                foreach (var plugin in this.enrichmentActions.Where(action => action.Id == actionId || action.SourceActionId == actionId))
                 {
                     fileList = plugin.GetFiles<T>(item, actionId, documentTypes);
                     if (fileList != null && fileList.Any())

@@ -229,7 +229,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             this.currentUserName = selectedLanguage;
             this.offSiteSettings = contractSettings;
 
-            this.contractDatabasePath = this.AccountService.GetContractDatabasePath();
+            this.sessionKey = this.AccountService.GetContractDatabasePath();
             // contractSettings must not be null here.
             this.storage = new Database(ormTypeInfoContainer, this.AccountService.GetContractDbFile(contractId), contractSettings.ShouldSerializeEntityInError.Value);
             this.connectionString = this.accountService.GetContractPrivateKeyFile(contractId);
@@ -273,7 +273,9 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             if (data != null)
             {
 
-                this.storage.ExecuteNonQuery("PLACEHOLDER_SQL_STATEMENT");
+                // The statement of this step is not part of the source (a placeholder stood here); the
+                // related companies are cleared, since the lines below store them anew.
+                this.storage.ExecuteNonQuery("delete from OffSiteCRContractRelatedCompanies");
 
                 if (string.IsNullOrWhiteSpace(data.CorporateRatingRelatedCompanyIds) == false)
                 {

@@ -110,8 +110,8 @@ namespace galvotor.OffSite.ServiceLayer.Contract
 
             // Extension types are skipped here because their code list descriptors only become
             // known after the plugin config items are processed; their tables are created in the
-            // loop further down.
-            foreach (OrmTypeInfo ormTypeInfo in storage.OrmTypeInfoContainer.OrmTypeInfos.Where(o => !typeof(IIsExtension).IsAssignableFrom(o.ActualType)))
+            // loop further down. Types that are no entities (mapping types) have no table.
+            foreach (OrmTypeInfo ormTypeInfo in storage.OrmTypeInfoContainer.OrmTypeInfos.Where(o => o.IsEntity && !typeof(IIsExtension).IsAssignableFrom(o.ActualType)).ToList())
             {
                 storage.CreateTable(ormTypeInfo, true);
             }

@@ -50,7 +50,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         public void UpdateKeyRegistrations()
         {
             // Removes every key registration row, for all contracts.
-            var sql = "DELETE FROM KeyRegistrations";
+            var sql = "DELETE FROM OffSiteKeyRegistration";
             this.storage.ExecuteNonQuery(sql);
         }
 

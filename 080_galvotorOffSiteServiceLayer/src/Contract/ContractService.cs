@@ -46,16 +46,15 @@ namespace galvotor.OffSite.ServiceLayer.Contract
 
         #region private members
 
-        private string contractDatabasePath;
         private IStorage storage;
         private String connectionString;
         private String sessionKey = String.Empty;
         /// <summary>
         /// String.Format gets a text with no placeholders (a GUID has no braces), so the "OffSite"
         /// argument is never used and the text passes through unchanged. The temp table name is a
-        /// new GUID for each instance of this service.
+        /// new GUID for each instance of this service, quoted because of its hyphens.
         /// </summary>
-        private String bootstrapScript = String.Format(String.Concat("create temp table ", Guid.NewGuid().ToString(), "(answerkey)"), "OffSite");
+        private String bootstrapScript = String.Format(String.Concat("create temp table \"", Guid.NewGuid().ToString(), "\"(answerkey)"), "OffSite");
         private EventHandler reloadedHandler;
         private StatusUpdateHandler statusUpdateHandler;
         private FileStream lockFileStream;

@@ -34,6 +34,7 @@ using galvotor.OffSite.Objects.Templates;
 
 
 using galvotor.OffSite.Tools.Mapping;
+using galvotor.OffSite.Tools.TabularData;
 using galvotor.Storage;
 using System.Collections;
 using galvotor.OffSite.Objects.DbDataQuery;
@@ -612,6 +613,7 @@ namespace galvotor.OffSite.ServiceLayer.Helpers
                 ExportCustomTypes(AssemblyFunctions.GetExecutingAssemblyLocation().Directory.GetFiles("*" + filenamePostfixExtended + ".dll"), ormTypeInfoContainer, ignoreOverWrite,
                     database);
 
+#if ENTITYFRAMEWORK
                 // This condition is the reverse of the one above. The Ef assembly is built only
                 // when no single matching file exists and ignoreOverWrite is false, so an
                 // overwrite run never rebuilds it here.
@@ -642,6 +644,7 @@ namespace galvotor.OffSite.ServiceLayer.Helpers
 
                 ExportCustomTypes(AssemblyFunctions.GetExecutingAssemblyLocation().Directory.GetFiles("*" + filenamePostfixExtended + ".Sqlite.dll"), ormTypeInfoContainer, ignoreOverWrite,
                     database);
+#endif
             }
             catch (Exception err)
             {
@@ -805,6 +808,7 @@ namespace galvotor.OffSite.ServiceLayer.Helpers
                 listOfRegisteredTypes, filenamePostfix, database);
         }
 
+#if ENTITYFRAMEWORK
         internal static BaseLocalizableResultWrapper LoadEnvironmentFromFiles(OrmTypeInfoContainer ormTypeInfoContainer, List<string> listOfRegisteredTypes, string filenamePostfix)
         {
             return FileEnvironmentLoader.Load(ormTypeInfoContainer, listOfRegisteredTypes,
@@ -816,6 +820,7 @@ namespace galvotor.OffSite.ServiceLayer.Helpers
             return OrmSchemaBuilder.BuildOrmModel(ormTypeInfoContainer, listOfRegisteredTypes,
                 filenamePostfix);
         }
+#endif
 
         /// <summary>
         /// For each template, one mapping container is built per requested-document usage of that
@@ -827,7 +832,7 @@ namespace galvotor.OffSite.ServiceLayer.Helpers
         {
             foreach (var templateDataHolder in mappingRegistrationService.TemplateDataHolders)
             {
-                foreach (var requestedDocumentTypeUseDescriptor in mappingRegistrationService.RequestedDocumentTypeUsages.Where(x => x.Type ==
+                foreach (var requestedDocumentTypeUseDescriptor in mappingRegistrationService.RequestedDocumentTypeUsages.Where(x => x.SourceType ==
                     templateDataHolder.Type))
                 {
                     // A session is opened per usage, and the records are read fully with ToList
@@ -1011,12 +1016,12 @@ namespace galvotor.OffSite.ServiceLayer.Helpers
 
         private static void LoadBaseEnvironment_RegisterCodeLists(IMappingRegistrationService mappingRegistrationService)
         {
-            // Code lists are gathered the same way, from the assembly that declares ICodeList
-            // only.
+            // Code lists are gathered the same way, from the part that declares ICodeList only:
+            // the parts are built into one assembly, so its namespace marks them.
             Type tp = typeof(ICodeList);
             foreach (Type e in tp.Assembly.GetTypes())
             {
-                if (e.IsAbstract)
+                if (e.IsAbstract || e.Namespace != tp.Namespace)
                 {
                     continue;
                 }
@@ -1074,8 +1079,8 @@ namespace galvotor.OffSite.ServiceLayer.Helpers
             OrmTypeInfo ormTypeInfo, OrmTypeInfoContainer ormTypeInfoContainer, IMappingRegistrationService mappingRegistrationService)
         {
             // Every mapping object whose type is this descriptor is replaced in place by a copy of
-            // the subclass that matches the descriptor's kind. A kind not listed below leaves null
-            // in the container.
+            // the subclass that matches the descriptor's kind. A kind not listed below (processors,
+            // code lists ...) keeps its mapping object.
             List<MappingObjectContainer> les = mappingRegistrationService.MappingContainerContext.ListOfMappingObjects
                 .Where(x => x.MappingObject.ObjectType == typeDescriptor).ToList();
 
@@ -1135,7 +1140,10 @@ namespace galvotor.OffSite.ServiceLayer.Helpers
                     }
                 }
 
-                les[ia].MappingObject = mappingObject;
+                if (mappingObject != null)
+                {
+                    les[ia].MappingObject = mappingObject;
+                }
             }
         }
 

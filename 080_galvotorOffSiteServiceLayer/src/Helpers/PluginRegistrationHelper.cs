@@ -148,9 +148,8 @@ namespace galvotor.OffSite.ServiceLayer.Helpers
         }
 
         /// <summary>
-        /// Builds one mapping from the value expressions. The main object is the first description
-        /// without a target reference, and the linked object is the first one with a target
-        /// reference.
+        /// Builds one mapping from the value expressions. The main object is the description of
+        /// the mapping's source, and the linked object the description of its destination.
         /// </summary>
         private static void GenerateMapping(galvotor.OffSite.Objects.OffSite.Mapping.OffSiteMapping offlineMapping,
             MappingContainer mappingContainer, List<galvotor.OffSite.Objects.OffSite.Mapping.OffSiteValueExpression> offlineValueDescriptions)
@@ -158,18 +157,18 @@ namespace galvotor.OffSite.ServiceLayer.Helpers
             List<ProcessorMappingObject> processors = new List<ProcessorMappingObject>();
             List<galvotor.OffSite.Objects.OffSite.IOffSiteExpression> valueExpressions = offlineValueDescriptions.OfType<galvotor.OffSite.Objects.OffSite.IOffSiteExpression>().ToList();
             MappingObjectContainer mappingObj = MappingHelper.GetMappingFromObjectDescription(
-                offlineValueDescriptions.Where(m => m.TargetReference == Guid.Empty).FirstOrDefault(),
+                offlineValueDescriptions.Where(m => m.Id == offlineMapping.SourceId).FirstOrDefault(),
                 mappingContainer.MappingContainerContext, valueExpressions);
             MappingObjectContainer linkedObj = MappingHelper.GetMappingFromObjectDescription(
-                offlineValueDescriptions.Where(m => m.TargetReference != Guid.Empty).FirstOrDefault(),
+                offlineValueDescriptions.Where(m => m.Id == offlineMapping.DestinationId).FirstOrDefault(),
                 mappingContainer.MappingContainerContext, valueExpressions);
 
             
-            // Every description without a target reference becomes a processor, including the one
-            // already used for the main object. Descriptions whose mapping object is not a
-            // ProcessorMappingObject are added as null.
+            // Every top-level description of the mapping (one without a parent) becomes a
+            // processor. Descriptions whose mapping object is not a ProcessorMappingObject are
+            // added as null.
             foreach (var processorDescription in
-                offlineValueDescriptions.Where(m => m.TargetReference == null || m.TargetReference == Guid.Empty))
+                offlineValueDescriptions.Where(m => m.MappingId == offlineMapping.Id && string.IsNullOrEmpty(m.ParentId)))
             {
                 var processor =
                     MappingHelper.GetMappingFromObjectDescription(

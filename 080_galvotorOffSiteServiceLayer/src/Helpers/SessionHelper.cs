@@ -66,7 +66,7 @@ namespace galvotor.OffSite.ServiceLayer.Helpers
                 session = null;
 
                 var di = new DirectoryInfo(contractDatabasePath);
-                var fis = di.GetFiles(string.Format("{0}*{1}", _LockFileExtension, _LockFilePrefix));
+                var fis = di.GetFiles(string.Format("{0}*{1}", _LockFilePrefix, _LockFileExtension));
                 string val;
 
                 foreach (var file in fis)
@@ -349,7 +349,7 @@ namespace galvotor.OffSite.ServiceLayer.Helpers
             if (workflow?.WorkflowActionSubTaskProfiles != null)
             {
                 var usedActionIds = workflow.WorkflowActionSubTaskProfiles
-                    .Select(item => item.ActionId)
+                    .Select(item => item.ConfigItemContainerId)
                     .Distinct()
                     .ToList();
 
@@ -364,7 +364,7 @@ namespace galvotor.OffSite.ServiceLayer.Helpers
                 if (workflow?.OffSiteWorkflowPostImportActions != null)
                 {
                     foreach (var offSiteWorkflowPostImportAction in workflow.OffSiteWorkflowPostImportActions.Where(
-                                 item => item.ActionId != null))
+                                 item => item.Id != null))
                     {
                         if (!usedActionIds.Contains(offSiteWorkflowPostImportAction.Id))
                         {
@@ -511,7 +511,7 @@ namespace galvotor.OffSite.ServiceLayer.Helpers
             var allPlugins = contractService.MappingRegistrationService.ConfigItemContainerHolders
                 .Select(item => item.ConfigItemContainer)
                 .OfType<IPluginConfigItemContainer>()
-                .Cast<IBaseAction>()
+                .OfType<IBaseAction>()
                 .ToList();
 
             if (listOfActionIds != null)

@@ -13,7 +13,7 @@ namespace galvotor.OffSite.ServiceLayer.Helpers {
         public static IEnumerable<BaseTask> GetAllTasks(IContractService contractService) {
             // Union drops tasks that compare equal to one already yielded, so the result is not a
             // plain concatenation; order follows config items, code mappings, profiles, workflows.
-            return GetConfigItemTasks(contractService).Union(GetCodeMappingTasks(contractService)).Union(GetProfileTasks(contractService)).Union(GetWorkflowTasks(contractService));
+            return GetConfigItemTasks(contractService).Union<BaseTask>(GetCodeMappingTasks(contractService)).Union(GetProfileTasks(contractService)).Union(GetWorkflowTasks(contractService));
         }
 
         private static IEnumerable<BaseTask> GetWorkflowTasks(IContractService contractService) {
@@ -48,14 +48,14 @@ namespace galvotor.OffSite.ServiceLayer.Helpers {
             
             // Every profile is checked once here and the result kept with it, so the loop below
             // reads the validation messages without calling CheckValidity again.
-            var invalidProfiles = profiles.Select(profile => new { profile, result = profile.CheckValidity() }).ToList();
+            var invalidProfiles = profiles.Select(profile => new { profile, result = contractService.ProfileService.Validate(profile.ContextId, profile.ProfileObject) }).ToList();
             foreach(var invalidProfilePair in invalidProfiles) {
                 if(!invalidProfilePair.result.IsValid) {
                     var profile = invalidProfilePair.profile;
                     var result = invalidProfilePair.result;
 
                     ProfileTask task = new ProfileTask() {
-                        Description = LanguageManager.GetLanguageItemTranslation((LanguageItems lib) => lib.ProfileTaskDescription).Format(profile.DisplayName, result.ProfileValidationMessages.Select(m => m.ValidationMessage).ToArray().Join("\n")), 
+                        Description = LanguageManager.GetLanguageItemTranslation((LanguageItems lib) => lib.ProfileTaskDescription).Format(profile.DisplayName, LocalizedString.Join("\n", result.ProfileValidationMessages.Select(m => m.ValidationMessage).ToArray())), 
                         Profile = profile
                     };
                     profileTasks.Add(task);
@@ -86,14 +86,14 @@ namespace galvotor.OffSite.ServiceLayer.Helpers {
         public static IEnumerable<CodeMappingTask> GetCodeMappingTasks(IContractService contractService) {
             List<CodeMappingTask> tasks = new List<CodeMappingTask>();
 
-            // Only mappings with no SourceCodeId count as unmapped; they are counted per CodeType,
-            // e.g. three unmapped rows of one type give one task with amount 3.
-            var codeGroups = contractService.CodeMappingService.GetAllCodeMappingsFromDb().AsEnumerable().Where(x => x.SourceCodeId == null).GroupBy(x => x.CodeType).Select(x => new {sectionName = x.Key, amount = x.Count()}).ToList();
+            // Only mappings that point to no record count as unmapped; they are counted per mapped
+            // table, e.g. three unmapped rows of one table give one task with amount 3.
+            var codeGroups = contractService.CodeMappingService.GetAllCodeMappingsFromDb().AsEnumerable().Where(x => x.MappedTableRecordId == null).GroupBy(x => x.MappedTableDefinition).Select(x => new {sectionName = x.Key, amount = x.Count()}).ToList();
 
             var codeTables = contractService.MappingRegistrationService.ListOfCodeListTables;
 
             foreach (var codeGroup in codeGroups) {
-                var codeConfig = codeTables.Select(x => x.Value).FirstOrDefault(x => x.CodeListObjectTypeDescriptor.SectionName == codeGroup.sectionName);
+                var codeConfig = codeTables.Select(x => x.Value).FirstOrDefault(x => x.CodeListObjectTypeDescriptor.ObjectId == codeGroup.sectionName);
 
                 // A code type with no registered code list table is skipped, so its unmapped codes
                 // produce no task.

@@ -127,11 +127,10 @@ namespace galvotor.OffSite.ServiceLayer.LicenseManager
 					IEnumerable<string> dependents =
 						from depi
 							in this.contractService.MappingRegistrationService.ActionDependencies
-						where depi.MainPluginConfigKey == actionid
-						select depi.DependantTypeName;
-					// Every action named as a dependant of this action's Id must itself be
-					// visible, checked recursively; a cycle of dependencies would recurse without
-					// end.
+						where depi.ConfigItemContainerId == actionid
+						select depi.DependsOnConfigItemContainerId;
+					// Every action this action depends on must itself be visible, checked
+					// recursively; a cycle of dependencies would recurse without end.
 					foreach (string dependent in dependents)
 						{
 						IPluginConfigItemContainer[] configItemContainers =
@@ -139,9 +138,9 @@ namespace galvotor.OffSite.ServiceLayer.LicenseManager
 								in this.contractService.MappingRegistrationService.ConfigItemContainerHolders
 							select configItemContainerHolder.ConfigItemContainer)
 							.OfType<IPluginConfigItemContainer>()
-							.Where(i => i.GetType().FullName == dependent)
+							.Where(i => i.Id == dependent)
 							.ToArray();
-						// Single throws when the dependant type name matches no registered action
+						// Single throws when the dependency's id matches no registered action
 						// container, or more than one.
 						IBaseAction dependentAction =
 							configItemContainers.OfType<IBaseAction>().Single();

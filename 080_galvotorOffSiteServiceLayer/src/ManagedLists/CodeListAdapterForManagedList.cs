@@ -87,13 +87,13 @@ namespace galvotor.OffSite.ServiceLayer.ManagedLists
 				{
 				var dataSet = this.contractService.ContractDatabase.Session().GetTable(this.ListType);
 				// Items flagged IsDeleted are left out, so their keys resolve to null.
-				// ToDictionary throws when two non-deleted items share a Key, and when a Key is
+				// ToDictionary throws when two non-deleted items share an Id, and when an Id is
 				// null.
 				this.cachedCodeListObjects =
 					(from item
 						in dataSet.Cast<IManagedListItem>().Where(i => i.IsDeleted == false)
 					 select item)
-					.ToDictionary(item => item.Key, item => (ICodeListObject)new ManagedListItemCodeListObjectAdapter(item));
+					.ToDictionary(item => item.Id, item => (ICodeListObject)item);
 				}
 			return this.cachedCodeListObjects;
 			}

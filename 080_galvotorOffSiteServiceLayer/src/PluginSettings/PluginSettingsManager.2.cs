@@ -411,9 +411,8 @@ namespace galvotor.OffSite.ServiceLayer.PluginSettings
 
         private void CheckInstallation(OffSiteContractConfigCollection contractConfig, IList<IPlugin> plugins)
         {
-            // Every plugin needs one contract product config that is not an add-on of another
-            // entity, so the counts must be equal.
-            if ((contractConfig.ContractProductConfigs == null) || (plugins.Count != contractConfig.ContractProductConfigs.Where(k => k.AddOnOfEntity == null).Count()))
+            // Every plugin needs one contract product config, so the counts must be equal.
+            if ((contractConfig.ContractProductConfigs == null) || (plugins.Count != contractConfig.ContractProductConfigs.Count()))
                 throw new PluginManagerException("After installation of plugin configuration is missing.");
         }
     }

@@ -77,8 +77,8 @@ namespace galvotor.OffSite.ServiceLayer.Profile
         public IEnumerable<Type> GetProfileObjectTypesForContextId(string contextId)
         {
             return _contractService.MappingRegistrationService.ActionSubTasks
-                .Where(actionSubTask => actionSubTask.Descriptor.ContextId == contextId)
-                .SelectMany(actionSubTask => actionSubTask.SubTask.CompatibleProfileObjectTypes()).Distinct();
+                .Where(actionSubTask => actionSubTask.ContractProductId == contextId)
+                .SelectMany(actionSubTask => actionSubTask.ProfileObjectTypes ?? new List<Type>()).Distinct();
         }
         
         #region Helper

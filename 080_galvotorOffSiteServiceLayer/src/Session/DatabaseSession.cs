@@ -7,6 +7,7 @@ using galvotor.OffSite.Objects.OffSite;
 using galvotor.OffSite.ServiceLayer.Interfaces.Contract;
 using galvotor.Library.Language.Objects;
 using galvotor.Library.Converters;
+using galvotor.Library.Runtime;
 using galvotor.OffSite.ServiceLayer.Helpers;
 
 namespace galvotor.OffSite.ServiceLayer.Session

@@ -342,7 +342,7 @@ namespace galvotor.OffSite.ServiceLayer.Session
                     {
                         SerializableSubTaskContext serializableSubTaskContext = new SerializableSubTaskContext();
                         serializableSubTaskContext.ActionSubTaskId = subTaskContext.ActionSubTaskId;
-                        serializableSubTaskContext.ProfileIds = subTaskContext.Profiles.Select(a => a.Id).ToList();
+                        serializableSubTaskContext.ProfileIds = subTaskContext.Profiles.Select(a => a.ProfileId).ToList();
                         serializableSubTaskContext.CreateAndRegisterHistory = subTaskContext.CreateAndRegisterHistory;
                         ser.SubTaskContext.Add(serializableSubTaskContext);
                     }
@@ -614,7 +614,7 @@ namespace galvotor.OffSite.ServiceLayer.Session
         /// </summary>
         public void HandleResultInfo(BaseResultInfoWrapper resultInfoWrapper, IActionDataHolder referenceDataHolder, List<Object> sourceObjects)
         {
-            if (resultInfoWrapper != null && ListHelper.IfNotNullOrEmptyDo(resultInfoWrapper.ListOfResultInfo))
+            if (resultInfoWrapper != null && resultInfoWrapper.ListOfResultInfo.HasAny())
             {
                 if (resultInfoWrapper.HasError() == true)
                 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using galvotor.Library.Orm.TypeInfo;
+using galvotor.Library.Orm.Interfaces;
 using galvotor.OffSite.ServiceLayer.Interfaces.Contract;
 using galvotor.Library.Extensions;
 
@@ -126,7 +127,7 @@ namespace galvotor.OffSite.ServiceLayer.TablePersistentBoolService
             // Walks the same Ext type infos that GetPersistantFieldList uses, reading OriginalType
             // where ExtendedFromType is null, so any exception from that getter surfaces at
             // construction.
-            foreach(OrmTypeInfo item in service.OrmTypeInfoContainer.OrmTypeInfos.Where(o => o is OrmTypeInfoExt))
+            foreach(OrmTypeInfo item in service.OrmTypeInfoContainer.OrmTypeInfos.Where(o => typeof(IIsExtension).IsAssignableFrom(o.ActualType)))
             {
                 if (item.ExtendedFromType == null)
                 {
@@ -145,7 +146,7 @@ namespace galvotor.OffSite.ServiceLayer.TablePersistentBoolService
         {
             ManuallyEditableBooleanFieldList persistantStructure;
             List<ManuallyEditableBooleanFieldList> res = new List<ManuallyEditableBooleanFieldList>();
-            foreach (OrmTypeInfo item in service.OrmTypeInfoContainer.OrmTypeInfos.Where(o => o is OrmTypeInfoExt))
+            foreach (OrmTypeInfo item in service.OrmTypeInfoContainer.OrmTypeInfos.Where(o => typeof(IIsExtension).IsAssignableFrom(o.ActualType)))
             {
                 // ExtendedFromType takes precedence; OriginalType is the fallback only when it is
                 // null.
@@ -155,7 +156,7 @@ namespace galvotor.OffSite.ServiceLayer.TablePersistentBoolService
                 OrmTypeInfo sourceOrmTypeInfo = service.OrmTypeInfoContainer.OrmTypeInfos.Where(o => o.OriginalType == originalType).Single();
                 // Only fields whose persistent type is exactly bool are listed; nullable bool
                 // fields do not match typeof(bool).
-                foreach (OrmField field in item.OrmFields.Where(o => o.PersistentType == typeof(bool)))
+                foreach (OrmField field in item.OrmFields.Where(o => o.Type == typeof(bool)))
                 {
                     // One entry is created per bool field, so an Ext with no bool fields adds
                     // nothing and an empty container yields an empty list.

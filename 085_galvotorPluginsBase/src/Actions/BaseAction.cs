@@ -6,6 +6,7 @@ using System.Linq.Expressions;
 using galvotor.Library.Generics;
 using galvotor.Library.Mapping;
 using galvotor.OffSite.Objects.ActionDataClasses;
+using galvotor.OffSite.Objects.ActionDataClasses.Import;
 using galvotor.OffSite.Objects.OffSite.Enums;
 using galvotor.OffSite.Objects.OffSite.Mapping;
 using galvotor.OffSite.ServiceLayer.Interfaces;
@@ -218,6 +219,7 @@ namespace galvotor.Plugins.Base.Actions
         /// database, counting them on the session action.
         /// </summary>
         protected void ApplyMappingsAndSave<T>(MappingContainer mappingContainer, Func<IEnumerable<T>> dataSource, bool isTempTable = false, InsertMethodEnum insertMethod = InsertMethodEnum.Insert)
+            where T : new()
         {
             new DbDataImportMapper<T>(this, _ContractService, _SessionAction)
                 .ApplyMappingsAndSave(new List<MappingContainer>() { mappingContainer }, () => (IEnumerable)dataSource(), isTempTable, insertMethod);
@@ -227,6 +229,7 @@ namespace galvotor.Plugins.Base.Actions
         /// Records T as a type this action stored, in the import counters of the session action.
         /// </summary>
         protected void AddSavedType<T>(bool isTempTable)
+            where T : new()
         {
             new DbDataImportMapper<T>(this, _ContractService, _SessionAction).AddSavedTyped(out ImportType importType, isTempTable, typeof(T));
         }

@@ -11,7 +11,7 @@ namespace galvotor.Plugins.Base.DataProviders
         /// Disposes the reader when the enumeration ends or is abandoned; the reader is read only
         /// once.
         /// </summary>
-        private IEnumerable<object> ReadRecords<TRecord>(IDataReader dataReader)
+        private IEnumerable<object> GetDataFromDataReaderGeneric<TRecord>(IDataReader dataReader)
             where TRecord : T, new()
         {
             using (var reader = dataReader)

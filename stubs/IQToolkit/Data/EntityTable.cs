@@ -130,7 +130,26 @@ namespace IQToolkit.Data
                 Type elementType = TypeHelper.GetElementType(expression.Type);
                 return Activator.CreateInstance(typeof(EnumerableQuery<>).MakeGenericType(elementType), loaded);
             }
+            // SQL gives NULL for MAX, MIN and AVG over no rows, which the reader turns into the
+            // default of a value type; LINQ to objects would throw on the empty sequence.
+            if (IsAggregateOverNoRows(loaded))
+            {
+                return Activator.CreateInstance(expression.Type);
+            }
             return ((IQueryProvider)new EnumerableQuery<object>(loaded)).Execute(loaded);
+        }
+
+        private static bool IsAggregateOverNoRows(Expression expression)
+        {
+            MethodCallExpression call = expression as MethodCallExpression;
+            if (call == null || call.Method.DeclaringType != typeof(Queryable)
+                || (call.Method.Name != "Max" && call.Method.Name != "Min" && call.Method.Name != "Average")
+                || !call.Type.IsValueType || Nullable.GetUnderlyingType(call.Type) != null)
+            {
+                return false;
+            }
+            IEnumerable source = (IEnumerable)Expression.Lambda(call.Arguments[0]).Compile().DynamicInvoke();
+            return !source.GetEnumerator().MoveNext();
         }
 
         private sealed class TableLoader : ExpressionVisitor

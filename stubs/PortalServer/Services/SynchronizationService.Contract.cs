@@ -104,8 +104,8 @@ namespace PortalServer.Services
         }
 
         /// <summary>A licence row for each plugin and action of the contract's products, by the type's
-        /// full name (plugins are matched on BuildPluginConfigItemKey, actions on TypeName); none is
-        /// enabled.</summary>
+        /// full name (plugins are matched on BuildPluginConfigItemKey, actions on TypeName) and with the
+        /// product's id as the item's id; none is enabled.</summary>
         public Sync.CommunicationSynchronisationResultWrapperOfArrayOfOffSiteContractProductItem9iJWzoho GetContractProductItemsByContractId(Guid contractId, DateTimeOffset timeStamp, EnvironmentEnum branch)
         {
             return ForContract(contractId, c =>
@@ -113,7 +113,7 @@ namespace PortalServer.Services
                 var rows = from contractProduct in store.State.ContractProducts.Where(p => p.ContractId == contractId && !p.IsDeleted)
                            from product in store.State.Products.Where(p => p.Id == contractProduct.ProductId)
                            from typeName in product.PluginTypeNames.Concat(product.ActionTypeNames)
-                           select new Sync.OffSiteContractProductItem { Id = RowId(contractId, typeName).ToString(), ContractId = contractId.ToString(), TypeName = typeName, BuildPluginConfigItemKey = typeName, IsEnabled = false, ServerTimeStamp = contractProduct.ServerTimeStamp };
+                           select new Sync.OffSiteContractProductItem { Id = RowId(contractId, typeName).ToString(), ContractId = contractId.ToString(), TypeName = typeName, BuildPluginConfigItemKey = typeName, BuildPluginConfigItemId = product.Id.ToString(), IsEnabled = false, ServerTimeStamp = contractProduct.ServerTimeStamp };
                 return Reply.Sync<Sync.CommunicationSynchronisationResultWrapperOfArrayOfOffSiteContractProductItem9iJWzoho, Sync.OffSiteContractProductItem>(rows, r => r.ServerTimeStamp, timeStamp, r => r);
             });
         }

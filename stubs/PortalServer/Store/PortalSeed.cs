@@ -1,7 +1,7 @@
 // Stand-in of the vendor's portal: what its store holds after the first start. One account with one
 // contract, two users (user name = password), two roles, two companies, the program as a product and
-// one plugin product with their builds and files, a default theme and a client theme with logos,
-// German and English texts (one German text removed) and a news item.
+// one plugin product (the DLL of stubs/ExamplePlugin) with their builds and files, a default theme and
+// a client theme with logos, German and English texts (one German text removed) and a news item.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,6 +29,22 @@ namespace PortalServer.Store
         public static readonly Guid ClientThemeId = new Guid("70000000-0000-4000-8000-000000000002");
         public const string ProgramProductName = "OffSite";
         public const string PluginTypeName = "galvotor.Plugins.Example.ExamplePlugin";
+        public const string PluginImportActionTypeName = "galvotor.Plugins.Example.ExampleImportAction";
+        public const string PluginExportActionTypeName = "galvotor.Plugins.Example.ExampleExportAction";
+
+        /// <summary>The stand-in plugin's DLL (stubs/ExamplePlugin), which the build embeds in this
+        /// assembly (as a file in the program's folders it would be loaded by the program's resolver,
+        /// which loads every DLL below the program's folder).</summary>
+        public static byte[] PluginAssembly()
+        {
+            using (Stream resource = typeof(PortalSeed).Assembly.GetManifestResourceStream("galvotor.Plugins.Example.dll"))
+            {
+                var bytes = new MemoryStream();
+                resource.CopyTo(bytes);
+                return bytes.ToArray();
+            }
+        }
+
         public const long ContractVersion = 1;
 
         /// <summary>32x32 PNG logos, one colour each.</summary>
@@ -73,10 +89,11 @@ namespace PortalServer.Store
                 Id = PluginProductId, Name = "Example plugin", AssemblyName = "galvotor.Plugins.Example", AssemblyFile = "galvotor.Plugins.Example.dll", ClassName = PluginTypeName,
                 ProductScope = Sync.ProductScopeEnum.Offsite, ProductType = Sync.ProductTypeEnum.Plugin,
                 PluginTypeNames = { PluginTypeName },
-                ActionTypeNames = { "galvotor.Plugins.Example.ExampleImportAction", "galvotor.Plugins.Example.ExampleExportAction" }
+                ActionTypeNames = { PluginImportActionTypeName, PluginExportActionTypeName }
             };
             plugin.Builds.Add(Build(store, "b0000000-0000-4000-8000-000000000002",
-                File(store, "b1000000-0000-4000-8000-000000000003", "plugin.json", "", "{\"AssemblyName\":\"galvotor.Plugins.Example\",\"ClassName\":\"" + PluginTypeName + "\"}")));
+                File(store, "b1000000-0000-4000-8000-000000000003", "version.json", "", "{\"Name\":\"" + plugin.Name + "\",\"AssemblyName\":\"" + plugin.AssemblyName + "\",\"Version\":" + ContractVersion + "}"),
+                File(store, "b1000000-0000-4000-8000-000000000004", plugin.AssemblyFile, "", PluginAssembly())));
             s.Products.Add(program);
             s.Products.Add(plugin);
             s.ContractProducts.Add(new Sync.OfflineContractProduct { Id = new Guid("91000000-0000-4000-8000-000000000001"), ContractId = ContractId, ProductId = ProgramProductId, Description = program.Name, SortOrder = 0, ServerTimeStamp = store.Stamp() });
@@ -92,7 +109,11 @@ namespace PortalServer.Store
         /// holding only the file; its hash is that of the content.</summary>
         public static FileHash File(PortalStore store, string id, string fileName, string relativeLocation, string content)
         {
-            byte[] bytes = Encoding.UTF8.GetBytes(content);
+            return File(store, id, fileName, relativeLocation, Encoding.UTF8.GetBytes(content));
+        }
+
+        public static FileHash File(PortalStore store, string id, string fileName, string relativeLocation, byte[] bytes)
+        {
             var packed = new MemoryStream();
             Stream zip = ZipHandler.CreateZipOutputStream(packed, 3);
             ZipHandler.AddStreamToZipStream(zip, new MemoryStream(bytes), null, fileName);

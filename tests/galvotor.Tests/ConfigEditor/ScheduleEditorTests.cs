@@ -43,13 +43,16 @@ namespace galvotor.Tests.ConfigEditor
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
-        /// <summary>Runs the action on the first form of type T that opens, e.g. a modal dialog.</summary>
-        static void WhenShown<T>(Action<T> action) where T : Form
+        /// <summary>
+        /// Runs the action on the first form of type T that is open and ready, e.g. a modal dialog
+        /// once its Shown handler has filled it.
+        /// </summary>
+        static void WhenShown<T>(Func<T, bool> ready, Action<T> action) where T : Form
         {
             var timer = new Timer { Interval = 50 };
             timer.Tick += (sender, e) =>
             {
-                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && ready(f));
                 if (form == null) return;
                 timer.Stop();
                 timer.Dispose();
@@ -90,9 +93,10 @@ namespace galvotor.Tests.ConfigEditor
                     Assert.Contains("06:30", (string)Field<DataGridView>(control, "_triggerGrid").Rows[0].Cells["Details"].Value);
 
                     Field<TextBox>(control, "_nameTextBox").Text = "Daily export";
-                    WhenShown<ScheduleTaskForm>(taskForm =>
+                    Func<Form, ComboBox> taskBox = f => All<ComboBox>(f).Single(c => c.Name == "thCmbTask");
+                    WhenShown<ScheduleTaskForm>(f => taskBox(f).DataSource != null, taskForm =>
                     {
-                        All<ComboBox>(taskForm).Single(c => c.Name == "thCmbTask").SelectedValue = task.Id;
+                        taskBox(taskForm).SelectedValue = task.Id;
                         All<ThemeableButton>(taskForm).Single(b => b.Name == "thBtnScheduleTaskOk").PerformClick();
                     });
                     Field<TabControl>(control, "_tabControl").SelectedTab = Field<TabPage>(control, "_tabActions");
@@ -120,7 +124,7 @@ namespace galvotor.Tests.ConfigEditor
                     list.ScheduleModels = models;
                     Application.DoEvents();
                     var grid = Field<DataGridContainerWithToolbar>(list, "_grid").GridView.GridControl.Controls.OfType<DataGridView>().Single();
-                    var column = grid.Columns.Cast<DataGridViewColumn>().Single(c => c.HeaderText == "Next run time");
+                    var column = grid.Columns.Cast<DataGridViewColumn>().Single(c => ((DevExpress.XtraGrid.Columns.GridColumn)c.Tag).FieldName == "NextScheduledRunDateTime");
                     Assert.Equal(nextRun.ToLocalTime().ToString("yyyy-MM-dd - HH:mm:ss"), grid.Rows[0].Cells[column.Index].FormattedValue);
                 }
             }

@@ -122,11 +122,11 @@ namespace galvotor.OffSite.ServiceLayer.PostImportActions.Balancing
       {
         var UIDef = new UIDefinitionHolder();
 
-        UIDef.AddGroup((LanguageItems items) => items.DisplayNameGeneralGroup);
+        UIDef.AddGroup((Plugins.Base.LanguageItems items) => items.DisplayNameGeneralGroup);
         UIDef.AddElement((BalanceNegativeAgainstPositiveDebtorOpenItems plugin) => plugin.Name);
         UIDef.AddElement((BalanceNegativeAgainstPositiveDebtorOpenItems plugin) => plugin.IsEnabled);
 
-        UIDef.AddGroup((LanguageItems items) => items.DisplayNameOptionsGroup);
+        UIDef.AddGroup((Plugins.Base.LanguageItems items) => items.DisplayNameOptionsGroup);
         UIDef.AddElement((BalanceNegativeAgainstPositiveDebtorOpenItems plugin) => plugin.BalanceNegativeWithPositiveOpenItemsMethod);
         UIDef.AddElement((BalanceNegativeAgainstPositiveDebtorOpenItems plugin) => plugin.RemoveClosedItemsAfterBalancing);
 

@@ -103,7 +103,7 @@ namespace galvotor.OffSite.ServiceLayer.PostImportActions.Conversion
 			if (_UIDefinition == null)
 			{
 				UIDefinitionHolder result = new UIDefinitionHolder();
-				UIDefinitionHolder group = result.AddGroup<LanguageItems>(x => x.DisplayNameGeneralGroup);
+				UIDefinitionHolder group = result.AddGroup<Plugins.Base.LanguageItems>(x => x.DisplayNameGeneralGroup);
 				group.AddElement<MultipleDebtorsPostImportAction>(x => x.Name);
 				group.AddElement<MultipleDebtorsPostImportAction>(x => x.IsEnabled);
 

@@ -12,6 +12,7 @@ namespace galvotor.OffSite.ServiceLayer.PostImportActions.General
     using galvotor.OffSite.ServiceLayer.PostImportActions.Base;
     using galvotor.Plugins.Base;
     using System;
+    using LanguageItems = galvotor.OffSite.ServiceLayer.PostImportActions.LanguageItems;
 
     [LanguageDisplayName("Execute query post import action")]
     public class ExecuteQueryPostImportAction : PostImportActionBase

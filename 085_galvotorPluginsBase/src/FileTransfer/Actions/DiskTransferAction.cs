@@ -30,11 +30,11 @@ namespace galvotor.Plugins.Base.FileTransfer.Actions
             if (!dirInfo.Exists)
             {
                 // The folder is created only when the settings allow it; without that, a missing
-                // folder is left as it is.
+                // folder stops the transfer.
                 if (this._settings.CreateDestinationFolder)
                     dirInfo.Create();
                 else
-                    new Exception("DiskTransferAction: Destination folder '" + dirInfo +
+                    throw new Exception("DiskTransferAction: Destination folder '" + dirInfo +
                                   "' does not exist and is not allowed to be created!");
             }
 

@@ -11,7 +11,6 @@ using System.Windows.Forms;
 using galvotor.Common.Objects.Account;
 using galvotor.Common.Objects.Account.Collections;
 using galvotor.Common.Objects.Account.Enums;
-using galvotor.Common.Objects.Contract.Enums;
 using galvotor.Common.Objects.IoC;
 using galvotor.Common.Objects.Managers;
 using galvotor.Common.Objects.Theme;
@@ -100,6 +99,8 @@ namespace galvotor.OffSite.Application
         public bool ShowConnectionError => _showConnectionError;
 
         public FormAppearanceParameters FormAppearanceSettings => _formAppearance;
+
+        public FormAppearanceParameters GetFormAppearacneParameters() => _formAppearance;
 
         public void Dispatch(object sender, MessageContract e)
         {
@@ -518,6 +519,27 @@ namespace galvotor.OffSite.Application
             }
         }
 
+        /// <summary>
+        /// Runs on its own thread: the host client updates the contract's software and starts its
+        /// product. A failure is logged and shown, and the progress handlers are detached as the
+        /// started client would have done.
+        /// </summary>
+        private void CheckAndUpdateAndStartApplication(OfflineConfigSelectedEventArgs e)
+        {
+            try
+            {
+                _hostClient.UpdateAndStartProduct(this, e.ContractConfig, GetAccountService());
+            }
+            catch (Exception ex)
+            {
+                Logger.Instance.Error("MainForm.CheckAndUpdateAndStartApplication", ex);
+                ManageProgress.Started -= Dispatch;
+                ManageProgress.Ended -= Dispatch;
+                Invoke(new MethodInvoker(() => MessageBox.Show(this, ex.Message,
+                    LanguageManager.GetTranslatedItem<LanguageItems>(l => l.UnexpectedError, _selectedLanguage))));
+            }
+        }
+
         private void HandleApplicationGuiClose(object sender, MessageClose e)
         {
             System.Windows.Forms.Application.DoEvents();
@@ -700,10 +722,10 @@ namespace galvotor.OffSite.Application
             // Flag 0x800 is the Win32 separator flag, so this appends a divider to the window's
             // system menu.
             AppendMenu(systemMenu, 0x800, 0, string.Empty);
-            // Both entries are inserted at position 0, so the one added last ends up at the top of
-            // the menu.
-            InsertMenu(systemMenu, 0, CUSTOM_CONFIG, "Client configuration");
-            InsertMenu(systemMenu, 0, CUSTOM_RUCNT, "CAT update");
+            // Both entries are inserted at position 0 (flag 0x400, MF_BYPOSITION), so the one added
+            // last ends up at the top of the menu.
+            InsertMenu(systemMenu, 0, 0x400, CUSTOM_CONFIG, "Client configuration");
+            InsertMenu(systemMenu, 0, 0x400, CUSTOM_RUCNT, "CAT update");
         }
 
         [DebuggerHidden]
@@ -746,9 +768,9 @@ namespace galvotor.OffSite.Application
             _waitCursorOn = true;
             Invoke(new MethodInvoker(() =>
             {
-                // The minimum wait message is read but not used; only the connection error flag is
-                // reset here.
-                string minimumWaitTimeMessage = e.MinimumWaitTimeMessage;
+                // The started process's message is read but not used; only the connection error flag
+                // is reset here.
+                string minimumWaitTimeMessage = e.StartedProcess;
                 _showConnectionError = true;
             }));
             System.Windows.Forms.Application.DoEvents();

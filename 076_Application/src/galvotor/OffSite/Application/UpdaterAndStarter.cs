@@ -29,6 +29,7 @@ using IQToolkit;
 namespace galvotor.OffSite.Application
 {
     using OfflineAccount = galvotor.Common.Objects.Account.OfflineAccount;
+    using IAuthenticationService = galvotor.Common.ServiceLayer.Interfaces.IAuthenticationService;
 
     public partial class UpdaterAndStarter
     {
@@ -251,6 +252,8 @@ namespace galvotor.OffSite.Application
                 // Runs on the UI thread through the dispatcher, because it reads form state.
                 _passedObject.Dispatch(new MethodInvoker(_getCurrentFormLocation));
 
+                // The pipe the started product connects to, named after this process's id.
+                _applicationStarterServer = new ApplicationStarterBaseServer();
                 _applicationStarterServer.OnContractMessageReceived += _applicationServerMessageContractReceived;
                 _applicationStarterServer.OnShowMessageReceived += _applicationServerMessageShowReceived;
                 _applicationStarterServer.OnControlMessageReceived += _applicationServerMessageControlReceived;
@@ -272,8 +275,9 @@ namespace galvotor.OffSite.Application
                     info.FileName = $"{assemblyDirectory.FullName}{galvotor.OffSite.ApplicationBase.Win.Constants.ExecutableFile}";
                 }
 
-                info.WorkingDirectory = string.Concat(assemblyDirectory.FullName, "none");
+                info.WorkingDirectory = assemblyDirectory.FullName;
                 _process.StartInfo = info;
+                _process.EnableRaisingEvents = true;
                 _process.Exited += new EventHandler(_process_Exited);
                 Logger.Instance.Info(string.Format("Running program '{0}' with arguments '{1}'", info.FileName, info.Arguments));
                 if (GalvotorSettings.CallOffSiteProgramsOutOfProcess)
@@ -359,6 +363,19 @@ namespace galvotor.OffSite.Application
 
                 // The translated text receives the version as {0} and the product ids as {1}.
                 throw new Exception(string.Format(assertMessage, contractConfig.Contract.Version, string.Concat(contractProductConfigsString)));
+            }
+        }
+
+        /// <summary>
+        /// Takes the place and state of the dispatcher's window, when it is a form, into the start
+        /// parameters that the contract message hands to the product.
+        /// </summary>
+        private void _getCurrentFormLocation()
+        {
+            Form form = _passedObject as Form;
+            if (form != null)
+            {
+                _applicationStarterParameters.FormAppearanceParameters = galvotor.Library.UI.Style.FormAppearance.FormAppearance.ReadFormAppearance(form);
             }
         }
 

@@ -1,0 +1,90 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using galvotor.OffSite.ServiceLayer.Interfaces.Contract;
+using galvotor.Common.WCFClients;
+using galvotor.OffSite.Objects.OffSite;
+using galvotor.Tests.Portal;
+using PortalServer.Store;
+using Xunit;
+
+namespace galvotor.Tests.Engine
+{
+    [Collection("Portal")]
+    public class ContractServiceTests
+    {
+        readonly PortalFixture portal;
+
+        public ContractServiceTests(PortalFixture portal)
+        {
+            this.portal = portal;
+            Assert.True(new SystemClient().IsServiceOnline(true));
+        }
+
+        [Fact]
+        public void InitializeOpensTheContractDatabaseCreatesTheSessionAndSynchronizesTheSettings()
+        {
+            using (OpenedContract contract = OpenedContract.Open())
+            {
+                var session = contract.ContractService.ContractDatabase.Session();
+
+                // The session of this user is stored in the contract database.
+                OffSiteSession offSiteSession = contract.ContractService.CurrentSession;
+                Assert.NotNull(offSiteSession);
+                Assert.Contains(session.GetTable<OffSiteSession>().ToList(), s => s.Id == offSiteSession.Id);
+
+                // The settings came from the portal stand-in: its licence rows, all refused.
+                var licences = session.GetTable<OffSiteContractProductItem>().ToList();
+                Assert.NotEmpty(licences);
+                Assert.All(licences, l => Assert.False(l.IsEnabled));
+                Assert.Contains(licences, l => l.TypeName == PortalSeed.PluginTypeName);
+
+                // The tables come from the entity classes, and the new database starts at the
+                // version after the last upgrade step.
+                Assert.Equal(73, session.GetTable<OffSiteDBVersion>().Single(v => v.Id == "OffSite").Version);
+            }
+        }
+
+        [Fact]
+        public void AContractOpenedAgainReadsItsKeyFromTheFileWrittenAtTheFirstOpening()
+        {
+            using (OpenedContract contract = OpenedContract.Open())
+            {
+                string key = contract.ContractService.GetPrivateKey();
+                Assert.False(string.IsNullOrEmpty(key));
+                // Closing releases the session and its lock file.
+                contract.ContractService.Dispose();
+
+                IContractService again = contract.OpenAgain(new NoKeyDialog());
+                try
+                {
+                    Assert.Equal(key, again.GetPrivateKey());
+                    Assert.NotEqual(contract.ContractService.ContractDatabase.Session().GetTable<OffSiteSession>().Count(), 0);
+                }
+                finally
+                {
+                    again.Dispose();
+                }
+            }
+        }
+
+        /// <summary>A key dialog that must not be shown.</summary>
+        sealed class NoKeyDialog : IContractKeySelector
+        {
+            public string NewKey
+            {
+                get { return null; }
+            }
+
+            public DialogResult GetPrivateKey(string currentKeyHash, Func<string, string> hashMethod, bool immediatelyCreateNew = false, string currentKey = null)
+            {
+                throw new InvalidOperationException("The key dialog was shown although the key file matches the contract.");
+            }
+
+            public string CreateNewKey()
+            {
+                throw new InvalidOperationException("No new key is expected.");
+            }
+        }
+    }
+}

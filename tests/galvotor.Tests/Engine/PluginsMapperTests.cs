@@ -1,0 +1,55 @@
+using System.Linq;
+using galvotor.Library.Mapping;
+using galvotor.Plugins.Base.ConfigItemContainer;
+using galvotor.Plugins.Base.Mappers;
+using galvotor.Tests.Portal;
+using Xunit;
+
+namespace galvotor.Tests.Engine
+{
+    /// <summary>
+    /// The plugins' mapper (085 BaseMapper) over the opened contract's mapping context.
+    /// </summary>
+    [Collection("Portal")]
+    public class PluginsMapperTests
+    {
+        readonly PortalFixture portal;
+
+        public PluginsMapperTests(PortalFixture portal)
+        {
+            this.portal = portal;
+        }
+
+        public class Source
+        {
+            public string Code { get; set; }
+
+            public decimal Amount { get; set; }
+        }
+
+        public class Target
+        {
+            public string Number { get; set; }
+
+            public decimal Total { get; set; }
+        }
+
+        [Fact]
+        public void TheMapperMapsEachRecordOfAnEnumerable()
+        {
+            using (OpenedContract contract = OpenedContract.Open())
+            {
+                MappingContainer container = contract.ContractService.MappingRegistrationService.MappingContainerContext.CreateMappingContainer("records", MappingContainerTypeEnum.Export);
+                container.AddRelation(typeof(Target), typeof(Source));
+                container.AddMapping<Target, Source>(t => t.Number, s => s.Code);
+                container.AddMapping<Target, Source>(t => t.Total, s => s.Amount);
+                var mapper = new BaseMapper<Source, Target>(new BasePluginConfigItemContainer(), contract.ContractService);
+
+                var targets = mapper.GetData(new[] { new Source { Code = "A1", Amount = 10m }, new Source { Code = "B2", Amount = -2.5m } }, container).ToList();
+
+                Assert.Equal(new[] { "A1", "B2" }, targets.Select(t => t.Number));
+                Assert.Equal(new[] { 10m, -2.5m }, targets.Select(t => t.Total));
+            }
+        }
+    }
+}

@@ -1,0 +1,59 @@
+using System.Linq;
+using galvotor.Common.WCFClients;
+using galvotor.OffSite.Objects.ActionExecution;
+using galvotor.OffSite.Objects.OffSite;
+using galvotor.OffSite.Objects.OffSite.Enums;
+using galvotor.OffSite.ServiceLayer.Helpers;
+using galvotor.OffSite.ServiceLayer.Interfaces.Plugins;
+using galvotor.Tests.Portal;
+using PortalServer.Store;
+using Xunit;
+
+namespace galvotor.Tests.Engine
+{
+    /// <summary>
+    /// A workflow of the contract runs with the contract's plugin product installed. The portal
+    /// stand-in refuses every licence, so the licence check keeps the plugin's actions out of the
+    /// workflow's database session and the run executes none of them.
+    /// </summary>
+    [Collection("Portal")]
+    public class WorkflowTests
+    {
+        readonly PortalFixture portal;
+
+        public WorkflowTests(PortalFixture portal)
+        {
+            this.portal = portal;
+            Assert.True(new SystemClient().IsServiceOnline(true));
+        }
+
+        [Fact]
+        public void AutoExecuteRunsTheWorkflowAndTheLicenceCheckStopsThePluginsActions()
+        {
+            using (OpenedContract contract = OpenedContract.Open(true))
+            {
+                PluginsLoadTests.LoadExamplePlugin(contract);
+                // Every import action is wanted, so only the licence check can keep one out.
+                contract.ContractService.GetOffSiteSettings().ImportAllFields.Value = true;
+                var workflow = new OffSiteWorkflow { DisplayName = "Collect", IsDefault = true, AutoExecuteTypes = AutoExecuteTypesEnum.Import | AutoExecuteTypesEnum.Export };
+                contract.ContractService.WorkflowService.SaveWorkflow(workflow);
+
+                contract.ContractService.CreateOrUpdateDatabaseSessionForWorkflow(workflow.Id);
+
+                // The plugin and its actions are loaded, and its licence rows refuse them.
+                IBaseAction[] pluginActions = SessionHelper.GetActiveActions(contract.ContractService, null)
+                    .Where(a => a.GetType().FullName == PortalSeed.PluginImportActionTypeName || a.GetType().FullName == PortalSeed.PluginExportActionTypeName).ToArray();
+                Assert.Equal(2, pluginActions.Length);
+                Assert.All(pluginActions, a => Assert.False(contract.ContractService.LicenseService.EvaluateHierarchyVisibility(a)));
+                var session = contract.ContractService.CurrentDatabaseSession;
+                Assert.Equal(workflow.Id, ((IOffSiteDatabaseSession)session).WorkflowId);
+                Assert.DoesNotContain(session.SessionActions, s => pluginActions.Any(a => a.Id == s.ActionId));
+
+                ActionExecutionResultWrapper result = contract.ContractService.AutoExecuteDatabaseSession();
+
+                Assert.True(result.IsSuccessful, result.GetErrorMessages().GetString("en"));
+                Assert.DoesNotContain(result.Result.ExecutedSessionActionIds, id => session.SessionActions.Any(s => s.Id == id && pluginActions.Any(a => a.Id == s.ActionId)));
+            }
+        }
+    }
+}
