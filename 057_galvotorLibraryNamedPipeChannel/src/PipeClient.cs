@@ -14,6 +14,7 @@ namespace galvotor.Library.NamedPipeChannel
         private NamedPipeClientStream PipeStream { get; set; }
 
         private bool _disposeValue;
+        private IAsyncResult _lastWrite;
         private EventHandler<MessageReceivedEventArgs> _messageReceived;
 
         public event EventHandler<MessageReceivedEventArgs> MessageReceived
@@ -136,7 +137,7 @@ namespace galvotor.Library.NamedPipeChannel
             var bytes = MessageFraming.Frame(value);
             // Each call writes one pipe message. The write completes on another thread, and the
             // stream passed as state lets that callback end it.
-            this.PipeStream.BeginWrite(bytes, 0, bytes.Length, ar => ((NamedPipeClientStream)ar.AsyncState).EndWrite(ar), this.PipeStream);
+            this._lastWrite = this.PipeStream.BeginWrite(bytes, 0, bytes.Length, ar => ((NamedPipeClientStream)ar.AsyncState).EndWrite(ar), this.PipeStream);
         }
 
         public void Dispose()
@@ -151,8 +152,10 @@ namespace galvotor.Library.NamedPipeChannel
             {
                 if (disposing)
                 {
-                    // Disposing the stream also ends any pending read, which completes the
-                    // callback chain.
+                    // The last message is written out first: disposed under a pending write, it
+                    // would be lost. Disposing the stream also ends any pending read, which
+                    // completes the callback chain.
+                    this._lastWrite?.AsyncWaitHandle.WaitOne();
                     this.PipeStream.Dispose();
                 }
 
