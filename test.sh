@@ -7,7 +7,8 @@ dotnet build Backend.sln -nologo -v q || exit 1
 # The native stand-ins of stubs/native (Windows API calls on the program's normal path).
 gcc -shared -fPIC -o bin/libgalvotor_kernel32.so stubs/native/kernel32.c || exit 1
 gcc -shared -fPIC -o bin/libfendevio_os.so stubs/native/fendevio_os.c || exit 1
-cp bin/libfendevio_os.so bin/libgalvotor_kernel32.so bin/tests/
+gcc -shared -fPIC -o bin/libgalvotor_user32.so stubs/native/user32.c || exit 1
+cp bin/libfendevio_os.so bin/libgalvotor_kernel32.so bin/libgalvotor_user32.so bin/tests/
 # The tests use the program's folders (GalvotorFolders): keep them in a fresh place.
 export XDG_DATA_HOME=$(mktemp -d)
 runner="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"

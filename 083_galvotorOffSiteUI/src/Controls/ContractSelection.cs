@@ -150,7 +150,8 @@ namespace galvotor.OffSite.UI.Controls
         }
 
         /// <summary>
-        /// The rows watch their contract's status file until they are disposed.
+        /// The rows watch their contract's status file until they are disposed. The list stays as
+        /// it is, since the grid may still show it.
         /// </summary>
         private void DisposeRows()
         {
@@ -158,7 +159,7 @@ namespace galvotor.OffSite.UI.Controls
             {
                 row.Dispose();
             }
-            _Rows.Clear();
+            _Rows = new List<ContractConfigItemsForContractSelection>();
         }
 
         #endregion

@@ -18,15 +18,15 @@ using UILoginResult = galvotor.OffSite.UI.Controls.LoginResult;
 namespace galvotor.OffSite.UI.Controls
 {
     /// <summary>
-    /// The login screen: user name, password, "remember me" and, while the portal can be reached,
-    /// the languages it offers and the forgot-password link. The authentication service checks the
-    /// user; LoginData then carries the service's result and LoginResult the screen's outcome.
+    /// The login screen: user name, password, "remember me", the languages kept on this machine
+    /// and, while the portal can be reached, the forgot-password link. The authentication service
+    /// checks the user; LoginData then carries the service's result and LoginResult the screen's
+    /// outcome.
     /// </summary>
     public class Login : ThemeableUserControlBase
     {
         #region Fields
 
-        private readonly LanguageClient _languageClient;
         private readonly SystemClient _systemClient;
         private readonly IAuthenticationService _authenticationService;
 
@@ -45,12 +45,11 @@ namespace galvotor.OffSite.UI.Controls
 
         public Login(LanguageClient languageClient, SystemClient systemClient, IAuthenticationService authenticationService)
         {
-            _languageClient = languageClient;
             _systemClient = systemClient;
             _authenticationService = authenticationService;
             InitializeComponent();
             UpdateLanguage();
-            InitializeOnlineParts();
+            InitializeLanguagesAndLinks();
         }
 
         #region Events
@@ -70,30 +69,15 @@ namespace galvotor.OffSite.UI.Controls
         #region General
 
         /// <summary>
-        /// The language list and the forgot-password link need the portal; offline both stay
-        /// hidden.
+        /// The forgot-password link needs the portal: offline it stays hidden. The language list
+        /// shows the languages kept on this machine; without any it stays hidden.
         /// </summary>
-        private void InitializeOnlineParts()
+        private void InitializeLanguagesAndLinks()
         {
-            bool online = _systemClient != null && _systemClient.IsServiceOnline(false);
-            linkLabel_ForgotPassword.Visible = online;
+            linkLabel_ForgotPassword.Visible = _systemClient != null && _systemClient.IsServiceOnline(false);
             themeableComboBox_Language.Visible = false;
-            if (!online || _languageClient == null)
-            {
-                return;
-            }
 
-            List<LanguageObject> languages;
-            try
-            {
-                languages = _languageClient.GetAvailableLanguages();
-            }
-            catch (Exception ex)
-            {
-                Logger.Instance.Error("Login: the available languages could not be read", ex);
-                return;
-            }
-
+            List<LanguageObject> languages = LanguageManager.GetAvailableLanguagesFromStorage();
             if (languages == null || languages.Count == 0)
             {
                 return;

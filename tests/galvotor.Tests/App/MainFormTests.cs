@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -68,7 +69,7 @@ namespace galvotor.Tests.App
 
                 LogIn(login, "demo", "");
 
-                Assert.Equal(new[] { LoginResult.Fail }, results);
+                Assert.Equal(LoginResult.Fail, Assert.Single(results));
                 Assert.True(AppCollection.Find<Label>(login, "themeableLabel_InvalidCredentials").Visible);
                 Assert.Same(login, ContentOf(form).Content);
             }
@@ -78,51 +79,102 @@ namespace galvotor.Tests.App
             }
         }
 
+        /// <summary>
+        /// Logs the seeded user on in the main window, where this machine keeps the user with the
+        /// account but without a database folder for it: the folder selection asks for one, and a
+        /// new folder is chosen, in which the account database is created. Message boxes are
+        /// closed and their texts kept.
+        /// </summary>
+        static ContractSelection LogOnToTheContracts(MainForm form, string accountPath, List<string> messages, out int dialogs)
+        {
+            OfflineUserConfig userConfig = UserConfigFileManager.GetUserConfigById(PortalSeed.DemoUserId.ToString());
+            userConfig.Accounts.RemoveAll(a => a.AccountId == AccountServices.AccountId);
+            UserConfigFileManager.SaveUserConfig(userConfig);
+            var shown = 0;
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    messages.AddRange(AppCollection.CloseMessageBoxes());
+                    var dialog = Application.OpenForms.OfType<AccountDatabasePathSelector>().FirstOrDefault();
+                    if (dialog == null || !dialog.Visible) return;
+                    shown++;
+                    AppCollection.Find<TextBox>(dialog, "themeableTextBox_Path").Text = accountPath;
+                    AppCollection.Find<RadioButton>(dialog, "themeableRadioButton_CreateNew").Checked = true;
+                    AppCollection.Find<Button>(dialog, "themeableButton_Ok").PerformClick();
+                };
+                form.Show();
+                timer.Start();
+                LogIn(Assert.IsType<Login>(ContentOf(form).Content), "demo", "demo");
+                Assert.True(AppCollection.PumpUntil(() => ContentOf(form).Content is ContractSelection), string.Join("; ", messages));
+            }
+            dialogs = shown;
+            return (ContractSelection)ContentOf(form).Content;
+        }
+
+        static DataGridView GridOf(ContractSelection contracts)
+        {
+            return AppCollection.Find<DataGridContainerWithToolbar>(contracts, "dataGridContainerWithToolbar")
+                .GridView.GridControl.Controls.OfType<DataGridView>().Single();
+        }
+
         [Fact]
         public void TheSeededUsersLoginLeadsStraightToTheOnlyAccountAndItsContracts()
         {
             string accountPath = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "app-tests-" + Guid.NewGuid().ToString("N"))).FullName;
-            // This machine keeps the user with the account, but without a database folder for it.
-            OfflineUserConfig userConfig = UserConfigFileManager.GetUserConfigById(PortalSeed.DemoUserId.ToString());
-            userConfig.Accounts.RemoveAll(a => a.AccountId == AccountServices.AccountId);
-            UserConfigFileManager.SaveUserConfig(userConfig);
             var form = new MainForm();
-            // Without a database folder for the account the folder selection asks for one: a new
-            // folder is chosen, in which the account database is created.
-            var dialogs = 0;
             var messages = new List<string>();
-            var timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                messages.AddRange(AppCollection.CloseMessageBoxes());
-                var dialog = Application.OpenForms.OfType<AccountDatabasePathSelector>().FirstOrDefault();
-                if (dialog == null || !dialog.Visible) return;
-                dialogs++;
-                AppCollection.Find<TextBox>(dialog, "themeableTextBox_Path").Text = accountPath;
-                AppCollection.Find<RadioButton>(dialog, "themeableRadioButton_CreateNew").Checked = true;
-                AppCollection.Find<Button>(dialog, "themeableButton_Ok").PerformClick();
-            };
             try
             {
-                form.Show();
-                timer.Start();
-                LogIn(Assert.IsType<Login>(ContentOf(form).Content), "demo", "demo");
+                int dialogs;
+                ContractSelection contracts = LogOnToTheContracts(form, accountPath, messages, out dialogs);
 
-                Assert.True(AppCollection.PumpUntil(() => ContentOf(form).Content is ContractSelection), string.Join("; ", messages));
-                timer.Stop();
                 Assert.Empty(messages);
                 Assert.Equal(1, dialogs);
                 Assert.True(File.Exists(Path.Combine(accountPath, "Account_" + AccountServices.AccountId + ".accountdatabase")));
-                var contracts = (ContractSelection)ContentOf(form).Content;
-                DataGridView grid = AppCollection.Find<DataGridContainerWithToolbar>(contracts, "dataGridContainerWithToolbar")
-                    .GridView.GridControl.Controls.OfType<DataGridView>().Single();
+                DataGridView grid = GridOf(contracts);
                 Assert.Equal(1, grid.Rows.Count);
                 Assert.Equal("C-1001", grid.Rows[0].Cells["ContractNumber"].Value);
-
+                Assert.Equal("Demo contract", grid.Rows[0].Cells["Description"].Value);
             }
             finally
             {
-                timer.Dispose();
+                form.Close();
+                form.Dispose();
+                Directory.Delete(accountPath, true);
+            }
+        }
+
+        [Fact(Skip = "The seeded contract's product cannot be started yet: its ProductId (\"OffSite\") names no product, the program product is installed into the program's own folder (here the test runner's) rather than <local root>/<version>/<AssemblyName> beside an ApplicationStarter.exe, and 077 ApplicationHelper's check looks for <local root>/<version>/<product id> (see the app helper's report).")]
+        public void ChoosingTheContractStartsItsProductWhichTheMainWindowShowsRunning()
+        {
+            string accountPath = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "app-tests-" + Guid.NewGuid().ToString("N"))).FullName;
+            var form = new MainForm();
+            var messages = new List<string>();
+            try
+            {
+                int dialogs;
+                ContractSelection contracts = LogOnToTheContracts(form, accountPath, messages, out dialogs);
+
+                Click(GridOf(contracts), "StartContract", 0);
+
+                // The product (the ApplicationStarter with the contract's product DLL) is started
+                // with this process's id, the name of the pipe it reports back on; once it reports
+                // Running, the main window steps aside.
+                Func<bool> runningOrRefused = () =>
+                {
+                    messages.AddRange(AppCollection.CloseMessageBoxes());
+                    return !form.Visible || messages.Any();
+                };
+                Assert.True(AppCollection.PumpUntil(runningOrRefused), string.Join("; ", messages));
+                Assert.Empty(messages);
+                object starter = typeof(MainForm).GetField("_hostClient", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                var product = (Process)starter.GetType().GetField("_process", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(starter);
+                Assert.EndsWith("ApplicationStarter.exe", product.StartInfo.FileName);
+                Assert.StartsWith("\"" + Process.GetCurrentProcess().Id + "\"", product.StartInfo.Arguments);
+            }
+            finally
+            {
                 form.Close();
                 form.Dispose();
                 Directory.Delete(accountPath, true);
