@@ -17,6 +17,7 @@ using galvotor.OffSite.Objects.OffSite;
 using galvotor.OffSite.ServiceLayer;
 using galvotor.OffSite.ServiceLayer.Interfaces.Contract;
 using galvotor.OffSite.Tools;
+using galvotor.OffSite.UI.Popup;
 
 namespace galvotor.OffSite.ApplicationBase.Win {
     /// <summary>
@@ -25,6 +26,7 @@ namespace galvotor.OffSite.ApplicationBase.Win {
     /// reports Started, takes the contract message, opens that contract as the user and in the
     /// account session it names, runs the named workflow (the default one when none is named),
     /// reports Running once the contract is open and Close with the workflow's errors when done.
+    /// The key dialog gives the contract's private key when this computer holds none.
     /// </summary>
     public class MainProgram : ApplicationBase<ResolverClass> {
         private readonly ManualResetEvent _contractReceived = new ManualResetEvent(false);
@@ -90,7 +92,7 @@ namespace galvotor.OffSite.ApplicationBase.Win {
                 OffSiteSettings settings = new OffSiteSettings();
                 contractService.Initialize(contract.ContractId, null, new OrmTypeInfoContainer(), new[] { typeof(IContractService).Assembly },
                     accountService, new MappingRegistrationService(new MappingContainerContext()), authenticationService, language, configAccount,
-                    loginResult.User, contract.ContractProductId, ref settings, null);
+                    loginResult.User, contract.ContractProductId, ref settings, new ContractKeySelector());
                 client.SendToServer(new BaseMessage(MessageTypeEnum.Running));
 
                 OffSiteWorkflow workflow = contractService.WorkflowService.GetWorkflows().Where(w => w.Id == contract.WorkflowId).FirstOrDefault();

@@ -1,9 +1,13 @@
 // Stand-in of the vendor's portal: hosts its four services with BasicHttpBinding on 127.0.0.1 at the
 // addresses the program's ProxyManager builds, http://127.0.0.1:<port>/<interface>.svc, over one
-// store. Used by Program and, in-process, by test fixtures.
+// store. Used by Program and, in-process, by test fixtures. Each answer closes its connection: Mono's
+// HttpListener can leave a kept-alive connection unread after a chunked request.
 using System;
 using System.Collections.Generic;
 using System.ServiceModel;
+using System.ServiceModel.Channels;
+using System.ServiceModel.Description;
+using System.ServiceModel.Dispatcher;
 using System.Xml;
 using PortalServer.Services;
 using PortalServer.Store;
@@ -51,7 +55,7 @@ namespace PortalServer
                 SendTimeout = TimeSpan.FromMinutes(10)
             };
             var host = new ServiceHost(service);
-            host.AddServiceEndpoint(typeof(T), binding, Address<T>());
+            host.AddServiceEndpoint(typeof(T), binding, Address<T>()).Behaviors.Add(new CloseConnection());
             host.Open();
             hosts.Add(host);
         }
@@ -63,6 +67,30 @@ namespace PortalServer
                 host.Close();
             }
             hosts.Clear();
+        }
+
+        /// <summary>Adds "Connection: close" to every answer.</summary>
+        sealed class CloseConnection : IEndpointBehavior, IDispatchMessageInspector
+        {
+            public void AddBindingParameters(ServiceEndpoint endpoint, BindingParameterCollection bindingParameters) { }
+            public void ApplyClientBehavior(ServiceEndpoint endpoint, ClientRuntime clientRuntime) { }
+            public void ApplyDispatchBehavior(ServiceEndpoint endpoint, EndpointDispatcher endpointDispatcher)
+            {
+                endpointDispatcher.DispatchRuntime.MessageInspectors.Add(this);
+            }
+            public void Validate(ServiceEndpoint endpoint) { }
+
+            public object AfterReceiveRequest(ref Message request, IClientChannel channel, InstanceContext instanceContext)
+            {
+                return null;
+            }
+
+            public void BeforeSendReply(ref Message reply, object correlationState)
+            {
+                var property = new HttpResponseMessageProperty();
+                property.Headers["Connection"] = "close";
+                reply.Properties[HttpResponseMessageProperty.Name] = property;
+            }
         }
     }
 }

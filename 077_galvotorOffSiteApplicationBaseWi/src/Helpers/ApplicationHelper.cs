@@ -8,10 +8,12 @@ namespace galvotor.OffSite.ApplicationBase.Win.Helpers {
     /// </summary>
     public static class ApplicationHelper {
         /// <summary>
-        /// A product installed for a contract version, relative to the local data folder: {0} the
-        /// product id, {1} the contract version.
+        /// The products installed for a contract version, relative to the local data folder: {0} the
+        /// product id, {1} the contract version. The updater puts each product in a folder of that
+        /// version named by its assembly name, which the product id does not give, so the template
+        /// names the version's folder.
         /// </summary>
-        public static readonly string AssemblyExecutableLocationTemplate = Path.Combine("{1}", "{0}");
+        public static readonly string AssemblyExecutableLocationTemplate = "{1}";
 
         /// <summary>
         /// The same for a 64-bit system; the products run in either bitness.

@@ -103,5 +103,29 @@ namespace galvotor.OffSite.UI.Popup {
 			get;
 			set;
 		}
+
+		[LanguageItem("Contract key")]
+		public string CollectorUiPopupContractKeySelectorText {
+			get;
+			set;
+		}
+
+		[LanguageItem("This computer has no key for the contract's data. Please enter the contract's private key, or create a new key (data locked with the old key can then no longer be read).")]
+		public string CollectorUiPopupContractKeySelectorLabelText {
+			get;
+			set;
+		}
+
+		[LanguageItem("Create a new key")]
+		public string CollectorUiPopupContractKeySelectorButtonNewKey {
+			get;
+			set;
+		}
+
+		[LanguageItem("The key does not match the contract's key.")]
+		public string CollectorUiPopupContractKeySelectorLabelErrorKeyInvalid {
+			get;
+			set;
+		}
 	}
 }

@@ -1,10 +1,13 @@
 // Stand-in of the vendor's portal: what its store holds after the first start. One account with one
-// contract, two users (user name = password), two roles, two companies, the program as a product and
-// one plugin product (the DLL of stubs/ExamplePlugin) with their builds and files, a default theme and
+// contract, two users (user name = password), two roles, two companies, the program as a product, the
+// contract's application product (the program build beside this server: the ApplicationStarter with
+// galvotor.dll and its libraries) and one plugin product (the DLL of stubs/ExamplePlugin) with their
+// builds and files, a default theme and
 // a client theme with logos, German and English texts (one German text removed) and a news item.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using galvotor.Library.FileHandlers;
 using galvotor.Library.Language.Objects;
@@ -25,6 +28,7 @@ namespace PortalServer.Store
         public static readonly Guid PartnerCompanyId = new Guid("f0000000-0000-4000-8000-000000000002");
         public static readonly Guid ProgramProductId = new Guid("90000000-0000-4000-8000-000000000001");
         public static readonly Guid PluginProductId = new Guid("90000000-0000-4000-8000-000000000002");
+        public static readonly Guid ApplicationProductId = new Guid("90000000-0000-4000-8000-000000000003");
         public static readonly Guid DefaultThemeId = new Guid("70000000-0000-4000-8000-000000000001");
         public static readonly Guid ClientThemeId = new Guid("70000000-0000-4000-8000-000000000002");
         public const string ProgramProductName = "OffSite";
@@ -63,7 +67,7 @@ namespace PortalServer.Store
                 AccountId = AccountId,
                 ThemeIds = new List<Guid> { ClientThemeId },
                 ManagedListsResetOn = store.Stamp(),
-                Contract = new Sync.OfflineContract { Id = ContractId, ContractNumber = "C-1001", Description = "Demo contract", ProductId = ProgramProductName, Version = ContractVersion, StartDate = new DateTimeOffset(2024, 1, 1, 0, 0, 0, TimeSpan.Zero), ContractOwnerId = OwnerCompanyId.ToString(), PartnerId = PartnerCompanyId.ToString(), Platform = Sync.PlatformEnum.Release, ServerTimeStamp = store.Stamp() }
+                Contract = new Sync.OfflineContract { Id = ContractId, ContractNumber = "C-1001", Description = "Demo contract", ProductId = ApplicationProductId.ToString(), Version = ContractVersion, StartDate = new DateTimeOffset(2024, 1, 1, 0, 0, 0, TimeSpan.Zero), ContractOwnerId = OwnerCompanyId.ToString(), PartnerId = PartnerCompanyId.ToString(), Platform = Sync.PlatformEnum.Release, ServerTimeStamp = store.Stamp() }
             });
             s.Users.Add(new UserRecord { Id = DemoUserId, Name = "demo", FullName = "Demo User", PasswordHash = PortalStore.HashPassword(DemoUserId, "demo"), AccountIds = { AccountId }, ServerTimeStamp = store.Stamp() });
             s.Users.Add(new UserRecord { Id = ViewerUserId, Name = "viewer", FullName = "Viewer User", PasswordHash = PortalStore.HashPassword(ViewerUserId, "viewer"), AccountIds = { AccountId }, ServerTimeStamp = store.Stamp() });
@@ -94,9 +98,18 @@ namespace PortalServer.Store
             plugin.Builds.Add(Build(store, "b0000000-0000-4000-8000-000000000002",
                 File(store, "b1000000-0000-4000-8000-000000000003", "version.json", "", "{\"Name\":\"" + plugin.Name + "\",\"AssemblyName\":\"" + plugin.AssemblyName + "\",\"Version\":" + ContractVersion + "}"),
                 File(store, "b1000000-0000-4000-8000-000000000004", plugin.AssemblyFile, "", PluginAssembly())));
+            var application = new ProductRecord { Id = ApplicationProductId, Name = "OffSite application", AssemblyName = "galvotor.OffSite.Application", AssemblyFile = "galvotor.dll", ProductScope = Sync.ProductScopeEnum.Offsite, ProductType = Sync.ProductTypeEnum.Application };
+            var applicationFiles = new List<FileHash> { File(store, "b1000000-0000-4000-8000-000000000005", "version.json", "", "{\"Name\":\"" + application.Name + "\",\"AssemblyName\":\"" + application.AssemblyName + "\",\"Version\":" + ContractVersion + "}") };
+            DirectoryInfo build = new FileInfo(typeof(PortalSeed).Assembly.Location).Directory;
+            foreach (FileInfo file in build.GetFiles("ApplicationStarter.exe*").Concat(build.GetFiles("*.dll*")).Concat(build.GetFiles("*.so")))
+            {
+                applicationFiles.Add(File(store, Guid.NewGuid().ToString(), file.Name, "", System.IO.File.ReadAllBytes(file.FullName)));
+            }
+            application.Builds.Add(Build(store, "b0000000-0000-4000-8000-000000000003", applicationFiles.ToArray()));
             s.Products.Add(program);
             s.Products.Add(plugin);
-            s.ContractProducts.Add(new Sync.OfflineContractProduct { Id = new Guid("91000000-0000-4000-8000-000000000001"), ContractId = ContractId, ProductId = ProgramProductId, Description = program.Name, SortOrder = 0, ServerTimeStamp = store.Stamp() });
+            s.Products.Add(application);
+            s.ContractProducts.Add(new Sync.OfflineContractProduct { Id = new Guid("91000000-0000-4000-8000-000000000001"), ContractId = ContractId, ProductId = ApplicationProductId, Description = application.Name, SortOrder = 0, ServerTimeStamp = store.Stamp() });
             s.ContractProducts.Add(new Sync.OfflineContractProduct { Id = new Guid("91000000-0000-4000-8000-000000000002"), ContractId = ContractId, ProductId = PluginProductId, Description = plugin.Name, SortOrder = 1, ServerTimeStamp = store.Stamp() });
         }
 

@@ -4,10 +4,12 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using galvotor.Common.Objects.Account.Collections;
 using galvotor.Common.Objects.Managers;
 using galvotor.Common.ServiceLayer.Interfaces;
+using galvotor.Library.FileHandlers;
 using galvotor.Library.UI.Style.DevExpressControls.ThemeableControls;
 using galvotor.Library.UI.Style.ThemeableControls;
 using galvotor.OffSite.Application;
@@ -145,17 +147,36 @@ namespace galvotor.Tests.App
             }
         }
 
-        [Fact(Skip = "The seeded contract's product cannot be started yet: its ProductId (\"OffSite\") names no product, the program product is installed into the program's own folder (here the test runner's) rather than <local root>/<version>/<AssemblyName> beside an ApplicationStarter.exe, and 077 ApplicationHelper's check looks for <local root>/<version>/<product id> (see the app helper's report).")]
+        /// <summary>
+        /// The product's .config, as the portal delivers it, names the portal of start.sh: here
+        /// it names this test's portal.
+        /// </summary>
+        void PointTheProductAtThisPortal()
+        {
+            List<FileHash> files = portal.Store.State.Products.Single(p => p.Id == PortalSeed.ApplicationProductId).Builds.Single().Files;
+            int index = files.FindIndex(f => f.FileName == "ApplicationStarter.exe.config");
+            string config = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), files[index].FileName));
+            config = Regex.Replace(config, "(key=\"PortalApiLocation\" value=\")[^\"]*", "${1}" + portal.Host);
+            config = Regex.Replace(config, "(key=\"PortalApiPort\" value=\")[^\"]*", "${1}" + portal.Port);
+            files[index] = PortalSeed.File(portal.Store, files[index].Id.ToString(), files[index].FileName, "", config);
+        }
+
+        [Fact]
         public void ChoosingTheContractStartsItsProductWhichTheMainWindowShowsRunning()
         {
+            PointTheProductAtThisPortal();
             string accountPath = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "app-tests-" + Guid.NewGuid().ToString("N"))).FullName;
             var form = new MainForm();
             var messages = new List<string>();
+            Process product = null;
             try
             {
                 int dialogs;
                 ContractSelection contracts = LogOnToTheContracts(form, accountPath, messages, out dialogs);
 
+                // The product's Close at the end of its run ends the program when no other
+                // product start is pending: one is counted, so this test process stays.
+                typeof(MainForm).GetField("_numberOfProcessingClientStarts", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, 1);
                 Click(GridOf(contracts), "StartContract", 0);
 
                 // The product (the ApplicationStarter with the contract's product DLL) is started
@@ -169,12 +190,19 @@ namespace galvotor.Tests.App
                 Assert.True(AppCollection.PumpUntil(runningOrRefused), string.Join("; ", messages));
                 Assert.Empty(messages);
                 object starter = typeof(MainForm).GetField("_hostClient", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-                var product = (Process)starter.GetType().GetField("_process", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(starter);
+                product = (Process)starter.GetType().GetField("_process", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(starter);
                 Assert.EndsWith("ApplicationStarter.exe", product.StartInfo.FileName);
                 Assert.StartsWith("\"" + Process.GetCurrentProcess().Id + "\"", product.StartInfo.Arguments);
+                Assert.True(product.WaitForExit(120000), "the product did not end after its run");
+                Assert.Equal(0, product.ExitCode);
             }
             finally
             {
+                if (product != null && !product.HasExited)
+                {
+                    product.Kill();
+                    product.WaitForExit();
+                }
                 form.Close();
                 form.Dispose();
                 Directory.Delete(accountPath, true);
