@@ -13,7 +13,7 @@ cp bin/libfendevio_os.so bin/libgalvotor_kernel32.so bin/libgalvotor_user32.so b
 export XDG_DATA_HOME=$(mktemp -d)
 runner="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 out=$(mktemp)
-xvfb-run -a mono "$runner" bin/tests/galvotor.Tests.dll -noshadow -noappdomain "$@" 2>&1 | tee "$out"
+xvfb-run -a mono "$runner" bin/tests/galvotor.Tests.dll -noshadow -noappdomain -parallel none "$@" 2>&1 | tee "$out"
 rc=${PIPESTATUS[0]}
 line=$(grep -E '^=== TEST EXECUTION SUMMARY ===' -A 5 "$out" | grep -E 'Total: ' | tail -1)
 total=$(echo "$line" | sed -E 's/.*Total: ([0-9]+).*/\1/')

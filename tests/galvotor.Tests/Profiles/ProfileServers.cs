@@ -25,10 +25,11 @@ namespace galvotor.Tests.Profiles
             return (Environment.GetEnvironmentVariable(variable) ?? fallback).Split(':');
         }
 
-        /// <summary>Passwords of profiles are encrypted with the key of the open contract.</summary>
+        /// <summary>Passwords of profiles are encrypted with the key of the open contract (one
+        /// that an earlier test opened and closed gives none).</summary>
         public static void UseContractKey()
         {
-            if (ContractEncryptedString.ContractKeyProvider == null)
+            if (string.IsNullOrEmpty(ContractEncryptedString.ContractKeyProvider?.Invoke()))
             {
                 ContractEncryptedString.ContractKeyProvider = () => "profile tests contract key";
             }
