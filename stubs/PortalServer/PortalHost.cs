@@ -1,7 +1,7 @@
 // Stand-in of the vendor's portal: hosts its four services with BasicHttpBinding on 127.0.0.1 at the
 // addresses the program's ProxyManager builds, http://127.0.0.1:<port>/<interface>.svc, over one
-// store. Used by Program and, in-process, by test fixtures. Each answer closes its connection: Mono's
-// HttpListener can leave a kept-alive connection unread after a chunked request.
+// store. Used by Program and, in-process, by test fixtures. Each answer closes its connection: under Mono
+// a kept-alive connection was sometimes left unread by the HttpListener, and a later request hung.
 using System;
 using System.Collections.Generic;
 using System.ServiceModel;

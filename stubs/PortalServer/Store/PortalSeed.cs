@@ -96,10 +96,10 @@ namespace PortalServer.Store
                 ActionTypeNames = { PluginImportActionTypeName, PluginExportActionTypeName }
             };
             plugin.Builds.Add(Build(store, "b0000000-0000-4000-8000-000000000002",
-                File(store, "b1000000-0000-4000-8000-000000000003", "version.json", "", "{\"Name\":\"" + plugin.Name + "\",\"AssemblyName\":\"" + plugin.AssemblyName + "\",\"Version\":" + ContractVersion + "}"),
+                File(store, "b1000000-0000-4000-8000-000000000003", "version.json", "", VersionFile(plugin)),
                 File(store, "b1000000-0000-4000-8000-000000000004", plugin.AssemblyFile, "", PluginAssembly())));
             var application = new ProductRecord { Id = ApplicationProductId, Name = "OffSite application", AssemblyName = "galvotor.OffSite.Application", AssemblyFile = "galvotor.dll", ProductScope = Sync.ProductScopeEnum.Offsite, ProductType = Sync.ProductTypeEnum.Application };
-            var applicationFiles = new List<FileHash> { File(store, "b1000000-0000-4000-8000-000000000005", "version.json", "", "{\"Name\":\"" + application.Name + "\",\"AssemblyName\":\"" + application.AssemblyName + "\",\"Version\":" + ContractVersion + "}") };
+            var applicationFiles = new List<FileHash> { File(store, "b1000000-0000-4000-8000-000000000005", "version.json", "", VersionFile(application)) };
             DirectoryInfo build = new FileInfo(typeof(PortalSeed).Assembly.Location).Directory;
             foreach (FileInfo file in build.GetFiles("ApplicationStarter.exe*").Concat(build.GetFiles("*.dll*")).Concat(build.GetFiles("*.so")))
             {
@@ -111,6 +111,12 @@ namespace PortalServer.Store
             s.Products.Add(application);
             s.ContractProducts.Add(new Sync.OfflineContractProduct { Id = new Guid("91000000-0000-4000-8000-000000000001"), ContractId = ContractId, ProductId = ApplicationProductId, Description = application.Name, SortOrder = 0, ServerTimeStamp = store.Stamp() });
             s.ContractProducts.Add(new Sync.OfflineContractProduct { Id = new Guid("91000000-0000-4000-8000-000000000002"), ContractId = ContractId, ProductId = PluginProductId, Description = plugin.Name, SortOrder = 1, ServerTimeStamp = store.Stamp() });
+        }
+
+        /// <summary>The version file of an installed product, as the updater compares it.</summary>
+        static string VersionFile(ProductRecord product)
+        {
+            return "{\"Name\":\"" + product.Name + "\",\"AssemblyName\":\"" + product.AssemblyName + "\",\"Version\":" + ContractVersion + "}";
         }
 
         static BuildRecord Build(PortalStore store, string id, params FileHash[] files)

@@ -38,9 +38,14 @@ namespace galvotor.Tests.App
             }
             File.Copy(Path.Combine(build, "version.json"), Path.Combine(Folder.FullName, "version.json"));
             string config = File.ReadAllText(Path.Combine(build, "App.exe.config"));
+            File.WriteAllText(Path.Combine(Folder.FullName, "App.exe.config"), PointAt(config, portal));
+        }
+
+        /// <summary>The exe's .config with the portal address of the test portal.</summary>
+        public static string PointAt(string config, PortalFixture portal)
+        {
             config = Regex.Replace(config, "(key=\"PortalApiLocation\" value=\")[^\"]*", "${1}" + portal.Host);
-            config = Regex.Replace(config, "(key=\"PortalApiPort\" value=\")[^\"]*", "${1}" + portal.Port);
-            File.WriteAllText(Path.Combine(Folder.FullName, "App.exe.config"), config);
+            return Regex.Replace(config, "(key=\"PortalApiPort\" value=\")[^\"]*", "${1}" + portal.Port);
         }
 
         /// <summary>Runs App.exe with the arguments and gives its exit code.</summary>

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using galvotor.Common.Objects.Account.Collections;
 using galvotor.Common.Objects.Managers;
@@ -156,9 +155,7 @@ namespace galvotor.Tests.App
             List<FileHash> files = portal.Store.State.Products.Single(p => p.Id == PortalSeed.ApplicationProductId).Builds.Single().Files;
             int index = files.FindIndex(f => f.FileName == "ApplicationStarter.exe.config");
             string config = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), files[index].FileName));
-            config = Regex.Replace(config, "(key=\"PortalApiLocation\" value=\")[^\"]*", "${1}" + portal.Host);
-            config = Regex.Replace(config, "(key=\"PortalApiPort\" value=\")[^\"]*", "${1}" + portal.Port);
-            files[index] = PortalSeed.File(portal.Store, files[index].Id.ToString(), files[index].FileName, "", config);
+            files[index] = PortalSeed.File(portal.Store, files[index].Id.ToString(), files[index].FileName, "", AppProcess.PointAt(config, portal));
         }
 
         [Fact]
