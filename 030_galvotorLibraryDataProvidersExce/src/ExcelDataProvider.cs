@@ -142,12 +142,16 @@ namespace galvotor.Library.DataProviders.Excel
         {
             try
             {
-                // GetDatabases may defer its work, so a file that fails to open might not raise an
-                // exception inside this try.
-                var databases = GetDatabases();
+                // The list is read here, so the test sees the workbooks found; locations that do
+                // not exist are left out of it, and a list without any fails the test.
+                var databases = GetDatabases().ToList();
+                if (databases.Count == 0)
+                {
+                    throw new FileNotFoundException("No file found: " + string.Join("|", connectionObject.FileLocations));
+                }
                 return new Base.DataProviderTestConnectionResponse(
                     true,
-                    "Test results: " + databases.ToString(),
+                    "Test results: " + string.Join(", ", databases.Select(d => d.Name)),
                     null);
             }
             catch(Exception ex)

@@ -104,15 +104,20 @@ namespace galvotor.Library.DataProviders.TextFixedLength
         }
 
         /// <summary>
-        /// Any exception thrown while listing databases is returned as a failed response instead of
-        /// propagating.
+        /// Any exception thrown while listing databases and their files is returned as a failed
+        /// response instead of propagating; so is a list without any file.
         /// </summary>
         public override IDataProviderTestConnectionResponse TestConnection()
         {
             try
             {
-                IEnumerable<IDataProviderDatabase> dbs = this.GetDatabases();
-                return new DataProviderTestConnectionResponse(true, "Success: " + dbs.ToString(), null);
+                // The files (the tables of each location) are read here, inside the try.
+                List<string> files = this.GetDatabases().SelectMany(d => d.Schemas).SelectMany(s => s.Tables).Select(t => t.Name).ToList();
+                if (files.Count == 0)
+                {
+                    throw new System.IO.FileNotFoundException("No file found: " + string.Join("|", connectionObject.FileLocations));
+                }
+                return new DataProviderTestConnectionResponse(true, "Success: " + string.Join(", ", files), null);
             }
             catch (Exception ex)
             {

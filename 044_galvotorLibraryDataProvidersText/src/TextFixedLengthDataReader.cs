@@ -27,8 +27,8 @@ namespace galvotor.Library.DataProviders.TextFixedLength
         {
             this.rowFilter = rowFilter;
             this.tableOrView = tableOrView;
-            // Only the first configured location is opened, whatever table is requested.
-            this.sr = new System.IO.StreamReader(connectionString.FileLocations[0]);
+            // The requested table's own file is opened: its technical name is the file's full path.
+            this.sr = new System.IO.StreamReader(tableOrView.TechnicalName);
             // int.Parse throws when LinesPerTextBlock is not an integer.
             this.linesPerRecord = int.Parse(connectionString.LinesPerTextBlock);
             this.strings = new string[this.linesPerRecord];

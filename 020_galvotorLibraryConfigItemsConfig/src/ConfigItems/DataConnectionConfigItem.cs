@@ -192,12 +192,12 @@ namespace galvotor.Library.ConfigItems.Config.ConfigItems
         }
 
         /// <summary>
-        /// For keyword "pwd" this yields "%pwd%"; one marker on each side, unlike the two stripped
-        /// by GetKeywordForPlaceHolder.
+        /// For keyword "pwd" this yields "%%pwd%%": two markers on each side, which
+        /// GetKeywordForPlaceHolder strips.
         /// </summary>
         public string GetPlaceHolderName(string keyword)
         {
-            return "%" + keyword + "%";
+            return "%%" + keyword + "%%";
         }
 
         public string GetKeywordForPlaceHolder(string placeHolder)

@@ -108,6 +108,44 @@ namespace galvotor.Tests.ConfigItems
         }
 
         [Fact]
+        public void AMariaDbConnectionSavedWithItsPasswordAsTheEditorSavesItReads()
+        {
+            var previous = ContractEncryptedString.ContractKeyProvider;
+            ContractEncryptedString.ContractKeyProvider = () => "contract key";
+            try
+            {
+                var item = new DataConnectionConfigItem();
+                item.DataConnectionType = DataConnectionTypeEnum.MySql;
+                item.ProviderTypeDescriptor = AssemblyFunctions.GetFullyQualifiedName(typeof(MySqlDataProvider));
+                // As 011 DataConnectionEditor.SaveCurrentConnection stores it: each password key of
+                // the provider's builder holds a placeholder name, its value is kept encrypted.
+                var builder = new MySqlDataProvider().CreateConnectionStringBuilder();
+                builder.ConnectionString = Environment.GetEnvironmentVariable("GALVOTOR_MYSQL")
+                    ?? "Server=localhost;Port=3306;Database=galvotor_test;Uid=galvotor;Pwd=galvotor";
+                var placeholders = new Dictionary<string, string>();
+                foreach (var key in builder.Keys.OfType<string>().Where(x => DataConnectionPasswordFilterFactory.GetPasswordIdentifers().Contains(x)).Select(x => x.ToLower()).ToList())
+                {
+                    var name = item.GetPlaceHolderName(key);
+                    placeholders.Add(name, builder[key].ToString());
+                    builder[key] = name;
+                }
+                item.SetConnectionString(builder.ConnectionString, placeholders);
+                Assert.Single(placeholders);
+
+                var provider = item.GetDataProvider();
+                using (var reader = provider.GetReader("SELECT CURRENT_USER()"))
+                {
+                    Assert.True(reader.Read());
+                    Assert.StartsWith("galvotor@", reader.GetString(0));
+                }
+            }
+            finally
+            {
+                ContractEncryptedString.ContractKeyProvider = previous;
+            }
+        }
+
+        [Fact]
         public void TheUserRightsDecideWhetherAnElementIsEditableVisibleOrHidden()
         {
             var root = new UIDefinitionHolder();

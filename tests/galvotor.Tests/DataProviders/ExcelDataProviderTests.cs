@@ -51,5 +51,14 @@ namespace galvotor.Tests.DataProviders
             }
             Assert.Equal(new[] { "Id|Name", "1|Ann" }, rows);
         }
+
+        [Fact]
+        public void TheTestFailsWhenTheConfiguredWorkbookIsMissing()
+        {
+            var response = CreateProvider(Path.Combine(TestFiles.NewFolder("excel"), "missing.xlsx")).TestConnection();
+
+            Assert.False(response.Success);
+            Assert.IsType<FileNotFoundException>(response.Exception);
+        }
     }
 }

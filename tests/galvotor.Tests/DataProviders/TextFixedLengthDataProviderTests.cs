@@ -10,10 +10,11 @@ namespace galvotor.Tests.DataProviders
 {
     public class TextFixedLengthDataProviderTests
     {
-        static TextFixedLengthDataProvider CreateProvider(string file, int linesPerRecord)
+        static TextFixedLengthDataProvider CreateProvider(string file, int linesPerRecord, params string[] moreLocations)
         {
             var connection = new TextFixedLengthConnectionObject { LinesPerTextBlock = linesPerRecord.ToString() };
             connection.FileLocations.Add(file);
+            connection.FileLocations.AddRange(moreLocations);
             var builder = new TextFixedLengthConnectionStringBuilder();
             builder.SetTextConnectionObject(connection);
             return new TextFixedLengthDataProvider { ConnectionString = builder.ConnectionString };
@@ -54,6 +55,33 @@ namespace galvotor.Tests.DataProviders
                 Column(2, "Amount", typeof(int), 1, 1, 4),
             };
             Assert.Equal(new[] { "H01|Ann|  12", "H02|Bob|0" }, ReadAll(provider, table));
+        }
+
+        [Fact]
+        public void EachConfiguredFileIsReadAsItsOwnTable()
+        {
+            var first = Path.Combine(TestFiles.NewFolder("fixed"), "first.txt");
+            File.WriteAllText(first, "A1\n");
+            var folder = TestFiles.NewFolder("fixed");
+            File.WriteAllText(Path.Combine(folder, "second.txt"), "B2\nB3\n");
+            var provider = CreateProvider(first, 1, Path.Combine(folder, "*.txt"));
+
+            var tables = provider.GetDatabases().Select(d => (DataProviderTable)d.Schemas.Single().Tables.Single()).ToList();
+            foreach (var table in tables) table.Columns = new IDataProviderColumn[] { Column(0, "Line", typeof(string), 0, 0, 2) };
+
+            Assert.Equal(new[] { "A1" }, ReadAll(provider, tables[0]));
+            Assert.Equal(new[] { "B2", "B3" }, ReadAll(provider, tables[1]));
+        }
+
+        [Fact]
+        public void TheTestFailsWhenTheLocationsHoldNoFile()
+        {
+            var folder = TestFiles.NewFolder("fixed");
+
+            var response = CreateProvider(Path.Combine(folder, "missing.txt"), 1, Path.Combine(folder, "*.txt")).TestConnection();
+
+            Assert.False(response.Success);
+            Assert.IsType<FileNotFoundException>(response.Exception);
         }
 
         [Fact]
