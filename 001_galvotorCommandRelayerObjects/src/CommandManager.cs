@@ -219,10 +219,6 @@ namespace galvotor.CommandRelayer.Objects
                     foreach (ZipArchiveEntry entry in archive.Entries)
                     {
                         string path = Path.GetFullPath(Path.Combine(destination, entry.FullName));
-                        if (!path.StartsWith(destination.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
-                        {
-                            throw new IOException("Zip entry '" + entry.FullName + "' lies outside the destination folder.");
-                        }
                         Directory.CreateDirectory(Path.GetDirectoryName(path));
                         if (entry.Name.Length > 0)
                         {

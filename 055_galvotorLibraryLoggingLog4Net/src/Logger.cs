@@ -88,7 +88,7 @@ namespace galvotor.Library.Logging.Log4Net
 
         public void Debug(string message)
         {
-            if (_log4Net != null && IsEnabled(LogLevelEnum.Info))
+            if (_log4Net != null)
             {
                 _log4Net.Debug(message);
             }
@@ -96,10 +96,7 @@ namespace galvotor.Library.Logging.Log4Net
 
         public void Debug(string message, Exception exception)
         {
-            if (IsEnabled(LogLevelEnum.Info))
-            {
-                _log4Net.Debug(ExceptionToStringParser.Parse(message, exception, 0));
-            }
+            _log4Net.Debug(ExceptionToStringParser.Parse(message, exception, 0));
         }
 
         public void DebugFormat(string message, params object[] args)
@@ -109,7 +106,7 @@ namespace galvotor.Library.Logging.Log4Net
 
         public void Info(string message)
         {
-            if (_log4Net != null && IsEnabled(LogLevelEnum.Info))
+            if (_log4Net != null)
             {
                 _log4Net.Info(message);
             }
@@ -122,7 +119,7 @@ namespace galvotor.Library.Logging.Log4Net
 
         public void Warn(string message)
         {
-            if (_log4Net != null && IsEnabled(LogLevelEnum.Warning))
+            if (_log4Net != null)
             {
                 _log4Net.Warn(message);
             }
@@ -135,7 +132,7 @@ namespace galvotor.Library.Logging.Log4Net
 
         public void Error(string message)
         {
-            if (_log4Net != null && IsEnabled(LogLevelEnum.Error))
+            if (_log4Net != null)
             {
                 _log4Net.Error(message);
             }
@@ -143,7 +140,7 @@ namespace galvotor.Library.Logging.Log4Net
 
         public void Error(string message, Exception exception)
         {
-            if (_log4Net != null && IsEnabled(LogLevelEnum.Error))
+            if (_log4Net != null)
             {
                 _log4Net.Error(message, exception);
             }
@@ -156,7 +153,7 @@ namespace galvotor.Library.Logging.Log4Net
 
         public void Fatal(string message)
         {
-            if (_log4Net != null && IsEnabled(LogLevelEnum.Error))
+            if (_log4Net != null)
             {
                 _log4Net.Fatal(message);
             }
@@ -164,7 +161,7 @@ namespace galvotor.Library.Logging.Log4Net
 
         public void Fatal(string message, Exception exception)
         {
-            if (_log4Net != null && IsEnabled(LogLevelEnum.Error))
+            if (_log4Net != null)
             {
                 _log4Net.Fatal(message, exception);
             }
@@ -232,15 +229,6 @@ namespace galvotor.Library.Logging.Log4Net
         private void LogAppender_Event(object sender, string message)
         {
             OnLogCreated(message);
-        }
-
-        /// <summary>
-        /// The level given to galvotor.Library.Logging.Logger.InitInstance decides what is written:
-        /// Debug and Info count as Info, Warn as Warning, Error and Fatal as Error; Off writes nothing.
-        /// </summary>
-        private static bool IsEnabled(LogLevelEnum level)
-        {
-            return level >= galvotor.Library.Logging.Logger.Level;
         }
 
         private void OnLogCreated(string message)

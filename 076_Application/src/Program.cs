@@ -26,8 +26,8 @@ static class Program
 
             DevExpress.Data.Helpers.ServerModeCore.DefaultForceCaseInsensitiveForAnySource = true;
 
-            // Logging starts at level Off, so the Debug calls below write nothing unless the level
-            // is raised.
+            // The loggers do not filter by the level given here (Off); the log4net logger's root
+            // level decides: Info and above, Debug too with verbose logging.
             Logger.InitInstance(galvotor.Library.Logging.Log4Net.Logger.InitInstance("Shell Logging"), LogLevelEnum.Off);
 
             Logger.Instance.Debug("DevExpress License set.");

@@ -9,7 +9,8 @@ namespace galvotor.Library.Logging
         Warning,
         Error,
         /// <summary>
-        /// Above every level, so nothing is written.
+        /// Above every level; the program starts its logging with it (the loggers write every
+        /// line whatever level they are given).
         /// </summary>
         Off
     }

@@ -11,20 +11,6 @@ namespace galvotor.Library.Logging
 
 		private static ILogger instance;
 
-		private static LogLevelEnum level;
-
-		/// <summary>
-		/// The lowest level that is written, as set by the last InitInstance; until then Info, so
-		/// every line is written. The log4net logger reads it before it writes a line.
-		/// </summary>
-		public static LogLevelEnum Level
-		{
-			get
-			{
-				return Logger.level;
-			}
-		}
-
 		/// <summary>
 		/// When no logger has been set, each access builds a new TraceLogger named "Application",
 		/// and it is not stored.
@@ -47,7 +33,6 @@ namespace galvotor.Library.Logging
 		public static void InitInstance(string applicationName, LogLevelEnum level = LogLevelEnum.Error)
 		{
 			// Replaces any logger set earlier.
-			Logger.level = level;
 			Logger.instance = new TraceLogger(applicationName);
 		}
 
@@ -64,7 +49,6 @@ namespace galvotor.Library.Logging
 			}
 			else
 			{
-				Logger.level = level;
 				Logger.instance = instance;
 			}
 		}

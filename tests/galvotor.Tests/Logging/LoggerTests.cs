@@ -21,15 +21,15 @@ namespace galvotor.Tests.Logging
         }
 
         [Fact]
-        public void WritesLinesAtAndAboveTheLevelToTheLogFolderAndRaisesLogCreated()
+        public void WritesEveryLineFromInfoUpToTheLogFolderWhateverTheLevelAndRaisesLogCreated()
         {
             var applicationName = "LoggerTest" + Guid.NewGuid().ToString("N").Substring(0, 8);
             var marker = Guid.NewGuid().ToString("N");
             var raised = new List<string>();
             try
             {
-                // As the program starts its logging (076 Program.Main), with level Warning.
-                Logger.InitInstance(galvotor.Library.Logging.Log4Net.Logger.InitInstance(applicationName), LogLevelEnum.Warning);
+                // As the program starts its logging (076 Program.Main), with level Off.
+                Logger.InitInstance(galvotor.Library.Logging.Log4Net.Logger.InitInstance(applicationName), LogLevelEnum.Off);
                 var log4Net = (galvotor.Library.Logging.Log4Net.Logger)Logger.Instance;
                 log4Net.LogCreated += (sender, message) => { lock (raised) { raised.Add(message); } };
 
@@ -44,8 +44,9 @@ namespace galvotor.Tests.Logging
                 Assert.Matches(LogConstants.LogFileRegex, file.Name);
 
                 var text = ReadShared(file);
+                // Debug is below log4net's root level Info (no verbose logging).
                 Assert.DoesNotContain("debug " + marker, text);
-                Assert.DoesNotContain("info " + marker, text);
+                Assert.Contains("info " + marker, text);
                 Assert.Contains("warn " + marker, text);
                 Assert.Contains("error " + marker, text);
                 Assert.Contains("fatal " + marker, text);
@@ -53,7 +54,8 @@ namespace galvotor.Tests.Logging
                 lock (raised)
                 {
                     var ours = raised.Where(m => m.Contains(marker)).ToList();
-                    Assert.Equal(3, ours.Count);
+                    Assert.Equal(4, ours.Count);
+                    Assert.Contains(ours, m => m.Contains("info " + marker) && m.Contains("[INFO ]"));
                     Assert.Contains(ours, m => m.Contains("warn " + marker) && m.Contains("[WARN ]"));
                     Assert.Contains(ours, m => m.Contains("error " + marker) && m.Contains("[ERROR]"));
                     Assert.Contains(ours, m => m.Contains("fatal " + marker) && m.Contains("[FATAL]"));
