@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -71,6 +72,18 @@ namespace galvotor.Library.UI.Style.ThemeableControls
 			{
 			base.InitLayout();
 			this.Theme = ThemeSetter.GlobalTheme;
+			}
+
+		/// <summary>
+		/// Mono lays the caption out in the button less 4 pixels a side, at least Font.Height high, and
+		/// draws no line taller than that; its line is often a pixel taller than Font.Height, so a 23-pixel
+		/// button in the 10-point font stayed blank. There the caption is drawn over the whole button.
+		/// </summary>
+		protected override void OnPaint(PaintEventArgs pevent)
+			{
+			base.OnPaint(pevent);
+			if (Type.GetType("Mono.Runtime") != null && Math.Max(ClientSize.Height - Padding.Vertical - 8, Font.Height) < pevent.Graphics.MeasureString(Text, Font).Height)
+				TextRenderer.DrawText(pevent.Graphics, Text, Font, ClientRectangle, Enabled ? ForeColor : SystemColors.GrayText, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
 			}
 
 		#region Component Designer generated code

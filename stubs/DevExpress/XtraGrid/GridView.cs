@@ -630,7 +630,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (rowStyle.HighPriority)
             {
                 if (!appearance.BackColor.IsEmpty) e.CellStyle.SelectionBackColor = appearance.BackColor;
-                if (!appearance.ForeColor.IsEmpty) e.CellStyle.SelectionForeColor = appearance.ForeColor;
+                // The text keeps the row's fore colour, which reads on the row's back colour (the selection's does not).
+                if (!appearance.BackColor.IsEmpty || !appearance.ForeColor.IsEmpty) e.CellStyle.SelectionForeColor = e.CellStyle.ForeColor;
             }
             else if (!OptionsSelection.EnableAppearanceFocusedRow && (_grid.Rows.GetRowState(e.RowIndex) & DataGridViewElementStates.Selected) == 0 ||
                      !OptionsSelection.EnableAppearanceFocusedCell && _grid.CurrentCell != null && _grid.CurrentCell.RowIndex == e.RowIndex && _grid.CurrentCell.ColumnIndex == e.ColumnIndex)

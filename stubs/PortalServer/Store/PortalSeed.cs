@@ -152,7 +152,7 @@ namespace PortalServer.Store
             byte[] bytes = Convert.FromBase64String(logo);
             store.WriteFile(new Guid(logoId), bytes);
             store.State.ThemeFiles.Add(new ThemeFileRecord { Id = new Guid(logoId), ThemeId = themeId, FileName = "smalllogo.png", MimeType = "image/png", Hash = PortalStore.HashFile(bytes), ThemeFileType = Sync.ThemeFileTypeEnum.SmallLogo, ServerTimeStamp = store.Stamp() });
-            string content = "{\"Name\":\"" + name + "\",\"HeaderBackColor\":\"" + headerColor + "\",\"FooterBackColor\":\"#F2F2F2\",\"ContentBackColor\":\"#FFFFFF\",\"ForeColor\":\"#202020\",\"ColorHeading1\":\"" + headerColor + "\"}";
+            string content = "{\"Name\":\"" + name + "\",\"HeaderBackColor\":\"" + headerColor + "\",\"FooterBackColor\":\"#F2F2F2\",\"ContentBackColor\":\"#FFFFFF\",\"ForeColor\":\"#202020\",\"ColorHeading1\":\"#FFFFFF\"}";
             store.State.Themes.Add(new ThemeRecord { Id = themeId, Name = name, Content = content, SmallLogoFileId = new Guid(logoId), ServerTimeStamp = store.Stamp() });
         }
 

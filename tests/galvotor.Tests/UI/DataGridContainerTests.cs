@@ -164,5 +164,28 @@ namespace galvotor.Tests.UI
                 form.Dispose();
             }
         }
+
+        [Fact]
+        public void ASelectedRowOfTheToolbarGridKeepsItsRowColourAndItsTextReadsOnIt()
+        {
+            var toolbar = new DataGridContainerWithToolbar();
+            var form = Host(toolbar);
+            try
+            {
+                toolbar.SetDataSource(Accounts());
+                var grid = toolbar.GridView.GridControl.Controls.OfType<DataGridView>().Single();
+                int column = grid.Columns[nameof(Account.Name)].Index;
+                var args = new DataGridViewCellFormattingEventArgs(column, 0, "Berlin", typeof(string), new DataGridViewCellStyle(grid[column, 0].InheritedStyle));
+                typeof(DataGridView).GetMethod("OnCellFormatting", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { args });
+
+                Assert.Equal(toolbar.GridView.Appearance.EvenRow.BackColor, args.CellStyle.SelectionBackColor);
+                Assert.Equal(args.CellStyle.ForeColor, args.CellStyle.SelectionForeColor);
+                Assert.NotEqual(args.CellStyle.SelectionBackColor.ToArgb(), args.CellStyle.SelectionForeColor.ToArgb());
+            }
+            finally
+            {
+                form.Dispose();
+            }
+        }
     }
 }
