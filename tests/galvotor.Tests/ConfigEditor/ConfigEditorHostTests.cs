@@ -86,6 +86,8 @@ namespace galvotor.Tests.ConfigEditor
                 foreach (var node in Nodes(tree.Nodes).Where(n => configuration.GetGroups((ISection)n.Tag).Any()))
                 {
                     var shown = Open(form, (ISection)node.Tag);
+                    // One below the other: no group view hides another.
+                    Assert.All(shown, g => Assert.DoesNotContain(shown, o => o != g && o.Bounds.IntersectsWith(g.Bounds)));
                     groupViews.AddRange(shown);
                     itemControls.AddRange(shown.SelectMany(All<ConfigItemControlBase>));
                 }

@@ -107,9 +107,9 @@ namespace galvotor.Common.UI.Config.Editor.Controls
 
         private void AddGroupView(GroupView groupView)
         {
-            // BringToFront puts the newest view on top of the z-order, so among these Fill-docked
-            // views the last group added ends up visible.
-            groupView.Dock = DockStyle.Fill;
+            // BringToFront puts the newest view first in the z-order, which docks last, so the
+            // Top-docked views stand one below the other in the order the groups were added.
+            groupView.Dock = DockStyle.Top;
             Controls.Add(groupView);
             groupView.BringToFront();
         }
