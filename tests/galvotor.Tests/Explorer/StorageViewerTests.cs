@@ -27,9 +27,6 @@ namespace galvotor.Tests.Explorer
                 new FlagItem { Id = "1", Name = "Ann" },
                 new FlagItem { Id = "2", Name = "Bob", Selected = true },
             });
-            // 087 lists the tables of a store by their history companions (<table>_History); nothing
-            // in the build writes them yet, so the database gets the one of FlagItem here.
-            storage.ExecuteNonQuery("CREATE TABLE \"FlagItem_History\" (Id TEXT)");
 
             var form = new StorageViewerForm(storage) { Size = new Size(800, 500) };
             try

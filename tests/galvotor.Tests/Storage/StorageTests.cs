@@ -166,6 +166,22 @@ namespace galvotor.Tests.Storage
         }
 
         [Fact]
+        public void DropsTheTablesThatNoTypeOfTheStorageMaps()
+        {
+            string file = NewDatabaseFile();
+            var earlier = new OrmTypeInfoContainer();
+            new Database(earlier, file, false).CreateTable(earlier.TryGetAndRegisterOrmType(typeof(Debtor)));
+            var container = new OrmTypeInfoContainer();
+            var storage = new Database(container, file, false);
+            storage.CreateTable(container.TryGetAndRegisterOrmType(typeof(DBKeyValuePair)));
+
+            storage.DropUnusedTables();
+
+            Assert.Contains("DBKeyValuePair", storage.AllTableNames.ToList());
+            Assert.DoesNotContain("ImportDebtor", storage.AllTableNames.ToList());
+        }
+
+        [Fact]
         public void RecreatesTheTableOfANonPersistentType()
         {
             var container = new OrmTypeInfoContainer();

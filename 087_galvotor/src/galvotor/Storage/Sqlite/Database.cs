@@ -131,7 +131,8 @@ namespace galvotor.Storage.Sqlite
                     sb.Append($"select name ");
                     sb.Append($" from sqlite_master");
                     // Only tables whose names end with the history postfix are listed, so a mapped
-                    // table without a history companion is never returned.
+                    // table without a history companion (StoreWriter.CreateTable makes one) is
+                    // never returned.
                     sb.Append($" where type = 'table' and name LIKE '%{StoreWriter.HistoryTablePostFix}'");  
                     sb.Append($" order by name; ");
 

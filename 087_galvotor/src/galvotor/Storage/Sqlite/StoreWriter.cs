@@ -343,6 +343,12 @@ namespace galvotor.Storage.Sqlite
                 ExecuteNonQuery(connection, sql);
             }
 
+            // The history companion (same columns, no key) is what Database.GetTables lists the
+            // table by; a table created before it existed gets it here too.
+            var historyTableName = SchemaHelper.GetTableName(ormTypeInfo) + HistoryTablePostFix;
+            if (!TableExists(connection, historyTableName))
+                ExecuteNonQuery(connection, String.Format(CreateTableTemplate, historyTableName, GetCreateSqlColumnDeclarationBlock(null, ormTypeInfo)));
+
             // Column additions run only when the table already existed and the caller asked for
             // them. Existing columns are never dropped or retyped.
             if (!createOperationCompleted && updateTableAddOnly)
