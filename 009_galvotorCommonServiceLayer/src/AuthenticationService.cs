@@ -61,8 +61,8 @@ namespace galvotor.Common.ServiceLayer
 
         /// <summary>
         /// A user the portal accepts is kept on this machine with the portal's accounts (new ones
-        /// without a database path yet); the password hash for the offline logon only when
-        /// rememberMe is set or the user was remembered before.
+        /// with the portal's account name, without a database path yet); the password hash for the
+        /// offline logon only when rememberMe is set or the user was remembered before.
         /// </summary>
         private LoginResultEventArgs LoginOnline(string username, string password, bool rememberMe)
         {
@@ -90,7 +90,9 @@ namespace galvotor.Common.ServiceLayer
             {
                 if (!userConfig.Accounts.Any(a => string.Equals(a.AccountId, accountId.ToString(), StringComparison.OrdinalIgnoreCase)))
                 {
-                    userConfig.Accounts.Add(new OfflineUserConfigAccount { AccountId = accountId.ToString() });
+                    // The logon gives only the account's id; its name comes with the portal's account data.
+                    userConfig.Accounts.Add(new OfflineUserConfigAccount { AccountId = accountId.ToString(),
+                        Name = _ServiceContext.SynchronizationClient.GetAccountByAccountId(accountId.ToString(), null).Result.FirstOrDefault()?.Name });
                 }
             }
             UserConfigFileManager.SaveUserConfig(userConfig);

@@ -36,7 +36,7 @@ namespace galvotor.Tests.Accounts
             Assert.Equal(PortalSeed.DemoUserId.ToString(), authentication.UserId);
             var userConfig = UserConfigFileManager.GetUserConfigById(authentication.UserId);
             Assert.Equal("demo", userConfig.UserName);
-            Assert.Contains(userConfig.Accounts, a => a.AccountId == PortalSeed.AccountId.ToString());
+            Assert.Contains(userConfig.Accounts, a => a.AccountId == PortalSeed.AccountId.ToString() && a.Name == "Demo account");
         }
 
         [Fact]
