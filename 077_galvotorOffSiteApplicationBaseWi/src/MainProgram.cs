@@ -95,9 +95,14 @@ namespace galvotor.OffSite.ApplicationBase.Win {
                     loginResult.User, contract.ContractProductId, ref settings, new ContractKeySelector());
                 client.SendToServer(new BaseMessage(MessageTypeEnum.Running));
 
-                OffSiteWorkflow workflow = contractService.WorkflowService.GetWorkflows().Where(w => w.Id == contract.WorkflowId).FirstOrDefault();
+                // The named workflow, or the contract's default one when none is named.
+                OffSiteWorkflow workflow = string.IsNullOrEmpty(contract.WorkflowId) ? contractService.WorkflowService.GetDefaultWorkflow()
+                    : contractService.WorkflowService.GetWorkflows().Where(w => w.Id == contract.WorkflowId).FirstOrDefault();
+                if (workflow == null && !string.IsNullOrEmpty(contract.WorkflowId)) {
+                    throw new Exception("The workflow " + contract.WorkflowId + " is not a workflow of the contract.");
+                }
                 contractService.LoadPlugins(workflow);
-                contractService.CreateOrUpdateDatabaseSessionForWorkflow(contract.WorkflowId);
+                contractService.CreateOrUpdateDatabaseSessionForWorkflow(workflow?.Id);
                 ActionExecutionResultWrapper executionResult = contractService.AutoExecuteDatabaseSession();
                 if (!executionResult.IsSuccessful) {
                     result.AddErrorMessage(executionResult.GetErrorMessages().GetString(language));

@@ -4,8 +4,13 @@ using galvotor.CompanyData.Model;
 using galvotor.Common.Profile.ProfileObjectTypes;
 using galvotor.Library.ConfigItems.Config;
 using galvotor.Library.Export;
+using galvotor.Library.Mapping;
+using galvotor.Library.Orm.TypeInfo;
+using galvotor.Library.Reflection;
 using galvotor.OffSite.Objects.ActionData.BaseClasses;
 using galvotor.OffSite.Objects.ActionDataClasses.FileWriters;
+using galvotor.OffSite.Objects.OffSite.Mapping;
+using galvotor.OffSite.ServiceLayer.Interfaces;
 using galvotor.Plugins.Base.Actions;
 using galvotor.Plugins.Base.FileTransfer;
 
@@ -40,6 +45,50 @@ namespace galvotor.Plugins.Example
                 return _DestinationFolder;
             }
             set => _DestinationFolder = value;
+        }
+
+        /// <summary>
+        /// Declares the fields of the open items the export reads, as a mapping onto the export
+        /// line that this action uses: an import of the session stores only the fields its
+        /// actions use (unless the contract imports all fields).
+        /// </summary>
+        public override void RegisterMappingContainers()
+        {
+            MappingContainer container = GetMappingContainerContext().CreateMappingContainer(nameof(ExampleExportAction) + "." + nameof(ExampleOpenItemExport), MappingContainerTypeEnum.Export);
+            container.ConfigItemContainerId = Id;
+            container.AddRelation(typeof(ExampleOpenItemExport), typeof(DebtorOpenItem));
+            Map(container, nameof(ExampleOpenItemExport.Code), nameof(DebtorOpenItem.Code));
+            Map(container, nameof(ExampleOpenItemExport.DebtorCode), nameof(DebtorOpenItem.DebtorCode));
+            Map(container, nameof(ExampleOpenItemExport.InvoiceNumber), nameof(DebtorOpenItem.InvoiceNumber));
+            Map(container, nameof(ExampleOpenItemExport.Currency), nameof(DebtorOpenItem.FCCurrencyCode));
+            Map(container, nameof(ExampleOpenItemExport.Amount), nameof(DebtorOpenItem.OriginalAmountFC));
+            Map(container, nameof(ExampleOpenItemExport.OpenAmount), nameof(DebtorOpenItem.OpenAmountFC));
+            IMappingRegistrationService registration = GetContractService().MappingRegistrationService;
+            registration.RegisterMappingContainer(GetPlugin().Id, Id, container.Name, container, null, null, OffSiteMappingTypeEnum.Configuration);
+            registration.MappingContainerUsages.Add(new MappingContainerUseDescriptor { ContractProductId = GetPlugin().Id, ConfigItemContainerId = Id, LinkedContractProductId = GetPlugin().Id, LinkedConfigItemContainerId = Id, Name = container.Name });
+        }
+
+        /// <summary>
+        /// A mapping of the ORM field of DebtorOpenItem onto the property of the export line.
+        /// </summary>
+        private void Map(MappingContainer container, string lineProperty, string fieldName)
+        {
+            OrmTypeInfo ormTypeInfo = GetContractService().OrmTypeInfoContainer.TryGetAndRegisterOrmType(typeof(DebtorOpenItem));
+            var destination = new ObjectMappingObject
+            {
+                ObjectType = container.MappingContainerContext.GetTypeDescriptor(typeof(ExampleOpenItemExport)),
+                ObjectValue = lineProperty,
+                PropertiesList = CachedReflectionFunctions.GetPropertiesFromPath(typeof(ExampleOpenItemExport), lineProperty)
+            };
+            var source = new OrmTypeInfoMappingObject
+            {
+                ObjectType = container.MappingContainerContext.GetTypeDescriptor(typeof(DebtorOpenItem)),
+                ObjectValue = fieldName,
+                PropertiesList = CachedReflectionFunctions.GetPropertiesFromPath(typeof(DebtorOpenItem), fieldName),
+                OrmTypeInfoType = typeof(DebtorOpenItem),
+                RootedField = ormTypeInfo.OrmFields.First(f => f.FieldName == fieldName)
+            };
+            container.AddMapping(destination, source);
         }
 
         public override void ExecuteExport()

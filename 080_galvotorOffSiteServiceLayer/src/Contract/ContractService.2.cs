@@ -120,8 +120,10 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                 if (this.profileService == null)
                 {
                     // The profile service is built lazily around this contract service and then
-                    // reused.
+                    // reused; it knows the profile types disk and mail, as the scheduled run's does.
                     this.profileService = new galvotor.Common.ServiceLayer.Profile.ProfileService(new galvotor.OffSite.ServiceLayer.Profile.OffSiteProfileProvider(this));
+                    this.profileService.RegisterProfileManager(new galvotor.Common.Profile.ProfileManagers.SMTPTransferSettingsManager(null));
+                    this.profileService.RegisterProfileManager(new galvotor.Common.Profile.ProfileManagers.DiskTransferSettingsManager(null));
                 }
 
                 return this.profileService;

@@ -190,9 +190,10 @@ namespace galvotor.OffSite.ServiceLayer.Helpers
                 if (tyid != null)
                 {
                     // Only a descriptor still at the plain ObjectType may be promoted to an ORM
-                    // kind. Any other value is treated as a programming error and stops
-                    // initialization.
-                    if (dleo.ObjectType != ObjectTypeEnum.ObjectType)
+                    // kind (or keep the kind an earlier load of the plugins gave it: the context
+                    // keeps its descriptors). Any other value is treated as a programming error
+                    // and stops initialization.
+                    if (dleo.ObjectType != ObjectTypeEnum.ObjectType && dleo.ObjectType != ObjectTypeEnum.MappingOrmTypeInfoType)
                     {
                         throw new Exception(
                             "Some invalid programming have been detected in environment initialization code. Error desription: main reason seen here is that some wrong type type (variable) has been passed to functions in the background.");

@@ -416,9 +416,10 @@ namespace galvotor.OffSite.ServiceLayer.PluginManager
             List<ISessionAction> actionsSucceeded = null;
             // Read once per run, so every action in this batch gets the same dropout-list setting.
             bool useDropOptList = contractService.GetOffSiteSettings().UseDropoutList.Value;
-            // Passes repeat until every action has left the list, or until a pass adds nothing to
-            // actionsSucceeded. Actions whose dependencies are still pending are skipped in one
-            // pass and retried in the next, after their prerequisites have left the list.
+            // Passes repeat until every action has left the list, or until no action succeeds in a
+            // pass. Actions whose dependencies are still pending are skipped in one pass and
+            // retried in the next, after their prerequisites have left the list; a failed action
+            // is retried only after another one succeeded.
             while (notExecutedActions.Count > 0 &&
                    (actionsSucceeded == null || actionsSucceeded.Count > 0))
             {
@@ -454,9 +455,9 @@ namespace galvotor.OffSite.ServiceLayer.PluginManager
                                 result.ErrorList.Add(new LocalizableErrorMessage(new LocalizedString(errorMessage)));
                             }
 
-                            // A non-succeeded action is also added to actionsSucceeded when no
-                            // tasks exist, which keeps the outer loop going. Only actions that
-                            // actually reached Succeeded are removed by the loop below.
+                            // Only an action that reached Succeeded counts for the pass; a
+                            // failed one stays in the list with its error in the result, so a
+                            // pass where every action failed ends the loop.
                             if (currentSessionAction1.ActionState == SessionActionStateEnum.Succeeded)
                             {
                                 actionsSucceeded.Add(currentSessionAction1);
@@ -464,10 +465,6 @@ namespace galvotor.OffSite.ServiceLayer.PluginManager
                             else if (result.Result.Tasks != null && result.Result.Tasks.Any())
                             {
                                 return;
-                            }
-                            else
-                            {
-                                actionsSucceeded.Add(currentSessionAction1);
                             }
                         }
                         catch (Exception ex)
@@ -480,8 +477,7 @@ namespace galvotor.OffSite.ServiceLayer.PluginManager
                     }
                 }
 
-                // actionsSucceeded can hold failed actions too, so its state is checked again
-                // before removal.
+                // The succeeded actions leave the list.
                 foreach (ISessionAction sessionAction in actionsSucceeded)
                 {
                     if (sessionAction.ActionState == SessionActionStateEnum.Succeeded)

@@ -11,6 +11,7 @@ using System.Linq;
 using System.Text;
 using galvotor.Library.FileHandlers;
 using galvotor.Library.Language.Objects;
+using galvotor.OffSite.Objects.OffSite.Enums;
 using galvotor.Library.Zips;
 using Sync = galvotor.Library.WcfClientManager.SynchronizationService;
 
@@ -29,6 +30,7 @@ namespace PortalServer.Store
         public static readonly Guid ProgramProductId = new Guid("90000000-0000-4000-8000-000000000001");
         public static readonly Guid PluginProductId = new Guid("90000000-0000-4000-8000-000000000002");
         public static readonly Guid ApplicationProductId = new Guid("90000000-0000-4000-8000-000000000003");
+        public static readonly Guid WorkflowId = new Guid("92000000-0000-4000-8000-000000000001");
         public static readonly Guid DefaultThemeId = new Guid("70000000-0000-4000-8000-000000000001");
         public static readonly Guid ClientThemeId = new Guid("70000000-0000-4000-8000-000000000002");
         public const string ProgramProductName = "OffSite";
@@ -76,6 +78,7 @@ namespace PortalServer.Store
             s.UserContractRoles.Add(new Sync.OfflineUserContractRole { Id = new Guid("e1000000-0000-4000-8000-000000000001"), UserId = DemoUserId, ContractId = ContractId.ToString(), RoleId = AdministratorRoleId, ServerTimeStamp = store.Stamp() });
             s.UserContractRoles.Add(new Sync.OfflineUserContractRole { Id = new Guid("e1000000-0000-4000-8000-000000000002"), UserId = ViewerUserId, ContractId = ContractId.ToString(), RoleId = UserRoleId, ServerTimeStamp = store.Stamp() });
             SeedProducts(store);
+            SeedWorkflow(store);
             SeedThemes(store);
             SeedTexts(store);
             s.News.Add(new Sync.OffSiteNewsItem { Id = "5e000000-0000-4000-8000-000000000001", Title = "Welcome", Summary = "The demo portal is running.", Content = "This portal is a local stand-in.", CreatedOn = store.Stamp(), ServerTimeStamp = store.Stamp() });
@@ -111,6 +114,14 @@ namespace PortalServer.Store
             s.Products.Add(application);
             s.ContractProducts.Add(new Sync.OfflineContractProduct { Id = new Guid("91000000-0000-4000-8000-000000000001"), ContractId = ContractId, ProductId = ApplicationProductId, Description = application.Name, SortOrder = 0, ServerTimeStamp = store.Stamp() });
             s.ContractProducts.Add(new Sync.OfflineContractProduct { Id = new Guid("91000000-0000-4000-8000-000000000002"), ContractId = ContractId, ProductId = PluginProductId, Description = plugin.Name, SortOrder = 1, ServerTimeStamp = store.Stamp() });
+        }
+
+        /// <summary>The contract's default workflow, as a client uploads it: it imports, validates and
+        /// exports.</summary>
+        static void SeedWorkflow(PortalStore store)
+        {
+            var steps = AutoExecuteTypesEnum.Import | AutoExecuteTypesEnum.Validate | AutoExecuteTypesEnum.Export;
+            store.Upload(ContractId, new[] { new Sync.OffSiteWorkflow { Id = WorkflowId.ToString(), DisplayName = "Open items", Description = "Imports the open items and exports them", IsDefault = true, AutoExecuteTypes = (int)steps } });
         }
 
         /// <summary>The version file of an installed product, as the updater compares it.</summary>

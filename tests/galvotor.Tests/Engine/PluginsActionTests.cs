@@ -4,17 +4,21 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using galvotor.CompanyData.Model;
+using galvotor.Common.Objects.Profile;
+using galvotor.Common.Profile.ProfileObjectTypes;
 using galvotor.Library.Assemblies;
 using galvotor.Library.ConfigItems.Config;
 using galvotor.Library.ConfigItems.Config.ConfigItems;
 using galvotor.Library.DataProviders;
 using galvotor.Library.DataProviders.SQLite;
+using galvotor.OffSite.Objects.ActionExecution;
 using galvotor.OffSite.Objects.OffSite.Enums;
 using galvotor.OffSite.ServiceLayer.Helpers;
 using galvotor.OffSite.ServiceLayer.Interfaces.Contract;
 using galvotor.OffSite.ServiceLayer.Interfaces.Plugins;
 using galvotor.OffSite.ServiceLayer.Session;
 using galvotor.Tests.Portal;
+using PortalServer.Store;
 using Xunit;
 
 namespace galvotor.Tests.Engine
@@ -23,7 +27,7 @@ namespace galvotor.Tests.Engine
     /// The stand-in plugin's actions behind the licence check: the portal stand-in refuses every
     /// licence, so the engine creates no session action for them; here each action gets its session
     /// action and runs as the engine runs a licensed one (SessionHelper.CreateAction, then
-    /// IBaseAction.Execute).
+    /// IBaseAction.Execute, or the contract's workflow run AutoExecuteDatabaseSession).
     /// </summary>
     [Collection("Portal")]
     public class PluginsActionTests
@@ -65,6 +69,73 @@ namespace galvotor.Tests.Engine
                 }
             }
             return file;
+        }
+
+        static void UseSource(IImportAction import, string file)
+        {
+            var connection = (DataConnectionConfigItem)import.GetType().GetProperty("SourceConnection").GetValue(import);
+            connection.DataConnectionType = DataConnectionTypeEnum.SQLite;
+            connection.ProviderTypeDescriptor = AssemblyFunctions.GetFullyQualifiedName(typeof(SQLiteConnectionDataProvider));
+            connection.SetConnectionString("Data Source=" + file, null);
+        }
+
+        /// <summary>
+        /// Runs the contract's workflow (the portal's seeded one) with the plugin's actions given
+        /// their session actions, as the engine gives them to licensed actions, after the user saved
+        /// a disk profile for the contract.
+        /// </summary>
+        static ActionExecutionResultWrapper RunTheWorkflow(OpenedContract contract, string source, string destination)
+        {
+            IContractService contractService = contract.ContractService;
+            PluginsLoadTests.LoadExamplePlugin(contract);
+            ProfileWrapper profile = contractService.ProfileService.GetDefaultProfile(OpenedContract.ContractId, typeof(DiskTransferSettings));
+            profile.DisplayName = "Delivery";
+            ((DiskTransferSettings)profile.ProfileObject).DestinationFolder = destination;
+            contractService.ProfileService.SaveProfile(profile);
+            contractService.CreateOrUpdateDatabaseSessionForWorkflow(PortalSeed.WorkflowId.ToString());
+
+            IPlugin plugin = contractService.PluginManager.Plugins.Single(p => p.GetType().FullName == PortalSeed.PluginTypeName);
+            IImportAction import = Child<IImportAction>(plugin);
+            IExportAction export = Child<IExportAction>(plugin);
+            UseSource(import, source);
+            ((ConfigItemBase<string>)export.GetType().GetProperty("DestinationFolder").GetValue(export)).Value = destination;
+            SessionActionFor(contractService, import, OffSiteSessionActionClassificationEnum.Import);
+            SessionActionFor(contractService, export, OffSiteSessionActionClassificationEnum.Export);
+            return contractService.AutoExecuteDatabaseSession();
+        }
+
+        [Fact]
+        public void TheWorkflowRunImportsTheSourceRowsAndTransfersTheirExportFileToTheDiskFolder()
+        {
+            using (OpenedContract contract = OpenedContract.Open(true))
+            {
+                string destination = Path.Combine(Path.GetTempPath(), "plugins-delivery-" + Guid.NewGuid().ToString("N"));
+
+                ActionExecutionResultWrapper result = RunTheWorkflow(contract, CreateSource(), destination);
+
+                Assert.True(result.IsSuccessful, result.GetErrorMessages().GetString("en"));
+                Assert.Equal(3, contract.ContractService.ContractDatabase.Session().GetTable<DebtorOpenItem>().Count());
+                Assert.Equal("Code;Debtor;Invoice;Currency;Amount;OpenAmount\nOI-1;D1;INV-1;EUR;100.5;100.5\nOI-2;D1;CN-1;EUR;-40;-40\nOI-3;D2;INV-2;USD;75;25\n",
+                    File.ReadAllText(Path.Combine(destination, "openitems.csv")));
+            }
+        }
+
+        /// <summary>A failing import ends the run (it is not run again and again) with its error.</summary>
+        [Fact]
+        public void AMissingSourceTableEndsTheWorkflowRunWithItsError()
+        {
+            using (OpenedContract contract = OpenedContract.Open(true))
+            {
+                string source = Path.Combine(Path.GetTempPath(), "plugins-empty-" + Guid.NewGuid().ToString("N") + ".db");
+                string destination = Path.Combine(Path.GetTempPath(), "plugins-delivery-" + Guid.NewGuid().ToString("N"));
+
+                var run = System.Threading.Tasks.Task.Run(() => RunTheWorkflow(contract, source, destination));
+
+                Assert.True(run.Wait(TimeSpan.FromMinutes(2)), "the run did not end");
+                Assert.False(run.Result.IsSuccessful);
+                Assert.Contains("no such table: OpenItems", run.Result.GetErrorMessages().GetString("en"));
+                Assert.False(Directory.Exists(destination));
+            }
         }
 
         [Fact]
