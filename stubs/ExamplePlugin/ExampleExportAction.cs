@@ -48,6 +48,16 @@ namespace galvotor.Plugins.Example
         }
 
         /// <summary>
+        /// The step a workflow names to run the export.
+        /// </summary>
+        public ActionSubTask Transfer { get; } = new ActionSubTask();
+
+        public override void RegisterActionSubTasks()
+        {
+            RegisterActionSubTask<ExampleExportAction>(a => a.Transfer);
+        }
+
+        /// <summary>
         /// Declares the fields of the open items the export reads, as a mapping onto the export
         /// line that this action uses: an import of the session stores only the fields its
         /// actions use (unless the contract imports all fields).

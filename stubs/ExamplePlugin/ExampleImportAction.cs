@@ -72,6 +72,16 @@ namespace galvotor.Plugins.Example
             }
         }
 
+        /// <summary>
+        /// The step a workflow names to run the import.
+        /// </summary>
+        public ActionSubTask Collect { get; } = new ActionSubTask();
+
+        public override void RegisterActionSubTasks()
+        {
+            RegisterActionSubTask<ExampleImportAction>(a => a.Collect);
+        }
+
         public override void ExecuteImport()
         {
             var mapper = new DbDataImportMapper<ExampleOpenItemRecord>(this, _ContractService, _SessionAction);

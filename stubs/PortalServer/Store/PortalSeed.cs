@@ -117,11 +117,25 @@ namespace PortalServer.Store
         }
 
         /// <summary>The contract's default workflow, as a client uploads it: it imports, validates and
-        /// exports.</summary>
+        /// exports, and names the plugin's import and export action (by the ids of their settings,
+        /// which the plugin's config trees give them) with their steps.</summary>
         static void SeedWorkflow(PortalStore store)
         {
+            string contractProductId = "91000000-0000-4000-8000-000000000002";
+            string import = "93000000-0000-4000-8000-000000000002", export = "93000000-0000-4000-8000-000000000003";
+            store.Upload(ContractId, new[]
+            {
+                new Sync.OffSiteConfigTree { Id = contractProductId, ObjectName = PluginTypeName + ", galvotor.Plugins.Example", ContractId = ContractId.ToString(), ContractProductId = contractProductId, ProductId = PluginProductId.ToString() },
+                new Sync.OffSiteConfigTree { Id = import, ObjectName = PluginImportActionTypeName + ", galvotor.Plugins.Example", PropertyName = "ImportAction", ParentId = contractProductId, ContractId = ContractId.ToString(), ContractProductId = contractProductId, ProductId = PluginProductId.ToString() },
+                new Sync.OffSiteConfigTree { Id = export, ObjectName = PluginExportActionTypeName + ", galvotor.Plugins.Example", PropertyName = "ExportAction", ParentId = contractProductId, ContractId = ContractId.ToString(), ContractProductId = contractProductId, ProductId = PluginProductId.ToString() }
+            });
             var steps = AutoExecuteTypesEnum.Import | AutoExecuteTypesEnum.Validate | AutoExecuteTypesEnum.Export;
             store.Upload(ContractId, new[] { new Sync.OffSiteWorkflow { Id = WorkflowId.ToString(), DisplayName = "Open items", Description = "Imports the open items and exports them", IsDefault = true, AutoExecuteTypes = (int)steps } });
+            store.Upload(ContractId, new[]
+            {
+                new Sync.OffSiteWorkflowActionSubTaskProfile { Id = "94000000-0000-4000-8000-000000000002", WorkflowId = WorkflowId.ToString(), ConfigItemContainerId = import, ActionSubTaskId = PluginImportActionTypeName + ".Collect" },
+                new Sync.OffSiteWorkflowActionSubTaskProfile { Id = "94000000-0000-4000-8000-000000000003", WorkflowId = WorkflowId.ToString(), ConfigItemContainerId = export, ActionSubTaskId = PluginExportActionTypeName + ".Transfer" }
+            });
         }
 
         /// <summary>The version file of an installed product, as the updater compares it.</summary>

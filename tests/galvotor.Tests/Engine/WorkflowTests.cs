@@ -33,17 +33,19 @@ namespace galvotor.Tests.Engine
             using (OpenedContract contract = OpenedContract.Open(true))
             {
                 PluginsLoadTests.LoadExamplePlugin(contract);
-                // Every import action is wanted, so only the licence check can keep one out.
-                contract.ContractService.GetOffSiteSettings().ImportAllFields.Value = true;
-                var workflow = new OffSiteWorkflow { DisplayName = "Collect", IsDefault = true, AutoExecuteTypes = AutoExecuteTypesEnum.Import | AutoExecuteTypesEnum.Export };
-                contract.ContractService.WorkflowService.SaveWorkflow(workflow);
+                // The contract's workflow from the portal, with its task in the account database.
+                OffSiteWorkflow workflow = contract.ContractService.WorkflowService.GetDefaultWorkflow();
+                Assert.Equal(PortalSeed.WorkflowId.ToString(), workflow.Id);
+                Assert.Contains(contract.AccountService.GetOfflineTasks(OpenedContract.ContractId), t => t.TaskDefinition.Contains(workflow.Id));
 
                 contract.ContractService.CreateOrUpdateDatabaseSessionForWorkflow(workflow.Id);
 
-                // The plugin and its actions are loaded, and its licence rows refuse them.
+                // The plugin and its actions are loaded, the workflow names both, and its licence
+                // rows refuse them.
                 IBaseAction[] pluginActions = SessionHelper.GetActiveActions(contract.ContractService, null)
                     .Where(a => a.GetType().FullName == PortalSeed.PluginImportActionTypeName || a.GetType().FullName == PortalSeed.PluginExportActionTypeName).ToArray();
                 Assert.Equal(2, pluginActions.Length);
+                Assert.Equal(pluginActions.Select(a => a.Id).OrderBy(i => i), workflow.WorkflowActionSubTaskProfiles.Select(p => p.ConfigItemContainerId).OrderBy(i => i));
                 Assert.All(pluginActions, a => Assert.False(contract.ContractService.LicenseService.EvaluateHierarchyVisibility(a)));
                 var session = contract.ContractService.CurrentDatabaseSession;
                 Assert.Equal(workflow.Id, ((IOffSiteDatabaseSession)session).WorkflowId);
