@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SQLite;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -8,6 +9,7 @@ using System.Windows.Forms;
 using galvotor.Common.Objects.Account.Collections;
 using galvotor.Common.Objects.Managers;
 using galvotor.Common.ServiceLayer.Interfaces;
+using galvotor.Library.ApplicationStarter.Objects.Messages;
 using galvotor.Library.FileHandlers;
 using galvotor.Library.UI.Style.DevExpressControls.ThemeableControls;
 using galvotor.Library.UI.Style.ThemeableControls;
@@ -190,8 +192,22 @@ namespace galvotor.Tests.App
                 product = (Process)starter.GetType().GetField("_process", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(starter);
                 Assert.EndsWith("ApplicationStarter.exe", product.StartInfo.FileName);
                 Assert.StartsWith("\"" + Process.GetCurrentProcess().Id + "\"", product.StartInfo.Arguments);
+                MessageClose close = null;
+                starter.GetType().GetEvent("ApplicationStarterClientClose").AddEventHandler(starter, new MessageCloseHandler((s, m) => close = m));
                 Assert.True(product.WaitForExit(120000), "the product did not end after its run");
                 Assert.Equal(0, product.ExitCode);
+
+                // It ran the contract's default workflow, whose actions the licence check kept out
+                // of the run (the stand-in refuses every licence): the engine runs no action and
+                // reports no error.
+                Assert.True(AppCollection.PumpUntil(() => close != null), "the product did not report its end");
+                Assert.True(close.Result.IsSuccessful, close.Result.GetErrorMessages());
+                using (var contractDatabase = new SQLiteConnection("Data Source=" + Path.Combine(accountPath, "contracts", "contract_" + PortalSeed.ContractId + ".sqlite")))
+                {
+                    contractDatabase.Open();
+                    Assert.Equal(PortalSeed.WorkflowId.ToString(), new SQLiteCommand("SELECT WorkflowId FROM OffSiteDatabaseSession WHERE IsActive = 1", contractDatabase).ExecuteScalar());
+                    Assert.Equal(0L, new SQLiteCommand("SELECT COUNT(*) FROM OffSiteSessionAction", contractDatabase).ExecuteScalar());
+                }
             }
             finally
             {

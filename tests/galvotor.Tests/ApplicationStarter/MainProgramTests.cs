@@ -142,6 +142,25 @@ namespace galvotor.Tests.ApplicationStarter
         }
 
         /// <summary>
+        /// A named workflow that the contract does not have (a schedule of a removed workflow) is
+        /// not a run of nothing: the Close carries the error.
+        /// </summary>
+        [Fact]
+        public void AWorkflowTheContractDoesNotHaveEndsInACloseWithTheError()
+        {
+            using (OpenedContract contract = OpenedContract.Open(true))
+            {
+                contract.ContractService.Dispose();
+
+                BaseMessage[] messages = Run(MessageFor(contract.Authentication, contract.AccountService.GetCurrentAccount().Id, contract.AccountService.CurrentSession.Id, "no-such-workflow"), 3);
+
+                MessageClose close = Assert.IsType<MessageClose>(messages[2]);
+                Assert.False(close.Result.IsSuccessful);
+                Assert.Contains("no-such-workflow", close.Result.GetErrorMessages());
+            }
+        }
+
+        /// <summary>
         /// A start that fails before the contract is open reports no Running, and its Close carries
         /// the failure, so the starter does not wait for it.
         /// </summary>
