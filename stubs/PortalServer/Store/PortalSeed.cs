@@ -2,7 +2,7 @@
 // contract, two users (user name = password), two roles, two companies, the program as a product, the
 // contract's application product (the program build beside this server: the ApplicationStarter with
 // galvotor.dll and its libraries) and one plugin product (the DLL of stubs/ExamplePlugin) with their
-// builds and files, a default theme and
+// builds and files, the contract's default workflow with the plugin's actions, a default theme and
 // a client theme with logos, German and English texts (one German text removed) and a news item.
 using System;
 using System.Collections.Generic;
@@ -11,8 +11,8 @@ using System.Linq;
 using System.Text;
 using galvotor.Library.FileHandlers;
 using galvotor.Library.Language.Objects;
-using galvotor.OffSite.Objects.OffSite.Enums;
 using galvotor.Library.Zips;
+using galvotor.OffSite.Objects.OffSite.Enums;
 using Sync = galvotor.Library.WcfClientManager.SynchronizationService;
 
 namespace PortalServer.Store
