@@ -110,6 +110,8 @@ namespace galvotor.Tests.Engine
             using (OpenedContract contract = OpenedContract.Open(true))
             {
                 string destination = Path.Combine(Path.GetTempPath(), "plugins-delivery-" + Guid.NewGuid().ToString("N"));
+                // As synced, the contract imports only the fields that the session's actions use.
+                Assert.False(contract.ContractService.GetOffSiteSettings().ImportAllFields.Value);
 
                 ActionExecutionResultWrapper result = RunTheWorkflow(contract, CreateSource(), destination);
 
@@ -145,10 +147,7 @@ namespace galvotor.Tests.Engine
             {
                 IContractService contractService = contract.ContractService;
                 IImportAction import = Child<IImportAction>(PluginsLoadTests.LoadExamplePlugin(contract));
-                var connection = (DataConnectionConfigItem)import.GetType().GetProperty("SourceConnection").GetValue(import);
-                connection.DataConnectionType = DataConnectionTypeEnum.SQLite;
-                connection.ProviderTypeDescriptor = AssemblyFunctions.GetFullyQualifiedName(typeof(SQLiteConnectionDataProvider));
-                connection.SetConnectionString("Data Source=" + CreateSource(), null);
+                UseSource(import, CreateSource());
                 // Every mapped field is imported, not only those the contract's other actions use.
                 contractService.GetOffSiteSettings().ImportAllFields.Value = true;
 
