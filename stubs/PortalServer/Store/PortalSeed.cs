@@ -2,7 +2,7 @@
 // contract, two users (user name = password), two roles, two companies, the program as a product, the
 // contract's application product (the program build beside this server: the ApplicationStarter with
 // galvotor.dll and its libraries) and one plugin product (the DLL of stubs/ExamplePlugin) with their
-// builds and files, a default theme and
+// builds and files, the contract's default workflow with the plugin's actions, a default theme and
 // a client theme with logos, German and English texts (one German text removed) and a news item.
 using System;
 using System.Collections.Generic;
@@ -12,6 +12,7 @@ using System.Text;
 using galvotor.Library.FileHandlers;
 using galvotor.Library.Language.Objects;
 using galvotor.Library.Zips;
+using galvotor.OffSite.Objects.OffSite.Enums;
 using Sync = galvotor.Library.WcfClientManager.SynchronizationService;
 
 namespace PortalServer.Store
@@ -29,6 +30,7 @@ namespace PortalServer.Store
         public static readonly Guid ProgramProductId = new Guid("90000000-0000-4000-8000-000000000001");
         public static readonly Guid PluginProductId = new Guid("90000000-0000-4000-8000-000000000002");
         public static readonly Guid ApplicationProductId = new Guid("90000000-0000-4000-8000-000000000003");
+        public static readonly Guid WorkflowId = new Guid("92000000-0000-4000-8000-000000000001");
         public static readonly Guid DefaultThemeId = new Guid("70000000-0000-4000-8000-000000000001");
         public static readonly Guid ClientThemeId = new Guid("70000000-0000-4000-8000-000000000002");
         public const string ProgramProductName = "OffSite";
@@ -76,6 +78,7 @@ namespace PortalServer.Store
             s.UserContractRoles.Add(new Sync.OfflineUserContractRole { Id = new Guid("e1000000-0000-4000-8000-000000000001"), UserId = DemoUserId, ContractId = ContractId.ToString(), RoleId = AdministratorRoleId, ServerTimeStamp = store.Stamp() });
             s.UserContractRoles.Add(new Sync.OfflineUserContractRole { Id = new Guid("e1000000-0000-4000-8000-000000000002"), UserId = ViewerUserId, ContractId = ContractId.ToString(), RoleId = UserRoleId, ServerTimeStamp = store.Stamp() });
             SeedProducts(store);
+            SeedWorkflow(store);
             SeedThemes(store);
             SeedTexts(store);
             s.News.Add(new Sync.OffSiteNewsItem { Id = "5e000000-0000-4000-8000-000000000001", Title = "Welcome", Summary = "The demo portal is running.", Content = "This portal is a local stand-in.", CreatedOn = store.Stamp(), ServerTimeStamp = store.Stamp() });
@@ -111,6 +114,28 @@ namespace PortalServer.Store
             s.Products.Add(application);
             s.ContractProducts.Add(new Sync.OfflineContractProduct { Id = new Guid("91000000-0000-4000-8000-000000000001"), ContractId = ContractId, ProductId = ApplicationProductId, Description = application.Name, SortOrder = 0, ServerTimeStamp = store.Stamp() });
             s.ContractProducts.Add(new Sync.OfflineContractProduct { Id = new Guid("91000000-0000-4000-8000-000000000002"), ContractId = ContractId, ProductId = PluginProductId, Description = plugin.Name, SortOrder = 1, ServerTimeStamp = store.Stamp() });
+        }
+
+        /// <summary>The contract's default workflow, as a client uploads it: it imports, validates and
+        /// exports, and names the plugin's import and export action (by the ids of their settings,
+        /// which the plugin's config trees give them) with their steps.</summary>
+        static void SeedWorkflow(PortalStore store)
+        {
+            string contractProductId = "91000000-0000-4000-8000-000000000002";
+            string import = "93000000-0000-4000-8000-000000000002", export = "93000000-0000-4000-8000-000000000003";
+            store.Upload(ContractId, new[]
+            {
+                new Sync.OffSiteConfigTree { Id = contractProductId, ObjectName = PluginTypeName + ", galvotor.Plugins.Example", ContractId = ContractId.ToString(), ContractProductId = contractProductId, ProductId = PluginProductId.ToString() },
+                new Sync.OffSiteConfigTree { Id = import, ObjectName = PluginImportActionTypeName + ", galvotor.Plugins.Example", PropertyName = "ImportAction", ParentId = contractProductId, ContractId = ContractId.ToString(), ContractProductId = contractProductId, ProductId = PluginProductId.ToString() },
+                new Sync.OffSiteConfigTree { Id = export, ObjectName = PluginExportActionTypeName + ", galvotor.Plugins.Example", PropertyName = "ExportAction", ParentId = contractProductId, ContractId = ContractId.ToString(), ContractProductId = contractProductId, ProductId = PluginProductId.ToString() }
+            });
+            var steps = AutoExecuteTypesEnum.Import | AutoExecuteTypesEnum.Validate | AutoExecuteTypesEnum.Export;
+            store.Upload(ContractId, new[] { new Sync.OffSiteWorkflow { Id = WorkflowId.ToString(), DisplayName = "Open items", Description = "Imports the open items and exports them", IsDefault = true, AutoExecuteTypes = (int)steps } });
+            store.Upload(ContractId, new[]
+            {
+                new Sync.OffSiteWorkflowActionSubTaskProfile { Id = "94000000-0000-4000-8000-000000000002", WorkflowId = WorkflowId.ToString(), ConfigItemContainerId = import, ActionSubTaskId = PluginImportActionTypeName + ".Collect" },
+                new Sync.OffSiteWorkflowActionSubTaskProfile { Id = "94000000-0000-4000-8000-000000000003", WorkflowId = WorkflowId.ToString(), ConfigItemContainerId = export, ActionSubTaskId = PluginExportActionTypeName + ".Transfer" }
+            });
         }
 
         /// <summary>The version file of an installed product, as the updater compares it.</summary>
