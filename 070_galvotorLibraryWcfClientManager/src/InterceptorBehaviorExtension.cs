@@ -4,13 +4,14 @@ using System.ServiceModel.Channels;
 using System.ServiceModel.Configuration;
 using System.ServiceModel.Description;
 using System.ServiceModel.Dispatcher;
+using System.Threading;
 
 namespace galvotor.Library.WcfClientManager
 {
     /// <summary>
     /// Endpoint behavior of every portal client (also usable as a behavior extension in a .config
     /// file): it adds the interceptor that carries the portal's session cookie (Globals.Cookie)
-    /// from reply to request.
+    /// from reply to request, and that makes each call without the caller's SynchronizationContext.
     /// </summary>
     public class InterceptorBehaviorExtension : BehaviorExtensionElement, IEndpointBehavior
     {
@@ -45,6 +46,11 @@ namespace galvotor.Library.WcfClientManager
         /// Sends Globals.Cookie as the Cookie header of each HTTP request and keeps a Set-Cookie
         /// header of a reply in Globals.Cookie. Non-HTTP bindings carry no such headers and are
         /// left as they are.
+        /// Mono's HTTP transport continues on the SynchronizationContext of the thread that starts
+        /// the request: on a UI thread (a window was made on it), which waits in this very call,
+        /// that continuation never runs, the reply is left unread and the call hangs. So the
+        /// request goes out without it, and the reply puts it back (after a failed call the thread
+        /// has none until the next control made on it installs one).
         /// </summary>
         private sealed class CookieInterceptor : IClientMessageInspector
         {
@@ -66,11 +72,14 @@ namespace galvotor.Library.WcfClientManager
                     }
                     httpRequest.Headers["Cookie"] = cookie;
                 }
-                return null;
+                SynchronizationContext context = SynchronizationContext.Current;
+                SynchronizationContext.SetSynchronizationContext(null);
+                return context;
             }
 
             public void AfterReceiveReply(ref Message reply, object correlationState)
             {
+                SynchronizationContext.SetSynchronizationContext((SynchronizationContext)correlationState);
                 object property;
                 if (reply != null && reply.Properties.TryGetValue(HttpResponseMessageProperty.Name, out property))
                 {
