@@ -104,10 +104,11 @@ namespace galvotor.OffSite.Objects.Views {
                     var directory = file.Directory;
                     if(directory != null) {
                         // Watches every file with the same extension in the folder, so changes to
-                        // other contracts' status files also trigger a reload.
+                        // other contracts' status files also trigger a reload. Reads are not
+                        // watched: each reload reads the file, and under Mono a read raises Changed.
                         fsWatcher = new FileSystemWatcher(directory.FullName) {
                             Filter = "*" + file.Extension,
-                            NotifyFilter = NotifyFilters.LastWrite | NotifyFilters.LastAccess | NotifyFilters.CreationTime
+                            NotifyFilter = NotifyFilters.LastWrite | NotifyFilters.CreationTime
                         };
                         fsWatcher.Changed += OnStatusFileChanged;
                         fsWatcher.Created += OnStatusFileChanged;
