@@ -74,6 +74,8 @@ namespace galvotor.Library.UI.Style.ThemeableControls
 			this.Theme = ThemeSetter.GlobalTheme;
 			}
 
+		private static readonly bool OnMono = Type.GetType("Mono.Runtime") != null;
+
 		/// <summary>
 		/// Mono lays the caption out in the button less 4 pixels a side, at least Font.Height high, and
 		/// draws no line taller than that; its line is often a pixel taller than Font.Height, so a 23-pixel
@@ -82,7 +84,7 @@ namespace galvotor.Library.UI.Style.ThemeableControls
 		protected override void OnPaint(PaintEventArgs pevent)
 			{
 			base.OnPaint(pevent);
-			if (Type.GetType("Mono.Runtime") != null && Math.Max(ClientSize.Height - Padding.Vertical - 8, Font.Height) < pevent.Graphics.MeasureString(Text, Font).Height)
+			if (OnMono && Math.Max(ClientSize.Height - Padding.Vertical - 8, Font.Height) < pevent.Graphics.MeasureString(Text, Font).Height)
 				TextRenderer.DrawText(pevent.Graphics, Text, Font, ClientRectangle, Enabled ? ForeColor : SystemColors.GrayText, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
 			}
 
