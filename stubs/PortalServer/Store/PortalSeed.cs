@@ -30,6 +30,7 @@ namespace PortalServer.Store
         public static readonly Guid ProgramProductId = new Guid("90000000-0000-4000-8000-000000000001");
         public static readonly Guid PluginProductId = new Guid("90000000-0000-4000-8000-000000000002");
         public static readonly Guid ApplicationProductId = new Guid("90000000-0000-4000-8000-000000000003");
+        static readonly Guid PluginContractProductId = new Guid("91000000-0000-4000-8000-000000000002");
         public static readonly Guid WorkflowId = new Guid("92000000-0000-4000-8000-000000000001");
         public static readonly Guid DefaultThemeId = new Guid("70000000-0000-4000-8000-000000000001");
         public static readonly Guid ClientThemeId = new Guid("70000000-0000-4000-8000-000000000002");
@@ -113,7 +114,7 @@ namespace PortalServer.Store
             s.Products.Add(plugin);
             s.Products.Add(application);
             s.ContractProducts.Add(new Sync.OfflineContractProduct { Id = new Guid("91000000-0000-4000-8000-000000000001"), ContractId = ContractId, ProductId = ApplicationProductId, Description = application.Name, SortOrder = 0, ServerTimeStamp = store.Stamp() });
-            s.ContractProducts.Add(new Sync.OfflineContractProduct { Id = new Guid("91000000-0000-4000-8000-000000000002"), ContractId = ContractId, ProductId = PluginProductId, Description = plugin.Name, SortOrder = 1, ServerTimeStamp = store.Stamp() });
+            s.ContractProducts.Add(new Sync.OfflineContractProduct { Id = PluginContractProductId, ContractId = ContractId, ProductId = PluginProductId, Description = plugin.Name, SortOrder = 1, ServerTimeStamp = store.Stamp() });
         }
 
         /// <summary>The contract's default workflow, as a client uploads it: it imports, validates and
@@ -121,7 +122,7 @@ namespace PortalServer.Store
         /// which the plugin's config trees give them) with their steps.</summary>
         static void SeedWorkflow(PortalStore store)
         {
-            string contractProductId = "91000000-0000-4000-8000-000000000002";
+            string contractProductId = PluginContractProductId.ToString();
             string import = "93000000-0000-4000-8000-000000000002", export = "93000000-0000-4000-8000-000000000003";
             store.Upload(ContractId, new[]
             {
