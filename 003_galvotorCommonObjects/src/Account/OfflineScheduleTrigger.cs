@@ -162,6 +162,7 @@ namespace galvotor.Common.Objects.Account
         /// <summary>
         /// Database delete flag
         /// </summary>
+        [DataMember]
         [SystemField]
         public bool IsDeleted { get { return _IsDeleted; } set { _IsDeleted = value; } }
 
