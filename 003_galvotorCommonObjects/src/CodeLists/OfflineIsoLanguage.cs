@@ -83,10 +83,10 @@ namespace galvotor.Common.Objects.CodeLists
 			set => _languageFamily = value;
 		}
 		/// <summary>
-		/// Throws NullReferenceException when the two-letter code is null; upper-casing uses the
-		/// current culture, so the result can depend on it.
+		/// Returns null when the two-letter code is null; upper-casing uses the invariant
+		/// culture, so the result does not depend on the current culture.
 		/// </summary>
-		public string Code2_IsoCode_639_1U => Code2_IsoCode_639_1.ToUpper();
+		public string Code2_IsoCode_639_1U => Code2_IsoCode_639_1?.ToUpperInvariant();
 		public string GetDescription()
 		{
 			// Builds "(code) name" from the two-letter code, e.g. "(de) German"; a null code gives
