@@ -164,9 +164,9 @@ namespace galvotor.Common.Objects.Profile
                     message += (message != null ? Environment.NewLine : "") + validationResult.Message;
                 }
 
-                if (validationResult.Icon != null && (icon == null || GetInt32Value(icon) < GetInt32Value(validationResult.Icon)))
+                if (validationResult.Icon != null && (icon == null || GetInt32Value(icon) > GetInt32Value(validationResult.Icon)))
                 {
-                    icon = icon ?? validationResult.Icon;
+                    icon = validationResult.Icon;
                 }
             }
 
