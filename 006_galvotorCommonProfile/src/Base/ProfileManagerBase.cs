@@ -63,7 +63,7 @@ namespace galvotor.Common.Profile.Base
         {
             var result = new ProfileValidationResult();
             if (!(profileObject is TProfileObject))
-                result.Add(LocalizedString.Format("The profile manager {0} is designed to work with {1}, not with {2}!", LanguageManager.GetDisplayName(GetType()), LanguageManager.GetDisplayName(profileObject.GetType())));
+                result.Add(LocalizedString.Format("The profile manager {0} is designed to work with {1}, not with {2}!", LanguageManager.GetDisplayName(GetType()), LanguageManager.GetDisplayName(typeof(TProfileObject)), LanguageManager.GetDisplayName(profileObject.GetType())));
             return result;
         }
     }
