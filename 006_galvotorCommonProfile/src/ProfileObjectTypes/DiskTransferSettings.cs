@@ -21,6 +21,7 @@ namespace galvotor.Common.Profile.ProfileObjectTypes
         [LanguageDisplayName("Destination folder")]
         public string DestinationFolder { get; set; }
 
+        [DataMember]
         [LanguageDisplayName("Create if folder not exists")]
         public bool CreateDestinationFolder { get; set; }
     }
