@@ -160,7 +160,7 @@ namespace galvotor.Common.Profile.Tools
 					}
 					else
 					{
-						this.SendPSFTP(this._psftpClient, filePair.Item1, Path.Combine(remoteBasePath, filePair.Item2));
+						this.SendPSFTP(this._psftpClient, filePair.Item1, remoteBasePath + (remoteBasePath.EndsWith("/") == true ? string.Empty : "/") + filePair.Item2);
 					}
 				}
 			}
@@ -663,7 +663,7 @@ namespace galvotor.Common.Profile.Tools
 
 			if (this._settings.EnableSSL)
 			{
-				pathtoconvert = "ftp://" + this._settings.HostName + "/" + remotepath + _path;
+				pathtoconvert = "ftp://" + this._settings.HostName + ":" + this._settings.PortNumber + "/" + remotepath + _path;
 			}
 			else
 			{
