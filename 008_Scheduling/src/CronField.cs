@@ -74,15 +74,15 @@ internal abstract class CronField : ICronEntry
     {
         get
         {
-            // Holds the first value in the order items were added, not necessarily the smallest.
+            // Values are kept in ascending order, so this is the smallest value.
             return Values[0];
         }
     }
 
     public int Next(int minValue)
     {
-        // Scans in insertion order, so the result follows the order of the items in the
-        // expression.
+        // Scans in ascending order, so the result is the smallest value at or above
+        // minValue.
         foreach (int value in Values)
             if (value >= minValue)
                 return value;
@@ -123,6 +123,7 @@ internal abstract class CronField : ICronEntry
         // Multiple values (comma separated)
         foreach (string item in Expression.Split(','))
             parseItem(item.Trim());
+        Values.Sort();
     }
 
     private void parseItem(string item)
