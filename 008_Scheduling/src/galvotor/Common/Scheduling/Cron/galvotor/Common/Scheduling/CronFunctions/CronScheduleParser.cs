@@ -146,6 +146,13 @@ namespace galvotor.Common.Scheduling.Cron.galvotor.Common.Scheduling.CronFunctio
             {
                 return false;
             }
+            if (year > tmp_year)
+            {
+                tmp_minute = 0;
+                tmp_hour = 0;
+                tmp_day = 1;
+                tmp_month = 1;
+            }
 
             // Each field takes the next allowed value at or above the carried value. When there is
             // none, the field resets to First and carries one into the next larger unit. When a
@@ -257,9 +264,8 @@ namespace galvotor.Common.Scheduling.Cron.galvotor.Common.Scheduling.CronFunctio
             else if (m_daysOfWeek.Values.Contains((int)dt.DayOfWeek) == false)
             {
                 // Restarting from 23:59 of the rejected day makes the next search begin at
-                // midnight of the following day. The recursive call searches up to
-                // DateTime.MaxValue, not the caller's end.
-                return GetNext(new DateTime(year, month, day, 23, 59, 0, 0), out next);    // 23:59 is the last minute
+                // midnight of the following day. The recursive call keeps the caller's end.
+                return GetNext(new DateTime(year, month, day, 23, 59, 0, 0), end, out next);    // 23:59 is the last minute
             }
             else
             {
