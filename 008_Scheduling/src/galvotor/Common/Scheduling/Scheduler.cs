@@ -83,13 +83,15 @@ namespace galvotor.Common.Scheduling
         }
         /// <summary>
         /// Every access queries the scheduler again, so each method sees the current state rather
-        /// than a cached list.
+        /// than a cached list. The task lives in the subfolder that _TaskName names below the
+        /// prefix folder, so it is looked up by its full path.
         /// </summary>
         private List<Task> _FilteredTasks
         {
             get
             {
-                return _GetFilteredTasks();
+                Task task = TaskService.Instance.GetTask(_TaskName);
+                return task == null ? new List<Task>() : new List<Task> { task };
             }
         }
         
@@ -172,10 +174,10 @@ namespace galvotor.Common.Scheduling
             {
                 TaskService.Instance.RootFolder.DeleteTask(_TaskName, true);
 
-                TaskFolder folder = TaskService.Instance.GetFolder(_GalvotorPrefix);
+                TaskFolder folder = TaskService.Instance.GetFolder(Path.GetDirectoryName(_TaskName));
 
                 if (folder.GetTasks(null).Count() == 0)
-                    TaskService.Instance.RootFolder.DeleteFolder(folder.Name, true);
+                    folder.Parent.DeleteFolder(folder.Name, true);
             }
         }
 
@@ -274,7 +276,7 @@ namespace galvotor.Common.Scheduling
         /// <returns></returns>
         private bool _CheckFileName(Task task)
         {
-            return task.Name == _Parameter;
+            return string.Equals(task.Path.TrimStart('\\'), _TaskName, StringComparison.OrdinalIgnoreCase);
         }
         /// <summary>
         /// Helper method for filtering methods of TaskExists
@@ -306,7 +308,7 @@ namespace galvotor.Common.Scheduling
         /// <returns></returns>
         private bool _CheckActualParameter(Task task)
         {
-            return task.Name == _Parameter;
+            return string.Equals(task.Path.TrimStart('\\'), _TaskName, StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>
@@ -338,7 +340,7 @@ namespace galvotor.Common.Scheduling
         /// <returns></returns>
         private bool _CheckTaskName2(Task task)
         {
-            return task.Name == _Parameter;
+            return string.Equals(task.Path.TrimStart('\\'), _TaskName, StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>
@@ -369,7 +371,7 @@ namespace galvotor.Common.Scheduling
         /// <returns></returns>
         private bool _CheckTaskName3(Task task)
         {
-            return task.Name == _Parameter;
+            return string.Equals(task.Path.TrimStart('\\'), _TaskName, StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>
