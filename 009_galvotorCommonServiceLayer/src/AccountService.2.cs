@@ -179,6 +179,7 @@ namespace galvotor.Common.ServiceLayer
                         synchronizationAction.ActionStateDescription = ex.Message;
                         Logger.Instance.Error(@"Checking network actions failed.", ex);
                         this.storage.Session().RollBackTransaction();
+                        this.storage.Session().BeginTransaction();
                     }
 
                     try
@@ -202,7 +203,12 @@ namespace galvotor.Common.ServiceLayer
                         synchronizationAction.ActionStateDescription = ex.Message;
                         Logger.Instance.Error(@"Checking network actions failed.", ex);
                         this.storage.Session().RollBackTransaction();
+                        this.storage.Session().BeginTransaction();
                     }
+
+                    // Each inner catch rolls back and opens a new transaction, so this commit
+                    // always ends an open transaction.
+                    this.storage.Session().CommitTransaction();
                 }
                 catch (Exception ex)
                 {
@@ -210,12 +216,6 @@ namespace galvotor.Common.ServiceLayer
                     synchronizationAction.ActionStateDescription = ex.Message;
                     Logger.Instance.Error(ex.Message, ex);
                     this.storage.Session().RollBackTransaction();
-                }
-                finally
-                {
-                    // The commit runs on every path through this block, including after one of the
-                    // inner catches has already rolled back.
-                    this.storage.Session().CommitTransaction();
                 }
 
                 #endregion
