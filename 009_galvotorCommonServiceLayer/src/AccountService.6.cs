@@ -189,12 +189,12 @@ namespace galvotor.Common.ServiceLayer
                     var userFolders = GalvotorFolders.LocalRootFolder
                         .GetDirectories("user_*", SearchOption.TopDirectoryOnly).ToList();
                     // Walks backwards so that removing an entry does not shift the entries not yet
-                    // visited. Afterwards the list holds only folders whose name parsed as a
-                    // number and whose id is not in the returned versions; those are the folders
-                    // deleted below.
+                    // visited. Afterwards the list holds only folders whose name after the prefix
+                    // parsed as a number and whose id is not in the returned versions; those are
+                    // the folders deleted below.
                     for (var i = userFolders.Count() - 1; i >= 0; i--)
                     {
-                        if (!long.TryParse(userFolders[i].Name, out var localUserId))
+                        if (!long.TryParse(userFolders[i].Name.Substring("user_".Length), out var localUserId))
                         {
                             userFolders.Remove(userFolders[i]);
                             continue;
