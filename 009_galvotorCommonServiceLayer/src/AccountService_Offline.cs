@@ -61,6 +61,7 @@ namespace galvotor.Common.ServiceLayer
                 if (source.Count() >= 0 && authenticationService.LoggedOnStatus == LoggedOnStatusEnum.Online)
                 {
                     AccountDatabase.Session().BeginTransaction();
+                    bool rolledBack = false;
                     try
                     {
                         // Each contract is synched once, even if several configs in the list share
@@ -75,12 +76,14 @@ namespace galvotor.Common.ServiceLayer
                         // Exceptions from the synch are swallowed here; the caller is not told
                         // that synchronisation failed.
                         AccountDatabase.Session().RollBackTransaction();
+                        rolledBack = true;
                     }
                     finally
                     {
-                        // Runs after the catch too, so a commit is issued even when a synch failed
+                        // Runs after the catch too; the commit is skipped when a synch failed
                         // and the transaction was rolled back.
-                        AccountDatabase.Session().CommitTransaction();
+                        if (!rolledBack)
+                            AccountDatabase.Session().CommitTransaction();
                     }
                 }
             }
