@@ -230,7 +230,7 @@ namespace galvotor.Common.ServiceLayer.Helpers
                 synchAction = new OfflineSessionAction();
                 synchAction.SessionId = session.Id;
                 synchAction.ActionType = "Synching";
-                synchAction.ActionState = SessionActionStateEnum.Running;
+                synchAction.ActionState = SessionActionStateEnum.Synching;
                 synchAction.StartTime = DateTime.UtcNow;
                 synchAction.LastActiveTime = DateTime.UtcNow;
                 synchAction.LocalTimeStamp  = DateTime.UtcNow;
