@@ -289,9 +289,8 @@ namespace galvotor.Common.ServiceLayer.Profile {
         /// Lists only the types whose manager is user managed.
         /// </summary>
         public IEnumerable<Type> GetUserManagedProfileObjectTypesForContextId(string contextId) {
-            // Throws a NullReferenceException when enumerated if any type from the provider has no
-            // registered manager.
-            return this.GetProfileObjectTypesForContextId(contextId).Select(t => new { t, manager = this.GetProfileManager(contextId, t) }).Where(x => x.manager.ProfileManagerType == ProfileManagerTypeEnum.UserManaged).Select(x => x.t);
+            // Types from the provider that have no registered manager are skipped.
+            return this.GetProfileObjectTypesForContextId(contextId).Select(t => new { t, manager = this.GetProfileManager(contextId, t) }).Where(x => x.manager?.ProfileManagerType == ProfileManagerTypeEnum.UserManaged).Select(x => x.t);
         }
 
         public bool CanTestProfile(string contextId, Type profileObjectType) {
