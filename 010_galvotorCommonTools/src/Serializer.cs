@@ -147,7 +147,11 @@ namespace galvotor.Common.Tools
                     var propertyNameParent = ReflectionHelper.GetPropertyInfoFromExpression<IConfigItemContainer, IConfigItemContainer>(child => child.Parent).Name;
                     if (property.Property.Name != propertyNameParent)
                     {
-                        ProcessCreatedItem((IConfigItemContainer)property.Property.GetValue(container, null));
+                        var childContainer = (IConfigItemContainer)property.Property.GetValue(container, null);
+                        if (childContainer != null)
+                        {
+                            ProcessCreatedItem(childContainer);
+                        }
                     }
                 }
             }
