@@ -99,8 +99,9 @@ namespace galvotor.Common.UI.Config.Editor.Controls.ConfigItems.DataConnection
         private string GetConnectionString()
         {
             var conn = new ODataSAPS4HanaCloudConnectionObject();
-            // A mode must be selected here, because SelectedItem is null until one is chosen.
-            conn.AuthenticationType = ((AuthenticationModeItem)comboBoxAuthenticationType.SelectedItem).AuthenticationType;
+            // SelectedItem is null until a mode is chosen; then the object's default mode stays.
+            var selectedMode = comboBoxAuthenticationType.SelectedItem as AuthenticationModeItem;
+            if (selectedMode != null) conn.AuthenticationType = selectedMode.AuthenticationType;
             conn.EndPoint = textBoxEndPoint.Text;
             // The values of all modes are written, including fields that are hidden, so switching
             // modes does not discard what was typed.
