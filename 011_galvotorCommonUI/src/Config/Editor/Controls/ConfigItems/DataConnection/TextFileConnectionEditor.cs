@@ -92,10 +92,10 @@ namespace galvotor.Common.UI.Config.Editor.Controls.ConfigItems.DataConnection
             // _fileLocations is assigned only in ParseConnectionString, so ConnectionString must
             // be set before it is read. Only the Path of each row is stored, in grid order.
             connectionObject.FileLocations.AddRange(_fileLocations.Select(o => o.FileLocation));
-            connectionObject.Delimiter = ParseChar(themeableTextBox1.Text);
-            connectionObject.Quote = ParseChar(themeableTextBox2.Text);
-            connectionObject.Escape = ParseChar(themeableTextBox3.Text);
-            connectionObject.Comment = ParseChar(themeableTextBox4.Text);
+            connectionObject.Delimiter = ParseChar(themeableTextBox1.Text, connectionObject.Delimiter);
+            connectionObject.Quote = ParseChar(themeableTextBox2.Text, connectionObject.Quote);
+            connectionObject.Escape = ParseChar(themeableTextBox3.Text, connectionObject.Escape);
+            connectionObject.Comment = ParseChar(themeableTextBox4.Text, connectionObject.Comment);
             // Encoding is passed through as raw text with no check. Whether a name is valid is
             // left to the consumer of the connection object.
             connectionObject.Encoding = themeableTextBox5.Text;
@@ -109,7 +109,7 @@ namespace galvotor.Common.UI.Config.Editor.Controls.ConfigItems.DataConnection
         /// <summary>
         /// Constructs a char frmo a string.
         /// </summary>
-        private char ParseChar(string text)
+        private char ParseChar(string text, char emptyValue)
         {
             // These labels must stay identical to those in ParseChar(char), so that a displayed
             // control character parses back to the same char. For example, '\t' is shown as
@@ -122,6 +122,10 @@ namespace galvotor.Common.UI.Config.Editor.Controls.ConfigItems.DataConnection
                     return '\r';
                 case "(Newline)":
                     return '\n';
+                case "":
+                    // An empty box keeps the default: a connection string holds no '\0' (the
+                    // builder refuses embedded nulls) and drops an empty value when read.
+                    return emptyValue;
                 default:
                     // Convert.ToChar accepts only a string of exactly one character. Empty or
                     // longer text throws FormatException, and null throws ArgumentNullException.
