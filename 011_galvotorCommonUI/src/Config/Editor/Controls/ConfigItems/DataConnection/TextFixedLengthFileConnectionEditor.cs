@@ -14,7 +14,7 @@ namespace galvotor.Common.UI.Config.Editor.Controls.ConfigItems.DataConnection
 	public class TextFixedLengthFileConnectionEditor : ConnectionEditorBase
 	{
 		#region FIELDS
-		List<FileLocationClass> _fileLocations;
+		List<FileLocationClass> _fileLocations = new List<FileLocationClass>();
         LanguageItems _languageItems;
 
 		private System.ComponentModel.IContainer components = null;
@@ -73,8 +73,8 @@ namespace galvotor.Common.UI.Config.Editor.Controls.ConfigItems.DataConnection
 		private string GetConnectionString()
 		{
             TextFixedLengthConnectionObject textConnectionObject = new TextFixedLengthConnectionObject();
-            // _fileLocations is null until the ConnectionString setter has run, so reading the
-            // string first throws here.
+            // _fileLocations stays empty until the ConnectionString setter has run, so reading the
+            // string first yields no file locations.
             textConnectionObject.FileLocations.AddRange(_fileLocations.Select(p => p.FileLocation));
 			// The numeric box text is passed through unparsed; the integer input type is the only
 			// check on it.
