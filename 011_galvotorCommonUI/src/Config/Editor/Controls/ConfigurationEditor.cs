@@ -171,6 +171,11 @@ namespace galvotor.Common.UI.Config.Editor.Controls
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                UnregisterConfigurationEvents();
+            }
+
             if (disposing && (components != null))
             {
                 components.Dispose();
