@@ -162,6 +162,12 @@ namespace galvotor.Common.UI.Config.Editor.Controls
                 else 
                 {
                     var create = ConfigItemFactory.Create((IConfigItem)obj, true, OrmTypeInfoContainer, this.settingsLockService);
+                    if (create == null)
+                    {
+                        return;
+                    }
+
+                    create.PermissionLevel = this.configuration.PermissionLevel;
                     // A visible item makes each enclosing box visible, up to but not including
                     // layoutPanel, so a box that holds at least one shown item is never hidden.
                     if (create.Visible)
