@@ -215,6 +215,24 @@ namespace DevExpress.Data.Filtering
         }
     }
 
+    /// <summary><c>left In (value, ...)</c>, as the filter control's "is any of" condition builds it; the stand-in's parser and visitors do not read it.</summary>
+    public class InOperator : CriteriaOperator
+    {
+        public InOperator(CriteriaOperator leftOperand, IEnumerable<CriteriaOperator> operands)
+        {
+            LeftOperand = leftOperand;
+            Operands.AddRange(operands);
+        }
+
+        public CriteriaOperator LeftOperand { get; set; }
+        public CriteriaOperatorCollection Operands { get; } = new CriteriaOperatorCollection();
+
+        public override T Accept<T>(ICriteriaVisitor<T> visitor)
+        {
+            throw new NotSupportedException("The stand-in's visitors have no In operator.");
+        }
+    }
+
     public enum Aggregate
     {
         Exists,

@@ -201,7 +201,7 @@ namespace galvotor.Common.UI.Mapping.Editor
 
 					// Any non-value type other than string counts as a nested type here, and
 					// collections nest by their first generic argument.
-					if (IsTypeIEnumerable(fieldType) || IsTypeNonValueType(fieldType))
+					if ((IsTypeIEnumerable(fieldType) && fieldType != typeof(string)) || IsTypeNonValueType(fieldType))
 					{
 						// Once the depth limit is reached, nested properties are dropped entirely
 						// rather than shown as plain columns.
@@ -690,9 +690,15 @@ namespace galvotor.Common.UI.Mapping.Editor
 			else if (typeOfOperator == typeof(DevExpress.Data.Filtering.ConstantValue))
 			{
 			}
+			// InOperator: A field compared against a list of values
+			else if (typeOfOperator == typeof(DevExpress.Data.Filtering.InOperator))
+			{
+				var tinOperator = (DevExpress.Data.Filtering.InOperator)op;
+				HandleOperandsToFieldHolders(tinOperator.LeftOperand, ref destination, parentOrmTypeInfo, objectFullyQualifiedName, nonOrmType);
+			}
 			else
 			{
-				// Any unlisted criteria type, such as an in-operator, makes the whole field list
+				// Any other unlisted criteria type makes the whole field list
 				// fail rather than be skipped.
 				throw new NotImplementedException($"The operator {typeOfOperator} is not implemented yet");
 			}
