@@ -106,6 +106,7 @@ namespace galvotor.Common.UI.Profile.Controller
       {
         _ProfileItemModel.DisplayName = _Form.DisplayName;
         _ProfileItemModel.ProfileObject = profileObject;
+        _ProfileItemModel.ProfileObjectType = _CurrentProfileItemModel.ProfileObjectType;
       }
 
       return filterValidation.IsValid;
