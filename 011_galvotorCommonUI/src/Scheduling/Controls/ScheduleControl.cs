@@ -242,10 +242,11 @@ namespace galvotor.Common.UI.Scheduling.Controls
 				}
 				else if (e.Column.FieldName == P.Get(() => new OfflineSchedule().Triggers))
 				{
-                    // ListSourceRowIndex indexes _models directly, while the grid source is the
-                    // filtered list, so the two line up only when no schedule is filtered out.
+                    // ListSourceRowIndex indexes the filtered list that the grid is bound to, so
+                    // the same filter is applied to _models before indexing.
                     // Only triggers with IsValid set are described.
-                    e.DisplayText = _tool.ListOfTriggersToTriggerDescription(_models[e.ListSourceRowIndex].OfflineSchedule.OfflineScheduledTriggers.Where(m => m.IsValid).ToList());
+                    var rowModel = _models.Where(m => m.OfflineSchedule.UserId == "").ElementAt(e.ListSourceRowIndex);
+                    e.DisplayText = _tool.ListOfTriggersToTriggerDescription(rowModel.OfflineSchedule.OfflineScheduledTriggers.Where(m => m.IsValid).ToList());
 				}
 				else if (e.Column.FieldName == P.Get(() => new OfflineSchedule().NextScheduledRunDateTime) ||
 					     e.Column.FieldName == P.Get(() => new OfflineSchedule().LastRunDateTime))
