@@ -38,6 +38,9 @@ namespace galvotor.Common.UI.Scheduling.Controls
     // Needed in order to track of SelectedPanelEnum.
     private SelectedPanelEnum eSelectedPanel = SelectedPanelEnum.Daily;
 
+    // Set by ScheduleConfigParseOk when a schedule could be built from the input.
+    private bool _configurationParsed = false;
+
     #endregion
 
     #region Controls
@@ -515,7 +518,7 @@ namespace galvotor.Common.UI.Scheduling.Controls
         }
 
         // Boundry Start Date
-        ScheduleStartDateTextBox.Value = OfflineScheduleTrigger.StartBoundryDateTime.Date;
+        ScheduleStartDateTextBox.Value = OfflineScheduleTrigger.StartBoundryDateTime.ToLocalTime().Date;
 
         ScheduleStartTimeTextBox.Value = new DateTime( OfflineScheduleTrigger.StartBoundryDateTime.ToLocalTime().Year,
                                                        OfflineScheduleTrigger.StartBoundryDateTime.ToLocalTime().Month,
@@ -580,23 +583,34 @@ namespace galvotor.Common.UI.Scheduling.Controls
       {
         case SelectedPanelEnum.Daily:
           cronSchedule = DailyRecurrencePattern();
-          DailyRecurrencePatternDef();
+          if ( cronSchedule != null )
+          {
+            DailyRecurrencePatternDef();
+          }
           break;
 
         case SelectedPanelEnum.Weekly:
           cronSchedule = WeeklyRecurrencePattern();
-          WeeklyRecurrencePatternDef();
+          if ( cronSchedule != null )
+          {
+            WeeklyRecurrencePatternDef();
+          }
           break;
 
         case SelectedPanelEnum.Monthly:
           cronSchedule = MonthlyRecurrencePattern();
-          MonthlyRecurrencePatternDef();
+          if ( cronSchedule != null )
+          {
+            MonthlyRecurrencePatternDef();
+          }
           break;
       }
 
+      _configurationParsed = cronSchedule != null;
+
       // When the pattern builder returns null, for example on an out of range day count, the cron
-      // statement, start, enabled and expiry values are left as they were, yet the definition has
-      // already been rewritten by the Def method above.
+      // statement, start, enabled and expiry values are left as they were, and so is the
+      // definition, as the Def method above is skipped.
       if ( ( OfflineScheduleTrigger != null ) && ( cronSchedule != null ) )
       {
         OfflineScheduleTrigger.LocalTimeStamp = DateTime.UtcNow;
@@ -657,10 +671,10 @@ namespace galvotor.Common.UI.Scheduling.Controls
       }
       else
       {
-        // Every-working-day branch: every day of month and "?" in the fourth slot; which slot
-        // means weekday depends on the looked-up format string.
+        // Every-working-day branch: every day of month, restricted to Monday to Friday in the
+        // weekday slot.
         cronSchedule = CronFunctions.CronSchedule.Parse( String.Format( StringResolver.Lookup( -499765165 ), taskTime.Minute, taskTime.Hour,
-                                                                        "*", "*", "?", "*" ) );
+                                                                        "*", "*", "1,2,3,4,5", "*" ) );
       }
 
       return cronSchedule;
@@ -738,11 +752,11 @@ namespace galvotor.Common.UI.Scheduling.Controls
         if ( ( Int32.TryParse( MonthlyEveryNthDayOfEveryNthMonthParam1Textbox?.Text, out tmpDay ) ) && ( tmpDay > 0 && tmpDay <= 31 ) &&
              ( Int32.TryParse( MonthlyEveryNthDayOfEveryNthMonthParam2Textbox?.Text, out tmpMonth ) ) && ( tmpMonth > 0 && tmpMonth <= 12 ) )
         {
-          // The month field takes "Param2/Param1"; e.g. Param2 "2" and Param1 "3" give "2/3".
+          // The day field takes Param1 and the month field "1/Param2"; e.g. Param1 "3" and Param2 "2" give day 3 of every second month.
           cronSchedule =
-            CronFunctions.CronSchedule.Parse( String.Format( StringResolver.Lookup( -499765165 ), taskTime.Minute, taskTime.Hour, "*", "*",
-                                                             MonthlyEveryNthDayOfEveryNthMonthParam2Textbox.Text + "/" +
-                                                             MonthlyEveryNthDayOfEveryNthMonthParam1Textbox.Text, "*" ) );
+            CronFunctions.CronSchedule.Parse( String.Format( StringResolver.Lookup( -499765165 ), taskTime.Minute, taskTime.Hour,
+                                                             MonthlyEveryNthDayOfEveryNthMonthParam1Textbox.Text,
+                                                             "1/" + MonthlyEveryNthDayOfEveryNthMonthParam2Textbox.Text, "*", "*" ) );
         }
       }
       else
@@ -812,8 +826,18 @@ namespace galvotor.Common.UI.Scheduling.Controls
             break;
         }
 
-        cronSchedule = CronFunctions.CronSchedule.Parse( String.Format( StringResolver.Lookup( -499765165 ), taskTime.Minute, taskTime.Hour,
-                                                                        monthlyComboBox1Method, "*", monthlyComboBox2Method, "*" ) );
+        // The cron parser knows no "#" or "L": the Nth weekday is the weekday within the Nth seven
+        // days of the month (e.g. the 2nd is in days 8-14); "L" stays in the day slot as before.
+        Int32 tmpOccurrence;
+        Int32 tmpMonthInterval;
+        if ( Int32.TryParse( MonthlyTheNthXOfEveryNMonthsParam3Textbox?.Text, out tmpMonthInterval ) && ( tmpMonthInterval > 0 && tmpMonthInterval <= 12 ) )
+        {
+          cronSchedule = CronFunctions.CronSchedule.Parse( String.Format( StringResolver.Lookup( -499765165 ), taskTime.Minute, taskTime.Hour,
+                                                                          Int32.TryParse( monthlyComboBox1Method, out tmpOccurrence )
+                                                                            ? ( tmpOccurrence * 7 - 6 ) + "-" + ( tmpOccurrence * 7 )
+                                                                            : monthlyComboBox1Method,
+                                                                          "1/" + MonthlyTheNthXOfEveryNMonthsParam3Textbox.Text, monthlyComboBox2Method, "*" ) );
+        }
       }
 
       return cronSchedule;
@@ -983,12 +1007,12 @@ namespace galvotor.Common.UI.Scheduling.Controls
       // Each combo box is bound to a list from SchedulerTools; the pattern builder reads
       // SelectedIndex and the definition reads the item Key, so that list's order and keys must
       // stay aligned with the switch mappings.
-      MonthlyTheNthXOfEveryNMonthsComboBox.DisplayMember = "key";
-      MonthlyTheNthXOfEveryNMonthsComboBox.ValueMember = "value";
+      MonthlyTheNthXOfEveryNMonthsComboBox.DisplayMember = "value";
+      MonthlyTheNthXOfEveryNMonthsComboBox.ValueMember = "key";
       MonthlyTheNthXOfEveryNMonthsComboBox.DataSource = _schedulerTools.GetListOfMonthlySequence();
 
-      MonthlyTheNthXOfEveryNMonthsDayComboBox.DisplayMember = "key";
-      MonthlyTheNthXOfEveryNMonthsDayComboBox.ValueMember = "value";
+      MonthlyTheNthXOfEveryNMonthsDayComboBox.DisplayMember = "value";
+      MonthlyTheNthXOfEveryNMonthsDayComboBox.ValueMember = "key";
       MonthlyTheNthXOfEveryNMonthsDayComboBox.DataSource = _schedulerTools.GetListOfMonthlySequenceDay();
     }
 
@@ -1065,6 +1089,12 @@ namespace galvotor.Common.UI.Scheduling.Controls
     {
       // Processes Repetition Pattern
       ScheduleConfigParseOk();
+
+      // Input that gives no schedule keeps the panel open and raises no event.
+      if ( !_configurationParsed )
+      {
+        return;
+      }
 
       // ConfigurationChanged is raised before ConfigurationReady, so listeners see the new trigger
       // before the panel is closed.
