@@ -281,9 +281,9 @@ namespace galvotor.Common.WCFClients
         /// <returns>Stream may be empty!</returns>
         public Stream GetSpecificFile(Guid buildFileId, List<HostDefinition> alternateDownloadLocations, EnvironmentEnum branch)
         {
-            // The same stream instance collects data from every attempt. If a download throws
-            // after writing part of the file, the stream is neither reset nor truncated before the
-            // next host or the central service writes to it.
+            // A stream collects data from each attempt. If a download throws after writing part of
+            // the file, a fresh stream replaces it before the next host or the central service
+            // writes to it.
             Stream result = new MemoryStream();
             if (alternateDownloadLocations != null && alternateDownloadLocations.Any())
             {
@@ -339,6 +339,7 @@ namespace galvotor.Common.WCFClients
                             // instance's life, so later calls go straight to the next alternative
                             // or the central service.
                             origin.ServiceOnline = false;
+                            result = new MemoryStream();
                         }
 
                     }
@@ -638,11 +639,12 @@ namespace galvotor.Common.WCFClients
                                 origin.Proxy.InnerChannel.UploadDistributedFile(parameters);
                                 origin.Proxy.Close();
 
-                                pdfLink = origin.Binding + "/Account/GetFile?fileKey=" + origin.Host;
+                                pdfLink = origin.Binding + "://" + origin.Host;
                                 if (!string.IsNullOrEmpty(origin.Port))
                                 {
                                     pdfLink = pdfLink + ":" + origin.Port;
                                 }
+                                pdfLink = pdfLink + "/Account/GetFile?fileKey=" + fileKey.ToString();
                             }
 
                             return pdfLink;
