@@ -7,7 +7,7 @@ namespace galvotor.Library.BaseObjects
     /// Base for bindable objects; derived classes call NotifyPropertyChanged from setters to raise
     /// PropertyChanged.
     /// </summary>
-    public class NotifyPropertyChangedBase
+    public class NotifyPropertyChangedBase : INotifyPropertyChanged
     {
         #region Property change notification
 
