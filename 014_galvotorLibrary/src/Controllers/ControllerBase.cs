@@ -251,9 +251,9 @@ namespace galvotor.Library.Controllers {
                     // A type without a [Key] property returns null for navigation requests instead
                     // of throwing.
                     if (propertyInfo != null) {
-                        // The original loadOptions is passed, not loadOpt, so a null loadOptions
-                        // reaches CallKeys as null.
-                        result = GenericMethodInfoCallKeys.MakeGenericMethod(new Type[] { typeof(T), propertyInfo.PropertyType }).Invoke(this, new object[] { source, loadOptions, message.RequestMode, message.NextPreviousKey, message.NextPreviousIndex, propertyInfo.Name });
+                        // loadOpt is passed, so a null loadOptions reaches CallKeys as a fresh
+                        // options object.
+                        result = GenericMethodInfoCallKeys.MakeGenericMethod(new Type[] { typeof(T), propertyInfo.PropertyType }).Invoke(this, new object[] { source, loadOpt, message.RequestMode, message.NextPreviousKey, message.NextPreviousIndex, propertyInfo.Name });
                     }
                 }
                 break;
@@ -296,7 +296,7 @@ namespace galvotor.Library.Controllers {
                 case RequestModeEnum.GetLast:
                 case RequestModeEnum.GetFirst: {
                     if (propertyInfo != null) {
-                        result = GenericMethodInfoLoad.MakeGenericMethod(new Type[] { typeof(T), propertyInfo.PropertyType }).Invoke(this, new object[] { source, loadOptions, message.RequestMode, message.NextPreviousKey, message.NextPreviousIndex, propertyInfo.Name });
+                        result = GenericMethodInfoLoad.MakeGenericMethod(new Type[] { typeof(T), propertyInfo.PropertyType }).Invoke(this, new object[] { source, loadOpt, message.RequestMode, message.NextPreviousKey, message.NextPreviousIndex, propertyInfo.Name });
                     }
                 }
                 break;
