@@ -106,6 +106,12 @@ namespace galvotor.Library.Controllers
             {
                 if (success)
                 {
+                    Directory.CreateDirectory(targetDinfo.FullName);
+                    foreach (DirectoryInfo subDir in sourceDinfo.GetDirectories("*", SearchOption.AllDirectories))
+                    {
+                        string relativeSubDir = subDir.FullName.Substring(sourceDinfo.FullName.Length).TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+                        Directory.CreateDirectory(Path.Combine(targetDinfo.FullName, relativeSubDir));
+                    }
                     IEnumerable<string> directoriesToCreate = files.Select(f => f.Item2.DirectoryName).Distinct();
                     foreach (string directoriesToCreateItem in directoriesToCreate)
                     {
@@ -216,7 +222,8 @@ namespace galvotor.Library.Controllers
         {
             ControllerResult result = new ControllerResult();
 
-            if (Directory.Exists(parentDir.key) && !Directory.Exists(Path.Combine(parentDir.key, name)))
+            bool validName = !string.IsNullOrWhiteSpace(name) && name == Path.GetFileName(name) && name != "." && name != "..";
+            if (settings.CanCreateDirectory && validName && Directory.Exists(parentDir.key) && !Directory.Exists(Path.Combine(parentDir.key, name)))
             {
                 Directory.CreateDirectory(Path.Combine(parentDir.key, name));
             }
