@@ -76,6 +76,10 @@ namespace galvotor.Library.Converters
             else
             {
                 string t_ = string.Empty;
+                if (number == 0 && _DigitsValuesKey[0] == '\0')
+                {
+                    return t_;
+                }
 
                 do
                 {
