@@ -391,6 +391,12 @@ internal sealed class ExpressionTokenizer
                             tokenType = TokenType.CommentMultiLine;
                             ii++;
                         }
+                        else if ((c == 'e' || c == 'E') && expression.IndexOfAny(new[] { 'e', 'E' }, i, ii - i) < 0)
+                        {
+                            // Exponent after a decimal fraction, e.g. "1.5e10"; one sign may follow.
+                            dotBehindNumber = true;
+                            continue;
+                        }
                         else if (c == 'f' || c == 'F')
                         {
                             Tokens.Add(new Token(i, TokenType.NumberLiteralF, null, expression.Substring(i, ii - i)));
@@ -579,7 +585,19 @@ internal sealed class ExpressionTokenizer
             }
             else
             {
-                Tokens.Add(new Token(i, tokenType, null, expression.Substring(i, expression.Length - i)));
+                string rest = expression.Substring(i, expression.Length - i);
+                if (tokenType == TokenType.Literal && (rest == "true" || rest == "false"))
+                {
+                    Tokens.Add(new Token(i, TokenType.Boolean, null, rest));
+                }
+                else if (tokenType == TokenType.Literal && rest == "null")
+                {
+                    Tokens.Add(new Token(i, TokenType.StringLiteral, null, null));
+                }
+                else
+                {
+                    Tokens.Add(new Token(i, tokenType, null, tokenType == TokenType.NumberLiteral && IsNumberExponent ? Convert.ToUInt64(rest, 16).ToString() : rest));
+                }
             }
         }
 
@@ -729,7 +747,7 @@ internal sealed class ExpressionTokenizer
                 {
                     ParOpen--;
                 }
-                else if (openPar.TokenStr == "<" && tok.TokenStr == "(" && ParOpen >= 2)
+                else if (openPar.TokenStr == "<" && tok.TokenStr == ">>" && ParOpen >= 2)
                 {
                     ParOpen -= 2;
                     ParTokens.Add(new Token(tok.Position, TokenType.Operator,
