@@ -35,7 +35,7 @@ namespace galvotor.Library.FileHandlers
                 while (reader.EOF == false)
                 {
                     // go to root node
-                    if (reader.Name != "Items")
+                    if (reader.ReadState == ReadState.Initial)
                         reader.ReadToFollowing("Items");
                     // go to required node
                     if (reader.EOF == false && reader.Name != RootName)
@@ -51,9 +51,8 @@ namespace galvotor.Library.FileHandlers
                     if (subtree == null)
                         continue;
 
-                    // The element's text content, not its markup, is handed on as the XML to
-                    // deserialize.
-                    yield return XmlDeserializeFromString<T>(subtree.Value);
+                    // The element's markup is handed on as the XML to deserialize.
+                    yield return XmlDeserializeFromString<T>(subtree.ToString());
                 }
             }
         }
