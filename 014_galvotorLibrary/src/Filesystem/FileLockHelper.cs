@@ -84,9 +84,9 @@ namespace galvotor.Library.Filesystem
             {
                 if (File.Exists(file.FullName))
                 {
-                    // FileShare.Read fails while another process holds write access, which then
-                    // yields null like a missing file.
-                    using (var str = new FileStream(file.FullName, FileMode.Open, FileAccess.Read, FileShare.Read))
+                    // FileShare.ReadWrite lets the read succeed while another process holds write
+                    // access.
+                    using (var str = new FileStream(file.FullName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                     using (var reader = new StreamReader(str))
                     {
                         res = reader.ReadToEnd();
