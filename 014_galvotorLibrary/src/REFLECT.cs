@@ -7,18 +7,25 @@ using System.Reflection;
 /// </summary>
 internal static class REFLECT
 {
+    private static readonly object SyncRoot = new object();
     /// <summary>
     /// The Sleep loops wait while another caller fills the same entry; the flag test and set are
-    /// two separate steps.
+    /// done together under a lock.
     /// </summary>
     internal static void FillProperties(ref galvotor.Library.Reflection.TypeClass c)
     {
-        while (c.IsBeingFilledProperties)
+        while (true)
         {
+            lock (SyncRoot)
+            {
+                if (!c.IsBeingFilledProperties)
+                {
+                    c.IsBeingFilledProperties = true;
+                    break;
+                }
+            }
             System.Threading.Thread.Sleep(10);
         }
-
-        c.IsBeingFilledProperties = true;
 
         PropertyInfo[] properties = c.TypeIndicator.GetProperties();
         galvotor.Library.Reflection.PropertyClass p = null;
@@ -39,38 +46,52 @@ internal static class REFLECT
 
     internal static void FillPropertiesOfType<T>(ref galvotor.Library.Reflection.TypeClass c, ref System.Collections.Generic.List<galvotor.Library.Reflection.PropertyClass> allPropertiesOfAttribute) where T : Attribute
     {
-        while (c.IsBeingFilledType.Contains(typeof(T)))
+        while (true)
         {
-            System.Threading.Thread.Sleep(10);
-        }
-
-        c.IsBeingFilledType.Add(typeof(T));
-       
-        // The list passed by ref is created when null and otherwise added to, with no duplicate
-        // entries.
-        if (allPropertiesOfAttribute == null)
-        {
-            allPropertiesOfAttribute = new System.Collections.Generic.List<galvotor.Library.Reflection.PropertyClass>();   
-        }
-
-        foreach (galvotor.Library.Reflection.PropertyClass well in c.Properties)
-        {
-            foreach (Attribute att in well.Attributes)
+            lock (SyncRoot)
             {
-                if (att as T != null)
+                if (!c.IsBeingFilledType.Contains(typeof(T)))
                 {
-                    if (!allPropertiesOfAttribute.Contains(well))
-                    {
-                        allPropertiesOfAttribute.Add(well);
-                    }
-                    // One matching attribute is enough; remaining attributes of that property are
-                    // skipped.
+                    c.IsBeingFilledType.Add(typeof(T));
                     break;
                 }
             }
+            System.Threading.Thread.Sleep(10);
         }
 
-        c.IsBeingFilledType.Remove(typeof(T));
+        try
+        {
+            // The list passed by ref is created when null and otherwise added to, with no duplicate
+            // entries.
+            if (allPropertiesOfAttribute == null)
+            {
+                allPropertiesOfAttribute = new System.Collections.Generic.List<galvotor.Library.Reflection.PropertyClass>();
+            }
+
+            foreach (galvotor.Library.Reflection.PropertyClass well in c.Properties)
+            {
+                foreach (Attribute att in well.Attributes)
+                {
+                    if (att as T != null)
+                    {
+                        if (!allPropertiesOfAttribute.Contains(well))
+                        {
+                            allPropertiesOfAttribute.Add(well);
+                        }
+                        // One matching attribute is enough; remaining attributes of that property are
+                        // skipped.
+                        break;
+                    }
+                }
+            }
+        }
+        finally
+        {
+            lock (SyncRoot)
+            {
+                c.IsBeingFilledType.Remove(typeof(T));
+            }
+        }
     }
 
     internal static void FillMethods(ref galvotor.Library.Reflection.TypeClass c)
@@ -146,32 +167,56 @@ internal static class REFLECT
     {
         galvotor.Library.Reflection.TypeClass cachedRef = null;
 
-        while (galvotor.Library.Reflection.CachedReflectionFunctions.CurrentlyCaching.Contains(type))
+        bool isCached;
+
+        while (true)
         {
+            lock (SyncRoot)
+            {
+                if (!galvotor.Library.Reflection.CachedReflectionFunctions.CurrentlyCaching.Contains(type))
+                {
+                    isCached = CachedReflection.TryGetValue(type, out cachedRef);
+                    // Cache miss: mark the type as in progress so other callers wait in the loop above.
+                    if (!isCached)
+                    {
+                        galvotor.Library.Reflection.CachedReflectionFunctions.CurrentlyCaching.Add(type);
+                    }
+                    break;
+                }
+            }
             System.Threading.Thread.Sleep(10);
         }
 
-        // Cache miss: mark the type as in progress so other callers wait in the loop above.
-        if (!CachedReflection.TryGetValue(type, out cachedRef))
+        if (!isCached)
         {
-            galvotor.Library.Reflection.CachedReflectionFunctions.CurrentlyCaching.Add(type);
-
             // Reflect and Create Cached Reflection of the type (only done once, afterwards it is found in the Dictionary)
             cachedRef = new galvotor.Library.Reflection.TypeClass(type);
 
             try
             {
-                CachedReflection.Add(type, cachedRef);
+                lock (SyncRoot)
+                {
+                    CachedReflection.Add(type, cachedRef);
+                }
             }
             catch (ArgumentException)
             {
-                galvotor.Library.Reflection.CachedReflectionFunctions.CurrentlyCaching.Remove(type);
+                lock (SyncRoot)
+                {
+                    galvotor.Library.Reflection.CachedReflectionFunctions.CurrentlyCaching.Remove(type);
+                }
                 System.Threading.Thread.Sleep(100);
-                CachedReflection.TryGetValue(type, out cachedRef);
+                lock (SyncRoot)
+                {
+                    CachedReflection.TryGetValue(type, out cachedRef);
+                }
                 return cachedRef;
             }
 
-            galvotor.Library.Reflection.CachedReflectionFunctions.CurrentlyCaching.Remove(type);
+            lock (SyncRoot)
+            {
+                galvotor.Library.Reflection.CachedReflectionFunctions.CurrentlyCaching.Remove(type);
+            }
         }
 
         return cachedRef;
