@@ -472,11 +472,15 @@ namespace galvotor.Library.Resolve
                     throw new Exception("Type: " + typeFullName + " is not resolvable");
                 }
 
-                InstanceTypeResolution.TryGetValue(typeInstance, out typeInstantiator);
-
-                if (!Singletons.TryGetValue(typeInstantiator?.Type, out targetObj))
+                if (typeInstance != null)
                 {
-                    targetObj = Activator.CreateInstance(typeInstantiator.Type, typeInstantiator.InstantiationObjects);
+                    InstanceTypeResolution.TryGetValue(typeInstance, out typeInstantiator);
+                    Type targetType = typeInstantiator?.Type ?? typeInstance;
+
+                    if (!Singletons.TryGetValue(targetType, out targetObj) && !(useTryGet && targetType.IsAbstract))
+                    {
+                        targetObj = Activator.CreateInstance(targetType, typeInstantiator?.InstantiationObjects);
+                    }
                 }
             }
 
