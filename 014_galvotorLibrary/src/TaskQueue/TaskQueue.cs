@@ -59,7 +59,10 @@ namespace galvotor.Library.TaskQueue
 
         public void Enqueue(IQueuedTask task)
         {
-            Queue.Enqueue(task);
+            lock (Queue)
+            {
+                Queue.Enqueue(task);
+            }
             // Each enqueue raises TaskAvailable once, asynchronously.
             Task.Factory.StartNew(FireTaskAvailable);
         }
@@ -67,19 +70,28 @@ namespace galvotor.Library.TaskQueue
         public IQueuedTask Peek()
         {
             // Throws when the queue is empty, as does Dequeue.
-            return Queue.Peek();
+            lock (Queue)
+            {
+                return Queue.Peek();
+            }
         }
 
         public IQueuedTask Dequeue()
         {
-            var task = Queue.Dequeue();
+            IQueuedTask task;
+            bool remaining;
+            lock (Queue)
+            {
+                task = Queue.Dequeue();
+                remaining = Queue.Count > 0;
+            }
             // The dequeued task is captured here so the handler receives this item even if more
             // are dequeued before it runs.
             Task.Factory.StartNew(() => FireTaskDequeued(task));
 
             // TaskAvailable is raised again only while items remain, so listeners can keep
             // draining one at a time.
-            if (Queue.Count > 0)
+            if (remaining)
             {
                 Task.Factory.StartNew(FireTaskAvailable);
             }
