@@ -21,8 +21,7 @@ namespace galvotor.Library.Web.Validation.Interfaces
                     return ValidationTypes.Email;
                 case ValidationAttributeEnum.IsStrongPassword:
                     return ValidationTypes.StrongPassword;
-                // IsIp maps to a type here, but ConvertTypeToEnum has no IsIp branch and returns
-                // null for IsIpAttribute.
+                // IsIp maps to a type here, and ConvertTypeToEnum maps IsIpAttribute back to IsIp.
                 case ValidationAttributeEnum.IsIp:
                     return ValidationTypes.IsIp;
 
@@ -62,6 +61,10 @@ namespace galvotor.Library.Web.Validation.Interfaces
             else if (sourceType == ValidationTypes.IsHtml)
             {
                 return ValidationAttributeEnum.IsHtml;
+            }
+            else if (sourceType == ValidationTypes.IsIp)
+            {
+                return ValidationAttributeEnum.IsIp;
             }
             else
             {
