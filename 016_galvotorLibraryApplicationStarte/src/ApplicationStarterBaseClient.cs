@@ -59,7 +59,7 @@ namespace galvotor.Library.ApplicationStarterBase
 
                         if (type == typeof(MessageContract))
                         {
-                            OnContractMessageReceived(sender, (MessageContract)message);
+                            OnContractMessageReceived?.Invoke(sender, (MessageContract)message);
                         }
                         else if (type == typeof(MessageClose))
                         {
@@ -67,11 +67,11 @@ namespace galvotor.Library.ApplicationStarterBase
                         }
                         else if (type == typeof(MessageShow))
                         {
-                            OnShowMessageReceived(sender, (MessageShow)message);
+                            OnShowMessageReceived?.Invoke(sender, (MessageShow)message);
                         }
                         else if (type == typeof(BaseMessage))
                         {
-                            OnControlMessageReceived(sender, (BaseMessage)message);
+                            OnControlMessageReceived?.Invoke(sender, (BaseMessage)message);
                         }
                         else
                         {
