@@ -109,10 +109,10 @@ namespace galvotor.Library.ApplicationStarterBase
                         // the final else and throws.
                         if ( type == typeof(MessageContract))
                         {
-                            // No subscriber check here, so a contract or show message with no
-                            // handler attached raises a NullReferenceException, which is logged
-                            // and rethrown.
-                            OnContractMessageReceived(sender, (MessageContract)typedMessage);
+                            // A contract or show message with no handler attached is dropped
+                            // silently.
+                            if (OnContractMessageReceived != null)
+                                OnContractMessageReceived(sender, (MessageContract)typedMessage);
                         }
                         else if ( type == typeof(MessageClose))
                         {
@@ -123,7 +123,8 @@ namespace galvotor.Library.ApplicationStarterBase
                         }
                         else if (type == typeof(MessageShow))
                         {
-                            OnShowMessageReceived(sender, (MessageShow)typedMessage);
+                            if (OnShowMessageReceived != null)
+                                OnShowMessageReceived(sender, (MessageShow)typedMessage);
                         }
                         else if (type == typeof(BaseMessage))
                         {
