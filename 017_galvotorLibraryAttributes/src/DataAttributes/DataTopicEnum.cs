@@ -332,30 +332,30 @@ namespace galvotor.Library.Attributes.DataAttributes
         [LanguageDisplayName("Coface Factoring V4 export plugin")]
         CofaceFactoringV4ExportPlugin = 144,
         [LanguageDisplayName("Qube Financing CreditManager export plugin")]
-        QubeFinancingCreditManagerExportPlugin = 115,
+        QubeFinancingCreditManagerExportPlugin = 145,
         [LanguageDisplayName("TreasurUp export plugin")]
-        TreasurUpExportPlugin = 116,
+        TreasurUpExportPlugin = 146,
         [LanguageDisplayName("Creditor invoice headers")]
-        CreditorInvoiceHeaders = 117,
+        CreditorInvoiceHeaders = 147,
         [LanguageDisplayName("UniCredit exportplugin")]
-        UniCreditExportPlugin = 118,
+        UniCreditExportPlugin = 148,
         [LanguageDisplayName("Creditor closed items")]
-        CreditorClosedItems = 119,
+        CreditorClosedItems = 149,
         [LanguageDisplayName("iController export plugin")]
-        IcontrollerExportPlugin = 120,
+        IcontrollerExportPlugin = 150,
         [LanguageDisplayName("Alfa Commercial Finance export plugin")]
-        AlfaCommercialFinanceExportPlugin = 121,
+        AlfaCommercialFinanceExportPlugin = 151,
         [LanguageDisplayName("Debtor Account Managers")]
-        DebtorAccountManagers = 122,
+        DebtorAccountManagers = 152,
         [LanguageDisplayName("Recovr export plugin")]
-        RecovrExportPlugin = 123,
+        RecovrExportPlugin = 153,
         [LanguageDisplayName("Creditreform export plugin")]
-        CreditreformExportPlugin = 124,
+        CreditreformExportPlugin = 154,
         [LanguageDisplayName("Dynamo Retail Group (EDIFACT) export plugin")]
-        DynamoRetailGroupEdiFactExportPlugin = 125,
+        DynamoRetailGroupEdiFactExportPlugin = 155,
         [LanguageDisplayName("Nymus export plugin")]
-        NymusExportPlugin = 126,
+        NymusExportPlugin = 156,
         [LanguageDisplayName("Diesis (UBL) export plugin")]
-        DiesisUblPlugin = 127,
+        DiesisUblPlugin = 157,
     }
 }
