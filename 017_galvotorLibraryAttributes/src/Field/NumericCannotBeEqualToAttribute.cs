@@ -94,11 +94,10 @@ namespace galvotor.Library.Attributes.Field
             }
             else
             {
-                // Unboxing to decimal requires the boxed value to be exactly a decimal; a boxed
-                // double or int throws InvalidCastException, and a null Value throws
-                // NullReferenceException. Casting Value to decimal throws OverflowException for
+                // The boxed value is converted to decimal, so a boxed double, int or decimal
+                // compares by value; a null Value equals no number. Casting Value to decimal throws OverflowException for
                 // NaN, infinity or magnitudes beyond the decimal range.
-                if ((decimal)source.Value == (decimal)Value)
+                if (source.Value != null && Convert.ToDecimal(source.Value) == (decimal)Value)
                 {
                     isError = true;
                 }
