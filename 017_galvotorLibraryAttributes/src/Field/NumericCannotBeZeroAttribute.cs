@@ -54,9 +54,9 @@ namespace galvotor.Library.Attributes.Field
             }
             else
             {
-                // The boxed value must be a decimal. Other numeric types throw on unboxing, and a
-                // null Value throws.
-                if ((decimal)source.Value == 0)
+                // The boxed value may be any numeric type; it is converted to decimal. A
+                // null Value is not treated as zero.
+                if (source.Value != null && Convert.ToDecimal(source.Value) == 0)
                 {
                     isError = true;
                 }
