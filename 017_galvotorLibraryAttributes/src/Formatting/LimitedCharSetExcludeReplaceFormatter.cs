@@ -22,6 +22,7 @@ namespace galvotor.Library.Attributes.Formatting
     public LimitedCharSetExcludeReplaceFormatter([System.Runtime.CompilerServices.CallerLineNumber] int order = 0)
     {
       _Order = order;
+      GenerateCharFunct();
     }
 
     #endregion
