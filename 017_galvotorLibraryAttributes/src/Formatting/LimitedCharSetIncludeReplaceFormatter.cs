@@ -21,6 +21,7 @@ namespace galvotor.Library.Attributes.Formatting
     public LimitedCharSetIncludeReplaceFormatter([System.Runtime.CompilerServices.CallerLineNumber] int order = 0)
     {
       _Order = order;
+      GenerateCharFunct();
     }
 
     #endregion
