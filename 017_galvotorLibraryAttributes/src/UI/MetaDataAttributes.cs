@@ -26,7 +26,7 @@ namespace galvotor.Library.Attributes.UI
             switch (dateTimeType)
             {
                 case DateTimeTypeEnum.Date:
-                    DisplayFormat = "F0";
+                    DisplayFormat = "d";
                     PickerType = DateTimePickerTypeEnum.Default;
                     break;
                 case DateTimeTypeEnum.Time:
