@@ -737,6 +737,11 @@ namespace galvotor.Library.Communication
                 {
                     string errorString = responseMessage.Content.ReadAsStringAsync().Result;
 
+                    if (string.IsNullOrEmpty(errorString))
+                    {
+                        errorString = ((int)responseMessage.StatusCode).ToString() + " " + responseMessage.StatusCode.ToString();
+                    }
+
                     if (!string.IsNullOrEmpty(errorString))
                     {
                         ResultMessageWrapper<T> messageWrapper = new ResultMessageWrapper<T>();
