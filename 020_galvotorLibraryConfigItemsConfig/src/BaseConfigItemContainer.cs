@@ -122,9 +122,8 @@ namespace galvotor.Library.ConfigItems.Config {
             PropertyInfo prop = Parent?.GetType().GetProperties().Where(a => typeof(IConfigItem).IsAssignableFrom(a.PropertyType)).Where(p => p.GetValue(Parent, null) == (object)this).FirstOrDefault();
 
             if (prop == null) {
-                // IsAssignableFrom against the open generic IList<> does not match closed list
-                // types such as IList<T>, so this filter may find no properties.
-                var list = Parent?.GetType().GetProperties().Where(a => typeof(IList<>).IsAssignableFrom(a.PropertyType)).ToList();
+                // Only list properties whose element type can hold this instance are searched.
+                var list = Parent?.GetType().GetProperties().Where(a => a.PropertyType.GetInterfaces().Concat(new[] { a.PropertyType }).Any(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IList<>) && i.GenericTypeArguments[0].IsAssignableFrom(GetType()))).ToList();
                 if (list != null) {
                     foreach (var listProp in list) {
                         var listObj = listProp.GetValue(Parent);
