@@ -63,9 +63,9 @@ namespace galvotor.Library.ConfigItems.Config.ConfigItems
     private bool ValidateIsRequired(out ILocalizedString validationMessage)
     {
       
-      // Only null fails here; the default empty array passes, so IsRequired and ContentType do not
-      // affect the result.
-      bool validated = Value != null;
+      // Null always fails; the default empty array fails only when IsRequired is set. ContentType
+      // does not affect the result.
+      bool validated = Value != null && (!IsRequired || Value.Length > 0);
 
       validationMessage = validated == false
         ? new LocalizedString<LanguageItems>(v => v.FolderConfigItemValidateIsRequiredValidationMessage)
