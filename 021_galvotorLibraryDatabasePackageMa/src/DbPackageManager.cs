@@ -148,19 +148,21 @@ namespace galvotor.Library.DatabasePackageManager
             // One buffer is reused for every row; each row is serialized before the buffer is
             // overwritten.
             var d = new object[length];
-            var dr = table.ParentSchema.Database.DataProvider.GetReader(table.ParentSchema.Database.DataProvider.GetSelectStatement(table, 0));
-            rhh = 0;
-            // Each row is a separate serialized object array in column order, so a reader
-            // deserializes arrays until the stream ends, or reads the record count from the info
-            // file.
-            while (dr.Read())
+            using (var dr = table.ParentSchema.Database.DataProvider.GetReader(table.ParentSchema.Database.DataProvider.GetSelectStatement(table, 0)))
             {
-                for (var i = 0; i < length; i++)
+                rhh = 0;
+                // Each row is a separate serialized object array in column order, so a reader
+                // deserializes arrays until the stream ends, or reads the record count from the info
+                // file.
+                while (dr.Read())
                 {
-                    d[i] = dr.GetValue(i);
+                    for (var i = 0; i < length; i++)
+                    {
+                        d[i] = dr.GetValue(i);
+                    }
+                    formatter.Serialize(fStream, d);
+                    rhh++;
                 }
-                formatter.Serialize(fStream, d);
-                rhh++;
             }
 
             packFile.FlushFileStream(fStream);
