@@ -51,10 +51,9 @@ namespace galvotor.Library.DataProviders.Base
 			var viewsSchema = GetAcceptableSchemes(_ViewsSchemeQuery, conn).First();
 
 			// Catalogue rows are read by position: column 1 is matched against the database name
-			// and column 3 is used as the schema name. A null database name matches only rows
-			// whose column 1 converts to an empty string, never all rows.
-			var dbSchemas = GetSchemaDataRow(tablesSchema, conn).Where(p => p.ItemArray[1].ToString() == databaseName).Select(p => p.ItemArray[3].ToString());
-			var viewSchemas = GetSchemaDataRow(viewsSchema, conn).Where(p => p.ItemArray[1].ToString() == databaseName).Select(p => p.ItemArray[3].ToString());
+			// and column 3 is used as the schema name. A null database name matches all rows.
+			var dbSchemas = GetSchemaDataRow(tablesSchema, conn).Where(p => databaseName == null || p.ItemArray[1].ToString() == databaseName).Select(p => p.ItemArray[3].ToString());
+			var viewSchemas = GetSchemaDataRow(viewsSchema, conn).Where(p => databaseName == null || p.ItemArray[1].ToString() == databaseName).Select(p => p.ItemArray[3].ToString());
 			// A schema that holds only views still appears, because the view schemas are merged
 			// in.
 			var allNames = dbSchemas.Distinct().Union(viewSchemas.Distinct()).Distinct().ToList();
@@ -82,7 +81,7 @@ namespace galvotor.Library.DataProviders.Base
 			// Column 2 of the tables collection is the table name. The filters match on the
 			// schema's technical name, not its display name.
 			var tables = GetSchemaDataRow(GetAcceptableSchemes(_TablesSchemeQuery, conn).First(), conn)
-						.Where(p => p.ItemArray[1].ToString() == databaseName)
+						.Where(p => databaseName == null || p.ItemArray[1].ToString() == databaseName)
 						.Where(p => p.ItemArray[3].ToString() == parentSchema?.TechnicalName);
 
 			foreach (var table in tables)
@@ -105,7 +104,7 @@ namespace galvotor.Library.DataProviders.Base
 			var databaseName = parentSchema?.Database?.Name;
 			var scheme = GetAcceptableSchemes(_ViewsSchemeQuery, conn).First();
 			var views = GetSchemaDataRow(scheme, conn)
-						.Where(p => p.ItemArray[1].ToString() == databaseName)
+						.Where(p => databaseName == null || p.ItemArray[1].ToString() == databaseName)
 						.Where(p => p.ItemArray[3].ToString() == parentSchema?.TechnicalName);
 
 			foreach (var table in views)
