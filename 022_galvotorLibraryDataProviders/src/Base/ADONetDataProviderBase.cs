@@ -216,13 +216,14 @@ namespace galvotor.Library.DataProviders.Base
         /// </summary>
         protected virtual IEnumerable<IDataProviderSchema> GetSchemas(DataProviderDatabase database, DbConnection connection)
         {
-            // Each row of the default GetSchema collection is treated as a schema, and its first
-            // column is taken as the schema name.
-            foreach (System.Data.DataRow r in GetSchemaDataRow(null, connection))
+            // Each distinct TABLE_SCHEMA found in INFORMATION_SCHEMA.TABLES is treated as a schema,
+            // so the names match those that GetTables and GetViews filter on.
+            DataTable schemaTable = this.CreateCommand("SELECT DISTINCT TABLE_SCHEMA AS SchemaName FROM INFORMATION_SCHEMA.TABLES").ExecuteReader().ToDataTable();
+            foreach (System.Data.DataRow r in schemaTable.Rows)
             {
                 DataProviderSchema schema = new DataProviderSchema();
                 schema.Database = database;
-                schema.Name = r.ItemArray[0].ToString();
+                schema.Name = r["SchemaName"].ToString();
                 schema.TechnicalName = schema.Name;
                 schema.Tables = GetTables(schema, connection);
                 schema.Views = GetViews(schema, connection);
