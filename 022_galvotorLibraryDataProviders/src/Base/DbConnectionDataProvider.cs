@@ -88,15 +88,15 @@ namespace galvotor.Library.DataProviders.Base
         public override IDataReader GetReader(string commandText)
         {
             var command = CreateCommand(commandText);
-            // These overrides leave out CloseConnection so that a supplied, shared connection
-            // stays open after the reader is disposed.
-            return command.ExecuteReader();
+            // These overrides leave out CloseConnection for a fixed connection so that a supplied,
+            // shared connection stays open after the reader is disposed.
+            return command.ExecuteReader(_connection == null ? CommandBehavior.CloseConnection : CommandBehavior.Default);
         }
 
         public override IDataReader GetReader(string commandText, IList<CommandParameter> parameters)
         {
             var command = CreateCommand(commandText, parameters);
-            return command.ExecuteReader();
+            return command.ExecuteReader(_connection == null ? CommandBehavior.CloseConnection : CommandBehavior.Default);
         }
 
     }
