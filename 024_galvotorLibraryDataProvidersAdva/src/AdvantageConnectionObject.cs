@@ -34,7 +34,7 @@ namespace galvotor.Library.DataProviders.Advantage.Objects
         private string _ServerType = "1";
         private string _ShowDeleted;
         private string _StoredProcedureConnection;
-        private string _TrimTrailingSpaces = "TRUE|FALSE";
+        private string _TrimTrailingSpaces = "FALSE";
 
         /// <summary>
         /// Each default from here on matches the default stated in its property's description.
