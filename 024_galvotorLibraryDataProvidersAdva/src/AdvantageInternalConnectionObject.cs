@@ -31,7 +31,7 @@ namespace galvotor.Library.DataProviders.Advantage.Objects
         public string ReadOnly { get; set; }
 
         [DataMember(Name = "TrimTrailingSpaces")]
-        public string TrimTrailingSpaces { get; set; } = "TRUE|FALSE";
+        public string TrimTrailingSpaces { get; set; }
 
         [DataMember(Name = "CommType")]
         public string CommType { get; set; }
