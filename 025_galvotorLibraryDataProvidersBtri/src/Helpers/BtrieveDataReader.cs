@@ -328,11 +328,11 @@ namespace galvotor.Library.DataProviders.Btrieve.Helpers
 		}
 
 		/// <summary>
-		/// Returns the length in bytes of the specified column of the current
-		/// record.
+		/// Copies bytes of the specified column of the current record into the
+		/// buffer, or returns the column's length in bytes.
 		/// </summary>
 		/// <remarks>
-		/// <para>No data is copied into <paramref name="buffer"/>.</para>
+		/// <para>When <paramref name="buffer"/> is null, no data is copied and the field length is returned.</para>
 		/// </remarks>
 		/// <param name="i">
 		/// The zero-based column ordinal.
@@ -351,7 +351,7 @@ namespace galvotor.Library.DataProviders.Btrieve.Helpers
 		/// </param>
 		/// <returns>
 		/// <para>A <see cref="long"/> value representing the length of the
-		/// field in bytes.</para>
+		/// field in bytes, or the number of bytes copied when a buffer is given.</para>
 		/// </returns>
 		/// <exception cref="IndexOutOfRangeException">
 		/// <para>The index passed was outside the range of 0 trough
@@ -360,10 +360,16 @@ namespace galvotor.Library.DataProviders.Btrieve.Helpers
 		public long GetBytes(int i, long fieldOffset, Byte[] buffer,
 		   int bufferoffset, int length)
 		{
-			// Only the field's byte length is returned; fieldOffset, buffer, bufferoffset and
-			// length are ignored and nothing is copied.
-			long offset = _dad.CurrentRecord.Fields[i].FieldValueBytes.Length;
-			return offset;
+			// Without a buffer only the field's byte length is returned.
+			byte[] data = _dad.CurrentRecord.Fields[i].FieldValueBytes;
+			long offset = data.Length;
+			if (buffer == null)
+				return offset;
+			long count = Math.Min((long)length, offset - fieldOffset);
+			if (count <= 0)
+				return 0;
+			Array.Copy(data, fieldOffset, buffer, (long)bufferoffset, count);
+			return count;
 		}
 
 		/// <summary>
