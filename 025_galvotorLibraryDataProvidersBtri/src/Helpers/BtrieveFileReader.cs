@@ -477,7 +477,7 @@ namespace galvotor.Library.DataProviders.Btrieve.Helpers
         /// </summary>
         public bool GetBoolean(int fieldIndex)
         {
-            return (bool) GetValue(fieldIndex);
+            return (short) GetValue(fieldIndex) != 0;
         }
         public System.DateTime GetDateTime(int fieldIndex)
         {
@@ -657,9 +657,9 @@ namespace galvotor.Library.DataProviders.Btrieve.Helpers
             // {0xD0,0x07} gives 2000.
             y = (short) (pData[startPos + 2] + 256 * pData[startPos + 3]);
             DateTime returnValue;
-            // Day 31 in a 30-day month passes this check but then throws in the DateTime
-            // constructor.
-            if ((d >= 1) && (d <= 31) && (m >= 1) && (m <= 12) && (y >= 1600) && (y <= 2100))
+            // Day 31 in a 30-day month fails the days-in-month part of this check and is treated
+            // as invalid.
+            if ((d >= 1) && (d <= 31) && (m >= 1) && (m <= 12) && (y >= 1600) && (y <= 2100) && (d <= DateTime.DaysInMonth(y, m)))
             {
                 // valid dates, probably 
                 returnValue = new DateTime(y, m, d);
