@@ -56,7 +56,9 @@ namespace galvotor.Library.DataProviders.CashWin.Objects
         private CashQuery parseQuery(string query)
         {
             // MATCH: Select Top 10 Amount,Date|100,#70 where Account_Id='5' and date='700101' and Amount='-4830'
-            string strRegex = @"^\s*Select\s+(?:Top\s+(\d+)\s+)?(\*|\$?""?(?:[^|,]*\|\d+,{0,1}[^|,""]*(?:""){0,1},*)+""?)\s+(?:From\s+|=)?(?:#|\$)(\d+)\s*?[^,""]*?(?:(?:W|w)here\s+|=)?((?:\$?(""?[^=""]+""?)\s*(=)\s*(""?(?:[^""]*[^\\])+}?""|'(?:[^']*)')\s*(?:(AND)\s*)*)*)$";
+            // The blanks after the record number are taken greedily, so "Where" is matched as the
+            // keyword and does not become part of the first filter's column name.
+            string strRegex = @"^\s*Select\s+(?:Top\s+(\d+)\s+)?(\*|\$?""?(?:[^|,]*\|\d+,{0,1}[^|,""]*(?:""){0,1},*)+""?)\s+(?:From\s+|=)?(?:#|\$)(\d+)\s*[^,""]*?(?:(?:W|w)here\s+|=)?((?:\$?(""?[^=""]+""?)\s*(=)\s*(""?(?:[^""]*[^\\])+}?""|'(?:[^']*)')\s*(?:(AND)\s*)*)*)$";
 
             Match m;
             try
@@ -77,16 +79,16 @@ namespace galvotor.Library.DataProviders.CashWin.Objects
             {
                 // Group numbers used below refer to the pattern groups, so any change to strRegex
                 // shifts them.
-                string query_recordtype = m.Groups[8].Value;
+                string query_recordtype = m.Groups[3].Value;
 
                 if (m.Groups[1].Success)
                 {                    
-                    maxRows = int.Parse(m.Groups[2].Value);        
+                    maxRows = int.Parse(m.Groups[1].Value);        
                 }
 
                 // A star selects columns "1" to "9998", each typed "$255" with offset "$" plus its
                 // number, so GetDataset must resolve "$255" to a type.
-                if (m.Groups[3].Value.StartsWith("*"))
+                if (m.Groups[2].Value.StartsWith("*"))
                 {
                     myQuery.QueryFields = new List<CashQueryField>();
                     for (int i = 1; i < 9999; i++)
@@ -98,7 +100,7 @@ namespace galvotor.Library.DataProviders.CashWin.Objects
                 {
                     myQuery.QueryFields = new List<CashQueryField>();
 
-                    foreach (string col in m.Groups[3].Value.Split(','))
+                    foreach (string col in m.Groups[2].Value.Split(','))
                     {
                         if (!string.IsNullOrWhiteSpace(col.Trim().Trim('\"')))
                         {
@@ -149,13 +151,13 @@ namespace galvotor.Library.DataProviders.CashWin.Objects
                 myQuery.RecordType = int.Parse(query_recordtype);
                 myQuery.RecordTypeName = query_recordtype;
 
-                if (m.Groups[10].Success == true)
+                if (m.Groups[4].Success == true)
                 {
-                    for (int i = 0; i < m.Groups[12].Captures.Count; i++)
+                    for (int i = 0; i < m.Groups[5].Captures.Count; i++)
                     {
                         var filter_value = string.Empty;
-                        filter_value = m.Groups[16].Captures[i].Value.ToString();
-                        var query_aa = m.Groups[15].Captures[i].Value.ToString();
+                        filter_value = m.Groups[7].Captures[i].Value.ToString().Trim('\'', '\"');
+                        var query_aa = m.Groups[6].Captures[i].Value.ToString();
                         // Only "=" gets past this check; any other operator throws.
                         if (query_aa == "=")
                         {
@@ -171,7 +173,7 @@ namespace galvotor.Library.DataProviders.CashWin.Objects
 
                         myFilters.Add(new CashFilter
                         {
-                            ColumnName = m.Groups[13].Captures[i].Value.Trim('\"'),
+                            ColumnName = m.Groups[5].Captures[i].Value.Trim('\"'),
                             Value = filter_value
                         });
                     }
@@ -335,6 +337,9 @@ namespace galvotor.Library.DataProviders.CashWin.Objects
             switch (fieldType)
             {
                 case "#cashstring":
+                case "$255":
+                    // "$255" is the type of the columns of a star select; CashQueryField reads
+                    // them as strings.
                     return typeof(string);
                 case "#cashyear":
                     return typeof(decimal);
