@@ -45,11 +45,11 @@ namespace galvotor.Library.DataProviders.Excel
                 // 65 is the code of 'A', so the remainder 0..25 maps to 'A'..'Z'.
                 char columnChar = (char)((column % 26) + 65);
                 columnString.Insert(0, columnChar);
-                // Ordinals 0..25 give one letter; 26 gives "BA", because 26 % 26 = 0 gives 'A' and
-                // 26 / 26 = 1 gives 'B'.
-                column /= 26;
+                // Ordinals 0..25 give one letter; 26 gives "AA", because 26 % 26 = 0 gives 'A' and
+                // 26 / 26 - 1 = 0 gives 'A'.
+                column = column / 26 - 1;
             }
-            while (column > 0);
+            while (column >= 0);
             return columnString.ToString();
         }
 
