@@ -38,8 +38,8 @@ namespace galvotor.Library.DataProviders.OData
 		public IEnumerable<IDataProviderSchema> Schemas
 		{
 			// Loading is deferred until first read. A failed load yields an empty list, which is
-			// cached too, so no retry happens until Schemas is set.
-			get => _schemasList ?? (_schemasList = loadSchemas());
+			// not cached, so the next read tries again.
+			get => _schemasList ?? (_schemasList = loadSchemas()) ?? new List<IDataProviderSchema>();
 			set => _schemasList = value;
 		}
 
@@ -60,8 +60,8 @@ namespace galvotor.Library.DataProviders.OData
 		public string TechnicalName => Name;
 
 		/// <summary>
-		/// Any failure while fetching or parsing metadata is logged at debug level only and turned
-		/// into an empty schema list.
+		/// Any failure while fetching or parsing metadata is logged and reported as the current
+		/// action, and null is returned so that nothing is cached.
 		/// </summary>
 		private List<IDataProviderSchema> loadSchemas()
 		{
@@ -80,8 +80,9 @@ namespace galvotor.Library.DataProviders.OData
 			}
 			catch (Exception ex)
 			{
-				Logger.Instance.Debug("Exception=" + ex.ToString() + " and returning empty list of data pakages");
-				return new List<IDataProviderSchema>();
+				Logger.Instance.Info("Exception=" + ex.ToString() + " while loading metadata");
+				ManageProgress.SetCurrentAction("Failed to load metadata: " + ex.Message);
+				return null;
 			}
 		}
 
