@@ -49,6 +49,8 @@ namespace galvotor.Library.DataProviders.OData
 
         private int _current = 0;
 
+        private int _originalSkip = 0;
+
         public ODataDataReader( IDataProviderTable queriedTable, string commandtext )
         {
             _mappings = new List<ODataColumnMapping>();
@@ -122,7 +124,7 @@ namespace galvotor.Library.DataProviders.OData
                     colpos++;
                 }
             }
-            // Each mapping must match a table column by Name, or First throws and the reader
+            // Each mapping without a column must match a table column by Name, or First throws and the reader
             // cannot be built. This step also overwrites the shared column's DataType, so later
             // type lookups see the converted type.
             foreach( var mapping in _mappings ) {
@@ -131,7 +133,7 @@ namespace galvotor.Library.DataProviders.OData
                     if( string.IsNullOrWhiteSpace( mapping.Alias ) ) {
                         mapping.Alias = mapping.SourceField;
                     }
-                    mapping.ODataDataProviderColumn = (ODataDataProviderColumn) queriedTable.Columns
+                    mapping.ODataDataProviderColumn = mapping.ODataDataProviderColumn ?? (ODataDataProviderColumn) queriedTable.Columns
                         .Where(col => col.Name.Equals( mapping.SourceField ) )
                         .First();
 
@@ -153,6 +155,7 @@ namespace galvotor.Library.DataProviders.OData
 
             var s = _odataparser.Skip;
             var skip = s == null ? 0 : (int) s;
+            _originalSkip = skip;
             // The page size is clamped to 1..5000, so a zero or negative setting still fetches one
             // row per page. For example, 10000 becomes 5000.
             var take = Utils.MinMax( _oDataClientBuilder.ConnectionObject.PageSize, 1, 5000 );              // minimum 1
@@ -174,7 +177,7 @@ namespace galvotor.Library.DataProviders.OData
             _pager = new Pager( skip, take, topInQuery, Pager_TakePage );
 
             // Top and Skip are cleared because Pager_TakePage writes its own values on every
-            // request. The originals live on in the pager and in _totalAvailableTopCount.
+            // request. The originals live on in the pager, in _originalSkip and in _totalAvailableTopCount.
             _odataparser.Top = null;
             _odataparser.Skip = null;
         }
@@ -360,9 +363,10 @@ namespace galvotor.Library.DataProviders.OData
         private bool FetchAllResult()
         {
             if( _fetchAll == false ) {
-                // _odataparser.Skip has already been cleared, so this request always starts at row
-                // 0.
-                this.Pager_TakePage( _odataparser.Skip ?? 0, _totalAvailableTopCount );
+                // Without paging $skip is left out of the URL, so the rows up to the original skip
+                // plus top are fetched and the first skip rows are passed over here.
+                this.Pager_TakePage( 0, _totalAvailableTopCount + _originalSkip );
+                _current = _originalSkip;
                 _fetchAll = true;
             }
             if( _current >= _currentView.Length ) {
@@ -449,9 +453,9 @@ namespace galvotor.Library.DataProviders.OData
                         _currentView = asyn.Result.ToArray();
                         fail = false;
                     } catch( Exception e ) {
-                        // HTTP 429 is unwrapped from one exception level and triggers a 31-second
-                        // wait. The other status codes below are unwrapped from two levels.
-                        if( e.InnerException is Simple.OData.Client.WebRequestException && ( (Simple.OData.Client.WebRequestException) e.InnerException ).Code == (System.Net.HttpStatusCode) 429 ) {
+                        // HTTP 429 is unwrapped from two exception levels and triggers a 31-second
+                        // wait. The other status codes below are unwrapped from two levels too.
+                        if( e.InnerException?.InnerException is Simple.OData.Client.WebRequestException && ( (Simple.OData.Client.WebRequestException) e.InnerException?.InnerException ).Code == (System.Net.HttpStatusCode) 429 ) {
                             Logging.Logger.Instance.Error( "Task.factory.startnew execution Exception था: " + e.Message + " Inner exc: " + e.InnerException?.InnerException );
                             Logging.Logger.Instance.Info( string.Format( "Rate exceeded, waiting {0} seconds before retry", 31 ) );
                             System.Threading.Thread.Sleep( 31000 );
