@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using galvotor.Library.DataProviders.OData.Helpers;
 using Laan.Sql.Parser;
 using Laan.Sql.Parser.Entities;
@@ -89,14 +90,15 @@ namespace galvotor.Library.DataProviders.OData.ODataParser
                         filter = filter.Replace("CONVERT_DATETIME", "");
                         filter = filter.Replace("\'", "\"");
                         filter = filter.Replace("CONVERT_BOOL", "");                        
-                        // This runs before the NULL comparisons below, so the lowercase "null"
-                        // patterns further down no longer find anything to match.
-                        filter = filter.Replace("null", "0");
                         filter = filter.Replace(" <> ", " ne ");
                         filter = filter.Replace("= NULL", " eq null");
                         filter = filter.Replace("=NULL", " eq null");
                         filter = filter.Replace("= null", " eq null");
                         filter = filter.Replace("=null", " eq null");
+                        // This runs after the NULL comparisons above, so the null tests they
+                        // produce (and "ne null" from "<> null") are kept while other lowercase
+                        // "null" text becomes 0.
+                        filter = Regex.Replace(filter, "(?<! eq | ne )null", "0");
                         filter = filter.Replace("< >", "ne");
                         // LIKE becomes an equality test and the percent signs are stripped, so
                         // "Name LIKE 'Ab%'" turns into Name eq "Ab".
