@@ -291,10 +291,10 @@ namespace galvotor.Library.DataProviders.OData.V3
             {
                 if (isNullable)
                 {
-                    return typeof(Nullable<DateTime>);
+                    return typeof(Nullable<TimeSpan>);
                 }
 
-                return typeof(System.DateTime);
+                return typeof(System.TimeSpan);
             }
             if (EdmTypeSemantics.IsBinary(tr))
             {
