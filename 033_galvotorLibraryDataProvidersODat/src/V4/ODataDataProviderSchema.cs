@@ -26,9 +26,9 @@ namespace galvotor.Library.DataProviders.OData.V4
         {
             var typeElements = model.SchemaElements.Where(x => x.SchemaElementKind == EdmSchemaElementKind.TypeDefinition);
 
-            // Every container element is cast to a navigation source; an element that is not one,
-            // such as a function import, makes the cast throw once the sequence is enumerated.
-            var items = model.EntityContainer.Elements.Select(x => (IEdmNavigationSource)x);
+            // Only container elements that are navigation sources are kept; others, such as
+            // function imports, are skipped.
+            var items = model.EntityContainer.Elements.OfType<IEdmNavigationSource>();
 
             this.Name = "ODataRoot";
 
