@@ -50,8 +50,8 @@ namespace galvotor.Library.DataProviders.OracleProvider
             }
             else
             {
-                // GetViews reads OWNER and VIEW_NAME from these rows and uses the first match as
-                // the command text for GetReader.
+                // These rows list the metadata collections returned by GetSchema() with no
+                // argument.
                 foreach (DataRow row in dbConnection.GetSchema().Rows)
                 {
                     yield return row;
@@ -64,7 +64,7 @@ namespace galvotor.Library.DataProviders.OracleProvider
             var name = parentSchema?.Database?.Name;
             // FirstOrDefault yields null when no row has OWNER "APP", and that null is passed to
             // GetReader as the command.
-            var col = this.GetSchemaDataRow(null, connection)
+            var col = this.GetSchemaDataRow("VIEWS", connection)
 .Where(dr => dr["OWNER"].ToString().Equals("APP"))
 .Select(dr => dr["VIEW_NAME"].ToString()).FirstOrDefault();
 
