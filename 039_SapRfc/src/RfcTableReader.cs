@@ -64,24 +64,30 @@ internal sealed class RfcTableReader : IDisposable, galvotor.Library.DataProvide
 		if (this.fieldMetaData == null)
 		{
 			this.Connect();
-			RfcSessionManager.BeginContext(this.destination);
-			IRfcFunction function = this.destination.Repository.CreateFunction(this.sqlStatement.FunctionName);
-			function.SetValue("QUERY_TABLE", this.sqlStatement.Table.ToUpper());
-			// The function takes the count as a ten-digit string, for example 25 becomes
-			// "0000000025".
-			function.SetValue("ROWCOUNT", string.Format("{0:0000000000}", this.sqlStatement.RowCount));
-			function.SetValue("ROWSKIPS", string.Format("{0:0000000000}", this.sqlStatement.RowSkips));
-			function.SetValue("OPTIONS", string.Empty);
-			function.SetValue("DELIMITER", this.sqlStatement.Delimiter);
+			try
+			{
+				RfcSessionManager.BeginContext(this.destination);
+				IRfcFunction function = this.destination.Repository.CreateFunction(this.sqlStatement.FunctionName);
+				function.SetValue("QUERY_TABLE", this.sqlStatement.Table.ToUpper());
+				// The function takes the count as a ten-digit string, for example 25 becomes
+				// "0000000025".
+				function.SetValue("ROWCOUNT", string.Format("{0:0000000000}", this.sqlStatement.RowCount));
+				function.SetValue("ROWSKIPS", string.Format("{0:0000000000}", this.sqlStatement.RowSkips));
+				function.SetValue("OPTIONS", string.Empty);
+				function.SetValue("DELIMITER", this.sqlStatement.Delimiter);
 
-			RfcTableReader.BuildFieldsTable(ref function, this.sqlStatement);
-			RfcTableReader.BuildWhere(ref function, this.sqlStatement);
+				RfcTableReader.BuildFieldsTable(ref function, this.sqlStatement);
+				RfcTableReader.BuildWhere(ref function, this.sqlStatement);
 
-			function.Invoke(this.destination);
-			this.rfcTableFields = function.GetTable("FIELDS");
-			this.fieldMetaData = BuildMetaData(this.rfcTableFields, this.sqlStatement.Table);
-			RfcSessionManager.EndContext(this.destination);
-			this.Close();
+				function.Invoke(this.destination);
+				this.rfcTableFields = function.GetTable("FIELDS");
+				this.fieldMetaData = BuildMetaData(this.rfcTableFields, this.sqlStatement.Table);
+			}
+			finally
+			{
+				RfcSessionManager.EndContext(this.destination);
+				this.Close();
+			}
 		}
 		return this.fieldMetaData;
 	}
@@ -146,27 +152,35 @@ internal sealed class RfcTableReader : IDisposable, galvotor.Library.DataProvide
 	public void OpenReader()
 	{
 		this.Connect();
-		RfcSessionManager.BeginContext(this.destination);
+		try
+		{
+			RfcSessionManager.BeginContext(this.destination);
 
-		this.rfcRepos = this.destination.Repository;
-		this.rfcFunction = this.destination.Repository.CreateFunction(this.sqlStatement.FunctionName);
-		this.rfcFunction.SetValue("QUERY_TABLE", this.sqlStatement.Table.ToUpper());
-		this.rfcFunction.SetValue("ROWCOUNT", string.Format("{0:0000000000}", this.sqlStatement.RowCount));
-		this.rfcFunction.SetValue("ROWSKIPS", string.Format("{0:0000000000}", this.sqlStatement.RowSkips));
-		// OPTIONS is cleared here and refilled as a table of lines by BuildWhere.
-		this.rfcFunction.SetValue("OPTIONS", string.Empty);
-		this.rfcFunction.SetValue("DELIMITER", this.sqlStatement.Delimiter);
+			this.rfcRepos = this.destination.Repository;
+			this.rfcFunction = this.destination.Repository.CreateFunction(this.sqlStatement.FunctionName);
+			this.rfcFunction.SetValue("QUERY_TABLE", this.sqlStatement.Table.ToUpper());
+			this.rfcFunction.SetValue("ROWCOUNT", string.Format("{0:0000000000}", this.sqlStatement.RowCount));
+			this.rfcFunction.SetValue("ROWSKIPS", string.Format("{0:0000000000}", this.sqlStatement.RowSkips));
+			// OPTIONS is cleared here and refilled as a table of lines by BuildWhere.
+			this.rfcFunction.SetValue("OPTIONS", string.Empty);
+			this.rfcFunction.SetValue("DELIMITER", this.sqlStatement.Delimiter);
 
-		RfcTableReader.BuildFieldsTable(ref this.rfcFunction, this.sqlStatement);
-		RfcTableReader.BuildWhere(ref this.rfcFunction, this.sqlStatement);
+			RfcTableReader.BuildFieldsTable(ref this.rfcFunction, this.sqlStatement);
+			RfcTableReader.BuildWhere(ref this.rfcFunction, this.sqlStatement);
 
-		// Starts before the first row, so the first Read moves to index 0.
-		this.currentIndex = -1;
-		this.rfcFunction.Invoke(this.destination);
-		this.parameters = this.rfcFunction.GetTable("DATA");
-		this.rfcTableFields = this.rfcFunction.GetTable("FIELDS");
-		this.fieldMetaData = BuildMetaData(this.rfcTableFields, this.sqlStatement.Table);
-		this.initialized = true;
+			// Starts before the first row, so the first Read moves to index 0.
+			this.currentIndex = -1;
+			this.rfcFunction.Invoke(this.destination);
+			this.parameters = this.rfcFunction.GetTable("DATA");
+			this.rfcTableFields = this.rfcFunction.GetTable("FIELDS");
+			this.fieldMetaData = BuildMetaData(this.rfcTableFields, this.sqlStatement.Table);
+			this.initialized = true;
+		}
+		catch
+		{
+			this.CloseReader();
+			throw;
+		}
 	}
 
 	public void CloseReader()
