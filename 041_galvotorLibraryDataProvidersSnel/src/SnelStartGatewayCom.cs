@@ -92,16 +92,25 @@ namespace galvotor.Library.DataProviders.SnelStart.Objects
                 if (gw.Login(UserName, Password, false))
                 {
                     var settings = gw.GetSettingsForOnlineAdministrationLong(AdminId);
-                    // Encrypt is always set, so the SQL Server must offer TLS; the Windows login
-                    // setting is ignored and SQL credentials are always used.
-                    return new SqlConnectionStringBuilder
+                    // Encrypt is always set, so the SQL Server must offer TLS; a company set to
+                    // Windows login, or one without a SQL user name, uses Windows login, otherwise
+                    // SQL credentials are used.
+                    var builder = new SqlConnectionStringBuilder
                     {
                         DataSource = settings.prpGWayDbSqlServerNameGet,
                         InitialCatalog = settings.prpGWayDbAdministratieNaamGet,
-                        UserID = settings.prpGWayDbSqlUserNameGet,
-                        Password = settings.prpGWayDbSqlPasswordGet,
                         Encrypt = true
                     };
+                    if (settings.prpGWayDbSqlConnectTypeWindowsGet || string.IsNullOrEmpty(settings.prpGWayDbSqlUserNameGet))
+                    {
+                        builder.IntegratedSecurity = true;
+                    }
+                    else
+                    {
+                        builder.UserID = settings.prpGWayDbSqlUserNameGet;
+                        builder.Password = settings.prpGWayDbSqlPasswordGet ?? string.Empty;
+                    }
+                    return builder;
                 }
                 // Reached only when the login returns false.
                 throw new Exception("Failed to login to SnelStart Gateway.");
