@@ -221,8 +221,8 @@ namespace galvotor.Library.DataProviders.TextFixedLength
         {
             DataRow row = this.dataTable.Rows[i];
             int columnSize = (row["ColumnSize"] as int?).Value;
-            int columnLineNumber = (row["ColumnLineNumber"] as int?).Value;
-            int columnStartPosition = (row["ColumnStartPosition"] as int?).Value;
+            int columnLineNumber = (row["ColumnLineNumber"] as int?) ?? 0;
+            int columnStartPosition = (row["ColumnStartPosition"] as int?) ?? 0;
             Type dataType = row["DataType"] as Type;
             // A placeholder column, or a start position at or past the end of the line, yields
             // null for reference types and the type's default for value types (0 for int).
