@@ -39,8 +39,7 @@ namespace galvotor.Library.DataProviders.WingsCloud
 				WebserviceContext _webserviceContext = new WebserviceContext();
 				_webserviceContext.Url = connection.Endpoint;
 				webService.InitWebservice(_webserviceContext, false, string.Empty);
-				// If login does not succeed, _data stays null and building the schema throws a
-				// NullReferenceException, not a login error.
+				// If login does not succeed, the service error is thrown before the schema is built.
 				if ( webService.Login(connection.Username, connection.Password).Status == WebserviceResponseStatus.Success )
 				{
 					string tempFile = string.Empty;
@@ -62,6 +61,10 @@ namespace galvotor.Library.DataProviders.WingsCloud
 					{
 						throw new Exception(webService.GetErrorAsERR());
 					}
+				}
+				else
+				{
+					throw new Exception(webService.GetErrorAsERR());
 				}
 
 			}
@@ -396,19 +399,23 @@ namespace galvotor.Library.DataProviders.WingsCloud
 		
 		public object GetValue(int i)
 		{
-			// The switch matches on the lower-case CLR type name. Nullable types are named
-			// "nullable`1", so they, along with bool ("boolean") and the "xsd:" cases, fall
-			// through to the default and are returned as strings.
-			string fieldType = (m_dataTableSchema.Rows[i]["DataType"] as System.Type).Name.ToLower();
+			// The switch matches on the lower-case CLR type name, using the underlying type for
+			// nullable types; an absent element is returned as DBNull.
+			if (this.IsDBNull(i))
+			{
+				return DBNull.Value;
+			}
+			Type columnType = m_dataTableSchema.Rows[i]["DataType"] as System.Type;
+			string fieldType = (Nullable.GetUnderlyingType(columnType) ?? columnType).Name.ToLower();
 			switch (fieldType)
 			{
 				case "string":
 					return this.GetString(i);
 				case "smallint":
 					return this.GetInt16(i);
-				case "xsd:int":
+				case "int32":
 					return this.GetInt32(i);
-				case "xsd:long":
+				case "int64":
 					return this.GetInt64(i);
 				case "datetime":
 					return this.GetDateTime(i);
@@ -418,7 +425,7 @@ namespace galvotor.Library.DataProviders.WingsCloud
 					return this.GetFloat(i);
 				case "double":
 					return this.GetDouble(i);
-				case "bool":
+				case "boolean":
 					return this.GetBoolean(i);
 				default:
 					return this.GetString(i);
