@@ -19,9 +19,10 @@ internal sealed partial class AdfinityOnlineDownloader2
             string requestUrl = url;
             int page = pageNumber;
             // The counter is raised before the check. With paging.pages = 3, the fourth pass stops
-            // without sending a request.
+            // without sending a request. This holds in single-page mode too, whose URL does not
+            // change from pass to pass, so a further pass would only fetch the same page again.
             this.pageIndex = this.pageIndex + 1;
-            if (this.pagingLoaded && !singlePage && this.paging != null)
+            if (this.pagingLoaded && this.paging != null)
             {
                 if (this.pageIndex > this.paging.pages)
                 {
