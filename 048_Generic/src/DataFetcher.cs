@@ -144,7 +144,7 @@ internal sealed partial class DataFetcher
         // The zero check prevents division by zero.
         if (totalPages.HasValue && totalPages.Value != 0)
         {
-            int value = Counters.GetTotalPages().GetValueOrDefault();
+            int value = Counters.GetTotalItems().GetValueOrDefault();
             Counters.SetPageSize(value / Counters.GetTotalPages().GetValueOrDefault());
         }
 
