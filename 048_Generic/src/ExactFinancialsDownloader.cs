@@ -27,7 +27,7 @@ internal sealed partial class ExactFinancialsDownloader
         credentials.AccessToken = exactFinancialsRestConfig.AccessToken;
         downloadContext = definitionSource;
         // The iterator is lazy, so nothing is requested until the caller enumerates it.
-        return CreateDownloadIterator(config.WebserviceUrl, config.Filter, downloadType, callBackAction, paging);
+        return CreateDownloadIterator(config.ResourceUrl, config.Filter, downloadType, callBackAction, paging);
     }
 
     /// <summary>
