@@ -42,7 +42,10 @@ internal sealed class ExactFinancialsRestDownloader : XmlDownloaderBase
         // The throttle may still be null before the first page. With ?. the prefix then becomes an
         // empty string.
         ReportAction(downloader?.throttle?.Describe() + fileName);
-        results = downloader.StartDownload(config, downloadDefinition.DownloadType, FetchFile, downloadDefinition.UsePaging, source).GetEnumerator();
+        if (results == null)
+        {
+            results = downloader.StartDownload(config, downloadDefinition.DownloadType, FetchFile, downloadDefinition.UsePaging, source).GetEnumerator();
+        }
 
         ReportAction(downloader?.throttle?.Describe() + fileName);
         WaitBetweenRequests(downloader?.throttle?.Describe() + fileName);
