@@ -8,13 +8,15 @@ using galvotor.Library.DataProviders.Xml.Generic.Modes.VismaEAccounting;
 internal sealed partial class FeedPager
 {
     /// <summary>
-    /// url is reassigned inside the loop, so on every pass the query is appended again. The
-    /// separator check uses the already-extended URL.
+    /// url is reset to the base URL on every pass before the query is appended. The
+    /// separator check uses the base URL.
     /// </summary>
     private IEnumerable<string> CreatePageEnumerator(string url, string query, string resource, VismaEAccountingDownloadType downloadType, Action progress)
     {
+        string baseUrl = url;
         do
         {
+            url = baseUrl;
             if (!string.IsNullOrEmpty(query))
             {
                 string separator = url.Contains(StringResources.GetString(-373312660)) ? StringResources.GetString(-373312620) : StringResources.GetString(-373312660);
