@@ -250,8 +250,8 @@ internal sealed partial class FeedPager
                 Paging.TotalPages = int.Parse(pagination?.SelectToken(StringResources.GetString(-373325680))?.ToString());
                 Paging.TotalItems = int.Parse(pagination?.SelectToken(StringResources.GetString(-373325693))?.ToString());
 
-                if (currentPage > Paging.PerPage)
-                    hasMorePages = false;
+                if (Paging.PageNumber < Paging.TotalPages)
+                    hasMorePages = true;
 
                 hasPagingInfo = true;
             }
