@@ -46,7 +46,7 @@ internal sealed partial class SnelStartDownloader2
             }
             else
             {
-                requestUrl = string.Concat(url, requestText);
+                requestUrl = downloadType == SnelStartDownloadType.Post ? url : string.Concat(url, requestText);
             }
 
             RestClient client = new RestClient(requestUrl);
@@ -67,7 +67,7 @@ internal sealed partial class SnelStartDownloader2
             {
                 request.Method = Method.POST;
                 request.RequestFormat = DataFormat.Json;
-                // requestText becomes the JSON body here and is also part of the url built above.
+                // requestText becomes the JSON body here; in single-page mode it is also part of the url built above.
                 request.AddParameter(StringResources.GetString(-373314303), requestText, ParameterType.RequestBody);
             }
             else
