@@ -60,7 +60,7 @@ internal sealed partial class SnelStartDownloader2
 			// twice.
 			if (authorizationUrl != null && !authorizationUrl.ToLowerInvariant().Contains("code_challenge"))
 			{
-				authorizationUrl += "&code_challenge=" + text3;
+				authorizationUrl += (authorizationUrl.Contains("?") ? "&" : "?") + "code_challenge=" + text3;
 			}
 
 			string text4 = Convert.ToBase64String(Encoding.UTF8.GetBytes(StringResources.GetString(-373319145)));
@@ -69,10 +69,10 @@ internal sealed partial class SnelStartDownloader2
 			{
 				new KeyValuePair<string, string>("response_type", "code"),
 				new KeyValuePair<string, string>("code_challenge", text3),
-				new KeyValuePair<string, string>("state", text4)
+				new KeyValuePair<string, string>("state", HttpUtility.UrlEncode(text4))
 			};
 			var urlManually = StringResources.GetString(-373318733) + BuildQueryString(parameters);
-			authorizationUrl = authorizationUrl + "?" + HttpUtility.UrlEncode(urlManually);
+			authorizationUrl = authorizationUrl + (authorizationUrl?.Contains("?") == true ? "&" : "?") + urlManually;
 
 			// Opens the browser only for an absolute http or https URL, so a malformed auth URL
 			// never reaches Process.Start.
