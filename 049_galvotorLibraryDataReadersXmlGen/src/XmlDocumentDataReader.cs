@@ -227,6 +227,10 @@ namespace galvotor.Library.DataReaders.Xml.Generic
       // Backups depend on EnableSaveCopyDownloadFiles; the name of this variable has nothing to do
       // with record name matching.
       bool recordNameMatching = _XmlSource.EnableSaveCopyDownloadFiles;
+      bool skipRecord;
+      do
+      {
+      skipRecord = false;
 
       if (_ReaderInitialized == false)
       {
@@ -287,17 +291,20 @@ namespace galvotor.Library.DataReaders.Xml.Generic
         if (actualRecords != null && recordNumberCounter < actualRecords.Count)
         {
           this.actualRecord = actualRecords[recordNumberCounter];
-          // A skipped record has already advanced both counters, so it still counts towards
-          // MaxRows. Every consecutive skipped record adds one level of recursion.
+          // A skipped record does not count towards MaxRows; the loop moves on to the next
+          // record.
           if (_XmlSource.RecordNameMatchRequired && actualRecord.Name != _XmlSource.RecordNameMatchRequiredValue)
           {
-            // Continue in this recursive case, so it does not count..
-            return Read();
+            // Continue with the next record, so it does not count..
+            reallyProcessedRecordNumberCounter--;
+            skipRecord = true;
+            continue;
           }
           // Only In this case, where we have a row, we for sure return true..
           canRead = true;
         }
       }
+      } while (skipRecord);
       if (canRead)
       {
         Logger.Instance.Debug("Record (" + this.recordNumberCounter + ")");
@@ -331,10 +338,10 @@ namespace galvotor.Library.DataReaders.Xml.Generic
         }
 
         // Copy name: the source path, the time, the shortened name in parentheses, then the
-        // extension; the culture-formatted time here is not cleaned, so it can contain characters
-        // not allowed in a path.
+        // extension; characters of the culture-formatted time that are not allowed in a file
+        // name are replaced with '_'.
         string destinationBackupName = string.Format("{0} - {1} ({2}){3}", Path.Combine(fileInfo.Directory.FullName, fileInfo.Name),
-            DateTime.Now, downloadedFileBackupFileName.TrimEnd('.'), fileInfo.Extension);
+            ReplaceInvalidChars(DateTime.Now.ToString(), '_'), downloadedFileBackupFileName.TrimEnd('.'), fileInfo.Extension);
         // File.Copy does not overwrite, so two backups with the same timestamp make the second
         // copy throw.
         File.Copy(_XmlSource.SourceFile, destinationBackupName);
@@ -403,9 +410,9 @@ namespace galvotor.Library.DataReaders.Xml.Generic
           document = JsonConvert.DeserializeXmlNode("{\"" + innerXml + "\":[" + jsonString + "]}", deserializeRootElement);
           if (_XmlSource.EnableSaveCopyDownloadFiles)
           {
-            // The name uses the culture-formatted time, which can contain characters that are not
-            // allowed in file names, so saving can fail.
-            document.Save(_XmlSource.SourceFile + $"-{DateTime.Now}");
+            // The name uses the culture-formatted time, with characters that are not allowed in
+            // file names replaced with '_'.
+            document.Save(_XmlSource.SourceFile + $"-{ReplaceInvalidChars(DateTime.Now.ToString(), '_')}");
           }
           break;
         case XmlFileDefinition.XmlFileTypeEnum.BlobData_Base64:
