@@ -19,30 +19,38 @@ namespace galvotor.Library.DevExpressEx.Data.Filtering.Helpers {
 					res = string.Format("{0}.Any({1})", Process((CriteriaOperator)operand.CollectionProperty), Process(operand.Condition));
 					break;
 				case Aggregate.Count:
-					// For the value aggregates, the condition text is appended after the call,
-					// separated by a space, and is not passed as the predicate.
-					res = string.Format("{0}.Count({1}) {2}", Process((CriteriaOperator)operand.CollectionProperty), Process(operand.AggregatedExpression), Process(operand.Condition));
+					// For the value aggregates, the condition filters the child items through Where
+					// before the call is applied.
+					res = string.Format("{0}.Count({1})", ProcessCollection(operand), Process(operand.AggregatedExpression));
 					break;
 				case Aggregate.Max:
-					res = string.Format("{0}.Max({1}) {2}", Process((CriteriaOperator)operand.CollectionProperty), Process(operand.AggregatedExpression), Process(operand.Condition));
+					res = string.Format("{0}.Max({1})", ProcessCollection(operand), Process(operand.AggregatedExpression));
 					break;
 				case Aggregate.Min:
-					res = string.Format("{0}.Min({1}) {2}", Process((CriteriaOperator)operand.CollectionProperty), Process(operand.AggregatedExpression), Process(operand.Condition));
+					res = string.Format("{0}.Min({1})", ProcessCollection(operand), Process(operand.AggregatedExpression));
 					break;
 				case Aggregate.Avg:
-					res = string.Format("{0}.Average({1}) {2}", Process((CriteriaOperator)operand.CollectionProperty), Process(operand.AggregatedExpression), Process(operand.Condition));
+					res = string.Format("{0}.Average({1})", ProcessCollection(operand), Process(operand.AggregatedExpression));
 					break;
 				case Aggregate.Single:
-					res = string.Format("{0}.Single({1}) {2}", Process((CriteriaOperator)operand.CollectionProperty), Process(operand.AggregatedExpression), Process(operand.Condition));
+					res = string.Format("{0}.Single({1})", ProcessCollection(operand), Process(operand.AggregatedExpression));
 					break;
 				case Aggregate.Sum:
-					res = string.Format("{0}.Sum({1}) {2}", Process((CriteriaOperator)operand.CollectionProperty), Process(operand.AggregatedExpression), Process(operand.Condition));
+					res = string.Format("{0}.Sum({1})", ProcessCollection(operand), Process(operand.AggregatedExpression));
 					break;
 				default:
 					// Aggregate kinds without a case fail here instead of producing partial text.
 					throw new NotImplementedException(string.Format("Method '{0}' is not implemented", operand.AggregateType));
 			}
 			return res;
+		}
+
+		private string ProcessCollection(AggregateOperand operand)
+		{
+			string collection = Process((CriteriaOperator)operand.CollectionProperty);
+			if (ReferenceEquals(operand.Condition, null))
+				return collection;
+			return string.Format("{0}.Where({1})", collection, Process(operand.Condition));
 		}
 	}
 }
