@@ -1,3 +1,5 @@
+using Microsoft.CSharp.RuntimeBinder;
+
 namespace galvotor.Library.Mapping.Helpers
 {
     public static class CompareHelper
@@ -16,7 +18,14 @@ namespace galvotor.Library.Mapping.Helpers
 
             // Dynamic dispatch picks the == operator of the runtime types, not reference equality
             // of object.
-            return ((dynamic)obj1 == (dynamic)obj2);
+            try
+            {
+                return ((dynamic)obj1 == (dynamic)obj2);
+            }
+            catch (RuntimeBinderException)
+            {
+                return false;
+            }
         }
     }
 }
