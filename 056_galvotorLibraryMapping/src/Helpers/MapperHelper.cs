@@ -328,6 +328,7 @@ namespace galvotor.Library.Mapping.Helpers
                 if (ormTypeInfoContainer != null)
                 {
                     var orm = ormTypeInfoContainer.GetActualType(setObjectType);
+                    setObjectType = orm ?? setObjectType;
                 }
 
                 // Only non-generic types and generic types whose definition is not enumerable are
