@@ -55,9 +55,9 @@ namespace galvotor.Library.Mapping.Processors.StringProcessors
 
                 try
                 {
-                    // This is a direct unbox, so only a boxed int passes. A long, decimal or
-                    // string index throws InvalidCastException, which the catch turns into null.
-                    int index = (int)ParameterValues[2];
+                    // The index is converted, so any integral, decimal or numeric text value passes.
+                    // A value that cannot be converted throws, which the catch turns into null.
+                    int index = Convert.ToInt32(ParameterValues[2]);
 
 
                     // The separator is matched as a whole string, and StringSplitOptions.None
