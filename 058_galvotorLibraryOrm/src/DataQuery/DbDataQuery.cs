@@ -37,6 +37,12 @@ using galvotor.Library.Orm.TypeInfo;
             _ClauseSeparator = clauseSeparator;
         }
 
+        [OnDeserializing]
+        private void SetDefaultSeparatorOnDeserializing(StreamingContext context)
+        {
+            _ClauseSeparator = " ";
+        }
+
         /// <summary>
         /// A getter for the clause separator
         /// </summary>
