@@ -125,6 +125,7 @@ namespace galvotor.Library.ProductUpdater
             catch (EndpointNotFoundException ex)
             {
                 DebugUpdaterWriteLine(ex);
+                throw;
             }
         }
 
@@ -243,9 +244,9 @@ namespace galvotor.Library.ProductUpdater
                 foreach (DirectoryInfo accountDirectory in accountDirectories)
                 {
                     DirectoryInfo tempDi = new DirectoryInfo(System.IO.Path.Combine(accountDirectory.FullName, "Products"));
-                    if (accountDirectory.Exists)
+                    if (tempDi.Exists)
                     {
-                        accountFiles.AddRange(accountDirectory.GetFiles());
+                        accountFiles.AddRange(tempDi.GetFiles());
                     }
                 }
             }
@@ -545,7 +546,7 @@ namespace galvotor.Library.ProductUpdater
             Stream accountPackedStream = null;
             Stream accountStream = null;
 
-            correctFileTemp = possibleFileLocations.Where(a => a.Name == compareToHash.FileName).FirstOrDefault();
+            correctFileTemp = possibleFileLocations.Where(a => a.Name == compareToHash.Id.ToString()).FirstOrDefault();
             if (correctFileTemp != null)
             {
                 using (MD5 md5 = MD5.Create())
@@ -634,6 +635,7 @@ namespace galvotor.Library.ProductUpdater
                             {
                                 localFile = File.OpenRead(specificPath);
                                 currentHash = Convert.ToBase64String(md5.ComputeHash(localFile));
+                                localFile.Close();
                             }
                             else
                             {
