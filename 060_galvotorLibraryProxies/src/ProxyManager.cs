@@ -68,7 +68,15 @@ namespace galvotor.Library.Proxies
 
             // The stored settings are loaded and serialized so the comparison is made on JSON
             // text, not on object references.
-            string text1 = SerializeProxySettings(GetGalvotorProxySettings().Item2);
+            string text1 = null;
+            try
+            {
+                text1 = SerializeProxySettings(GetGalvotorProxySettings().Item2);
+            }
+            catch (Exception)
+            {
+                // A stored file that cannot be read counts as different, so it is overwritten.
+            }
             string text2 = SerializeProxySettings(source);
 
             if (text2 != text1)
