@@ -90,7 +90,7 @@ namespace galvotor.Library.PsftpWrapper
 		// (.+?)                  Actual name of the file or dir (minimal repeat) (group 10)
 		// [\r\n]+ || $           Linebreaks or end of string
 		private static Regex _reListLinux = new Regex(
-            @".-\s*(d|-)([^\s]+)\s+(\d+)\s+([a-zA-Z0-9]+|)\s+([a-zA-Z0-9]+|)\s+(\d+)\s+([a-zA-Z]{3})\s+([0-9]{1,2})\s+(?:\d{4}|(\d{2}:\d{2}))(?:[ \t:](\d{2}))?[ \t]+(.+?)[\r\n]+", 
+            @".-\s*(d|-)([^\s]+)\s+(\d+)\s+([a-zA-Z0-9]+|)\s+([a-zA-Z0-9]+|)\s+(\d+)\s+([a-zA-Z]{3})\s+([0-9]{1,2})\s+(?:(?<year>\d{4})|(\d{2}:\d{2}))(?:[ \t:](\d{2}))?[ \t]+(.+?)[\r\n]+", 
 													RegexOptions.Multiline  | RegexOptions.IgnorePatternWhitespace | RegexOptions.Compiled | RegexOptions.IgnoreCase);
 		/// <summary>
 		/// Spaces become slashes, giving "MMM/dd/ss/HH:mm/yyyy". Parsing uses the invariant
@@ -134,6 +134,7 @@ namespace galvotor.Library.PsftpWrapper
             string tempFileName = CreateTempBatchFile(commands);
             try{
                 outputLog = new List<string>();
+                errorLog = new List<string>();
                 ExecuteBatchFile(tempFileName);
                 LogProcessOutput("ListDirectory");
                 // Parsing happens only when there is stdout and the error log is empty; otherwise
@@ -444,7 +445,7 @@ namespace galvotor.Library.PsftpWrapper
                 string month = m.Groups[7].Value;
                 // Days are padded to two digits for the dd format, e.g. "5" becomes "05".
                 string day = m.Groups[8].Value.PadLeft(2, '0');
-                string dateString = month + @"/" + day + @"/" + (m.Groups[9].Success ? m.Groups[9].Value : DateTime.Now.Year.ToString(CultureInfo.InvariantCulture)) + @"/" + (m.Groups[10].Success ? m.Groups[10].Value.PadLeft(5, '0') : "07:00");
+                string dateString = month + @"/" + day + @"/" + (m.Groups[10].Success ? m.Groups[10].Value : "00") + @"/" + (m.Groups[9].Success ? m.Groups[9].Value.PadLeft(5, '0') : "07:00") + @"/" + (m.Groups["year"].Success ? m.Groups["year"].Value : DateTime.Now.Year.ToString(CultureInfo.InvariantCulture));
                 DateTime datetime;
                 // Date text that does not fit the format leaves DateTime.MinValue instead of
                 // throwing.
@@ -549,7 +550,7 @@ namespace galvotor.Library.PsftpWrapper
 					adaptedRemoteLocation = remoteLocation.Substring(pos + 1);
 					//Disables server errorlog if pwd already exists.
 					sw.WriteLine("option cderrors off");
-					sw.WriteLine("cd " + StripLineBreaks(directory.Replace('\\', '/')));
+					sw.WriteLine("cd \"" + StripLineBreaks(directory.Replace('\\', '/')) + "\"");
 				}
 				//upload or download
 				if(transferToServer)
@@ -570,9 +571,9 @@ namespace galvotor.Library.PsftpWrapper
 				else
 					arguments = "-v" + GetPSFTPProgram().FullName + " -P " + QuoteArgument(Port) + " -l " + QuoteArgument(Username) + " -pw " + QuoteArgument(Password) + GetServerFingerprint() + " -b " + QuoteArgument(tempfn) + " " + QuoteArgument(Hostname);
                 ExecuteProgram(arguments);
-                // Returns true once psftp has exited, whatever it wrote. Failures of the transfer
+                // Returns true once psftp has exited with an empty errorLog. Failures of the transfer
                 // itself show up only in errorLog.
-                return true;
+                return errorLog.Count == 0;
             }
             catch (Exception) {
                 return false;
@@ -625,7 +626,7 @@ namespace galvotor.Library.PsftpWrapper
 			string[] splitFP = SftpHelpers.FingerPrintSplitter(ServerFingerprint);
 			StringBuilder strb = new StringBuilder().Append(' ');
 			foreach(string fppart in splitFP)
-				strb.Append("-hostkey " + QuoteArgument(fppart));
+				strb.Append("-hostkey " + QuoteArgument(fppart) + " ");
 			return strb.ToString();
 		}
 		#endregion
