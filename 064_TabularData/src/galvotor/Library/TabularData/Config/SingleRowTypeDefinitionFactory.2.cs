@@ -24,6 +24,7 @@ namespace galvotor.Library.TabularData.Config
             var end = start + take - 1;
             var startEndMax = Math.Max(absoluteRowNumberStart, end);
             var currentAbsoluteRowNumber = 0;
+            var anyTableExists = false;
 
             foreach (var database in dataProvider.GetDatabases())
             {
@@ -40,6 +41,7 @@ namespace galvotor.Library.TabularData.Config
                             continue;
                         }
 
+                        anyTableExists = true;
                         var reader = dataProvider.GetReader(tableOrView);
 
                         // The counter is not reset for each table, so once it passes startEndMax,
@@ -61,6 +63,11 @@ namespace galvotor.Library.TabularData.Config
                         reader = null;
                     }
                 }
+            }
+
+            if (assertAnyTableExists && !anyTableExists)
+            {
+                throw new InvalidOperationException("No table or view matching the given names exists.");
             }
         }
     }
