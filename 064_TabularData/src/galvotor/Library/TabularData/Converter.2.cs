@@ -111,19 +111,23 @@ namespace galvotor.Library.TabularData
 
                         anyTableWasFound = true;
 
-                        var reader = dataProvider.GetReader(table);
-
-                        foreach (var item in this.CreateReaderEnumerable(reader, evaluators, emptyColumnIndexes))
+                        using (var reader = dataProvider.GetReader(table))
                         {
-                            yield return item;
+                            foreach (var item in this.CreateReaderEnumerable(reader, evaluators, emptyColumnIndexes))
+                            {
+                                yield return item;
+                            }
                         }
                     }
 
                     foreach (var view in schema.Views)
                     {
-                        foreach (var item in this.CreateReaderEnumerable(dataProvider.GetReader(view), evaluators, emptyColumnIndexes))
+                        using (var viewReader = dataProvider.GetReader(view))
                         {
-                            yield return item;
+                            foreach (var item in this.CreateReaderEnumerable(viewReader, evaluators, emptyColumnIndexes))
+                            {
+                                yield return item;
+                            }
                         }
                     }
                 }
