@@ -65,11 +65,17 @@ namespace galvotor.Library.TypeHandling
 
                         // Only the simple Name is kept; two types sharing a name in different
                         // namespaces would become duplicate generated classes.
-                        pc.PropertyType = pt.Name;
-                        pc.IsCollection = true;
-                        pc.IsReferenceToNewClass = true;
+                        if (pt.IsValueType || pt == typeof(string)) {
+                            pc.PropertyType = pt.FullName;
+                            pc.IsCollection = true;
+                            pc.IsReferenceToNewClass = false;
+                        } else {
+                            pc.PropertyType = pt.Name;
+                            pc.IsCollection = true;
+                            pc.IsReferenceToNewClass = true;
 
-                        AddType(pt, ref classDictionary, actualTypeGenerator);
+                            AddType(pt, ref classDictionary, actualTypeGenerator);
+                        };
                     } else if (!p.PropertyType.IsValueType) {
                         var pt = p.PropertyType;
                         if (actualTypeGenerator != null) {
