@@ -240,6 +240,8 @@ namespace galvotor.Library.UI.DataProviders.Controller
 
             if (fbd.ShowDialog() == DialogResult.OK)
             {
+                try
+                {
                 if (!Directory.Exists(fbd.SelectedPath))
                 {
                     // The user may type a folder path that does not exist yet, so it is created
@@ -274,6 +276,11 @@ namespace galvotor.Library.UI.DataProviders.Controller
                 // Raised after the await, so subscribers run on the UI context that started the
                 // export.
                 fileCreated?.Invoke(this, new FileInfoEventArgs(task.Result));
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message);
+                }
             }
         }
 
