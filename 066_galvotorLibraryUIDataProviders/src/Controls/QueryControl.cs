@@ -331,13 +331,13 @@ namespace galvotor.Library.UI.DataProviders.Controls
         #region FastColoredTextBox -> dragdrop up-down keys
         private void FastColoredTextBoxQuery_DragDrop(object sender, DragEventArgs e)
         {
-            // The drop only takes effect when the arguments carry a caret position and the data
-            // holds an IDataProviderObject. The object's technical name is then inserted at that
-            // caret.
-            if (sender is TextBox textBox && e is galvotor.Library.UI.Style.ThemeableControls.CaretDropEventArgs caretDropEventArgs &&
+            // The drop only takes effect when the data holds an IDataProviderObject. The object's
+            // technical name is then inserted at the text position under the drop point.
+            if (sender is FastColoredTextBox textBox &&
                 e.Data.GetData(typeof(IDataProviderObject).FullName) is IDataProviderObject dataProviderObject)
             {
-                textBox.Text = textBox.Text.Insert(caretDropEventArgs.CaretPosition, dataProviderObject.TechnicalName);
+                var caretPosition = textBox.PointToPosition(textBox.PointToClient(new Point(e.X, e.Y)));
+                textBox.Text = textBox.Text.Insert(caretPosition, dataProviderObject.TechnicalName);
             }
         }
 
