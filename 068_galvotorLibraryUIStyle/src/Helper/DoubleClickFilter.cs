@@ -181,11 +181,13 @@ namespace galvotor.Library.UI.Style.Helper
 
 			lock (this)
 			{
-				while (events.Count > 0)
+				EventArgsHolder[] pending = events.ToArray();
+				events.Clear();
+				for (int i = pending.Length - 1; i >= 0; i--)
 				{
-					// The stack pops in reverse, so a click queued after its down is raised before
-					// that down.
-					EventArgsHolder args = events.Pop();
+					// ToArray lists the stack newest first, so walking it backwards raises the
+					// events in the order they were queued.
+					EventArgsHolder args = pending[i];
 					switch (args.EventDescriptor)
 					{
 						case EventDescriptorEnum.MouseDown:
