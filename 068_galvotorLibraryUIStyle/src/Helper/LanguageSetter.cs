@@ -38,7 +38,10 @@ namespace galvotor.Library.UI.Style.Helper
             {
                 TopLevelControl = control.TopLevelControl;
             }
-            SettLanguage(TopLevelControl);
+            if (TopLevelControl != null)
+            {
+                SettLanguage(TopLevelControl);
+            }
 
             // When the control is detached, its own topmost parent is also updated so its children
             // get the new language too.
