@@ -39,7 +39,10 @@ namespace galvotor.Library.UI.Style.Helper
             {
                 TopLevelControl = control.TopLevelControl;
             }
-            ChangeTheme(TopLevelControl);
+            if (TopLevelControl != null)
+            {
+                ChangeTheme(TopLevelControl);
+            }
 
             // The detached control's own topmost parent is themed as well so its children follow.
             if (control.TopLevelControl == null && (TopLevelControl != control))
