@@ -250,7 +250,7 @@ namespace galvotor.Library.UI.Style.ThemeableControls
 			this.tableLayoutPanel.Name = "tableLayoutPanel";
 			this.tableLayoutPanel.RowCount = 1;
 			this.tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Percent, 100F));
-			this.tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, 100F));
+			this.tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.AutoSize));
 			this.tableLayoutPanel.Size = new System.Drawing.Size(100, 20);
 			this.tableLayoutPanel.TabIndex = 0;
 			this.tableLayoutPanel.CellPaint += new TableLayoutCellPaintEventHandler(this.tableLayoutPanel_CellPaint);
