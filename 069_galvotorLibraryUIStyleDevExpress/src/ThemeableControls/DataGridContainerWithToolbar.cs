@@ -644,6 +644,17 @@ public class DataGridContainerWithToolbar : ThemeableUserControlBase
         var dataType = DataGridContainer.DataSourceType;
         // A supplied row must be assignable to the grid's data source type, otherwise this throws.
         if (!dataType.IsAssignableFrom(row.GetType())) throw new Exception("Das hinzugefügte Objekt muss von " + dataType.Name);
+
+        var dataSource = DataGridContainer.GetGridView().DataSource;
+        if (dataSource is IBindingList list)
+        {
+            list.Add(row);
+
+            var createdEventArgs = new RowCreatingEventArgs {NewRow = row};
+            RowCreated?.Invoke(this, createdEventArgs);
+
+            GridView.GridControl.Refresh();
+        }
     }
 
     /// <summary>
