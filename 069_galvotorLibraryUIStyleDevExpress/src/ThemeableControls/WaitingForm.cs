@@ -281,7 +281,7 @@ namespace galvotor.Library.UI.Style.DevExpressControls.ThemeableControls
             progressBarControl1.SuspendLayout();
 
             // An unknown name adds no progress but still advances the item count shown.
-            ProgressElements item = _itemList.Find(delegate(ProgressElements p) { return p.Name == itemName; });
+            ProgressElements item = _itemList?.Find(delegate(ProgressElements p) { return p.Name == itemName; });
             if (item != null) progressBarControl1.Increment(item.Weight);
 
             progressBarControl1.ResumeLayout();
@@ -289,7 +289,7 @@ namespace galvotor.Library.UI.Style.DevExpressControls.ThemeableControls
             lblProgress.SuspendLayout();
 
             _actualPosition++;
-            lblProgress.Text = string.Format("Reporting...{0} of {1}", _actualPosition, _itemList.Count);
+            lblProgress.Text = string.Format("Reporting...{0} of {1}", _actualPosition, _itemList?.Count ?? 0);
             
             lblProgress.ResumeLayout();
         }
