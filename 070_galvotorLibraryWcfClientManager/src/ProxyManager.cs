@@ -88,13 +88,13 @@ namespace galvotor.Library.WcfClientManager
             Type type = typeof(T);
  
             // if caching is enabled then look for cached service and return it
+            lock (ProxyCache)
             if (useCachedProxy && !ProxyCache.ContainsKey(type))
             {
                 try
                 {
-                    // Unlike ChannelStore and DnsCache, this check-then-add is not under a lock.
-                    // ProxyCache.Add throws if the key already exists, so two first calls for the
-                    // same type at once can reach the catch below.
+                    // Like ChannelStore and DnsCache, this check-then-add runs under a lock, so
+                    // two first calls for the same type at once add the proxy only once.
                     ProxyCache.Add(type, GetProxyInternal<T>(portalApiLocation, portalApiPort, portalApiBinding, true, forLargeFiles));
                 }
                 catch (Exception ex)
