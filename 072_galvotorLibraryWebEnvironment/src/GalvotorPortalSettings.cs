@@ -112,9 +112,9 @@ namespace galvotor.Library.WebEnvironment
         }
         /// <summary>
         /// Reading PortalApiBinding is what fills the environment, through the debug load or the
-        /// branch lookup. That only happens while the stored binding is still null.
+        /// branch lookup. An assigned binding is set aside for that read and put back afterwards.
         /// </summary>
-        public static EnvironmentEnum ConnectionEnvironment { get { if (!_connectionEnvironment.HasValue) { var ab = PortalApiBinding; } return _connectionEnvironment.Value; } }
+        public static EnvironmentEnum ConnectionEnvironment { get { if (!_connectionEnvironment.HasValue) { var saved = _connectPortalOnlineApiBinding; _connectPortalOnlineApiBinding = null; var ab = PortalApiBinding; if (saved != null) { _connectPortalOnlineApiBinding = saved; } } return _connectionEnvironment.Value; } }
         public static bool ConnectPortalOnlineProduction { get { if (GalvotorSettings.IsDebug) { _LoadDebugSettings(); } return _connectPortalOnlineProduction; } }
         public static bool ConnectPortalOnlineTest { get { if (GalvotorSettings.IsDebug) { _LoadDebugSettings(); } return _connectPortalOnlineTest; } }
         public static bool ConnectPortalLocal { get { if (GalvotorSettings.IsDebug) { _LoadDebugSettings(); } return _connectPortalOnlineLocal; } }
