@@ -261,12 +261,12 @@ namespace galvotor.Library.Webservices
 				Type baseType = element.GetType();
 
 				// Properties are found by name, so any transport element with ProxyAddress,
-				// UseDefaultWebProxy, BypassProxyOnLocal and AuthenticationScheme is handled,
+				// UseDefaultWebProxy, BypassProxyOnLocal and ProxyAuthenticationScheme is handled,
 				// whatever its type.
 				PropertyInfo proxyAddressPropInfo = baseType.GetProperty("ProxyAddress");
 				PropertyInfo useDefaultPropInfo = baseType.GetProperty("UseDefaultWebProxy");
 				PropertyInfo ignorePropInfo = baseType.GetProperty("BypassProxyOnLocal");
-				PropertyInfo authenticationPropInfo = baseType.GetProperty("AuthenticationScheme");
+				PropertyInfo authenticationPropInfo = baseType.GetProperty("ProxyAuthenticationScheme");
 				PropertyInfo securityPropInfo = baseType.GetProperty("Security");
 
 				if (proxyAddressPropInfo == null || useDefaultPropInfo == null || ignorePropInfo == null || authenticationPropInfo == null)
@@ -326,7 +326,7 @@ namespace galvotor.Library.Webservices
 						continue;
 					}
 
-					// Basic authentication matches the Basic proxy credential type set in the
+					// Basic proxy authentication matches the Basic proxy credential type set in the
 					// security block above.
 					authenticationPropInfo.SetValue(element, AuthenticationSchemes.Basic);
 					clientCredentials.UserName.UserName = this.Username;
