@@ -56,21 +56,24 @@ namespace galvotor.Library.Zips
           if (num2 != 0)
           {
             byte[] buffer = new byte[num2];
-            // The copy reads from the stream's current position and assumes each Read fills the
-            // whole buffer; the count Read returns is not used.
-            stream.Read(buffer, 0, num2);
-            zipOutputStream.Write(buffer, 0, num2);
+            // The copy reads from the stream's current position and writes only the bytes each
+            // Read returns.
+            int read = stream.Read(buffer, 0, num2);
+            if (read == 0)
+              break;
+            zipOutputStream.Write(buffer, 0, read);
+            num3 += (long) read;
           }
           else
             break;
-          num3 += (long) num2;
         }
       }
       else
       {
         byte[] buffer = new byte[stream.Length];
-        stream.Read(buffer, 0, buffer.Length);
-        zipOutputStream.Write(buffer, 0, buffer.Length);
+        int read;
+        while (buffer.Length > 0 && (read = stream.Read(buffer, 0, buffer.Length)) > 0)
+          zipOutputStream.Write(buffer, 0, read);
       }
       zipOutputStream.Flush();
       return zipOutputStream;
