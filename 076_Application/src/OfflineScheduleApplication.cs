@@ -486,7 +486,7 @@ public sealed partial class OfflineScheduleApplication : ApplicationBase<Resolve
     public object Dispatch(Delegate delegateToStart)
     {
         ParameterInfo[] parameters = delegateToStart.Method.GetParameters();
-        return delegateToStart.DynamicInvoke(parameters);
+        return delegateToStart.DynamicInvoke(parameters.Select(p => p.HasDefaultValue ? p.DefaultValue : (p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null)).ToArray());
     }
 
     public void Dispatch(object sender, MessageContract e)
