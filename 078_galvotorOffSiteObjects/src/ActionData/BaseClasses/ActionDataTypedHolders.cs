@@ -51,18 +51,18 @@ namespace galvotor.OffSite.Objects.ActionData.BaseClasses
 								if (sourceFieldDescriptionClass.TypeDescription != null)
 								{
 									// Walks the property path. Each name is looked up on the type
-									// taken from the previous step's ReflectedType.
+									// taken from the previous step's PropertyType.
 									var type =
 										AssemblyFunctions.GetTypeFromFullyQualifiedName(sourceFieldDescriptionClass.TypeDescription);
 									foreach (var description in sourceFieldDescriptionClass.PropertyDescriptions)
 									{
 										// A name not found on the type gives null, and reading
-										// ReflectedType from it then throws.
+										// PropertyType from it then throws.
 										var propertyInfo = type.GetProperty(description);
 										sourceFieldDescription.PropertyList.Add(type.GetProperty(description));
-										if (propertyInfo.ReflectedType != null)
+										if (propertyInfo.PropertyType != null)
 										{
-											type = propertyInfo.ReflectedType;
+											type = propertyInfo.PropertyType;
 										}
 									}
 									
