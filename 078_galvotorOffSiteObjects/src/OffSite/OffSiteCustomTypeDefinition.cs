@@ -14,7 +14,7 @@ namespace galvotor.OffSite.Objects.OffSite
     /// </summary>
     [DataContract]
     [Entity(@"OffSiteCustomTypeDefinition", IsPersistent = true)]
-    public class OffSiteCustomTypeDefinition : CustomTypeDefinition, IOfflineBaseChangeableSynchronizedTable, IEquatable<OffSiteCustomFieldDefinition>
+    public class OffSiteCustomTypeDefinition : CustomTypeDefinition, IOfflineBaseChangeableSynchronizedTable, IEquatable<OffSiteCustomFieldDefinition>, IEquatable<OffSiteCustomTypeDefinition>
     {
         #region Overrides
 
@@ -28,6 +28,19 @@ namespace galvotor.OffSite.Objects.OffSite
             // Serializes through JsonObjectHandler rather than JsonConverter as the other
             // definitions do; the comparison is of the whole JSON string, so every serialized
             // member counts.
+            var str1 = JsonObjectHandler.SerializeToJson(this);
+            var str2 = JsonObjectHandler.SerializeToJson(other);
+
+            return (str1 == str2);
+        }
+
+        /// <summary>
+        /// Handles the equals with json string to prevent duplicated data
+        /// </summary>
+        /// <param name="other"></param>
+        /// <returns></returns>
+        public bool Equals(OffSiteCustomTypeDefinition other)
+        {
             var str1 = JsonObjectHandler.SerializeToJson(this);
             var str2 = JsonObjectHandler.SerializeToJson(other);
 
