@@ -97,8 +97,9 @@ namespace galvotor.OffSite.Objects.Views {
                 }
             }
             // Runs after the loop either way, so the watcher is created even when the file never
-            // appeared; it is created once only.
-            if(fsWatcher == null) {
+            // appeared; it is created once only, and not after Dispose.
+            lock(watcherLock)
+            if(fsWatcher == null && !disposed) {
                 try {
                     var file = new FileInfo(contractStatusFile);
                     var directory = file.Directory;
@@ -206,19 +207,24 @@ namespace galvotor.OffSite.Objects.Views {
         private string contractStatusFile;
         private FileSystemWatcher fsWatcher;
         private Task registrationTask;
+        private readonly object watcherLock = new object();
+        private bool disposed;
 
         /// <summary>
         /// Detaches handlers before disposing so no late event starts another read; a running read
         /// task is not awaited.
         /// </summary>
         public void Dispose() {
-            if(fsWatcher != null) {
-                fsWatcher.EnableRaisingEvents = false;
-                fsWatcher.Changed -= OnStatusFileChanged;
-                fsWatcher.Created -= OnStatusFileChanged;
-                fsWatcher.Renamed -= OnStatusFileChanged;
-                fsWatcher.Dispose();
-                fsWatcher = null;
+            lock(watcherLock) {
+                disposed = true;
+                if(fsWatcher != null) {
+                    fsWatcher.EnableRaisingEvents = false;
+                    fsWatcher.Changed -= OnStatusFileChanged;
+                    fsWatcher.Created -= OnStatusFileChanged;
+                    fsWatcher.Renamed -= OnStatusFileChanged;
+                    fsWatcher.Dispose();
+                    fsWatcher = null;
+                }
             }
         }
 
