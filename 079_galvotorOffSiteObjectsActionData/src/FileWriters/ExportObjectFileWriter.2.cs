@@ -12,10 +12,10 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters {
                     // Rewinds seekable streams so every enumeration reads from the first object.
                     this.FileStream.Position = 0L;
                 }
-                // Disposing the reader also closes the underlying file stream when enumeration
+                // Disposing the reader leaves the underlying file stream open when enumeration
                 // ends.
-                using (var reader = new StreamReader(this.FileStream)) {
-                    while (!reader.EndOfStream) {
+                using (var reader = new StreamReader(this.FileStream, System.Text.Encoding.UTF8, true, 1024, true)) {
+                    while (this.FileStream.Position < this.FileStream.Length) {
                         // Each envelope carries one object's JSON, deserialized to T and yielded
                         // lazily.
                         var ret = (EOH)JsonFileSerializerFactory().Deserialize(this.FileStream);
