@@ -312,23 +312,21 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters
                 data += part;
                 if (part == '<')
                 {
-                    if (area == "Value")
+                    data = "";
+                    if (area == "D")
                     {
                         var trimmedReadValue = currentReadValue.Trim();
                         if (!string.IsNullOrWhiteSpace(trimmedReadValue))
                         {
                             // The gathered text is wrapped in a small element so the ExportObjectHolder
                             // serializer can unescape it before JSON parsing.
-                            ExportObjectHolder element = this.GetSerializer().Deserialize(new StringReader("<SourceObject><D>" + currentReadValue + "</D></SourceObject>")) as ExportObjectHolder;
+                            ExportObjectHolder element = this.GetSerializer().Deserialize(new StringReader("<ExportObjectHolder><D>" + currentReadValue + "</D></ExportObjectHolder>")) as ExportObjectHolder;
                             T returnValue = JsonObjectHandler.DeserializeFromJson<T>(element.D as string);
                             yield return returnValue;
                         }
                         currentReadValue = "";
                     }
-                    else
-                    {
-                        area = "";
-                    }
+                    area = "";
                 }
                 else if (part == '>')
                 {
@@ -336,7 +334,7 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters
                     {
                         currentReadValue += part;
                     }
-                    area = data;
+                    area = data.TrimEnd('>').Split(' ')[0];
                     data = "";
                 }
                 else
