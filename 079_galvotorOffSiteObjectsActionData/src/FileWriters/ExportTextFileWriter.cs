@@ -524,7 +524,7 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters
                     {
                         buffer += s.Name;
                     }
-                    if (includeDelimiter && k < fieldFilteredPropListCount - 1)
+                    if (includeDelimiter && fieldFilteredPropList.Skip(k + 1).Any(p => p.GetCustomAttribute<IsNotExportedAttribute>() == null))
                     {
                         buffer += Delimiter;
                     }
