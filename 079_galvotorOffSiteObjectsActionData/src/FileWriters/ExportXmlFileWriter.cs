@@ -310,7 +310,7 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters {
                             // Each item goes through the generic WriteObject with its runtime
                             // type, so that type's own attributes apply. Item results are merged
                             // but never stop the loop.
-                            foreach (var lst in (v as IEnumerable)) {
+                            foreach (var lst in (v as IEnumerable) ?? new object[0]) {
                                 var wrapper = GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).Where(method => method.Name == nameof(this.WriteObject) && method.IsGenericMethodDefinition).FirstOrDefault().GetGenericMethodDefinition().MakeGenericMethod(lst.GetType()).Invoke(this, new object[] { lst, attributeHandler }) as BaseResultInfoWrapper;
                                 if (wrapper.ListOfResultInfo != null && wrapper.ListOfResultInfo.Any()) {
                                     result.ListOfResultInfo.AddRange(wrapper.ListOfResultInfo);
@@ -393,7 +393,7 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters {
                     case TypeCode.UInt64:
                     case TypeCode.Char:
                     default:
-                        writeValue = (string)s;
+                        writeValue = Convert.ToString(s, System.Globalization.CultureInfo.InvariantCulture);
                         break;
                 }
             }
