@@ -29,6 +29,7 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters {
         private bool _IsNewFile;
         private bool _ReadOnly;
         private long _FilePositionForFlush;
+        private MD5 _WrittenContentHash;
 
         protected static Type _IValidationAttributeType = typeof(Library.Attributes.Interfaces.IValidationAttribute);
         protected static Type _IFormattingAttributeType = typeof(Library.Attributes.Interfaces.IFormattingAttribute);
@@ -201,6 +202,12 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters {
                     byte[] swap = new byte[nread];
                     this._FileStream.Read(swap, 0, nread);
                     this._ZipStreamWrite.Write(swap, 0, nread);
+                    if (_CreatedInstanceForFileStream) {
+                        if (this._WrittenContentHash == null) {
+                            this._WrittenContentHash = MD5.Create();
+                        }
+                        this._WrittenContentHash.TransformBlock(swap, 0, nread, null, 0);
+                    }
                     readBytes -= nread;
                 }
 
@@ -224,9 +231,19 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters {
             this.Flush();
             if (!_ReadOnly) {
                 if (!_FileStreamWasInjected && this._FileStream != null) {
-                    this._FileStream.Position = 0;
-                    this._ActionData.Data.Hash = this.GetMD5Hash(this._FileStream);
-                    this._FileStream.Position = 0;
+                    if (_CreatedInstanceForFileStream) {
+                        if (this._WrittenContentHash == null) {
+                            this._WrittenContentHash = MD5.Create();
+                        }
+                        this._WrittenContentHash.TransformFinalBlock(new byte[0], 0, 0);
+                        this._ActionData.Data.Hash = Convert.ToBase64String(this._WrittenContentHash.Hash);
+                        this._WrittenContentHash.Clear();
+                        this._WrittenContentHash = null;
+                    } else {
+                        this._FileStream.Position = 0;
+                        this._ActionData.Data.Hash = this.GetMD5Hash(this._FileStream);
+                        this._FileStream.Position = 0;
+                    }
                 }
             }
             Close();
