@@ -87,7 +87,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         /// <summary>
         /// Loads all non-deleted mappings of one code list once and keys them by MappedValue, with
         /// null stored as the empty string. If the type has no object type descriptor, nothing is
-        /// cached and null is returned, so callers would then fail on the lookup.
+        /// cached and null is returned, so callers then report NotMappedYet.
         /// </summary>
         private Dictionary<string, OffSiteCodeMapping> GetCodeMappingCache(Type codeListObjectType, ICodeList list)
         {
@@ -153,6 +153,10 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             result = null;
             var list = this.GetCodeListInstance(codeListObjectType);
             var mapList = this.GetCodeMappingCache(codeListObjectType, list);
+            if (mapList == null)
+            {
+                return CodeListResultEnum.NotMappedYet;
+            }
             OffSiteCodeMapping offSiteCodeMapping;
             string key = null;
             if (sourceValue != null)
@@ -192,6 +196,10 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             var list = this.GetCodeListInstance(codeListObjectType);
             var mapList = this.GetCodeMappingCache(codeListObjectType, list);
             
+            if (mapList == null)
+            {
+                return CodeListResultEnum.NotMappedYet;
+            }
             var newMappingEntry = new OffSiteCodeMapping();
             newMappingEntry.ContractId = this.contractService.ContractId;
             newMappingEntry.LocalTimeStamp = DateTime.UtcNow;
