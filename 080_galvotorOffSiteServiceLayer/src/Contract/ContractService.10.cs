@@ -100,7 +100,10 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                     }
 
                 }
-                ContractDatabase.Session().CommitTransaction();
+                else
+                {
+                    ContractDatabase.Session().CommitTransaction();
+                }
             }
             catch
             {
