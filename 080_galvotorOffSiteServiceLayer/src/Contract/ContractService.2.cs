@@ -620,7 +620,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                         }
                     }
 
-                    return filteredSource;
+                    return filteredSource ?? (new List<dtoOffSiteDocumentWithDataAsStream>()).AsQueryable();
                 }
             }
 
