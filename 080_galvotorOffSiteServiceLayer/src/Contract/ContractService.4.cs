@@ -224,15 +224,12 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                 // A workflowId that matches no workflow passes null to the helper.
                 var workflow = workflowService.GetWorkflows().Where(x => x.Id == workflowId).FirstOrDefault();
                 databaseSession = SessionHelper.CreateDatabaseSessionForWorkflow(this, ref databaseSession, workflow);
+                provider.CommitTransaction();
             }
             catch
             {
                provider.RollBackTransaction();
                throw;
-            }
-            finally
-            {
-                provider.CommitTransaction();
             }
 
             
