@@ -24,11 +24,11 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             bool isServerOnline = _ServiceContext.SystemClient.IsServiceOnline(false);
             if (isServerOnline)
             {
-                // The newest server timestamp held locally is sent with the upload. Max over an
-                // empty table throws, since DateTimeOffset is not nullable.
+                // The newest server timestamp held locally is sent with the upload, or the
+                // minimum value when no rows are held locally yet.
                 DateTimeOffset serverTimestamp =
                     this.storage.Session().GetTable<OffSiteDbDataQuery>().Max(dataQuery => 
-                        dataQuery.ServerTimeStamp);
+                        (DateTimeOffset?)dataQuery.ServerTimeStamp) ?? DateTimeOffset.MinValue;
 
                 // A row counts as changed when it has a local timestamp that differs from its
                 // server timestamp; rows never stamped locally are skipped.
