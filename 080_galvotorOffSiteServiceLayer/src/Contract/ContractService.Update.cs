@@ -25,7 +25,11 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                 var query2 = query1;
                 // Highest server timestamp among local code lists; it tells the server which newer
                 // lists to send back.
-                var serverSideMaxTimeStamp = query2.Max(item => item.ServerTimeStamp);
+                DateTimeOffset serverSideMaxTimeStamp = new DateTimeOffset(2000, 1, 1, 1, 1, 1, TimeSpan.Zero);
+                if (query2.Any())
+                {
+                    serverSideMaxTimeStamp = query2.Max(item => item.ServerTimeStamp);
+                }
 
                 var query3 = query1;
                 // Only rows changed locally since the last server version are uploaded; rows whose
