@@ -241,7 +241,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                             suffixDbVersion.Version++;
                             break;
                         case 2:
-                            storage.ExecuteNonQuery(Sql1);
+                            storage.ExecuteNonQuery(Sql2);
                             suffixDbVersion.Version++;
                             break;
                         case 3:
@@ -494,7 +494,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                                     SqlUpdateCommandsByFromToId.CodeObjectProperty.Table.Table.FromTable,
                                     SqlUpdateCommandsByFromToId.CodeObjectProperty.Table.Table.ToTable);
                                 sqlCommand += BuildSqlFragment(
-                                    SqlUpdateCommandsByFromToId.CodeObjectProperty.Table.Table.FromTable,
+                                    SqlUpdateCommandsByFromToId.CodeObjectLink.Table.Table.FromTable,
                                     SqlUpdateCommandsByFromToId.CodeObjectLink.Table.Table.ToTable);
                                 storage.ExecuteNonQuery(sqlCommand);
                                 suffixDbVersion.Version++;
