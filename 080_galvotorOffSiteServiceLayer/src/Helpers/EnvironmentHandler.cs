@@ -502,6 +502,11 @@ namespace galvotor.OffSite.ServiceLayer.Helpers
                         for (int i = 0; i < parts.Length; i++)
                         {
                             string part = parts[i];
+                            if (curOrmTypeInfo == null)
+                            {
+                                break;
+                            }
+
                             OrmField ormField =
                                 curOrmTypeInfo.OrmFields.Where(x => x.FieldName == part).FirstOrDefault();
 
