@@ -136,9 +136,9 @@ namespace galvotor.OffSite.ServiceLayer.Helpers
 
                     MethodInfo generic = GetDataSourceMethod().MakeGenericMethod(ormType.DatabaseType ?? pi.DeclaringType, pi.PropertyType);
 
-                    // This checks the PropertyInfo object, not the property's type, so the
-                    // collection flag depends on what that object implements.
-                    if (pi is IEnumerable || pi is IList)
+                    // This checks the property's type, so the collection flag depends on what
+                    // that type implements.
+                    if (typeof(IEnumerable).IsAssignableFrom(pi.PropertyType) || typeof(IList).IsAssignableFrom(pi.PropertyType))
                     {
                         generic.Invoke(null, new object[] { pi.Name, policy, true });
                     }
