@@ -209,11 +209,12 @@ namespace galvotor.OffSite.ServiceLayer.Helpers
 
                 IConfigItemContainer configItemContainer = (IConfigItemContainer)Activator.CreateInstance(configItemContainerType);
 
-                // A nested plugin reuses a parent that is itself a plugin; otherwise it gets a
-                // fresh context with the contract and account services.
+                // A plugin reuses a parent that is itself a plugin of the same type; otherwise it
+                // gets a fresh context with the contract and account services.
                 if (configItemContainer is IPlugin plugin)
                 {
-                    if (parentConfigItemContainer != null && parentConfigItemContainer is IPlugin)
+                    if (parentConfigItemContainer != null && parentConfigItemContainer is IPlugin
+                        && parentConfigItemContainer.GetType() == configItemContainerType)
                     {
                         configItemContainer = parentConfigItemContainer;
                     }
