@@ -277,7 +277,7 @@ namespace galvotor.OffSite.ServiceLayer.Helpers
 
         public static string GetFileNameFromId(string id)
         {
-            return string.Format("{0}*{1}.{2}", _LockFilePrefix, _LockFileExtension, id);
+            return string.Format("{0}{1}{2}", _LockFilePrefix, id, _LockFileExtension);
         }
 
         #endregion
