@@ -18,7 +18,7 @@ namespace galvotor.OffSite.ServiceLayer.PluginManager
     /// Holds the services and language that a contract's plugins are managed with. All of it is
     /// fixed at construction, because every field is read-only.
     /// </summary>
-    public class PluginManager : IPluginManager
+    public partial class PluginManager : IPluginManager
     {
         #region Objects
 
