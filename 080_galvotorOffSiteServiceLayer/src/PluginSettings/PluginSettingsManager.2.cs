@@ -406,6 +406,8 @@ namespace galvotor.OffSite.ServiceLayer.PluginSettings
             // The contract product is matched by the plugin Id. A plugin without a matching
             // contract product leaves coPro null.
             var coPro = mContractConfig.ContractProductConfigs.Where(c => c.OfflineContractProduct.ProductId == plugin.Id).FirstOrDefault();
+            if (coPro == null)
+                return;
             OffSiteConfigSync.SyncContractConfiguration(mSelectedLanguage, mContractService, plugin, mContractConfig.Contract.Id, plugin.Id, coPro.OfflineContractProduct.ProductId);
         }
 
