@@ -94,7 +94,11 @@ namespace galvotor.OffSite.ServiceLayer.PostImportActions.Conversion
                 foreach (var queryItem in queryFilteredCount.Select(p=> new {CodeOriginal = p._groupedDebtor.Key, Count =  p._count}))
                 {
                     IQueryable<Debtor> debtorQueryByOriginalCode = session.GetEntities<Debtor>();
-                    string codeOriginalFromQueryItem = queryItem.CodeOriginal.ToString();
+                    if (queryItem.CodeOriginal == null)
+                    {
+                        continue;
+                    }
+                    string codeOriginalFromQueryItem = queryItem.CodeOriginal;
                     var debtorsWithSameOriginalCode = debtorQueryByOriginalCode.Where(p => p.CodeOriginal == codeOriginalFromQueryItem);
 
                     // MaxValue as the start means the first debtor always sets the candidate, so a
