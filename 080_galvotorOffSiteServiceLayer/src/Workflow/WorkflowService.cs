@@ -184,8 +184,8 @@ namespace galvotor.OffSite.ServiceLayer.Workflow
         {
             try
             {
-                // The commit sits in finally, so it also runs after a rollback when an exception
-                // is rethrown.
+                // The commit runs only when every change succeeded. On an exception the
+                // transaction is rolled back and the exception is rethrown.
                 _contractService.ContractDatabase.Session().BeginTransaction();
 
                 IEntityTable<OffSiteWorkflowPostImportAction> postImportActionTable =
@@ -222,15 +222,13 @@ namespace galvotor.OffSite.ServiceLayer.Workflow
                     configItem.IsDeleted = true;
                     configItemTable.Update(configItem);
                 }
+
+                _contractService.ContractDatabase.Session().CommitTransaction();
             }
             catch
             {
                 _contractService.ContractDatabase.Session().RollBackTransaction();
                 throw;
-            }
-            finally
-            {
-                _contractService.ContractDatabase.Session().CommitTransaction();
             }
         }
 
@@ -568,6 +566,7 @@ namespace galvotor.OffSite.ServiceLayer.Workflow
                                     isConfigurationChanged = IsValueOfMemberDifferent(x => x.ConfigItemType, newConfigItem, configItemExisting) |
                                                         IsValueOfMemberDifferent(x => x.Content, newConfigItem, configItemExisting) |
                                                         IsValueOfMemberDifferent(x => x.ContractId, newConfigItem, configItemExisting) |
+                                                        IsValueOfMemberDifferent(x => x.IsDeleted, newConfigItem, configItemExisting) |
                                                         IsValueOfMemberDifferent(x => x.OffSiteWorkflowPostImportActionId, newConfigItem, configItemExisting) |
                                                         IsValueOfMemberDifferent(x => x.PropertyName, newConfigItem, configItemExisting);
 
