@@ -14,7 +14,7 @@ namespace galvotor.OffSite.Tools.DataReaders
             // A column typed as DateTime can hold text; only the exact form "2024-03-05 14:07:09"
             // is parsed, with no fractions or offset, and anything else falls back to the base
             // value.
-            if (GetFieldType(i) == typeof(System.DateTime))
+            if (GetFieldType(i) == typeof(System.DateTime) && !IsDBNull(i))
             {
                 if (System.DateTime.TryParseExact(GetString(i), "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out var result))
                 {
