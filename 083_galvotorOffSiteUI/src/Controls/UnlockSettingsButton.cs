@@ -58,11 +58,11 @@ namespace galvotor.OffSite.UI.Controls
         /// with a preset of the <see cref="ContractService"/>.
         /// </summary>
         /// <param name="contractService">The needed ContractService.</param>
-        public UnlockSettingsButton(IContractService contractService) : base()
+        public UnlockSettingsButton(IContractService contractService) : this()
         {
-            // This constructor does not load language items or start the polling timer; only the
-            // parameterless one does.
-            this._contractService = contractService;
+            // Language items and the polling timer are set up by the parameterless constructor;
+            // the setter stores the first state without raising UnlockSettingsChanged.
+            this.ContractService = contractService;
         }
 
         #endregion
@@ -238,8 +238,11 @@ namespace galvotor.OffSite.UI.Controls
                 // The progress display is always ended in finally, even if the service call
                 // throws.
                 ManageProgress.Start(this.Text);
-                // Throws if no contract service was set, because this check is not null-guarded.
-                if(this._contractService.AreSettingsUnLocked)
+                // Without a contract service there is nothing to lock or unlock.
+                if(this._contractService == null)
+                {
+                }
+                else if(this._contractService.AreSettingsUnLocked)
                 {
                     messageForState = SettingsUnlockHelper.LockSettings(this._contractService, this.SelectedLanguage);
                 }
@@ -271,6 +274,17 @@ namespace galvotor.OffSite.UI.Controls
             base.InitLayout();
             // Reloads the texts once the control is placed in its container.
             this.UpdateLanguage();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if(disposing && this._tmr != null)
+            {
+                this._tmr.Stop();
+                this._tmr.Tick -= this.Tmr_Tick;
+                this._tmr.Dispose();
+            }
+            base.Dispose(disposing);
         }
 
         private void InvokeSetCaptionAccordingToState()
