@@ -378,7 +378,7 @@ namespace galvotor.Plugins.Base.ConfigItemContainer
                     // Not the root found, so recurse in the children...
                     foreach (PropertyInfo propertyInfo in ((IPluginConfigItemContainer)searchPluginConfigItemContainer).GetType().GetProperties().Where((e) => e.CanRead))
                     {
-                        var searchTargetPluginItem = SearchConfigItemContainerByType((IPluginConfigItemContainer)propertyInfo.GetValue(searchPluginConfigItemContainer), ormTypeInfo);
+                        var searchTargetPluginItem = SearchConfigItemContainerByType(propertyInfo.GetValue(searchPluginConfigItemContainer) as IPluginConfigItemContainer, ormTypeInfo);
 
                         if (searchTargetPluginItem != null)
                         {
