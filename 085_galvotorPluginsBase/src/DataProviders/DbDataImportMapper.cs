@@ -258,6 +258,13 @@ namespace galvotor.Plugins.Base.DataProviders
 
 			AddSavedTyped(out importType, isTempTable, savedType);
 
+			// A temp-table import of a type not seen before has no import type, so nothing is
+			// summed or counted for it.
+			if (importType == null)
+			{
+				return importType;
+			}
+
 			// Only the first matching branch runs, so the order matters for types that derive from
 			// more than one of these bases. A type assignable to AccountItemBase is never summed
 			// as any later type.
