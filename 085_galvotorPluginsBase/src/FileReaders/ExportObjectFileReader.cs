@@ -46,9 +46,9 @@ namespace galvotor.Plugins.Base.FileReaders
                 {
                     //we don't have a reader for the current object number yet - create it
                     currentObjectNumber++;
-                    var currentObjectXRF = galvotor.OffSite.Objects.ActionDataClasses.EOHLazyClass<T>.FromStream(this._stream, xmlSerializerEOH, currentObjectNumber);
+                    currentSubObjectEnumerator = galvotor.OffSite.Objects.ActionDataClasses.EOHLazyClass<T>.FromStream(this._stream, xmlSerializerEOH, currentObjectNumber);
                     //no more sub readers found
-                    if (currentSubObjectEnumerator.Enumerator.Current == null) yield break;
+                    if (currentSubObjectEnumerator.Enumerator == null) yield break;
                 }
                 else
                 {
