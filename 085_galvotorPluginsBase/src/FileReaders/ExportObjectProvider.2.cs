@@ -49,10 +49,11 @@ namespace galvotor.Plugins.Base.FileReaders
             }
 
             // Stops at the first node that is not a holder, so holders must be adjacent siblings;
-            // whitespace between them does not stop the loop because Deserialize skips it.
+            // whitespace between them does not stop the loop because MoveToContent skips it.
             while (!reader.EOF && reader.NodeType == XmlNodeType.Element && reader.Name == "ExportObjectHolder")
             {
                 var holder = (ExportObjectHolder)serializer.Deserialize(reader);
+                reader.MoveToContent();
                 yield return JsonObjectHandler.DeserializeFromJson<T>(holder.D);
             }
         }
