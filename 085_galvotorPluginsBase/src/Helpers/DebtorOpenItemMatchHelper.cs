@@ -314,7 +314,7 @@ namespace galvotor.Plugins.Base.Helpers
 
                         // Single quotes are doubled to build an SQL string literal. For example,
                         // O'Neil becomes 'O''Neil'.
-                        string curSQLLeadingCode = "'" + ((string)curDataReaderInput["Code_In"]).Replace("'", "''") + "'";
+                        string curSQLLeadingCode = "'" + ((string)curDataReaderInput["Code"]).Replace("'", "''") + "'";
 
                         DebtorOpenItem curNewDebtorOpenItem = null;
 
