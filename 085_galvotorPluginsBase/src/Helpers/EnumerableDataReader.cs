@@ -79,10 +79,17 @@ namespace galvotor.Plugins.Base.Helpers
         }
         public DataTable GetSchemaTable()
         {
-            var table = new DataTable();
-            foreach (var dereferencer in _readers)
+            var table = new DataTable("SchemaTable");
+            table.Columns.Add("ColumnName", typeof(string));
+            table.Columns.Add("ColumnOrdinal", typeof(int));
+            table.Columns.Add("ColumnSize", typeof(int));
+            table.Columns.Add("DataType", typeof(Type));
+            table.Columns.Add("AllowDBNull", typeof(bool));
+            for (var i = 0; i < _readers.Count; i++)
             {
-                table.Columns.Add(new DataColumn(dereferencer.Name, dereferencer.ReturnType));
+                var type = _readers[i].ReturnType;
+                var underlying = Nullable.GetUnderlyingType(type);
+                table.Rows.Add(_readers[i].Name, i, -1, underlying ?? type, underlying != null || !type.IsValueType);
             }
             return table;
         }
