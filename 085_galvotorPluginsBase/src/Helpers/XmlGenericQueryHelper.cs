@@ -36,12 +36,16 @@ namespace galvotor.Plugins.Base.Helpers
                 {
                     int iWhere = query.IndexOf(" WHERE ");
 
-                    // Only a " WHERE " after the start splits the query; with no match everything
-                    // stays unset, and the from clause starts at the WHERE keyword itself.
+                    // Only a " WHERE " after the start splits the query; with no match the whole
+                    // query is kept as the select clause, and the from clause starts at the WHERE keyword itself.
                     if (iWhere > 0)
                     {
                         retValue.SelectClause = query.Substring(0, iWhere);
                         retValue.FromClause = query.Substring(iWhere, query.Length - iWhere);
+                    }
+                    else
+                    {
+                        retValue.SelectClause = query;
                     }
                 }
                 catch (Exception)
