@@ -153,7 +153,7 @@ namespace galvotor.Storage
                 {
                     // Only a predicate written against the original type is rewritten; one already
                     // typed for the actual type passes through as is.
-                    if(info.ActualType != info.OriginalType)
+                    if(info.ActualType != null && info.ActualType != info.OriginalType)
                     {
                         if (t == info.OriginalType)
                         {
