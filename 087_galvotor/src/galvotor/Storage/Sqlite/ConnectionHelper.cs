@@ -28,6 +28,8 @@ namespace galvotor.Storage.Sqlite
         public static SQLiteConnection CreateOpenConnection(string fileName)
         {
             fileName = GetAbsolutePathBase(fileName);
+            lock (locks)
+            {
             // Waits while another call is creating the connection for the same path; the finally
             // block removes that entry.
             while (locks != null && locks.ContainsKey(fileName))
@@ -93,6 +95,7 @@ namespace galvotor.Storage.Sqlite
             finally
             {
                 locks.Remove(fileName);
+            }
             }
         }
 
