@@ -432,7 +432,7 @@ namespace galvotor.Storage.Sqlite
                         values.Append(", ");
                     }
                     string parameterName = string.Format("@{0}", columnDefinition.ColumnName);
-                    columns.Append(columnDefinition.ColumnName);
+                    columns.AppendFormat("\"{0}\"", columnDefinition.ColumnName);
                     values.Append(parameterName);
                     command.Parameters.Add(parameterName, GetDbTypeFromType(columnDefinition.ColumnType).DbType);
                 }
@@ -457,7 +457,7 @@ namespace galvotor.Storage.Sqlite
                     SchemaHelper.ColumnDefinition columnDefinition = columnDefinitions[j];
 
                     string parameterName = string.Format("@{0}", columnDefinition.ColumnName);
-                    string columnValue = string.Format("{0}={1}", columnDefinition.ColumnName, parameterName);
+                    string columnValue = string.Format("\"{0}\"={1}", columnDefinition.ColumnName, parameterName);
                     bool any = pkColumnDefinitions.Any(t => t.ColumnName == columnDefinition.ColumnName);
                     if (any)
                     {
@@ -494,7 +494,7 @@ namespace galvotor.Storage.Sqlite
                     SchemaHelper.ColumnDefinition columnDefinition = columnDefinitions[j];
 
                     string parameterName = string.Format("@{0}", columnDefinition.ColumnName);
-                    string columnValue = string.Format("{0}={1}", columnDefinition.ColumnName, parameterName);
+                    string columnValue = string.Format("\"{0}\"={1}", columnDefinition.ColumnName, parameterName);
                     bool any = pkColumnDefinitions.Any(t => t.ColumnName == columnDefinition.ColumnName);
                     if (any)
                     {
