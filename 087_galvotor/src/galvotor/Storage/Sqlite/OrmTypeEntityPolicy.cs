@@ -70,7 +70,7 @@ namespace galvotor.Storage.Sqlite
 
         public IEnumerable<Type> GetAllDeferredReflectedTypes()
         {
-            return included.Select(r => r.ReflectedType).Distinct();
+            return deferred.Select(r => r.ReflectedType).Distinct();
         }
         /// <summary>
         /// Indicates that the member is to included with the query.
