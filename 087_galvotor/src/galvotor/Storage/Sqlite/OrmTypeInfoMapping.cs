@@ -142,6 +142,8 @@ namespace galvotor.Storage.Sqlite
                 {
                     var ormField = databaseType.OrmFields.Where(x => x.ActualMember == item)
                                         .FirstOrDefault();
+                    if (ormField != null && RestrictedFields == null)
+                        RestrictedFields = new List<IField>();
                     if (ormField != null && !RestrictedFields.Contains(ormField))
                         RestrictedFields.Add(ormField);
                 }
