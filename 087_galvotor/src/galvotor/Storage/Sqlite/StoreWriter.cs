@@ -225,7 +225,7 @@ namespace galvotor.Storage.Sqlite
                     nonPKColumnClause.Append(kvp);
                 }
 
-                command.Parameters.Add(columnEqualsParam, GetSqliteType(c.ColumnType).DbType);
+                command.Parameters.Add(String.Format("@param_{0}", c.ColumnName), GetSqliteType(c.ColumnType).DbType);
             }
 
             command.CommandText = String.Format("update \"{0}\" set {1} where {2};", tableName, nonPKColumnClause.ToString(), pkColumnClause.ToString());
