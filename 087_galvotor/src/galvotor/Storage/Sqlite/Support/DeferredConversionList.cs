@@ -76,12 +76,11 @@ namespace galvotor.Storage.Sqlite.Support
             if (this.SourceList != null)
             {
                 // An expression set beforehand takes priority over the function. The lambda built
-                // here calls the delegate's method directly with the item as its only argument,
-                // and the delegate's target is not carried into the expression.
+                // here invokes the delegate itself with the item as its only argument.
                 if (this.ConversionExpression == null && this.ConversionFunc != null)
                 {
                     var p = Expression.Parameter(typeof(TSource));
-                    var call = Expression.Call(this.ConversionFunc.Method, p);
+                    var call = Expression.Invoke(Expression.Constant(this.ConversionFunc), p);
                     this.ConversionExpression = Expression.Lambda<Func<TSource, TDestination>>(call, p);
                 }
 
@@ -100,7 +99,7 @@ namespace galvotor.Storage.Sqlite.Support
                 if (this.ConversionExpression == null && this.ConversionFunc != null)
                 {
                     var p = Expression.Parameter(typeof(TSource));
-                    var call = Expression.Call(this.ConversionFunc.Method, p);
+                    var call = Expression.Invoke(Expression.Constant(this.ConversionFunc), p);
                     this.ConversionExpression = Expression.Lambda<Func<TSource, TDestination>>(call, p);
                 }
 
