@@ -162,10 +162,9 @@ namespace galvotor.Storage.Sqlite.SelfContained.Support
                             fieldClass.PrimaryKeyColumnOrder = dbProperty.PrimaryKeyColumnOrder;
                             fieldClass.FieldType = AssemblyFunctions.GetTypeFromFullyQualifiedName(dbProperty.PropertyType);
                             fieldClass.IsManuallyEntered = false;
-                            // The check covers field names across all tables gathered so far, so a
-                            // name already used on an earlier table is skipped for every later
-                            // table.
-                            if (!compileClasses.OfType<OrmFieldClass>().Any(me => me.FieldName == fieldClass.FieldName))
+                            // The check covers field names on the same type only, so a name
+                            // repeated within one table is added once.
+                            if (!compileClasses.OfType<OrmFieldClass>().Any(me => me.FieldName == fieldClass.FieldName && me.OrmTypeDefinition == fieldClass.OrmTypeDefinition))
                             {
                                 compileClasses.Add(fieldClass);
                             }
