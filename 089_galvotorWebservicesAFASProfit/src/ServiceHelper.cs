@@ -47,6 +47,7 @@ namespace galvotor.Webservices.AFAS.Profit
             binding.ReceiveTimeout = new TimeSpan(1, 0, 0);
             // 2147483647 is int.MaxValue, the largest value the property accepts.
             binding.MaxReceivedMessageSize = 2147483647;
+            binding.MaxBufferSize = 2147483647;
 
             EndpointAddress endpoint = new EndpointAddress(context.Url);
             var service = new ConnectorAppGetSoapClient(binding, endpoint);
