@@ -270,8 +270,8 @@ namespace galvotor.Common.Scheduling.Cron.galvotor.Common.Scheduling.CronFunctio
             else
             {
                 // The year is not allowed, so the search continues from the first minute of the
-                // following year.
-                return GetNext(new DateTime(year + 1, 1, 1, 0, 0, 0, 0), out next);
+                // following year, still up to the caller's end.
+                return GetNext(new DateTime(year + 1, 1, 1, 0, 0, 0, 0), end, out next);
             }
 
         }
