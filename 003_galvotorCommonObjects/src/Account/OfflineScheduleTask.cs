@@ -129,6 +129,7 @@ namespace galvotor.Common.Objects.Account
         /// <summary>
         /// Database delete flag
         /// </summary>
+        [DataMember]
         [SystemField]
         public bool IsDeleted { get { return _IsDeleted; } set { _IsDeleted = value; } }
 
