@@ -219,13 +219,15 @@ namespace galvotor.Common.ServiceLayer
                 }
 
                 #endregion
-
-                #region Close Synchronization Action
-
-                SessionHelper.CloseSynchSessionAction(ref synchronizationAction, storage);
-
-                #endregion
             }
+
+            #region Close Synchronization Action
+
+            // Closed also when the sync was skipped, so that this live session does not keep a
+            // Synching action that other sessions wait on.
+            SessionHelper.CloseSynchSessionAction(ref synchronizationAction, storage);
+
+            #endregion
 
             #endregion
 
