@@ -95,5 +95,41 @@ namespace galvotor.Tests.Accounts
                 Directory.Delete(accountPath, true);
             }
         }
+
+        [Fact]
+        public void AnotherLiveSessionThatIsSynchingIsReported()
+        {
+            string accountPath;
+            IAuthenticationService authentication = AccountServices.LogOnWithNewAccountPath(out accountPath);
+            IAccountService accountService = AccountServices.Get<IAccountService>();
+            try
+            {
+                Assert.True(accountService.SelectAccount(AccountServices.AccountId, accountPath, authentication, SessionModeEnum.Online, true, () => true, false));
+                IStorage db = accountService.AccountDatabase;
+                var other = new OfflineSession { ComputerName = "PC-2", WindowsUser = "anna" };
+                SessionHelper.SaveSession(ref other, db);
+                SessionHelper.CreateSynchSessionAction(other, db);
+                string lockFile = Path.Combine(accountPath, SessionHelper.GetFileNameFromId(other.Id));
+                File.WriteAllText(lockFile, "");
+
+                Process holder = HoldLockInOtherProcess(lockFile);
+                try
+                {
+                    string synching;
+                    SessionHelper.GetOtherActiveSessions(db, accountService.CurrentSession, accountPath, out synching);
+                    Assert.Equal("anna (PC-2)", synching);
+                }
+                finally
+                {
+                    holder.StandardInput.Close();
+                    holder.WaitForExit();
+                }
+            }
+            finally
+            {
+                accountService.Dispose();
+                Directory.Delete(accountPath, true);
+            }
+        }
     }
 }

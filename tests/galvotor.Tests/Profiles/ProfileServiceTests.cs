@@ -117,6 +117,31 @@ namespace galvotor.Tests.Profiles
             }
         }
 
+        [Fact]
+        public void ADiskProfileKeepsItsCreateFolderSwitchThroughSaveAndLoad()
+        {
+            string accountPath;
+            IAuthenticationService authentication = AccountServices.LogOnWithNewAccountPath(out accountPath);
+            IAccountService accountService = AccountServices.Get<IAccountService>();
+            try
+            {
+                Assert.True(accountService.SelectAccount(AccountServices.AccountId, accountPath, authentication, SessionModeEnum.Online, true, () => true, false));
+                IProfileService profiles = accountService.ScheduleProfileService;
+                profiles.RegisterProfileManager(new DiskTransferSettingsManager(null));
+                ProfileWrapper profile = profiles.GetDefaultProfile(Guid.NewGuid().ToString(), typeof(DiskTransferSettings));
+                profile.DisplayName = "disk";
+                ((DiskTransferSettings)profile.ProfileObject).CreateDestinationFolder = false;
+                profiles.SaveProfile(profile);
+
+                ProfileWrapper loaded = new ProfileService(new OfflineProfileProvider(accountService, ProfileContextTypeEnum.Schedule)).GetProfileById(profile.ProfileId);
+                Assert.False(((DiskTransferSettings)loaded.ProfileObject).CreateDestinationFolder);
+            }
+            finally
+            {
+                accountService.Dispose();
+            }
+        }
+
         static void Copy<T>(T from, T to)
         {
             foreach (var property in typeof(T).GetProperties().Where(p => p.CanWrite))

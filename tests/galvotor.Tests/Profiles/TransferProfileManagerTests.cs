@@ -5,6 +5,7 @@ using galvotor.Common.Objects.Profile;
 using galvotor.Common.Profile.ProfileManagers;
 using galvotor.Common.Profile.ProfileObjectTypes;
 using galvotor.Library.Encryption;
+using galvotor.Library.Language;
 using Xunit;
 
 namespace galvotor.Tests.Profiles
@@ -34,6 +35,15 @@ namespace galvotor.Tests.Profiles
 
             var wrongType = manager.Validate(new SMTPTransferSettings());
             Assert.False(wrongType.IsValid);
+        }
+
+        [Fact]
+        public void AProfileOfAnotherTypeIsRefusedWithAMessageNamingTheExpectedType()
+        {
+            var result = new DiskTransferSettingsManager(null).Validate(new SMTPTransferSettings());
+
+            string text = Assert.Single(result.ProfileValidationMessages).ValidationMessage.GetString("en");
+            Assert.Contains(LanguageManager.GetDisplayName(typeof(DiskTransferSettings)).GetString("en"), text);
         }
 
         [Fact]

@@ -40,6 +40,35 @@ namespace galvotor.Tests.Scheduling
             Assert.Equal(new DateTime(2027, 5, 31, 0, 0, 0), next);
         }
 
+        [Fact]
+        public void AListWrittenInDescendingOrderGivesTheEarliestTime()
+        {
+            var schedule = CronSchedule.Parse("0 17,9 * * * *");
+
+            Assert.True(schedule.GetNext(new DateTime(2027, 3, 1, 8, 0, 0), out var next));
+            Assert.Equal(new DateTime(2027, 3, 1, 9, 0, 0), next);
+        }
+
+        [Fact]
+        public void AScheduleOfALaterYearStartsAtTheFirstMatchOfThatYear()
+        {
+            var schedule = CronSchedule.Parse("0 9 * * * 2028");
+
+            Assert.True(schedule.GetNext(new DateTime(2026, 12, 13, 12, 0, 0), out var next));
+            Assert.Equal(new DateTime(2028, 1, 1, 9, 0, 0), next);
+        }
+
+        [Fact]
+        public void ARejectedDayOfWeekNearTheEndAddsNothingPastTheEnd()
+        {
+            // Mondays at 09:00; 2026-12-13 is a Sunday and 2026-12-15 a Tuesday.
+            var schedule = CronSchedule.Parse("0 9 * * 1 *");
+
+            var all = schedule.GetAll(new DateTime(2026, 12, 13, 0, 0, 0), new DateTime(2026, 12, 16, 0, 0, 0));
+
+            Assert.Equal(new[] { new DateTime(2026, 12, 14, 9, 0, 0) }, all);
+        }
+
         [Theory]
         [InlineData("0 12 * * *")]
         [InlineData("61 12 * * * *")]
