@@ -266,7 +266,7 @@ namespace galvotor.Common.UI.Mapping.Editor
 					var fieldType = property.PropertyType;
 
 					#region handle lists
-					if (IsTypeIEnumerable(fieldType) || IsTypeNonValueType(fieldType))
+					if ((IsTypeIEnumerable(fieldType) && fieldType != typeof(string)) || IsTypeNonValueType(fieldType))
 					{
 						if (level < maxLevel)
 						{
