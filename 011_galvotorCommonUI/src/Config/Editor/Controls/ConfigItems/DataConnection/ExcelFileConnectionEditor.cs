@@ -16,7 +16,7 @@ namespace galvotor.Common.UI.Config.Editor.Controls.ConfigItems.DataConnection
         /// Null until a connection string is assigned, so reading ConnectionString before that
         /// throws in CreateConnectionString.
         /// </summary>
-        private List<FileLocationClass> _locations;
+        private List<FileLocationClass> _locations = new List<FileLocationClass>();
         private LanguageItems _languageitems;
 
         public ExcelFileConnectionEditor()

@@ -18,7 +18,7 @@ namespace galvotor.Common.UI.Config.Editor.Controls.ConfigItems.DataConnection
     /// </summary>
     public class TextFileConnectionEditor : ConnectionEditorBase
     {
-        private List<FileLocationClass> _fileLocations;
+        private List<FileLocationClass> _fileLocations = new List<FileLocationClass>();
         private LanguageItems _languageItems;
 
         private System.ComponentModel.IContainer components = null;
@@ -89,8 +89,8 @@ namespace galvotor.Common.UI.Config.Editor.Controls.ConfigItems.DataConnection
         {
             var connectionObject = new TextConnectionObject();
 
-            // _fileLocations is assigned only in ParseConnectionString, so ConnectionString must
-            // be set before it is read. Only the Path of each row is stored, in grid order.
+            // _fileLocations stays empty until ParseConnectionString has run. Only the Path of each
+            // row is stored, in grid order.
             connectionObject.FileLocations.AddRange(_fileLocations.Select(o => o.FileLocation));
             connectionObject.Delimiter = ParseChar(themeableTextBox1.Text, connectionObject.Delimiter);
             connectionObject.Quote = ParseChar(themeableTextBox2.Text, connectionObject.Quote);
