@@ -81,6 +81,25 @@ namespace galvotor.Tests.Portal
         }
 
         [Fact]
+        public void AFileUploadedToAnAlternateHostIsLinkedByHostPortAndFileKey()
+        {
+            var file = new FileInfo(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt"));
+            File.WriteAllText(file.FullName, "log");
+            var fileKey = Guid.NewGuid();
+            var hosts = new List<HostDefinition> { new HostDefinition { Binding = "HTTP", Host = portal.Host, Port = portal.Port } };
+            try
+            {
+                var link = new SystemClient().UploadDistributedFile(file, hosts, EnvironmentEnum.Production, fileKey, file.Name);
+
+                Assert.Equal("HTTP://" + portal.Host + ":" + portal.Port + "/Account/GetFile?fileKey=" + fileKey, link);
+            }
+            finally
+            {
+                file.Delete();
+            }
+        }
+
+        [Fact]
         public void AnUnknownProductRaisesThePortalsError()
         {
             var error = Assert.Throws<Exception>(() => new SystemClient().GetLatestVersionDefinitionForProduct("NoSuchProduct", EnvironmentEnum.Production));
