@@ -135,6 +135,34 @@ namespace galvotor.Tests.ConfigEditor
         }
 
         [Fact]
+        public void TheScheduleListShowsEachListedScheduleWithItsOwnTriggers()
+        {
+            Func<string, string, int, ScheduleModel> model = (name, userId, hour) =>
+            {
+                var schedule = new OfflineSchedule { Name = name, UserId = userId, AccountId = "", ScheduleStartDateTime = DateTimeOffset.Now, OfflineScheduledTasks = new List<OfflineScheduleTask>() };
+                schedule.OfflineScheduledTriggers = new List<OfflineScheduleTrigger>
+                {
+                    new OfflineScheduleTrigger { ScheduleId = schedule.Id, Enabled = 1, CronStatement = "0 " + hour + " * * * *", StartBoundryDateTime = new DateTimeOffset(DateTime.Today.AddHours(hour)), SelectedScheduleRecurrenceDefinitionType = typeof(ScheduleRecurrenceDailyEveryWorkingDay).FullName }
+                };
+                return new ScheduleModel(schedule);
+            };
+
+            using (var form = new Form())
+            {
+                // The first schedule belongs to a user, so the list leaves it out.
+                var list = new ScheduleControl { Dock = DockStyle.Fill };
+                form.Controls.Add(list);
+                form.Show();
+                list.ScheduleModels = new List<ScheduleModel> { model("Of a user", "someone", 6), model("Listed", "", 18) };
+                Application.DoEvents();
+                var grid = Field<DataGridContainerWithToolbar>(list, "_grid").GridView.GridControl.Controls.OfType<DataGridView>().Single();
+                var column = grid.Columns.Cast<DataGridViewColumn>().Single(c => ((DevExpress.XtraGrid.Columns.GridColumn)c.Tag).FieldName == "Triggers");
+                Assert.Equal(1, grid.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
+                Assert.Contains("18:00", (string)grid.Rows[0].Cells[column.Index].FormattedValue);
+            }
+        }
+
+        [Fact]
         public void TheTriggerEditorRefusesTheCronTextItBuildsFromItsHiddenFormat()
         {
             using (var form = new Form())
