@@ -12,6 +12,7 @@ using galvotor.Library.ConfigItems.Config;
 using galvotor.Library.ConfigItems.Config.ConfigItems;
 using galvotor.Library.DataProviders.SQLite;
 using galvotor.Library.DataProviders.SQLite.Objects;
+using galvotor.Library.DataProviders.Text;
 using galvotor.Library.Language;
 using galvotor.Library.UI.Style.Helper;
 using galvotor.Library.UI.Style.ThemeableControls;
@@ -153,6 +154,23 @@ namespace galvotor.Tests.ConfigEditor
                 var message = MessageOf(All<ThemeableButton>(control).Single(b => b.Name == "buttonTest"));
                 Assert.StartsWith(Text(x => x.DataConnectionEditorTestConnectionFailedMessage), message);
                 Assert.False(File.Exists(file));
+            }
+        }
+
+        [Fact]
+        public void TheTextFileEditorBuildsItsConnectionStringAfterTheCommentBoxIsCleared()
+        {
+            using (var editor = new TextFileConnectionEditor())
+            {
+                var builder = new TextConnectionStringBuilder();
+                builder.SetTextConnectionObject(new TextConnectionObject { Delimiter = ';', Comment = '%' });
+                editor.ConnectionString = builder.ConnectionString;
+
+                ((TextBox)typeof(TextFileConnectionEditor).GetField("themeableTextBox4", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(editor)).Text = "";
+
+                var read = new TextConnectionStringBuilder { ConnectionString = editor.ConnectionString }.GetTextConnectionObject();
+                Assert.Equal(';', read.Delimiter);
+                Assert.Equal(new TextConnectionObject().Comment, read.Comment);
             }
         }
     }
