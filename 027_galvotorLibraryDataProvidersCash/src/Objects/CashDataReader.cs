@@ -424,9 +424,16 @@ namespace galvotor.Library.DataProviders.CashWin.Objects
 
         public long GetBytes(int i, long fieldOffset, byte[] buffer, int bufferoffset, int length)
         {
-            // Returns only the length of the raw field bytes; buffer, offsets and length are not
-            // used.
-            return this.myFile.CurrentRecord.Fields[i].FieldValueBytes.Length;
+            // Without a buffer only the length of the raw field bytes is returned; with one, up to
+            // length bytes from fieldOffset are copied and their count returned.
+            byte[] data = this.myFile.CurrentRecord.Fields[i].FieldValueBytes;
+            if (buffer == null)
+                return data.Length;
+            long count = Math.Min((long)length, data.Length - fieldOffset);
+            if (count <= 0)
+                return 0;
+            Array.Copy(data, fieldOffset, buffer, (long)bufferoffset, count);
+            return count;
         }
 
         public char GetChar(int i)
