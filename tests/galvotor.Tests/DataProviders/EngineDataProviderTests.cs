@@ -172,5 +172,32 @@ namespace galvotor.Tests.DataProviders
             foxPro.SetConnectionObject(new VfpConnectionObject { DataSource = "/data/shop.dbc" });
             Assert.IsType<NullReferenceException>(TestConnection(typeof(VisualFoxProDataProvider), foxPro.ConnectionString).Exception);
         }
+
+        [Fact]
+        public void ACashWinQueryReadsTheRecordsOfItsTypeThatPassItsFilter()
+        {
+            // records of the layout CashFile reads: size, type, then fields 1 (name) and 2 (code)
+            var cashFile = Path.Combine(TestFiles.NewFolder("cashwin"), "cash.dat");
+            using (var writer = new BinaryWriter(File.Create(cashFile)))
+                foreach (var record in new[] { new[] { "70", "Alpha", "X" }, new[] { "71", "Beta", "Y" }, new[] { "70", "Gamma", "Y" } })
+                {
+                    writer.Write(8 + record[1].Length + record[2].Length);
+                    writer.Write(ushort.Parse(record[0]));
+                    for (ushort field = 1; field <= 2; field++)
+                    {
+                        writer.Write(field);
+                        writer.Write((ushort)record[field].Length);
+                        writer.Write(System.Text.Encoding.ASCII.GetBytes(record[field]));
+                    }
+                }
+            var cashWin = new CashWinConnectionStringBuilder();
+            cashWin.SetConnectionObject(new CashWinConnectionObject { DatabaseFile = cashFile });
+            var provider = CreateProvider(typeof(CashWinDataProvider), cashWin.ConnectionString);
+
+            var names = new System.Collections.Generic.List<string>();
+            using (var reader = provider.GetReader("Select Top 5 * From #70 Where 2='Y'"))
+                while (reader.Read()) names.Add(reader.GetValue(0).ToString());
+            Assert.Equal(new[] { "Gamma" }, names);
+        }
     }
 }

@@ -36,7 +36,7 @@ namespace galvotor.Tests.WebProviders
         }
 
         // The connection string as the connection editor writes it.
-        static ODataDataProvider CreateProvider(StubServer server, string password)
+        static ODataDataProvider CreateProvider(StubServer server, string password, bool pagingNotSupported = false)
         {
             var builder = new ODataConnectionStringBuilder();
             builder.SetConnectionObject(new ODataConnectionObject
@@ -47,6 +47,7 @@ namespace galvotor.Tests.WebProviders
                 Username = "reader",
                 Password = password,
                 PageSize = 2,
+                PagingNotSupported = pagingNotSupported,
             });
             return new ODataDataProvider { ConnectionString = builder.ConnectionString };
         }
@@ -104,6 +105,21 @@ namespace galvotor.Tests.WebProviders
                 }
                 Assert.Equal(new[] { "Product 3=22.5", "Product 4=30.0", "Product 5=37.5" }, rows);
                 Assert.All(service.Requests, r => Assert.Equal("Price gt 20", Query(r, "$filter")));
+            }
+        }
+
+        [Fact]
+        public void WithoutPagingTheSkipOfTheQueryStillPassesOverItsRows()
+        {
+            using (var server = new StubServer(false))
+            {
+                StartService(server);
+                var provider = CreateProvider(server, "secret", pagingNotSupported: true);
+
+                var rows = new List<string>();
+                using (var reader = provider.GetReader("Products?$skip=2&$top=2&$select=Name"))
+                    while (reader.Read()) rows.Add(reader.GetString(0));
+                Assert.Equal(new[] { "Product 3", "Product 4" }, rows);
             }
         }
 

@@ -65,6 +65,25 @@ namespace galvotor.Tests.WebProviders
         }
 
         [Fact]
+        public void GetValuesReturnsTheColumnTypesAndDBNullForAnAbsentElement()
+        {
+            var file = Path.Combine(Path.GetTempPath(), "wai_" + Path.GetRandomFileName() + ".xml");
+            File.WriteAllText(file, WingsWebService.ResultXml(Columns, Rows));
+            var provider = CreateProvider(new WingsCloudConnectionObject { Endpoint = "WAI XML" });
+
+            var values = new object[3];
+            using (var reader = provider.GetReader(file))
+            {
+                Assert.True(reader.Read());
+                reader.GetValues(values);
+                Assert.Equal(new object[] { 1, "Alpha", 10.5m }, values);
+                Assert.True(reader.Read());
+                reader.GetValues(values);
+                Assert.Equal(new object[] { 2, "Beta", DBNull.Value }, values);
+            }
+        }
+
+        [Fact]
         public void OverSoapTheStatementIsSentAsAWaiFileAndItsResultRead()
         {
             StubTls.Trust();
