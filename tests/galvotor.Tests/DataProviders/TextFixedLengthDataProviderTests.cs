@@ -58,6 +58,18 @@ namespace galvotor.Tests.DataProviders
         }
 
         [Fact]
+        public void AGapInTheColumnOrdinalsReadsAsAnEmptyColumn()
+        {
+            var file = Path.Combine(TestFiles.NewFolder("fixed"), "gap.txt");
+            File.WriteAllText(file, "H01Ann\n");
+            var provider = CreateProvider(file, 1);
+            var table = (DataProviderTable)provider.GetDatabases().Single().Schemas.Single().Tables.Single();
+            table.Columns = new IDataProviderColumn[] { Column(0, "Code", typeof(string), 0, 0, 3), Column(2, "Name", typeof(string), 0, 3, 3) };
+
+            Assert.Equal(new[] { "H01||Ann" }, ReadAll(provider, table));
+        }
+
+        [Fact]
         public void EachConfiguredFileIsReadAsItsOwnTable()
         {
             var first = Path.Combine(TestFiles.NewFolder("fixed"), "first.txt");
