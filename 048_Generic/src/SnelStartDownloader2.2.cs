@@ -33,9 +33,9 @@ internal sealed partial class SnelStartDownloader2
             {
                 // The skip value assumes 300 rows per page: page 1 skips 0 and page 3 skips 600.
                 int skip = (this.pageNumber - 1) * 300;
-                // Without requestText, the skip part follows url directly. With it, requestText
-                // comes first and a different joiner precedes the skip.
-                if (string.IsNullOrEmpty(requestText))
+                // Without requestText, or when it is the Post body, the skip part follows url
+                // directly. Otherwise requestText comes first and a different joiner precedes the skip.
+                if (string.IsNullOrEmpty(requestText) || downloadType == SnelStartDownloadType.Post)
                 {
                     requestUrl = string.Concat(url, StringResources.GetString(-373319326), skip.ToString(), StringResources.GetString(-373319404));
                 }
@@ -67,7 +67,7 @@ internal sealed partial class SnelStartDownloader2
             {
                 request.Method = Method.POST;
                 request.RequestFormat = DataFormat.Json;
-                // requestText becomes the JSON body here; in single-page mode it is also part of the url built above.
+                // requestText becomes the JSON body here and is left out of the url built above.
                 request.AddParameter(StringResources.GetString(-373314303), requestText, ParameterType.RequestBody);
             }
             else
