@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using galvotor.Library.DataReaders.Xml.Generic;
 using Xunit;
@@ -76,6 +77,42 @@ namespace galvotor.Tests.DataProviders
             var rows = ReadAll(reader);
 
             Assert.Equal(new[] { new object[] { 1, "Ann" }, new object[] { 2, "Bob" } }, rows);
+        }
+
+        [Fact]
+        public void RecordsOfAnotherNameDoNotCountTowardsMaxRows()
+        {
+            var file = Path.Combine(TestFiles.NewFolder("xml"), "mixed.xml");
+            File.WriteAllText(file, "<list><order><id>1</id></order><note/><note/><order><id>2</id></order><order><id>3</id></order></list>");
+            var definition = new XmlFileDefinition { SourceFile = file, SearchPathList = "list",
+                RecordNameMatchRequired = true, RecordNameMatchRequiredValue = "order" };
+            definition.AddField("id", "Id");
+            var reader = new XmlDocumentDataReader { MaxRows = 2 };
+            reader.InitXmlDocumentDataReader(definition);
+
+            Assert.Equal(new[] { new object[] { "1" }, new object[] { "2" } }, ReadAll(reader));
+        }
+
+        [Fact]
+        public void AJsonFileIsReadAndCopiedWhenSavingCopiesIsOnUnderAnEnglishCulture()
+        {
+            var folder = TestFiles.NewFolder("json");
+            var file = Path.Combine(folder, "items.json");
+            File.WriteAllText(file, "{\"id\":1}");
+            var definition = new XmlFileDefinition { SourceFile = file, FileType = XmlFileDefinition.XmlFileTypeEnum.XmlJson,
+                SearchPathList = XmlFileDefinition.XmlNodeName_list, EnableSaveCopyDownloadFiles = true };
+            definition.AddField("id", "Id", Converter.IntConverter);
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            try
+            {
+                Assert.Equal(new[] { new object[] { 1 } }, ReadAll(CreateReader(definition)));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+            Assert.Equal(2, Directory.GetFiles(folder).Length);
         }
     }
 }

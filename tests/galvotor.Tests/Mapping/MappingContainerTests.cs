@@ -198,5 +198,13 @@ namespace galvotor.Tests.Mapping
             Assert.Same(context.GetTypeDescriptor(typeof(Country), ObjectTypeEnum.CodeList), context.GetTypeDescriptor(typeof(Country)));
             Assert.Equal(ObjectTypeEnum.CodeList, context.GetTypeDescriptor(typeof(Country)).ObjectType);
         }
+
+        [Fact]
+        public void TheEqualsProcessorGivesFalseForValuesOfUnrelatedTypes()
+        {
+            var equals = new EqualsProcessor { ParameterValues = new List<object> { 1, "1" } };
+
+            Assert.Equal(false, equals.Execute());
+        }
     }
 }

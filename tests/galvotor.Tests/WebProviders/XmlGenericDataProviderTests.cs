@@ -7,6 +7,7 @@ using System.Reflection;
 using galvotor.Library.DataProviders;
 using galvotor.Library.DataProviders.Xml.Generic;
 using galvotor.Library.DataProviders.Xml.Generic.Helpers;
+using galvotor.Library.DataProviders.Xml.Generic.Modes.AdfinityOnline;
 using galvotor.Library.DataProviders.Xml.Generic.Modes.EasyBill;
 using galvotor.Library.DataProviders.Xml.Generic.Objects;
 using galvotor.Library.DataReaders.Xml.Generic;
@@ -198,6 +199,39 @@ namespace galvotor.Tests.WebProviders
                 var error = Assert.Throws<XmlGenericDataProviderException>(() => reader.Read());
                 Assert.Contains("401", error.Message);
                 Assert.Contains("/rest/v1/customers", error.Message);
+            }
+        }
+
+        [Fact]
+        public void AdfinityOnlineModeWithPagingReadsItsSinglePageOnce()
+        {
+            // The paged request adds the page argument (PageSize 100) with two of the part's
+            // scrambled texts; the stand-in resolver gives placeholders, which the server serves.
+            var resolver = typeof(XmlGenericDataProvider).Assembly.GetType("StringResources").GetMethod("GetString", BindingFlags.Static | BindingFlags.NonPublic);
+            Func<int, string> text = id => (string)resolver.Invoke(null, new object[] { id });
+            server.AddResource("ledgers" + text(-373312660) + text(-373315518) + "100", "{\"id\":1}", "{\"id\":2}");
+            var definition = new XmlFileDefinition { SearchPathList = XmlFileDefinition.XmlNodeName_list + "/" + XmlFileDefinition.XmlNodeName_object,
+                RecordNameMatchRequired = true, RecordNameMatchRequiredValue = server.ItemsKey };
+            definition.AddField("id", "Id", Converter.IntFromSamlVal, PathType.RelativeChildsFirst);
+            var download = new AdfinityOnlineDownloadDefinition { Operation = "ledgers", UsePaging = true, DownloadType = AdfinityOnlineDownloadType.Get };
+            var command = XmlGenericHelper.SerializeCommandToCommandTexxt(new XmlGenericCommand
+            {
+                XmlFileDefinition = definition,
+                DownloadDefinition = download.SerializeToDownloadDefinitionText(),
+                MaxRows = 4
+            });
+            var provider = CreateProvider(new XmlGenericConnectionObject
+            {
+                Mode = Mode.AdfinityOnline,
+                File = Path.Combine(TestFiles.NewFolder("adfinity"), "page.json"),
+                AdfinityOnline_WebserviceUrl = server.BaseUrl,
+                AdfinityOnline_UserName = "user",
+                AdfinityOnline_Password = PagedJsonApiFixture.ApiKey
+            });
+
+            using (var reader = provider.GetReader(command))
+            {
+                Assert.Equal(new[] { new object[] { 1 }, new object[] { 2 } }, ReadAll(reader));
             }
         }
     }
