@@ -9,6 +9,7 @@ using galvotor.Library.DataProviders.Xml.Generic;
 using galvotor.Library.DataProviders.Xml.Generic.Helpers;
 using galvotor.Library.DataProviders.Xml.Generic.Modes.AdfinityOnline;
 using galvotor.Library.DataProviders.Xml.Generic.Modes.EasyBill;
+using galvotor.Library.DataProviders.Xml.Generic.Modes.ExactFinancialsRest;
 using galvotor.Library.DataProviders.Xml.Generic.Objects;
 using galvotor.Library.DataReaders.Xml.Generic;
 using galvotor.Tests.DataProviders;
@@ -202,24 +203,36 @@ namespace galvotor.Tests.WebProviders
             }
         }
 
-        [Fact]
-        public void AdfinityOnlineModeWithPagingReadsItsSinglePageOnce()
+        /// <summary>One of the part's scrambled texts, as the stand-in resolver gives it.</summary>
+        private static string HiddenText(int id)
         {
-            // The paged request adds the page argument (PageSize 100) with two of the part's
-            // scrambled texts; the stand-in resolver gives placeholders, which the server serves.
-            var resolver = typeof(XmlGenericDataProvider).Assembly.GetType("StringResources").GetMethod("GetString", BindingFlags.Static | BindingFlags.NonPublic);
-            Func<int, string> text = id => (string)resolver.Invoke(null, new object[] { id });
-            server.AddResource("ledgers" + text(-373312660) + text(-373315518) + "100", "{\"id\":1}", "{\"id\":2}");
+            var resolver = typeof(XmlGenericDataProvider).Assembly.GetType("StringResources");
+            return (string)resolver.GetMethod("GetString", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { id });
+        }
+
+        /// <summary>
+        /// A command that reads the ids of the items of whole pages as the server answers them, at
+        /// most four rows.
+        /// </summary>
+        private string PageItemIdsCommand(string downloadDefinition)
+        {
             var definition = new XmlFileDefinition { SearchPathList = XmlFileDefinition.XmlNodeName_list + "/" + XmlFileDefinition.XmlNodeName_object,
                 RecordNameMatchRequired = true, RecordNameMatchRequiredValue = server.ItemsKey };
             definition.AddField("id", "Id", Converter.IntFromSamlVal, PathType.RelativeChildsFirst);
-            var download = new AdfinityOnlineDownloadDefinition { Operation = "ledgers", UsePaging = true, DownloadType = AdfinityOnlineDownloadType.Get };
-            var command = XmlGenericHelper.SerializeCommandToCommandTexxt(new XmlGenericCommand
+            return XmlGenericHelper.SerializeCommandToCommandTexxt(new XmlGenericCommand
             {
                 XmlFileDefinition = definition,
-                DownloadDefinition = download.SerializeToDownloadDefinitionText(),
+                DownloadDefinition = downloadDefinition,
                 MaxRows = 4
             });
+        }
+
+        [Fact]
+        public void AdfinityOnlineModeWithPagingReadsItsSinglePageOnce()
+        {
+            // The paged request adds the page argument (PageSize 100) with two scrambled texts.
+            server.AddResource("ledgers" + HiddenText(-373312660) + HiddenText(-373315518) + "100", "{\"id\":1}", "{\"id\":2}");
+            var download = new AdfinityOnlineDownloadDefinition { Operation = "ledgers", UsePaging = true, DownloadType = AdfinityOnlineDownloadType.Get };
             var provider = CreateProvider(new XmlGenericConnectionObject
             {
                 Mode = Mode.AdfinityOnline,
@@ -229,7 +242,27 @@ namespace galvotor.Tests.WebProviders
                 AdfinityOnline_Password = PagedJsonApiFixture.ApiKey
             });
 
-            using (var reader = provider.GetReader(command))
+            using (var reader = provider.GetReader(PageItemIdsCommand(download.SerializeToDownloadDefinitionText())))
+            {
+                Assert.Equal(new[] { new object[] { 1 }, new object[] { 2 } }, ReadAll(reader));
+            }
+        }
+
+        [Fact]
+        public void ExactFinancialsRestModeWithPagingReadsItsSinglePageOnce()
+        {
+            // The paged request adds the record range with two scrambled texts.
+            server.AddResource("journals" + HiddenText(-373312660) + HiddenText(-373314745), "{\"id\":1}", "{\"id\":2}");
+            var download = new ExactFinancialsRestDownloadDefinition { Operation = "journals", UsePaging = true };
+            var provider = CreateProvider(new XmlGenericConnectionObject
+            {
+                Mode = Mode.ExactFinancialsRest,
+                File = Path.Combine(TestFiles.NewFolder("exact"), "page.json"),
+                ExactFinancialsRest_WebserviceUrl = server.BaseUrl,
+                ExactFinancialsRest_AccessToken = PagedJsonApiFixture.ApiKey
+            });
+
+            using (var reader = provider.GetReader(PageItemIdsCommand(download.SerializeToDownloadDefinitionText())))
             {
                 Assert.Equal(new[] { new object[] { 1 }, new object[] { 2 } }, ReadAll(reader));
             }
