@@ -1,11 +1,8 @@
 // Stand-in for FastColoredTextBox (FastColoredTextBoxNS.FastColoredTextBox), written from its caller in part 066
-// (the SQL editor of the query window): a multi-line WinForms TextBox without syntax colouring. A drop on it is
-// raised with the text position under the drop point, as the caret-drop arguments of the host program when it
-// has them (galvotor.Library.UI.Style.ThemeableControls.CaretDropEventArgs), else with the plain arguments.
-using System;
+// (the SQL editor of the query window): a multi-line WinForms TextBox without syntax colouring. Like the real
+// editor, it raises a drop with the plain arguments and gives the text position under a point with PointToPosition.
 using System.ComponentModel;
 using System.Drawing;
-using System.Linq;
 using System.Windows.Forms;
 
 namespace FastColoredTextBoxNS
@@ -31,10 +28,6 @@ namespace FastColoredTextBoxNS
     /// </summary>
     public class FastColoredTextBox : TextBox, ISupportInitialize
     {
-        private const string CaretDropEventArgsTypeName = "galvotor.Library.UI.Style.ThemeableControls.CaretDropEventArgs";
-
-        private static Type caretDropEventArgsType;
-
         public FastColoredTextBox()
         {
             Multiline = true;
@@ -75,26 +68,10 @@ namespace FastColoredTextBoxNS
         {
         }
 
-        /// <summary>
-        /// Raises DragDrop with the text position under the drop point (screen coordinates in the arguments).
-        /// </summary>
-        protected override void OnDragDrop(DragEventArgs drgevent)
+        /// <summary>The text position (character index) under a point in client coordinates.</summary>
+        public int PointToPosition(Point point)
         {
-            var position = GetCharIndexFromPosition(PointToClient(new Point(drgevent.X, drgevent.Y)));
-            var type = CaretDropEventArgsType();
-            base.OnDragDrop(type == null ? drgevent : (DragEventArgs)Activator.CreateInstance(type, drgevent, position));
-        }
-
-        private static Type CaretDropEventArgsType()
-        {
-            if (caretDropEventArgsType == null)
-            {
-                caretDropEventArgsType = AppDomain.CurrentDomain.GetAssemblies()
-                    .Select(a => a.GetType(CaretDropEventArgsTypeName, false))
-                    .FirstOrDefault(t => t != null && typeof(DragEventArgs).IsAssignableFrom(t));
-            }
-
-            return caretDropEventArgsType;
+            return GetCharIndexFromPosition(point);
         }
     }
 }
