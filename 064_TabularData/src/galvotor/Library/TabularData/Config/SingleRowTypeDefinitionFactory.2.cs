@@ -42,15 +42,13 @@ namespace galvotor.Library.TabularData.Config
                         }
 
                         anyTableExists = true;
-                        var reader = dataProvider.GetReader(tableOrView);
-
+                        using (var reader = dataProvider.GetReader(tableOrView))
                         // The counter is not reset for each table, so once it passes startEndMax,
                         // later tables read no rows.
                         for (; currentAbsoluteRowNumber <= startEndMax; currentAbsoluteRowNumber++)
                         {
                             if (!reader.Read())
                             {
-                                reader = null;
                                 break;
                             }
 
@@ -59,8 +57,6 @@ namespace galvotor.Library.TabularData.Config
                                 yield return ReaderHelper.ConvertToTabularDataRow(currentAbsoluteRowNumber, reader);
                             }                            
                         }
-
-                        reader = null;
                     }
                 }
             }

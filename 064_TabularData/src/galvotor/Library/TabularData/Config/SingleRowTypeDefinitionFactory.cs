@@ -298,7 +298,8 @@ namespace galvotor.Library.TabularData.Config
                             continue;
                         }
 
-                        IDataReader idr = dataProvider.GetReader(tableOrView);
+                        using (IDataReader idr = dataProvider.GetReader(tableOrView))
+                        {
 
 
                         // increase the firstHeaderRow and firstDataRow with one to match the counter sarting on 0
@@ -331,6 +332,7 @@ namespace galvotor.Library.TabularData.Config
 
                             // break if the records counter has reached the row range
                             if (recordCounter > firstHeaderRow && recordCounter > firstDataRow) break;
+                        }
                         }
                     }
                 }
