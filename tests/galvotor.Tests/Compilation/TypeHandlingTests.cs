@@ -27,6 +27,25 @@ namespace galvotor.Tests.Compilation
             public string Name { get; set; }
         }
 
+        public class Tagged
+        {
+            public List<string> Tags { get; set; }
+            public List<int> Counts { get; set; }
+        }
+
+        [Fact]
+        public void ListsOfStringsAndNumbersTravelAsListsOfTheirValues()
+        {
+            var sent = SerializationHandler.Serialize(typeof(Tagged), new List<Tagged> { new Tagged { Tags = new List<string> { "a", "b" }, Counts = new List<int> { 7 } } });
+            DeSerializationContainer received = SerializationHandler.DeSerialize(sent);
+
+            Assert.Equal(typeof(List<string>), received.Type.GetProperty("Tags").PropertyType);
+            Assert.Equal(typeof(List<int>), received.Type.GetProperty("Counts").PropertyType);
+            object tagged = received.Data.Cast<object>().Single();
+            Assert.Equal(new List<string> { "a", "b" }, received.Type.GetProperty("Tags").GetValue(tagged));
+            Assert.Equal(new List<int> { 7 }, received.Type.GetProperty("Counts").GetValue(tagged));
+        }
+
         [Fact]
         public void DataTravelsWithItsTypeAndIsReadIntoACompiledType()
         {

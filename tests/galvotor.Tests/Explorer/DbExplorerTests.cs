@@ -198,6 +198,36 @@ namespace galvotor.Tests.Explorer
         }
 
         [Fact]
+        public void ATableDroppedOnTheQueryEditorIsInsertedAtTheDropPoint()
+        {
+            var provider = SQLiteDataProviderTests.CreateProvider(SQLiteDataProviderTests.CreateDatabase());
+            var form = Open(provider);
+            try
+            {
+                var texts = Texts(form);
+                var tree = ExplorerCollection.Find<TreeView>(form);
+                var customer = NodeAt(tree, texts.RootDataProviderModelDisplayName, "0. DataProvider: SQLiteConnectionDataProvider", texts.RootDatabaseModelDisplayName, "main",
+                    texts.RootSchemaModelDisplayName, "main", texts.RootTableModelDisplayName, "customer");
+                Mouse(tree, customer, "OnMouseDoubleClick", MouseButtons.Left, 2);
+                var query = ExplorerCollection.Find<QueryControl>(form);
+                var editor = ExplorerCollection.Find<FastColoredTextBoxNS.FastColoredTextBox>(query);
+                var before = query.Query;
+                var table = provider.GetDatabases().SelectMany(d => d.Schemas).SelectMany(s => s.Tables).Single(t => t.Name == "customer");
+
+                // Dropped on the editor's top left corner, in screen coordinates as a drop gives them.
+                var point = editor.PointToScreen(new Point(1, 1));
+                var drop = new DragEventArgs(new DataObject(typeof(IDataProviderObject).FullName, table), 0, point.X, point.Y, DragDropEffects.Copy, DragDropEffects.Copy);
+                typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { drop });
+
+                Assert.Equal(table.TechnicalName + before, query.Query);
+            }
+            finally
+            {
+                form.Dispose();
+            }
+        }
+
+        [Fact]
         public void ExportsTheCheckedTablesToAPackageInTheChosenFolder()
         {
             var form = Open(SQLiteDataProviderTests.CreateProvider(SQLiteDataProviderTests.CreateDatabase()));

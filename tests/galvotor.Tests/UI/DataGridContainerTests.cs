@@ -166,6 +166,31 @@ namespace galvotor.Tests.UI
         }
 
         [Fact]
+        public void ARowSuppliedByRowCreatingIsAddedToTheCallersListWithTheToolbarsAddButton()
+        {
+            var accounts = Accounts();
+            var toolbar = new DataGridContainerWithToolbar { AllowAddRows = true };
+            var form = Host(toolbar);
+            try
+            {
+                toolbar.SetDataSource(accounts);
+                var added = new Account { Name = "Bonn", Number = 4 };
+                var created = new List<object>();
+                toolbar.RowCreating += (s, e) => e.NewRow = added;
+                toolbar.RowCreated += (s, e) => created.Add(e.NewRow);
+                toolbar.Controls.Find("FlowLayoutPanelButtons", true).Single().Controls.OfType<Button>().Single(b => b.Text == "Create").PerformClick();
+
+                Assert.Same(added, accounts.Last());
+                Assert.Equal(new object[] { added }, created.ToArray());
+                Assert.Equal(4, toolbar.GridView.GridControl.Controls.OfType<DataGridView>().Single().RowCount);
+            }
+            finally
+            {
+                form.Dispose();
+            }
+        }
+
+        [Fact]
         public void ASelectedRowOfTheToolbarGridKeepsItsRowColourAndItsTextReadsOnIt()
         {
             var toolbar = new DataGridContainerWithToolbar();
