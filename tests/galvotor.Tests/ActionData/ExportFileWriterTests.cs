@@ -44,6 +44,14 @@ namespace galvotor.Tests.ActionData
         public decimal CreditLimit { get; set; }
     }
 
+    [XmlNode(RootName = "Stock")]
+    public class StockExport
+    {
+        [FieldName("Count")]
+        [XmlElement]
+        public uint Count { get; set; }
+    }
+
     public class DebtorGroupExport
     {
         [FieldName("Group")]
@@ -130,6 +138,19 @@ namespace galvotor.Tests.ActionData
             Assert.Equal(new[] { "D1", "D2" }, debtors.Select(d => (string)d.Attribute("Code")));
             Assert.Equal(new[] { "Anna & Co", "Bert" }, debtors.Select(d => (string)d.Element("Name")));
             Assert.Equal(new[] { "12.5", "300" }, debtors.Select(d => (string)d.Element("Limit")));
+        }
+
+        [Fact]
+        public void TheXmlWriterWritesAnUnsignedNumber()
+        {
+            var folder = NewExportFolder();
+            var file = NewFile("stock.xml");
+            var writer = new ExportXmlFileWriter();
+            writer.OpenFromAction(folder, file, false);
+            writer.WriteObject(new StockExport { Count = 7 }, new AttributeHandler());
+            writer.FlushAndClose();
+
+            Assert.Equal("7", (string)XDocument.Parse(ReadBack(folder, file)).Root.Element("Count"));
         }
 
         [Fact]

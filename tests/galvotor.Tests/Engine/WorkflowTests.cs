@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using galvotor.Common.WCFClients;
 using galvotor.OffSite.Objects.ActionExecution;
@@ -55,6 +56,24 @@ namespace galvotor.Tests.Engine
 
                 Assert.True(result.IsSuccessful, result.GetErrorMessages().GetString("en"));
                 Assert.DoesNotContain(result.Result.ExecutedSessionActionIds, id => session.SessionActions.Any(s => s.Id == id && pluginActions.Any(a => a.Id == s.ActionId)));
+            }
+        }
+
+        [Fact]
+        public void DeletingAWorkflowMarksTheConfigItemsOfItsPostImportActionsDeleted()
+        {
+            using (OpenedContract contract = OpenedContract.Open())
+            {
+                var workflow = new OffSiteWorkflow { DisplayName = "Deleted" };
+                var action = new OffSiteWorkflowPostImportAction { WorkflowId = workflow.Id, ContractId = OpenedContract.ContractId, ObjectName = "Action", Ordinal = 0 };
+                var item = new OffSiteWorkflowPostImportActionConfigItem { OffSiteWorkflowPostImportActionId = action.Id, ContractId = OpenedContract.ContractId, PropertyName = "Query", Content = "\"select 1\"" };
+                action.OffSiteConfigItems = new List<OffSiteWorkflowPostImportActionConfigItem> { item };
+                workflow.OffSiteWorkflowPostImportActions = new List<OffSiteWorkflowPostImportAction> { action };
+                contract.ContractService.WorkflowService.SaveWorkflow(workflow);
+
+                contract.ContractService.WorkflowService.DeleteWorkflow(workflow);
+
+                Assert.True(contract.ContractService.ContractDatabase.Session().GetTable<OffSiteWorkflowPostImportActionConfigItem>().Single(i => i.Id == item.Id).IsDeleted);
             }
         }
     }
