@@ -308,7 +308,7 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters
 							// closed over the item's runtime type, so the list can hold mixed
 							// types. Child messages are merged, but child severity does not stop
 							// the parent.
-							foreach (var item in value as System.Collections.IEnumerable)
+							foreach (var item in (value as System.Collections.IEnumerable) ?? new object[0])
 							{
 								BaseResultInfoWrapper rs1 = (BaseResultInfoWrapper)GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Instance)
 									.Where(s => s.Name == "WriteObjectInternal" && s.IsGenericMethodDefinition).FirstOrDefault().GetGenericMethodDefinition()
