@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using galvotor.OffSite.ServiceLayer.Interfaces.Contract;
@@ -42,6 +43,17 @@ namespace galvotor.Tests.Engine
                 // The tables come from the entity classes, and the new database starts at the
                 // version after the last upgrade step.
                 Assert.Equal(73, session.GetTable<OffSiteDBVersion>().Single(v => v.Id == "OffSite").Version);
+            }
+        }
+
+        [Fact]
+        public void TheLockFileOfTheSessionIsFoundByTheLockFilePattern()
+        {
+            using (OpenedContract contract = OpenedContract.Open())
+            {
+                string pattern = galvotor.OffSite.ServiceLayer.Helpers.SessionHelper._LockFilePrefix + "*" + galvotor.OffSite.ServiceLayer.Helpers.SessionHelper._LockFileExtension;
+                FileInfo[] lockFiles = new DirectoryInfo(contract.AccountService.GetContractDatabasePath()).GetFiles(pattern);
+                Assert.Contains(lockFiles, f => f.Name.Contains(contract.ContractService.CurrentSession.Id));
             }
         }
 
