@@ -72,8 +72,10 @@ namespace galvotor.Plugins.Base.FileReaders
                 while( !reader.EOF && reader.NodeType == XmlNodeType.Element && reader.Name == "ExportObjectHolder" )
                 {
                     // Deserialize consumes the whole holder element and leaves the reader on the
-                    // next node, so the loop ends at the first node that is not a sibling holder.
+                    // next node; MoveToContent skips whitespace, so the loop ends at the first
+                    // content node that is not a sibling holder.
                     var holder = (ExportObjectHolder)this.GetExportObjectHolderXmlSerializer().Deserialize( reader );
+                    reader.MoveToContent();
                     yield return JsonObjectHandler.DeserializeFromJson<T>( holder.D );
                 }
             }
