@@ -66,6 +66,7 @@ namespace galvotor.Webservices.WingsCloud.WingsWeb
             binding.SendTimeout = new TimeSpan(1, 0, 0);
             binding.ReceiveTimeout = new TimeSpan(1, 0, 0);
             binding.MaxReceivedMessageSize = int.MaxValue;
+            binding.MaxBufferSize = int.MaxValue;
             EndpointAddress endpointAddress = new EndpointAddress(m_urlService);
             WingsWebClient client = new WingsWebClient(binding, endpointAddress);
             // Proxy settings are applied to the client before it is returned and used.
