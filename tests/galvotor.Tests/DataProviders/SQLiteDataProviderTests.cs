@@ -48,6 +48,29 @@ namespace galvotor.Tests.DataProviders
         }
 
         [Fact]
+        public void TheOffSiteReaderGivesDBNullForAnEmptyDateColumn()
+        {
+            var file = Path.Combine(TestFiles.NewFolder("sqlite"), "dates.db");
+            using (var conn = new SQLiteConnection("Data Source=" + file))
+            {
+                conn.Open();
+                using (var cmd = conn.CreateCommand())
+                {
+                    cmd.CommandText = "CREATE TABLE t (id INTEGER, made DATETIME); INSERT INTO t VALUES (1, NULL);";
+                    cmd.ExecuteNonQuery();
+                    cmd.CommandText = "SELECT id, made FROM t";
+                    using (var reader = new galvotor.OffSite.Tools.DataReaders.OffSiteDbDataReaderWrapper(cmd.ExecuteReader()))
+                    {
+                        Assert.True(reader.Read());
+                        var values = new object[2];
+                        reader.GetValues(values);
+                        Assert.Equal(DBNull.Value, values[1]);
+                    }
+                }
+            }
+        }
+
+        [Fact]
         public void BrowsesTheTablesViewsAndColumnsOfAnSQLiteFile()
         {
             var provider = CreateProvider(CreateDatabase());

@@ -212,5 +212,30 @@ namespace galvotor.Tests.Storage
             session.InsertEntity(new Debtor { Code = "D1", Name = "Anna" });
             Assert.Single(session.GetTable<Debtor>().ToList());
         }
+
+        [Entity("KeywordColumns", IsPersistent = true)]
+        public class KeywordColumns
+        {
+            [System.ComponentModel.DataAnnotations.Key()]
+            [PrimaryKey(0)]
+            [SystemField()]
+            public string GalvotorId { get; set; }
+
+            [SystemField()]
+            public string Group { get; set; }
+        }
+
+        [Fact]
+        public void WritesAnEntityWhoseColumnIsNamedLikeAnSqlKeyword()
+        {
+            var container = new OrmTypeInfoContainer();
+            IStorage storage = new Database(container, NewDatabaseFile(), false);
+            storage.CreateTable(container.TryGetAndRegisterOrmType(typeof(KeywordColumns)));
+
+            storage.Session().InsertEntity(new KeywordColumns { GalvotorId = "K1", Group = "a" });
+            storage.Session().UpdateEntity(new KeywordColumns { GalvotorId = "K1", Group = "b" });
+
+            Assert.Equal("b", storage.Session().GetTable<KeywordColumns>().Single().Group);
+        }
     }
 }
