@@ -1,6 +1,10 @@
 using System.Linq;
+using galvotor.CompanyData.Model;
 using galvotor.Library.Mapping;
+using galvotor.OffSite.ServiceLayer.Session;
 using galvotor.Plugins.Base.ConfigItemContainer;
+using galvotor.Plugins.Base.DataProviders;
+using galvotor.Plugins.Base.Enums;
 using galvotor.Plugins.Base.Mappers;
 using galvotor.Tests.Portal;
 using Xunit;
@@ -49,6 +53,23 @@ namespace galvotor.Tests.Engine
 
                 Assert.Equal(new[] { "A1", "B2" }, targets.Select(t => t.Number));
                 Assert.Equal(new[] { 10m, -2.5m }, targets.Select(t => t.Total));
+            }
+        }
+
+        [Fact]
+        public void TheImportMapperStoresATempTableRowThatCarriesAnAmount()
+        {
+            using (OpenedContract contract = OpenedContract.Open())
+            {
+                ISessionAction sessionAction;
+                PostImportActionTests.QueryActionOfWorkflow(contract, "select 1", out sessionAction);
+                var storage = contract.ContractService.ContractDatabase;
+                storage.CreateTable(contract.ContractService.OrmTypeInfoContainer.TryGetAndRegisterOrmType(typeof(DebtorOpenItem)), true);
+                var mapper = new DbDataImportMapper<DebtorOpenItem>(new BasePluginConfigItemContainer(), contract.ContractService, sessionAction);
+
+                mapper.Insert(new DebtorOpenItem { Code = "I-1", OpenAmountFC = 5m }, true, InsertMethodEnum.Insert);
+
+                Assert.Equal(5m, storage.Session().GetEntities<DebtorOpenItem>().Single().OpenAmountFC);
             }
         }
     }
