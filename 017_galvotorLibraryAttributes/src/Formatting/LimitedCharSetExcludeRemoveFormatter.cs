@@ -107,7 +107,7 @@ namespace galvotor.Library.Attributes.Formatting
 
               foreach (char symbol in final)
               {
-                if (_CharSetCheckFunc(symbol))
+                if (_CharSetCheckFunc == null || _CharSetCheckFunc(symbol))
                 {
                   buffer[length++] = symbol;
                 }
