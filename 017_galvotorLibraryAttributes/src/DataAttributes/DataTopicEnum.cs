@@ -328,7 +328,7 @@ namespace galvotor.Library.Attributes.DataAttributes
         [LanguageDisplayName("Onguard ICMS export plugin")]
         OnguardICMSExportPlugin = 143,
         [LanguageDisplayName("Creditpartners export plugin")]
-        CreditpartnersExportPlugin = 143,
+        CreditpartnersExportPlugin = 158,
         [LanguageDisplayName("Coface Factoring V4 export plugin")]
         CofaceFactoringV4ExportPlugin = 144,
         [LanguageDisplayName("Qube Financing CreditManager export plugin")]
