@@ -70,6 +70,37 @@ namespace galvotor.Tests.Communication
             Assert.Equal("no scope", answer.GetErrorMessages());
         }
 
+        [Fact]
+        public void ServerErrorWithAnEmptyBodyComesBackAsError()
+        {
+            Resolver resolver = new Resolver((IAuthenticationService)null);
+            resolver.AddResolveType(typeof(IMatchService), typeof(IMatchService), new object[1]);
+            CommunicationMessage sent = resolver.BuildMessage<IMatchService, List<dtoCompanyIdentification>>(s => s.Matches(null, ScopeTypeEnum.ContractSpecific, null));
+            var client = new HttpCommunicationClient("http://127.0.0.1/") { HttpClient = new System.Net.Http.HttpClient(new EmptyServerError()) { BaseAddress = new Uri("http://127.0.0.1/") } };
+
+            var call = System.Threading.Tasks.Task.Run(() => client.Send<List<dtoCompanyIdentification>>(sent));
+
+            Assert.True(call.Wait(TimeSpan.FromSeconds(30)), "the call never returned");
+            Assert.False(call.Result.IsSuccessful);
+        }
+
+        private class EmptyServerError : System.Net.Http.HttpMessageHandler
+        {
+            protected override System.Threading.Tasks.Task<System.Net.Http.HttpResponseMessage> SendAsync(System.Net.Http.HttpRequestMessage request, System.Threading.CancellationToken cancellationToken)
+            {
+                return System.Threading.Tasks.Task.FromResult(new System.Net.Http.HttpResponseMessage(System.Net.HttpStatusCode.InternalServerError) { Content = new System.Net.Http.StringContent("") });
+            }
+        }
+
+        [Fact]
+        public void TryGetInstanceCreatesAnUnregisteredClassAndGivesNullForAnUnregisteredInterface()
+        {
+            Resolver resolver = new Resolver((IAuthenticationService)null);
+
+            Assert.IsType<MatchService>(resolver.TryGetInstance<MatchService>());
+            Assert.Null(resolver.TryGetInstance<IMatchService>());
+        }
+
         private static ResultMessageWrapper<List<dtoCompanyIdentification>> RoundTrip(System.Linq.Expressions.Expression<Func<IMatchService, List<dtoCompanyIdentification>>> call, out CommunicationMessage sent)
         {
             Resolver callerResolver = new Resolver((IAuthenticationService)null);
