@@ -1,6 +1,5 @@
 using Microsoft.Win32.TaskScheduler;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace galvotor.Common.Scheduling
 {
@@ -9,20 +8,14 @@ namespace galvotor.Common.Scheduling
         #region helper methods
 
         /// <summary>
-        /// The tasks of the program's scheduler folder (_GalvotorPrefix); empty while that folder
-        /// does not exist. The callers pick this application's task by name and arguments.
+        /// The application's task, looked up by its full path: it lives in the subfolder that
+        /// _TaskName names below the prefix folder. Empty while the task does not exist; the
+        /// callers check its name and arguments.
         /// </summary>
         private List<Task> _GetFilteredTasks()
         {
-            TaskFolder folder = TaskService.Instance.RootFolder.SubFolders
-                .FirstOrDefault(f => f.Name == _GalvotorPrefix.TrimEnd('\\'));
-
-            if (folder == null)
-            {
-                return new List<Task>();
-            }
-
-            return folder.GetTasks(null).ToList();
+            Task task = TaskService.Instance.GetTask(_TaskName);
+            return task == null ? new List<Task>() : new List<Task> { task };
         }
 
         #endregion

@@ -83,15 +83,13 @@ namespace galvotor.Common.Scheduling
         }
         /// <summary>
         /// Every access queries the scheduler again, so each method sees the current state rather
-        /// than a cached list. The task lives in the subfolder that _TaskName names below the
-        /// prefix folder, so it is looked up by its full path.
+        /// than a cached list.
         /// </summary>
         private List<Task> _FilteredTasks
         {
             get
             {
-                Task task = TaskService.Instance.GetTask(_TaskName);
-                return task == null ? new List<Task>() : new List<Task> { task };
+                return _GetFilteredTasks();
             }
         }
         
