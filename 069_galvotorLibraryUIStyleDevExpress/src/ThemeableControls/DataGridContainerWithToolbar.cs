@@ -646,15 +646,20 @@ public class DataGridContainerWithToolbar : ThemeableUserControlBase
         if (!dataType.IsAssignableFrom(row.GetType())) throw new Exception("Das hinzugefügte Objekt muss von " + dataType.Name);
 
         var dataSource = DataGridContainer.GetGridView().DataSource;
-        if (dataSource is IBindingList list)
-        {
-            list.Add(row);
+        if (dataSource is IBindingList list) AddCreatedRow(list, row);
+    }
 
-            var createdEventArgs = new RowCreatingEventArgs {NewRow = row};
-            RowCreated?.Invoke(this, createdEventArgs);
+    /// <summary>
+    ///     Appends a created row to the grid's list, raises RowCreated and refreshes the grid.
+    /// </summary>
+    private void AddCreatedRow(IBindingList list, object row)
+    {
+        list.Add(row);
 
-            GridView.GridControl.Refresh();
-        }
+        var creatingEventArgs = new RowCreatingEventArgs {NewRow = row};
+        RowCreated?.Invoke(this, creatingEventArgs);
+
+        GridView.GridControl.Refresh();
     }
 
     /// <summary>
@@ -680,15 +685,7 @@ public class DataGridContainerWithToolbar : ThemeableUserControlBase
                 currentRow = CustomEditForm.Create();
                 // Create may return null to abort. Then nothing is added and RowCreated is not
                 // raised.
-                if (currentRow != null)
-                {
-                    list.Add(currentRow);
-
-                    var creatingEventArgs = new RowCreatingEventArgs {NewRow = currentRow};
-                    RowCreated?.Invoke(this, creatingEventArgs);
-
-                    GridView.GridControl.Refresh();
-                }
+                if (currentRow != null) AddCreatedRow(list, currentRow);
             }
         }
         else if (CustomEditForm.Edit(currentRow))
