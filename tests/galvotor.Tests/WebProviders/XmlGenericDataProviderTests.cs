@@ -33,9 +33,7 @@ namespace galvotor.Tests.WebProviders
         {
             // EasyBillDownloader2 takes a page's items from the member named by one of the part's
             // scrambled texts; the stand-in resolver gives a placeholder, which the server uses.
-            var resolver = typeof(XmlGenericDataProvider).Assembly.GetType("StringResources");
-            var itemsKey = (string)resolver.GetMethod("GetString", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { -373315108 });
-            Server = new PagedJsonApiServer(itemsKey, ApiKey, Environment.GetEnvironmentVariable("GALVOTOR_WEBAPI_HOST") ?? "127.0.0.1");
+            Server = new PagedJsonApiServer(XmlGenericDataProviderTests.HiddenText(-373315108), ApiKey, Environment.GetEnvironmentVariable("GALVOTOR_WEBAPI_HOST") ?? "127.0.0.1");
         }
 
         public PagedJsonApiServer Server { get; }
@@ -204,7 +202,7 @@ namespace galvotor.Tests.WebProviders
         }
 
         /// <summary>One of the part's scrambled texts, as the stand-in resolver gives it.</summary>
-        private static string HiddenText(int id)
+        internal static string HiddenText(int id)
         {
             var resolver = typeof(XmlGenericDataProvider).Assembly.GetType("StringResources");
             return (string)resolver.GetMethod("GetString", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { id });
