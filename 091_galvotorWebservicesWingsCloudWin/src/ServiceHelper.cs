@@ -250,9 +250,8 @@ namespace galvotor.Webservices.WingsCloud.WingsWeb
         private string DecodeContents(string encodedContents)
         {
             byte[] decodedData = Convert.FromBase64String(encodedContents);
-            // Results are decoded as ASCII while requests are encoded as UTF-8, so any byte above
-            // 127 in a reply becomes '?'.
-            return Encoding.ASCII.GetString(decodedData);
+            // Results are decoded as UTF-8, matching the encoding used for requests.
+            return Encoding.UTF8.GetString(decodedData);
         }
         /// <summary>
         /// sends wai file given an encoded xml string

@@ -112,6 +112,21 @@ namespace galvotor.Tests.WebProviders
         }
 
         [Fact]
+        public void AnAccentedNameComesBackAsTheServiceSentIt()
+        {
+            StubTls.Trust();
+            using (var server = new StubServer(true))
+            {
+                var service = new WingsWebService("accountant", "pw");
+                service.AddTable("CUSTOMERS", Columns, new List<object[]> { new object[] { 3, "Société Générale", 1m } });
+                service.Register(server);
+                var provider = CreateProvider(Connection(server, "pw"));
+
+                Assert.Equal(new[] { "Société Générale" }, ReadAll(provider.GetReader("SELECT NAME FROM CUSTOMERS")));
+            }
+        }
+
+        [Fact]
         public void AWrongPasswordFailsTheLogin()
         {
             StubTls.Trust();
