@@ -46,6 +46,8 @@ namespace Microsoft.Data.ConnectionUI
                     var projectFileExtensions = new Dictionary<string, string>();
                     // Maps the data source name to the file-extension text from e.bg.
                     projectFileExtensions.Add(SqlCeDataSource.Name, e.bg());
+                    if (_dataProvider != null)
+                        return _dataProvider;
                     var controls = new Dictionary<string, Type>();
                     controls.Add(string.Empty, typeof(c));
                     _dataProvider = new DataProvider(ResourceStringDecoder.GetString(556560747), e.bf(), ResourceStringDecoder.GetString(556560722), e.bg(), typeof(Microsoft.SqlServerCe.Client.SqlCeConnection), projectFileExtensions, controls, typeof(SqlCeConnectionProperties));
