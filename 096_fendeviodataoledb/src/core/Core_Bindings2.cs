@@ -297,9 +297,9 @@ namespace fendevio.data.oledb.core
                     }
 
                     nint pBindStatus = BindingBuffer2.Dangerous__GetPtrToBindStatus();
-                    // Walks every element of the array, not just m_Count. The status pointer
+                    // Walks the first m_Count elements of the array. The status pointer
                     // advances by one DBBINDSTATUS for each element after the first.
-                    for (int iElem = 0, NumElems = m_Items.Length; iElem != NumElems; iElem += 1)
+                    for (int iElem = 0, NumElems = m_Count; iElem != NumElems; iElem += 1)
                     {
                         Core_Binding Binding = m_Items[iElem];
 
