@@ -503,9 +503,10 @@ internal static class Core_DataSourceInfoHelper
 		{
 		case DBPROPSTATUS.DBPROPSTATUS_OK: return true;
 
-		// Not supported is the only non-OK status taken as null; every other status raises an
-		// error.
-		case DBPROPSTATUS.DBPROPSTATUS_NOTSUPPORTED: break; // no data will be read, caller must call Reset() to treat as null value
+		// Not supported and not set are the only non-OK statuses taken as null; every other status
+		// raises an error.
+		case DBPROPSTATUS.DBPROPSTATUS_NOTSUPPORTED: // no data will be read, caller must call Reset() to treat as null value
+		case DBPROPSTATUS.DBPROPSTATUS_NOTSET: break; // no data will be read, caller must call Reset() to treat as null value
 
 		case DBPROPSTATUS.DBPROPSTATUS_BADVALUE: // !!
 		case DBPROPSTATUS.DBPROPSTATUS_BADCOLUMN: // !!
@@ -520,7 +521,7 @@ internal static class Core_DataSourceInfoHelper
 			/*I*/ ThrowError.FailedToReadOleDbPropValue(ErrSourceID.OleDbConnection, Property.id, Property.status);
 			break; // not reachable
 		} // switch
-		// Reached only for not supported, because every other non-OK branch throws.
+		// Reached only for not supported or not set, because every other non-OK branch throws.
 		return false;
 	} // CheckProperty
 
