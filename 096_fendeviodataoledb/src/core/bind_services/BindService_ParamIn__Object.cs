@@ -33,7 +33,7 @@ namespace fendevio.data.oledb.core.bind_services
         {
             return new Core_Binding(this)
                 {
-                    Part          =  DBPART.STATUS | DBPART.VALUE
+                    Part          =  DBPART.STATUS | DBPART.LENGTH | DBPART.VALUE
                 ,   ParamIO       =  DBPARAMIO.INPUT
                 ,   cbMaxLen      =  c_SizeOf_VARIANT
                 ,   Type          =  c_BindTypeID_VARIANT
