@@ -71,7 +71,7 @@ namespace fendevio.data.oledb.core.bind_services {
       // get safearray-elementtype
       VarTypeCode safeArray__elementVarTypeID = default(VarTypeCode);
 
-      if ( SafeArrayUtils.GetElementType__NoThrow(
+      if ( ! SafeArrayUtils.GetElementType__NoThrow(
              Ctx.ComApiProvider,
              pSafeArray,
              out safeArray__elementVarTypeID
