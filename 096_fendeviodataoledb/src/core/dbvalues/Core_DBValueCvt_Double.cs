@@ -354,7 +354,7 @@ namespace fendevio.data.oledb.core.dbvalues
 				// Signal overflow.
 				{
 					// Is it too big.
-					if (src > long.MaxValue)
+					if (src >= (double)long.MaxValue)
 					{
 						resultValue = null;
 						return HResultCode.DB_E_DATAOVERFLOW;
@@ -695,7 +695,7 @@ namespace fendevio.data.oledb.core.dbvalues
 				// Signal overflow.
 				{
 					// Is it too big.
-					if (src > ulong.MaxValue)
+					if (src >= (double)ulong.MaxValue)
 					{
 						resultValue = null;
 						return HResultCode.DB_E_DATAOVERFLOW;
