@@ -52,7 +52,7 @@ namespace fendevio.data.oledb.core.dbvalues
 	}
 	// The check runs after rounding, so -0.4 rounds to zero and is accepted as 0, while -0.6
 	// rounds to -1 and is rejected.
-	if (src_value < 0)
+	if (src_value < 0 || float.IsNaN(src_value))
 	{
 	    resultValue = null;
 	    return HResult.DB_E_DATAOVERFLOW;
