@@ -52,7 +52,7 @@ namespace fendevio.data.oledb.core.dbvalues
 	}
 	// The bounds are checked after rounding, so the cast that follows sees only a whole number in
 	// range.
-	if (src_value < Int16.MinValue)
+	if (float.IsNaN(src_value) || src_value < Int16.MinValue)
 	{
 	    resultValue = null;
 	    return HResult.DB_E_DATAOVERFLOW;
