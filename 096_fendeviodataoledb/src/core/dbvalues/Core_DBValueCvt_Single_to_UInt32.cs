@@ -35,9 +35,9 @@ namespace fendevio.data.oledb.core.dbvalues
 					return HResultCode.DB_E_DATAOVERFLOW;
 				}
 
-				// The limit is compared as a float, where UInt32.MaxValue becomes 4294967296, so a
-				// rounded value equal to that passes this check.
-				if (r > UInt32.MaxValue)
+				// The limit is compared as a double, where UInt32.MaxValue is exact, so a
+				// rounded value of 4294967296 fails this check.
+				if ((Double) r > UInt32.MaxValue)
 				{
 					resultValue = null;
 					return HResultCode.DB_E_DATAOVERFLOW;
