@@ -36,8 +36,8 @@ namespace fendevio.data.oledb.core.dbvalues
 				}
 
 				// The limit is compared as a float, where UInt64.MaxValue becomes 2^64, so a
-				// rounded value equal to that passes this check.
-				if (r > UInt64.MaxValue)
+				// rounded value equal to that is also rejected by this check.
+				if (r >= UInt64.MaxValue)
 				{
 					resultValue = null;
 					return HResultCode.DB_E_DATAOVERFLOW;
