@@ -72,9 +72,9 @@ namespace fendevio.data.oledb.core.schema.std.builders
 				UInt32 checkFlag = 0x01;
 				// Caller values are packed densely, and each one goes to the next slot whose bit
 				// is set in RestrictionSupport. Unsupported slots stay null. With mask 0b101 and
-				// values {a,b}, the result is {a,null,b}. The loop stops only after all caller
-				// values are placed, so more values than set bits run past the array.
-				for(int sourcePosition = 0, destinationPosition = 0, endPosition = restrictionValues.Length; sourcePosition != endPosition; destinationPosition++)
+				// values {a,b}, the result is {a,null,b}. The loop stops once all caller values
+				// are placed or the array is full, so values beyond the set bits are not placed.
+				for(int sourcePosition = 0, destinationPosition = 0, endPosition = restrictionValues.Length; sourcePosition != endPosition && destinationPosition != countOfRestrictionsToApply; destinationPosition++)
 				{
 					if((schemaSupport.RestrictionSupport & checkFlag) != 0)
 					{
