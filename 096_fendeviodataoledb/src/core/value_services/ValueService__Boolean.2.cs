@@ -31,11 +31,11 @@ namespace fendevio.data.oledb.core.value_services
         public override Byte GetParamValuePrecision(object value)                       { DBG__CheckValue(value); return 1; }
         public override Byte GetParamValueScale(object value)                           { DBG__CheckValue(value); return 0; }
         /// <summary>
-        /// TrueString is "True" (4 chars), shorter than FalseString; the text length is the same
-        /// for every value.
+        /// FalseString, "False" (5 chars), is the longer text, so either value fits; the text
+        /// length is the same for every value.
         /// </summary>
-        public override Int32 GetUnicodeTextPresentationLength(Object value)            { DBG__CheckValue(value); return Boolean.TrueString.Length; }
-        public override Int32 GetAnsiTextPresentationLength(Object value)               { DBG__CheckValue(value); return Boolean.TrueString.Length; }
+        public override Int32 GetUnicodeTextPresentationLength(Object value)            { DBG__CheckValue(value); return Boolean.FalseString.Length; }
+        public override Int32 GetAnsiTextPresentationLength(Object value)               { DBG__CheckValue(value); return Boolean.FalseString.Length; }
         /// <summary>
         /// This is the managed size, 1 byte, while GetParamValueSize reports 2; the two sizes are
         /// deliberately kept separate.
@@ -46,8 +46,8 @@ namespace fendevio.data.oledb.core.value_services
         /// Cast through UInt32 so the conversion to UIntPtr works on both 32-bit and 64-bit
         /// processes.
         /// </summary>
-        public override UIntPtr ParamBindInfo__GetUnicodeTextPresentationLength(Object value)   { DBG__CheckValue(value); return (UIntPtr)(UInt32)Boolean.TrueString.Length; }
-        public override UIntPtr ParamBindInfo__GetAnsiTextPresentationLength(Object value)      { DBG__CheckValue(value); return (UIntPtr)(UInt32)Boolean.TrueString.Length; }
+        public override UIntPtr ParamBindInfo__GetUnicodeTextPresentationLength(Object value)   { DBG__CheckValue(value); return (UIntPtr)(UInt32)Boolean.FalseString.Length; }
+        public override UIntPtr ParamBindInfo__GetAnsiTextPresentationLength(Object value)      { DBG__CheckValue(value); return (UIntPtr)(UInt32)Boolean.FalseString.Length; }
         public override UIntPtr ParamBindInfo__GetBinaryPresentationLength(Object value)        { DBG__CheckValue(value); return (UIntPtr)(UInt32)sizeof(Boolean); }
 
         /// <summary>
