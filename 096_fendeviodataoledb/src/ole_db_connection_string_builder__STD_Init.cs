@@ -59,6 +59,9 @@ private static class tag_property_descriptor_builder__STD_Init
             case 10:
                 return Build__Security(propertyInfo);
             case 233: return Helper__Build__CATALOG(propertyInfo);
+            case 59:
+            case 62:
+                return Helper__Build__Source(propertyInfo);
             case 61: 
             case 63:
             case 65:
