@@ -49,7 +49,7 @@ namespace fendevio.data.oledb.core.dbvalues
 	{
 	    src_value = (float)Math.Floor(src_value + 0.5f);
 	}
-	if (src_value < Int32.MinValue)
+	if (float.IsNaN(src_value) || src_value < Int32.MinValue)
 	{
 	    resultValue = null;
 	    return HResult.DB_E_DATAOVERFLOW;

@@ -50,7 +50,7 @@ namespace fendevio.data.oledb.core.dbvalues
 	    src_value = (float)Math.Floor(src_value + 0.5f);
 	}
 	// The bounds are checked after rounding, so the cast sees only a whole number in -128..127.
-	if (src_value < SByte.MinValue)
+	if (float.IsNaN(src_value) || src_value < SByte.MinValue)
 	{
 	    resultValue = null;
 	    return HResult.DB_E_DATAOVERFLOW;

@@ -29,9 +29,9 @@ namespace fendevio.data.oledb.core.dbvalues
 				else
 					r = ((Single) Math.Floor(r + 0.5f));
 
-				// Only values that round below zero fail here; -0.4 becomes -0 and is accepted as
-				// 0.
-				if (r < 0)
+				// Only NaN and values that round below zero fail here; -0.4 becomes -0 and is
+				// accepted as 0.
+				if (r < 0 || Single.IsNaN(r))
 				{
 					resultValue = null;
 					return HResultCode.DB_E_DATAOVERFLOW;

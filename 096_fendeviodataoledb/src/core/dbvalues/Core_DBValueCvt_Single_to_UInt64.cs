@@ -29,7 +29,7 @@ namespace fendevio.data.oledb.core.dbvalues
 				else
 					r = ((Single) Math.Floor(r + 0.5f));
 
-				if (r < 0)
+				if (r < 0 || Single.IsNaN(r))
 				{
 					resultValue = null;
 					return HResultCode.DB_E_DATAOVERFLOW;
