@@ -1,4 +1,4 @@
-// Stand-in for FastColoredTextBox (FastColoredTextBoxNS.FastColoredTextBox), written from its caller in part 066
+// Stand-in for FastColoredTextBox (FastColoredTextBoxNS.FastColoredTextBox), written from its caller in galvotor.Library.UI.DataProviders
 // (the SQL editor of the query window): a multi-line WinForms TextBox without syntax colouring. Like the real
 // editor, it raises a drop with the plain arguments and gives the text position under a point with PointToPosition.
 using System.ComponentModel;

@@ -7,7 +7,7 @@ namespace IQToolkit
 {
     /// <summary>
     /// A provider that hands out tables of entities and writes entities back. The write members
-    /// are implemented by the concrete provider (087 DBEntityProvider).
+    /// are implemented by the concrete provider (DBEntityProvider).
     /// </summary>
     public interface IEntityProvider
     {

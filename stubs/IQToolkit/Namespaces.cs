@@ -1,5 +1,5 @@
 // Stand-in for IQToolkit, written from the callers in this project (not the original library).
-// Callers import these two namespaces (009 AccountService.4.cs, 080 DocumentService.cs) but use
+// Callers import these two namespaces (AccountService, DocumentService) but use
 // no type from them; a namespace exists only while it holds a type.
 namespace IQToolkit.Ordering
 {

@@ -1,5 +1,5 @@
 // Stand-in for Microsoft.Data.ConnectionUI (DataSource, DataConnectionDialog) and the
-// DataConnectionConfiguration that loads its data sources, written from the callers in part 011
+// DataConnectionConfiguration that loads its data sources, written from the callers in galvotor.Common.UI
 // (DataConnectionEditor.LaunchSpecialConnectionDialog), not the original library. The dialog edits
 // the connection string of the selected data source as text.
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 // Stand-in for Oracle.ManagedDataAccess (ODP.NET managed driver), written from its caller in this
-// project (part 037's OracleDataProvider), not the original library.
+// project (OracleDataProvider), not the original library.
 using System;
 using System.Data;
 using System.Data.Common;

@@ -1,5 +1,5 @@
 // Stand-in for the SAP .NET Connector 3 (SAP.Middleware.Connector), written from its callers in this
-// project (part 039: SAPSystemConnect, RfcTableReader, SapRfcDataProvider), not the original library.
+// project (SAPSystemConnect, RfcTableReader, SapRfcDataProvider), not the original library.
 using System;
 using System.Collections.Generic;
 using System.Net.Sockets;

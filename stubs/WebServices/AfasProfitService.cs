@@ -1,5 +1,5 @@
-// Stand-in of the AFAS Profit GetConnector SOAP service (appconnectorget.asmx), as the provider in
-// part 047 calls it through part 089: GetData(token, connectorId, filtersXml, skip, take).
+// Stand-in of the AFAS Profit GetConnector SOAP service (appconnectorget.asmx), as the AFAS Profit
+// provider calls it through galvotor.Webservices.AFAS.Profit: GetData(token, connectorId, filtersXml, skip, take).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

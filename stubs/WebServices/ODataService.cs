@@ -1,4 +1,4 @@
-// Stand-in of an OData service for the providers of parts 033/034 (OData V4) and 035/090 (SAP
+// Stand-in of an OData service for the OData providers (OData V4) and the SAP S/4HANA Cloud provider (SAP
 // S/4HANA Cloud, OData V2 JSON): $metadata and entity set feeds with $top, $skip, $select,
 // $orderby, $filter (comparisons joined by "and") and $inlinecount, behind Basic authentication or
 // an API key header.

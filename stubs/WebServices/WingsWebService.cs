@@ -1,5 +1,5 @@
-// Stand-in of the WingsCloud "WingsWeb" SOAP service, as part 091 calls it for the provider in part
-// 046: Login, SendWAIFile (a base64 WAI XML with an SQL statement), GetSQLResult, GetErrorAsERR,
+// Stand-in of the WingsCloud "WingsWeb" SOAP service, as galvotor.Webservices.WingsCloud.WingsWeb calls it for the WingsCloud
+// provider: Login, SendWAIFile (a base64 WAI XML with an SQL statement), GetSQLResult, GetErrorAsERR,
 // Logout. SELECT statements are answered from the tables added here.
 using System;
 using System.Collections.Concurrent;

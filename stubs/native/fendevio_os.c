@@ -1,4 +1,4 @@
-/* Stand-in for the Windows system DLLs that fendevio.dll calls (095 com/NativeFunctions.*.cs,
+/* Stand-in for the Windows system DLLs that fendevio.dll calls (fendevio.lib com NativeFunctions,
  * win32/NativeFunctions.cs), mapped for ole32.dll, oleaut32.dll and kernel32.dll in
  * fendevio.dll.config. There is no COM here: no class is registered, so every class lookup and
  * CoCreateInstance answers REGDB_E_CLASSNOTREG, and opening an OLE DB connection ends in the

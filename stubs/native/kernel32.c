@@ -1,8 +1,8 @@
 /* Stand-in for the kernel32 functions the program calls on its normal path, mapped in
  * ApplicationStarter.exe.config and galvotor.dll.config:
- * - AllocConsole (016 NativeConsole): on Linux a process keeps the terminal it was started from: no
+ * - AllocConsole (NativeConsole): on Linux a process keeps the terminal it was started from: no
  *   console is allocated, and FALSE is returned, as AllocConsole does when it allocates none.
- * - GetShortPathName (025 BtrieveFileReader): Linux paths have no short (8.3) form: the path is
+ * - GetShortPathName (BtrieveFileReader): Linux paths have no short (8.3) form: the path is
  *   copied as it is. As on Windows, the result is the length without the terminating zero, or,
  *   when the buffer is too small, the size needed with it (and the buffer is left as it was). */
 #include <string.h>

@@ -1,5 +1,5 @@
 /* Stand-in for the user32 functions the program calls on its normal path, mapped in App.exe.config:
- * the system-menu calls of the main window (076 MainForm.OnHandleCreated). A window here has no
+ * the system-menu calls of the main window (MainForm.OnHandleCreated). A window here has no
  * Windows system menu: GetSystemMenu returns NULL, as it does for a window without one, and
  * InsertMenu and AppendMenu add nothing and return FALSE, as they do for an invalid menu handle. */
 #include <stddef.h>

@@ -17,7 +17,7 @@ namespace IQToolkit.Data
     /// mapping (table name, column members), each row is built into an entity, the included
     /// associations are filled from the related tables by their keys, and the query itself
     /// (Where, OrderBy, Select, ...) runs over the loaded entities with LINQ to objects.
-    /// The entity writes are the derived provider's (087 DBEntityProvider).
+    /// The entity writes are the derived provider's (DBEntityProvider).
     /// </summary>
     public class DbEntityProvider : IDbEntityProvider
     {

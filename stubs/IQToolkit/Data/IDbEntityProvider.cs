@@ -3,7 +3,7 @@
 namespace IQToolkit.Data
 {
     /// <summary>
-    /// An entity provider over a database connection (what 086 IStorage.Session returns).
+    /// An entity provider over a database connection (what IStorage.Session returns).
     /// Transactions nest: only the outermost Begin/Commit pair opens and commits; a rollback
     /// ends the whole transaction, and commits after it do nothing.
     /// </summary>

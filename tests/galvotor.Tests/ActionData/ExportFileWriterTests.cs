@@ -64,7 +64,7 @@ namespace galvotor.Tests.ActionData
     }
 
     /// <summary>
-    /// The export writers (079): each writes its records into the action's file (one
+    /// The export writers: each writes its records into the action's file (one
     /// password-protected zip per action-data record under the export folder) and the file
     /// reads back through ExportedFileStreamReader.
     /// </summary>

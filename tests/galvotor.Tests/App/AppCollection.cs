@@ -8,7 +8,7 @@ using Xunit;
 namespace galvotor.Tests.App
 {
     /// <summary>
-    /// The program's start (076 App.exe) against the portal stand-in: the tests run alone, after
+    /// The program's start (App.exe) against the portal stand-in: the tests run alone, after
     /// the others, since they share the program's static state (logged-on user, account, WinForms
     /// message loop) and start product processes that talk back over this process's pipe.
     /// </summary>

@@ -6,7 +6,7 @@ using Xunit;
 namespace galvotor.Tests.App
 {
     /// <summary>
-    /// The product's key dialog (083 ContractKeySelector), which the contract service asks for the
+    /// The product's key dialog (ContractKeySelector), which the contract service asks for the
     /// contract's private key when this computer holds none that matches.
     /// </summary>
     [Collection("App")]

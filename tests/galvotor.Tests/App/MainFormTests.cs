@@ -24,7 +24,7 @@ using Xunit;
 namespace galvotor.Tests.App
 {
     /// <summary>
-    /// The program's main window (076 MainForm) against the portal stand-in: the login, the
+    /// The program's main window (MainForm) against the portal stand-in: the login, the
     /// account, the contracts and the start of the chosen contract's product.
     /// </summary>
     [Collection("App")]

@@ -5,7 +5,7 @@ using Xunit;
 namespace galvotor.Tests.App
 {
     /// <summary>
-    /// 008's Scheduler registers the program's scheduled run (App.exe with the account's and the
+    /// The Scheduler registers the program's scheduled run (App.exe with the account's and the
     /// user's arguments) with the Windows Task Scheduler, through the TaskScheduler package. This
     /// system has no Task Scheduler: the package's TaskService fails in its type initializer
     /// (NotSupportedException "The Task Scheduler library version for this system cannot be

@@ -8,8 +8,8 @@ using Xunit;
 namespace galvotor.Tests.ApplicationStarter
 {
     /// <summary>
-    /// The pipe between the starter (ApplicationStarterBaseServer on 057's PipeServer, named after
-    /// this process id) and the product host (ApplicationStarterBaseClient on 057's PipeClient).
+    /// The pipe between the starter (ApplicationStarterBaseServer on the named-pipe channel's PipeServer, named after
+    /// this process id) and the product host (ApplicationStarterBaseClient on its PipeClient).
     /// </summary>
     [Collection("Pipe")]
     public class PipeTests

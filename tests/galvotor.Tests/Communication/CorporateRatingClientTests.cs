@@ -9,8 +9,8 @@ using Xunit;
 namespace galvotor.Tests.Communication
 {
     /// <summary>
-    /// The corporate-rating download as 080's ContractService.SynchronizeCRMatches calls it
-    /// (CorporateRatingClient over 018's SignalRClient and MessageHandler), with no service
+    /// The corporate-rating download as ContractService.SynchronizeCRMatches calls it
+    /// (CorporateRatingClient over the SignalRClient and MessageHandler), with no service
     /// listening: the call must end in an exception the caller can catch, not wait forever.
     /// </summary>
     public class CorporateRatingClientTests

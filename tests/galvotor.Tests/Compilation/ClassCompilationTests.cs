@@ -8,7 +8,7 @@ using Xunit;
 namespace galvotor.Tests.Compilation
 {
     /// <summary>
-    /// 019: a class definition as 064's SingleRowTypeDefinitionFactory makes it, turned into source
+    /// Compilation: a class definition as SingleRowTypeDefinitionFactory makes it, turned into source
     /// by ClassBuilder and compiled by CompilationClass (Roslyn).
     /// </summary>
     public class ClassCompilationTests

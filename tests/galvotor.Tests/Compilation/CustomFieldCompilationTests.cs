@@ -11,8 +11,8 @@ using Xunit;
 namespace galvotor.Tests.Compilation
 {
     /// <summary>
-    /// 058: custom-field ORM types described as compile classes (as 080's CustomFieldCompiler and
-    /// 088's CompilationHelper build them), compiled by Generator.CompileClasses (CodeDom) and
+    /// ORM: custom-field ORM types described as compile classes (as CustomFieldCompiler and
+    /// the self-contained database's CompilationHelper build them), compiled by Generator.CompileClasses (CodeDom) and
     /// registered with the ORM container.
     /// </summary>
     public class CustomFieldCompilationTests

@@ -9,7 +9,7 @@ using Xunit;
 namespace galvotor.Tests.Compilation
 {
     /// <summary>
-    /// 065: a type description and its data as JSON; the receiver compiles a matching type
+    /// Type handling: a type description and its data as JSON; the receiver compiles a matching type
     /// (CodeDom) and reads the data into it.
     /// </summary>
     public class TypeHandlingTests

@@ -117,7 +117,7 @@ namespace galvotor.Tests.ConfigItems
                 var item = new DataConnectionConfigItem();
                 item.DataConnectionType = DataConnectionTypeEnum.MySql;
                 item.ProviderTypeDescriptor = AssemblyFunctions.GetFullyQualifiedName(typeof(MySqlDataProvider));
-                // As 011 DataConnectionEditor.SaveCurrentConnection stores it: each password key of
+                // As DataConnectionEditor.SaveCurrentConnection stores it: each password key of
                 // the provider's builder holds a placeholder name, its value is kept encrypted.
                 var builder = new MySqlDataProvider().CreateConnectionStringBuilder();
                 builder.ConnectionString = Environment.GetEnvironmentVariable("GALVOTOR_MYSQL")

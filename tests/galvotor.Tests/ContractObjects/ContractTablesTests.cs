@@ -11,7 +11,7 @@ using Xunit;
 namespace galvotor.Tests.ContractObjects
 {
     /// <summary>
-    /// The contract database (078's entities) on a SQLite file: its tables are created from the
+    /// The contract database (the OffSite objects' entities) on a SQLite file: its tables are created from the
     /// entity classes (those that declare [Entity]).
     /// </summary>
     [Collection(StorageTests.Collection)]

@@ -13,7 +13,7 @@ using Xunit;
 namespace galvotor.Tests.Engine
 {
     /// <summary>
-    /// What the plugins' export files rest on (085): the transfer of an action's export file to a
+    /// What the plugins' export files rest on (galvotor.Plugins.Base): the transfer of an action's export file to a
     /// disk folder, and the reading back of an export-object file.
     /// </summary>
     public class PluginsFileTests

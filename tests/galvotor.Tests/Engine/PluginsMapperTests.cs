@@ -12,7 +12,7 @@ using Xunit;
 namespace galvotor.Tests.Engine
 {
     /// <summary>
-    /// The plugins' mapper (085 BaseMapper) over the opened contract's mapping context.
+    /// The plugins' mapper (BaseMapper) over the opened contract's mapping context.
     /// </summary>
     [Collection("Portal")]
     public class PluginsMapperTests

@@ -14,7 +14,7 @@ using Xunit;
 namespace galvotor.Tests.Explorer
 {
     /// <summary>
-    /// The flag editor (083 BooleanValueEditingControl) on a contract database: the rows sorted by
+    /// The flag editor (BooleanValueEditingControl) on a contract database: the rows sorted by
     /// the flag into three grids, and the flag of listed items set and stored.
     /// </summary>
     [Collection(ExplorerCollection.Name)]

@@ -28,7 +28,7 @@ using Xunit;
 namespace galvotor.Tests.Explorer
 {
     /// <summary>
-    /// The database explorer (066 DbExplorerForm) as a caller opens it: data providers added, the
+    /// The database explorer (DbExplorerForm) as a caller opens it: data providers added, the
     /// tree browsed through the tree view the DevExpress stand-in shows it in, query windows and the
     /// package export started from the tree.
     /// </summary>

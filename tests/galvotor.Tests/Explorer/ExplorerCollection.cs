@@ -10,7 +10,7 @@ namespace galvotor.Tests.Explorer
 {
     /// <summary>
     /// The stand-alone screens (database explorer, storage viewer, flag editor) run alone, after the
-    /// other tests: they share the WinForms message loop of the display and 087's static SQLite
+    /// other tests: they share the WinForms message loop of the display and the SQLite storage's static
     /// connections.
     /// </summary>
     [CollectionDefinition(Name, DisableParallelization = true)]

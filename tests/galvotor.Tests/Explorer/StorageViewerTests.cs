@@ -11,7 +11,7 @@ using Xunit;
 namespace galvotor.Tests.Explorer
 {
     /// <summary>
-    /// The storage viewer (083 StorageViewerForm) on a contract database (087 on a SQLite file).
+    /// The storage viewer (StorageViewerForm) on a contract database (a SQLite file).
     /// </summary>
     [Collection(ExplorerCollection.Name)]
     public class StorageViewerTests

@@ -28,7 +28,7 @@ namespace galvotor.Tests.Logging
             var raised = new List<string>();
             try
             {
-                // As the program starts its logging (076 Program.Main), with level Off.
+                // As the program starts its logging (Program.Main), with level Off.
                 Logger.InitInstance(galvotor.Library.Logging.Log4Net.Logger.InitInstance(applicationName), LogLevelEnum.Off);
                 var log4Net = (galvotor.Library.Logging.Log4Net.Logger)Logger.Instance;
                 log4Net.LogCreated += (sender, message) => { lock (raised) { raised.Add(message); } };
@@ -74,7 +74,7 @@ namespace galvotor.Tests.Logging
             var name = string.Format(CultureInfo.InvariantCulture, LogConstants.LogFileFormat, "Shell Logging", new DateTime(2024, 3, 5, 23, 59, 58, DateTimeKind.Utc), 4321);
 
             Assert.Equal("Shell Logging_log_2024-Mar-05_4321.txt", name);
-            // 009 AccountService.CleanLogs lists "*log*" files and deletes those matching the regex.
+            // AccountService.CleanLogs lists "*log*" files and deletes those matching the regex.
             Assert.Matches(LogConstants.LogFileRegex, name);
             Assert.Equal(-1, name.IndexOfAny(new[] { '/', '\\', ':' }));
         }

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace galvotor.Tests.OleDb
 {
-    // The OLE DB provider of fendevio.dll (096) as the Interbase data provider uses it. There is no
+    // The OLE DB provider of fendevio.dll as the Interbase data provider uses it. There is no
     // COM here: the native stand-in (stubs/native/fendevio_os.c) knows no class.
     public class OleDbProviderTests
     {

@@ -9,8 +9,8 @@ using Xunit;
 namespace galvotor.Tests.Storage
 {
     /// <summary>
-    /// The self-contained database (088): a file that describes its own tables, as a drop-out list
-    /// is made (080 SessionAction.GetOrCreateDropOutList).
+    /// The self-contained database: a file that describes its own tables, as a drop-out list
+    /// is made (SessionAction.GetOrCreateDropOutList).
     /// </summary>
     [Collection(StorageTests.Collection)]
     public class SelfContainedDataBaseTests

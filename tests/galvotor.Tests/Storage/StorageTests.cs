@@ -13,14 +13,14 @@ using Xunit;
 namespace galvotor.Tests.Storage
 {
     /// <summary>
-    /// IStorage on a SQLite file (087 Database): tables created from entity classes (013's debtor
+    /// IStorage on a SQLite file (Database): tables created from entity classes (the company data model's debtor
     /// model), rows written and read through IStorage.Session().
     /// </summary>
     [Collection(StorageTests.Collection)]
     public class StorageTests
     {
         /// <summary>
-        /// 087's ConnectionHelper keeps its open connections in static dictionaries without
+        /// ConnectionHelper keeps its open connections in static dictionaries without
         /// locking, so the tests that open SQLite storage run one at a time.
         /// </summary>
         public const string Collection = "SQLite storage";

@@ -53,7 +53,7 @@ namespace IQToolkit.Data.Common
                 return value is byte[] bytes ? new Guid(bytes) : new Guid(value.ToString());
             if (target == typeof(DateTimeOffset))
             {
-                // Stored as UTC text (087 writes "yyyy-MM-dd HH:mm:ss.fff"); read back as UTC.
+                // Stored as UTC text (galvotor.Storage.Sqlite writes "yyyy-MM-dd HH:mm:ss.fff"); read back as UTC.
                 if (value is DateTime dt)
                     return new DateTimeOffset(dt.Kind == DateTimeKind.Unspecified ? DateTime.SpecifyKind(dt, DateTimeKind.Utc) : dt);
                 return DateTimeOffset.Parse(value.ToString(), CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal);

@@ -59,7 +59,7 @@ namespace IQToolkit.Data.Common
     /// <summary>
     /// A mapping by convention: every public field and property is mapped, scalar ones are
     /// columns, the table is named by TableId or else by the type, and there are no keys and no
-    /// associations. Subclasses (087 OrmTypeInfoMapping) override what they know better.
+    /// associations. Subclasses (OrmTypeInfoMapping) override what they know better.
     /// </summary>
     public class BasicMapping : QueryMapping
     {
