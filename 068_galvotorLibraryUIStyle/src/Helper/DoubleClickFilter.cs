@@ -41,34 +41,32 @@ namespace galvotor.Library.UI.Style.Helper
 		/// Backing delegates for the public events below; subscribers are notified with this
 		/// filter, not the control, as sender.
 		/// </summary>
-		private event MouseEventHandler nwe_MouseClick;
-		private event MouseEventHandler nwe_MouseDoubleClick;
-		private event MouseEventHandler nwe_MouseDown;
+		private event MouseEventHandler mouseClick;
+		private event MouseEventHandler mouseDoubleClick;
+		private event MouseEventHandler mouseDown;
 
 		/// <summary>
 		/// Deferred events waiting for the timer; a double-click discards them.
 		/// </summary>
 		private Stack<EventArgsHolder> events = new Stack<EventArgsHolder>();
-		private Timer t;
+		private Timer timer;
 		private Control ctrl;
 
 		public DoubleClickFilter(Control control)
 		{
-			t = new Timer();
-			t.Stop();
+			timer = new Timer();
+			timer.Stop();
 			// One-shot: each new down or click restarts the wait, and the pending events are
 			// flushed once it ends.
-			t.AutoReset = false;
-			t.Elapsed += T_Elapsed;
-			t.Interval = SystemInformation.DoubleClickTime;
+			timer.AutoReset = false;
+			timer.Elapsed += Timer_Elapsed;
+			timer.Interval = SystemInformation.DoubleClickTime;
 
 			ctrl = control;
 
 			ctrl.MouseClick += Ctrl_MouseClick;
 			ctrl.MouseDoubleClick += Ctrl_MouseDoubleClick;
-			// Routed to the mouse-event overload of T_Elapsed, which queues the event; it is not
-			// the timer handler.
-			ctrl.MouseDown += T_Elapsed;
+			ctrl.MouseDown += Ctrl_MouseDown;
 
 
 		}
@@ -78,25 +76,25 @@ namespace galvotor.Library.UI.Style.Helper
 			add
 			{
 				MouseEventHandler prevHandler;
-				MouseEventHandler curHandler = nwe_MouseClick;
+				MouseEventHandler curHandler = mouseClick;
 				do
 				{
 					prevHandler = curHandler;
 					// Lock-free subscribe: retry until no other thread changed the delegate
 					// between reading and swapping it.
 					MouseEventHandler newHandler = (MouseEventHandler)System.Delegate.Combine(prevHandler, value);
-					curHandler = System.Threading.Interlocked.CompareExchange(ref nwe_MouseClick, newHandler, prevHandler);
+					curHandler = System.Threading.Interlocked.CompareExchange(ref mouseClick, newHandler, prevHandler);
 				} while (curHandler != prevHandler);
 			}
 			remove
 			{
 				MouseEventHandler prevHandler;
-				MouseEventHandler curHandler = nwe_MouseClick;
+				MouseEventHandler curHandler = mouseClick;
 				do
 				{
 					prevHandler = curHandler;
 					MouseEventHandler newHandler = (MouseEventHandler)System.Delegate.Remove(prevHandler, value);
-					curHandler = System.Threading.Interlocked.CompareExchange(ref nwe_MouseClick, newHandler, prevHandler);
+					curHandler = System.Threading.Interlocked.CompareExchange(ref mouseClick, newHandler, prevHandler);
 				} while (curHandler != prevHandler);
 			}
 		}
@@ -106,23 +104,23 @@ namespace galvotor.Library.UI.Style.Helper
 			add
 			{
 				MouseEventHandler prevHandler;
-				MouseEventHandler curHandler = nwe_MouseDoubleClick;
+				MouseEventHandler curHandler = mouseDoubleClick;
 				do
 				{
 					prevHandler = curHandler;
 					MouseEventHandler newHandler = (MouseEventHandler)System.Delegate.Combine(prevHandler, value);
-					curHandler = System.Threading.Interlocked.CompareExchange(ref nwe_MouseDoubleClick, newHandler, prevHandler);
+					curHandler = System.Threading.Interlocked.CompareExchange(ref mouseDoubleClick, newHandler, prevHandler);
 				} while (curHandler != prevHandler);
 			}
 			remove
 			{
 				MouseEventHandler prevHandler;
-				MouseEventHandler curHandler = nwe_MouseDoubleClick;
+				MouseEventHandler curHandler = mouseDoubleClick;
 				do
 				{
 					prevHandler = curHandler;
 					MouseEventHandler newHandler = (MouseEventHandler)System.Delegate.Remove(prevHandler, value);
-					curHandler = System.Threading.Interlocked.CompareExchange(ref nwe_MouseDoubleClick, newHandler, prevHandler);
+					curHandler = System.Threading.Interlocked.CompareExchange(ref mouseDoubleClick, newHandler, prevHandler);
 				} while (curHandler != prevHandler);
 			}
 		}
@@ -132,33 +130,33 @@ namespace galvotor.Library.UI.Style.Helper
 			add
 			{
 				MouseEventHandler prevHandler;
-				MouseEventHandler curHandler = nwe_MouseDown;
+				MouseEventHandler curHandler = mouseDown;
 				do
 				{
 					prevHandler = curHandler;
 					MouseEventHandler newHandler = (MouseEventHandler)System.Delegate.Combine(prevHandler, value);
-					curHandler = System.Threading.Interlocked.CompareExchange(ref nwe_MouseDown, newHandler, prevHandler);
+					curHandler = System.Threading.Interlocked.CompareExchange(ref mouseDown, newHandler, prevHandler);
 				} while (curHandler != prevHandler);
 			}
 			remove
 			{
 				MouseEventHandler prevHandler;
-				MouseEventHandler curHandler = nwe_MouseDown;
+				MouseEventHandler curHandler = mouseDown;
 				do
 				{
 					prevHandler = curHandler;
 					MouseEventHandler newHandler = (MouseEventHandler)System.Delegate.Remove(prevHandler, value);
-					curHandler = System.Threading.Interlocked.CompareExchange(ref nwe_MouseDown, newHandler, prevHandler);
+					curHandler = System.Threading.Interlocked.CompareExchange(ref mouseDown, newHandler, prevHandler);
 				} while (curHandler != prevHandler);
 			}
 		}
 
-		private void T_Elapsed(object sender, MouseEventArgs e)
+		private void Ctrl_MouseDown(object sender, MouseEventArgs e)
 		{
 			Control_Debug("we got down event");
 
 			events.Push(new EventArgsHolder(EventDescriptorEnum.MouseDown, e));
-			t.Start();
+			timer.Start();
 		}
 
 		private void Ctrl_MouseClick(object sender, MouseEventArgs e)
@@ -168,14 +166,14 @@ namespace galvotor.Library.UI.Style.Helper
 			// Restarting the timer pushes the flush back a full double-click interval after the
 			// latest event.
 			events.Push(new EventArgsHolder(EventDescriptorEnum.MouseClick, e));
-			t.Start();
+			timer.Start();
 		}
 
 		/// <summary>
 		/// Runs on a thread-pool thread because this is a System.Timers.Timer, hence the
 		/// marshalling in OnMouseDown and OnMouseClick.
 		/// </summary>
-		private void T_Elapsed(object sender, ElapsedEventArgs e)
+		private void Timer_Elapsed(object sender, ElapsedEventArgs e)
 		{
 			Control_Debug("32");
 
@@ -209,7 +207,7 @@ namespace galvotor.Library.UI.Style.Helper
 
 			// Stopping first keeps a pending flush from replaying the events of the first click of
 			// the pair.
-			t.Stop();
+			timer.Stop();
 			events.Clear();
 			OnMouseDoubleClick(e);
 		}
@@ -224,7 +222,7 @@ namespace galvotor.Library.UI.Style.Helper
 
 		protected void OnMouseDoubleClick(MouseEventArgs e)
 		{
-			nwe_MouseDoubleClick?.Invoke(this, e);
+			mouseDoubleClick?.Invoke(this, e);
 		}
 
 		protected void OnMouseDown(MouseEventArgs e)
@@ -237,7 +235,7 @@ namespace galvotor.Library.UI.Style.Helper
 			}
 			else
 			{
-				nwe_MouseDown?.Invoke(this, e);
+				mouseDown?.Invoke(this, e);
 			}
 		}
 
@@ -249,7 +247,7 @@ namespace galvotor.Library.UI.Style.Helper
 			}
 			else
 			{
-				nwe_MouseClick?.Invoke(this, e);
+				mouseClick?.Invoke(this, e);
 			}
 		}
 	}
