@@ -74,9 +74,8 @@ namespace galvotor.Library.UI.Style.DevExpressControls.ThemeableControls
             if (GalvotorSettings.DoNotShowWaitingFormDevExpress) return;
 
             base.ProcessCommand(cmd, arg);
-            // The double cast is needed because an Enum cannot be cast straight to a specific enum
-            // type; any other enum sent here throws.
-            switch ((SplashScreenCommand)(object)cmd)
+            // Any other enum type sent here throws.
+            switch ((SplashScreenCommand)cmd)
             {
                 case SplashScreenCommand.Initialize:
                     // Expects exactly title, item list, parent form and theme, in that order,
@@ -91,7 +90,7 @@ namespace galvotor.Library.UI.Style.DevExpressControls.ThemeableControls
                     EndItem((string)arg);
                     break;
                 case SplashScreenCommand.Stop:
-                    Stop_();
+                    DetachFromParent();
                     break;
                 case SplashScreenCommand.SetItems:
                     SetItems((List<ProgressElements>)arg);
@@ -158,14 +157,14 @@ namespace galvotor.Library.UI.Style.DevExpressControls.ThemeableControls
             if (parentForm != null)
             {
                 _parentForm = (Form)parentForm;
-                _parentForm.Activated += AdjustParentSize_;
+                _parentForm.Activated += BringAboveParent;
             }
 
             ShowOnTopMode = DevExpress.XtraWaitForm.ShowFormOnTopMode.AboveAll;
             _parentForm.Invoke(new MethodInvoker(AdjustParentSize));
             // The overlay exists only after AdjustParentSize has run, so this subscription must
             // follow it.
-            _darkFormBehind.GotFocus += AdjustParentSize_;
+            _darkFormBehind.GotFocus += BringAboveParent;
 
             lblTopic.Text = title;
 
@@ -194,18 +193,18 @@ namespace galvotor.Library.UI.Style.DevExpressControls.ThemeableControls
             progressBarControl1.Properties.EndColor = theme.ColorHeading1; 
         }
 
-        private void Stop_()
+        private void DetachFromParent()
         {
             if (GalvotorSettings.DoNotShowWaitingFormDevExpress) return;
 
             // Handlers are removed before the overlay is disposed so no focus or activation event
             // reaches a disposed form.
-            _parentForm.Activated -= AdjustParentSize_;
-            _darkFormBehind.GotFocus -= AdjustParentSize_;
+            _parentForm.Activated -= BringAboveParent;
+            _darkFormBehind.GotFocus -= BringAboveParent;
             _parentForm.Invoke(new MethodInvoker(ClearParentSize));
         }
 
-        private void AdjustParentSize_(object e, EventArgs p)
+        private void BringAboveParent(object sender, EventArgs e)
         {
             if (GalvotorSettings.DoNotShowWaitingFormDevExpress) return;
 
