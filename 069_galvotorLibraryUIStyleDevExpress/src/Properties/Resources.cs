@@ -28,27 +28,27 @@ namespace galvotor.Library.UI.Style.DevExpressControls.Properties
             }
         }
 
-        public static global::System.Drawing.Bitmap LoadBitmap2()
+        public static global::System.Drawing.Bitmap LoadCreateImage()
         {
             return (global::System.Drawing.Bitmap)ResourceManager.GetObject("Bitmap2");
         }
 
-        public static global::System.Drawing.Bitmap LoadBitmap3()
+        public static global::System.Drawing.Bitmap LoadCsvExportImage()
         {
             return (global::System.Drawing.Bitmap)ResourceManager.GetObject("Bitmap3");
         }
 
-        public static global::System.Drawing.Bitmap LoadBitmap4()
+        public static global::System.Drawing.Bitmap LoadEditImage()
         {
             return (global::System.Drawing.Bitmap)ResourceManager.GetObject("Bitmap4");
         }
 
-        public static global::System.Drawing.Bitmap LoadBitmap6()
+        public static global::System.Drawing.Bitmap LoadDeleteImage()
         {
             return (global::System.Drawing.Bitmap)ResourceManager.GetObject("Bitmap6");
         }
 
-        public static global::System.Drawing.Bitmap LoadBitmap8()
+        public static global::System.Drawing.Bitmap LoadExcelExportImage()
         {
             return (global::System.Drawing.Bitmap)ResourceManager.GetObject("Bitmap8");
         }

@@ -406,25 +406,25 @@ public class DataGridContainerWithToolbar : ThemeableUserControlBase
 
         // Each image is cloned before its colours are converted, so the shared resource bitmap is
         // not recoloured.
-        var img1 = (Properties.Resources.LoadBitmap2().Clone() as Image)!;
-        _addButton.Image = ThemeSetter.ConvertImageColors(img1, Theme);
+        var addImage = (Properties.Resources.LoadCreateImage().Clone() as Image)!;
+        _addButton.Image = ThemeSetter.ConvertImageColors(addImage, Theme);
         // The width is recalculated because the image size is part of the button's width.
         _addButton.UpdateWidth();
 
-        var img2 = (Properties.Resources.LoadBitmap6().Clone() as Image)!;
-        _deleteButton.Image = ThemeSetter.ConvertImageColors(img2, Theme);
+        var deleteImage = (Properties.Resources.LoadDeleteImage().Clone() as Image)!;
+        _deleteButton.Image = ThemeSetter.ConvertImageColors(deleteImage, Theme);
         _deleteButton.UpdateWidth();
 
-        var img3 = (Properties.Resources.LoadBitmap8().Clone() as Image)!;
-        _exportXlsxButton.Image = ThemeSetter.ConvertImageColors(img3, Theme);
+        var exportXlsxImage = (Properties.Resources.LoadExcelExportImage().Clone() as Image)!;
+        _exportXlsxButton.Image = ThemeSetter.ConvertImageColors(exportXlsxImage, Theme);
         _exportXlsxButton.UpdateWidth();
 
-        var img4 = (Properties.Resources.LoadBitmap3().Clone() as Image)!;
-        _exportCsvButton.Image = ThemeSetter.ConvertImageColors(img4, Theme);
+        var exportCsvImage = (Properties.Resources.LoadCsvExportImage().Clone() as Image)!;
+        _exportCsvButton.Image = ThemeSetter.ConvertImageColors(exportCsvImage, Theme);
         _exportCsvButton.UpdateWidth();
 
-        var img5 = (Properties.Resources.LoadBitmap8().Clone() as Image)!;
-        _exportDataSetButton.Image = ThemeSetter.ConvertImageColors(img5, Theme);
+        var exportDataSetImage = (Properties.Resources.LoadExcelExportImage().Clone() as Image)!;
+        _exportDataSetButton.Image = ThemeSetter.ConvertImageColors(exportDataSetImage, Theme);
         _exportDataSetButton.UpdateWidth();
     }
 
@@ -585,11 +585,11 @@ public class DataGridContainerWithToolbar : ThemeableUserControlBase
             // DeleteRow removes the row from SelectedRows. DeleteRow removes it from the selection
             // even when the grid cannot find it, so every pass shrinks the collection and the loop
             // ends.
-            var obj = SelectedRows.FirstOrDefault();
-            while (obj != null)
+            var row = SelectedRows.FirstOrDefault();
+            while (row != null)
             {
-                DeleteRow(obj);
-                obj = SelectedRows.FirstOrDefault();
+                DeleteRow(row);
+                row = SelectedRows.FirstOrDefault();
             }
 
             DataGridContainer.SelectedRows.Clear();
@@ -741,7 +741,7 @@ public class DataGridContainerWithToolbar : ThemeableUserControlBase
         // IsDoubleClick check for.
         if (AllowEditRows)
             DataGridContainer.SetRowButtonColumn(EditRowFieldName,
-                Properties.Resources.LoadBitmap4().Clone() as Image, null);
+                Properties.Resources.LoadEditImage().Clone() as Image, null);
         else
             DataGridContainer.RemoveButtonColumn(EditRowFieldName);
     }
