@@ -68,7 +68,7 @@ namespace galvotor.Library.UI.Style.DevExpressControls.ThemeableControls
             if (!this.IsRowSelected(item))
             {
                 this.selectedRows.Add(item, true);
-                this.EmitSelelectedRowsChanged();
+                this.EmitSelectedRowsChanged();
             }
         }
 
@@ -82,7 +82,7 @@ namespace galvotor.Library.UI.Style.DevExpressControls.ThemeableControls
             }
         }
 
-        private void EmitSelelectedRowsChanged()
+        private void EmitSelectedRowsChanged()
         {
             this.selectedRowsChangedHandler?.Invoke(this, EventArgs.Empty);
         }
@@ -92,13 +92,13 @@ namespace galvotor.Library.UI.Style.DevExpressControls.ThemeableControls
             var result = this.selectedRows.Remove(item);
             if (result)
             {
-                this.EmitSelelectedRowsChanged();
+                this.EmitSelectedRowsChanged();
             }
 
             return result;
         }
 
-        public bool RemoveRowHanlde(int rowHandle)
+        public bool RemoveRowHandle(int rowHandle)
         {
             var row = this.gridView.GetRow(rowHandle);
             // Checking for null first keeps a null row from reaching Dictionary.Remove.
@@ -125,7 +125,7 @@ namespace galvotor.Library.UI.Style.DevExpressControls.ThemeableControls
             this.gridView.ClearSelection();
             this.gridView.InvalidateRows();
             this.gridView.LayoutChanged();
-            this.EmitSelelectedRowsChanged();
+            this.EmitSelectedRowsChanged();
         }
 
         public void SelectAll()
