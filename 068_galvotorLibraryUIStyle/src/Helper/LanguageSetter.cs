@@ -40,23 +40,23 @@ namespace galvotor.Library.UI.Style.Helper
             }
             if (TopLevelControl != null)
             {
-                SettLanguage(TopLevelControl);
+                ChangeLanguage(TopLevelControl);
             }
 
             // When the control is detached, its own topmost parent is also updated so its children
             // get the new language too.
             if (control.TopLevelControl == null && (TopLevelControl != control))
             {
-                SettLanguage(control.GetTopMostParent());
+                ChangeLanguage(control.GetTopMostParent());
             }
         }
 
-        private static void SettLanguage(Control TopLevelControl)
+        private static void ChangeLanguage(Control TopLevelControl)
         {
             foreach (Control item in TopLevelControl.GetSubControls().Where(c=>c is ILocalizable).ToList())
             {
-                var item2 = (ILocalizable)item;
-                item2.SelectedLanguage = GlobalLanguageCode;
+                var localizable = (ILocalizable)item;
+                localizable.SelectedLanguage = GlobalLanguageCode;
             }
         }
     }

@@ -55,8 +55,8 @@ namespace galvotor.Library.UI.Style.Helper
         {
             foreach (Control item in TopLevelControl.GetSubControls().Where(c=>c is IThemeable).ToList())
             {
-                var item2 = (IThemeable)item;
-                item2.Theme = GlobalTheme;
+                var themeable = (IThemeable)item;
+                themeable.Theme = GlobalTheme;
             }
         }
         /// <summary>

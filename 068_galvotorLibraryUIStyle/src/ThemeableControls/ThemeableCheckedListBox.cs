@@ -20,10 +20,8 @@ namespace galvotor.Library.UI.Style.ThemeableControls
 		public ThemeableCheckedListBox()
 			{
 			this.FontStyle = FontStyleEnum.Normal;
-			var propNameFromExpr = ReflectionHelper.GetPropertyNameFromExpression<CheckedListBoxItem>(x => x.DisplayName);
-			this.DisplayMember = propNameFromExpr;
-			var propNameFromExpr2 = ReflectionHelper.GetPropertyNameFromExpression<CheckedListBoxItem>(x => x.IsChecked);
-			this.ValueMember = propNameFromExpr2;
+			this.DisplayMember = ReflectionHelper.GetPropertyNameFromExpression<CheckedListBoxItem>(x => x.DisplayName);
+			this.ValueMember = ReflectionHelper.GetPropertyNameFromExpression<CheckedListBoxItem>(x => x.IsChecked);
 			this.CheckOnClick = true;
 			}
 
