@@ -548,12 +548,12 @@ namespace galvotor.OffSite.UI.Controls
                 // the database and the controls.
                 this.dataGridNotSet.Invoke(new MethodInvoker(delegate
                 {
-                    this.SetTempBasedOnEditingList(sender, e.Data);
+                    this.ApplyDroppedRows(sender, e.Data);
                 }));
             }
             else
             {
-                this.SetTempBasedOnEditingList(sender, e.Data);
+                this.ApplyDroppedRows(sender, e.Data);
             }
         }
 
@@ -566,12 +566,12 @@ namespace galvotor.OffSite.UI.Controls
             {
                 this.dataGridNotSet.Invoke(new MethodInvoker(delegate
                 {
-                    this.SetTempBasedOnEditingList(sender, e.Data, true);
+                    this.ApplyDroppedRows(sender, e.Data, true);
                 }));
             }
             else
             {
-                this.SetTempBasedOnEditingList(sender, e.Data, true);
+                this.ApplyDroppedRows(sender, e.Data, true);
             }
         }
 
@@ -581,12 +581,12 @@ namespace galvotor.OffSite.UI.Controls
             {
                 this.dataGridNotSet.Invoke(new MethodInvoker(delegate
                 {
-                    this.SetTempBasedOnEditingList(sender, e.Data, false);
+                    this.ApplyDroppedRows(sender, e.Data, false);
                 }));
             }
             else
             {
-                this.SetTempBasedOnEditingList(sender, e.Data, false);
+                this.ApplyDroppedRows(sender, e.Data, false);
             }
         }
 
@@ -643,9 +643,8 @@ namespace galvotor.OffSite.UI.Controls
         /// value null sets not set, true uses the checked statement and false the unchecked one.
         /// Data that is not a DataObject is ignored completely.
         /// </summary>
-        private void SetTempBasedOnEditingList(object sender, object data, bool? value = null)
+        private void ApplyDroppedRows(object sender, object data, bool? value = null)
         {
-            var targetValueTrue = true;
             if (data is DataObject dataObject)
             {
                 var rows = (SelectedRowCollection)dataObject.GetData(typeof(SelectedRowCollection));
@@ -657,10 +656,7 @@ namespace galvotor.OffSite.UI.Controls
                     if (value == null)
                     { this.ExecuteUpdate(this.keySelector(rows), this.updateSqlNotSet); }
                     else if (value == true)
-                    {
-                        if (value.Value == targetValueTrue)
-                        { this.ExecuteUpdate(this.keySelector(rows), this.updateSqlChecked); }
-                    }
+                    { this.ExecuteUpdate(this.keySelector(rows), this.updateSqlChecked); }
                     else
                     { this.ExecuteUpdate(this.keySelector(rows), this.updateSqlUnchecked); }
                 }
