@@ -162,11 +162,11 @@ namespace galvotor.Library.UI.DataProviders.Controller
             return model.RootDataProviderModel.DataProviders.Where(x => x.DataProvider == dataProvider).FirstOrDefault();
         }
         
-        internal void RaiseQueryForTableOrView(TableOrViewModel obj)
+        internal void RaiseQueryForTableOrView(TableOrViewModel tableOrViewModel)
         {
             // Only a table or view whose schema, database and provider are all reachable produces
             // a query; otherwise nothing is raised.
-            if (obj.DataProviderObject is IDataProviderTableOrView tableOrView && tableOrView.ParentSchema?.Database?.DataProvider is { } dataProvider)
+            if (tableOrViewModel.DataProviderObject is IDataProviderTableOrView tableOrView && tableOrView.ParentSchema?.Database?.DataProvider is { } dataProvider)
             {
                 // Asks the provider for a select statement with the argument 100 for this table or
                 // view.
@@ -175,27 +175,27 @@ namespace galvotor.Library.UI.DataProviders.Controller
             }
         }
 
-        internal void RaiseQueryForProvider(DataProviderModel obj)
+        internal void RaiseQueryForProvider(DataProviderModel providerModel)
         {
             // An empty query string lets subscribers open a query for the provider without
             // prefilled text.
-            if (obj.DataProvider != null)
-                queryRequested?.Invoke(this, new QueryEventArgs(obj.DataProvider, string.Empty));
+            if (providerModel.DataProvider != null)
+                queryRequested?.Invoke(this, new QueryEventArgs(providerModel.DataProvider, string.Empty));
         }
 
-        internal void RemoveDataProvider(DataProviderModel obj)
+        internal void RemoveDataProvider(DataProviderModel providerModel)
         {
-            if (obj != null)
+            if (providerModel != null)
             {
                 // Only nodes with an id are removed; nodes added without an id stay in the tree
                 // and the store is not touched.
-                if (obj.Id != null)
+                if (providerModel.Id != null)
                 {
-                    DataSourceSelectionStorageHelper.RemoveDataSourceFromStoreById(obj.Id.Value);
+                    DataSourceSelectionStorageHelper.RemoveDataSourceFromStoreById(providerModel.Id.Value);
                     
                     // Every node sharing the id is removed, and ToList copies the matches first so
                     // the child list is not changed while it is being read.
-                    foreach(var dataProvider in model.RootDataProviderModel.DataProviders.Where(x => x.Id == obj.Id).ToList())
+                    foreach(var dataProvider in model.RootDataProviderModel.DataProviders.Where(x => x.Id == providerModel.Id).ToList())
                         model.RootDataProviderModel.RemoveChild(dataProvider);
                     
                     treeview.SetModel(model, true);

@@ -172,7 +172,7 @@ namespace galvotor.Library.UI.DataProviders.Controls
 
                     // Grid columns are built from the loaded table before it is bound. Because
                     // AutoPopulateColumns is off, only these columns plus "#" appear in the grid.
-                    GetColumnsFromDataSetTypesAndWidhts(dataTable);
+                    CreateGridColumns(dataTable);
 
                     try
                     {
@@ -306,7 +306,7 @@ namespace galvotor.Library.UI.DataProviders.Controls
 
         #region Premade code für DataGridview columnstuff
 
-        private void GetColumnsFromDataSetTypesAndWidhts(DataTable dataTable)
+        private void CreateGridColumns(DataTable dataTable)
         {
             dataGridContainerWithToolbar.SetDataSource(null);
             dataGridContainerWithToolbar.GridView.Columns.Clear();
