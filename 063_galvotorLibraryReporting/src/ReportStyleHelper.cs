@@ -84,8 +84,7 @@ namespace galvotor.Library.Reporting
         private static string BuildNiceJsonFromReportstyle(ReportStyleBase value, string nodeText, int counter)
         {
             var formatValue = $"{value.FontName} - {value.FontSize}";
-            var retValue = $@"{{""{counter}"" : {{ ""{nodeText}"" : ""{formatValue}""}}}}";
-            return retValue;
+            return $@"{{""{counter}"" : {{ ""{nodeText}"" : ""{formatValue}""}}}}";
         }
 
         /// <summary>

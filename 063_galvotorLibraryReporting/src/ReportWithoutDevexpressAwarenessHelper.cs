@@ -102,7 +102,7 @@ namespace galvotor.Library.Reporting
             if (filenames.Where(q => q.Equals(ReportTemplate)).Any())
             {
                 var template = ZipHandler.ExtractSpecificFileFromZip(decodedReport.BaseStream,
-                    "Report.repx");
+                    ReportTemplate);
                 // Each extracted stream is rewound before copying, so the whole entry is read into
                 // the array.
                 template.Position = 0;
@@ -117,10 +117,10 @@ namespace galvotor.Library.Reporting
                 retValue.ReportDataFile = StreamHandler.GetByteArrayFromStream(data);
             }
 
-            if (filenames.Where(q => q.Equals("Report.png")).Any())
+            if (filenames.Where(q => q.Equals(ReportThumbNail)).Any())
             {
                 var thumbNail = ZipHandler.ExtractSpecificFileFromZip(decodedReport.BaseStream,
-                    "Report.png");
+                    ReportThumbNail);
                 thumbNail.Position = 0;
                 retValue.ReportThumbNail = StreamHandler.GetByteArrayFromStream(thumbNail);
             }
