@@ -200,13 +200,13 @@ namespace galvotor.Common.Profile.Tools
 
 		#region Enhanced Functions
 
-			public void SendAzureBlob(AzureBlobTransferSettings settings, string sourceflie, string blobName, bool overWrite)
+			public void SendAzureBlob(AzureBlobTransferSettings settings, string sourceFile, string blobName, bool overWrite)
 			{
 				BlobStorage azureContainer = new BlobStorage(settings.ConnectionString?.GetDecryptedString(), settings.ContainerName);
 
-				FileInfo fiSourceFile = new FileInfo(sourceflie);
+				FileInfo fiSourceFile = new FileInfo(sourceFile);
 
-				using (FileStream fsSourceFile = File.OpenRead(sourceflie))
+				using (FileStream fsSourceFile = File.OpenRead(sourceFile))
 				{
 					azureContainer.WriteBlobAsStream(blobName, fsSourceFile, overWrite);
 				}
@@ -617,9 +617,9 @@ namespace galvotor.Common.Profile.Tools
 			this.logName = subject;
 		}
 
-		public void UploadFileCallback(ulong obj)
+		public void UploadFileCallback(ulong uploadedBytes)
 		{
-			ManageProgress.SetCurrentAction(string.Format("Transferring {0}. {1} bytes transferred.", this.logName, obj));
+			ManageProgress.SetCurrentAction(string.Format("Transferring {0}. {1} bytes transferred.", this.logName, uploadedBytes));
 		}
 	}
 
@@ -652,7 +652,7 @@ namespace galvotor.Common.Profile.Tools
 		{
 		}
 
-		public FtpWebRequest GetFTPWebRequest(string _path)
+		public FtpWebRequest GetFTPWebRequest(string path)
 		{
 			string pathtoconvert;
 			string remotepath = this._settings.RemotePath;
@@ -663,11 +663,11 @@ namespace galvotor.Common.Profile.Tools
 
 			if (this._settings.EnableSSL)
 			{
-				pathtoconvert = "ftp://" + this._settings.HostName + ":" + this._settings.PortNumber + "/" + remotepath + _path;
+				pathtoconvert = "ftp://" + this._settings.HostName + ":" + this._settings.PortNumber + "/" + remotepath + path;
 			}
 			else
 			{
-				pathtoconvert = "ftp://" + this._settings.HostName + ":" + this._settings.PortNumber + "/" + remotepath + _path;
+				pathtoconvert = "ftp://" + this._settings.HostName + ":" + this._settings.PortNumber + "/" + remotepath + path;
 			}
 
 			FtpWebRequest ftpWebRequest = (FtpWebRequest)WebRequest.Create(new Uri(pathtoconvert));

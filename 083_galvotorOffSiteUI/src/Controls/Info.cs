@@ -140,12 +140,12 @@ namespace galvotor.OffSite.UI.Controls
             }
 
             //Anwendung
-            var versionInfoI = VersionFile.GetVersionInfoFromDirectory(new FileInfo(Assembly.GetExecutingAssembly().Location).Directory);
-            if (versionInfoI != null)
+            var versionInfo = VersionFile.GetVersionInfoFromDirectory(new FileInfo(Assembly.GetExecutingAssembly().Location).Directory);
+            if (versionInfo != null)
             {
-                lblInfoVersionTextVersionNumber.Text = versionInfoI.FileVersion;
+                lblInfoVersionTextVersionNumber.Text = versionInfo.FileVersion;
                 // AssemblyVersion may be null, in which case "-" is shown instead.
-                lblInfoVersionTextAssemblyVersionNumber.Text = versionInfoI.AssemblyVersion?.ToString() ?? @"-";
+                lblInfoVersionTextAssemblyVersionNumber.Text = versionInfo.AssemblyVersion?.ToString() ?? @"-";
             }
             else
             {

@@ -255,7 +255,7 @@ namespace galvotor.Common.UI.Scheduling.Controls
                     {
                         // Stored as DateTimeOffset and shown in local time, e.g. "2024-03-05 -
                         // 14:07:09".
-                        e.DisplayText = ((DateTimeOffset)(object)e.Value).ToLocalTime().ToString(  "yyyy-MM-dd - HH:mm:ss", Thread.CurrentThread.CurrentCulture);
+                        e.DisplayText = ((DateTimeOffset)e.Value).ToLocalTime().ToString(  "yyyy-MM-dd - HH:mm:ss", Thread.CurrentThread.CurrentCulture);
                     }
                     else
                     {

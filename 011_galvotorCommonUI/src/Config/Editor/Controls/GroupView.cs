@@ -204,11 +204,11 @@ namespace galvotor.Common.UI.Config.Editor.Controls
         {
             if (configItem.OriginalProperty != null)
             {
-                var co = configItem.OriginalProperty.GetCustomAttributes(true).OfType<GroupConfigItemAttribute>();
+                var groupAttributes = configItem.OriginalProperty.GetCustomAttributes(true).OfType<GroupConfigItemAttribute>();
 
-                foreach (var c in co)
+                foreach (var groupAttribute in groupAttributes)
                 {
-                    string groupName = c.GroupName;
+                    string groupName = groupAttribute.GroupName;
 
                     // The search is recursive, so a panel created for an earlier item is reused
                     // wherever it sits in the tree.

@@ -434,8 +434,7 @@ namespace galvotor.Common.UI.Config.Editor.Controls.ConfigItems.DataConnection
         /// </summary>
         private DataSourceTypeItem GetCurrentDataSourceTypeItem()
         {
-            var retVal = this.ComboBoxDataSource.SelectedItem as DataSourceTypeItem;
-            return retVal;
+            return this.ComboBoxDataSource.SelectedItem as DataSourceTypeItem;
         }
 
         /// <summary>

@@ -111,9 +111,9 @@ namespace galvotor.Common.UI.Config.Editor.Controls.ConfigItems.DataConnection
             conn.CustomHeader1Key = themeableTextBox1.Text;
             conn.CustomHeader1Value = themeableTextBox2.Text;
 
-            var y = new ODataSAPS4HanaCloudConnectionStringBuilder();
-            y.SetConnectionObject(conn);
-            return y.ConnectionString;
+            var builder = new ODataSAPS4HanaCloudConnectionStringBuilder();
+            builder.SetConnectionObject(conn);
+            return builder.ConnectionString;
         }
 
         private void SetConnectionString(string connectionString)
