@@ -16,7 +16,7 @@ namespace galvotor.Library.DevExpressEx.Data.Filtering.Helpers {
 				case Aggregate.Exists:
 					// Exists places the condition inside Any, so it filters the child items rather
 					// than following the call.
-					res = string.Format("{0}.Any({1})", Process((CriteriaOperator)operand.CollectionProperty), Process(operand.Condition));
+					res = string.Format("{0}.Any({1})", Process(operand.CollectionProperty), Process(operand.Condition));
 					break;
 				case Aggregate.Count:
 					// For the value aggregates, the condition filters the child items through Where
@@ -47,7 +47,7 @@ namespace galvotor.Library.DevExpressEx.Data.Filtering.Helpers {
 
 		private string ProcessCollection(AggregateOperand operand)
 		{
-			string collection = Process((CriteriaOperator)operand.CollectionProperty);
+			string collection = Process(operand.CollectionProperty);
 			if (ReferenceEquals(operand.Condition, null))
 				return collection;
 			return string.Format("{0}.Where({1})", collection, Process(operand.Condition));

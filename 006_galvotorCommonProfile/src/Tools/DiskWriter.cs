@@ -29,8 +29,7 @@ namespace galvotor.Common.Profile.Tools
                 {
                     // Reached only when the folder is missing and creating it is turned off, so
                     // nothing is written.
-                    var ex = new Exception(ResourceStrings.GetString(-966521421));
-                    throw ex;
+                    throw new Exception(ResourceStrings.GetString(-966521421));
                 }
             }
 

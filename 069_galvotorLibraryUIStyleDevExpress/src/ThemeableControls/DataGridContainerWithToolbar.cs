@@ -801,8 +801,7 @@ public class DataGridContainerWithToolbar : ThemeableUserControlBase
     private bool IsDoubleClick(MouseEventArgs e)
     {
         var gridView = DataGridContainer.GetGridView();
-        var gridPoint = e.Location;
-        var info = gridView.CalcHitInfo(gridPoint);
+        var info = gridView.CalcHitInfo(e.Location);
         // This counts only when the cursor is on the edit button column and Shift or Control is
         // held.
         if (info.InRowCell)

@@ -250,8 +250,7 @@ namespace galvotor.Common.UI.Mapping.Editor
 						}
 						else
 						{
-							var tc = BuildFilterColumn(fieldName, fieldUserName, fieldType);
-							column.Children.Add(tc);
+							column.Children.Add(BuildFilterColumn(fieldName, fieldUserName, fieldType));
 						}
 
 					}
@@ -329,8 +328,7 @@ namespace galvotor.Common.UI.Mapping.Editor
 						}
 						else
 						{
-							var tc = BuildFilterColumn(fieldName, fieldUserName, fieldType);
-							column.Children.Add(tc);
+							column.Children.Add(BuildFilterColumn(fieldName, fieldUserName, fieldType));
 						}
 					}
 				}

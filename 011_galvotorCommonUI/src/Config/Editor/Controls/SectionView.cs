@@ -100,8 +100,7 @@ namespace galvotor.Common.UI.Config.Editor.Controls
 
             foreach (var g in groups)
             {
-                var gv = new GroupView(this.configuration, g, OrmTypeInfoContainer, this.settingsLockService);
-                AddGroupView(gv);
+                AddGroupView(new GroupView(this.configuration, g, OrmTypeInfoContainer, this.settingsLockService));
             }
         }
 
