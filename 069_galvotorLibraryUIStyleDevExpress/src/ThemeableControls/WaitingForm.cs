@@ -101,7 +101,7 @@ namespace galvotor.Library.UI.Style.DevExpressControls.ThemeableControls
             }
         }
 
-        private void AdjustParentSize()
+        private void ShowDimmingOverlay()
         {
             if (GalvotorSettings.DoNotShowWaitingFormDevExpress) return;
 
@@ -130,7 +130,7 @@ namespace galvotor.Library.UI.Style.DevExpressControls.ThemeableControls
             _darkFormBehind.BringToFront();
         }
 
-        private void ClearParentSize()
+        private void CloseDimmingOverlay()
         {
             if (GalvotorSettings.DoNotShowWaitingFormDevExpress) return;
 
@@ -161,8 +161,8 @@ namespace galvotor.Library.UI.Style.DevExpressControls.ThemeableControls
             }
 
             ShowOnTopMode = DevExpress.XtraWaitForm.ShowFormOnTopMode.AboveAll;
-            _parentForm.Invoke(new MethodInvoker(AdjustParentSize));
-            // The overlay exists only after AdjustParentSize has run, so this subscription must
+            _parentForm.Invoke(new MethodInvoker(ShowDimmingOverlay));
+            // The overlay exists only after ShowDimmingOverlay has run, so this subscription must
             // follow it.
             _darkFormBehind.GotFocus += BringAboveParent;
 
@@ -201,7 +201,7 @@ namespace galvotor.Library.UI.Style.DevExpressControls.ThemeableControls
             // reaches a disposed form.
             _parentForm.Activated -= BringAboveParent;
             _darkFormBehind.GotFocus -= BringAboveParent;
-            _parentForm.Invoke(new MethodInvoker(ClearParentSize));
+            _parentForm.Invoke(new MethodInvoker(CloseDimmingOverlay));
         }
 
         private void BringAboveParent(object sender, EventArgs e)
