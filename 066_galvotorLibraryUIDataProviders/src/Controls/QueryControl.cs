@@ -88,22 +88,22 @@ namespace galvotor.Library.UI.DataProviders.Controls
         }
         private void autoWidthButtonQuery_Click(object sender, EventArgs e)
         {
-            dataGridContainerWithToolbar_Click();
+            ExecuteQuery();
         }
 
         private void autoWidthButtonClone_Click(object sender, EventArgs e)
         {
-            QueryControl_KeyDown();
+            CloneQuery();
         }
 
-        private void QueryControl_KeyDown()
+        private void CloneQuery()
         {
             // The clone receives the full editor text, not just the selection that Query would
             // return.
             CloneQueryWindow.Invoke(this, new QueryEventArgs(DataProvider, fastColoredTextBoxQuery.Text));
         }
         
-        private void dataGridContainerWithToolbar_Click()
+        private void ExecuteQuery()
         {
             // With no provider, or a query that is empty or only whitespace, the grid is cleared
             // and nothing is executed. The row number column is still added below.
@@ -363,7 +363,7 @@ namespace galvotor.Library.UI.DataProviders.Controls
                 // Suppressing the key press keeps F5 from also being processed by the focused
                 // child control.
                 e.SuppressKeyPress = true;
-                dataGridContainerWithToolbar_Click();
+                ExecuteQuery();
             }
         }
 
