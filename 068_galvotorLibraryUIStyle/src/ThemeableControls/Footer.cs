@@ -46,7 +46,7 @@ namespace galvotor.Library.UI.Style.ThemeableControls
 
             // Must run after InitializeComponent, because it overwrites the designer placeholder
             // text of the centre label.
-            SetMyText();
+            SetCopyrightText();
         }
 
         protected override void SetTheme(ITheme theme)
@@ -71,7 +71,7 @@ namespace galvotor.Library.UI.Style.ThemeableControls
             rightLinkLabel.Font = Theme.Heading4;
         }
 
-        private void SetMyText()
+        private void SetCopyrightText()
         {
             int startYear = 2015;
             int currentYear = DateTime.Now.Year;

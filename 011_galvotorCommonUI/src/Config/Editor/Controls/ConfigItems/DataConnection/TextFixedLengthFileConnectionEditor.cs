@@ -96,7 +96,7 @@ namespace galvotor.Common.UI.Config.Editor.Controls.ConfigItems.DataConnection
 			_fileLocations = textConnectionObject.FileLocations.Select(p => new FileLocationClass(p)).ToList();
 			// Binding has to come after the list is rebuilt, since the grid keeps the list
 			// reference it was given.
-			DataGridContainerWithToolbar1_BindData();
+			BindFileLocations();
             themeableNumericTextBox1.Text = textConnectionObject.LinesPerTextBlock.ToString();
 		}
 
@@ -113,7 +113,7 @@ namespace galvotor.Common.UI.Config.Editor.Controls.ConfigItems.DataConnection
             this.dataGridContainerWithToolbar1.CustomEditForm = new FileLocationEditForm();
         }
 
-        private void DataGridContainerWithToolbar1_BindData()
+        private void BindFileLocations()
         {
             dataGridContainerWithToolbar1.SetDataSource<FileLocationClass>(_fileLocations);
             // Column 0 is the only column of FileLocationClass the caption is set for; it needs
