@@ -172,7 +172,7 @@ namespace galvotor.Library.UI.Style.DevExpressControls.ThemeableControls
         /// Wenn Filter das Grid löscht, sollten die Selektierten Zeilen auch gelöscht werden können. sonst gibt es Fehler beim Speichern
         /// wenn unsichtbare Zeilen versucht werden zu löschen
         /// </summary>
-        private void ClearSelectedRowsWhenWholeGridfilteredAway(object e, EventArgs p)
+        private void ClearSelectedRowsWhenWholeGridfilteredAway(object sender, EventArgs e)
         {
             this.Clear();
         }

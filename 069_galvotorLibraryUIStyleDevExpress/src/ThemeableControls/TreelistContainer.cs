@@ -46,9 +46,9 @@ namespace galvotor.Library.UI.Style.DevExpressControls.ThemeableControls
         /// The cast assumes the tree list always supplies a DXSubMenuItem as the popup menu; any
         /// other menu type throws here.
         /// </summary>
-        void TreeList_PopupMenuShowing(object e, PopupMenuShowingEventArgs p)
+        void TreeList_PopupMenuShowing(object sender, PopupMenuShowingEventArgs e)
         {
-            ((DXSubMenuItem)p.Menu).Items.Add(new DXMenuItem(Language<LanguageItems>().DataGridContainerWithToolbarButtonExportExcelText, ExportToXlsx));
+            ((DXSubMenuItem)e.Menu).Items.Add(new DXMenuItem(Language<LanguageItems>().DataGridContainerWithToolbarButtonExportExcelText, ExportToXlsx));
         }
 
         void ExportToXlsx()
@@ -61,11 +61,11 @@ namespace galvotor.Library.UI.Style.DevExpressControls.ThemeableControls
 
             if (dialog.ShowDialog() == DialogResult.OK)
             {
-                XlsxExportOptionsEx xo = new XlsxExportOptionsEx();
+                XlsxExportOptionsEx exportOptions = new XlsxExportOptionsEx();
                 // Data-aware export writes cell values with their types rather than a picture of
                 // the visible layout.
-                xo.ExportType = ExportType.DataAware;
-                TreeList.ExportToXlsx(dialog.FileName, xo);
+                exportOptions.ExportType = ExportType.DataAware;
+                TreeList.ExportToXlsx(dialog.FileName, exportOptions);
             }
         }
 
