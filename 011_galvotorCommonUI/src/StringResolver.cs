@@ -1,8 +1,8 @@
 namespace galvotor.Common.UI
 {
     /// <summary>
-    /// Accessor of the part's hidden (scrambled) texts. Stand-in: it decodes nothing and returns
-    /// a placeholder made from the id.
+    /// Accessor of the hidden (scrambled) texts of galvotor.Common.UI. Stand-in: it decodes
+    /// nothing and returns a placeholder made from the id.
     /// </summary>
     internal static class StringResolver
     {

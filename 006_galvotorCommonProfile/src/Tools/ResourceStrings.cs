@@ -1,8 +1,8 @@
 namespace galvotor.Common.Profile.Tools
 {
     /// <summary>
-    /// Resolves the part's hidden texts by their ids. Stand-in that decodes nothing: each text is
-    /// a placeholder made from its id.
+    /// Resolves the hidden texts of galvotor.Common.Profile by their ids. Stand-in that decodes
+    /// nothing: each text is a placeholder made from its id.
     /// </summary>
     internal static class ResourceStrings
     {
