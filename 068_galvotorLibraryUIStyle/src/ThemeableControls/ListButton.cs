@@ -56,12 +56,12 @@ namespace galvotor.Library.UI.Style.ThemeableControls
         /// <summary>
         /// Attached to the label, the picture box and the control itself.
         /// </summary>
-        private void PictureBox1_MouseEnter(object sender, EventArgs e)
+        private void ControlOnMouseEnter(object sender, EventArgs e)
         {
             SetHighlightHovering();
         }
 
-        private void PictureBox1_MouseLeave(object sender, EventArgs e)
+        private void ControlOnMouseLeave(object sender, EventArgs e)
         {
             SetTransparentHovering();
         }
@@ -97,8 +97,8 @@ namespace galvotor.Library.UI.Style.ThemeableControls
             textLabel.TextAlign = ContentAlignment.MiddleCenter;
             textLabel.UseMnemonic = false;
             textLabel.Click += ControlOnClick;
-            textLabel.MouseEnter += PictureBox1_MouseEnter;
-            textLabel.MouseLeave += PictureBox1_MouseLeave;
+            textLabel.MouseEnter += ControlOnMouseEnter;
+            textLabel.MouseLeave += ControlOnMouseLeave;
 
             pictureBox.BackColor = Color.Transparent;
             pictureBox.Dock = DockStyle.Left;
@@ -111,8 +111,8 @@ namespace galvotor.Library.UI.Style.ThemeableControls
             pictureBox.TabIndex = 2;
             pictureBox.TabStop = false;
             pictureBox.Click += ControlOnClick;
-            pictureBox.MouseEnter += PictureBox1_MouseEnter;
-            pictureBox.MouseLeave += PictureBox1_MouseLeave;
+            pictureBox.MouseEnter += ControlOnMouseEnter;
+            pictureBox.MouseLeave += ControlOnMouseLeave;
 
             AutoScaleMode = AutoScaleMode.Inherit;
             AutoSize = true;
@@ -125,8 +125,8 @@ namespace galvotor.Library.UI.Style.ThemeableControls
             Margin = new Padding(2);
             Name = "ListButton";
             Size = new Size(194, 32);
-            MouseEnter += PictureBox1_MouseEnter;
-            MouseLeave += PictureBox1_MouseLeave;
+            MouseEnter += ControlOnMouseEnter;
+            MouseLeave += ControlOnMouseLeave;
             ((System.ComponentModel.ISupportInitialize)pictureBox).EndInit();
             ResumeLayout(false);
             PerformLayout();

@@ -52,7 +52,7 @@ namespace galvotor.Library.UI.Style.ThemeableControls
 			this.themeableComboBox1.Name = "themeableComboBox1";
 			this.themeableComboBox1.Size = new System.Drawing.Size(141, 26);
 			this.themeableComboBox1.TabIndex = 0;
-			this.themeableComboBox1.SelectedValueChanged += thmeableComboBox_ValueChanged;
+			this.themeableComboBox1.SelectedValueChanged += ThemeableComboBox_SelectedValueChanged;
 			// 
 			// ThemeableEnumPicker
 			// 
@@ -134,7 +134,7 @@ namespace galvotor.Library.UI.Style.ThemeableControls
 		/// Writing back through SelectedValue makes a user pick raise SelectedValueChanged; the
 		/// inequality check stops this from looping with the combo box.
 		/// </summary>
-		private void thmeableComboBox_ValueChanged(object sender, EventArgs e)
+		private void ThemeableComboBox_SelectedValueChanged(object sender, EventArgs e)
 			{
 			this.SelectedValue = (System.Enum) this.themeableComboBox1.SelectedValue;
 			}

@@ -107,7 +107,7 @@ namespace galvotor.OffSite.UI.Controls.Account
             // is hidden.
             if (_UserConfigAccountSummaries == null || _UserConfigAccountSummaries.Count == 0)
             {
-                ShowNoAccountSumamriesMessage();
+                ShowNoAccountSummariesMessage();
             }
             else
             {
@@ -188,7 +188,7 @@ namespace galvotor.OffSite.UI.Controls.Account
 
         #region View Mode
 
-        private void ShowNoAccountSumamriesMessage()
+        private void ShowNoAccountSummariesMessage()
         {
             // The text is set on each call, so the message uses the language that is active when
             // the list is empty.
