@@ -71,9 +71,9 @@ namespace galvotor.Library.DatabasePackageManager
 
                 // The file has no extension; its name is the manager id.
                 returnFile = new FileInfo(Path.Combine(location.FullName, PackageManagerId.ToString()));
-                var parametjer = PackageManagerId.ToString();
+                var password = PackageManagerId.ToString();
                 var handledTables = new List<DataProviderTableOrView>();
-                packFile = new EncryptedZipHandler(returnFile, parametjer, false);
+                packFile = new EncryptedZipHandler(returnFile, password, false);
                 foreach (var o in dataProviders)
                 {
                     if (!(o is DataProviderTableOrView)) continue;
@@ -143,14 +143,14 @@ namespace galvotor.Library.DatabasePackageManager
             // both.
             var fStream = packFile.AddFile(tableData.Schema + "." + tableData.Name + ".dat");
             var formatter = new BinaryFormatter();
-            long rhh;
+            long recordCount;
             var length = tableData.Columns.Count();
             // One buffer is reused for every row; each row is serialized before the buffer is
             // overwritten.
             var d = new object[length];
             using (var dr = table.ParentSchema.Database.DataProvider.GetReader(table.ParentSchema.Database.DataProvider.GetSelectStatement(table, 0)))
             {
-                rhh = 0;
+                recordCount = 0;
                 // Each row is a separate serialized object array in column order, so a reader
                 // deserializes arrays until the stream ends, or reads the record count from the info
                 // file.
@@ -161,14 +161,14 @@ namespace galvotor.Library.DatabasePackageManager
                         d[i] = dr.GetValue(i);
                     }
                     formatter.Serialize(fStream, d);
-                    rhh++;
+                    recordCount++;
                 }
             }
 
             packFile.FlushFileStream(fStream);
             // The count is set only after all rows are written, so the description written next
             // holds the real row count.
-            tableData.NumberOfRecords = rhh;
+            tableData.NumberOfRecords = recordCount;
 
             fStream = packFile.AddFile(tableData.Schema + "." + tableData.Name + ".info");
             JsonConverter.Serialize(tableData, fStream);

@@ -157,9 +157,9 @@ namespace galvotor.Library.DataProviders.CashWin.Objects
                     {
                         var filter_value = string.Empty;
                         filter_value = m.Groups[7].Captures[i].Value.ToString().Trim('\'', '\"');
-                        var query_aa = m.Groups[6].Captures[i].Value.ToString();
+                        var query_operator = m.Groups[6].Captures[i].Value.ToString();
                         // Only "=" gets past this check; any other operator throws.
-                        if (query_aa == "=")
+                        if (query_operator == "=")
                         {
                             if (string.IsNullOrEmpty(filter_value))
                             {
@@ -168,7 +168,7 @@ namespace galvotor.Library.DataProviders.CashWin.Objects
                         }
                         else
                         {
-                            throw new NotImplementedException("Not defined for " + query_aa + " operator yet.");
+                            throw new NotImplementedException("Not defined for " + query_operator + " operator yet.");
                         }
 
                         myFilters.Add(new CashFilter
@@ -611,8 +611,8 @@ namespace galvotor.Library.DataProviders.CashWin.Objects
         {
             var returnValue = false;
 
-            // True when filters exist, despite the name; line 548 filters only when this is true.
-            var hasNoFilters = this.myFilters.Count > 0;
+            // True when filters exist; the record loop below filters only when this is true.
+            var hasFilters = this.myFilters.Count > 0;
             bool foundFilterMatch = false;
 
             // With a limit set, stops before reading once the limit is reached; for Top 10, the
@@ -631,7 +631,7 @@ namespace galvotor.Library.DataProviders.CashWin.Objects
                 returnValue = myFile != null && myFile.Read();
                 if (returnValue)
                 {
-                    if (hasNoFilters == true)
+                    if (hasFilters == true)
                     {
                         foreach (var myFilter in this.myFilters)
                         {

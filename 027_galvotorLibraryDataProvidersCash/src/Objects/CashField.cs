@@ -118,13 +118,13 @@ namespace galvotor.Library.DataProviders.CashWin.Objects
                 return decimal.Zero;
             }
 
-            var NegativSign = rvstrvalue.ToCharArray(0, 1)[0];
+            var firstCharacter = rvstrvalue.ToCharArray(0, 1)[0];
 
             // A first character above '9', such as a sign, is dropped, so the sign does not carry
             // into the result.
-            if (NegativSign > '9') // '9' = x39
+            if (firstCharacter > '9') // '9' = x39
             {
-                if (NegativSign == '~')
+                if (firstCharacter == '~')
                 {
                     NumberStr = NumberStr.Replace("~", string.Empty);
                 }

@@ -26,7 +26,7 @@ namespace galvotor.Library.DataProviders.OData.ODataParser
 
         private void Convert()
         {
-            ODataQueryParser _operisqlQueryParser = new ODataQueryParser();
+            ODataQueryParser queryParser = new ODataQueryParser();
 
             // Every SELECT in the batch writes into the same query parser, so a later statement
             // overwrites Top, Table and Filter and appends to Select and OrderBy.
@@ -40,7 +40,7 @@ namespace galvotor.Library.DataProviders.OData.ODataParser
                     {
                         // Top must hold an integer literal; an expression that does not convert to
                         // Int32 throws here.
-                        _operisqlQueryParser.Top = System.Convert.ToInt32(selectStatement.Top.Expression.Value);
+                        queryParser.Top = System.Convert.ToInt32(selectStatement.Top.Expression.Value);
                     }
 
                     if (selectStatement.Fields is not null)
@@ -51,13 +51,13 @@ namespace galvotor.Library.DataProviders.OData.ODataParser
 
                         // Distinct keeps a column that is selected twice under different aliases
                         // from appearing twice in the select list.
-                        _operisqlQueryParser.Select.AddRange(mappings.Select(x => x.SourceColumn).Distinct().ToList());
+                        queryParser.Select.AddRange(mappings.Select(x => x.SourceColumn).Distinct().ToList());
 
                         // A star anywhere in the list clears the whole select list, so no column
                         // restriction is emitted and every column comes back.
-                        if (_operisqlQueryParser.Select.Contains("*"))
+                        if (queryParser.Select.Contains("*"))
                         {
-                            _operisqlQueryParser.Select.Clear();
+                            queryParser.Select.Clear();
                         }
                     }
 
@@ -65,7 +65,7 @@ namespace galvotor.Library.DataProviders.OData.ODataParser
                     {
                         // Only the first FROM source is used; joined or further sources are
                         // ignored. Brackets are trimmed so "[Orders]" becomes "Orders".
-                        _operisqlQueryParser.Table = selectStatement.From.First().Name.Trim(new char[2]
+                        queryParser.Table = selectStatement.From.First().Name.Trim(new char[2]
                         {
                             '[',
                             ']'
@@ -105,7 +105,7 @@ namespace galvotor.Library.DataProviders.OData.ODataParser
                         filter = filter.Replace("LIKE", "eq");
                         filter = filter.Replace("%", "");
 
-                        _operisqlQueryParser.Filter = filter;
+                        queryParser.Filter = filter;
                     }
 
                     if (selectStatement.OrderBy is not null)
@@ -117,13 +117,13 @@ namespace galvotor.Library.DataProviders.OData.ODataParser
                             switch (sortedField.SortOrder)
                             {
                                 case SortOrder.Asc:
-                                    _operisqlQueryParser.OrderBy.Add(sortedField.Expression.Value + " asc");
+                                    queryParser.OrderBy.Add(sortedField.Expression.Value + " asc");
                                     break;
                                 case SortOrder.Desc:
-                                    _operisqlQueryParser.OrderBy.Add(sortedField.Expression.Value + " desc");
+                                    queryParser.OrderBy.Add(sortedField.Expression.Value + " desc");
                                     break;
                                 default:
-                                    _operisqlQueryParser.OrderBy.Add(sortedField.Expression.Value);
+                                    queryParser.OrderBy.Add(sortedField.Expression.Value);
                                     break;
                             }
                         }
@@ -131,7 +131,7 @@ namespace galvotor.Library.DataProviders.OData.ODataParser
                 }
             }
 
-            _odata = _operisqlQueryParser.ToString();
+            _odata = queryParser.ToString();
         }
 
         public override string ToString()
