@@ -111,7 +111,7 @@ namespace galvotor.Library.DataProviders.MySql {
 		/// </summary>
 		protected override IEnumerable<IDataProviderTable> GetTables(IDataProviderSchema ParentSchema, DbConnection Connection) {
             // the tables of the schema's database (the collection lists those of every database)
-            var TableNames = this.GetSchemaDataRow("Tables", Connection).Where(Row => Row.Field<string>(Utilities.DataRowFields.Table.TableSchema) == ParentSchema.Database.TechnicalName).Select(Row => (string)Row.Field<string>(Utilities.DataRowFields.Table.TableName));
+            var TableNames = this.GetSchemaDataRow("Tables", Connection).Where(Row => Row.Field<string>(Utilities.DataRowFields.Table.TableSchema) == ParentSchema.Database.TechnicalName).Select(Row => Row.Field<string>(Utilities.DataRowFields.Table.TableName));
 
             // process all tables
             foreach (var TableName in TableNames) {
@@ -144,7 +144,7 @@ namespace galvotor.Library.DataProviders.MySql {
 		/// <returns>An enumerable that returns all known information about views defined in a schema.</returns>
 		protected override IEnumerable<IDataProviderView> GetViews(IDataProviderSchema ParentSchema, DbConnection Connection) {
 			// process all views of the schema's database
-			foreach (var ViewName in this.GetSchemaDataRow("Views", Connection).Where(Row => Row.Field<string>(Utilities.DataRowFields.View.ViewSchema) == ParentSchema.Database.TechnicalName).Select(Row => (string)Row.Field<string>(Utilities.DataRowFields.View.ViewName))) {
+			foreach (var ViewName in this.GetSchemaDataRow("Views", Connection).Where(Row => Row.Field<string>(Utilities.DataRowFields.View.ViewSchema) == ParentSchema.Database.TechnicalName).Select(Row => Row.Field<string>(Utilities.DataRowFields.View.ViewName))) {
 				// Name, technical name and fully qualified name are all the bare view name,
 				// because the single schema adds no qualifier.
 				var Result = new DataProviderView {

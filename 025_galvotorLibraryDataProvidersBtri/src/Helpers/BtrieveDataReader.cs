@@ -16,7 +16,7 @@ namespace galvotor.Library.DataProviders.Btrieve.Helpers
 	/// </summary>
 	public class BtrieveDataReader : IDataReader
 	{
-		BtrieveFile _dad;
+		BtrieveFile _file;
 		DataTable _SchemaTable;
 		/// <summary>
 		/// The order matters: GetDataset reads the field list from the opened file's query, so the
@@ -27,8 +27,8 @@ namespace galvotor.Library.DataProviders.Btrieve.Helpers
 			//Fills the .MaxRows and .QueryFields properties
 			BtrieveQuery q = this.PrepareQuery(commandText);
 
-			_dad = new BtrieveFile();
-			_dad.Open(connectionObject, q);
+			_file = new BtrieveFile();
+			_file.Open(connectionObject, q);
 
 			_SchemaTable = this.GetDataset();
 		}
@@ -243,13 +243,11 @@ namespace galvotor.Library.DataProviders.Btrieve.Helpers
 			c.Add(sIsFixedLength);
 			c.Add(sBaseTypeName);
 
-			int x = this._dad.Query.QueryFields.Count;
-
 			// Sized to the field count, the number of rows added below.
-			schemaTable.MinimumCapacity = (int)x;
+			schemaTable.MinimumCapacity = this._file.Query.QueryFields.Count;
 
 			int k = 0;
-			foreach (BtrieveQueryField queryField in this._dad.Query.QueryFields)
+			foreach (BtrieveQueryField queryField in this._file.Query.QueryFields)
 			{
 				string columnName = queryField.ColumnName;
 				string fieldTypeName = queryField.FieldTypeName;
@@ -310,7 +308,7 @@ namespace galvotor.Library.DataProviders.Btrieve.Helpers
 		/// </exception>
 		public bool GetBoolean(int i)
 		{
-			return _dad.Btrieve.GetBoolean(i);
+			return _file.Btrieve.GetBoolean(i);
 		}
 
 		/// <summary>
@@ -361,7 +359,7 @@ namespace galvotor.Library.DataProviders.Btrieve.Helpers
 		   int bufferoffset, int length)
 		{
 			// Without a buffer only the field's byte length is returned.
-			byte[] data = _dad.CurrentRecord.Fields[i].FieldValueBytes;
+			byte[] data = _file.CurrentRecord.Fields[i].FieldValueBytes;
 			long offset = data.Length;
 			if (buffer == null)
 				return offset;
@@ -453,7 +451,7 @@ namespace galvotor.Library.DataProviders.Btrieve.Helpers
 		/// </returns>
 		public DateTime GetDateTime(int i)
 		{
-			return _dad.Btrieve.GetDateTime(i);
+			return _file.Btrieve.GetDateTime(i);
 		}
 
 		/// <summary>
@@ -474,7 +472,7 @@ namespace galvotor.Library.DataProviders.Btrieve.Helpers
 		/// </exception>
 		public decimal GetDecimal(int i)
 		{
-			return _dad.Btrieve.GetDecimal(i);
+			return _file.Btrieve.GetDecimal(i);
 		}
 
 
@@ -497,7 +495,7 @@ namespace galvotor.Library.DataProviders.Btrieve.Helpers
 		/// </exception>
 		public double GetDouble(int i)
 		{
-			return _dad.Btrieve.GetDouble(i);
+			return _file.Btrieve.GetDouble(i);
 		}
 
 		/// <summary>
@@ -540,7 +538,7 @@ namespace galvotor.Library.DataProviders.Btrieve.Helpers
 		/// </exception>
 		public float GetFloat(int i)
 		{
-			return _dad.Btrieve.GetFloat(i);
+			return _file.Btrieve.GetFloat(i);
 		}
 
 		/// <summary>
@@ -576,7 +574,7 @@ namespace galvotor.Library.DataProviders.Btrieve.Helpers
 		/// </exception>
 		public short GetInt16(int i)
 		{
-			return _dad.Btrieve.GetInt16(i);
+			return _file.Btrieve.GetInt16(i);
 		}
 
 		/// <summary>
@@ -596,7 +594,7 @@ namespace galvotor.Library.DataProviders.Btrieve.Helpers
 		/// </exception>
 		public int GetInt32(int i)
 		{
-			return _dad.Btrieve.GetInt32(i);
+			return _file.Btrieve.GetInt32(i);
 		}
 
 		/// <summary>
@@ -617,7 +615,7 @@ namespace galvotor.Library.DataProviders.Btrieve.Helpers
 		/// </exception>
 		public long GetInt64(int i)
 		{
-			return _dad.Btrieve.GetInt64(i);
+			return _file.Btrieve.GetInt64(i);
 		}
 
 		/// <summary>
@@ -672,7 +670,7 @@ namespace galvotor.Library.DataProviders.Btrieve.Helpers
 		{
 			// Values come from the file reader, while nulls and byte lengths come from
 			// CurrentRecord's fields.
-			return _dad.Btrieve.GetString(i);
+			return _file.Btrieve.GetString(i);
 		}
 
 		/// <summary>
@@ -691,7 +689,7 @@ namespace galvotor.Library.DataProviders.Btrieve.Helpers
 		/// </exception>
 		public object GetValue(int i)
 		{
-			return _dad.Btrieve.GetValue(i);
+			return _file.Btrieve.GetValue(i);
 		}
 		#endregion
 
@@ -770,7 +768,7 @@ namespace galvotor.Library.DataProviders.Btrieve.Helpers
 		{
 			// AddFields always sets IsDBNull to false, so this returns false for every field read
 			// from a record.
-			return _dad.CurrentRecord.Fields[i].IsDBNull;
+			return _file.CurrentRecord.Fields[i].IsDBNull;
 		}
 		#endregion
 
@@ -785,12 +783,12 @@ namespace galvotor.Library.DataProviders.Btrieve.Helpers
 		public bool Read()
 		{
 			bool x = false;
-			if (_dad != null)
+			if (_file != null)
 			{
-				x = _dad.Read();
+				x = _file.Read();
 				// RecordIndex starts at 1, so a limit of 5 accepts records 1 to 5 and stops on the
 				// sixth; 0 and -1 both mean no limit.
-				if (x && _dad.Query.MaxRows != 0 && _dad.Query.MaxRows != -1 && _dad.CurrentRecord.RecordIndex > _dad.Query.MaxRows)
+				if (x && _file.Query.MaxRows != 0 && _file.Query.MaxRows != -1 && _file.CurrentRecord.RecordIndex > _file.Query.MaxRows)
 				{
 					x = false;
 				}
@@ -900,11 +898,11 @@ namespace galvotor.Library.DataProviders.Btrieve.Helpers
 		/// </summary>
 		public void Close()
 		{
-			if (_dad != null)
+			if (_file != null)
 			{
 				// BtrieveFile.Dispose clears its reader, so calling Close again does no further
 				// work.
-				_dad.Dispose();
+				_file.Dispose();
 			}
 		}
 		#endregion
