@@ -118,18 +118,18 @@ namespace galvotor.Library.DataProviders.Advantage
 
         public string GetSelectStatement(IDataProviderTableOrView item, int maxItems)
         {
-            string topRecords = "";
+            string columnList = "";
 
             if(item.Columns != null)
             {
-                topRecords =  string.Join(",", ((from x in item.Columns select x.Name).ToArray()));
+                columnList =  string.Join(",", ((from x in item.Columns select x.Name).ToArray()));
             }
             
 
             // With maxItems 10, columns Id and Name, and table T, this gives "select top 10
             // Id,Name from T". With no column list, the text between the row count and "from" is
             // empty.
-            return string.Format("select top {0} {1} from {2}" ,maxItems,topRecords, item.FullyQualifiedName  );
+            return string.Format("select top {0} {1} from {2}" ,maxItems,columnList, item.FullyQualifiedName  );
         }
 
         /// <summary>

@@ -2,12 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using n = System;
-using ic = System.ComponentModel;
-using ied = System.ComponentModel.Design;
-using nc = System.Collections;
-using nd = System.Data;
-using rd = System.Drawing.Design;
 using galvotor.Library.DataProviders;
 using galvotor.Library.DataProviders.Btrieve.Objects;
 using galvotor.Library.DataProviders.Btrieve.Helpers;

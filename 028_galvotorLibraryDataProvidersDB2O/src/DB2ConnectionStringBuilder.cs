@@ -15,40 +15,40 @@ namespace galvotor.Library.DataProviders.DB2.Objects
         /// </summary>
         public DB2ConnectionObject GetDB2ConnectionObject()
         {
-            DB2ConnectionObject sapRfcConnectionObject = new DB2ConnectionObject();
-            SetValueToConnectionString(sapRfcConnectionObject, nameof(DB2ConnectionObject.Server));
-            SetValueToConnectionString(sapRfcConnectionObject, nameof(DB2ConnectionObject.Database));
-            SetValueToConnectionString(sapRfcConnectionObject, nameof(DB2ConnectionObject.UID));
-            SetValueToConnectionString(sapRfcConnectionObject, nameof(DB2ConnectionObject.PWD));
-            SetValueToConnectionString(sapRfcConnectionObject, nameof(DB2ConnectionObject.MaxPoolSize));
-            SetValueToConnectionString(sapRfcConnectionObject, nameof(DB2ConnectionObject.MinPoolSize));
-            SetValueToConnectionString(sapRfcConnectionObject, nameof(DB2ConnectionObject.Pooling));
-            SetValueToConnectionString(sapRfcConnectionObject, nameof(DB2ConnectionObject.ConnectionLifetime));
-            SetValueToConnectionString(sapRfcConnectionObject, nameof(DB2ConnectionObject.ConnectionReset));
-            SetValueToConnectionString(sapRfcConnectionObject, nameof(DB2ConnectionObject.CurrentSchema));
-            return sapRfcConnectionObject;
+            DB2ConnectionObject connectionObject = new DB2ConnectionObject();
+            SetValueToConnectionString(connectionObject, nameof(DB2ConnectionObject.Server));
+            SetValueToConnectionString(connectionObject, nameof(DB2ConnectionObject.Database));
+            SetValueToConnectionString(connectionObject, nameof(DB2ConnectionObject.UID));
+            SetValueToConnectionString(connectionObject, nameof(DB2ConnectionObject.PWD));
+            SetValueToConnectionString(connectionObject, nameof(DB2ConnectionObject.MaxPoolSize));
+            SetValueToConnectionString(connectionObject, nameof(DB2ConnectionObject.MinPoolSize));
+            SetValueToConnectionString(connectionObject, nameof(DB2ConnectionObject.Pooling));
+            SetValueToConnectionString(connectionObject, nameof(DB2ConnectionObject.ConnectionLifetime));
+            SetValueToConnectionString(connectionObject, nameof(DB2ConnectionObject.ConnectionReset));
+            SetValueToConnectionString(connectionObject, nameof(DB2ConnectionObject.CurrentSchema));
+            return connectionObject;
         }
 
         /// <summary>
         /// Writes every setting into the builder and replaces any existing values for these keys.
         /// </summary>
-        public void SetDB2ConnectionObject(DB2ConnectionObject SapRfcConnectionObject)
+        public void SetDB2ConnectionObject(DB2ConnectionObject connectionObject)
         {
             // Assigning null through the indexer removes the key, so null properties do not
             // round-trip as empty entries.
-            this[nameof(DB2ConnectionObject.Server)] = SapRfcConnectionObject.Server;
-            this[nameof(DB2ConnectionObject.Database)] = SapRfcConnectionObject.Database;
-            this[nameof(DB2ConnectionObject.UID)] = SapRfcConnectionObject.UID;
-            this[nameof(DB2ConnectionObject.PWD)] = SapRfcConnectionObject.PWD;
-            this[nameof(DB2ConnectionObject.MaxPoolSize)] = SapRfcConnectionObject.MaxPoolSize;
-            this[nameof(DB2ConnectionObject.MinPoolSize)] = SapRfcConnectionObject.MinPoolSize;
-            this[nameof(DB2ConnectionObject.Pooling)] = SapRfcConnectionObject.Pooling;
-            this[nameof(DB2ConnectionObject.ConnectionLifetime)] = SapRfcConnectionObject.ConnectionLifetime;
-            this[nameof(DB2ConnectionObject.ConnectionReset)] = SapRfcConnectionObject.ConnectionReset;
-            this[nameof(DB2ConnectionObject.CurrentSchema)] = SapRfcConnectionObject.CurrentSchema;
+            this[nameof(DB2ConnectionObject.Server)] = connectionObject.Server;
+            this[nameof(DB2ConnectionObject.Database)] = connectionObject.Database;
+            this[nameof(DB2ConnectionObject.UID)] = connectionObject.UID;
+            this[nameof(DB2ConnectionObject.PWD)] = connectionObject.PWD;
+            this[nameof(DB2ConnectionObject.MaxPoolSize)] = connectionObject.MaxPoolSize;
+            this[nameof(DB2ConnectionObject.MinPoolSize)] = connectionObject.MinPoolSize;
+            this[nameof(DB2ConnectionObject.Pooling)] = connectionObject.Pooling;
+            this[nameof(DB2ConnectionObject.ConnectionLifetime)] = connectionObject.ConnectionLifetime;
+            this[nameof(DB2ConnectionObject.ConnectionReset)] = connectionObject.ConnectionReset;
+            this[nameof(DB2ConnectionObject.CurrentSchema)] = connectionObject.CurrentSchema;
         }
 
-        private void SetValueFromConnectionString(DB2ConnectionObject sapRfcConnectionObject, string PropertyName)
+        private void SetValueFromConnectionString(DB2ConnectionObject connectionObject, string PropertyName)
         {
             // Property names double as connection string keys, so renaming a property changes the
             // key it reads and writes.
@@ -59,21 +59,21 @@ namespace galvotor.Library.DataProviders.DB2.Objects
             // A present but empty value becomes string.Empty and never null.
             if (string.IsNullOrEmpty(text))
             {
-                propertyInfo.SetValue(sapRfcConnectionObject, string.Empty);
+                propertyInfo.SetValue(connectionObject, string.Empty);
             }
             else
             {
-                propertyInfo.SetValue(sapRfcConnectionObject, text);
+                propertyInfo.SetValue(connectionObject, text);
             }
         }
 
-        private void SetValueToConnectionString(DB2ConnectionObject sapRfcConnectionObject, string PropertyName)
+        private void SetValueToConnectionString(DB2ConnectionObject connectionObject, string PropertyName)
         {
             // ShouldSerialize is true only when the key is present, so keys absent from the string
             // leave the property as the new object holds it.
             if (ShouldSerialize(PropertyName))
             {
-                SetValueFromConnectionString(sapRfcConnectionObject, PropertyName);
+                SetValueFromConnectionString(connectionObject, PropertyName);
             }
         }
     }

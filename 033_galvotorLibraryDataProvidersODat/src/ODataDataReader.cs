@@ -12,7 +12,7 @@ namespace galvotor.Library.DataProviders.OData
 {
     /// <summary>
     /// Forward-only reader over the rows of one OData entity set. Rows are pulled through
-    /// Pager_TakePage, either page by page via the Pager or in one request, and each row is held as
+    /// TakePage, either page by page via the Pager or in one request, and each row is held as
     /// a dictionary keyed by source field name.
     /// </summary>
     public class ODataDataReader : IDataReader
@@ -174,9 +174,9 @@ namespace galvotor.Library.DataProviders.OData
                 _usingPaging = !_odataparser.NoPaging;
             }
 
-            _pager = new Pager( skip, take, topInQuery, Pager_TakePage );
+            _pager = new Pager( skip, take, topInQuery, TakePage );
 
-            // Top and Skip are cleared because Pager_TakePage writes its own values on every
+            // Top and Skip are cleared because TakePage writes its own values on every
             // request. The originals live on in the pager, in _originalSkip and in _totalAvailableTopCount.
             _odataparser.Top = null;
             _odataparser.Skip = null;
@@ -365,7 +365,7 @@ namespace galvotor.Library.DataProviders.OData
             if( _fetchAll == false ) {
                 // Without paging $skip is left out of the URL, so the rows up to the original skip
                 // plus top are fetched and the first skip rows are passed over here.
-                this.Pager_TakePage( 0, _totalAvailableTopCount + _originalSkip );
+                this.TakePage( 0, _totalAvailableTopCount + _originalSkip );
                 _current = _originalSkip;
                 _fetchAll = true;
             }
@@ -380,7 +380,7 @@ namespace galvotor.Library.DataProviders.OData
 
         private bool FetchBatchOfResults()
         {
-            // The pager is advanced first. It may call Pager_TakePage to load a new page into
+            // The pager is advanced first. It may call TakePage to load a new page into
             // _currentView, and Index is the position within that page.
             _pager.Next();
 
@@ -402,7 +402,7 @@ namespace galvotor.Library.DataProviders.OData
         /// Runs one request with the given skip and take and replaces _currentView with the result.
         /// A null take asks for all remaining rows.
         /// </summary>
-        public void Pager_TakePage( int skip, int? take )
+        public void TakePage( int skip, int? take )
         {
             _odataparser.Skip = skip;
             _odataparser.Top = take;

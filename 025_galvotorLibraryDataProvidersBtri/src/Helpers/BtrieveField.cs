@@ -1,12 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using n = System;
-using ic = System.ComponentModel;
-using ied = System.ComponentModel.Design;
-using nc = System.Collections;
-using nd = System.Data;
-using nf = System.Drawing;
-using ls = galvotor.Library.Extensions.StringExtensions;
 
 
 namespace galvotor.Library.DataProviders.Btrieve.Helpers
