@@ -125,9 +125,7 @@ namespace galvotor.Library.DataProviders.OData
 					item.Columns.Select(column => column.TechnicalName).ToArray());
 			}
 							
-			var sql = $"SELECT TOP({maxItems}) {lstColNames} FROM {item.FullyQualifiedName} ORDER BY 1 ASC";
-
-			return sql;
+			return $"SELECT TOP({maxItems}) {lstColNames} FROM {item.FullyQualifiedName} ORDER BY 1 ASC";
 		}
 
 		/// <summary>

@@ -425,8 +425,7 @@ namespace galvotor.Library.DataProviders.Base
         {
             // This builds a statement with a limit of 1 row, so the reader yields at most one row.
             string selectText = this.GetSelectStatement(tableOrView, 1);
-            var reader = this.GetReader(selectText);
-            return reader;
+            return this.GetReader(selectText);
         }
 
         /// <summary>

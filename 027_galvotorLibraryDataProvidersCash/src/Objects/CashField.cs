@@ -44,8 +44,7 @@ namespace galvotor.Library.DataProviders.CashWin.Objects
 
         public string GetByteArrayHexString()
         {
-            var returnStr = CashWinDataReaderHelper.ByteArrayToString(FieldValueBytes);
-            return returnStr;
+            return CashWinDataReaderHelper.ByteArrayToString(FieldValueBytes);
         }
 
         /// <summary>
@@ -96,8 +95,7 @@ namespace galvotor.Library.DataProviders.CashWin.Objects
             var rvyear = GetYear(strDate);
             var rvmonth = int.Parse(strDate.Substring(2, 2));
             var rvday = int.Parse(strDate.Substring(4, 2));
-            var returnDateTime = new DateTime(rvyear, rvmonth, rvday);
-            return returnDateTime;
+            return new DateTime(rvyear, rvmonth, rvday);
         }
 
         /// <summary>
@@ -139,8 +137,7 @@ namespace galvotor.Library.DataProviders.CashWin.Objects
             }
 
             var exp = System.Math.Pow(10, 2);
-            var d = decimal.Parse(NumberStr, CultureInfo.InvariantCulture) / (decimal)exp;
-            return d;
+            return decimal.Parse(NumberStr, CultureInfo.InvariantCulture) / (decimal)exp;
         }
 
         public string GetString()
