@@ -13,25 +13,25 @@ namespace galvotor.Library.DataProviders.Excel
         /// <summary>
         ///     Gets an instance of the <see cref="ExcelConnectionObject"/> type matching the state of this object.
         /// </summary>
-        public ExcelConnectionObject GetTextConnectionObject()
+        public ExcelConnectionObject GetExcelConnectionObject()
         {
-            var textObject = new ExcelConnectionObject();
+            var connectionObject = new ExcelConnectionObject();
 
-            SetValue(textObject, "Locations");
-            return textObject;
+            SetValue(connectionObject, "Locations");
+            return connectionObject;
         }
         /// <summary>
         ///     Sets the state of this object to that contained withing an instance of the <see cref="ExcelConnectionObject"/>
         ///     type.
         /// </summary>
-        public void SetTextConnectionObject(ExcelConnectionObject textConnectionObject)
+        public void SetExcelConnectionObject(ExcelConnectionObject connectionObject)
         {
             // Locations are stored as one pipe-separated value, so a path containing "|" would
             // split into two entries when read back.
-            this["Locations"] = string.Join("|", textConnectionObject.FileLocations);
+            this["Locations"] = string.Join("|", connectionObject.FileLocations);
         }
 
-        void SetValue(ExcelConnectionObject textConnectionObject, string key)
+        void SetValue(ExcelConnectionObject connectionObject, string key)
         {
             // A builder without a Locations key leaves the object with an empty list instead of
             // failing.
@@ -39,16 +39,16 @@ namespace galvotor.Library.DataProviders.Excel
                 return;
 
             if (key == "Locations")
-                SetFileLocationsValue(textConnectionObject);
+                SetFileLocationsValue(connectionObject);
         }
-        void SetFileLocationsValue(ExcelConnectionObject textConnectionObject)
+        void SetFileLocationsValue(ExcelConnectionObject connectionObject)
         {
             // Blank segments from doubled or trailing pipes are dropped and each path is trimmed,
             // so "a.xlsx| |b.xls " yields two entries.
             var fileLocations = this["Locations"]?.ToString().Split('|').Where(l => !string.IsNullOrEmpty(l.Trim()))
                 .Select(l => l.Trim());
             if (fileLocations != null)
-                textConnectionObject.FileLocations.AddRange(fileLocations);
+                connectionObject.FileLocations.AddRange(fileLocations);
         }
     }
 }

@@ -26,7 +26,7 @@ namespace galvotor.Library.DataProviders.Excel
             {
                 var connectionStringBuilder = new ExcelConnectionStringBuilder();
 
-                connectionStringBuilder.SetTextConnectionObject(connectionObject);
+                connectionStringBuilder.SetExcelConnectionObject(connectionObject);
                 return connectionStringBuilder.ConnectionString;
             }
             set
@@ -36,7 +36,7 @@ namespace galvotor.Library.DataProviders.Excel
                 connectionStringBuilder.ConnectionString = value;
                 // The whole connection object is replaced, so locations from an earlier connection
                 // string do not carry over.
-                connectionObject = connectionStringBuilder.GetTextConnectionObject();
+                connectionObject = connectionStringBuilder.GetExcelConnectionObject();
             }
         }
         /// <summary>

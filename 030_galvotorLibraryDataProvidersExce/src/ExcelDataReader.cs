@@ -80,7 +80,7 @@ namespace galvotor.Library.DataProviders.Excel
             result.Locale = CultureInfo.InvariantCulture;
             result.MinimumCapacity = numFields;
 
-            DataColumn sqliteTypeColumn = new DataColumn(SchemaTableColumn.ColumnName, typeof(string));
+            DataColumn columnNameColumn = new DataColumn(SchemaTableColumn.ColumnName, typeof(string));
             DataColumn ordinalColumn = new DataColumn(SchemaTableColumn.ColumnOrdinal, typeof(int));
             DataColumn maxLengthColumn = new DataColumn(SchemaTableColumn.ColumnSize, typeof(int));
             DataColumn numericPrecisionColumn = new DataColumn(SchemaTableColumn.NumericPrecision, typeof(short));
@@ -125,7 +125,7 @@ namespace galvotor.Library.DataProviders.Excel
             DataColumnCollection columns = result.Columns;
             // The trailing numbers mark ordinal positions, so consumers that read the table by
             // index depend on this order.
-            columns.Add(sqliteTypeColumn);  // 0
+            columns.Add(columnNameColumn);  // 0
             columns.Add(ordinalColumn);
             columns.Add(maxLengthColumn);
             columns.Add(numericPrecisionColumn);
@@ -162,7 +162,7 @@ namespace galvotor.Library.DataProviders.Excel
             {
                 DataRow dataRow = result.NewRow();
                 // The names here must match GetName, so both use the same conversion.
-                dataRow[sqliteTypeColumn] = ConvertToExcelColumn(i);
+                dataRow[columnNameColumn] = ConvertToExcelColumn(i);
                 dataRow[ordinalColumn] = i;
                 // Cells have no declared width, so the size is reported as unbounded.
                 dataRow[maxLengthColumn] = int.MaxValue;

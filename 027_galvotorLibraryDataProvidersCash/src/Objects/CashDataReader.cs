@@ -458,14 +458,12 @@ namespace galvotor.Library.DataProviders.CashWin.Objects
 
         public DateTime GetDateTime(int i)
         {
-            var value = myFile.CurrentRecord.Fields[i].GetDateTime();
-            return value;
+            return myFile.CurrentRecord.Fields[i].GetDateTime();
         }
 
         public decimal GetDecimal(int i)
         {
-            decimal d = myFile.CurrentRecord.Fields[i].GetDecimal();
-            return d;
+            return myFile.CurrentRecord.Fields[i].GetDecimal();
         }
 
         public double GetDouble(int i)
@@ -473,8 +471,7 @@ namespace galvotor.Library.DataProviders.CashWin.Objects
             var value = GetString(i);
             // Commas become dots so "12,5" and "12.5" both parse as 12.5 with the invariant
             // culture.
-            var n = double.Parse(value.Replace(',','.'), CultureInfo.InvariantCulture);
-            return n;
+            return double.Parse(value.Replace(',','.'), CultureInfo.InvariantCulture);
         }
 
         public Type GetFieldType(int i)
@@ -487,8 +484,7 @@ namespace galvotor.Library.DataProviders.CashWin.Objects
         public float GetFloat(int i)
         {
             var value = GetString(i);
-            var n = float.Parse(value.Replace(',', '.'), CultureInfo.InvariantCulture);
-            return n;
+            return float.Parse(value.Replace(',', '.'), CultureInfo.InvariantCulture);
         }
 
         public Guid GetGuid(int i)
@@ -539,8 +535,8 @@ namespace galvotor.Library.DataProviders.CashWin.Objects
         {
             // The switch key is the lower-case .NET type name, such as "string" or "datetime", so
             // none of the "#" cases can match and every column falls to GetString.
-            var schemaName = (_schemaTable.Rows[i]["DataType"] as System.Type).Name.ToLower();
-            switch (schemaName)
+            var typeName = (_schemaTable.Rows[i]["DataType"] as System.Type).Name.ToLower();
+            switch (typeName)
             {
                 case "#recordstartlong":
                     return GetInt64(i);

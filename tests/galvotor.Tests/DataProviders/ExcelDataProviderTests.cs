@@ -14,7 +14,7 @@ namespace galvotor.Tests.DataProviders
             var connection = new ExcelConnectionObject();
             connection.FileLocations.AddRange(locations);
             var builder = new ExcelConnectionStringBuilder();
-            builder.SetTextConnectionObject(connection);
+            builder.SetExcelConnectionObject(connection);
             return new ExcelDataProvider { ConnectionString = builder.ConnectionString };
         }
 

@@ -100,7 +100,7 @@ namespace galvotor.Tests.TabularData
             var excelConnection = new ExcelConnectionObject();
             excelConnection.FileLocations.Add(workbook);
             var excelBuilder = new ExcelConnectionStringBuilder();
-            excelBuilder.SetTextConnectionObject(excelConnection);
+            excelBuilder.SetExcelConnectionObject(excelConnection);
             var excelDefinition = Definition(new SingleRowTypeConfig
             {
                 SpecificTabToUse = "Items",

@@ -60,7 +60,7 @@ namespace galvotor.Common.UI.Config.Editor.Controls.ConfigItems.DataConnection
 
 
             ExcelConnectionStringBuilder excelConnectionStringBuilder = new ExcelConnectionStringBuilder();
-            excelConnectionStringBuilder.SetTextConnectionObject(excelConnectionObject);
+            excelConnectionStringBuilder.SetExcelConnectionObject(excelConnectionObject);
             return excelConnectionStringBuilder.ConnectionString;
         }
 
@@ -68,7 +68,7 @@ namespace galvotor.Common.UI.Config.Editor.Controls.ConfigItems.DataConnection
         {
             ExcelConnectionStringBuilder excelConnectionStringBuilder = new ExcelConnectionStringBuilder();
             excelConnectionStringBuilder.ConnectionString = connectionString;
-            ExcelConnectionObject excelConnectionObject = excelConnectionStringBuilder.GetTextConnectionObject();
+            ExcelConnectionObject excelConnectionObject = excelConnectionStringBuilder.GetExcelConnectionObject();
 
             // Builds a new list, so rows the user edited before this call are replaced, not
             // merged.
