@@ -58,7 +58,7 @@ namespace galvotor.Library.DataProviders.OData.ODataParser
                         _expandProps = new ListString( pc.Value ).Values;
                         break;
                     case Constants.SYSTEM_QUERY_ORDERBY:
-                        _orderDir = new ListString( pc.Value ).Values;
+                        _orderBy = new ListString( pc.Value ).Values;
                         break;
                     case Constants.SYSTEM_QUERY_FORMAT:
                         this.Format = pc.Value;
@@ -130,13 +130,13 @@ namespace galvotor.Library.DataProviders.OData.ODataParser
             set { _format = value; }
         }
 
-        private List<string> _orderDir = new List<string>();
+        private List<string> _orderBy = new List<string>();
         /// <summary>
         /// A List of Order By Columns
         /// </summary>
         public List<string> OrderBy
         {
-            get { return _orderDir; }
+            get { return _orderBy; }
         }
 
         private string _search;

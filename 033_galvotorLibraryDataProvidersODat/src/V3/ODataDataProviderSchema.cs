@@ -28,7 +28,7 @@ namespace galvotor.Library.DataProviders.OData.V3
             var typeElements = model.SchemaElements.Where(x => x.SchemaElementKind == EdmSchemaElementKind.TypeDefinition);
             // Entity containers are collected so that each type can be matched to an entity set of
             // the same name.
-            var settingElements = model.SchemaElements.Where(x => x.SchemaElementKind == EdmSchemaElementKind.EntityContainer);
+            var containerElements = model.SchemaElements.Where(x => x.SchemaElementKind == EdmSchemaElementKind.EntityContainer);
 
             // The name is fixed because the metadata has no database name to take.
             this.Name = "ODataRoot";
@@ -37,7 +37,7 @@ namespace galvotor.Library.DataProviders.OData.V3
 
             foreach (var element in typeElements)
             {
-                var navigationName = GetNavigationName(model, settingElements, element.Name);
+                var navigationName = GetNavigationName(model, containerElements, element.Name);
 
                 // A type with no matching entity set still becomes a table, named after the type
                 // itself.

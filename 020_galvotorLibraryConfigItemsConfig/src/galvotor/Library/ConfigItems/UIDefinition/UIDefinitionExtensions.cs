@@ -73,13 +73,12 @@ namespace galvotor.Library.ConfigItems.UIDefinition
         {
             // This mirrors the generic overload but takes the PropertyInfo directly. A null
             // property throws inside GetDefinition.
-            var theProperty = property;
-            UIDefinitionHolder theChild = value.GetDefinition(theProperty);
+            UIDefinitionHolder theChild = value.GetDefinition(property);
 
             if (theChild == null)
             {
                 theChild = new UIDefinitionHolder();
-                theChild.Property = theProperty;
+                theChild.Property = property;
                 theChild.ObjectType = property.PropertyType.FullName;
                 theChild.PropertyName = property.Name;
                 theChild.LanguageDisplayName = property;
