@@ -1,20 +1,33 @@
+using System.ComponentModel;
+
 namespace galvotor.Library.Attributes.Interfaces
 {
-  #region Using Directives
+    /// <summary>
+    /// The group an attribute belongs to, so attributes of one kind can be picked out. Validation
+    /// is 0 and so is the default.
+    /// </summary>
+    public enum AttributeTypeEnum
+    {
+        Validation,
+        Formatting,
+        Support,
+        Xml,
+        Edifact,
+        Excel,
+        Json
+    }
 
-  using System.ComponentModel;
-
-  #endregion
-
-  /// <summary>
-  /// Every attribute reports its category and raises property change events.
-  /// </summary>
-  public interface IAttribute : INotifyPropertyChanged
-  {
-    #region Properties
-
-    AttributeTypeEnum AttributeType { get; }
-
-    #endregion
-  }
+    /// <summary>
+    /// Base contract for field attributes. Because it extends INotifyPropertyChanged, implementers
+    /// must raise PropertyChanged when a setting changes, so bound views or editors stay up to
+    /// date.
+    /// </summary>
+    public interface IAttribute : INotifyPropertyChanged
+    {
+        AttributeTypeEnum AttributeType { get; }
+        /// <summary>
+        /// Position of the attribute among those on the same field.
+        /// </summary>
+        int Order { get; }
+    }
 }
