@@ -21,48 +21,48 @@ namespace galvotor.Library.Zips
 
     public static System.IO.Stream AddStreamToZipStream(System.IO.Stream zipStream, System.IO.Stream stream, string zipRelativeFolder, string zipFileName)
     {
-      int num1 = (int) 1048576;
-      string path2 = zipRelativeFolder;
-      if (!string.IsNullOrEmpty(path2))
+      int blockSize = 1048576;
+      string folderPrefix = zipRelativeFolder;
+      if (!string.IsNullOrEmpty(folderPrefix))
       {
-        path2 = path2.Trim();
+        folderPrefix = folderPrefix.Trim();
         // A folder of only spaces or a bare "/" means the archive root, so no prefix is added;
         // otherwise a trailing "/" is ensured, so " /docs " becomes "docs/".
-        if (string.IsNullOrEmpty(path2) || path2 == "/")
-          path2 = string.Empty;
-        else if (!path2.EndsWith("/"))
-          path2 += "/";
-        if (path2.StartsWith("/"))
-          path2 = path2.Substring(1);
+        if (string.IsNullOrEmpty(folderPrefix) || folderPrefix == "/")
+          folderPrefix = string.Empty;
+        else if (!folderPrefix.EndsWith("/"))
+          folderPrefix += "/";
+        if (folderPrefix.StartsWith("/"))
+          folderPrefix = folderPrefix.Substring(1);
       }
       // Only streams made by CreateZipOutputStream can be passed here; any other stream type fails
       // this cast.
       ZipOutputStream zipOutputStream = (ZipOutputStream) zipStream;
-      ZipEntry zipEntry = zipOutputStream.PutNextEntry(path2 + zipFileName);
+      ZipEntry zipEntry = zipOutputStream.PutNextEntry(folderPrefix + zipFileName);
       zipEntry.CreationTime = DateTime.Now;
       zipEntry.ModifiedTime = DateTime.Now;
       // Streams above 1 MiB are copied in 1 MiB blocks to bound the buffer size; smaller ones are
       // read in one go.
-      if (stream.Length > (long) num1)
+      if (stream.Length > blockSize)
       {
-        int num2 = num1;
-        long num3 = 0;
-        while (num3 != stream.Length)
+        int chunkSize = blockSize;
+        long copied = 0;
+        while (copied != stream.Length)
         {
           // The last block is shrunk to what remains, e.g. a 2.5 MiB stream gives blocks of 1, 1
           // and 0.5 MiB.
-          if (num3 + (long) num2 > stream.Length)
-            num2 = Convert.ToInt32(stream.Length - num3);
-          if (num2 != 0)
+          if (copied + chunkSize > stream.Length)
+            chunkSize = Convert.ToInt32(stream.Length - copied);
+          if (chunkSize != 0)
           {
-            byte[] buffer = new byte[num2];
+            byte[] buffer = new byte[chunkSize];
             // The copy reads from the stream's current position and writes only the bytes each
             // Read returns.
-            int read = stream.Read(buffer, 0, num2);
+            int read = stream.Read(buffer, 0, chunkSize);
             if (read == 0)
               break;
             zipOutputStream.Write(buffer, 0, read);
-            num3 += (long) read;
+            copied += read;
           }
           else
             break;
@@ -124,14 +124,14 @@ namespace galvotor.Library.Zips
       string zipFileName)
     {
       using (FileStream fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-        return ZipHandler.AddStreamToZipStream(zipStream, (System.IO.Stream) fileStream, zipRelativeFolder, zipFileName);
+        return ZipHandler.AddStreamToZipStream(zipStream, fileStream, zipRelativeFolder, zipFileName);
     }
 
     public static void FlushAndCloseZipStream(ref System.IO.Stream zipStream)
     {
       // The cast ensures only a ZipOutputStream is closed; closing it writes the archive's central
       // directory.
-      System.IO.Stream stream = (System.IO.Stream) (ZipOutputStream) zipStream;
+      System.IO.Stream stream = (ZipOutputStream) zipStream;
       stream.Flush();
       stream.Close();
       stream.Dispose();
@@ -139,7 +139,7 @@ namespace galvotor.Library.Zips
 
     public static void FlushZipStream(ref System.IO.Stream zipStream)
     {
-      ((System.IO.Stream) (ZipOutputStream) zipStream).Flush();
+      ((ZipOutputStream) zipStream).Flush();
     }
 
     public static MemoryStream CreateZipFromSingleFile(FileInfo file, int level)
@@ -147,8 +147,8 @@ namespace galvotor.Library.Zips
       MemoryStream zipStream = new MemoryStream();
       if (file.Exists)
       {
-        using (ZipOutputStream zipOutputStream = (ZipOutputStream) CreateZipOutputStream((System.IO.Stream) zipStream, level))
-          ZipHandler.AddFileToStream((System.IO.Stream) zipOutputStream, file.FullName, (string) null, file.Name);
+        using (ZipOutputStream zipOutputStream = (ZipOutputStream) CreateZipOutputStream(zipStream, level))
+          ZipHandler.AddFileToStream(zipOutputStream, file.FullName, null, file.Name);
         // Disposing the zip stream above has already completed the archive; rewinding lets the
         // caller read it from the start.
         zipStream.Flush();
@@ -156,7 +156,7 @@ namespace galvotor.Library.Zips
         return zipStream;
       }
       // A missing file gives null rather than an empty archive.
-      return (MemoryStream) null;
+      return null;
     }
 
     public static MemoryStream CreateZipFromSingleFile(
@@ -168,19 +168,19 @@ namespace galvotor.Library.Zips
       MemoryStream zipStream = new MemoryStream();
       if (file.Exists)
       {
-        using (ZipOutputStream zipOutputStream = (ZipOutputStream) CreateZipOutputStream((System.IO.Stream) zipStream, level))
+        using (ZipOutputStream zipOutputStream = (ZipOutputStream) CreateZipOutputStream(zipStream, level))
         {
           // The password must be set before the entry is added, since it applies to entries
           // written after it.
           if (!string.IsNullOrEmpty(password))
             zipOutputStream.Password = password;
-          ZipHandler.AddFileToStream((System.IO.Stream) zipOutputStream, file.FullName, (string) null, newFileName ?? file.Name);
+          ZipHandler.AddFileToStream(zipOutputStream, file.FullName, null, newFileName ?? file.Name);
         }
         zipStream.Flush();
         zipStream.Position = 0L;
         return zipStream;
       }
-      return (MemoryStream) null;
+      return null;
     }
 
     /// <summary>
@@ -206,14 +206,14 @@ namespace galvotor.Library.Zips
             ZipEntry current = enumerator.Current;
             if (!current.IsDirectory)
             {
-              string str = current.FileName.Replace('/', '\\');
+              string entryName = current.FileName.Replace('/', '\\');
               // The match is exact and case-sensitive against the backslash form of the name, so a
               // caller must pass "dir\file.txt", not "dir/file.txt".
-              if (str == fileName)
+              if (entryName == fileName)
               {
-                if (!string.IsNullOrEmpty(str) && str.StartsWith("\\"))
-                  str = str.Substring(1);
-                current.Extract((System.IO.Stream) memoryStream);
+                if (!string.IsNullOrEmpty(entryName) && entryName.StartsWith("\\"))
+                  entryName = entryName.Substring(1);
+                current.Extract(memoryStream);
                 try
                 {
                   memoryStream.Position = 0L;
@@ -221,7 +221,7 @@ namespace galvotor.Library.Zips
                 catch
                 {
                 }
-                return (System.IO.Stream) memoryStream;
+                return memoryStream;
               }
             }
           }
@@ -237,7 +237,7 @@ namespace galvotor.Library.Zips
         {
         }
       }
-      return (System.IO.Stream) null;
+      return null;
     }
 
     public static void Copy(System.IO.Stream source, System.IO.Stream destination)
@@ -267,7 +267,7 @@ namespace galvotor.Library.Zips
       System.IO.Stream zipfileStream,
       ref System.IO.Stream destination)
     {
-      ZipFile zipFile = (ZipFile) null;
+      ZipFile zipFile = null;
       try
       {
         try
@@ -281,7 +281,7 @@ namespace galvotor.Library.Zips
         // A null destination is replaced with a new MemoryStream that the caller receives through
         // the ref parameter.
         if (destination == null)
-          destination = (System.IO.Stream) new MemoryStream();
+          destination = new MemoryStream();
         using (IEnumerator<ZipEntry> enumerator = zipFile.Entries.GetEnumerator())
         {
           while (enumerator.MoveNext())
@@ -289,9 +289,9 @@ namespace galvotor.Library.Zips
             ZipEntry current = enumerator.Current;
             if (!current.IsDirectory)
             {
-              string str = current.FileName.Replace('/', '\\');
-              if (!string.IsNullOrEmpty(str) && str.StartsWith("\\"))
-                str = str.Substring(1);
+              string entryName = current.FileName.Replace('/', '\\');
+              if (!string.IsNullOrEmpty(entryName) && entryName.StartsWith("\\"))
+                entryName = entryName.Substring(1);
               // Every file entry is written to the same destination; only a single-file archive
               // yields one clean result.
               current.Extract(destination);
@@ -325,12 +325,12 @@ namespace galvotor.Library.Zips
       string password,
       string outFolder)
     {
-      ZipFile zipFile = (ZipFile) null;
-      FileStream fileStream1 = (FileStream) null;
+      ZipFile zipFile = null;
+      FileStream archiveStream = null;
       try
       {
-        fileStream1 = File.OpenRead(archiveFilenameIn);
-        zipFile = ZipFile.Read((System.IO.Stream) fileStream1);
+        archiveStream = File.OpenRead(archiveFilenameIn);
+        zipFile = ZipFile.Read(archiveStream);
         using (IEnumerator<ZipEntry> enumerator = zipFile.Entries.GetEnumerator())
         {
           while (enumerator.MoveNext())
@@ -342,17 +342,17 @@ namespace galvotor.Library.Zips
               // entry being extracted.
               if (!string.IsNullOrEmpty(password))
                 zipFile.Password = password;
-              string str = current.FileName.Replace('/', '\\');
-              if (!string.IsNullOrEmpty(str) && str.StartsWith("\\"))
-                str = str.Substring(1);
-              string path = ZipHandler.GetEntryPath(outFolder, str);
+              string entryName = current.FileName.Replace('/', '\\');
+              if (!string.IsNullOrEmpty(entryName) && entryName.StartsWith("\\"))
+                entryName = entryName.Substring(1);
+              string path = ZipHandler.GetEntryPath(outFolder, entryName);
               string directoryName = Path.GetDirectoryName(path);
               // GetEntryPath always returns a path under an absolute folder, so the directory name
               // is never empty here.
               if (directoryName.Length > 0)
                 Directory.CreateDirectory(directoryName);
-              using (FileStream fileStream2 = File.Create(path))
-                current.Extract((System.IO.Stream) fileStream2);
+              using (FileStream entryFileStream = File.Create(path))
+                current.Extract(entryFileStream);
             }
           }
         }
@@ -363,11 +363,11 @@ namespace galvotor.Library.Zips
           zipFile.Dispose();
         // Disposing the ZipFile is not relied on to close the file stream, so it is disposed
         // separately, ignoring errors.
-        if (fileStream1 != null)
+        if (archiveStream != null)
         {
           try
           {
-            fileStream1.Dispose();
+            archiveStream.Dispose();
           }
           catch
           {
