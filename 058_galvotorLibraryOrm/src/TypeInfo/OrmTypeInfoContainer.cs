@@ -16,46 +16,46 @@ namespace galvotor.Library.Orm.TypeInfo
     {
         /// <summary>
         /// Holds every type whose registration has started, including ones still being filled.
-        /// Readers that need finished data use tsore_byType_done instead.
+        /// Readers that need finished data use completedTypeInfos instead.
         /// </summary>
-        private Dictionary<Type, OrmTypeInfo> tsore_byType = new Dictionary<Type, OrmTypeInfo>();   //is growing prozess, while filling... ....
+        private Dictionary<Type, OrmTypeInfo> typeInfos = new Dictionary<Type, OrmTypeInfo>();   //is growing prozess, while filling... ....
         /// <summary>
         /// Only types whose registration ran to the end without forceRegister are stored here.
         /// Several keys can point to the same OrmTypeInfo, so readers of Values apply Distinct.
         /// </summary>
-        private Dictionary<Type, OrmTypeInfo> tsore_byType_done = new Dictionary<Type, OrmTypeInfo>();
+        private Dictionary<Type, OrmTypeInfo> completedTypeInfos = new Dictionary<Type, OrmTypeInfo>();
         /// <summary>
         /// Maps a database type to the OrmTypeInfo of its ORM type. An entry is only added when
         /// that info had no DatabaseType yet, so each info gets at most one database type.
         /// </summary>
-        private Dictionary<Type, OrmTypeInfo> tsore_byDatabaseType = new Dictionary<Type, OrmTypeInfo>();
+        private Dictionary<Type, OrmTypeInfo> databaseTypeInfos = new Dictionary<Type, OrmTypeInfo>();
 
-        private List<OrmTypeInfoFieldCache> tsore_fields = new List<OrmTypeInfoFieldCache>();
-        private List<OrmTypeInfoPrimaryKeyCache> tsore_primaryKeys = new List<OrmTypeInfoPrimaryKeyCache>();
+        private List<OrmTypeInfoFieldCache> fieldCaches = new List<OrmTypeInfoFieldCache>();
+        private List<OrmTypeInfoPrimaryKeyCache> primaryKeyCaches = new List<OrmTypeInfoPrimaryKeyCache>();
 
-        private List<ForeignKeyInfo> tsore_foreignKeys = new List<ForeignKeyInfo>();
+        private List<ForeignKeyInfo> foreignKeyCache = new List<ForeignKeyInfo>();
 
         /// <summary>
         /// Each entry marks one filling phase (OrmType, Fields, PrimaryKeys or ForeignKeys) for one
         /// type. Waiting callers poll its Completed flag.
         /// </summary>
-        private List<OrmTypeInfoFillingStatus> tsore_fillingStatus = new List<OrmTypeInfoFillingStatus>();
+        private List<OrmTypeInfoFillingStatus> fillingStatuses = new List<OrmTypeInfoFillingStatus>();
 
-        private Dictionary<string, Type> tsore_ormTypeDescriptor_type = new Dictionary<string, Type>();
+        private Dictionary<string, Type> typesByOrmTypeDescriptor = new Dictionary<string, Type>();
 
         /// <summary>
         /// In the shown code this field is only read: FillForeignKeys waits while it names a thread
         /// other than the current one.
         /// </summary>
-        private Thread tsore_foreignKeysCaller;
+        private Thread foreignKeysCaller;
 
-        private string tsore_compilationId;
+        private string compilationId;
         public string CompilationId
         {
-            get { return tsore_compilationId; }
+            get { return compilationId; }
             set
             {
-                tsore_compilationId = value;
+                compilationId = value;
             }
         }
 
@@ -71,7 +71,7 @@ namespace galvotor.Library.Orm.TypeInfo
         public OrmTypeInfo TryGetOrmInfoByDatabaseType(Type ormType)
         {
             OrmTypeInfo oti;
-            tsore_byDatabaseType.TryGetValue(ormType, out oti);
+            databaseTypeInfos.TryGetValue(ormType, out oti);
             return oti;
         }
 
@@ -83,24 +83,24 @@ namespace galvotor.Library.Orm.TypeInfo
         public OrmTypeInfo RegisterDatabaseTypes(Type ormType)
         {
             OrmTypeInfo oti;
-            if (!tsore_byDatabaseType.TryGetValue(ormType, out oti))
+            if (!databaseTypeInfos.TryGetValue(ormType, out oti))
             {
-                var temp = Tsore_TryGetOrmTypeOriginalTypeInfo(ormType);
-                if (temp != null)
+                var originalTypeInfo = TryGetOrmTypeOriginalTypeInfo(ormType);
+                if (originalTypeInfo != null)
                 {
                     // The lookup covers finished types only. If the ORM type has not been
                     // registered to completion, this returns null.
-                    var oti2 = GetOrmTypeInfoByOrmTypeName(temp.OrmTypeName);
+                    var ormTypeInfo = GetOrmTypeInfoByOrmTypeName(originalTypeInfo.OrmTypeName);
 
                     // The first database type to arrive wins. A later one gets the existing info
                     // back, but it is never added to the map.
-                    if (oti2.DatabaseType == null)
+                    if (ormTypeInfo.DatabaseType == null)
                     {
-                        oti2.SetDatabaseType(ormType);
-                        tsore_byDatabaseType.Add(ormType, oti2);
+                        ormTypeInfo.SetDatabaseType(ormType);
+                        databaseTypeInfos.Add(ormType, ormTypeInfo);
                     }
 
-                    return oti2;
+                    return ormTypeInfo;
                 }
                 else
                 {
@@ -133,9 +133,9 @@ namespace galvotor.Library.Orm.TypeInfo
             OrmTypeInfo oti = null;
             // Database types are resolved first. A type found in either map is returned without
             // being registered again.
-            if (!tsore_byDatabaseType.TryGetValue(ormType, out oti) && !tsore_byType_done.TryGetValue(ormType, out oti))
+            if (!databaseTypeInfos.TryGetValue(ormType, out oti) && !completedTypeInfos.TryGetValue(ormType, out oti))
             {
-                if (Tsore_TryGetOrmTypeOriginalTypeInfo(ormType) == null)
+                if (TryGetOrmTypeOriginalTypeInfo(ormType) == null)
                 {
                     oti = null;
                 }
@@ -155,7 +155,7 @@ namespace galvotor.Library.Orm.TypeInfo
         public Type GetTypeFromOrmTypeDescriptor(string ormTypeDescriptor)
         {
             Type t = null;
-            if (!tsore_ormTypeDescriptor_type.TryGetValue(ormTypeDescriptor, out t))
+            if (!typesByOrmTypeDescriptor.TryGetValue(ormTypeDescriptor, out t))
             {
                 var desc = new TypeLoadKey(ormTypeDescriptor);
                 if (desc.GetLoadMethod() == OrmTypeLoadMethod.OrmTypeName)
@@ -203,12 +203,12 @@ namespace galvotor.Library.Orm.TypeInfo
                 OrmTypeInfo oti = null;
                 // With handleInheritedPropertiesAsSystemField the done cache is bypassed on
                 // purpose, so that inherited members are added to an already finished type.
-                if (!handleInheritedPropertiesAsSystemField && tsore_byType_done.TryGetValue(ormType, out oti))
+                if (!handleInheritedPropertiesAsSystemField && completedTypeInfos.TryGetValue(ormType, out oti))
                 {
                     return oti;
                 }
                 {
-                    OriginalTypeInfo oriTypeInfo = Tsore_GetOrmTypeOriginalTypeInfo(ormType);
+                    OriginalTypeInfo oriTypeInfo = GetOrmTypeOriginalTypeInfo(ormType);
 
                     var fillingStatus = new OrmTypeInfoFillingStatus();
 
@@ -217,49 +217,49 @@ namespace galvotor.Library.Orm.TypeInfo
                     // assembly-qualified name, so derived or database types share the status of
                     // their ORM type. The later phases (fields, keys) are keyed on the original
                     // type too, and do not count as a registration of it.
-                    var TEMP_allFillingStatusesForThisType = tsore_fillingStatus
+                    var statusesForThisType = fillingStatuses
                         .Where(t => t.OrmType == ormType && t.Status == OrmTypeInfoFillingEnum.OrmType)
                         .ToList();
-                    if (TEMP_allFillingStatusesForThisType.Count == 0)
+                    if (statusesForThisType.Count == 0)
                     {
-                        TEMP_allFillingStatusesForThisType = tsore_fillingStatus
+                        statusesForThisType = fillingStatuses
                             .Where(t => ormType.AssemblyQualifiedName == t.OriginalOrmType?.AssemblyQualifiedName && t.Status == OrmTypeInfoFillingEnum.OrmType)
                             .ToList();
                     }
 
-                    if (TEMP_allFillingStatusesForThisType.Count == 0)  //type not registered...
+                    if (statusesForThisType.Count == 0)  //type not registered...
                     {
                         fillingStatus.OrmType = ormType;
                         fillingStatus.Completed = false;
                         fillingStatus.Status = OrmTypeInfoFillingEnum.OrmType;
-                        tsore_fillingStatus.Add(fillingStatus);
+                        fillingStatuses.Add(fillingStatus);
 
                         // An info created earlier for the same original type is reused, so one ORM
                         // type never gets two OrmTypeInfo objects.
-                        oti = tsore_byType.Values.FirstOrDefault(t => t.OriginalType == ormType);
+                        oti = typeInfos.Values.FirstOrDefault(t => t.OriginalType == ormType);
                         if (oti == null)
                         {
-                            oti = Tsore_Register(ormType, oriTypeInfo);
+                            oti = CreateOrmTypeInfo(ormType, oriTypeInfo);
 
-                            tsore_byType.Add(ormType, oti);
+                            typeInfos.Add(ormType, oti);
                         }
                         else //eigentlich wäre es besser wenn man solche anderszustände verhindern würde.......
                         {
                             //remoing previously loaded failing filling statuses
-                            foreach (var item in tsore_fillingStatus
+                            foreach (var item in fillingStatuses
                                 .Where(t =>
                                 t.OrmType == ormType &&
                                 t.OrmTypeInfo != oti)
                                 .ToList())
                             {
-                                tsore_fillingStatus.Remove(item);
+                                fillingStatuses.Remove(item);
                             }
 
                             // Types marked IDoNotUpdateOrmType never change the ActualType of an
                             // existing info.
                             if (!typeof(IDoNotUpdateOrmType).IsAssignableFrom(ormType))
                             {
-                                Tsore_AddOrmTypeAssembly(ormType, oti);
+                                UpdateActualType(ormType, oti);
                             }
                         }
 
@@ -269,38 +269,38 @@ namespace galvotor.Library.Orm.TypeInfo
                     {
                         // Reuses the status that another registration of the same ORM type
                         // started. The info is shared; only the status is looked up.
-                        fillingStatus = TEMP_allFillingStatusesForThisType.FirstOrDefault(t => t.Status == OrmTypeInfoFillingEnum.OrmType);
+                        fillingStatus = statusesForThisType.FirstOrDefault(t => t.Status == OrmTypeInfoFillingEnum.OrmType);
                         if (!typeof(IDoNotUpdateOrmType).IsAssignableFrom(ormType))
                         {
-                            Tsore_AddOrmTypeAssembly(ormType, fillingStatus.OrmTypeInfo);
+                            UpdateActualType(ormType, fillingStatus.OrmTypeInfo);
                         }
 
-                        if (!tsore_byType.ContainsKey(ormType))
+                        if (!typeInfos.ContainsKey(ormType))
                         {
-                            tsore_byType.Add(ormType, fillingStatus.OrmTypeInfo);
+                            typeInfos.Add(ormType, fillingStatus.OrmTypeInfo);
                         }
                     }
 
                     // Extension links are read before fields and keys. Each side is only set while
                     // it is still null, so the first type that declares it keeps it.
-                    Tsore_CheckExtensionTypes(ormType, fillingStatus.OrmTypeInfo);
+                    CheckExtensionTypes(ormType, fillingStatus.OrmTypeInfo);
 
-                    Tsore_FieldsAndKeys(ormType, fillingStatus.OrmTypeInfo, forceRegister, handleInheritedPropertiesAsSystemField);
+                    CollectFieldsAndKeys(ormType, fillingStatus.OrmTypeInfo, forceRegister, handleInheritedPropertiesAsSystemField);
 
                     // Only a full registration marks the status as completed and publishes the
-                    // type in the done cache. Threads polling in Tsore_TryGetOrmTypeInfo keep
+                    // type in the done cache. Threads polling in TryGetOrmTypeInfo keep
                     // waiting on forced registrations.
                     if (!forceRegister)
                     {
                         fillingStatus.Completed = true;
                         // A re-fill with inherited fields replaces the existing done entry;
                         // without this removal, Add would throw on the duplicate key.
-                        if (handleInheritedPropertiesAsSystemField && tsore_byType_done.ContainsKey(ormType))
+                        if (handleInheritedPropertiesAsSystemField && completedTypeInfos.ContainsKey(ormType))
                         {
-                            tsore_byType_done.Remove(ormType);
+                            completedTypeInfos.Remove(ormType);
                         }
 
-                        tsore_byType_done.Add(ormType, fillingStatus.OrmTypeInfo);
+                        completedTypeInfos.Add(ormType, fillingStatus.OrmTypeInfo);
                     }
 
                     return fillingStatus.OrmTypeInfo;
@@ -312,9 +312,9 @@ namespace galvotor.Library.Orm.TypeInfo
         /// Blocks, polling every 10 ms, until the type's OrmType phase is completed. Returns null
         /// right away for types that have no status.
         /// </summary>
-        internal OrmTypeInfo Tsore_TryGetOrmTypeInfo(Type ormtype)
+        internal OrmTypeInfo TryGetOrmTypeInfo(Type ormtype)
         {
-            OrmTypeInfoFillingStatus fillStatus = Tsore_GetOrmTypeInfoFillingStatus(ormtype);
+            OrmTypeInfoFillingStatus fillStatus = GetOrmTypeInfoFillingStatus(ormtype);
             while (fillStatus != null && !fillStatus.Completed)
             {
                 Thread.Sleep(10);
@@ -333,7 +333,7 @@ namespace galvotor.Library.Orm.TypeInfo
         /// </summary>
         public OrmTypeInfo GetIncompleteOrmTypeInfoForType(Type type)
         {
-            var fillStatus = Tsore_GetOrmTypeInfoFillingStatus(type);
+            var fillStatus = GetOrmTypeInfoFillingStatus(type);
             if (fillStatus != null)
             {
                 return fillStatus.OrmTypeInfo;
@@ -347,32 +347,32 @@ namespace galvotor.Library.Orm.TypeInfo
         /// own, it falls back to the status of its original ORM type found through the attribute
         /// walk.
         /// </summary>
-        private OrmTypeInfoFillingStatus Tsore_GetOrmTypeInfoFillingStatus(Type type)
+        private OrmTypeInfoFillingStatus GetOrmTypeInfoFillingStatus(Type type)
         {
-            var TEMP_allFillingStatusesForThisType = tsore_fillingStatus
+            var statusesForThisType = fillingStatuses
                         .Where(t => t.OrmType == type)
                         .ToList();
 
-            if (TEMP_allFillingStatusesForThisType.Count == 0)
+            if (statusesForThisType.Count == 0)
             {
-                var originalTypeInfo = Tsore_TryGetOrmTypeOriginalTypeInfo(type);
+                var originalTypeInfo = TryGetOrmTypeOriginalTypeInfo(type);
                 if (originalTypeInfo == null)
                 {
                     return null;
                 }
 
-                TEMP_allFillingStatusesForThisType = tsore_fillingStatus
+                statusesForThisType = fillingStatuses
                 .Where(t => originalTypeInfo.Type == t.OriginalOrmType)
                 .ToList();
             }
 
             var fillingStatus = new OrmTypeInfoFillingStatus();
 
-            if (TEMP_allFillingStatusesForThisType.Count == 0)
+            if (statusesForThisType.Count == 0)
             {
                 return null;
             }
-            fillingStatus = TEMP_allFillingStatusesForThisType.FirstOrDefault(t => t.Status == OrmTypeInfoFillingEnum.OrmType);
+            fillingStatus = statusesForThisType.FirstOrDefault(t => t.Status == OrmTypeInfoFillingEnum.OrmType);
 
             return fillingStatus;
         }
@@ -383,7 +383,7 @@ namespace galvotor.Library.Orm.TypeInfo
         /// </summary>
         public OrmTypeInfo GetOrmTypeInfoByOrmTypeName(string ormTypeName)
         {
-            return tsore_byType_done.Values.Where(t => t.OrmTypeName == ormTypeName).Distinct().SingleOrDefault();
+            return completedTypeInfos.Values.Where(t => t.OrmTypeName == ormTypeName).Distinct().SingleOrDefault();
         }
 
         /// <summary>
@@ -392,34 +392,34 @@ namespace galvotor.Library.Orm.TypeInfo
         /// </summary>
         internal void FillOrmFields(OrmTypeInfo oti)
         {
-            var TEMP_allFillingStatusesForThisType = tsore_fillingStatus
+            var statusesForThisType = fillingStatuses
                        .Where(t => t.OrmTypeInfo == oti && t.Status == OrmTypeInfoFillingEnum.Fields)
                        .ToList();
             var fillingStatus = new OrmTypeInfoFillingStatus();
-            if (TEMP_allFillingStatusesForThisType.Count == 0)  //type not registered...
+            if (statusesForThisType.Count == 0)  //type not registered...
             {
                 fillingStatus.OrmType = oti.OriginalType;
                 fillingStatus.Completed = false;
                 fillingStatus.Status = OrmTypeInfoFillingEnum.Fields;
 
-                tsore_fillingStatus.Add(fillingStatus);
+                fillingStatuses.Add(fillingStatus);
                 if (oti.OriginalType != null)
                 {
-                    Tsore_Fields(oti.OriginalType, oti, false);
+                    CollectSystemFields(oti.OriginalType, oti, false);
                 }
 
                 // When the actual type differs from the original one, its members are added too.
                 // Names already present are skipped, so original members keep their entries.
                 if (oti.ActualType != null && oti.ActualType.AssemblyQualifiedName != oti.OriginalType.AssemblyQualifiedName)
                 {
-                    Tsore_Fields(oti.ActualType, oti, false);
+                    CollectSystemFields(oti.ActualType, oti, false);
                 }
 
                 fillingStatus.Completed = true;
             }
             else
             {
-                fillingStatus = TEMP_allFillingStatusesForThisType.FirstOrDefault(t => t.Status == OrmTypeInfoFillingEnum.Fields);
+                fillingStatus = statusesForThisType.FirstOrDefault(t => t.Status == OrmTypeInfoFillingEnum.Fields);
             }
             while (!fillingStatus.Completed)
             {
@@ -431,41 +431,41 @@ namespace galvotor.Library.Orm.TypeInfo
         /// Collects members marked with SystemFieldAttribute. Field objects are cached per ORM type
         /// name, so every type that maps to the same name shares one field instance.
         /// </summary>
-        private void Tsore_Fields(Type type, OrmTypeInfo oti, bool handleInheritedPropertiesAsSystemField)
+        private void CollectSystemFields(Type type, OrmTypeInfo oti, bool handleInheritedPropertiesAsSystemField)
         {
-            var TEMP_ormTypeFields = tsore_fields.FirstOrDefault(t => t.OrmTypeInfo.OrmTypeName == oti.OrmTypeName);
-            if (TEMP_ormTypeFields == null)
+            var fieldCache = fieldCaches.FirstOrDefault(t => t.OrmTypeInfo.OrmTypeName == oti.OrmTypeName);
+            if (fieldCache == null)
             {
-                TEMP_ormTypeFields = new OrmTypeInfoFieldCache();
-                TEMP_ormTypeFields.OrmTypeInfo = oti;
-                tsore_fields.Add(TEMP_ormTypeFields);
+                fieldCache = new OrmTypeInfoFieldCache();
+                fieldCache.OrmTypeInfo = oti;
+                fieldCaches.Add(fieldCache);
             }
 
             foreach (var member in type.GetMembers())
             {
                 if (member.GetCustomAttributes(typeof(SystemFieldAttribute), true).HasAny())
                 {
-                    var TEMP_ormField = TEMP_ormTypeFields.OrmFields.FirstOrDefault(t => t.FieldName == member.Name);
-                    if (TEMP_ormField == null)
+                    var ormField = fieldCache.OrmFields.FirstOrDefault(t => t.FieldName == member.Name);
+                    if (ormField == null)
                     {
-                        TEMP_ormField = new SystemField();
-                        TEMP_ormField.Type = Tsore_GetTypeFromMember(member);
-                        TEMP_ormField.Description = Language.LanguageManager.GetDescription(member);
-                        TEMP_ormField.DisplayName = Language.LanguageManager.GetDisplayName(member);
-                        TEMP_ormField.SetOrmTypeInfo(oti);
-                        TEMP_ormField.FieldName = member.Name;
+                        ormField = new SystemField();
+                        ormField.Type = GetTypeFromMember(member);
+                        ormField.Description = Language.LanguageManager.GetDescription(member);
+                        ormField.DisplayName = Language.LanguageManager.GetDisplayName(member);
+                        ormField.SetOrmTypeInfo(oti);
+                        ormField.FieldName = member.Name;
 
-                        TEMP_ormTypeFields.OrmFields.Add(TEMP_ormField);
+                        fieldCache.OrmFields.Add(ormField);
                     }
                     if (member.GetCustomAttributes(typeof(IsManuallyEnteredAttribute), true).HasAny())
                     {
-                        TEMP_ormField.IsManuallyEntered = true;
+                        ormField.IsManuallyEntered = true;
                     }
                     // The name check stops a second field of the same name, for example one
                     // declared on both the actual and the original type.
-                    if (!oti.OrmFields.Contains(TEMP_ormField) && !oti.OrmFields.Any(t => t.FieldName == TEMP_ormField.FieldName))
+                    if (!oti.OrmFields.Contains(ormField) && !oti.OrmFields.Any(t => t.FieldName == ormField.FieldName))
                     {
-                        oti.OrmFields.Add(TEMP_ormField);
+                        oti.OrmFields.Add(ormField);
                     }
                 }
             }
@@ -474,7 +474,7 @@ namespace galvotor.Library.Orm.TypeInfo
             // taken by their type, not by attribute.
             if (handleInheritedPropertiesAsSystemField && type.BaseType != null)
             {
-                Tsore_Fields(type.BaseType, oti);
+                CollectValueFields(type.BaseType, oti);
             }
         }
 
@@ -483,14 +483,14 @@ namespace galvotor.Library.Orm.TypeInfo
         /// or of type string as a field. Reference-typed members such as navigation properties are
         /// left out.
         /// </summary>
-        private void Tsore_Fields(Type type, OrmTypeInfo oti)
+        private void CollectValueFields(Type type, OrmTypeInfo oti)
         {
-            var TEMP_ormTypeFields = tsore_fields.FirstOrDefault(t => t.OrmTypeInfo.OrmTypeName == oti.OrmTypeName);
-            if (TEMP_ormTypeFields == null)
+            var fieldCache = fieldCaches.FirstOrDefault(t => t.OrmTypeInfo.OrmTypeName == oti.OrmTypeName);
+            if (fieldCache == null)
             {
-                TEMP_ormTypeFields = new OrmTypeInfoFieldCache();
-                TEMP_ormTypeFields.OrmTypeInfo = oti;
-                tsore_fields.Add(TEMP_ormTypeFields);
+                fieldCache = new OrmTypeInfoFieldCache();
+                fieldCache.OrmTypeInfo = oti;
+                fieldCaches.Add(fieldCache);
             }
 
             foreach (var member in type.GetMembers())
@@ -529,25 +529,25 @@ namespace galvotor.Library.Orm.TypeInfo
                     if (shouldBePresent)
                     {
 
-                        var TEMP_ormField = TEMP_ormTypeFields.OrmFields.FirstOrDefault(t => t.FieldName == member.Name);
-                        if (TEMP_ormField == null)
+                        var ormField = fieldCache.OrmFields.FirstOrDefault(t => t.FieldName == member.Name);
+                        if (ormField == null)
                         {
-                            TEMP_ormField = new SystemField();
-                            TEMP_ormField.Type = Tsore_GetTypeFromMember(member);
-                            TEMP_ormField.Description = Language.LanguageManager.GetDescription(member);
-                            TEMP_ormField.DisplayName = Language.LanguageManager.GetDisplayName(member);
-                            TEMP_ormField.SetOrmTypeInfo(oti);
-                            TEMP_ormField.FieldName = member.Name;
+                            ormField = new SystemField();
+                            ormField.Type = GetTypeFromMember(member);
+                            ormField.Description = Language.LanguageManager.GetDescription(member);
+                            ormField.DisplayName = Language.LanguageManager.GetDisplayName(member);
+                            ormField.SetOrmTypeInfo(oti);
+                            ormField.FieldName = member.Name;
 
-                            TEMP_ormTypeFields.OrmFields.Add(TEMP_ormField);
+                            fieldCache.OrmFields.Add(ormField);
                         }
                         if (member.GetCustomAttributes(typeof(IsManuallyEnteredAttribute), true).HasAny())
                         {
-                            TEMP_ormField.IsManuallyEntered = true;
+                            ormField.IsManuallyEntered = true;
                         }
-                        if (!oti.OrmFields.Contains(TEMP_ormField) && !oti.OrmFields.Any(t => t.FieldName == TEMP_ormField.FieldName))
+                        if (!oti.OrmFields.Contains(ormField) && !oti.OrmFields.Any(t => t.FieldName == ormField.FieldName))
                         {
-                            oti.OrmFields.Add(TEMP_ormField);
+                            oti.OrmFields.Add(ormField);
                         }
                     }
                 }
@@ -555,50 +555,50 @@ namespace galvotor.Library.Orm.TypeInfo
         }
 
         /// <summary>
-        /// Computes the primary key once per info and caches it in tsore_primaryKeys. If the actual
+        /// Computes the primary key once per info and caches it in primaryKeyCaches. If the actual
         /// type differs from the original type and also declares keys, its key overwrites the
         /// original one.
         /// </summary>
         internal void FillPrimaryKeys(OrmTypeInfo oti)
         {
-            var TEMP_allFillingStatusesForThisType = tsore_fillingStatus
+            var statusesForThisType = fillingStatuses
                        .Where(t => t.OrmTypeInfo == oti && t.Status == OrmTypeInfoFillingEnum.PrimaryKeys)
                        .ToList();
             var fillingStatus = new OrmTypeInfoFillingStatus();
 
-            if (TEMP_allFillingStatusesForThisType.Count == 0)  //type not registered...
+            if (statusesForThisType.Count == 0)  //type not registered...
             {
                 fillingStatus.OrmType = oti.OriginalType;
                 fillingStatus.Completed = false;
                 fillingStatus.Status = OrmTypeInfoFillingEnum.PrimaryKeys;
 
-                tsore_fillingStatus.Add(fillingStatus);
+                fillingStatuses.Add(fillingStatus);
 
-                var TEMP_primaryKey = tsore_primaryKeys.FirstOrDefault(t => t.OrmTypeInfo == oti);
-                if (TEMP_primaryKey == null)
+                var primaryKeyCache = primaryKeyCaches.FirstOrDefault(t => t.OrmTypeInfo == oti);
+                if (primaryKeyCache == null)
                 {
-                    TEMP_primaryKey = new OrmTypeInfoPrimaryKeyCache();
-                    TEMP_primaryKey.OrmTypeInfo = oti;
-                    tsore_primaryKeys.Add(TEMP_primaryKey);
+                    primaryKeyCache = new OrmTypeInfoPrimaryKeyCache();
+                    primaryKeyCache.OrmTypeInfo = oti;
+                    primaryKeyCaches.Add(primaryKeyCache);
                 }
 
                 if (oti.OriginalType != null)
                 {
-                    TEMP_primaryKey.PrimaryKey = Tsore_PrimaryKey(oti.OriginalType, oti);
+                    primaryKeyCache.PrimaryKey = BuildPrimaryKey(oti.OriginalType, oti);
                 }
 
                 if (oti.ActualType != null && oti.ActualType.AssemblyQualifiedName != oti.OriginalType.AssemblyQualifiedName)
                 {
-                    TEMP_primaryKey.PrimaryKey = Tsore_PrimaryKey(oti.ActualType, oti);
+                    primaryKeyCache.PrimaryKey = BuildPrimaryKey(oti.ActualType, oti);
                 }
 
-                oti.SetPrimaryKey(TEMP_primaryKey.PrimaryKey);
+                oti.SetPrimaryKey(primaryKeyCache.PrimaryKey);
 
                 fillingStatus.Completed = true;
             }
             else
             {
-                fillingStatus = TEMP_allFillingStatusesForThisType.FirstOrDefault(t => t.Status == OrmTypeInfoFillingEnum.PrimaryKeys);
+                fillingStatus = statusesForThisType.FirstOrDefault(t => t.Status == OrmTypeInfoFillingEnum.PrimaryKeys);
             }
             while (!fillingStatus.Completed)
             {
@@ -638,7 +638,7 @@ namespace galvotor.Library.Orm.TypeInfo
             return oti.OriginalType;
         }
 
-        private void Tsore_CheckExtensionTypes(Type currentOrmType, OrmTypeInfo ormTypeInfo)
+        private void CheckExtensionTypes(Type currentOrmType, OrmTypeInfo ormTypeInfo)
         {
             if (ormTypeInfo.ExtendedByType == null && typeof(IIsExtended).IsAssignableFrom(currentOrmType))
             {
@@ -673,21 +673,21 @@ namespace galvotor.Library.Orm.TypeInfo
         /// Fields must be filled before the primary key, because key members are looked up among
         /// oti.OrmFields by name.
         /// </summary>
-        private void Tsore_FieldsAndKeys(Type type, OrmTypeInfo oti, bool forceRegister, bool handleInheritedPropertiesAsSystemField)
+        private void CollectFieldsAndKeys(Type type, OrmTypeInfo oti, bool forceRegister, bool handleInheritedPropertiesAsSystemField)
         {
-            Tsore_Fields(type, oti, handleInheritedPropertiesAsSystemField);
-            Tsore_PrimaryKeyIfMissing(type, oti);
+            CollectSystemFields(type, oti, handleInheritedPropertiesAsSystemField);
+            SetPrimaryKeyIfMissing(type, oti);
             if (!forceRegister)
             {
-                Tsore_ForeignKeys(type, oti);
+                AddForeignKeys(type, oti);
             }
         }
 
-        private void Tsore_PrimaryKeyIfMissing(Type type, OrmTypeInfo oti)
+        private void SetPrimaryKeyIfMissing(Type type, OrmTypeInfo oti)
         {
             if (oti.PrimaryKey == null)
             {
-                oti.SetPrimaryKey(Tsore_PrimaryKey(type, oti));
+                oti.SetPrimaryKey(BuildPrimaryKey(type, oti));
             }
         }
 
@@ -696,7 +696,7 @@ namespace galvotor.Library.Orm.TypeInfo
         /// fields [order 1, order 2]. Two properties with the same ColumnOrder make Dictionary.Add
         /// throw.
         /// </summary>
-        private PrimaryKeyInfo Tsore_PrimaryKey(Type type, OrmTypeInfo oti)
+        private PrimaryKeyInfo BuildPrimaryKey(Type type, OrmTypeInfo oti)
         {
             Dictionary<int, MemberInfo> pkMembers = new Dictionary<int, MemberInfo>();
             foreach (var prop in type.GetProperties())
@@ -731,7 +731,7 @@ namespace galvotor.Library.Orm.TypeInfo
         {
             get
             {
-                return tsore_byType_done.Values.Distinct();
+                return completedTypeInfos.Values.Distinct();
             }
         }
 
@@ -742,51 +742,51 @@ namespace galvotor.Library.Orm.TypeInfo
         /// </summary>
         internal void FillForeignKeys(OrmTypeInfo oti)
         {
-            while (tsore_foreignKeysCaller != null && tsore_foreignKeysCaller != Thread.CurrentThread)
+            while (foreignKeysCaller != null && foreignKeysCaller != Thread.CurrentThread)
             {
                 Thread.Sleep(10);
             }
 
-            var TEMP_allFillingStatusesForThisType = tsore_fillingStatus
+            var statusesForThisType = fillingStatuses
                             .Where(t => t.OrmTypeInfo == oti && t.Status == OrmTypeInfoFillingEnum.ForeignKeys)
                             .ToList();
             var fillingStatus = new OrmTypeInfoFillingStatus();
-            if (TEMP_allFillingStatusesForThisType.Count == 0)  //type not registered...
+            if (statusesForThisType.Count == 0)  //type not registered...
             {
                 fillingStatus.OrmType = oti.OriginalType;
                 fillingStatus.Completed = false;
                 fillingStatus.Status = OrmTypeInfoFillingEnum.ForeignKeys;
                 fillingStatus.FillingThread = Thread.CurrentThread;
 
-                tsore_fillingStatus.Add(fillingStatus);
+                fillingStatuses.Add(fillingStatus);
 
                 if (oti.OriginalType != null)
                 {
-                    Tsore_ForeignKeys(oti.OriginalType, oti);
+                    AddForeignKeys(oti.OriginalType, oti);
                 }
 
                 if (oti.ActualType != null && oti.ActualType.AssemblyQualifiedName != oti.OriginalType.AssemblyQualifiedName)
                 {
-                    Tsore_ForeignKeys(oti.ActualType, oti);
+                    AddForeignKeys(oti.ActualType, oti);
                 }
 
                 // Collection keys come after plain foreign keys. They are built by reading the
                 // reverse plain keys of the child type.
                 if (oti.OriginalType != null)
                 {
-                    Tsore_CollectionForeignKeys(oti.OriginalType, oti);
+                    AddCollectionForeignKeys(oti.OriginalType, oti);
                 }
 
                 if (oti.ActualType != null && oti.ActualType.AssemblyQualifiedName != oti.OriginalType.AssemblyQualifiedName)
                 {
-                    Tsore_CollectionForeignKeys(oti.ActualType, oti);
+                    AddCollectionForeignKeys(oti.ActualType, oti);
                 }
 
                 fillingStatus.Completed = true;
             }
             else
             {
-                fillingStatus = TEMP_allFillingStatusesForThisType.FirstOrDefault(t => t.Status == OrmTypeInfoFillingEnum.ForeignKeys);
+                fillingStatus = statusesForThisType.FirstOrDefault(t => t.Status == OrmTypeInfoFillingEnum.ForeignKeys);
             }
             while (!fillingStatus.Completed)
             {
@@ -801,19 +801,19 @@ namespace galvotor.Library.Orm.TypeInfo
 
         }
 
-        private void Tsore_ForeignKeys(Type type, OrmTypeInfo oti)
+        private void AddForeignKeys(Type type, OrmTypeInfo oti)
         {
             {
-                foreach (var foreignKeyInfo in Tsore_DoForeignKeys(type, oti))
+                foreach (var foreignKeyInfo in BuildForeignKeys(type, oti))
                 {
                     // Cached infos are matched by owner type, navigation name and navigation type.
                     // A match gets its field lists replaced in place, so every info that holds the
                     // cached object sees the new lists.
-                    var foreignKeyInfoCached = tsore_foreignKeys.FirstOrDefault(t => t.MyType == foreignKeyInfo.MyType && t.NavigationMember.Name == foreignKeyInfo.NavigationMember.Name && t.NavigationMember.Type == foreignKeyInfo.NavigationMember.Type);
+                    var foreignKeyInfoCached = foreignKeyCache.FirstOrDefault(t => t.MyType == foreignKeyInfo.MyType && t.NavigationMember.Name == foreignKeyInfo.NavigationMember.Name && t.NavigationMember.Type == foreignKeyInfo.NavigationMember.Type);
                     if (foreignKeyInfoCached == null)
                     {
                         foreignKeyInfoCached = foreignKeyInfo;
-                        tsore_foreignKeys.Add(foreignKeyInfoCached);
+                        foreignKeyCache.Add(foreignKeyInfoCached);
                     }
                     else
                     {
@@ -829,16 +829,16 @@ namespace galvotor.Library.Orm.TypeInfo
             }
         }
 
-        private void Tsore_CollectionForeignKeys(Type type, OrmTypeInfo oti)
+        private void AddCollectionForeignKeys(Type type, OrmTypeInfo oti)
         {
             {
-                foreach (var foreignKeyInfo in Tsore_DoCollectionForeignKeys(type, oti))
+                foreach (var foreignKeyInfo in BuildCollectionForeignKeys(type, oti))
                 {
-                    var foreignKeyInfoCached = tsore_foreignKeys.FirstOrDefault(t => t.MyType == foreignKeyInfo.MyType && t.NavigationMember.Name == foreignKeyInfo.NavigationMember.Name && t.NavigationMember.Type == foreignKeyInfo.NavigationMember.Type);
+                    var foreignKeyInfoCached = foreignKeyCache.FirstOrDefault(t => t.MyType == foreignKeyInfo.MyType && t.NavigationMember.Name == foreignKeyInfo.NavigationMember.Name && t.NavigationMember.Type == foreignKeyInfo.NavigationMember.Type);
                     if (foreignKeyInfoCached == null)
                     {
                         foreignKeyInfoCached = foreignKeyInfo;
-                        tsore_foreignKeys.Add(foreignKeyInfoCached);
+                        foreignKeyCache.Add(foreignKeyInfoCached);
                     }
                     else
                     {
@@ -859,7 +859,7 @@ namespace galvotor.Library.Orm.TypeInfo
         /// attributes on different members that name the same navigation property form one
         /// composite key, ordered by ColumnOrder.
         /// </summary>
-        private IList<ForeignKeyInfo> Tsore_DoForeignKeys(Type type, OrmTypeInfo oti)
+        private IList<ForeignKeyInfo> BuildForeignKeys(Type type, OrmTypeInfo oti)
         {
             Dictionary<MemberInfo, Dictionary<int, ForeignKeyFieldPair>> fks = new Dictionary<MemberInfo, Dictionary<int, ForeignKeyFieldPair>>();
             foreach (MemberInfo mi in type.GetMembers())
@@ -893,8 +893,8 @@ namespace galvotor.Library.Orm.TypeInfo
             foreach (var fk in fks)
             {
                 var pi = fk.Key;
-                var type1 = pi.MemberType == MemberTypes.Property ? ((PropertyInfo)pi).PropertyType : ((FieldInfo)pi).FieldType;
-                var fKey = new ForeignKeyInfo(pi.Name, type1);
+                var navigationType = pi.MemberType == MemberTypes.Property ? ((PropertyInfo)pi).PropertyType : ((FieldInfo)pi).FieldType;
+                var fKey = new ForeignKeyInfo(pi.Name, navigationType);
                 
                 bool typeHasIdFields = false;
                 foreach (var fkFields in fk.Value.OrderBy(t => t.Key).Select(t => t.Value))
@@ -909,7 +909,7 @@ namespace galvotor.Library.Orm.TypeInfo
                         // The target is registered with forceRegister, so only its fields and
                         // primary key are filled. This avoids recursing into the target's own
                         // foreign keys.
-                        var navigationField = this.TryGetAndRegisterOrmType(type1, true, false).OrmFields.FirstOrDefault(t => t.FieldName == fkFields.GetColumnName());
+                        var navigationField = this.TryGetAndRegisterOrmType(navigationType, true, false).OrmFields.FirstOrDefault(t => t.FieldName == fkFields.GetColumnName());
                         if (navigationField != null)
                         {
                             if (fKey.NavigationKeyFields == null)
@@ -935,7 +935,7 @@ namespace galvotor.Library.Orm.TypeInfo
                 if (!typeHasIdFields)
                 {
                     // The target type must have a primary key; otherwise PrimaryKey is null.
-                    fKey.NavigationKeyFields = TryGetAndRegisterOrmType(type1, true, false).PrimaryKey.Fields;
+                    fKey.NavigationKeyFields = TryGetAndRegisterOrmType(navigationType, true, false).PrimaryKey.Fields;
                 }
 
                 fKeyInfos.Add(fKey);
@@ -949,7 +949,7 @@ namespace galvotor.Library.Orm.TypeInfo
         /// the child's navigation key fields, and its NavigationKeyFields are the child's own key
         /// fields.
         /// </summary>
-        private IList<ForeignKeyInfo> Tsore_DoCollectionForeignKeys(Type type, OrmTypeInfo oti)
+        private IList<ForeignKeyInfo> BuildCollectionForeignKeys(Type type, OrmTypeInfo oti)
         {
             var fKeyInfos = new List<ForeignKeyInfo>();
             foreach (MemberInfo mi in type.GetMembers())
@@ -958,19 +958,19 @@ namespace galvotor.Library.Orm.TypeInfo
                 {
                     var foreignKeyAttribute = foreignKeyAtt as CollectionForeignKeyAttribute;
 
-                    Type type1 = null;
+                    Type childType = null;
                     // For a generic collection the first type argument is the child type;
                     // otherwise the property type itself is used. The casts require members with
                     // this attribute to be properties.
                     if (((PropertyInfo)mi).PropertyType.GetGenericArguments().HasAny())
                     {
-                        type1 = ((PropertyInfo)mi).PropertyType.GetGenericArguments()[0];
+                        childType = ((PropertyInfo)mi).PropertyType.GetGenericArguments()[0];
                     }
                     else
                     {
-                        type1 = ((PropertyInfo)mi).PropertyType;
+                        childType = ((PropertyInfo)mi).PropertyType;
                     }
-                    var foreignOrmType = this.TryGetAndRegisterOrmType(type1, true, false);
+                    var foreignOrmType = this.TryGetAndRegisterOrmType(childType, true, false);
 
                     ForeignKeyInfo fKeyForeign = null;
                     // Without an explicit NavigationProperty, the first foreign key of the child
@@ -1014,24 +1014,24 @@ namespace galvotor.Library.Orm.TypeInfo
         /// </summary>
         public void ClearCache()
         {
-            this.tsore_foreignKeys.Clear();
-            this.tsore_primaryKeys.Clear();
-            this.tsore_fields.Clear();
-            tsore_byType.Clear();
-            tsore_byType_done.Clear();
-            tsore_byDatabaseType.Clear();
-            tsore_fillingStatus.Clear();
-            tsore_ormTypeDescriptor_type.Clear();
+            this.foreignKeyCache.Clear();
+            this.primaryKeyCaches.Clear();
+            this.fieldCaches.Clear();
+            typeInfos.Clear();
+            completedTypeInfos.Clear();
+            databaseTypeInfos.Clear();
+            fillingStatuses.Clear();
+            typesByOrmTypeDescriptor.Clear();
         }
 
-        private TAttribute Tsore_GetTypeAttribute<TAttribute>(Type type) where TAttribute : Attribute
+        private TAttribute GetTypeAttribute<TAttribute>(Type type) where TAttribute : Attribute
         {
             return (TAttribute)Attribute.GetCustomAttribute(type, typeof(TAttribute), false);
         }
 
-        private OriginalTypeInfo Tsore_GetOrmTypeOriginalTypeInfo(Type type)
+        private OriginalTypeInfo GetOrmTypeOriginalTypeInfo(Type type)
         {
-            var oriTypeInfo = this.Tsore_TryGetOrmTypeOriginalTypeInfo(type);
+            var oriTypeInfo = this.TryGetOrmTypeOriginalTypeInfo(type);
             if (oriTypeInfo == null)
             {
                 throw new Exception("No OrmTypeAttribute in OrmType (or base types) '" + type.FullName + "' found.");
@@ -1044,22 +1044,22 @@ namespace galvotor.Library.Orm.TypeInfo
         /// OrmTypeInfoAttribute decides the original type, and the attribute is read per level
         /// without inheritance.
         /// </summary>
-        private OriginalTypeInfo Tsore_TryGetOrmTypeOriginalTypeInfo(Type type)
+        private OriginalTypeInfo TryGetOrmTypeOriginalTypeInfo(Type type)
         {
             OriginalTypeInfo oriTypeInfo = null;
             for (var t = type; oriTypeInfo == null && t != null; t = t.BaseType)
             {
-                var att = this.Tsore_GetTypeAttribute<OrmTypeInfoAttribute>(t);
+                var att = this.GetTypeAttribute<OrmTypeInfoAttribute>(t);
                 if (att != null)
                 {
-                    oriTypeInfo = Tsore_GetTypeAttribute2(t, att);
+                    oriTypeInfo = CreateOriginalTypeInfo(t, att);
                 }
             }
 
             return oriTypeInfo;
         }
 
-        private static OriginalTypeInfo Tsore_GetTypeAttribute2(Type type, OrmTypeInfoAttribute att)
+        private static OriginalTypeInfo CreateOriginalTypeInfo(Type type, OrmTypeInfoAttribute att)
         {
             var oriTypeInfo = new OriginalTypeInfo();
             oriTypeInfo.Type = type;
@@ -1087,7 +1087,7 @@ namespace galvotor.Library.Orm.TypeInfo
             return oriTypeInfo;
         }
 
-        private Type Tsore_GetTypeFromMember(MemberInfo node)
+        private Type GetTypeFromMember(MemberInfo node)
         {
             if ((node.MemberType & MemberTypes.Field) == MemberTypes.Field)
             {
@@ -1101,7 +1101,7 @@ namespace galvotor.Library.Orm.TypeInfo
             throw new Exception("MemberInfo is no field or property");
         }
 
-        private OrmTypeInfo Tsore_Register(Type type, OriginalTypeInfo oriTypeInfo)
+        private OrmTypeInfo CreateOrmTypeInfo(Type type, OriginalTypeInfo oriTypeInfo)
         {
             OrmTypeInfo oti = null;
             {
@@ -1111,8 +1111,8 @@ namespace galvotor.Library.Orm.TypeInfo
                 oti.SetOriginalType(oriTypeInfo.Type);
                 oti.SetActualType(type);
 
-                oti.SetDescription(Tsore_GetDescription(type));
-                oti.SetDisplayName(Tsore_GetDisplayName(type));
+                oti.SetDescription(GetDescription(type));
+                oti.SetDisplayName(GetDisplayName(type));
 
                 oti.SetIsEntity(oriTypeInfo.IsEntity);
                 if (oriTypeInfo.IsEntity)
@@ -1126,17 +1126,17 @@ namespace galvotor.Library.Orm.TypeInfo
             return oti;
         }
 
-        private Language.Objects.ILocalizedString Tsore_GetDescription(Type type)
+        private Language.Objects.ILocalizedString GetDescription(Type type)
         {
             return Language.LanguageManager.GetDescription(type);
         }
 
-        private Language.Objects.ILocalizedString Tsore_GetDisplayName(Type type)
+        private Language.Objects.ILocalizedString GetDisplayName(Type type)
         {
             return Language.LanguageManager.GetDisplayName(type);
         }
 
-        private void Tsore_AddOrmTypeAssembly(Type type, OrmTypeInfo dest)
+        private void UpdateActualType(Type type, OrmTypeInfo dest)
         {
             // ActualType only moves down the hierarchy. For example, with B deriving from A and
             // ActualType A, registering B sets ActualType to B and resets the foreign keys so they

@@ -376,21 +376,21 @@ namespace galvotor.Library.Orm.CustomFields.TypeGenerator
                             .Replace("-", string.Empty));
                 }
 
-                var namespace_ = retVal.Namespaces[0];
+                var codeNamespace = retVal.Namespaces[0];
 
                 var ogType = ormTypeInfo.OriginalType;
 
-                CodeTypeDeclaration type1 = new CodeTypeDeclaration(ormTypeInfo.OrmTypeName);
+                CodeTypeDeclaration typeDeclaration = new CodeTypeDeclaration(ormTypeInfo.OrmTypeName);
 
                 // Add base class, if it exists
                 if (ogType != null)
                 {
                     AddHierarchyReferencedAssemblies(ogType, ref retVal);
-                    namespace_.Imports.Add(new CodeNamespaceImport(ogType.Namespace));
-                    type1.BaseTypes.Add(ogType);
+                    codeNamespace.Imports.Add(new CodeNamespaceImport(ogType.Namespace));
+                    typeDeclaration.BaseTypes.Add(ogType);
                 }
 
-                namespace_.Types.Add(type1);
+                codeNamespace.Types.Add(typeDeclaration);
 
                 // Fields whose names already exist as properties on the original type are skipped,
                 // so the generated subclass adds only new members.
@@ -399,7 +399,7 @@ namespace galvotor.Library.Orm.CustomFields.TypeGenerator
                     // Only add new properties
                     if (!ogType.GetProperties().Any(t => t.Name == ormField.FieldName))
                     {
-                        AddProperty(type1, ormField.FieldName, ormField.Type.FullName, false, false);
+                        AddProperty(typeDeclaration, ormField.FieldName, ormField.Type.FullName, false, false);
                     }
                 }
             }
@@ -414,14 +414,14 @@ namespace galvotor.Library.Orm.CustomFields.TypeGenerator
                             .Replace("-", string.Empty));
                 }
 
-                var namespace_ = retVal.Namespaces[0];
+                var codeNamespace = retVal.Namespaces[0];
 
-                CodeTypeDeclaration type1 = new CodeTypeDeclaration(name);
-                namespace_.Types.Add(type1);
+                CodeTypeDeclaration typeDeclaration = new CodeTypeDeclaration(name);
+                codeNamespace.Types.Add(typeDeclaration);
 
                 foreach (OrmField ormField in ormTypeInfo.OrmFields)
                 {
-                    AddProperty(type1, ormField.FieldName, ormField.Type.FullName, false, false);
+                    AddProperty(typeDeclaration, ormField.FieldName, ormField.Type.FullName, false, false);
                 }
             }
 
