@@ -27,10 +27,10 @@ namespace galvotor.Library.BaseObjects
         private static EventHandler _Ended;
 
         private static int _ItemStartedListenerCount;
-        private static EventHandler<StringEventArgs> _ItempStartedEvent;
+        private static EventHandler<StringEventArgs> _ItemStarted;
 
         private static int _ItemEndedListenerCount;
-        private static EventHandler<StringEventArgs> _ItempEndedEvent;
+        private static EventHandler<StringEventArgs> _ItemEnded;
 
         private static int _ActionListenerCount;
         private static EventHandler<StringEventArgs> _CurrentAction;
@@ -203,25 +203,25 @@ namespace galvotor.Library.BaseObjects
             }
         }
         
-        private static void DoItempStarted(EventHandler<StringEventArgs> value)
+        private static void DoItemStarted(EventHandler<StringEventArgs> value)
         {
-            EventHandler<StringEventArgs> v = _ItempStartedEvent;
+            EventHandler<StringEventArgs> v = _ItemStarted;
             EventHandler<StringEventArgs> v2;
             do
             {
                 v2 = v;
-                v = System.Threading.Interlocked.CompareExchange(ref _ItempStartedEvent, (EventHandler<StringEventArgs>)Delegate.Combine(v2, value), v);
+                v = System.Threading.Interlocked.CompareExchange(ref _ItemStarted, (EventHandler<StringEventArgs>)Delegate.Combine(v2, value), v);
             }
             while (v != v2);
         }
-        private static void DoRemoveItempStarted(EventHandler<StringEventArgs> value)
+        private static void DoRemoveItemStarted(EventHandler<StringEventArgs> value)
         {
-            EventHandler<StringEventArgs> v = _ItempStartedEvent;
+            EventHandler<StringEventArgs> v = _ItemStarted;
             EventHandler<StringEventArgs> v2;
             do
             {
                 v2 = v;
-                v = System.Threading.Interlocked.CompareExchange(ref _ItempStartedEvent, (EventHandler<StringEventArgs>)Delegate.Remove(v2, value), v);
+                v = System.Threading.Interlocked.CompareExchange(ref _ItemStarted, (EventHandler<StringEventArgs>)Delegate.Remove(v2, value), v);
             }
             while (v != v2);
         }
@@ -230,10 +230,10 @@ namespace galvotor.Library.BaseObjects
         {
             add
             {
-                if ((_ItempStartedEvent == null || !_ItempStartedEvent.GetInvocationList().Contains(value)))
+                if ((_ItemStarted == null || !_ItemStarted.GetInvocationList().Contains(value)))
                 {
                     _ItemStartedListenerCount++;
-                    DoItempStarted(value);
+                    DoItemStarted(value);
 
                     WriteListenerListEntry("ItemStarted: added Event Listener (total count: " + _ItemStartedListenerCount + ")");
                 }
@@ -241,29 +241,29 @@ namespace galvotor.Library.BaseObjects
             remove
             {
                 _ItemStartedListenerCount--;
-                DoRemoveItempStarted(value);
+                DoRemoveItemStarted(value);
                 WriteListenerListEntry("ItemStarted:  removed Event Listener (total count: " + _ItemStartedListenerCount + ")");
             }
         }
-        private static void DoItempEnded(EventHandler<StringEventArgs> value)
+        private static void DoItemEnded(EventHandler<StringEventArgs> value)
         {
-            EventHandler<StringEventArgs> v = _ItempEndedEvent;
+            EventHandler<StringEventArgs> v = _ItemEnded;
             EventHandler<StringEventArgs> v2;
             do
             {
                 v2 = v;
-                v = System.Threading.Interlocked.CompareExchange(ref _ItempEndedEvent, (EventHandler<StringEventArgs>)Delegate.Combine(v2, value), v);
+                v = System.Threading.Interlocked.CompareExchange(ref _ItemEnded, (EventHandler<StringEventArgs>)Delegate.Combine(v2, value), v);
             }
             while (v != v2);
         }
-        private static void DoRemoveItempEnded(EventHandler<StringEventArgs> value)
+        private static void DoRemoveItemEnded(EventHandler<StringEventArgs> value)
         {
-            EventHandler<StringEventArgs> v = _ItempEndedEvent;
+            EventHandler<StringEventArgs> v = _ItemEnded;
             EventHandler<StringEventArgs> v2;
             do
             {
                 v2 = v;
-                v = System.Threading.Interlocked.CompareExchange(ref _ItempEndedEvent, (EventHandler<StringEventArgs>)Delegate.Remove(v2, value), v);
+                v = System.Threading.Interlocked.CompareExchange(ref _ItemEnded, (EventHandler<StringEventArgs>)Delegate.Remove(v2, value), v);
             }
             while (v != v2);
         }
@@ -272,10 +272,10 @@ namespace galvotor.Library.BaseObjects
         {
             add
             {
-                if ((_ItempEndedEvent == null || !_ItempEndedEvent.GetInvocationList().Contains(value)))
+                if ((_ItemEnded == null || !_ItemEnded.GetInvocationList().Contains(value)))
                 {
                     _ItemEndedListenerCount++;
-                    DoItempEnded(value);
+                    DoItemEnded(value);
 
                     WriteListenerListEntry("ItemEnded: added Event Listener (total count: " + _ItemEndedListenerCount + ")");
                 }
@@ -283,7 +283,7 @@ namespace galvotor.Library.BaseObjects
             remove
             {
                 _ItemEndedListenerCount--;
-                DoRemoveItempEnded(value);
+                DoRemoveItemEnded(value);
                 WriteListenerListEntry("ItemEnded:  removed Event Listener (total count: " + _ItemEndedListenerCount + ")");
             }
         }
@@ -391,16 +391,16 @@ namespace galvotor.Library.BaseObjects
 
         public static void StartingProgessElement(string name)
         {
-            if (_ItempStartedEvent != null)
+            if (_ItemStarted != null)
             {
-                _ItempStartedEvent(null, new StringEventArgs() { Text = name });
+                _ItemStarted(null, new StringEventArgs() { Text = name });
             }
         }
         public static void EndedProgressElement(string name)
         {
-            if (_ItempEndedEvent != null)
+            if (_ItemEnded != null)
             {
-                _ItempEndedEvent(null, new StringEventArgs() { Text = name });
+                _ItemEnded(null, new StringEventArgs() { Text = name });
             }
         }
 
