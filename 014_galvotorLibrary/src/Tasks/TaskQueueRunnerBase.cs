@@ -8,14 +8,14 @@ namespace galvotor.Library.Tasks
     using System.Threading.Tasks;
 
     /// <summary>
-    /// Runs queued Task&lt;T&gt; items with at most Library.MaxThreads running at once, optionally
+    /// Runs queued Task&lt;T&gt; items with at most Settings.MaxThreads running at once, optionally
     /// collecting results and stopping on the first failure.
     /// </summary>
     public abstract class TaskQueueRunnerBase<T>
     {
         public TaskQueueRunnerBase(TaskQueueRunnerSettings settings)
         {
-            this.Library = settings;
+            this.Settings = settings;
         }
 
         #region Fields
@@ -24,7 +24,7 @@ namespace galvotor.Library.Tasks
 
         internal bool IsEvaluationRunning;
         internal bool StopAll;
-        internal TaskQueueRunnerSettings Library;
+        internal TaskQueueRunnerSettings Settings;
         internal ConcurrentQueue<TaskQueueRunnerBaseData<T>> Queue = new ConcurrentQueue<TaskQueueRunnerBaseData<T>>();
         readonly bool Immediately;
         private static readonly MethodInfo EvaluateMethodInfo;
@@ -50,12 +50,12 @@ namespace galvotor.Library.Tasks
 
             // Nothing starts until StartImmediately, RunsImmediately() or an earlier start sets
             // IsEvaluationRunning; after that every call keeps draining.
-            if (this.Queue.Count > 0 && (this.Library.StartImmediately || this.IsEvaluationRunning || this.RunsImmediately()))
+            if (this.Queue.Count > 0 && (this.Settings.StartImmediately || this.IsEvaluationRunning || this.RunsImmediately()))
             {
                 this.IsEvaluationRunning = true;
                 // When the cap is reached this call leaves the item queued; a later Evaluate,
                 // started by AddTask or by a finishing task, picks it up.
-                if (RunningThreadNumber < this.Library.MaxThreads)
+                if (RunningThreadNumber < this.Settings.MaxThreads)
                 {
                     TaskQueueRunnerBaseData<T> Data = null;
 
@@ -86,7 +86,7 @@ namespace galvotor.Library.Tasks
                         }
                         // A failure is also recorded, with Result left at default(T) and Exception
                         // set.
-                        if (!Library.DoNotCacheResults)
+                        if (!Settings.DoNotCacheResults)
                         {
                             lock (this.Results)
                             {
@@ -105,7 +105,7 @@ namespace galvotor.Library.Tasks
                         Interlocked.Decrement(ref RunningThreadNumber);
                         // On failure with StopOnException, the rest of the queue is discarded and
                         // StopAll also makes AddTask ignore new work.
-                        if (Ex != null && Library.StopOnException)
+                        if (Ex != null && Settings.StopOnException)
                         {
                             StopAll = true;
                             while (Queue.Count > 0)
@@ -237,7 +237,7 @@ namespace galvotor.Library.Tasks
 
                 // Blocks the caller, polling every 10 ms, while the queue holds MaxQueueItems or
                 // more.
-                while (this.Queue.Count >= this.Library.MaxQueueItems)
+                while (this.Queue.Count >= this.Settings.MaxQueueItems)
                 {
                     //Pause.
                     GC.Collect();
