@@ -826,11 +826,9 @@ namespace galvotor.Library.Communication
         private async Task UploadFileAsync(CommunicationStreamHolder communicationStreamHolder, bool doNotRelay)
         {
 
-            Channel<dtoFileChunkHolder> streamHrd = Channel.CreateBounded<dtoFileChunkHolder>(new BoundedChannelOptions(20) { AllowSynchronousContinuations = true, Capacity = 20, SingleReader = true, SingleWriter = true, FullMode = BoundedChannelFullMode.Wait });
+            Channel<dtoFileChunkHolder> chunkChannel = Channel.CreateBounded<dtoFileChunkHolder>(new BoundedChannelOptions(20) { AllowSynchronousContinuations = true, Capacity = 20, SingleReader = true, SingleWriter = true, FullMode = BoundedChannelFullMode.Wait });
 
-            Task ts2 = this.SignalRClient.SendFile(Guid.Parse(communicationStreamHolder.Id), doNotRelay, streamHrd.Reader);
-
-            await ts2;
+            await this.SignalRClient.SendFile(Guid.Parse(communicationStreamHolder.Id), doNotRelay, chunkChannel.Reader);
 
             byte[] buffer = new byte[16384];
             long counter = 0;
@@ -849,12 +847,12 @@ namespace galvotor.Library.Communication
                     bufferToSend = buffer.Take(bytesRead).ToArray();
                 }
 
-                await streamHrd.Writer.WaitToWriteAsync();
-                streamHrd.Writer.TryWrite(new dtoFileChunkHolder(bufferToSend, counter));
+                await chunkChannel.Writer.WaitToWriteAsync();
+                chunkChannel.Writer.TryWrite(new dtoFileChunkHolder(bufferToSend, counter));
                 counter++;
             }
 
-            streamHrd.Writer.TryComplete();
+            chunkChannel.Writer.TryComplete();
         }
 
         public string GetLocation()

@@ -265,8 +265,8 @@ namespace galvotor.Library.Resolve
                 StaticThreadHelper.SetMenuLevel(message.MenuLevel);
             }
 
-            var contoller = GetInstance(message.TypeToCall, message.ResolverType, message.ResolverTypeContent);
-            var controllerType = contoller.GetType();
+            var controller = GetInstance(message.TypeToCall, message.ResolverType, message.ResolverTypeContent);
+            var controllerType = controller.GetType();
             var methodIndexString = string.Format(@"{0}{1}{2}", controllerType.FullName, message.MethodToCall, message.NumberOfParameters);
 
             MethodInfo method;
@@ -366,7 +366,7 @@ namespace galvotor.Library.Resolve
                 }
             }
 
-            result = CallSecurityHelper.CallMethodWithAuthentication(message.Token, method, contoller, convertedParameters, AuthenticationService, this);
+            result = CallSecurityHelper.CallMethodWithAuthentication(message.Token, method, controller, convertedParameters, AuthenticationService, this);
         }
 
         private MethodInfo GetDictionaryFromKeyValuePairMethod()
@@ -484,9 +484,9 @@ namespace galvotor.Library.Resolve
                 }
             }
 
-            if (targetObj is IControllerBase contsettter)
+            if (targetObj is IControllerBase controllerBase)
             {
-                contsettter.Resolver = this;
+                controllerBase.Resolver = this;
             }
             return targetObj;
         }
