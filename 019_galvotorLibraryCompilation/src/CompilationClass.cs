@@ -98,9 +98,7 @@ namespace galvotor.Library.Compilation
 
 				// The emitted bytes are loaded straight from memory, so the assembly has no file
 				// location and cannot itself be used as a reference in a later compile.
-				Assembly assembly = Assembly.Load(memoryStream.ToArray());
-
-				return assembly;
+				return Assembly.Load(memoryStream.ToArray());
 			}
 		}
 	}

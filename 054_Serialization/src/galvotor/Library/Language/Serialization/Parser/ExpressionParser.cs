@@ -133,9 +133,7 @@ namespace galvotor.Library.Language.Serialization.Parser
 
             // Materialized because the source may be a lazy sequence that gets enumerated again by
             // the Produce methods.
-            var res = symbols.Skip(spacesAtStart).SkipLast(spacesAtEnd).ToList();
-
-            return res;
+            return symbols.Skip(spacesAtStart).SkipLast(spacesAtEnd).ToList();
         }
     }
     public class WhiteSpace : Symbol
