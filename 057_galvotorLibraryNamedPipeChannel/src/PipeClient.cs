@@ -23,27 +23,27 @@ namespace galvotor.Library.NamedPipeChannel
             // swapped the delegate between the read and the write.
             add
             {
-                EventHandler<MessageReceivedEventArgs> messageReceived;
-                EventHandler<MessageReceivedEventArgs> value2 = this._messageReceived;
+                EventHandler<MessageReceivedEventArgs> expected;
+                EventHandler<MessageReceivedEventArgs> current = this._messageReceived;
                 do
                 {
-                    messageReceived = value2;
-                    EventHandler<MessageReceivedEventArgs> value3 = (EventHandler<MessageReceivedEventArgs>)Delegate.Combine(messageReceived, value);
-                    value2 = System.Threading.Interlocked.CompareExchange<EventHandler<MessageReceivedEventArgs>>(ref this._messageReceived, value3, messageReceived);
+                    expected = current;
+                    EventHandler<MessageReceivedEventArgs> updated = (EventHandler<MessageReceivedEventArgs>)Delegate.Combine(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<EventHandler<MessageReceivedEventArgs>>(ref this._messageReceived, updated, expected);
                 }
-                while ((object)value2 != (object)messageReceived);
+                while ((object)current != (object)expected);
             }
             remove
             {
-                EventHandler<MessageReceivedEventArgs> messageReceived;
-                EventHandler<MessageReceivedEventArgs> value2 = this._messageReceived;
+                EventHandler<MessageReceivedEventArgs> expected;
+                EventHandler<MessageReceivedEventArgs> current = this._messageReceived;
                 do
                 {
-                    messageReceived = value2;
-                    EventHandler<MessageReceivedEventArgs> value3 = (EventHandler<MessageReceivedEventArgs>)Delegate.Remove(messageReceived, value);
-                    value2 = System.Threading.Interlocked.CompareExchange<EventHandler<MessageReceivedEventArgs>>(ref this._messageReceived, value3, messageReceived);
+                    expected = current;
+                    EventHandler<MessageReceivedEventArgs> updated = (EventHandler<MessageReceivedEventArgs>)Delegate.Remove(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<EventHandler<MessageReceivedEventArgs>>(ref this._messageReceived, updated, expected);
                 }
-                while ((object)value2 != (object)messageReceived);
+                while ((object)current != (object)expected);
             }
         }
 

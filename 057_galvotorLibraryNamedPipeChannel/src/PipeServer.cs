@@ -27,27 +27,27 @@ namespace galvotor.Library.NamedPipeChannel
         {
             add
             {
-                EventHandler<MessageReceivedEventArgs> messageReceived;
-                EventHandler<MessageReceivedEventArgs> value2 = this._messageReceived;
+                EventHandler<MessageReceivedEventArgs> expected;
+                EventHandler<MessageReceivedEventArgs> current = this._messageReceived;
                 do
                 {
-                    messageReceived = value2;
-                    EventHandler<MessageReceivedEventArgs> value3 = (EventHandler<MessageReceivedEventArgs>)Delegate.Combine(messageReceived, value);
-                    value2 = System.Threading.Interlocked.CompareExchange<EventHandler<MessageReceivedEventArgs>>(ref this._messageReceived, value3, messageReceived);
+                    expected = current;
+                    EventHandler<MessageReceivedEventArgs> updated = (EventHandler<MessageReceivedEventArgs>)Delegate.Combine(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<EventHandler<MessageReceivedEventArgs>>(ref this._messageReceived, updated, expected);
                 }
-                while ((object)value2 != (object)messageReceived);
+                while ((object)current != (object)expected);
             }
             remove
             {
-                EventHandler<MessageReceivedEventArgs> messageReceived;
-                EventHandler<MessageReceivedEventArgs> value2 = this._messageReceived;
+                EventHandler<MessageReceivedEventArgs> expected;
+                EventHandler<MessageReceivedEventArgs> current = this._messageReceived;
                 do
                 {
-                    messageReceived = value2;
-                    EventHandler<MessageReceivedEventArgs> value3 = (EventHandler<MessageReceivedEventArgs>)Delegate.Remove(messageReceived, value);
-                    value2 = System.Threading.Interlocked.CompareExchange<EventHandler<MessageReceivedEventArgs>>(ref this._messageReceived, value3, messageReceived);
+                    expected = current;
+                    EventHandler<MessageReceivedEventArgs> updated = (EventHandler<MessageReceivedEventArgs>)Delegate.Remove(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<EventHandler<MessageReceivedEventArgs>>(ref this._messageReceived, updated, expected);
                 }
-                while ((object)value2 != (object)messageReceived);
+                while ((object)current != (object)expected);
             }
         }
         /// <summary>
@@ -57,27 +57,27 @@ namespace galvotor.Library.NamedPipeChannel
         {
             add
             {
-                EventHandler pipeBrokenBecauseOfClientDisconnect;
-                EventHandler value2 = this._pipeBrokenBecauseOfClientDisconnect;
+                EventHandler expected;
+                EventHandler current = this._pipeBrokenBecauseOfClientDisconnect;
                 do
                 {
-                    pipeBrokenBecauseOfClientDisconnect = value2;
-                    EventHandler value3 = (EventHandler)Delegate.Combine(pipeBrokenBecauseOfClientDisconnect, value);
-                    value2 = System.Threading.Interlocked.CompareExchange<EventHandler>(ref this._pipeBrokenBecauseOfClientDisconnect, value3, pipeBrokenBecauseOfClientDisconnect);
+                    expected = current;
+                    EventHandler updated = (EventHandler)Delegate.Combine(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<EventHandler>(ref this._pipeBrokenBecauseOfClientDisconnect, updated, expected);
                 }
-                while ((object)value2 != (object)pipeBrokenBecauseOfClientDisconnect);
+                while ((object)current != (object)expected);
             }
             remove
             {
-                EventHandler pipeBrokenBecauseOfClientDisconnect;
-                EventHandler value2 = this._pipeBrokenBecauseOfClientDisconnect;
+                EventHandler expected;
+                EventHandler current = this._pipeBrokenBecauseOfClientDisconnect;
                 do
                 {
-                    pipeBrokenBecauseOfClientDisconnect = value2;
-                    EventHandler value3 = (EventHandler)Delegate.Remove(pipeBrokenBecauseOfClientDisconnect, value);
-                    value2 = System.Threading.Interlocked.CompareExchange<EventHandler>(ref this._pipeBrokenBecauseOfClientDisconnect, value3, pipeBrokenBecauseOfClientDisconnect);
+                    expected = current;
+                    EventHandler updated = (EventHandler)Delegate.Remove(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<EventHandler>(ref this._pipeBrokenBecauseOfClientDisconnect, updated, expected);
                 }
-                while ((object)value2 != (object)pipeBrokenBecauseOfClientDisconnect);
+                while ((object)current != (object)expected);
             }
         }
         public PipeServer(string pipeName, PipeDirection pipeDirection)
