@@ -15,39 +15,39 @@ namespace galvotor.Library.TypeHandling
     {
         public static Assembly DeSerialize(IEnumerable<ClassContainer> source)
         {
-            StringBuilder uniCodeArtifactCreator = new StringBuilder(@"using System;
+            StringBuilder codeBuilder = new StringBuilder(@"using System;
 using System.Collections.Generic;
 using System.Linq;
 
 ");
-            uniCodeArtifactCreator.AppendLine();
-            uniCodeArtifactCreator.AppendLine(@"namespace GeneratedCodeArtifacts
+            codeBuilder.AppendLine();
+            codeBuilder.AppendLine(@"namespace GeneratedCodeArtifacts
 {");
 
-            string gci;
+            string namespaceName;
 
             var guid = Guid.NewGuid();
             // A fresh GUID per call, hyphens removed to keep it a valid identifier, gives every
             // compilation its own namespace, so the same class names compiled twice never clash.
-            gci = @"GeneratedCodeArtifacts" + guid.ToString().Replace("-", string.Empty);
+            namespaceName = @"GeneratedCodeArtifacts" + guid.ToString().Replace("-", string.Empty);
 
-            uniCodeArtifactCreator.AppendLine($@"namespace {gci}");
-            uniCodeArtifactCreator.AppendLine(@"{");
+            codeBuilder.AppendLine($@"namespace {namespaceName}");
+            codeBuilder.AppendLine(@"{");
             foreach (var t in source)
             {
                 // Every class is emitted inside the unique namespace, which is why references to
                 // generated classes are prefixed with it.
-                Append_Class(ref uniCodeArtifactCreator, t, gci);
+                Append_Class(ref codeBuilder, t, namespaceName);
             }
-            uniCodeArtifactCreator.AppendLine(@"}");
+            codeBuilder.AppendLine(@"}");
             // Closes the outer GeneratedCodeArtifacts namespace.
-            uniCodeArtifactCreator.AppendLine(@"}");
+            codeBuilder.AppendLine(@"}");
 
 
-            return GeneratePrivate(uniCodeArtifactCreator);
+            return GeneratePrivate(codeBuilder);
         }
 
-        private static Assembly GeneratePrivate(StringBuilder uniCodeArtifactCreator)
+        private static Assembly GeneratePrivate(StringBuilder codeBuilder)
         {
             CodeDomProvider cdp = CodeDomProvider.CreateProvider("CSharp");
 
@@ -63,7 +63,7 @@ using System.Linq;
 
             compilerParameters.IncludeDebugInformation = false;
 
-            CompilerResults cr = cdp.CompileAssemblyFromSource(compilerParameters, uniCodeArtifactCreator.ToString());
+            CompilerResults cr = cdp.CompileAssemblyFromSource(compilerParameters, codeBuilder.ToString());
 
             // Compile errors are not checked here; with errors, reading CompiledAssembly throws
             // instead of returning an assembly.
@@ -105,19 +105,19 @@ using System.Linq;
             return name;
         }
 
-        private static void Append_Class(ref StringBuilder uniCodeArtifactCreator, ClassContainer t, string gci)
+        private static void Append_Class(ref StringBuilder codeBuilder, ClassContainer t, string namespaceName)
         {
-            uniCodeArtifactCreator.AppendLine(@"public class " + CheckIdentifier(t.ClassName));
-            uniCodeArtifactCreator.AppendLine(@"{");
+            codeBuilder.AppendLine(@"public class " + CheckIdentifier(t.ClassName));
+            codeBuilder.AppendLine(@"{");
 
             foreach (var p in t.Properties)
             {
-                Append_Property(ref uniCodeArtifactCreator, p, gci);
+                Append_Property(ref codeBuilder, p, namespaceName);
             };
 
-            uniCodeArtifactCreator.AppendLine(@"}");
+            codeBuilder.AppendLine(@"}");
         }
-        private static void Append_Property(ref StringBuilder uniCodeArtifactCreator, PropertyContainer p, string gci)
+        private static void Append_Property(ref StringBuilder codeBuilder, PropertyContainer p, string namespaceName)
         {
             // Generated class names must be a single identifier; plain types may be dotted full
             // names.
@@ -125,7 +125,7 @@ using System.Linq;
 
             if (p.IsReferenceToNewClass)
             {
-                type = gci + "." + type;
+                type = namespaceName + "." + type;
             };
 
             if (p.IsCollection)
@@ -135,7 +135,7 @@ using System.Linq;
                 type = "List<" + type + ">";
             };
 
-            uniCodeArtifactCreator.AppendLine(@"public " +type + " " + CheckIdentifier(p.PropertyName) + " { get; set; }");
+            codeBuilder.AppendLine(@"public " +type + " " + CheckIdentifier(p.PropertyName) + " { get; set; }");
         }
     }
 }
