@@ -186,12 +186,12 @@ namespace galvotor.Library.Compilation.Helpers
 				ormType = typeof(X);
 			}
 
-			ParameterExpression _reader = Expression.Parameter(ormType, "row");
-			ParameterExpression _DataReader = Expression.Parameter(typeof(IDataReader), "datarecord");
+			ParameterExpression rowParameter = Expression.Parameter(ormType, "row");
+			ParameterExpression readerParameter = Expression.Parameter(typeof(IDataReader), "datarecord");
 			Expression fetch = null;
 			bool isNullable = false;
 			Type underlyingType = prop.PropertyType;
-			MethodInfo tmpFetcher = null;
+			MethodInfo readMethod = null;
 			// For Nullable<T>, the reader is chosen by T, and the nullable variant returns null
 			// for a database null.
 			if (prop.PropertyType.IsGenericType && prop.PropertyType.GetGenericTypeDefinition() == typeof(Nullable<>))
@@ -202,134 +202,134 @@ namespace galvotor.Library.Compilation.Helpers
 
 			if (underlyingType == typeof(string))
 			{
-				tmpFetcher = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, string>)ReadString);
+				readMethod = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, string>)ReadString);
 			}
 			else if (underlyingType == typeof(byte))
 			{
 				if (isNullable)
 				{
-					tmpFetcher = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, byte?>)ReadNullableByte);
+					readMethod = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, byte?>)ReadNullableByte);
 				}
 				else
 				{
-					tmpFetcher = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, byte>)ReadByte);
+					readMethod = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, byte>)ReadByte);
 				}
 			}
 			else if (underlyingType == typeof(Int16))
 			{
 				if (isNullable)
 				{
-					tmpFetcher = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, Int16?>)ReadNullableInt16);
+					readMethod = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, Int16?>)ReadNullableInt16);
 				}
 				else
 				{
-					tmpFetcher = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, Int16>)ReadInt16);
+					readMethod = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, Int16>)ReadInt16);
 				}
 			}
 			else if (underlyingType == typeof(Int32))
 			{
 				if (isNullable)
 				{
-					tmpFetcher = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, Int32?>)ReadNullableInt32);
+					readMethod = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, Int32?>)ReadNullableInt32);
 				}
 				else
 				{
-					tmpFetcher = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, Int32>)ReadInt32);
+					readMethod = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, Int32>)ReadInt32);
 				}
 			}
 			else if (underlyingType == typeof(Int64))
 			{
 				if (isNullable)
 				{
-					tmpFetcher = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, Int64?>)ReadNullableInt64);
+					readMethod = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, Int64?>)ReadNullableInt64);
 				}
 				else
 				{
-					tmpFetcher = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, Int64>)ReadInt64);
+					readMethod = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, Int64>)ReadInt64);
 				}
 			}
 			else if (underlyingType == typeof(float))
 			{
 				if (isNullable)
 				{
-					tmpFetcher = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, float?>)ReadNullableFloat);
+					readMethod = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, float?>)ReadNullableFloat);
 				}
 				else
 				{
-					tmpFetcher = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, float>)ReadFloat);
+					readMethod = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, float>)ReadFloat);
 				}
 			}
 			else if (underlyingType == typeof(decimal))
 			{
 				if (isNullable)
 				{
-					tmpFetcher = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, decimal?>)ReadNullableDecimal);
+					readMethod = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, decimal?>)ReadNullableDecimal);
 				}
 				else
 				{
-					tmpFetcher = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, decimal>)ReadDecimal);
+					readMethod = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, decimal>)ReadDecimal);
 				}
 			}
 			else if (underlyingType == typeof(double))
 			{
 				if (isNullable)
 				{
-					tmpFetcher = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, double?>)ReadNullableDouble);
+					readMethod = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, double?>)ReadNullableDouble);
 				}
 				else
 				{
-					tmpFetcher = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, double>)ReadDouble);
+					readMethod = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, double>)ReadDouble);
 				}
 			}
 			else if (underlyingType == typeof(DateTime))
 			{
 				if (isNullable)
 				{
-					tmpFetcher = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, DateTime?>)ReadNullableDateTime);
+					readMethod = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, DateTime?>)ReadNullableDateTime);
 				}
 				else
 				{
-					tmpFetcher = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, DateTime>)ReadDateTime);
+					readMethod = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, DateTime>)ReadDateTime);
 				}
 			}
 			else if (underlyingType == typeof(bool))
 			{
 				if (isNullable)
 				{
-					tmpFetcher = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, bool?>)ReadNullableBool);
+					readMethod = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, bool?>)ReadNullableBool);
 				}
 				else
 				{
-					tmpFetcher = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, bool>)ReadBool);
+					readMethod = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, bool>)ReadBool);
 				}
 			}
 			else if (underlyingType == typeof(Guid))
 			{
 				if (isNullable)
 				{
-					tmpFetcher = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, Guid?>)ReadNullableGuid);
+					readMethod = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, Guid?>)ReadNullableGuid);
 				}
 				else
 				{
-					tmpFetcher = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, Guid>)ReadGuid);
+					readMethod = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, Guid>)ReadGuid);
 				}
 			}
 			else if (underlyingType == typeof(object))
 			{
 				// Example: spLastImportForProvider Returns a LastUpdated column that can have different data types,
 				// so simply returning what we get
-				tmpFetcher = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, object>)ReadObject);
+				readMethod = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, object>)ReadObject);
 			}
 			else if (underlyingType.BaseType == typeof(Enum))
 			{
 				// Enums are ints in the database
 				if (isNullable)
 				{
-					tmpFetcher = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, Int32?>)ReadNullableInt32);
+					readMethod = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, Int32?>)ReadNullableInt32);
 				}
 				else
 				{
-					tmpFetcher = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, Int32>)ReadInt32);
+					readMethod = ReflectionHelper.GetMethodInfo((Func<int, IDataReader, Int32>)ReadInt32);
 				}
 			}
 			else
@@ -340,9 +340,9 @@ namespace galvotor.Library.Compilation.Helpers
 			}
 
 			fetch = Expression.Call(
-				tmpFetcher,
+				readMethod,
 				Expression.Constant(ordinal),
-				_DataReader
+				readerParameter
 			);
 			// A conversion is added only when the reader's return type differs from the property
 			// type, as for enums.
@@ -351,8 +351,8 @@ namespace galvotor.Library.Compilation.Helpers
 				fetch = Expression.Convert(fetch, prop.PropertyType);
 			}
 
-			MemberExpression exp = Expression.Property(_reader, prop);
-			return Expression.Lambda<Action<X, IDataReader>>(Expression.Assign(exp, fetch), _reader, _DataReader).Compile();
+			MemberExpression exp = Expression.Property(rowParameter, prop);
+			return Expression.Lambda<Action<X, IDataReader>>(Expression.Assign(exp, fetch), rowParameter, readerParameter).Compile();
 		}
 
 		/// <summary>
