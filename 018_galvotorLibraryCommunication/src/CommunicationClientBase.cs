@@ -85,9 +85,9 @@ namespace galvotor.Library.Communication
                 do
                 {
                     signalEventHandler = exchangedSignalEventHandler;
-                    EventHandler reportCountEventHandler = (EventHandler)Delegate.Combine(signalEventHandler, value);
+                    EventHandler updatedEventHandler = (EventHandler)Delegate.Combine(signalEventHandler, value);
                     exchangedSignalEventHandler = System.Threading.Interlocked
-                                            .CompareExchange(ref _ConnectionClosed, reportCountEventHandler, signalEventHandler);
+                                            .CompareExchange(ref _ConnectionClosed, updatedEventHandler, signalEventHandler);
                 } while (exchangedSignalEventHandler != signalEventHandler);
             }
             remove
@@ -98,9 +98,9 @@ namespace galvotor.Library.Communication
                 do
                 {
                     signalEventHandler = exchangedSignalEventHandler;
-                    EventHandler reportCountEventHandler = (EventHandler)Delegate.Remove(signalEventHandler, value);
+                    EventHandler updatedEventHandler = (EventHandler)Delegate.Remove(signalEventHandler, value);
                     exchangedSignalEventHandler = System.Threading.Interlocked
-                                            .CompareExchange(ref _ConnectionClosed, reportCountEventHandler, signalEventHandler);
+                                            .CompareExchange(ref _ConnectionClosed, updatedEventHandler, signalEventHandler);
                 } while (exchangedSignalEventHandler != signalEventHandler);
             }
         }
@@ -114,9 +114,9 @@ namespace galvotor.Library.Communication
                 do
                 {
                     signalEventHandler = exchangedSignalEventHandler;
-                    EventHandler reportCountEventHandler = (EventHandler)Delegate.Combine(signalEventHandler, value);
+                    EventHandler updatedEventHandler = (EventHandler)Delegate.Combine(signalEventHandler, value);
                     exchangedSignalEventHandler = System.Threading.Interlocked
-                                            .CompareExchange(ref _ConnectSucces, reportCountEventHandler, signalEventHandler);
+                                            .CompareExchange(ref _ConnectSucces, updatedEventHandler, signalEventHandler);
                 } while (exchangedSignalEventHandler != signalEventHandler);
             }
             remove
@@ -127,9 +127,9 @@ namespace galvotor.Library.Communication
                 do
                 {
                     signalEventHandler = exchangedSignalEventHandler;
-                    EventHandler reportCountEventHandler = (EventHandler)Delegate.Remove(signalEventHandler, value);
+                    EventHandler updatedEventHandler = (EventHandler)Delegate.Remove(signalEventHandler, value);
                     exchangedSignalEventHandler = System.Threading.Interlocked
-                                            .CompareExchange(ref _ConnectSucces, reportCountEventHandler, signalEventHandler);
+                                            .CompareExchange(ref _ConnectSucces, updatedEventHandler, signalEventHandler);
                 } while (exchangedSignalEventHandler != signalEventHandler);
             }
         }
@@ -143,9 +143,9 @@ namespace galvotor.Library.Communication
                 do
                 {
                     signalEventHandler = exchangedSignalEventHandler;
-                    EventHandler reportCountEventHandler = (EventHandler)Delegate.Combine(signalEventHandler, value);
+                    EventHandler updatedEventHandler = (EventHandler)Delegate.Combine(signalEventHandler, value);
                     exchangedSignalEventHandler = System.Threading.Interlocked
-                                            .CompareExchange(ref _ConnectFailure, reportCountEventHandler, signalEventHandler);
+                                            .CompareExchange(ref _ConnectFailure, updatedEventHandler, signalEventHandler);
                 } while (exchangedSignalEventHandler != signalEventHandler);
             }
             remove
@@ -156,9 +156,9 @@ namespace galvotor.Library.Communication
                 do
                 {
                     signalEventHandler = exchangedSignalEventHandler;
-                    EventHandler reportCountEventHandler = (EventHandler)Delegate.Remove(signalEventHandler, value);
+                    EventHandler updatedEventHandler = (EventHandler)Delegate.Remove(signalEventHandler, value);
                     exchangedSignalEventHandler = System.Threading.Interlocked
-                                            .CompareExchange(ref _ConnectFailure, reportCountEventHandler, signalEventHandler);
+                                            .CompareExchange(ref _ConnectFailure, updatedEventHandler, signalEventHandler);
                 } while (exchangedSignalEventHandler != signalEventHandler);
             }
         }
@@ -257,9 +257,9 @@ namespace galvotor.Library.Communication
                 do
                 {
                     signalEventHandler = exchangedSignalEventHandler;
-                    InternalMessageReceived reportCountEventHandler = (InternalMessageReceived)Delegate.Combine(signalEventHandler, value);
+                    InternalMessageReceived updatedEventHandler = (InternalMessageReceived)Delegate.Combine(signalEventHandler, value);
                     exchangedSignalEventHandler = System.Threading.Interlocked
-                                            .CompareExchange(ref _InternalMessageReceived, reportCountEventHandler, signalEventHandler);
+                                            .CompareExchange(ref _InternalMessageReceived, updatedEventHandler, signalEventHandler);
                 } while (exchangedSignalEventHandler != signalEventHandler);
             }
             remove
@@ -270,9 +270,9 @@ namespace galvotor.Library.Communication
                 do
                 {
                     signalEventHandler = exchangedSignalEventHandler;
-                    InternalMessageReceived reportCountEventHandler = (InternalMessageReceived)Delegate.Remove(signalEventHandler, value);
+                    InternalMessageReceived updatedEventHandler = (InternalMessageReceived)Delegate.Remove(signalEventHandler, value);
                     exchangedSignalEventHandler = System.Threading.Interlocked
-                                            .CompareExchange(ref _InternalMessageReceived, reportCountEventHandler, signalEventHandler);
+                                            .CompareExchange(ref _InternalMessageReceived, updatedEventHandler, signalEventHandler);
                 } while (exchangedSignalEventHandler != signalEventHandler);
             }
         }
@@ -286,9 +286,9 @@ namespace galvotor.Library.Communication
                 do
                 {
                     signalEventHandler = exchangedSignalEventHandler;
-                    InternalSystemMessageReceived reportCountEventHandler = (InternalSystemMessageReceived)Delegate.Combine(signalEventHandler, value);
+                    InternalSystemMessageReceived updatedEventHandler = (InternalSystemMessageReceived)Delegate.Combine(signalEventHandler, value);
                     exchangedSignalEventHandler = System.Threading.Interlocked
-                                            .CompareExchange(ref _InternalSystemMessageReceived, reportCountEventHandler, signalEventHandler);
+                                            .CompareExchange(ref _InternalSystemMessageReceived, updatedEventHandler, signalEventHandler);
                 } while (exchangedSignalEventHandler != signalEventHandler);
             }
             remove
@@ -299,9 +299,9 @@ namespace galvotor.Library.Communication
                 do
                 {
                     signalEventHandler = exchangedSignalEventHandler;
-                    InternalSystemMessageReceived reportCountEventHandler = (InternalSystemMessageReceived)Delegate.Remove(signalEventHandler, value);
+                    InternalSystemMessageReceived updatedEventHandler = (InternalSystemMessageReceived)Delegate.Remove(signalEventHandler, value);
                     exchangedSignalEventHandler = System.Threading.Interlocked
-                                            .CompareExchange(ref _InternalSystemMessageReceived, reportCountEventHandler, signalEventHandler);
+                                            .CompareExchange(ref _InternalSystemMessageReceived, updatedEventHandler, signalEventHandler);
                 } while (exchangedSignalEventHandler != signalEventHandler);
             }
         }
@@ -315,9 +315,9 @@ namespace galvotor.Library.Communication
                 do
                 {
                     signalEventHandler = exchangedSignalEventHandler;
-                    InternalExecuteOnClientMessageReceived reportCountEventHandler = (InternalExecuteOnClientMessageReceived)Delegate.Combine(signalEventHandler, value);
+                    InternalExecuteOnClientMessageReceived updatedEventHandler = (InternalExecuteOnClientMessageReceived)Delegate.Combine(signalEventHandler, value);
                     exchangedSignalEventHandler = System.Threading.Interlocked
-                                            .CompareExchange(ref _InternalExecuteOnClientMessageReceived, reportCountEventHandler, signalEventHandler);
+                                            .CompareExchange(ref _InternalExecuteOnClientMessageReceived, updatedEventHandler, signalEventHandler);
                 } while (exchangedSignalEventHandler != signalEventHandler);
             }
             remove
@@ -328,9 +328,9 @@ namespace galvotor.Library.Communication
                 do
                 {
                     signalEventHandler = exchangedSignalEventHandler;
-                    InternalExecuteOnClientMessageReceived reportCountEventHandler = (InternalExecuteOnClientMessageReceived)Delegate.Remove(signalEventHandler, value);
+                    InternalExecuteOnClientMessageReceived updatedEventHandler = (InternalExecuteOnClientMessageReceived)Delegate.Remove(signalEventHandler, value);
                     exchangedSignalEventHandler = System.Threading.Interlocked
-                                            .CompareExchange(ref _InternalExecuteOnClientMessageReceived, reportCountEventHandler, signalEventHandler);
+                                            .CompareExchange(ref _InternalExecuteOnClientMessageReceived, updatedEventHandler, signalEventHandler);
                 } while (exchangedSignalEventHandler != signalEventHandler);
             }
         }
@@ -346,9 +346,9 @@ namespace galvotor.Library.Communication
                 do
                 {
                     signalEventHandler = exchangedSignalEventHandler;
-                    MessageReceived reportCountEventHandler = (MessageReceived)Delegate.Combine(signalEventHandler, value);
+                    MessageReceived updatedEventHandler = (MessageReceived)Delegate.Combine(signalEventHandler, value);
                     exchangedSignalEventHandler = System.Threading.Interlocked
-                                            .CompareExchange(ref _MessageReceived, reportCountEventHandler, signalEventHandler);
+                                            .CompareExchange(ref _MessageReceived, updatedEventHandler, signalEventHandler);
                 } while (exchangedSignalEventHandler != signalEventHandler);
             }
             remove
@@ -359,9 +359,9 @@ namespace galvotor.Library.Communication
                 do
                 {
                     signalEventHandler = exchangedSignalEventHandler;
-                    MessageReceived reportCountEventHandler = (MessageReceived)Delegate.Remove(signalEventHandler, value);
+                    MessageReceived updatedEventHandler = (MessageReceived)Delegate.Remove(signalEventHandler, value);
                     exchangedSignalEventHandler = System.Threading.Interlocked
-                                            .CompareExchange(ref _MessageReceived, reportCountEventHandler, signalEventHandler);
+                                            .CompareExchange(ref _MessageReceived, updatedEventHandler, signalEventHandler);
                 } while (exchangedSignalEventHandler != signalEventHandler);
             }
         }
@@ -376,9 +376,9 @@ namespace galvotor.Library.Communication
                 do
                 {
                     signalEventHandler = exchangedSignalEventHandler;
-                    SystemMessageReceived reportCountEventHandler = (SystemMessageReceived)Delegate.Combine(signalEventHandler, value);
+                    SystemMessageReceived updatedEventHandler = (SystemMessageReceived)Delegate.Combine(signalEventHandler, value);
                     exchangedSignalEventHandler = System.Threading.Interlocked
-                                            .CompareExchange(ref _SystemMessageReceived, reportCountEventHandler, signalEventHandler);
+                                            .CompareExchange(ref _SystemMessageReceived, updatedEventHandler, signalEventHandler);
                 } while (exchangedSignalEventHandler != signalEventHandler);
             }
             remove
@@ -389,9 +389,9 @@ namespace galvotor.Library.Communication
                 do
                 {
                     signalEventHandler = exchangedSignalEventHandler;
-                    SystemMessageReceived reportCountEventHandler = (SystemMessageReceived)Delegate.Remove(signalEventHandler, value);
+                    SystemMessageReceived updatedEventHandler = (SystemMessageReceived)Delegate.Remove(signalEventHandler, value);
                     exchangedSignalEventHandler = System.Threading.Interlocked
-                                            .CompareExchange(ref _SystemMessageReceived, reportCountEventHandler, signalEventHandler);
+                                            .CompareExchange(ref _SystemMessageReceived, updatedEventHandler, signalEventHandler);
                 } while (exchangedSignalEventHandler != signalEventHandler);
             }
         }
@@ -406,9 +406,9 @@ namespace galvotor.Library.Communication
                 do
                 {
                     signalEventHandler = exchangedSignalEventHandler;
-                    ExecuteOnClientMessageReceived reportCountEventHandler = (ExecuteOnClientMessageReceived)Delegate.Combine(signalEventHandler, value);
+                    ExecuteOnClientMessageReceived updatedEventHandler = (ExecuteOnClientMessageReceived)Delegate.Combine(signalEventHandler, value);
                     exchangedSignalEventHandler = System.Threading.Interlocked
-                                            .CompareExchange(ref _ExecuteOnClientMessageReceived, reportCountEventHandler, signalEventHandler);
+                                            .CompareExchange(ref _ExecuteOnClientMessageReceived, updatedEventHandler, signalEventHandler);
                 } while (exchangedSignalEventHandler != signalEventHandler);
             }
             remove
@@ -419,9 +419,9 @@ namespace galvotor.Library.Communication
                 do
                 {
                     signalEventHandler = exchangedSignalEventHandler;
-                    ExecuteOnClientMessageReceived reportCountEventHandler = (ExecuteOnClientMessageReceived)Delegate.Remove(signalEventHandler, value);
+                    ExecuteOnClientMessageReceived updatedEventHandler = (ExecuteOnClientMessageReceived)Delegate.Remove(signalEventHandler, value);
                     exchangedSignalEventHandler = System.Threading.Interlocked
-                                            .CompareExchange(ref _ExecuteOnClientMessageReceived, reportCountEventHandler, signalEventHandler);
+                                            .CompareExchange(ref _ExecuteOnClientMessageReceived, updatedEventHandler, signalEventHandler);
                 } while (exchangedSignalEventHandler != signalEventHandler);
             }
         }
@@ -436,9 +436,9 @@ namespace galvotor.Library.Communication
                 do
                 {
                     signalEventHandler = exchangedSignalEventHandler;
-                    RelayedMessageReceived reportCountEventHandler = (RelayedMessageReceived)Delegate.Combine(signalEventHandler, value);
+                    RelayedMessageReceived updatedEventHandler = (RelayedMessageReceived)Delegate.Combine(signalEventHandler, value);
                     exchangedSignalEventHandler = System.Threading.Interlocked
-                                            .CompareExchange(ref _RelayedMessageReceived, reportCountEventHandler, signalEventHandler);
+                                            .CompareExchange(ref _RelayedMessageReceived, updatedEventHandler, signalEventHandler);
                 } while (exchangedSignalEventHandler != signalEventHandler);
             }
             remove
@@ -449,9 +449,9 @@ namespace galvotor.Library.Communication
                 do
                 {
                     signalEventHandler = exchangedSignalEventHandler;
-                    RelayedMessageReceived reportCountEventHandler = (RelayedMessageReceived)Delegate.Remove(signalEventHandler, value);
+                    RelayedMessageReceived updatedEventHandler = (RelayedMessageReceived)Delegate.Remove(signalEventHandler, value);
                     exchangedSignalEventHandler = System.Threading.Interlocked
-                                            .CompareExchange(ref _RelayedMessageReceived, reportCountEventHandler, signalEventHandler);
+                                            .CompareExchange(ref _RelayedMessageReceived, updatedEventHandler, signalEventHandler);
                 } while (exchangedSignalEventHandler != signalEventHandler);
             }
         }
@@ -466,9 +466,9 @@ namespace galvotor.Library.Communication
                 do
                 {
                     signalEventHandler = exchangedSignalEventHandler;
-                    InternalFileReceived reportCountEventHandler = (InternalFileReceived)Delegate.Combine(signalEventHandler, value);
+                    InternalFileReceived updatedEventHandler = (InternalFileReceived)Delegate.Combine(signalEventHandler, value);
                     exchangedSignalEventHandler = System.Threading.Interlocked
-                                            .CompareExchange(ref _InternalFileReceived, reportCountEventHandler, signalEventHandler);
+                                            .CompareExchange(ref _InternalFileReceived, updatedEventHandler, signalEventHandler);
                 } while (exchangedSignalEventHandler != signalEventHandler);
             }
             remove
@@ -479,9 +479,9 @@ namespace galvotor.Library.Communication
                 do
                 {
                     signalEventHandler = exchangedSignalEventHandler;
-                    InternalFileReceived reportCountEventHandler = (InternalFileReceived)Delegate.Remove(signalEventHandler, value);
+                    InternalFileReceived updatedEventHandler = (InternalFileReceived)Delegate.Remove(signalEventHandler, value);
                     exchangedSignalEventHandler = System.Threading.Interlocked
-                                            .CompareExchange(ref _InternalFileReceived, reportCountEventHandler, signalEventHandler);
+                                            .CompareExchange(ref _InternalFileReceived, updatedEventHandler, signalEventHandler);
                 } while (exchangedSignalEventHandler != signalEventHandler);
             }
         }
