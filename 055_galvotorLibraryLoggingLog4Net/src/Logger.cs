@@ -58,7 +58,7 @@ namespace galvotor.Library.Logging.Log4Net
 
             // The process id becomes part of the file name, so several processes of the same
             // application write to separate files.
-            ConfigureConsoleLog(repository, applicationName, Convert.ToString(System.Diagnostics.Process.GetCurrentProcess().Id));
+            ConfigureFileLog(repository, applicationName, Convert.ToString(System.Diagnostics.Process.GetCurrentProcess().Id));
             // The event appender is added after the file appender, so each accepted message goes
             // to the file first and is then raised as LogCreated.
             ConfigureLogCreated(repository);
@@ -186,7 +186,7 @@ namespace galvotor.Library.Logging.Log4Net
             }
         }
 
-        private void ConfigureConsoleLog(log4net.Repository.Hierarchy.Hierarchy repository, string applicationName, string processId)
+        private void ConfigureFileLog(log4net.Repository.Hierarchy.Hierarchy repository, string applicationName, string processId)
         {
             var fileAppender = new RollingFileAppender();
             fileAppender.AppendToFile = true;
