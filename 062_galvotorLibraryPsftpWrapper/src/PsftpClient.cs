@@ -502,8 +502,7 @@ namespace galvotor.Library.PsftpWrapper
 				psi.RedirectStandardInput = true;
 				psi.UseShellExecute = false;
 				psi.CreateNoWindow = true;
-				Process pro = new Process();
-				pro = Process.Start(psi);
+				Process pro = Process.Start(psi);
 				
 				pro.ErrorDataReceived += this_ErrorDataReceived;
 				pro.OutputDataReceived += OutputHandler;

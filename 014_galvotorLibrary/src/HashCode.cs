@@ -8,7 +8,7 @@ internal sealed class HashCode
         if (str != null)
         {
             // Initial Value of a FNV1a Hash (offset basis 2166136261 = 0x811c9dc5)
-            hash = unchecked((uint)-2128831035);
+            hash = 2166136261;
 
             for (int i = 0; i < str.Length; i++)
             {
