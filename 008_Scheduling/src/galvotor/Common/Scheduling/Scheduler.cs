@@ -119,8 +119,8 @@ namespace galvotor.Common.Scheduling
         {
             // Returns false both when no task matches and when the matching task is disabled.
             Task task = _FilteredTasks
-                .Where(t => _CheckActualParameter(t))
-                .Where(t => _CheckActualExecutable(t)).FirstOrDefault();
+                .Where(t => _CheckTaskNameForEnabled(t))
+                .Where(t => _CheckTaskArgumentsForEnabled(t)).FirstOrDefault();
 
             if (task != null && task.Enabled)
             {
@@ -141,8 +141,8 @@ namespace galvotor.Common.Scheduling
             // Call only when a matching task exists. Otherwise FirstOrDefault gives null and the
             // assignment throws NullReferenceException.
             Task task = _FilteredTasks
-                .Where(t => _CheckTaskName2(t))
-                .Where(t => _CheckTaskParameter2(t)).FirstOrDefault();
+                .Where(t => _CheckTaskNameForEnable(t))
+                .Where(t => _CheckTaskArgumentsForEnable(t)).FirstOrDefault();
 
             task.Enabled = true;
         }
@@ -155,8 +155,8 @@ namespace galvotor.Common.Scheduling
             // Same precondition as EnableTask: without a matching task this throws
             // NullReferenceException.
             Task task = _FilteredTasks
-                .Where(t => _CheckTaskName3(t))
-                .Where(t => _CheckTaskParameter3(t)).FirstOrDefault();
+                .Where(t => _CheckTaskNameForDisable(t))
+                .Where(t => _CheckTaskArgumentsForDisable(t)).FirstOrDefault();
 
             task.Enabled = false;
         }
@@ -304,7 +304,7 @@ namespace galvotor.Common.Scheduling
         /// </summary>
         /// <param name="task"></param>
         /// <returns></returns>
-        private bool _CheckActualParameter(Task task)
+        private bool _CheckTaskNameForEnabled(Task task)
         {
             return string.Equals(task.Path.TrimStart('\\'), _TaskName, StringComparison.OrdinalIgnoreCase);
         }
@@ -314,9 +314,9 @@ namespace galvotor.Common.Scheduling
         /// </summary>
         /// <param name="task"></param>
         /// <returns></returns>
-        private bool _CheckActualExecutable(Task task)
+        private bool _CheckTaskArgumentsForEnabled(Task task)
         {
-            return task.Definition.Actions.Cast<ExecAction>().Where(a => _CheckActualArguments(a)).Any();
+            return task.Definition.Actions.Cast<ExecAction>().Where(a => _CheckActionArgumentsForEnabled(a)).Any();
         }
         
         /// <summary>
@@ -324,7 +324,7 @@ namespace galvotor.Common.Scheduling
         /// </summary>
         /// <param name="action"></param>
         /// <returns></returns>
-        private bool _CheckActualArguments(ExecAction action)
+        private bool _CheckActionArgumentsForEnabled(ExecAction action)
         {
             return action.Arguments == StartingArguments;
         }
@@ -336,7 +336,7 @@ namespace galvotor.Common.Scheduling
         /// </summary>
         /// <param name="task"></param>
         /// <returns></returns>
-        private bool _CheckTaskName2(Task task)
+        private bool _CheckTaskNameForEnable(Task task)
         {
             return string.Equals(task.Path.TrimStart('\\'), _TaskName, StringComparison.OrdinalIgnoreCase);
         }
@@ -346,9 +346,9 @@ namespace galvotor.Common.Scheduling
         /// </summary>
         /// <param name="task"></param>
         /// <returns></returns>
-        private bool _CheckTaskParameter2(Task task)
+        private bool _CheckTaskArgumentsForEnable(Task task)
         {
-            return task.Definition.Actions.Cast<ExecAction>().Where(a => _CheckExecutableParameter2(a)).Any();
+            return task.Definition.Actions.Cast<ExecAction>().Where(a => _CheckActionArgumentsForEnable(a)).Any();
         }
         
         /// <summary>
@@ -356,7 +356,7 @@ namespace galvotor.Common.Scheduling
         /// </summary>
         /// <param name="action"></param>
         /// <returns></returns>
-        private bool _CheckExecutableParameter2(ExecAction action)
+        private bool _CheckActionArgumentsForEnable(ExecAction action)
         {
             return action.Arguments == StartingArguments;
         }
@@ -367,7 +367,7 @@ namespace galvotor.Common.Scheduling
         /// </summary>
         /// <param name="task"></param>
         /// <returns></returns>
-        private bool _CheckTaskName3(Task task)
+        private bool _CheckTaskNameForDisable(Task task)
         {
             return string.Equals(task.Path.TrimStart('\\'), _TaskName, StringComparison.OrdinalIgnoreCase);
         }
@@ -377,9 +377,9 @@ namespace galvotor.Common.Scheduling
         /// </summary>
         /// <param name="task"></param>
         /// <returns></returns>
-        private bool _CheckTaskParameter3(Task task)
+        private bool _CheckTaskArgumentsForDisable(Task task)
         {
-            return task.Definition.Actions.Cast<ExecAction>().Where(a => _CheckExecutableParameter3(a)).Any();
+            return task.Definition.Actions.Cast<ExecAction>().Where(a => _CheckActionArgumentsForDisable(a)).Any();
         }
         
         /// <summary>
@@ -387,7 +387,7 @@ namespace galvotor.Common.Scheduling
         /// </summary>
         /// <param name="action"></param>
         /// <returns></returns>
-        private bool _CheckExecutableParameter3(ExecAction action)
+        private bool _CheckActionArgumentsForDisable(ExecAction action)
         {
             return action.Arguments == StartingArguments;
         }
