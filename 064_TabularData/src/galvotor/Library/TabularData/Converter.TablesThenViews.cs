@@ -101,7 +101,7 @@ namespace galvotor.Library.TabularData
                 {
                     foreach (var table in schema.Tables)
                     {
-                        if (CollectionHelper.bd(tableOrViewNamesOrNull) && !tableOrViewNamesOrNull.Where(x => x == table.Name).Any())
+                        if (CollectionHelper.HasItems(tableOrViewNamesOrNull) && !tableOrViewNamesOrNull.Where(x => x == table.Name).Any())
                         {
                             continue;
                         }

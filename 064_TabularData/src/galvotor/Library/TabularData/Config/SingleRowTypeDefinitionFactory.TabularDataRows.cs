@@ -36,7 +36,7 @@ namespace galvotor.Library.TabularData.Config
 
                     foreach (var tableOrView in tablesOrViews)
                     {
-                        if (CollectionHelper.bd(tableOrViewNamesOrNull) && !tableOrViewNamesOrNull.Where(x => x == tableOrView.Name).Any())
+                        if (CollectionHelper.HasItems(tableOrViewNamesOrNull) && !tableOrViewNamesOrNull.Where(x => x == tableOrView.Name).Any())
                         {
                             continue;
                         }

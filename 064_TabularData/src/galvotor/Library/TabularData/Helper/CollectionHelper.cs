@@ -8,7 +8,7 @@ namespace galvotor.Library.TabularData.Helper
         /// <summary>
         /// True when the sequence is not null and holds at least one element.
         /// </summary>
-        public static bool bd<T>(IEnumerable<T> source)
+        public static bool HasItems<T>(IEnumerable<T> source)
         {
             return source != null && source.Any();
         }
