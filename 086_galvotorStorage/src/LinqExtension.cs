@@ -280,8 +280,8 @@ namespace galvotor.Storage
                         // Narrows the query to the stored type so the filter text can name members
                         // that exist only there. Cast<T> then hands the caller back an
                         // IQueryable<T>.
-                        var genQueryU = CastQueryableMethod.MakeGenericMethod(t, tActual).Invoke(null, new[] { q });
-                        q = ((IQueryable)meth.Invoke(null, new object[] { genQueryU, filter })).Cast<T>();
+                        var actualTypeQuery = CastQueryableMethod.MakeGenericMethod(t, tActual).Invoke(null, new[] { q });
+                        q = ((IQueryable)meth.Invoke(null, new object[] { actualTypeQuery, filter })).Cast<T>();
                     }
                 }
                 else
@@ -369,8 +369,8 @@ namespace galvotor.Storage
                                 m.GetGenericArguments().Length == 1 && m.GetParameters().Length == 2 && m.GetParameters()[1].ParameterType == typeof(List<string>)
                     )
                     .FirstOrDefault().MakeGenericMethod(tActual);
-                    var genQueryU = CastQueryableMethod.MakeGenericMethod(t, tActual).Invoke(null, new[] { q });
-                    q = ((IQueryable)meth.Invoke(null, new object[] { genQueryU, filters })).Cast<T>();
+                    var actualTypeQuery = CastQueryableMethod.MakeGenericMethod(t, tActual).Invoke(null, new[] { q });
+                    q = ((IQueryable)meth.Invoke(null, new object[] { actualTypeQuery, filters })).Cast<T>();
                 }
                 return q;
             }
@@ -408,11 +408,11 @@ namespace galvotor.Storage
                                 m.GetGenericArguments().Length == 1 && m.GetParameters().Length == 2 && m.GetParameters()[1].ParameterType == typeof(string)
                     )
                     .FirstOrDefault().MakeGenericMethod(tActual);
-                    var genQueryU = CastEnumerableMethod.MakeGenericMethod(t, tActual).Invoke(null, new[] { q });
+                    var actualTypeQuery = CastEnumerableMethod.MakeGenericMethod(t, tActual).Invoke(null, new[] { q });
                     // Cast<T> is deferred, so both casts run only as the result is enumerated. An
                     // element that is not of the stored type fails at that point with an
                     // InvalidCastException.
-                    q = ((System.Collections.IEnumerable)meth.Invoke(null, new object[] { genQueryU, filter })).Cast<T>();
+                    q = ((System.Collections.IEnumerable)meth.Invoke(null, new object[] { actualTypeQuery, filter })).Cast<T>();
                 }
                 return q;
             }
@@ -462,8 +462,8 @@ namespace galvotor.Storage
                                 m.GetGenericArguments().Length == 1 && m.GetParameters().Length == 2 && m.GetParameters()[1].ParameterType == typeof(List<string>)
                     )
                     .FirstOrDefault().MakeGenericMethod(tActual);
-                    var genQueryU = CastEnumerableMethod.MakeGenericMethod(t, tActual).Invoke(null, new[] { q });
-                    q = ((System.Collections.IEnumerable)meth.Invoke(null, new object[] { genQueryU, filters })).Cast<T>();
+                    var actualTypeQuery = CastEnumerableMethod.MakeGenericMethod(t, tActual).Invoke(null, new[] { q });
+                    q = ((System.Collections.IEnumerable)meth.Invoke(null, new object[] { actualTypeQuery, filters })).Cast<T>();
                 }
                 return q;
             }

@@ -518,10 +518,10 @@ namespace galvotor.Storage.Sqlite.SelfContained
 
 			// Compiled under a fresh Guid on every load, so each run gets its own generated
 			// assembly built from the stored metadata.
-			var ass = CompilationHelper.HandleCompilation(Guid.NewGuid(), this.InternalOrmTypeInfoContainer, this.CurrentTables, this.CurrentRelationSets, this.CurrentRelations, this.CurrentProperties);
+			var generatedAssembly = CompilationHelper.HandleCompilation(Guid.NewGuid(), this.InternalOrmTypeInfoContainer, this.CurrentTables, this.CurrentRelationSets, this.CurrentRelations, this.CurrentProperties);
 
 			// load it
-			foreach (var typeToRegister in ass.GetTypes())
+			foreach (var typeToRegister in generatedAssembly.GetTypes())
 			{
 				this.InternalOrmTypeInfoContainer.RegisterDatabaseTypes(typeToRegister);
 			}
@@ -529,9 +529,9 @@ namespace galvotor.Storage.Sqlite.SelfContained
 #if ENTITYFRAMEWORK
 			// The combined assembly adds this library's own assembly to the generated one. Every
 			// type in it is then bound to the database below.
-			var assCombined = EntityAssemblyBuilder.CompileEntityAssembly(this.InternalOrmTypeInfoContainer, new List<string>(), null, new List<Assembly>()
+			var combinedAssembly = EntityAssemblyBuilder.CompileEntityAssembly(this.InternalOrmTypeInfoContainer, new List<string>(), null, new List<Assembly>()
 			{
-				ass,
+				generatedAssembly,
 				typeof(SelfContainedDataBase).Assembly
 			});
 
@@ -539,7 +539,7 @@ namespace galvotor.Storage.Sqlite.SelfContained
 			// types. Sessions opened before this point use the earlier instance.
 			this.Database = new Database(this.InternalOrmTypeInfoContainer, this.DatabaseFile.FullName, false);
 
-			foreach (var item in assCombined.GetTypes())
+			foreach (var item in combinedAssembly.GetTypes())
 			{
 				this.Database.SetEntityDatabase(item);
 			}

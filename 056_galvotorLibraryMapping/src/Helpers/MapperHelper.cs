@@ -309,8 +309,8 @@ namespace galvotor.Library.Mapping.Helpers
             // properties, indexes 0 and 1 navigate and index 2 is returned.
             if (_currentIndex < properties.Count - 1)
             {
-                var nP = properties[_currentIndex].GetValue(sourceObject, null);
-                return GetValueFromSetting(ormTypeInfoContainer, properties, nP, currentConfig, definition, _currentIndex + 1);
+                var nextObject = properties[_currentIndex].GetValue(sourceObject, null);
+                return GetValueFromSetting(ormTypeInfoContainer, properties, nextObject, currentConfig, definition, _currentIndex + 1);
             }
 
             return properties[_currentIndex].GetValue(sourceObject, null);

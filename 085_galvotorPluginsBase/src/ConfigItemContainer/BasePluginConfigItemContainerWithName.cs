@@ -12,23 +12,23 @@ namespace galvotor.Plugins.Base.ConfigItemContainer
     /// </summary>
     public class BasePluginConfigItemContainerWithName : BasePluginConfigItemContainer, IPluginConfigItemContainerWithName
     {
-        private ConfigItemBase<string> pk;
+        private ConfigItemBase<string> name;
 
         [LanguageDisplayName("Name")]
         public virtual ConfigItemBase<string> Name {
             get {
                 // Created lazily on first read, so Name is never null from the getter unless a
                 // null was assigned through the setter.
-                if(pk == null) {
-                    pk = new ConfigItemBase<string>();
-                    pk.Type = ConfigItemTypeEnum.Settings;
-                    pk.DisplayName = new LocalizedString<LanguageItems>(r => r.GeneralGroupConfigItemName);
+                if(name == null) {
+                    name = new ConfigItemBase<string>();
+                    name.Type = ConfigItemTypeEnum.Settings;
+                    name.DisplayName = new LocalizedString<LanguageItems>(r => r.GeneralGroupConfigItemName);
                     
                 }
-                return pk;
+                return name;
             }
             set {
-                pk = value;
+                name = value;
             }
         }
         public BasePluginConfigItemContainerWithName() {

@@ -61,8 +61,6 @@ namespace galvotor.Plugins.Base.DataProviders
 
 		public DbDataImportMapper(IPluginConfigItemContainer currentConfig, IContractService contractService, ISessionAction sessionAction, Func<object, object, bool> customPreSave = null)
 		{
-			Type type1 = typeof(T);
-
 			_CurrentConfig = currentConfig;
 			
 			_ContractService = contractService;
@@ -71,13 +69,13 @@ namespace galvotor.Plugins.Base.DataProviders
 			
 			// The ORM container may map T to a generated subtype. That subtype is used for reading
 			// rows and for compiled assignments, with T as the fallback.
-			_ExtendedType = contractService.OrmTypeInfoContainer.GetActualType(type1);
+			_ExtendedType = contractService.OrmTypeInfoContainer.GetActualType(typeof(T));
 
 			_CustomPreSave = customPreSave;
 
 			if (_ExtendedType == null)
 			{
-				_ExtendedType = type1;
+				_ExtendedType = typeof(T);
 			}
 		}
 

@@ -48,19 +48,19 @@ namespace galvotor.Plugins.Base.Helpers
                     {
                         for (int index = 0; index < sourceObject.PropertiesList.Count; index++)
                         {
-                            var currentProerty = sourceObject.PropertiesList[index];
+                            var currentProperty = sourceObject.PropertiesList[index];
                             // The IsIncluded check keeps a property shared by several mappings
                             // from having its foreign-key fields appended again.
-                            if (queryDefinitionHolder.EntityPolicy.IsIncluded(currentProerty) == false)
+                            if (queryDefinitionHolder.EntityPolicy.IsIncluded(currentProperty) == false)
                             {
-                                queryDefinitionHolder.EntityPolicy.Include(currentProerty);
-                                var ormTypeInfo = storage.OrmTypeInfoContainer.TryGetAndRegisterOrmType(currentProerty.ReflectedType);
+                                queryDefinitionHolder.EntityPolicy.Include(currentProperty);
+                                var ormTypeInfo = storage.OrmTypeInfoContainer.TryGetAndRegisterOrmType(currentProperty.ReflectedType);
                                 if (ormTypeInfo != null)
                                 {
                                     // When the property is a foreign key, its key fields are added
                                     // so the columns needed to load the related entity are
                                     // selected.
-                                    var key = ormTypeInfo.ForeignKeys.Where(x => x.NavigationMember.Name == currentProerty.Name).FirstOrDefault();
+                                    var key = ormTypeInfo.ForeignKeys.Where(x => x.NavigationMember.Name == currentProperty.Name).FirstOrDefault();
                                     if (key != null)
                                     {
                                         ((OrmTypeInfoMapping)queryDefinitionHolder.OrmTypeInfoMapping).RestrictedFields.AddRange(key.Fields);
@@ -96,15 +96,15 @@ namespace galvotor.Plugins.Base.Helpers
                     var ormType = storage.OrmTypeInfoContainer.TryGetAndRegisterOrmType(c.ReflectedType);
                     if (ormType != null)
                     {
-                        var feld = ormType.OrmFields.Where(x => x.GetProperty().Name == c.Name).FirstOrDefault();
+                        var ormField = ormType.OrmFields.Where(x => x.GetProperty().Name == c.Name).FirstOrDefault();
                         if (((OrmTypeInfoMapping)queryDefinitionHolder.OrmTypeInfoMapping).RestrictedFields == null)
                         {
                             ((OrmTypeInfoMapping)queryDefinitionHolder.OrmTypeInfoMapping).RestrictedFields = new List<IField>();
                         }
 
-                        if (feld != null && ((OrmTypeInfoMapping)queryDefinitionHolder.OrmTypeInfoMapping).RestrictedFields.Contains(feld) == false)
+                        if (ormField != null && ((OrmTypeInfoMapping)queryDefinitionHolder.OrmTypeInfoMapping).RestrictedFields.Contains(ormField) == false)
                         {
-                            ((OrmTypeInfoMapping)queryDefinitionHolder.OrmTypeInfoMapping).RestrictedFields.Add(feld);
+                            ((OrmTypeInfoMapping)queryDefinitionHolder.OrmTypeInfoMapping).RestrictedFields.Add(ormField);
                         }
                     }
                 }
@@ -119,14 +119,14 @@ namespace galvotor.Plugins.Base.Helpers
                 {
                     for (int index = 0; index < filteritem.PropertiesList.Count; index++)
                     {
-                        var currentProerty = filteritem.PropertiesList[index];
-                        if (queryDefinitionHolder.EntityPolicy.IsIncluded(currentProerty) == false)
+                        var currentProperty = filteritem.PropertiesList[index];
+                        if (queryDefinitionHolder.EntityPolicy.IsIncluded(currentProperty) == false)
                         {
-                            queryDefinitionHolder.EntityPolicy.Include(currentProerty);
-                            var ormTypeInfo = storage.OrmTypeInfoContainer.TryGetAndRegisterOrmType(currentProerty.ReflectedType);
+                            queryDefinitionHolder.EntityPolicy.Include(currentProperty);
+                            var ormTypeInfo = storage.OrmTypeInfoContainer.TryGetAndRegisterOrmType(currentProperty.ReflectedType);
                             if (ormTypeInfo != null)
                             {
-                                var key = ormTypeInfo.ForeignKeys.Where(x => x.NavigationMember.Name == currentProerty.Name).FirstOrDefault();
+                                var key = ormTypeInfo.ForeignKeys.Where(x => x.NavigationMember.Name == currentProperty.Name).FirstOrDefault();
                                 if (key != null)
                                 {
                                     ((OrmTypeInfoMapping)queryDefinitionHolder.OrmTypeInfoMapping).RestrictedFields.AddRange(key.Fields);

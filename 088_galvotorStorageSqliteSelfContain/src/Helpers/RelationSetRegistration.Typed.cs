@@ -20,7 +20,7 @@ namespace galvotor.Storage.Sqlite.SelfContained.Helpers
             relationSetManager = new RelationSetManager<T>(selfContainedDataBase);
             // Replaces the untyped manager created by the base constructor, so base members also
             // forward to this typed manager.
-            SetWrappedManager((IRelationSetManager)relationSetManager);
+            SetWrappedManager(relationSetManager);
         }
         /// <summary>
         /// Items are saved one at a time inside the typed manager.

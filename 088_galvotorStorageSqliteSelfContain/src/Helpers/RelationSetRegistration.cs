@@ -186,11 +186,11 @@ namespace galvotor.Storage.Sqlite.SelfContained.Helpers
 
         public IRelationSetManager<T> RegisterTypeToSet<T>(string name, bool IsOneToOne, IRelationSetManager parentRelationSetManager, params Expression<Func<T, object>>[] propertiesToIncludeExpressions)
         {
-            RelationSetManager<T> rtn3 = new RelationSetManager<T>(GetWrappedManager().SelfContainedDataBase);
-            rtn3.ParentRelationSetManager = parentRelationSetManager;
+            RelationSetManager<T> manager = new RelationSetManager<T>(GetWrappedManager().SelfContainedDataBase);
+            manager.ParentRelationSetManager = parentRelationSetManager;
             // Every registered child shares this registration's relation set id.
-            rtn3.DBRelationSetId = DBRelationSetId;
-            rtn3.OriginalType = typeof(T);
+            manager.DBRelationSetId = DBRelationSetId;
+            manager.OriginalType = typeof(T);
 
 
 
@@ -202,7 +202,7 @@ namespace galvotor.Storage.Sqlite.SelfContained.Helpers
             if (rstp == null)
             {
                 rstp = new RelationSetTypePropertyChains();
-                rstp.Id = rtn3.Id;
+                rstp.Id = manager.Id;
                 rstp.OriginalType = typeof(T);
                 rstp.Name = name;
                 TypeBasedPropertyChains.Add(rstp);
@@ -214,19 +214,18 @@ namespace galvotor.Storage.Sqlite.SelfContained.Helpers
             if (rstp.IsOneToOne)
             {
                 // For one-to-one, the parent id column is the name plus the code extension.
-                rtn3.ParentIdField = name + SelfContainedDataBase.CodeExtension;
+                manager.ParentIdField = name + SelfContainedDataBase.CodeExtension;
             }
 
             if (propertiesToIncludeExpressions != null)
             {
                 foreach (Expression<Func<T, object>> expression in propertiesToIncludeExpressions)
                 {
-                    string p2 = ReflectionHelper.GetPropertyNameWithPath(expression);
                     // Each include expression becomes one property chain resolved against T.
-                    rstp.ListOfOwnedPropertyChain.Add(ReflectionHelper.GetPropertyInfosFromPath(rstp.OriginalType, p2));
+                    rstp.ListOfOwnedPropertyChain.Add(ReflectionHelper.GetPropertyInfosFromPath(rstp.OriginalType, ReflectionHelper.GetPropertyNameWithPath(expression)));
                 }
             }
-            return rtn3;
+            return manager;
         }
 
         public void SetPropertyValue(string propertyname, string value)

@@ -69,11 +69,11 @@ namespace galvotor.Library.TabularData
         {
             var assertAnyTableExists = 0;
             var assertAnyTableNotExists = 0;
-            var index2 = 0;
+            var definitionCount = 0;
 
             foreach (var templateDefinition in templateDefinitions)
             {
-                index2 = index2 + 1;
+                definitionCount = definitionCount + 1;
 
                 if (templateDefinition.AssertAnyTableExists)
                 {
@@ -87,7 +87,7 @@ namespace galvotor.Library.TabularData
                         
             // AssertAnyTableExists must be all true or all false across the definitions. A mix
             // throws before any reading starts, while an empty list passes.
-            if (assertAnyTableExists > 0 && index2 != assertAnyTableExists)
+            if (assertAnyTableExists > 0 && definitionCount != assertAnyTableExists)
             {
                 throw new Exception("Combination of AssertAnyTableExists for ==> " + dataProvider.GetType().Name);
             }
@@ -137,9 +137,7 @@ namespace galvotor.Library.TabularData
             // sees this exception.
             if (assertAnyTable && !anyTableWasFound)
             {
-                var strr = "Could not find any Table: ";
-
-                throw new Exception(strr + string.Join(", ", dataProvider.GetDatabases().Select(x => x.Name).ToList()));
+                throw new Exception("Could not find any Table: " + string.Join(", ", dataProvider.GetDatabases().Select(x => x.Name).ToList()));
             }
         }
     }

@@ -38,7 +38,7 @@ namespace galvotor.Storage.Sqlite
         private bool _disposed;
         private readonly ConcurrentDictionary<Guid, DBEntityProvider> _sessions = new ConcurrentDictionary<Guid, DBEntityProvider>();
         private DBEntityProvider _session;
-        private static MethodInfo _setSessionMethodInfo;
+        private static MethodInfo _getIqueryableDataSourceMethod;
 
         #endregion
 
@@ -281,13 +281,13 @@ namespace galvotor.Storage.Sqlite
         public  IDbEntityProvider Session(QueryMapping mapping = null, EntityPolicy policy = null)
         {
             DBEntityProvider result = null;
-            var mapping2 = mapping != null
+            var resolvedMapping = mapping != null
                 ? (OrmTypeInfoMapping)mapping
                 : new OrmTypeInfoMapping(_ormTypeInfoContainer);
-            var policy2 = policy ?? new OrmTypeEntityPolicy(OrmTypeInfoContainer);
+            var resolvedPolicy = policy ?? new OrmTypeEntityPolicy(OrmTypeInfoContainer);
             if ((_session == null) || (mapping != null) || (policy != null))
             {
-                result = new DBEntityProvider(ConnectionHelper.CreateOpenConnection(_fileName), new SQLiteLanguage(), mapping2, policy2,
+                result = new DBEntityProvider(ConnectionHelper.CreateOpenConnection(_fileName), new SQLiteLanguage(), resolvedMapping, resolvedPolicy,
 #if ENTITYFRAMEWORK
                     _entityDataBase,
 #endif
@@ -324,7 +324,7 @@ namespace galvotor.Storage.Sqlite
                 _session = null;
             foreach (var instanceId in _sessions.Where(it => it.Value == session).Select(it => it.Key).ToList())
             {
-                _sessions.TryRemove(instanceId, out var dum);
+                _sessions.TryRemove(instanceId, out _);
             }
         }
 
@@ -339,12 +339,12 @@ namespace galvotor.Storage.Sqlite
             DBEntityProvider session = null;
             if (!_sessions.TryGetValue(sessionId, out session))
             {
-                var mapping2 = mapping != null
+                var resolvedMapping = mapping != null
                     ? (OrmTypeInfoMapping)mapping
                     : new OrmTypeInfoMapping(_ormTypeInfoContainer);
-                var policy2 = policy ?? new OrmTypeEntityPolicy(OrmTypeInfoContainer);
-                session = new DBEntityProvider(ConnectionHelper.CreateOpenConnection(_fileName), new SQLiteLanguage(), mapping2,
-                    policy2,
+                var resolvedPolicy = policy ?? new OrmTypeEntityPolicy(OrmTypeInfoContainer);
+                session = new DBEntityProvider(ConnectionHelper.CreateOpenConnection(_fileName), new SQLiteLanguage(), resolvedMapping,
+                    resolvedPolicy,
 #if ENTITYFRAMEWORK
                     _entityDataBase,
 #endif
@@ -391,31 +391,31 @@ namespace galvotor.Storage.Sqlite
         /// </summary>
         public EntityPolicy GetPolicyFromOrmTypeInfo(OrmTypeInfo ormTypeInfo, EntityPolicy policy)
         {
-            var policy2 = policy;
-            if (policy2 == null)
+            var resolvedPolicy = policy;
+            if (resolvedPolicy == null)
             {
-                policy2 = new OrmTypeEntityPolicy(ormTypeInfo.OrmTypeInfoContainer);
+                resolvedPolicy = new OrmTypeEntityPolicy(ormTypeInfo.OrmTypeInfoContainer);
                 foreach (var foreignKeyInfo in ormTypeInfo.ForeignKeys)
                 {
                     var property = ormTypeInfo.ActualType.GetProperty(foreignKeyInfo.MyField);
-                    if (!policy2.IsIncluded(property))
-                        policy2.Include(property, false);
+                    if (!resolvedPolicy.IsIncluded(property))
+                        resolvedPolicy.Include(property, false);
 
                     if (!foreignKeyInfo.IsCollection)
                     {
-                        var ormTypeInfo2 =
+                        var navigatedOrmTypeInfo =
                             OrmTypeInfoContainer.TryGetAndRegisterOrmType(foreignKeyInfo.NavigationMember.Type);
-                        foreach (var foreignKeyInfo2 in ormTypeInfo2.ForeignKeys)
+                        foreach (var navigatedForeignKeyInfo in navigatedOrmTypeInfo.ForeignKeys)
                         {
-                            property = ormTypeInfo2.ActualType.GetProperty(foreignKeyInfo2.MyField);
-                            if (!policy2.IsIncluded(property))
-                                policy2.Include(property, false);
+                            property = navigatedOrmTypeInfo.ActualType.GetProperty(navigatedForeignKeyInfo.MyField);
+                            if (!resolvedPolicy.IsIncluded(property))
+                                resolvedPolicy.Include(property, false);
                         }
                     }
                 }
             }
 
-            return policy2;
+            return resolvedPolicy;
         }
 
 
@@ -429,14 +429,14 @@ namespace galvotor.Storage.Sqlite
         /// </summary>
         private static MethodInfo _getIqueryableDataSourceMethodInfo()
         {
-            if (_setSessionMethodInfo == null)
-                _setSessionMethodInfo = typeof(DbEntityProvider).GetMethods(BindingFlags.Instance | BindingFlags.Public).Where(it =>
+            if (_getIqueryableDataSourceMethod == null)
+                _getIqueryableDataSourceMethod = typeof(DbEntityProvider).GetMethods(BindingFlags.Instance | BindingFlags.Public).Where(it =>
                     it.Name == "GetIqueryableDataSource" && it.IsGenericMethodDefinition &&
                     it.GetParameters().Length == 2).FirstOrDefault();
-            return _setSessionMethodInfo;
+            return _getIqueryableDataSourceMethod;
         }
 
-        private static void SetMethodInfo(MethodInfo methodInfo) => _setSessionMethodInfo = methodInfo;
+        private static void SetMethodInfo(MethodInfo methodInfo) => _getIqueryableDataSourceMethod = methodInfo;
 
         public IQueryable<T> GetIqueryableDataSource<T>(List<string> filters, IDbEntityProvider session, Type actualType)
         {
@@ -452,10 +452,10 @@ namespace galvotor.Storage.Sqlite
             QueryMapping mapping = null)
         {
             var ormTypeInfo = OrmTypeInfoContainer.TryGetAndRegisterOrmType(typeof(T));
-            var policy2 = GetPolicyFromOrmTypeInfo(ormTypeInfo, policy);
+            var resolvedPolicy = GetPolicyFromOrmTypeInfo(ormTypeInfo, policy);
 
 
-            return GetIqueryableDataSource<T>(filters, Session(sessionId, mapping, policy2), ormTypeInfo.ActualType);
+            return GetIqueryableDataSource<T>(filters, Session(sessionId, mapping, resolvedPolicy), ormTypeInfo.ActualType);
         }
 
         public IQueryable<T> GetIqueryableDataSource<T>(List<string> filters, EntityPolicy policy = null,
@@ -464,8 +464,8 @@ namespace galvotor.Storage.Sqlite
             var ormTypeInfo = OrmTypeInfoContainer.TryGetAndRegisterOrmType(typeof(T));
             // GetPolicyFromOrmTypeInfo never returns null here, so Session always builds a new
             // provider and the cached shared session is not reused.
-            var policy2 = GetPolicyFromOrmTypeInfo(ormTypeInfo, policy);
-            return GetIqueryableDataSource<T>(filters, Session(mapping, policy2), ormTypeInfo.ActualType);
+            var resolvedPolicy = GetPolicyFromOrmTypeInfo(ormTypeInfo, policy);
+            return GetIqueryableDataSource<T>(filters, Session(mapping, resolvedPolicy), ormTypeInfo.ActualType);
 
         }
 

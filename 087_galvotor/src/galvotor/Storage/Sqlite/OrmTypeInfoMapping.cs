@@ -71,14 +71,14 @@ namespace galvotor.Storage.Sqlite
 
             // Types met here for the first time are registered and then follow the same name
             // precedence.
-            var x = _ormTypeInfoContainer.TryGetAndRegisterOrmType(type);
+            var registeredOrmTypeInfo = _ormTypeInfoContainer.TryGetAndRegisterOrmType(type);
 
-            var tableNameX = x.TableName;
+            var registeredTableName = registeredOrmTypeInfo.TableName;
 
-            if (string.IsNullOrEmpty(tableNameX))
-                tableNameX = x.OrmTypeName;
+            if (string.IsNullOrEmpty(registeredTableName))
+                registeredTableName = registeredOrmTypeInfo.OrmTypeName;
 
-            return !string.IsNullOrEmpty(tableNameX) ? tableNameX : type.Name;
+            return !string.IsNullOrEmpty(registeredTableName) ? registeredTableName : type.Name;
         }
         /// <summary>
         /// returns whether the field is a primary key
@@ -318,8 +318,8 @@ namespace galvotor.Storage.Sqlite
             var sourceMember = member;
             var targetEntity = GetRelatedEntity(sourceEntity, sourceMember);
             // These two lookups, keyed by member name, cover the column members of each side.
-            var zumythemapping = this.GetMappedMembers(sourceEntity).Where(m => IsColumn(sourceEntity, m)).ToDictionary(m => m.Name);
-            var biozumymapping = GetMappedMembers(targetEntity).Where(m => IsColumn(targetEntity, m)).ToDictionary(m => m.Name);
+            var sourceColumnMembers = this.GetMappedMembers(sourceEntity).Where(m => IsColumn(sourceEntity, m)).ToDictionary(m => m.Name);
+            var targetColumnMembers = GetMappedMembers(targetEntity).Where(m => IsColumn(targetEntity, m)).ToDictionary(m => m.Name);
             keyFields = new List<MemberInfo>();
             relatedKeyFields = new List<MemberInfo>();
 

@@ -194,9 +194,9 @@ namespace galvotor.Storage.Sqlite
         /// </summary>
         string SanitizeSqlName(string s)
         {
-            var sqlQ = "\"";
+            var quote = "\"";
 
-            return sqlQ + s + sqlQ;
+            return quote + s + quote;
         }
 
         private SQLiteCommand CreateUpdateCommand(SQLiteConnection connection, string tableName, IList<SchemaHelper.ColumnDefinition> columns, IList<SchemaHelper.ColumnDefinition> primaryKeyColumns)

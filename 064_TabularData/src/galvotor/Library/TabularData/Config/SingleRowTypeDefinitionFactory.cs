@@ -282,7 +282,7 @@ namespace galvotor.Library.TabularData.Config
         /// Yields rows from each matching tab until both the header row and the first data row have
         /// been passed; only rows at or after both positions are returned.
         /// </summary>
-        private static IEnumerable<TabularDataRow> ReadTabularRows(IDataProvider dataProvider, int firstHeaderRow, int firstDataRow, int maxNumberOfRows, List<string> tabsInDataProvider)
+        private static IEnumerable<TabularDataRow> ReadTabularRows(IDataProvider dataProvider, int firstHeaderRow, int firstDataRow, int numberOfColumns, List<string> tabsInDataProvider)
         {
             // iterate through databases
             foreach (var item in dataProvider.GetDatabases())
@@ -314,18 +314,18 @@ namespace galvotor.Library.TabularData.Config
                             if (!idr.Read()) idr.NextResult();
 
                             // create empty TabularDataRow and append values into it
-                            TabularDataRow tYYRow = new TabularDataRow();
-                            for (int columCount = 0; columCount < maxNumberOfRows; columCount++)
+                            TabularDataRow tabularDataRow = new TabularDataRow();
+                            for (int columnIndex = 0; columnIndex < numberOfColumns; columnIndex++)
                             {
-                                // A reader with fewer columns than maxNumberOfRows may throw on
+                                // A reader with fewer columns than numberOfColumns may throw on
                                 // the out-of-range index.
-                                tYYRow.SetColumnValue(columCount, DBNull.Value.Equals(idr[columCount]) ? null : idr[columCount]);
+                                tabularDataRow.SetColumnValue(columnIndex, DBNull.Value.Equals(idr[columnIndex]) ? null : idr[columnIndex]);
                             }
 
                             // return TabularDataRow if it's within the row range and increment record counter
                             if (firstHeaderRow <= recordCounter && firstDataRow <= recordCounter)
                             {
-                                yield return tYYRow;
+                                yield return tabularDataRow;
                             }
 
                             recordCounter++;

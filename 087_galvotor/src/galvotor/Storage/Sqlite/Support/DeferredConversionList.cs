@@ -8,12 +8,12 @@ namespace galvotor.Storage.Sqlite.Support
 {
     public class DeferredConversionList<TDestination, TSource> : IDeferredList<TDestination>, IDeferLoadable
     {
-        private IEnumerable<TSource> source0;
-        private IQueryable<TSource> source1;
-        private IList<TSource> source2;
+        private IEnumerable<TSource> sourceEnumerable;
+        private IQueryable<TSource> sourceQueryable;
+        private IList<TSource> sourceList;
         private List<TDestination> items;
-        private Func<TSource, TDestination> cf0;
-        private Expression<Func<TSource, TDestination>> cf1;
+        private Func<TSource, TDestination> conversionFunc;
+        private Expression<Func<TSource, TDestination>> conversionExpression;
 
         public DeferredConversionList()
         {
@@ -39,32 +39,32 @@ namespace galvotor.Storage.Sqlite.Support
 
         public IEnumerable<TSource> SourceEnumerable
         {
-            get { return this.source0; }
-            set { this.source0 = value; }
+            get { return this.sourceEnumerable; }
+            set { this.sourceEnumerable = value; }
         }
 
         public IQueryable<TSource> SourceQueryable
         {
-            get { return this.source1; }
-            set { this.source1 = value; }
+            get { return this.sourceQueryable; }
+            set { this.sourceQueryable = value; }
         }
 
         public IList<TSource> SourceList
         {
-            get { return this.source2; }
-            set { this.source2 = value; }
+            get { return this.sourceList; }
+            set { this.sourceList = value; }
         }
 
         public Func<TSource, TDestination> ConversionFunc
         {
-            get { return this.cf0; }
-            set { this.cf0 = value; }
+            get { return this.conversionFunc; }
+            set { this.conversionFunc = value; }
         }
 
         public Expression<Func<TSource, TDestination>> ConversionExpression
         {
-            get { return this.cf1; }
-            set { this.cf1 = value; }
+            get { return this.conversionExpression; }
+            set { this.conversionExpression = value; }
         }
 
         /// <summary>
