@@ -692,7 +692,7 @@ namespace galvotor.Plugins.Base.DataProviders
 
 				foreach (var processedItem in items())
 				{
-					Insert((object)processedItem, isTempTable, insertMethod);
+					Insert(processedItem, isTempTable, insertMethod);
 					rowAllocator++;
 				}
 			}

@@ -19,7 +19,7 @@ namespace galvotor.Plugins.Base.FileReaders
             DirectoryInfo exportedFilesPath )
         {
             // The stream is owned here; the reader wraps it but the outer using still disposes it.
-            using( var memoryFileStream = ( (FileBase)new ExportedFileStreamReader( new DirectoryInfo( exportObject.ExportPath.FullName ), exportObject.ActionData ) ).FileStream )
+            using( var memoryFileStream = new ExportedFileStreamReader( new DirectoryInfo( exportObject.ExportPath.FullName ), exportObject.ActionData ).FileStream )
             {
                 using( var exportObjectFileReader = new ExportObjectFileReader<T>( memoryFileStream ) )
                 {

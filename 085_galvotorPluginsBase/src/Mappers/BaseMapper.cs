@@ -111,7 +111,7 @@ namespace galvotor.Plugins.Base.Mappers
 
             foreach (T record in results)
             {
-                if ((object)destination != null)
+                if (destination != null)
                 {
                     yield return GetDataStatic(currentMappingContainer, destination);
                 }
