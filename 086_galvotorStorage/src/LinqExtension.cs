@@ -160,7 +160,7 @@ namespace galvotor.Storage
                             // Queryable.Where<ActualType> needs a lambda whose parameter is
                             // exactly ActualType, so a predicate written against the original type
                             // is rebuilt.
-                            expr = ConvertToDericatedType(predicate, info.ActualType);
+                            expr = ConvertToDerivedType(predicate, info.ActualType);
                         }
                     }
                     t = info.ActualType ?? info.OriginalType;
@@ -176,7 +176,7 @@ namespace galvotor.Storage
         /// name. Member accesses in the body still refer to T's members, which stay valid because
         /// newType must implement or derive from T. Otherwise this throws before any rewriting.
         /// </summary>
-        private static LambdaExpression ConvertToDericatedType<T, TResult>(Expression<Func<T, TResult>> expression, Type newType)
+        private static LambdaExpression ConvertToDerivedType<T, TResult>(Expression<Func<T, TResult>> expression, Type newType)
         {
             if (!typeof(T).IsAssignableFrom(newType))
             {
@@ -190,7 +190,7 @@ namespace galvotor.Storage
             // body.
             return Expression.Lambda(body, newParam);
         }
-        private static Expression<Func<T2, TResult>> ConvertToDericatedType<T1, T2, TResult>(Expression<Func<T1, TResult>> expression)
+        private static Expression<Func<T2, TResult>> ConvertToDerivedType<T1, T2, TResult>(Expression<Func<T1, TResult>> expression)
         {
             if (!typeof(T1).IsAssignableFrom(typeof(T2)))
             {

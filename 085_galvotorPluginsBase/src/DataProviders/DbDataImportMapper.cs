@@ -91,7 +91,7 @@ namespace galvotor.Plugins.Base.DataProviders
 			// callback. Returning false skips the save entirely.
 			if (_CustomPreSave == null || _CustomPreSave(toSave, toSave))
 			{
-				HandleStuff(ref toSave, isTempTable);
+				HandleFkkAndActionData(ref toSave, isTempTable);
 
 				if (toSave != null)
 				{
@@ -116,7 +116,7 @@ namespace galvotor.Plugins.Base.DataProviders
 		{
 			if (_CustomPreSave == null || _CustomPreSave(source, toSave))
 			{
-				Type savedType = HandleStuff(ref toSave, columnDefinitionContainer, isTempTable);
+				Type savedType = HandleFkkAndActionData(ref toSave, columnDefinitionContainer, isTempTable);
 
 				if (toSave != null)
 				{
@@ -144,7 +144,7 @@ namespace galvotor.Plugins.Base.DataProviders
 					if (parentClass != null)
 					{
 						// The recursion goes into each single foreign key instance with the same
-						// source row. Null children stop in HandleStuff, and the pre-save callback
+						// source row. Null children stop in HandleFkkAndActionData, and the pre-save callback
 						// is asked again for each child.
 						foreach (Func<object, object> singularForeignKey in parentClass.OrmTypeInfo.GetForeignKeySingleInstances())
 						{
@@ -176,7 +176,7 @@ namespace galvotor.Plugins.Base.DataProviders
 			_CreatedByContextId = value;
 		}
 
-		private Type HandleStuff(ref object toSave, bool isTempTable)
+		private Type HandleFkkAndActionData(ref object toSave, bool isTempTable)
 		{
 			Type savedType = null;
 
@@ -192,7 +192,7 @@ namespace galvotor.Plugins.Base.DataProviders
 			return savedType;
 		}
 
-		private Type HandleStuff(ref object toSave, IEnumerable<ColumnDefinitionPerTypeAndContainer> columnDefinitionContainer, bool isTempTable)
+		private Type HandleFkkAndActionData(ref object toSave, IEnumerable<ColumnDefinitionPerTypeAndContainer> columnDefinitionContainer, bool isTempTable)
 		{
 			Type savedType = null;
 
@@ -1078,23 +1078,23 @@ namespace galvotor.Plugins.Base.DataProviders
 		{
 			foreach (var fieldToHandle in _FieldsToHandle)
 			{
-				var asg = new ImportAssignmentCompilationHolder<TExtended>();
+				var assignment = new ImportAssignmentCompilationHolder<TExtended>();
 
-				asg.Ordinal = GetOrdinalFromFieldName(reader, fieldToHandle.Name);
+				assignment.Ordinal = GetOrdinalFromFieldName(reader, fieldToHandle.Name);
 
 				// A negative ordinal means the reader has no column for this property, so nothing
 				// is compiled for it and the field is skipped.
-				if (asg.Ordinal >= 0)
+				if (assignment.Ordinal >= 0)
 				{
-					asg.Expression = DataReaderHelper.AssignReads<TExtended>(_ContractService.OrmTypeInfoContainer, fieldToHandle, asg.Ordinal);
+					assignment.Expression = DataReaderHelper.AssignReads<TExtended>(_ContractService.OrmTypeInfoContainer, fieldToHandle, assignment.Ordinal);
 
 					// Only one assignment is kept per reader ordinal. A second property that
 					// resolves to the same column does not add another read.
 					if (!(from iasg in _AssignmentExpressions.OfType<ImportAssignmentCompilationHolder<TExtended>>()
-					      where iasg.Ordinal == asg.Ordinal
+					      where iasg.Ordinal == assignment.Ordinal
 					      select iasg).Any())
 					{
-						_AssignmentExpressions.Add(asg);
+						_AssignmentExpressions.Add(assignment);
 					}
 				}
 			}

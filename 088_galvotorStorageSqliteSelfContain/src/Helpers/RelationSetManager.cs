@@ -35,7 +35,7 @@ namespace galvotor.Storage.Sqlite.SelfContained.Helpers
             }
         }
 
-        private RelationSetManager GetRelationSetManger(DBRelation relation)
+        private RelationSetManager GetRelationSetManager(DBRelation relation)
         {
             RelationSetManager relationSetManager;
             // Child managers are cached per parent property name, so every item of a collection
@@ -135,7 +135,7 @@ namespace galvotor.Storage.Sqlite.SelfContained.Helpers
                         if (toSave != null)
                         {
                             //Fill Child with parent data and save object with the id of the set. When operation is finished the set has the parent id
-                            RelationSetManager rsm = this.GetRelationSetManger(relation);
+                            RelationSetManager rsm = this.GetRelationSetManager(relation);
 
                             //Recursive
                             string relationId = (string)rsm.GetInsertMethodInfo().Invoke(rsm, new object[] { toSave, id, relation.ParentPropertyName });
@@ -151,7 +151,7 @@ namespace galvotor.Storage.Sqlite.SelfContained.Helpers
                     {
                         PropertyInfo propertyInrelation = actualType.GetProperty(relation.ParentPropertyName);
 
-                        RelationSetManager rsm = this.GetRelationSetManger(relation);
+                        RelationSetManager rsm = this.GetRelationSetManager(relation);
 
                         MethodInfo childSetInsert = rsm.GetInsertForSetMethodInfo();
 

@@ -50,16 +50,16 @@ namespace galvotor.Plugins.Base.FileTransfer.Actions
                             var buffer_size = 2048;
                             var buffer = new byte[buffer_size];
 
-                            var strm = request.GetRequestStream();
-                            var num = fileStream.FileStream.Read(buffer, 0, buffer_size);
-                            while (num != 0)
+                            var requestStream = request.GetRequestStream();
+                            var bytesRead = fileStream.FileStream.Read(buffer, 0, buffer_size);
+                            while (bytesRead != 0)
                             {
-                                strm.Write(buffer, 0, num);
-                                num = fileStream.FileStream.Read(buffer, 0, buffer_size);
+                                requestStream.Write(buffer, 0, bytesRead);
+                                bytesRead = fileStream.FileStream.Read(buffer, 0, buffer_size);
                             }
 
                             // Closing the request stream ends the upload of this file.
-                            strm.Close();
+                            requestStream.Close();
                         }
                         finally
                         {

@@ -563,12 +563,12 @@ namespace galvotor.Storage.Sqlite
             }
 
             // and update this table in prepareInsertCommand and prepareUpdateCommand dictionaries
-            updateInsertCmdDctionary(ormTypeInfo);
-            updateInsertOrReplaceCmdDctionary(ormTypeInfo);
-            updateUpdateCmdDctionary(ormTypeInfo);
+            updateInsertCmdDictionary(ormTypeInfo);
+            updateInsertOrReplaceCmdDictionary(ormTypeInfo);
+            updateUpdateCmdDictionary(ormTypeInfo);
         }
 
-        private void updateInsertCmdDctionary(OrmTypeInfo ormTypeInfo)
+        private void updateInsertCmdDictionary(OrmTypeInfo ormTypeInfo)
         {
             string tableName = SchemaHelper.GetTableName(ormTypeInfo);
             SQLiteCommand insertCmd = prepareInsertCommand(InsertTemplate, ormTypeInfo);
@@ -579,7 +579,7 @@ namespace galvotor.Storage.Sqlite
                 _insertCommands.Add(tableName, insertCmd);
         }
 
-        private void updateInsertOrReplaceCmdDctionary(OrmTypeInfo ormTypeInfo)
+        private void updateInsertOrReplaceCmdDictionary(OrmTypeInfo ormTypeInfo)
         {
             string tableName = SchemaHelper.GetTableName(ormTypeInfo);
             SQLiteCommand upsertCmd = prepareInsertCommand(tableName, SchemaHelper.GetColumns(ormTypeInfo), InsertOrReplaceTemplate);
@@ -588,7 +588,7 @@ namespace galvotor.Storage.Sqlite
             else
                 _insertOrReplaceCommands.Add(tableName, upsertCmd);
         }
-        private void updateUpdateCmdDctionary(OrmTypeInfo ormTypeInfo)
+        private void updateUpdateCmdDictionary(OrmTypeInfo ormTypeInfo)
         {
             string tableName = SchemaHelper.GetTableName(ormTypeInfo);
             SQLiteCommand updateCmd = prepareUpdateCommand(ormTypeInfo);
@@ -683,7 +683,7 @@ namespace galvotor.Storage.Sqlite
         /// Logs the command and returns a wrapping exception whose message includes the command
         /// text. The original exception is kept as the inner exception.
         /// </summary>
-        private Exception NewFuncionError<T>(Exception exception, SQLiteCommand command, T entity)
+        private Exception NewCommandError<T>(Exception exception, SQLiteCommand command, T entity)
         {
             Logger.Instance.Debug($"Trying to run the command {GetCommandLog(command, (!_serializeEntityInError ? (exception.Message?.ToLower().Contains("is null, but a value is required") ?? false) : true))}");
 
@@ -709,7 +709,7 @@ namespace galvotor.Storage.Sqlite
             }
             catch (Exception e)
             {
-                throw NewFuncionError(e, command, entity);
+                throw NewCommandError(e, command, entity);
             }
         }
 
@@ -743,7 +743,7 @@ namespace galvotor.Storage.Sqlite
                 {
                     RollBackTransaction();
 
-                    throw NewFuncionError(e, cmd, currentEntity);
+                    throw NewCommandError(e, cmd, currentEntity);
                 }
                 finally
                 {
@@ -768,7 +768,7 @@ namespace galvotor.Storage.Sqlite
             }
             catch (Exception e)
             {
-                throw NewFuncionError(e, insertCommand, entity);
+                throw NewCommandError(e, insertCommand, entity);
             }
         }
 
@@ -797,7 +797,7 @@ namespace galvotor.Storage.Sqlite
             }
             catch (Exception e)
             {
-                throw NewFuncionError(e, insertCommand, entity);
+                throw NewCommandError(e, insertCommand, entity);
             }
         }
 
@@ -826,7 +826,7 @@ namespace galvotor.Storage.Sqlite
                 {
                     RollBackTransaction();
 
-                    throw NewFuncionError(e, cmd, currentEntity);
+                    throw NewCommandError(e, cmd, currentEntity);
                 }
                 finally
                 {
@@ -864,7 +864,7 @@ namespace galvotor.Storage.Sqlite
             }
             catch (Exception e)
             {
-                throw NewFuncionError(e, cmd, entity);
+                throw NewCommandError(e, cmd, entity);
             }
         }
 
@@ -893,7 +893,7 @@ namespace galvotor.Storage.Sqlite
                 {
                     RollBackTransaction();
 
-                    throw NewFuncionError(e, cmd, currentEntity);
+                    throw NewCommandError(e, cmd, currentEntity);
                 }
                 finally
                 {
@@ -912,7 +912,7 @@ namespace galvotor.Storage.Sqlite
             }
             catch (Exception e)
             {
-                throw NewFuncionError(e, command, entity);
+                throw NewCommandError(e, command, entity);
             }
         }
 
@@ -941,7 +941,7 @@ namespace galvotor.Storage.Sqlite
                 {
                     RollBackTransaction();
 
-                    throw NewFuncionError(e, cmd, currentEntity);
+                    throw NewCommandError(e, cmd, currentEntity);
                 }
                 finally
                 {
