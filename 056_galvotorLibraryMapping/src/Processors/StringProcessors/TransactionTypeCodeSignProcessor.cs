@@ -32,31 +32,31 @@ namespace galvotor.Library.Mapping.Processors.StringProcessors
         /// <summary>
         /// Built once on first access and then shared by every instance of this processor.
         /// </summary>
-        private static List<ProcessorParameterDefinition> _p;
+        private static List<ProcessorParameterDefinition> _parameterDefinitions;
         public override List<ProcessorParameterDefinition> ProcessorParameterDefinitions
         {
             get
             {
-                if (_p == null)
+                if (_parameterDefinitions == null)
                 {
-                    _p = new List<ProcessorParameterDefinition>();
-                    ProcessorParameterDefinition pp1 = new ProcessorParameterDefinition();
-                    pp1.Name = "Transaction type code";
-                    pp1.Description = "The code to enhance";
-                    _p.Add(pp1);
+                    _parameterDefinitions = new List<ProcessorParameterDefinition>();
+                    ProcessorParameterDefinition transactionTypeCodeParameter = new ProcessorParameterDefinition();
+                    transactionTypeCodeParameter.Name = "Transaction type code";
+                    transactionTypeCodeParameter.Description = "The code to enhance";
+                    _parameterDefinitions.Add(transactionTypeCodeParameter);
 
-                    ProcessorParameterDefinition pp2 = new ProcessorParameterDefinition();
-                    pp2.Name = "Amount 100 percent fee";
-                    pp2.Description = "A value indicating the amount has 100 percent fee money";
-                    _p.Add(pp2);
+                    ProcessorParameterDefinition fullFeeAmountParameter = new ProcessorParameterDefinition();
+                    fullFeeAmountParameter.Name = "Amount 100 percent fee";
+                    fullFeeAmountParameter.Description = "A value indicating the amount has 100 percent fee money";
+                    _parameterDefinitions.Add(fullFeeAmountParameter);
 
-                    ProcessorParameterDefinition pp3 = new ProcessorParameterDefinition();
-                    pp3.Name = "Amount excluding 19 percent VAT";
-                    pp3.Description = "A value indication amount excluding 19 percent VAT";
-                    _p.Add(pp3);
+                    ProcessorParameterDefinition amountExcludingVatParameter = new ProcessorParameterDefinition();
+                    amountExcludingVatParameter.Name = "Amount excluding 19 percent VAT";
+                    amountExcludingVatParameter.Description = "A value indication amount excluding 19 percent VAT";
+                    _parameterDefinitions.Add(amountExcludingVatParameter);
                 }
 
-                return _p;
+                return _parameterDefinitions;
             }
         }
 

@@ -222,13 +222,13 @@ namespace galvotor.Library.TabularData.Config
                 FieldMapping mapping = mappings[i];
                 string newPropertyName = mapping.PropertyName;
 
-                int itterator = 1;
+                int suffixNumber = 1;
                 // Checked against the current names of all other mappings, so a generated suffix
                 // that is already taken is skipped.
                 while (mappings.Any(x => x != mapping && x.PropertyName == newPropertyName))
                 {
-                    newPropertyName = $"{mapping.PropertyName}_{itterator}";
-                    itterator++;
+                    newPropertyName = $"{mapping.PropertyName}_{suffixNumber}";
+                    suffixNumber++;
                 }
 
                 mapping.PropertyName = newPropertyName;
