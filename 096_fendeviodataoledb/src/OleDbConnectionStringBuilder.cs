@@ -974,7 +974,7 @@ private void Helper__LoadInitPropValues(List<TDBPropertyInfo> PropDescriptions_B
 
             if(!LowerSearch.Exec(props, propInfo.id, sm_cmp_by_id).result)
             {
-                OleDbException oleDbException = new OleDbException(unchecked((HResultCode)0x80004005u), c_ErrSrcID, ErrMessageID.prop_err__provider_not_return_values_for_some_init_props_4);
+                OleDbException oleDbException = new OleDbException(HResultCode.E_FAIL, c_ErrSrcID, ErrMessageID.prop_err__provider_not_return_values_for_some_init_props_4);
                 // The last value pushed is the number of missing values; for example, 20
                 // descriptions and 18 values push 2.
                 oleDbException.push(propInfo.name).push(propInfo.id.guid).push(propInfo.id.id).push(PropDescriptions_ByID.Count - props.Count).raise();
@@ -1044,14 +1044,14 @@ static private void Helper__Check__ArgumentIsNotNull(object value, string method
 /// </summary>
 static private void Helper__ThrowArgError__UnkInitProperty(string keyword)
 {
-    Core_ExceptionRecord err = new Core_ExceptionRecord(unchecked((HResultCode)0x80070057u), c_ErrSrcID, ErrMessageID.cnsb_err__unknown_init_property_1);
+    Core_ExceptionRecord err = new Core_ExceptionRecord(HResultCode.E_INVALIDARG, c_ErrSrcID, ErrMessageID.cnsb_err__unknown_init_property_1);
     err.push(keyword);
     ThrowSysError.invalid_arg(err, "keyword");
 }
 
 static private void Helper__ThrowError__FailedToSetNewValue(string keyword, Exception baseExc)
 {
-    Core_ExceptionRecord err = new Core_ExceptionRecord(unchecked((HResultCode)0x80070057u), c_ErrSrcID, ErrMessageID.cnsb_err__failed_to_set_new_prop_value_1);
+    Core_ExceptionRecord err = new Core_ExceptionRecord(HResultCode.E_INVALIDARG, c_ErrSrcID, ErrMessageID.cnsb_err__failed_to_set_new_prop_value_1);
     err.push(keyword);
     ThrowSysError.invalid_arg(err, baseExc);
 }

@@ -180,7 +180,7 @@ namespace fendevio.data.oledb
                 {
                     DisposeUtils.Exec(ref pUnknown);
 
-                    OleDbException ex = new OleDbException(unchecked((HResultCode)0x80004005/*E_FAIL*/), ErrSourceID.OleDbEnumerator, ErrMessageID.com_err__cant_create_oledb_provider__got_null_ptr_2) ;
+                    OleDbException ex = new OleDbException(HResultCode.E_FAIL, ErrSourceID.OleDbEnumerator, ErrMessageID.com_err__cant_create_oledb_provider__got_null_ptr_2) ;
                     ex.push_object(c_progID_MSDAENUM).push(hr).raise();
                 }
 
@@ -279,7 +279,7 @@ namespace fendevio.data.oledb
 
                     if(pIRowset.IsInvalid) 
                     {
-                        OleDbException ex = new OleDbException( unchecked((HResultCode)0x80004005/*E_FAIL*/), ErrSourceID.OleDbEnumerator, ErrMessageID.oledb_src_enum__bug_check__GetSourcesRowset_returns_the_null_ptr__0);
+                        OleDbException ex = new OleDbException( HResultCode.E_FAIL, ErrSourceID.OleDbEnumerator, ErrMessageID.oledb_src_enum__bug_check__GetSourcesRowset_returns_the_null_ptr__0);
                         ex.raise();
                     }
 

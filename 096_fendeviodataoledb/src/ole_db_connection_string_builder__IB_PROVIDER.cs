@@ -158,19 +158,19 @@ public sealed class IBProviderProperties
         string provider = m_cnsb.Provider;
         if(string.IsNullOrEmpty(provider))
         {
-            Core_ExceptionRecord err = new Core_ExceptionRecord(unchecked((HResultCode)0x80004005u), ErrSourceID.OleDbConnectionStringBuilder, ErrMessageID.cnsb_err__unknown_init_property__prov_not_defined__1);
+            Core_ExceptionRecord err = new Core_ExceptionRecord(HResultCode.E_FAIL, ErrSourceID.OleDbConnectionStringBuilder, ErrMessageID.cnsb_err__unknown_init_property__prov_not_defined__1);
             err.push(propName);
             ThrowSysError.invalid_operation(err);
         }
 
-        Core_ExceptionRecord err2 = new Core_ExceptionRecord(unchecked((HResultCode)0x80040E53u), ErrSourceID.OleDbConnectionStringBuilder, ErrMessageID.cnsb_err__init_prop_not_support_by_prov__2);
+        Core_ExceptionRecord err2 = new Core_ExceptionRecord(HResultCode.DB_E_NOTSUPPORTED, ErrSourceID.OleDbConnectionStringBuilder, ErrMessageID.cnsb_err__init_prop_not_support_by_prov__2);
         err2.push(provider).push(propName);
         ThrowSysError.not_supported(err2);
     }
 
     static private void Helper__ThrowError__PropValueNotDef(string propName)
     {
-        Core_ExceptionRecord err = new Core_ExceptionRecord(unchecked((HResultCode)0x80004005u), ErrSourceID.OleDbConnectionStringBuilder, ErrMessageID.cnsb_err__prop_value_not_def_1);
+        Core_ExceptionRecord err = new Core_ExceptionRecord(HResultCode.E_FAIL, ErrSourceID.OleDbConnectionStringBuilder, ErrMessageID.cnsb_err__prop_value_not_def_1);
         err.push_object(propName);
         ThrowSysError.invalid_operation(err);
     }
@@ -178,7 +178,7 @@ public sealed class IBProviderProperties
     static private void Helper__ThrowError__CantConvertValue(Exception baseExc, string propName, Type valueType, Type desiredType)
     {
         OleDbException oleDbException = new OleDbException(baseExc);
-        oleDbException.add_error(unchecked((HResultCode)0x80004005u), ErrSourceID.OleDbConnectionStringBuilder, ErrMessageID.cnsb_err__failed_to_convert_prop_value_between_types_3);
+        oleDbException.add_error(HResultCode.E_FAIL, ErrSourceID.OleDbConnectionStringBuilder, ErrMessageID.cnsb_err__failed_to_convert_prop_value_between_types_3);
         oleDbException.push(propName).push(valueType.FullName).push(desiredType.FullName);
         oleDbException.raise();
     }

@@ -1486,7 +1486,7 @@ namespace fendevio.data.oledb.core
 				if(spITransactionLocal__optional == null)
 				{
 					ThrowSysError.not_supported(new Core_ExceptionRecord(
-						unchecked((HResultCode)0x80040E53),
+						HResultCode.DB_E_NOTSUPPORTED,
 						ErrSourceID.OleDbConnection, ErrMessageID.cn_err__local_trans_not_supported_0
 					));
 				}
@@ -1495,7 +1495,7 @@ namespace fendevio.data.oledb.core
 				if(spITransactionObject__optional == null)
 				{
 					ThrowSysError.not_supported(new Core_ExceptionRecord(
-						unchecked((HResultCode)0x80040E53),
+						HResultCode.DB_E_NOTSUPPORTED,
 						ErrSourceID.OleDbConnection, ErrMessageID.cn_err__local_trans_not_supported_0
 					));
 				}

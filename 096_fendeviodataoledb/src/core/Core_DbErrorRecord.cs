@@ -178,7 +178,7 @@ namespace fendevio.data.oledb.core
             {
                 // When basic info cannot be read, the record still carries a failure HRESULT so
                 // GetErrorCode never reports success for an error record.
-                m_BasicErrorInfo.hrError = unchecked((HResultCode)0x80004005);
+                m_BasicErrorInfo.hrError = HResultCode.E_FAIL;
             }
 
             // получим кастомный объект о ошибке
@@ -315,7 +315,7 @@ namespace fendevio.data.oledb.core
         #region IErrorInfo Helper__GetComErrorInfo(uint lcid, out HResultCode outErrorCode)
         private IErrorInfo Helper__GetComErrorInfo(uint lcid, out HResultCode outErrorCode)
         {
-            outErrorCode = (HResultCode)0;
+            outErrorCode = HResultCode.S_OK;
             IErrorInfo ret = null;
             HResultCode r__inf = 0;
 

@@ -118,7 +118,7 @@ namespace fendevio.data.oledb.core
             // невозможный случай
             if (!info.fSupported)
             {
-                OleDbException e = new OleDbException(unchecked((HResultCode)0x80004005), ErrSourceID.Core_DbLiteralInfoList, ErrMessageID.cn_err__bug_check__get_unsupported_dbliteral_1);
+                OleDbException e = new OleDbException(HResultCode.E_FAIL, ErrSourceID.Core_DbLiteralInfoList, ErrMessageID.cn_err__bug_check__get_unsupported_dbliteral_1);
                 e.push(info.lt).raise();
             }
 
@@ -129,7 +129,7 @@ namespace fendevio.data.oledb.core
             // silently overwriting the first entry.
             if (sr.result)
             {
-                OleDbException e = new OleDbException(unchecked((HResultCode)0x80004005), ErrSourceID.Core_DbLiteralInfoList, ErrMessageID.cn_err__bug_check__multiple_def_of_dbliteral_1);
+                OleDbException e = new OleDbException(HResultCode.E_FAIL, ErrSourceID.Core_DbLiteralInfoList, ErrMessageID.cn_err__bug_check__multiple_def_of_dbliteral_1);
                 e.push(info.lt).raise();
             }
 

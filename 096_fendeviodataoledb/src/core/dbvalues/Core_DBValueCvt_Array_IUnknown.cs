@@ -25,7 +25,7 @@ namespace fendevio.data.oledb.core.dbvalues {
       Core_DBValue srcValue, out object resultValue )
     {
       resultValue = srcValue.GetValue();
-      return unchecked( ( HResultCode ) ( 0 ) );
+      return HResultCode.S_OK;
     }
   }
 

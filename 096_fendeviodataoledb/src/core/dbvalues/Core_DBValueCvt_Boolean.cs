@@ -26,14 +26,14 @@ namespace fendevio.data.oledb.core.dbvalues {
       // the nullable rather than the code.
       if ( srcValue.IsDBNull() ) {
         resultValue = null;
-        return unchecked( ( HResultCode ) ( 0 ) );
+        return HResultCode.S_OK;
       }
 
       // The cast assumes this converter is only reached for boolean values; any other source type
       // throws InvalidCastException.
       bool srcValueValue = ( ( Core_DBValue__Boolean ) srcValue ).GetBoolean();
       resultValue = ( sbyte ) ( srcValueValue ? 1 : 0 );
-      return unchecked( ( HResultCode ) ( 0 ) );
+      return HResultCode.S_OK;
     }
   }
 
@@ -58,12 +58,12 @@ namespace fendevio.data.oledb.core.dbvalues {
       Core_DBValue srcValue, out byte? resultValue ) {
       if ( srcValue.IsDBNull() ) {
         resultValue = null;
-        return unchecked( ( HResultCode ) ( 0 ) );
+        return HResultCode.S_OK;
       }
 
       bool srcValueValue = ( ( Core_DBValue__Boolean ) srcValue ).GetBoolean();
       resultValue = ( byte ) ( srcValueValue ? 1 : 0 );
-      return unchecked( ( HResultCode ) ( 0 ) );
+      return HResultCode.S_OK;
     }
   }
 
@@ -88,12 +88,12 @@ namespace fendevio.data.oledb.core.dbvalues {
       Core_DBValue srcValue, out short? resultValue ) {
       if ( srcValue.IsDBNull() ) {
         resultValue = null;
-        return unchecked( ( HResultCode ) ( 0 ) );
+        return HResultCode.S_OK;
       }
 
       bool srcValueValue = ( ( Core_DBValue__Boolean ) srcValue ).GetBoolean();
       resultValue = ( short ) ( srcValueValue ? 1 : 0 );
-      return unchecked( ( HResultCode ) ( 0 ) );
+      return HResultCode.S_OK;
     }
   }
 
@@ -118,12 +118,12 @@ namespace fendevio.data.oledb.core.dbvalues {
       Core_DBValue srcValue, out int? resultValue ) {
       if ( srcValue.IsDBNull() ) {
         resultValue = null;
-        return unchecked( ( HResultCode ) ( 0 ) );
+        return HResultCode.S_OK;
       }
 
       bool srcValueValue = ( ( Core_DBValue__Boolean ) srcValue ).GetBoolean();
       resultValue = ( int ) ( srcValueValue ? 1 : 0 );
-      return unchecked( ( HResultCode ) ( 0 ) );
+      return HResultCode.S_OK;
     }
   }
 
@@ -148,12 +148,12 @@ namespace fendevio.data.oledb.core.dbvalues {
       Core_DBValue srcValue, out long? resultValue ) {
       if ( srcValue.IsDBNull() ) {
         resultValue = null;
-        return unchecked( ( HResultCode ) ( 0 ) );
+        return HResultCode.S_OK;
       }
 
       bool srcValueValue = ( ( Core_DBValue__Boolean ) srcValue ).GetBoolean();
       resultValue = ( long ) ( srcValueValue ? 1 : 0 );
-      return unchecked( ( HResultCode ) ( 0 ) );
+      return HResultCode.S_OK;
     }
   }
 
@@ -178,12 +178,12 @@ namespace fendevio.data.oledb.core.dbvalues {
       Core_DBValue srcValue, out ushort? resultValue ) {
       if ( srcValue.IsDBNull() ) {
         resultValue = null;
-        return unchecked( ( HResultCode ) ( 0 ) );
+        return HResultCode.S_OK;
       }
 
       bool srcValueValue = ( ( Core_DBValue__Boolean ) srcValue ).GetBoolean();
       resultValue = ( ushort ) ( srcValueValue ? 1 : 0 );
-      return unchecked( ( HResultCode ) ( 0 ) );
+      return HResultCode.S_OK;
     }
   }
 
@@ -208,12 +208,12 @@ namespace fendevio.data.oledb.core.dbvalues {
       Core_DBValue srcValue, out uint? resultValue ) {
       if ( srcValue.IsDBNull() ) {
         resultValue = null;
-        return unchecked( ( HResultCode ) ( 0 ) );
+        return HResultCode.S_OK;
       }
 
       bool srcValueValue = ( ( Core_DBValue__Boolean ) srcValue ).GetBoolean();
       resultValue = ( uint ) ( srcValueValue ? 1 : 0 );
-      return unchecked( ( HResultCode ) ( 0 ) );
+      return HResultCode.S_OK;
     }
   }
 
@@ -238,12 +238,12 @@ namespace fendevio.data.oledb.core.dbvalues {
       Core_DBValue srcValue, out ulong? resultValue ) {
       if ( srcValue.IsDBNull() ) {
         resultValue = null;
-        return unchecked( ( HResultCode ) ( 0 ) );
+        return HResultCode.S_OK;
       }
 
       bool srcValueValue = ( ( Core_DBValue__Boolean ) srcValue ).GetBoolean();
       resultValue = ( ulong ) ( srcValueValue ? 1 : 0 );
-      return unchecked( ( HResultCode ) ( 0 ) );
+      return HResultCode.S_OK;
     }
   }
 
@@ -268,12 +268,12 @@ namespace fendevio.data.oledb.core.dbvalues {
       Core_DBValue srcValue, out float? resultValue ) {
       if ( srcValue.IsDBNull() ) {
         resultValue = null;
-        return unchecked( ( HResultCode ) ( 0 ) );
+        return HResultCode.S_OK;
       }
 
       bool srcValueValue = ( ( Core_DBValue__Boolean ) srcValue ).GetBoolean();
       resultValue = ( float ) ( srcValueValue ? 1 : 0 );
-      return unchecked( ( HResultCode ) ( 0 ) );
+      return HResultCode.S_OK;
     }
   }
 
@@ -298,12 +298,12 @@ namespace fendevio.data.oledb.core.dbvalues {
       Core_DBValue srcValue, out double? resultValue ) {
       if ( srcValue.IsDBNull() ) {
         resultValue = null;
-        return unchecked( ( HResultCode ) ( 0 ) );
+        return HResultCode.S_OK;
       }
 
       bool srcValueValue = ( ( Core_DBValue__Boolean ) srcValue ).GetBoolean();
       resultValue = ( double ) ( srcValueValue ? 1 : 0 );
-      return unchecked( ( HResultCode ) ( 0 ) );
+      return HResultCode.S_OK;
     }
   }
 
@@ -328,7 +328,7 @@ namespace fendevio.data.oledb.core.dbvalues {
       Core_DBValue srcValue, out decimal? resultValue ) {
       if ( srcValue.IsDBNull() ) {
         resultValue = null;
-        return unchecked( ( HResultCode ) ( 0 ) );
+        return HResultCode.S_OK;
       }
 
       bool srcValueValue = ( ( Core_DBValue__Boolean ) srcValue ).GetBoolean();
@@ -338,7 +338,7 @@ namespace fendevio.data.oledb.core.dbvalues {
       else {
         resultValue = decimal.Zero;
       }
-      return unchecked( ( HResultCode ) ( 0 ) );
+      return HResultCode.S_OK;
     }
   }
 
@@ -363,12 +363,12 @@ namespace fendevio.data.oledb.core.dbvalues {
       Core_DBValue srcValue, out bool? resultValue ) {
       if ( srcValue.IsDBNull() ) {
         resultValue = null;
-        return unchecked( ( HResultCode ) ( 0 ) );
+        return HResultCode.S_OK;
       }
 
       bool srcValueValue = ( ( Core_DBValue__Boolean ) srcValue ).GetBoolean();
       resultValue = srcValueValue;
-      return unchecked( ( HResultCode ) ( 0 ) );
+      return HResultCode.S_OK;
     }
   }
 

@@ -27,7 +27,7 @@ namespace fendevio.data.oledb.core.dbvalues {
     {
       if ( srcValue.IsDBNull() ) {
         resultValue = null;
-        return unchecked( ( HResultCode ) ( 0 ) );
+        return HResultCode.S_OK;
       }
 
       // The cast assumes the source is a byte value; any other type throws InvalidCastException.
@@ -35,7 +35,7 @@ namespace fendevio.data.oledb.core.dbvalues {
       // Checked cast: 0 to 127 convert unchanged, while 128 to 255 throw OverflowException instead
       // of wrapping, so 200 does not become -56.
       resultValue = checked( ( sbyte ) srcValueValue );
-      return unchecked( ( HResultCode ) ( 0 ) );
+      return HResultCode.S_OK;
     }
   }
 #endif
@@ -64,12 +64,12 @@ namespace fendevio.data.oledb.core.dbvalues {
     {
       if ( srcValue.IsDBNull() ) {
         resultValue = null;
-        return unchecked( ( HResultCode ) ( 0 ) );
+        return HResultCode.S_OK;
       }
 
       byte srcValueValue = ( ( Core_DBValue__Byte ) srcValue ).GetByte();
       resultValue = srcValueValue;
-      return unchecked( ( HResultCode ) ( 0 ) );
+      return HResultCode.S_OK;
     }
   }
 
@@ -97,12 +97,12 @@ namespace fendevio.data.oledb.core.dbvalues {
     {
       if ( srcValue.IsDBNull() ) {
         resultValue = null;
-        return unchecked( ( HResultCode ) ( 0 ) );
+        return HResultCode.S_OK;
       }
 
       byte srcValueValue = ( ( Core_DBValue__Byte ) srcValue ).GetByte();
       resultValue = ( short ) srcValueValue;
-      return unchecked( ( HResultCode ) ( 0 ) );
+      return HResultCode.S_OK;
     }
   }
 
@@ -130,12 +130,12 @@ namespace fendevio.data.oledb.core.dbvalues {
     {
       if ( srcValue.IsDBNull() ) {
         resultValue = null;
-        return unchecked( ( HResultCode ) ( 0 ) );
+        return HResultCode.S_OK;
       }
 
       byte srcValueValue = ( ( Core_DBValue__Byte ) srcValue ).GetByte();
       resultValue = ( int ) srcValueValue;
-      return unchecked( ( HResultCode ) ( 0 ) );
+      return HResultCode.S_OK;
     }
   }
 
@@ -163,12 +163,12 @@ namespace fendevio.data.oledb.core.dbvalues {
     {
       if ( srcValue.IsDBNull() ) {
         resultValue = null;
-        return unchecked( ( HResultCode ) ( 0 ) );
+        return HResultCode.S_OK;
       }
 
       byte srcValueValue = ( ( Core_DBValue__Byte ) srcValue ).GetByte();
       resultValue = ( long ) srcValueValue;
-      return unchecked( ( HResultCode ) ( 0 ) );
+      return HResultCode.S_OK;
     }
   }
 
@@ -196,12 +196,12 @@ namespace fendevio.data.oledb.core.dbvalues {
     {
       if ( srcValue.IsDBNull() ) {
         resultValue = null;
-        return unchecked( ( HResultCode ) ( 0 ) );
+        return HResultCode.S_OK;
       }
 
       byte srcValueValue = ( ( Core_DBValue__Byte ) srcValue ).GetByte();
       resultValue = ( double ) srcValueValue;
-      return unchecked( ( HResultCode ) ( 0 ) );
+      return HResultCode.S_OK;
     }
   }
 
@@ -229,12 +229,12 @@ namespace fendevio.data.oledb.core.dbvalues {
     {
       if ( srcValue.IsDBNull() ) {
         resultValue = null;
-        return unchecked( ( HResultCode ) ( 0 ) );
+        return HResultCode.S_OK;
       }
 
       byte srcValueValue = ( ( Core_DBValue__Byte ) srcValue ).GetByte();
       resultValue = ( decimal ) srcValueValue;
-      return unchecked( ( HResultCode ) ( 0 ) );
+      return HResultCode.S_OK;
     }
   }
 
@@ -262,12 +262,12 @@ namespace fendevio.data.oledb.core.dbvalues {
     {
       if ( srcValue.IsDBNull() ) {
         resultValue = null;
-        return unchecked( ( HResultCode ) ( 0 ) );
+        return HResultCode.S_OK;
       }
 
       byte srcValueValue = ( ( Core_DBValue__Byte ) srcValue ).GetByte();
       resultValue = ( srcValueValue != 0 );
-      return unchecked( ( HResultCode ) ( 0 ) );
+      return HResultCode.S_OK;
     }
   }
 

@@ -32,7 +32,7 @@ namespace fendevio.data.oledb.core.dbvalues {
       resultValue = null;
 
       if ( srcValue.IsDBNull() ) {
-        return unchecked( ( HResultCode ) ( 0 ) );
+        return HResultCode.S_OK;
       }
 
       byte[] srcValueValue = ( ( Core_DBValue__Bytes ) srcValue ).GetBytes();
@@ -52,7 +52,7 @@ namespace fendevio.data.oledb.core.dbvalues {
       }
 
       resultValue = new Guid( srcValueValue );
-      return unchecked( ( HResultCode ) ( 0 ) );
+      return HResultCode.S_OK;
     }
   }
 
@@ -80,11 +80,11 @@ namespace fendevio.data.oledb.core.dbvalues {
     {
       if ( srcValue.IsDBNull() ) {
         resultValue = DBNull.Value;
-        return unchecked( ( HResultCode ) ( 0 ) );
+        return HResultCode.S_OK;
       }
 
       resultValue = ( ( Core_DBValue__Bytes ) srcValue ).GetBytes();
-      return unchecked( ( HResultCode ) ( 0 ) );
+      return HResultCode.S_OK;
     }
   }
 
@@ -113,11 +113,11 @@ namespace fendevio.data.oledb.core.dbvalues {
     {
       if ( srcValue.IsDBNull() ) {
         resultValue = DBNull.Value;
-        return unchecked( ( HResultCode ) ( 0 ) );
+        return HResultCode.S_OK;
       }
 
       resultValue = ( ( Core_DBValue__Bytes ) srcValue ).GetBytes();
-      return unchecked( ( HResultCode ) ( 0 ) );
+      return HResultCode.S_OK;
     }
   }
 

@@ -211,7 +211,7 @@ namespace fendevio.data.oledb.core.dbprops_svcs.NetProvider {
 
 		private static void Helper__ThrowErr__InvalidPropValue(Object value, System.Type value_type, System.Exception innerException) {
 			Core_ExceptionRecord err = new Core_ExceptionRecord(
-				unchecked((HResultCode)0x80070057), // E_INVALIDARG
+				HResultCode.E_INVALIDARG,
 				c_src_id,
 				ErrMessageID.common_err__incorrect_dbprop_value_3
 			);
