@@ -528,7 +528,7 @@ namespace fendevio.data.oledb.core
                     //===================================================//
                     if (length.ToUIntPtr().ToNumeric() < out_char_count2)
                         new OleDbException(
-                            unchecked((HResultCode)(-2147467259)), // E_FAIL
+                            HResultCode.E_FAIL,
                             c_ErrSrcID,
                             m_MsgIDs.incorrect_work_of_storage_object_7)
                             .push(ErrSourceID.Core_ColumnValues__tagGetChars)
@@ -561,7 +561,7 @@ namespace fendevio.data.oledb.core
             if (offset < 0 || buffer_len < offset)
             {
                 Core_ExceptionRecord exObj = new Core_ExceptionRecord(
-                        unchecked((HResultCode)(-2146233086)), // COR_E_ARGUMENTOUTOFRANGE
+                        HResultCode.COR_E_ARGUMENTOUTOFRANGE,
                         ErrSourceID.OleDbTextReader,
                         m_MsgIDs.invalid_dest_buffer_offset_6);
 
@@ -579,7 +579,7 @@ namespace fendevio.data.oledb.core
             if (count < 0 || (buffer_len - offset) < count)
             {
                 Core_ExceptionRecord exObj = new Core_ExceptionRecord(
-                        unchecked((HResultCode)(-2146233086)), // COR_E_ARGUMENTOUTOFRANGE
+                        HResultCode.COR_E_ARGUMENTOUTOFRANGE,
                         ErrSourceID.OleDbTextReader,
                         m_MsgIDs.invalid_requested_data_block_length_7);
 

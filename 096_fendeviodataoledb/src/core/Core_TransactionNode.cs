@@ -114,7 +114,7 @@ namespace fendevio.data.oledb.core
                         // E_FAIL.
                         if (thisObjResult.IsInvalid)
                             new OleDbException(
-                                unchecked((HResultCode)(-2147467259)), // E_FAIL
+                                HResultCode.E_FAIL,
                                 ErrSourceID.OleDbTransaction,
                                 ErrMessageID.com_err__query_interface_returns_null_ptr_2)
                                 .push("ITransaction").push(rc).raise();

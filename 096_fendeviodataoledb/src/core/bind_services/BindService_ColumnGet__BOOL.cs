@@ -17,7 +17,7 @@ namespace fendevio.data.oledb.core.bind_services
   {
     // BOOL type information
     //
-    private const DBTypeCode c_BindTypeID_BOOL = (DBTypeCode)11;
+    private const DBTypeCode c_BindTypeID_BOOL = DBTypeCode.BOOL;
     private readonly static UIntPtr c_SizeOf_BOOL = UIntPtrUtils.ToUIntPtr((int)DBStructProps.SizeOf__BOOL);
 
     /// <summary>

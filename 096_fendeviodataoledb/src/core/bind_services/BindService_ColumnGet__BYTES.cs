@@ -17,7 +17,7 @@ namespace fendevio.data.oledb.core.bind_services
   {
     // BYTES type information
     //
-    private const DBTypeCode c_BindTypeID_BYTES = (DBTypeCode)128;
+    private const DBTypeCode c_BindTypeID_BYTES = DBTypeCode.BYTES;
 
     /// <summary>
     /// The only instance is the static Instance. It holds no state, so bindings share it.

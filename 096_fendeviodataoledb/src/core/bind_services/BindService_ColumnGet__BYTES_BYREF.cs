@@ -18,7 +18,7 @@ namespace fendevio.data.oledb.core.bind_services
   {
     // BYTES type information
     //
-    private const DBTypeCode c_BindTypeID_BYREF_BYTES = (DBTypeCode)16512;
+    private const DBTypeCode c_BindTypeID_BYREF_BYTES = DBTypeCode.BYREF | DBTypeCode.BYTES;
 
     // -Alignment: sizeof(ptr) = 4 or 8
     //

@@ -17,7 +17,7 @@ namespace fendevio.data.oledb.core.bind_services
   {
     // DBDATE type information
     //
-    private const DBTypeCode c_BindTypeID_DBDATE = (DBTypeCode)133;
+    private const DBTypeCode c_BindTypeID_DBDATE = DBTypeCode.DBDATE;
     private readonly static UIntPtr c_SizeOf_DBDATE = UIntPtrUtils.ToUIntPtr((int)DBStructProps.DBDATE.SizeOf);
 
     /// <summary>

@@ -17,7 +17,7 @@ namespace fendevio.data.oledb.core.bind_services
   {
     // DBTIME type information
     //
-    private const DBTypeCode c_BindTypeID_DBTIME = (DBTypeCode)134;
+    private const DBTypeCode c_BindTypeID_DBTIME = DBTypeCode.DBTIME;
     private readonly static UIntPtr c_SizeOf_DBTIME = UIntPtrUtils.ToUIntPtr((int)DBStructProps.DBTIME.SizeOf);
 
     /// <summary>

@@ -17,7 +17,7 @@ namespace fendevio.data.oledb.core.bind_services
   {
     // DBTIME2 type information
     //
-    private const DBTypeCode c_BindTypeID_DBTIME2 = (DBTypeCode)145;
+    private const DBTypeCode c_BindTypeID_DBTIME2 = DBTypeCode.DBTIME2;
     private readonly static UIntPtr c_SizeOf_DBTIME2 = UIntPtrUtils.ToUIntPtr((int)DBStructProps.DBTIME2.SizeOf);
 
     /// <summary>

@@ -17,7 +17,7 @@ namespace fendevio.data.oledb.core.bind_services
   {
     // DBTIMESTAMP type information
     //
-    private const DBTypeCode c_BindTypeID_DBTIMESTAMP = (DBTypeCode)135;
+    private const DBTypeCode c_BindTypeID_DBTIMESTAMP = DBTypeCode.DBTIMESTAMP;
     private readonly static UIntPtr c_SizeOf_DBTIMESTAMP = UIntPtrUtils.ToUIntPtr((int)DBStructProps.DBTIMESTAMP.SizeOf);
 
     /// <summary>

@@ -19,7 +19,7 @@ namespace fendevio.data.oledb.core.bind_services
   {
     // IUNKNOWN type information
     //
-    private const DBTypeCode c_BindTypeID_IUNKNOWN = (DBTypeCode)13;
+    private const DBTypeCode c_BindTypeID_IUNKNOWN = DBTypeCode.IUNKNOWN;
 
     // -Alignment: sizeof(IUnknown*) = 4 or 8.
     //

@@ -41,14 +41,14 @@ namespace fendevio.data.oledb.core.dbvalues {
       // error rather than as null.
       if ( srcValueValue == null ) {
         // DB_E_CANTCONVERTVALUE
-        return unchecked( ( HResultCode ) ( -2147217913 ) );
+        return HResultCode.DB_E_CANTCONVERTVALUE;
       }
 
       // The byte array must be exactly the GUID size; Guid(byte[]) would throw otherwise, so the
       // length check turns that into an error code.
       if ( srcValueValue.Length != DBStructProps.GUID.SizeOf ) {
         // DB_E_CANTCONVERTVALUE
-        return unchecked( ( HResultCode ) ( -2147217913 ) );
+        return HResultCode.DB_E_CANTCONVERTVALUE;
       }
 
       resultValue = new Guid( srcValueValue );
