@@ -30,16 +30,16 @@ namespace fendevio.data.oledb.core.type_services
 		/// Ten digits covers the largest four-byte signed value, 2147483647; scale stays zero
 		/// because the elements are integers.
 		/// </summary>
-		public override Byte Value_GetParamPrecision( Object value ) => (Byte) 10;
-		public override Byte Value_GetParamScale( Object value ) => (Byte) 0;
+		public override Byte Value_GetParamPrecision( Object value ) => 10;
+		public override Byte Value_GetParamScale( Object value ) => 0;
 
 		/// <summary>
 		/// Binding reports the same element size as Value_GetParamSize so the two paths never
 		/// disagree.
 		/// </summary>
 		public override UIntPtr ParamBindInfo__GetSize( Object value ) => (UIntPtr) DBStructProps.SizeOf__I4;
-		public override Byte ParamBindInfo__GetPrecision( Object value ) => (Byte) 10;
-		public override Byte ParamBindInfo__GetScale( Object value ) => (Byte) 0;
+		public override Byte ParamBindInfo__GetPrecision( Object value ) => 10;
+		public override Byte ParamBindInfo__GetScale( Object value ) => 0;
 
 		public override Int32? ParamInfo_GetSize( TDBParamInfo ParamInfo ) => Helper__GetParamSize( ParamInfo );
 		/// <summary>

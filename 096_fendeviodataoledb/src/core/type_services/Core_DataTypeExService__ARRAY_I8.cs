@@ -26,15 +26,15 @@ namespace fendevio.data.oledb.core.type_services
 		/// Nineteen digits covers the largest eight-byte signed value, 9223372036854775807; scale
 		/// is zero for integers.
 		/// </summary>
-		public override Byte Value_GetParamPrecision( Object value ) => (Byte) 19;
-		public override Byte Value_GetParamScale( Object value ) => (Byte) 0;
+		public override Byte Value_GetParamPrecision( Object value ) => 19;
+		public override Byte Value_GetParamScale( Object value ) => 0;
 
 		/// <summary>
 		/// Must match Value_GetParamSize so binding and value sizing report the same element width.
 		/// </summary>
 		public override UIntPtr ParamBindInfo__GetSize( Object value ) => (UIntPtr) DBStructProps.SizeOf__I8;
-		public override Byte ParamBindInfo__GetPrecision( Object value ) => (Byte) 19;
-		public override Byte ParamBindInfo__GetScale( Object value ) => (Byte) 0;
+		public override Byte ParamBindInfo__GetPrecision( Object value ) => 19;
+		public override Byte ParamBindInfo__GetScale( Object value ) => 0;
 
 		public override Int32? ParamInfo_GetSize( TDBParamInfo ParamInfo ) => Helper__GetParamSize( ParamInfo );
 		/// <summary>

@@ -25,16 +25,16 @@ namespace fendevio.data.oledb.core.type_services
 		/// Value sizing reports zero precision and scale, while binding below reports 255 for the
 		/// same fields.
 		/// </summary>
-		public override Byte Value_GetParamPrecision( Object value ) => (Byte) 0;
-		public override Byte Value_GetParamScale( Object value ) => (Byte) 0;
+		public override Byte Value_GetParamPrecision( Object value ) => 0;
+		public override Byte Value_GetParamScale( Object value ) => 0;
 
 		public override UIntPtr ParamBindInfo__GetSize( Object value ) => (UIntPtr) DBStructProps.SizeOf__Ptr;
 		/// <summary>
 		/// Binding uses 255 for precision and scale, unlike the zero returned by
 		/// Value_GetParamPrecision and Value_GetParamScale.
 		/// </summary>
-		public override Byte ParamBindInfo__GetPrecision( Object value ) => (Byte) 255;
-		public override Byte ParamBindInfo__GetScale( Object value ) => (Byte) 255;
+		public override Byte ParamBindInfo__GetPrecision( Object value ) => Byte.MaxValue;
+		public override Byte ParamBindInfo__GetScale( Object value ) => Byte.MaxValue;
 
 		public override Int32? ParamInfo_GetSize( TDBParamInfo ParamInfo ) => Helper__GetParamSize( ParamInfo );
 		/// <summary>

@@ -21,8 +21,8 @@ namespace fendevio.data.oledb.core.type_services
 		/// </summary>
 		public override Int64 ProviderType__GetColumnSize( String TypeName, UIntPtr originalValue ) => Int32.MaxValue;
 		public override Int32 Value_GetParamSize( Object value ) => Int32.MaxValue;
-		public override Byte Value_GetParamPrecision( Object value ) => (Byte) 0;
-		public override Byte Value_GetParamScale( Object value ) => (Byte) 0;
+		public override Byte Value_GetParamPrecision( Object value ) => 0;
+		public override Byte Value_GetParamScale( Object value ) => 0;
 
 		/// <summary>
 		/// Binding uses the largest UIntPtr, which is larger than Int32.MaxValue in a 64-bit
@@ -32,8 +32,8 @@ namespace fendevio.data.oledb.core.type_services
 		/// <summary>
 		/// Binding reports 255 for precision and scale, whereas value sizing reports zero.
 		/// </summary>
-		public override Byte ParamBindInfo__GetPrecision( Object value ) => (Byte) 255;
-		public override Byte ParamBindInfo__GetScale( Object value ) => (Byte) 255;
+		public override Byte ParamBindInfo__GetPrecision( Object value ) => Byte.MaxValue;
+		public override Byte ParamBindInfo__GetScale( Object value ) => Byte.MaxValue;
 
 		/// <summary>
 		/// Metadata size, precision and scale are all null; the provider's values are ignored.

@@ -25,15 +25,15 @@ namespace fendevio.data.oledb.core.type_services
 		/// Value sizing reports zero precision and scale, so an actual precision can only come from
 		/// provider metadata.
 		/// </summary>
-		public override Byte Value_GetParamPrecision( Object value ) => (Byte) 0;
-		public override Byte Value_GetParamScale( Object value ) => (Byte) 0;
+		public override Byte Value_GetParamPrecision( Object value ) => 0;
+		public override Byte Value_GetParamScale( Object value ) => 0;
 
 		public override UIntPtr ParamBindInfo__GetSize( Object value ) => (UIntPtr) DBStructProps.DBNUMERIC.SizeOf;
 		/// <summary>
 		/// Binding also uses zero rather than 255, unlike the pointer and long kinds.
 		/// </summary>
-		public override Byte ParamBindInfo__GetPrecision( Object value ) => (Byte) 0;
-		public override Byte ParamBindInfo__GetScale( Object value ) => (Byte) 0;
+		public override Byte ParamBindInfo__GetPrecision( Object value ) => 0;
+		public override Byte ParamBindInfo__GetScale( Object value ) => 0;
 
 		public override Int32? ParamInfo_GetSize( TDBParamInfo ParamInfo ) => Helper__GetParamSize( ParamInfo );
 		/// <summary>

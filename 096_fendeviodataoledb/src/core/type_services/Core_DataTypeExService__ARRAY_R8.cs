@@ -24,15 +24,15 @@ namespace fendevio.data.oledb.core.type_services
 		/// Fifteen is the significant decimal digit count reported for an eight-byte double, with
 		/// scale fixed at zero.
 		/// </summary>
-		public override Byte Value_GetParamPrecision( Object value ) => (Byte) 15;
-		public override Byte Value_GetParamScale( Object value ) => (Byte) 0;
+		public override Byte Value_GetParamPrecision( Object value ) => 15;
+		public override Byte Value_GetParamScale( Object value ) => 0;
 
 		/// <summary>
 		/// Must match Value_GetParamSize so binding and value sizing report the same element width.
 		/// </summary>
 		public override UIntPtr ParamBindInfo__GetSize( Object value ) => (UIntPtr) DBStructProps.SizeOf__R8;
-		public override Byte ParamBindInfo__GetPrecision( Object value ) => (Byte) 15;
-		public override Byte ParamBindInfo__GetScale( Object value ) => (Byte) 0;
+		public override Byte ParamBindInfo__GetPrecision( Object value ) => 15;
+		public override Byte ParamBindInfo__GetScale( Object value ) => 0;
 
 		public override Int32? ParamInfo_GetSize( TDBParamInfo ParamInfo ) => Helper__GetParamSize( ParamInfo );
 		/// <summary>

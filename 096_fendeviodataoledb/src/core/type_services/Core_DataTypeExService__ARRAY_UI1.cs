@@ -23,15 +23,15 @@ namespace fendevio.data.oledb.core.type_services
 		/// <summary>
 		/// Three digits covers the largest unsigned byte, 255; scale is zero for integers.
 		/// </summary>
-		public override Byte Value_GetParamPrecision( Object value ) => (Byte) 3;
-		public override Byte Value_GetParamScale( Object value ) => (Byte) 0;
+		public override Byte Value_GetParamPrecision( Object value ) => 3;
+		public override Byte Value_GetParamScale( Object value ) => 0;
 
 		/// <summary>
 		/// Must match Value_GetParamSize so binding and value sizing report the same element width.
 		/// </summary>
 		public override UIntPtr ParamBindInfo__GetSize( Object value ) => (UIntPtr) DBStructProps.SizeOf__UI1;
-		public override Byte ParamBindInfo__GetPrecision( Object value ) => (Byte) 3;
-		public override Byte ParamBindInfo__GetScale( Object value ) => (Byte) 0;
+		public override Byte ParamBindInfo__GetPrecision( Object value ) => 3;
+		public override Byte ParamBindInfo__GetScale( Object value ) => 0;
 
 		public override Int32? ParamInfo_GetSize( TDBParamInfo ParamInfo ) => Helper__GetParamSize( ParamInfo );
 		/// <summary>

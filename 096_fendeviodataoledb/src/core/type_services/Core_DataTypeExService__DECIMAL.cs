@@ -33,7 +33,7 @@ namespace fendevio.data.oledb.core.type_services
     public override Byte Value_GetParamPrecision(Object value)
     {
       // A null or DBNull value carries no digits, so precision is reported as 0.
-      if(DataType_ValueHelper.IsNullOrDbNull((Object)value)) return (Byte)0;
+      if(DataType_ValueHelper.IsNullOrDbNull(value)) return 0;
       // The value service is picked from the runtime value with Decimal as the target type, so a
       // non-decimal value is measured by its own service.
       ValueService valService = DataType_ValueHelper.GetValueService(value, OleDbType.Decimal);
@@ -44,7 +44,7 @@ namespace fendevio.data.oledb.core.type_services
     public override Byte Value_GetParamScale(Object value)
     {
       // As with precision, null and DBNull give scale 0.
-      if(DataType_ValueHelper.IsNullOrDbNull((Object)value)) return (Byte)0;
+      if(DataType_ValueHelper.IsNullOrDbNull(value)) return 0;
       ValueService valService = DataType_ValueHelper.GetValueService(value, OleDbType.Decimal);
       // Only a digit type has a meaningful scale; any other value reports 0.
       return valService.GetOleDbTypeDescr().NativeDescr.IsDigit ? valService.GetParamValueScale(value) : (Byte)0;

@@ -28,9 +28,9 @@ namespace fendevio.data.oledb.core.type_services
     /// <summary>
     /// An empty value has no digits, so precision and scale are described as 0.
     /// </summary>
-    public override Byte Value_GetParamPrecision(Object value) { return (Byte)0; }
+    public override Byte Value_GetParamPrecision(Object value) { return 0; }
     
-    public override Byte Value_GetParamScale(Object value) { return (Byte)0; }
+    public override Byte Value_GetParamScale(Object value) { return 0; }
     
     public override nuint ParamBindInfo__GetSize(Object value) { return (nuint)DBStructProps.SizeOf__EMPTY; }
 
@@ -38,9 +38,9 @@ namespace fendevio.data.oledb.core.type_services
     /// For binding, 255 is used for precision and scale instead of the 0 that
     /// Value_GetParamPrecision gives; it is kept the same as in the other non-numeric types.
     /// </summary>
-    public override Byte ParamBindInfo__GetPrecision(Object value) { return (Byte)255; }
+    public override Byte ParamBindInfo__GetPrecision(Object value) { return Byte.MaxValue; }
     
-    public override Byte ParamBindInfo__GetScale(Object value) { return (Byte)255; }
+    public override Byte ParamBindInfo__GetScale(Object value) { return Byte.MaxValue; }
     
     public override int? ParamInfo_GetSize(TDBParamInfo ParamInfo) { return Helper__GetParamSize(ParamInfo); }
 

@@ -29,18 +29,18 @@ namespace fendevio.data.oledb.core.type_services
     /// Precision and scale are described as 0, but binding uses 255; the two paths are not meant to
     /// agree.
     /// </summary>
-    public override Byte Value_GetParamPrecision(Object value) { return (Byte)0; }
+    public override Byte Value_GetParamPrecision(Object value) { return 0; }
     
-    public override Byte Value_GetParamScale(Object value) { return (Byte)0; }
+    public override Byte Value_GetParamScale(Object value) { return 0; }
     
     public override nuint ParamBindInfo__GetSize(Object value) { return (nuint)DBStructProps.SizeOf__ERROR; }
 
     /// <summary>
     /// 255 marks precision and scale as not applicable for this non-numeric binding.
     /// </summary>
-    public override Byte ParamBindInfo__GetPrecision(Object value) { return (Byte)255; }
+    public override Byte ParamBindInfo__GetPrecision(Object value) { return Byte.MaxValue; }
     
-    public override Byte ParamBindInfo__GetScale(Object value) { return (Byte)255; }
+    public override Byte ParamBindInfo__GetScale(Object value) { return Byte.MaxValue; }
     
     public override int? ParamInfo_GetSize(TDBParamInfo ParamInfo) { return Helper__GetParamSize(ParamInfo); }
 

@@ -28,21 +28,21 @@ namespace fendevio.data.oledb.core.type_services
     /// <summary>
     /// Precision 3 covers the widest signed byte value, -128 to 127, which has 3 digits.
     /// </summary>
-    public override Byte Value_GetParamPrecision(Object value) { return (Byte)3; }
+    public override Byte Value_GetParamPrecision(Object value) { return 3; }
     
     /// <summary>
     /// Integers have no fractional digits, so scale is always 0.
     /// </summary>
-    public override Byte Value_GetParamScale(Object value) { return (Byte)0; }
+    public override Byte Value_GetParamScale(Object value) { return 0; }
     
     public override nuint ParamBindInfo__GetSize(Object value) { return (nuint)DBStructProps.SizeOf__I1; }
 
     /// <summary>
     /// Binding uses the same fixed precision and scale as the description.
     /// </summary>
-    public override Byte ParamBindInfo__GetPrecision(Object value) { return (Byte)3; }
+    public override Byte ParamBindInfo__GetPrecision(Object value) { return 3; }
     
-    public override Byte ParamBindInfo__GetScale(Object value) { return (Byte)0; }
+    public override Byte ParamBindInfo__GetScale(Object value) { return 0; }
     
     public override int? ParamInfo_GetSize(TDBParamInfo ParamInfo) { return Helper__GetParamSize(ParamInfo); }
 

@@ -25,21 +25,21 @@ namespace fendevio.data.oledb.core.type_services
     /// <summary>
     /// Precision 5 covers the widest Int16 value, 32767, which has 5 digits.
     /// </summary>
-    public override Byte Value_GetParamPrecision(Object value) { return (Byte)5; }
+    public override Byte Value_GetParamPrecision(Object value) { return 5; }
     
     /// <summary>
     /// Integers have no fractional digits, so scale is always 0.
     /// </summary>
-    public override Byte Value_GetParamScale(Object value) { return (Byte)0; }
+    public override Byte Value_GetParamScale(Object value) { return 0; }
     
     public override nuint ParamBindInfo__GetSize(Object value) { return (nuint)DBStructProps.SizeOf__I2; }
 
     /// <summary>
     /// Binding uses the same fixed precision and scale as the description.
     /// </summary>
-    public override Byte ParamBindInfo__GetPrecision(Object value) { return (Byte)5; }
+    public override Byte ParamBindInfo__GetPrecision(Object value) { return 5; }
     
-    public override Byte ParamBindInfo__GetScale(Object value) { return (Byte)0; }
+    public override Byte ParamBindInfo__GetScale(Object value) { return 0; }
     
     public override int? ParamInfo_GetSize(TDBParamInfo ParamInfo) { return Helper__GetParamSize(ParamInfo); }
 

@@ -30,9 +30,9 @@ namespace fendevio.data.oledb.core.type_services
     /// </summary>
     public override int Value_GetParamSize(Object value) { return Int32.MaxValue; }
     
-    public override Byte Value_GetParamPrecision(Object value) { return (Byte)0; }
+    public override Byte Value_GetParamPrecision(Object value) { return 0; }
     
-    public override Byte Value_GetParamScale(Object value) { return (Byte)0; }
+    public override Byte Value_GetParamScale(Object value) { return 0; }
     
     /// <summary>
     /// The bind size is the largest native unsigned value, not Int32.MaxValue, so it differs
@@ -40,9 +40,9 @@ namespace fendevio.data.oledb.core.type_services
     /// </summary>
     public override nuint ParamBindInfo__GetSize(Object value) { return new UIntPtr(UIntPtrUtils.MaxValue); }
 
-    public override Byte ParamBindInfo__GetPrecision(Object value) { return (Byte)255; }
+    public override Byte ParamBindInfo__GetPrecision(Object value) { return Byte.MaxValue; }
     
-    public override Byte ParamBindInfo__GetScale(Object value) { return (Byte)255; }
+    public override Byte ParamBindInfo__GetScale(Object value) { return Byte.MaxValue; }
     
     /// <summary>
     /// Unlike the fixed-size types, no parameter size is reported here; null stands for unbounded.
