@@ -2172,8 +2172,7 @@ namespace fendevio.data.oledb.core
 				// No problems if we lose.
 				Interlocked.CompareExchange(ref m_EnlistTransactionDataGuard, new Core_MTGuard(), null);
 			}
-			Core_MTGuard ret = m_EnlistTransactionDataGuard;
-			return ret;
+			return m_EnlistTransactionDataGuard;
 		}
 		////////
 		private Core_DataSourceInfo Helper__GetDataSourceInfo(OleDbConnection ownerConnection)

@@ -74,8 +74,7 @@ internal struct Core_Resource
     
     static System.WeakReference  Helper__CreateWeakRef_ForResourceController(Core_IResourceController pController)
     {
-        System.WeakReference  weakController = new System.WeakReference(pController, false);
-        return weakController;
+        return new System.WeakReference(pController, false);
     }
     static System.WeakReference  Helper__CreateWeakRef_ForCriticalData(Core_IResourceController pController)
     {
@@ -86,8 +85,7 @@ internal struct Core_Resource
         
         // Note: Critical data must be weakref - to check, that it is Disposed.
         // If works with hard-ref: nothing to dispose, but construction can fail (I saw it)
-        System.WeakReference  weakCriticalData = new System.WeakReference(CriticalData, false);
-        return weakCriticalData;
+        return new System.WeakReference(CriticalData, false);
     }
 }
 }

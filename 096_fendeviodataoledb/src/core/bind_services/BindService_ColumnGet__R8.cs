@@ -79,8 +79,7 @@ namespace fendevio.data.oledb.core.bind_services
 
 		public override Core_DBValue CreateDBValue()
 		{
-			Core_DBValue__Double DBValue = new Core_DBValue__Double();
-			return DBValue;
+			return new Core_DBValue__Double();
 		}
 
 

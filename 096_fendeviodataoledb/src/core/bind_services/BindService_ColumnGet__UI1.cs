@@ -76,8 +76,7 @@ namespace fendevio.data.oledb.core.bind_services
 
 		public override Core_DBValue CreateDBValue()
 		{
-			Core_DBValue__Byte DBValue = new Core_DBValue__Byte();
-			return DBValue;
+			return new Core_DBValue__Byte();
 		}
 
 

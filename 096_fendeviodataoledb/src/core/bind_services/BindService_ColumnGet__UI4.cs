@@ -78,8 +78,7 @@ namespace fendevio.data.oledb.core.bind_services
 
 		public override Core_DBValue CreateDBValue()
 		{
-			Core_DBValue__UInt32 DBValue = new Core_DBValue__UInt32();
-			return DBValue;
+			return new Core_DBValue__UInt32();
 		}
 
 

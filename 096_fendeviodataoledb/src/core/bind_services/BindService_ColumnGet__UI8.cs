@@ -77,8 +77,7 @@ namespace fendevio.data.oledb.core.bind_services
 
 		public override Core_DBValue CreateDBValue()
 		{
-			Core_DBValue__UInt64 DBValue = new Core_DBValue__UInt64();
-			return DBValue;
+			return new Core_DBValue__UInt64();
 		}
 
 

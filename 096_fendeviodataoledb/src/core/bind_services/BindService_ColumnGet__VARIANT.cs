@@ -83,8 +83,7 @@ namespace fendevio.data.oledb.core.bind_services
 
 		public override Core_DBValue CreateDBValue()
 		{
-			Core_DBValue__Object DBValue = new Core_DBValue__Object();
-			return DBValue;
+			return new Core_DBValue__Object();
 		}
 
 

@@ -78,8 +78,7 @@ namespace fendevio.data.oledb.core.bind_services
 
 		public override Core_DBValue CreateDBValue()
 		{
-			Core_DBValue__String DBValue = new Core_DBValue__String();
-			return DBValue;
+			return new Core_DBValue__String();
 		}
 
 

@@ -53,8 +53,7 @@ namespace fendevio.data.oledb.core.type_services
             if (!VS.GetOleDbTypeDescr().NativeDescr.IsDigit) { return 0; }
             // Precision comes from the value itself, so two values bound to the same parameter can
             // report different precisions.
-            byte ret = VS.GetParamValuePrecision(value);
-            return ret;
+            return VS.GetParamValuePrecision(value);
         }
 
         override public byte Value_GetParamScale(object value)                              //  Of ValueType.
@@ -65,8 +64,7 @@ namespace fendevio.data.oledb.core.type_services
             // Same guard as for precision: values whose native type is not a digit type report
             // scale 0.
             if (!VS.GetOleDbTypeDescr().NativeDescr.IsDigit) { return 0; }
-            byte ret = VS.GetParamValueScale(value);
-            return ret;
+            return VS.GetParamValueScale(value);
         }
 
         #endregion
