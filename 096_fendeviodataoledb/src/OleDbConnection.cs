@@ -1822,7 +1822,7 @@ namespace fendevio.data.oledb
 				if(!lock_flag)
 					ThrowSysError.object_was_disposed(
 						new Core_ExceptionRecord(
-							unchecked((fendevio.lib.com.HResultCode)0x80004005),
+							fendevio.lib.com.HResultCode.E_FAIL,
 							ErrSourceID.OleDbConnection,
 							ErrMessageID.cn_err__cant_detect_com_api_provider__attached_services_was_disposed_0
 							),

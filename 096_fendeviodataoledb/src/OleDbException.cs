@@ -96,7 +96,7 @@ namespace fendevio.data.oledb
 
                 // A null source still yields a usable exception with the generic failure code and
                 // empty lists.
-                HResult = unchecked((int)0x80004005);
+                HResult = (int)HResultCode.E_FAIL;
                 return;
             }
 

@@ -655,7 +655,7 @@ namespace fendevio.data.oledb.core
                     {
                         // This is a BUG !!!
                         OleDbException ex = new OleDbException(
-                            (HResultCode)unchecked((int)0x80004005), c_ErrSrcID,
+                            HResultCode.E_FAIL, c_ErrSrcID,
                             m_MsgIDs.incorrect_work_of_storage_object_7);
 
                         ex.push(ErrSourceID.Core_Stream_For_SS)
@@ -693,7 +693,7 @@ namespace fendevio.data.oledb.core
             if (offset < 0 || bufferCount < offset)
             {
                 Core_ExceptionRecord argumentException = new Core_ExceptionRecord(
-                    (HResultCode)unchecked((int)0x80131502), ErrSourceID.OleDbStream,
+                    HResultCode.COR_E_ARGUMENTOUTOFRANGE, ErrSourceID.OleDbStream,
                     m_MsgIDs.invalid_dest_buffer_offset_6);
                 argumentException.push(MethodName)
                     .push("offset")
@@ -708,7 +708,7 @@ namespace fendevio.data.oledb.core
             if (count < 0 || (bufferCount - offset) < count)
             {
                 Core_ExceptionRecord argumentException = new Core_ExceptionRecord(
-                    (HResultCode)unchecked((int)0x80131502), ErrSourceID.OleDbStream,
+                    HResultCode.COR_E_ARGUMENTOUTOFRANGE, ErrSourceID.OleDbStream,
                     m_MsgIDs.invalid_requested_data_block_length_7);
                 argumentException.push(MethodName)
                     .push("count")

@@ -76,7 +76,7 @@ namespace fendevio.data.oledb.core.bind_services
             // Any other requested type is reported as not supported, and the message includes the
             // type's full name.
             Core_ExceptionRecord
-            ce_operrecord = new( unchecked( (HResultCode)(int)0x80131515 ), // COR_E_NOTSUPPORTED
+            ce_operrecord = new( HResultCode.COR_E_NOTSUPPORTED,
                                  c_ErrSrcID,
                                  ErrMessageID.param_err__unk_type_for_out_array_element_1
             );
