@@ -252,13 +252,13 @@ namespace fendevio.data.oledb
                         TDBProperty prop = new TDBProperty(Core_OleDbPropID.Rowset.UseBookmarks, DBPROPOPTIONS.Optional, false);
                         using(TDBPropertySet_Buffer2 propSetBuffer = TDBPropertySet_Buffer2.Create(call_ctx, prop))
                         {
-                            bool mustRealeaseRef = false;
+                            bool mustReleaseRef = false;
                             System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
                             try
                             {
                                 // Pins the property buffer's handle for the duration of the native
                                 // call so it cannot be released while GetSourcesRowset reads it.
-                                propSetBuffer.DangerousAddRef(ref mustRealeaseRef);
+                                propSetBuffer.DangerousAddRef(ref mustReleaseRef);
 
                                 spISourcesRowset.GetSourcesRowset(call_ctx, 
                                                                                       propSetBuffer.PropSetCount, 
@@ -267,7 +267,7 @@ namespace fendevio.data.oledb
                             }
                             finally
                             {
-                                if(mustRealeaseRef)  propSetBuffer.DangerousRelease() ;
+                                if(mustReleaseRef)  propSetBuffer.DangerousRelease() ;
                             }
                         }
 

@@ -838,15 +838,15 @@ namespace fendevio.data.oledb
 
     void Implementation__set_OleDbType(OleDbType NewOleDbType)
     {
-      DataType_OleDbTypeDescr new_type_desrc =
+      DataType_OleDbTypeDescr new_type_descr =
         DataType_OleDbTypeHelper.GetTypeDescr(NewOleDbType);
 
-      if (new_type_desrc == null)
+      if (new_type_descr == null)
       {
         Helper__ThrowError__SetWrongDataType(NewOleDbType, "newOleDbType");
       }
 
-      Helper__SetTypeDescr(new_type_desrc);
+      Helper__SetTypeDescr(new_type_descr);
     }
 
     /// <summary>
@@ -978,15 +978,15 @@ namespace fendevio.data.oledb
 
     void Implementation__set_DbType(DbType NewDbType)
     {
-      DataType_OleDbTypeDescr type_desrs =
+      DataType_OleDbTypeDescr type_descr =
         DataType_DbTypeHelper.GetTypeDescr(NewDbType);
 
-      if (type_desrs == null)
+      if (type_descr == null)
       {
         Helper__ThrowError__SetWrongDataType(NewDbType, "newDbType");
       }
 
-      Helper__SetTypeDescr(type_desrs);
+      Helper__SetTypeDescr(type_descr);
     }
 
 

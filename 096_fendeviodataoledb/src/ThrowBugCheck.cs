@@ -61,10 +61,10 @@ namespace fendevio.data.oledb
             rec.push(src_id).push(method_name).push(point_name).push(param_name).push(param_ordinal).push(bind_direction);
             ThrowSysError.invalid_operation(rec);
         }
-        public static void bind_service__different_size_of_actual_and_reserved_space_for_param_input_data(ErrSourceID src_id, string method_name, string point, string param_name, nuint param_ordnal, nuint actual_size, nuint reserved_size)
+        public static void bind_service__different_size_of_actual_and_reserved_space_for_param_input_data(ErrSourceID src_id, string method_name, string point, string param_name, nuint param_ordinal, nuint actual_size, nuint reserved_size)
         {
             Core_ExceptionRecord rec = new Core_ExceptionRecord(HResultCode.E_FAIL, src_id, ErrMessageID.bug_check__different_size_of_actual_and_reserved_space_for_param_input_data_7);
-            rec.push(src_id).push(method_name).push(point).push(param_name).push(param_ordnal).push(actual_size).push(reserved_size);
+            rec.push(src_id).push(method_name).push(point).push(param_name).push(param_ordinal).push(actual_size).push(reserved_size);
             ThrowSysError.invalid_operation(rec);
         }
         public static void unexpected_call__method_not_implemented(ErrSourceID src_id, string method_name)

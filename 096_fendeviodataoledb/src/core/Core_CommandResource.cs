@@ -261,7 +261,7 @@ internal sealed class Core_CommandResource : System.IDisposable,
 
     /// <summary> Проверить состояние команды внутри соединения 
     /// </summary>
-    public bool Dangerous__IsValid(Core_Connection__Opened CoreConnection, OleDbTransaction Transation)
+    public bool Dangerous__IsValid(Core_Connection__Opened CoreConnection, OleDbTransaction Transaction)
     {
         // After disposal the connection field is null, so a disposed resource always reports
         // itself as invalid.
@@ -275,7 +275,7 @@ internal sealed class Core_CommandResource : System.IDisposable,
         // A command stays usable only with the same connection and the same transaction it was
         // created for. A different transaction, including a change to or from none, makes it
         // invalid.
-        if (this.m_Transaction != Transation)
+        if (this.m_Transaction != Transaction)
         {
             return false;
         }

@@ -31,8 +31,8 @@ internal static class Structure_ADP
 
     public static Type UnwrapNullableType(Type type)
     {
-        Type non_nullble_type = Nullable.GetUnderlyingType(type);
-        if ( non_nullble_type != null) { return non_nullble_type; }
+        Type non_nullable_type = Nullable.GetUnderlyingType(type);
+        if ( non_nullable_type != null) { return non_nullable_type; }
 
         return type;
     }
