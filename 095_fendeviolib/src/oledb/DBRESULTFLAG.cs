@@ -19,7 +19,7 @@ namespace fendevio.lib.oledb
         /// <summary>
         /// Zero, the same value an untouched pointer-sized slot already holds.
         /// </summary>
-        public static readonly IntPtr DEFAULT = new IntPtr(0);
+        public static readonly IntPtr DEFAULT = IntPtr.Zero;
         /// <summary>
         /// ROWSET and ROW must stay 1 and 2, because the native side interprets these numbers.
         /// Renumbering them changes what is requested.

@@ -13,7 +13,7 @@ namespace fendevio.lib.win32 {
     /// <summary>
     /// Size in bytes of the block held in handle. It is zero whenever no block is owned.
     /// </summary>
-    nuint m_mem_sz = new UIntPtr( 0 );
+    nuint m_mem_sz = 0;
 
 
     /// <summary>
@@ -65,7 +65,7 @@ namespace fendevio.lib.win32 {
       if ( l_mem_block_ptr != IntPtr.Zero ) {
         //Сначала приводим размер буфера к нулю, если вдруг управление не будет возвращено из последующего блока
         nuint l_mem_sz = m_mem_sz;
-        m_mem_sz = (new UIntPtr( 0 ));
+        m_mem_sz = 0;
 
         /* Далее, обрабатывается содержимое блока (если нужно). Этот блок является перекрываемым виртуальным методом. По умолчанию
          * его возвращаемое значение равно true */

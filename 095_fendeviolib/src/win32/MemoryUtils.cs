@@ -135,7 +135,7 @@ namespace fendevio.lib.win32 {
     public static unsafe void MoveMemory_ForUnicodeString( IntPtr dest, string source, UIntPtr size_in_bytes ) {
       // The size is in bytes, not characters: copying all of "abc" needs 6. A zero size skips
       // pinning the string.
-      if ( size_in_bytes != ((UIntPtr)0) )
+      if ( size_in_bytes != UIntPtr.Zero )
         fixed ( char* lpCharArrayPtr = source )
           NativeFunctions.MoveMemory( dest.ToPointer(), lpCharArrayPtr, size_in_bytes );
     } // public static unsafe void MoveMemory_ForUnicodeString(IntPtr dest, string source, UIntPtr size_in_bytes)

@@ -109,7 +109,7 @@ namespace fendevio.data.oledb.core
         /// readonly, yet assigned in the constructor; that is allowed because constructors may
         /// write readonly fields.
         /// </summary>
-        private readonly UIntPtr m_ItemOrdinal = unchecked((UIntPtr)0UL);
+        private readonly UIntPtr m_ItemOrdinal = UIntPtr.Zero;
         #endregion
 
         #region private IBP_ISequentialStream_WideChar m_spSS
