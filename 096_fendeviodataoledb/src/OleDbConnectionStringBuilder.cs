@@ -294,7 +294,7 @@ public NetProviderProperties NetProvider
         {
             // Lazy creation without a lock: if two threads race, only the first wrapper is stored
             // and both threads return that same instance.
-            Interlocked.CompareExchange(ref m_NetProviderProperties, new NetProviderProperties(this), (NetProviderProperties)null);
+            Interlocked.CompareExchange(ref m_NetProviderProperties, new NetProviderProperties(this), null);
         }
 
         return m_NetProviderProperties;
@@ -310,7 +310,7 @@ public IBProviderProperties IBProvider
     {
         if(m_IBProviderProperties == null)
         {
-            Interlocked.CompareExchange(ref m_IBProviderProperties, new IBProviderProperties(this), (IBProviderProperties)null);
+            Interlocked.CompareExchange(ref m_IBProviderProperties, new IBProviderProperties(this), null);
         }
 
         return m_IBProviderProperties;

@@ -168,7 +168,7 @@ namespace fendevio.data.oledb
                     ThrowBugCheck.deserialization__wrong_state (c_src_id, "#001");
                 if (ArrayUtils.Empty (m_records))
                     ThrowBugCheck.deserialization__wrong_state (c_src_id, "#002");
-                if ((object)ArrayUtils.Back (m_records) != (object)m_cur_record)
+                if (ArrayUtils.Back (m_records) != m_cur_record)
                     ThrowBugCheck.deserialization__wrong_state (c_src_id, "#003");
             }
 
@@ -184,7 +184,7 @@ namespace fendevio.data.oledb
                         ThrowBugCheck.deserialization__null_item_ptr (c_src_id, c_prop_name__m_oledb_errors, i);
                     if (m_records[j] == null)
                         ThrowBugCheck.deserialization__null_item_ptr (c_src_id, c_prop_name__m_records, j);
-                    if ((object)m_oledb_errors[i] == (object)m_records[j])
+                    if (m_oledb_errors[i] == m_records[j])
                     {
                         ++i;
                         ++j;
@@ -231,7 +231,7 @@ namespace fendevio.data.oledb
         Combine (OleDbException  exc1, 
                  OleDbException  exc2)
         {
-            if ((object)exc1 == (object)exc2)
+            if (exc1 == exc2)
                 return exc1;
             if (exc1 == null)
                 return exc2;
@@ -240,8 +240,8 @@ namespace fendevio.data.oledb
 
             OleDbException  combined_exception = new OleDbException (exc1.ErrorCode);
             combined_exception
-                .add ((IErrorRecords)exc1)
-                .add ((IErrorRecords)exc2);
+                .add (exc1)
+                .add (exc2);
 
             return combined_exception;
         }
@@ -255,12 +255,12 @@ namespace fendevio.data.oledb
         Append (ref OleDbException  exc1, 
                     OleDbException  exc2)
         {
-            if ((object)exc1 == (object)exc2)
+            if (exc1 == exc2)
                 return exc1;
             if (exc1 == null)
                 exc1 = exc2;
             else if (exc2 != null)
-                exc1.add ((IErrorRecords)exc2);
+                exc1.add (exc2);
             return exc1;
         }
 
@@ -298,7 +298,7 @@ namespace fendevio.data.oledb
         internal OleDbException  add (IErrorRecords  recs)
         {
             // Adding itself would loop over a list that grows as it is read, so it is skipped.
-            if ((object)recs == (object)this)
+            if (recs == this)
                 return this;
 
             int  i=0, cnt=recs.GetRecordCount();
@@ -311,7 +311,7 @@ namespace fendevio.data.oledb
         internal OleDbException  add_error (HResultCode  err_code, ErrMessageID  msg_id)
         {
             core.Core_ExceptionRecord  record = new core.Core_ExceptionRecord (err_code, msg_id);
-            add ((IErrorRecord)record);
+            add (record);
             // Set after add, because add clears m_cur_record.
             m_cur_record = record;
             return this;
@@ -320,7 +320,7 @@ namespace fendevio.data.oledb
         internal OleDbException  add_error (HResultCode  err_code, ErrSourceID  src_id, ErrMessageID  msg_id)
         {
             core.Core_ExceptionRecord  record = new core.Core_ExceptionRecord (err_code, src_id, msg_id);
-            add ((IErrorRecord)record);
+            add (record);
             m_cur_record = record;
             return this;
         }

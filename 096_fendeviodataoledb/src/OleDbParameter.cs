@@ -26,14 +26,14 @@ namespace fendevio.data.oledb
 
     // parameter's defaults
 
-    private static readonly int? c_def_value__size = (int?)null;
+    private static readonly int? c_def_value__size = null;
     /// <summary>
     /// Null scale, precision and size all mean "not set by the user, derive from the value". A user
     /// value of 0 is stored as null for the same reason (see Helper__AdjustUserSize and its
     /// siblings).
     /// </summary>
-    private static readonly byte? c_def_value__scale = (byte?)null;
-    private static readonly byte? c_def_value__precision = (byte?)null;
+    private static readonly byte? c_def_value__scale = null;
+    private static readonly byte? c_def_value__precision = null;
 
     private const bool c_def_value__is_nullable = false;
 
@@ -626,7 +626,7 @@ namespace fendevio.data.oledb
       var res = new TDBParamBindInfo();
 
       res.Name = m_Data.ParameterName;
-      res.Flags = (DBPARAMFLAGS)0;
+      res.Flags = 0;
 
       // ReturnValue is flagged as output, and InputOutput sets both the input and output flags.
       switch (m_Data.m_Direction)

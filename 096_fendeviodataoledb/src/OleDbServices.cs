@@ -77,21 +77,21 @@ namespace fendevio.data.oledb
         /// </summary>
         public static OleDbServices CreateWithComApiProvider(IComApiProvider comApiProvider)
         { // #b007
-            if ( (object)comApiProvider == null)
+            if ( comApiProvider == null)
                 ThrowSysError.argument_is_null(ErrSourceID.OleDbServices, "CreateWithComApiProvider", "comApiProvider");
 
             return new OleDbServices(new tagFactoryCnstr(), comApiProvider, sm_DefaultClassID);
         }
         public static OleDbServices CreateWithComApiProvider(IComApiProvider comApiProvider, Guid classID)
         { // #b007
-            if ( (object)comApiProvider == null)
+            if ( comApiProvider == null)
                 ThrowSysError.argument_is_null(ErrSourceID.OleDbServices, "CreateWithComApiProvider", "comApiProvider");
 
             return new OleDbServices(new tagFactoryCnstr(), comApiProvider, classID);
         }
         public static OleDbServices CreateWithComApiProvider(IComApiProvider comApiProvider, string progID)
         { // #b007
-            if ( (object)comApiProvider == null)
+            if ( comApiProvider == null)
                 ThrowSysError.argument_is_null(ErrSourceID.OleDbServices, "CreateWithComApiProvider", "comApiProvider");
 
             if (progID == null)

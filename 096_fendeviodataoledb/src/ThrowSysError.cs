@@ -149,7 +149,7 @@ namespace fendevio.data.oledb
                      )
   {
    // The long is boxed so it can serve as the actual value of the out-of-range exception.
-   throw_error.argument_out_of_range(err_rec, arg_name, (object)actualValue);
+   throw_error.argument_out_of_range(err_rec, arg_name, actualValue);
   }//argument_out_of_range()
 
 
@@ -171,7 +171,7 @@ namespace fendevio.data.oledb
    err_rec.push(method_name).push(arg_name)
           .push(index).push(lower_bound).push(upper_bound);
    // The offending index itself is reported as the actual value.
-   throw_error.argument_out_of_range(err_rec, arg_name, (object)index);
+   throw_error.argument_out_of_range(err_rec, arg_name, index);
   }//argument_out_of_range()
  
 

@@ -14,16 +14,16 @@ public static class StdComIID
 	//
 	// interface\
 	//
-	public static readonly Guid IID_IUnknown = new Guid(0,(Int16)0,(Int16)0,(byte)0xC0,(byte)0x00,(byte)0x00,(byte)0x00,(byte)0x00,(byte)0x00,(byte)0x00,(byte)0x46); //!< IID of IUnknown. {00000000-0000-0000-c000-000000000046}
-	public static readonly Guid IID_IErrorInfo = new Guid(0x1CF2B120,(Int16)0x547D,(Int16)0x101B,(byte)0x8E,(byte)0x65,(byte)0x08,(byte)0x00,(byte)0x2B,(byte)0x2B,(byte)0xD1,(byte)0x19); //!< IID of IErrorInfo. {1CF2B120-547D-101B-8E65-08002B2BD119}
+	public static readonly Guid IID_IUnknown = new Guid(0,0,0,0xC0,0x00,0x00,0x00,0x00,0x00,0x00,0x46); //!< IID of IUnknown. {00000000-0000-0000-c000-000000000046}
+	public static readonly Guid IID_IErrorInfo = new Guid(0x1CF2B120,0x547D,0x101B,0x8E,0x65,0x08,0x00,0x2B,0x2B,0xD1,0x19); //!< IID of IErrorInfo. {1CF2B120-547D-101B-8E65-08002B2BD119}
 	/// <summary>
 	/// 268 is 0x10C, which gives {0000010c-...}.
 	/// </summary>
-	public static readonly Guid IID_IPersist = new Guid(268,(Int16)0,(Int16)0,(byte)0xC0,(byte)0x00,(byte)0x00,(byte)0x00,(byte)0x00,(byte)0x00,(byte)0x00,(byte)0x46); //!< IID of IPersist. {0000010c-0000-0000-c000-000000000046}
+	public static readonly Guid IID_IPersist = new Guid(268,0,0,0xC0,0x00,0x00,0x00,0x00,0x00,0x00,0x46); //!< IID of IPersist. {0000010c-0000-0000-c000-000000000046}
 	/// <summary>
 	/// 267 is 0x10B, which gives {0000010b-...}.
 	/// </summary>
-	public static readonly Guid IID_IPersistFile = new Guid(267,(Int16)0,(Int16)0,(byte)0xC0,(byte)0x00,(byte)0x00,(byte)0x00,(byte)0x00,(byte)0x00,(byte)0x00,(byte)0x46); //!< IID of IPersistFile. {0000010b-0000-0000-c000-000000000046}
+	public static readonly Guid IID_IPersistFile = new Guid(267,0,0,0xC0,0x00,0x00,0x00,0x00,0x00,0x00,0x46); //!< IID of IPersistFile. {0000010b-0000-0000-c000-000000000046}
 }
 
 // --------------------

@@ -80,7 +80,7 @@ namespace fendevio.lib.com
 			if (m_records == null)				{ throw_bug_check.deserialization__wrong_state(com_err_src_id.t_com_error, "#001"); }
 			if (ArrayUtils.Empty(m_records))				{ throw_bug_check.deserialization__wrong_state(com_err_src_id.t_com_error, "#002"); }
 			// Identity is compared here, not equality.
-			if ((object)m_cur_record != ArrayUtils.Back(m_records))	{ throw_bug_check.deserialization__wrong_state(com_err_src_id.t_com_error, "#003"); }
+			if (m_cur_record != ArrayUtils.Back(m_records))	{ throw_bug_check.deserialization__wrong_state(com_err_src_id.t_com_error, "#003"); }
 		}
 		if (m_records != null)
 		{

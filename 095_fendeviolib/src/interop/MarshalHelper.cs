@@ -30,7 +30,7 @@ namespace fendevio.lib.interop
                 // when the pointer is natural aligned, we can write it
                 // without loop. this will be little effective if the
                 // pointer is 4-bytes aligned
-                if (((((ulong)PtrToTestNum(pv)) & ((ulong)(sizeof(void*) - 1)))) == 0)
+                if ((((PtrToTestNum(pv)) & ((ulong)(sizeof(void*) - 1)))) == 0)
                 {
                     *((byte**)pv) = (byte*)value;
                     return;
@@ -770,7 +770,7 @@ namespace fendevio.lib.interop
                 // when the pointer is natural aligned, we can read it
                 // without loop. this will be little effective if the
                 // pointer is 4-bytes aligned
-                if (((((ulong)PtrToTestNum(ptr)) & ((ulong)(sizeof(void*) - 1)))) == 0)
+                if ((((PtrToTestNum(ptr)) & ((ulong)(sizeof(void*) - 1)))) == 0)
                 {
                     ret = *((void**)ptr);
                 }

@@ -59,7 +59,7 @@ namespace fendevio.lib.ole_auto
                 case VarTypeCode.VARIANT:
                     return SafeArrayFeatures.VARIANT;
             }
-            return (SafeArrayFeatures)0;
+            return 0;
         }
 
         public static HResultCode GetElementType__NoThrow(IComApiProvider comApiProvider, IntPtr pSafeArray, out VarTypeCode vt)

@@ -40,7 +40,7 @@ namespace fendevio.lib.oledb
         /// </summary>
         public static void Write__DBLENGTH(IntPtr ptr, nuint offset, ushort value)
         {
-            DirectWrite__DBLENGTH(ptr.MakePtr(offset), new UIntPtr((uint)value));
+            DirectWrite__DBLENGTH(ptr.MakePtr(offset), new UIntPtr(value));
         }
 
         public static nuint DirectRead__DBLENGTH(IntPtr ptr)
@@ -570,7 +570,7 @@ namespace fendevio.lib.oledb
             try
             {
                 fixed(byte* pSource = source)
-                    MemoryUtils.MoveMemory(ptr.ToPointer(), (void*) pSource, cb);
+                    MemoryUtils.MoveMemory(ptr.ToPointer(), pSource, cb);
             }
             catch(NullReferenceException)
             {
@@ -590,7 +590,7 @@ namespace fendevio.lib.oledb
             try
             {
                 fixed(byte* pTarget = target)
-                    MemoryUtils.MoveMemory((void*) pTarget, ptr.ToPointer(), cb);
+                    MemoryUtils.MoveMemory(pTarget, ptr.ToPointer(), cb);
             }
             catch(NullReferenceException)
             {

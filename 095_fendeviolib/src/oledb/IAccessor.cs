@@ -92,7 +92,7 @@ namespace fendevio.lib.oledb
                                 <
                                     IUnknown__QueryInterface
                                 >
-                                ( (uint) InterfaceMethodIdx_QueryInterface
+                                ( InterfaceMethodIdx_QueryInterface
                                 ) ;
                     RuntimeHelpers.PrepareConstrainedRegions ( ) ;
                     // The query runs inside a finally block so a thread abort cannot land between
@@ -124,11 +124,11 @@ namespace fendevio.lib.oledb
 
                     vtbl_binder.BindToMethod
                                 <IAccessor__CreateAccessor>
-                                ((uint) InterfaceMethodIdx_CreateAccessor ,
+                                (InterfaceMethodIdx_CreateAccessor ,
                                  out obj.m_IAccessor__CreateAccessor) ;
                     vtbl_binder.BindToMethod
                                 <IAccessor__ReleaseAccessor>
-                                ((uint) InterfaceMethodIdx_ReleaseAccessor ,
+                                (InterfaceMethodIdx_ReleaseAccessor ,
                                  out obj.m_IAccessor__ReleaseAccessor) ;
                 }
             }

@@ -72,7 +72,7 @@ namespace fendevio.lib.oledb
                                 <
                                     IUnknown__QueryInterface
                                 >
-                                ( (uint) InterfaceMethodIdx_QueryInterface
+                                ( InterfaceMethodIdx_QueryInterface
                                 ) ;
                     RuntimeHelpers.PrepareConstrainedRegions ( ) ;
                     try
@@ -103,7 +103,7 @@ namespace fendevio.lib.oledb
 
                     vtbl_binder.BindToMethod
                                 <IColumnsInfo__GetColumnsInfo>
-                                ((uint) InterfaceMethodIdx_GetColumnsInfo ,
+                                (InterfaceMethodIdx_GetColumnsInfo ,
                                  out obj.m_IColumnsInfo__GetColumnsInfo) ;
                 }
             }

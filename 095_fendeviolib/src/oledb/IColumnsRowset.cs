@@ -88,7 +88,7 @@ namespace fendevio.lib.oledb
                                 <
                                     IUnknown__QueryInterface
                                 >
-                                ( (uint) InterfaceMethodIdx_QueryInterface
+                                ( InterfaceMethodIdx_QueryInterface
                                 ) ;
                     RuntimeHelpers.PrepareConstrainedRegions ( ) ;
                     try
@@ -119,11 +119,11 @@ namespace fendevio.lib.oledb
 
                     vtbl_binder.BindToMethod
                                 <IColumnsRowset__GetAvailableColumns>
-                                ((uint) InterfaceMethodIdx_GetAvailableColumns ,
+                                (InterfaceMethodIdx_GetAvailableColumns ,
                                  out obj.m_IColumnsRowset__GetAvailableColumns) ;
                     vtbl_binder.BindToMethod
                                 <IColumnsRowset__GetColumnsRowset>
-                                ((uint) InterfaceMethodIdx_GetColumnsRowset ,
+                                (InterfaceMethodIdx_GetColumnsRowset ,
                                  out obj.m_IColumnsRowset__GetColumnsRowset) ;
                 }
             }

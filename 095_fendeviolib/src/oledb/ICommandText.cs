@@ -254,7 +254,7 @@ namespace fendevio.lib.oledb
 			try {
 				// Allocated before the handle reference is taken, so an allocation failure leaves
 				// no reference to release.
-				buf = new TDBBuffer((uint)DBStructProps.DBPARAMS.SizeOf);
+				buf = new TDBBuffer(DBStructProps.DBPARAMS.SizeOf);
 				IntPtr DBPARAMS = buf.DangerousGetHandle();
 				// Field offsets come from DBStructProps, so the block matches the provider's
 				// struct layout on either pointer size.
@@ -344,7 +344,7 @@ namespace fendevio.lib.oledb
 			TDBBuffer                         buf = null;
 			com::HResultCode                  ret_code = com::HResultCode.E_UNEXPECTED;
 			try {
-				buf = new TDBBuffer((uint)DBStructProps.DBPARAMS.SizeOf);
+				buf = new TDBBuffer(DBStructProps.DBPARAMS.SizeOf);
 				// nint is the same type as IntPtr.
 				nint DBPARAMS = buf.DangerousGetHandle();
 				interop::MarshalHelper.WriteIntPtr(DBPARAMS, DBStructProps.DBPARAMS.OffsetOf__pData, pData);

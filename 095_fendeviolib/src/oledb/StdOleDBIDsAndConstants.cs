@@ -11,7 +11,7 @@ namespace fendevio.lib.oledb
         /// <summary>
         /// Built from a null name.
         /// </summary>
-        public readonly static tagDBID DB_NULLID = new tagDBID((string)null);
+        public readonly static tagDBID DB_NULLID = new tagDBID(null);
         /// <summary>
         /// These numbers must match what providers use; changing one silently asks for a different
         /// column.

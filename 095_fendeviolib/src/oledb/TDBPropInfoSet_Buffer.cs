@@ -172,7 +172,7 @@ public class TDBPropInfoSet_Buffer : SafeHandle
     }
     finally
     {
-      m_pvValuesBuf = MemoryUtils.AllocMemory( (uint)DBStructProps.VARIANT.SizeOf ) ;
+      m_pvValuesBuf = MemoryUtils.AllocMemory( DBStructProps.VARIANT.SizeOf ) ;
     }
 
   }//TDBPropInfoSet_Buffer
@@ -543,7 +543,7 @@ public class TDBPropInfoSet_Buffer : SafeHandle
 
               // VariantClear runs on a copy in the scratch block. A failure only sets the result
               // to false, and freeing continues for the remaining entries.
-              MemoryUtils.MoveMemory( m_pvValuesBuf , pvvalues , (uint)DBStructProps.VARIANT.SizeOf ) ;
+              MemoryUtils.MoveMemory( m_pvValuesBuf , pvvalues , DBStructProps.VARIANT.SizeOf ) ;
 
 
               if ( VariantUtils.VariantClear__NoThrow( m_ComApiProvider , m_pvValuesBuf ) != HResultCode.S_OK )
@@ -555,7 +555,7 @@ public class TDBPropInfoSet_Buffer : SafeHandle
 
               // The original slot is zeroed, so it no longer refers to data that the clear has
               // released.
-              MemoryUtils.ZeroMemory( pvvalues , (uint)DBStructProps.VARIANT.SizeOf ) ;
+              MemoryUtils.ZeroMemory( pvvalues , DBStructProps.VARIANT.SizeOf ) ;
 
             }//for ;
 
@@ -567,7 +567,7 @@ public class TDBPropInfoSet_Buffer : SafeHandle
 
         }//block
 
-        MemoryUtils.ZeroMemory( pset , (uint)DBStructProps.DBPROPINFOSET.SizeOf ) ;
+        MemoryUtils.ZeroMemory( pset , DBStructProps.DBPROPINFOSET.SizeOf ) ;
       }//for ;
 
 

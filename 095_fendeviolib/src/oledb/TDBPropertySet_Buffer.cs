@@ -149,7 +149,7 @@ namespace fendevio.lib.oledb {
 
               if(VariantUtils.VariantClear__NoThrow( m_ComApiProvider, PropEnd ) != HResultCode.S_OK)
                 ret= false;
-              MemoryUtils.ZeroMemory( PropEnd, (uint)(DBStructProps.VARIANT.SizeOf) );
+              MemoryUtils.ZeroMemory( PropEnd, DBStructProps.VARIANT.SizeOf );
             }
 
             // This frees the set's property array. It can only happen after all of its VARIANTs
@@ -157,7 +157,7 @@ namespace fendevio.lib.oledb {
             m_ComApiProvider.CoTaskMemFree( pIProp );
           }
 
-          MemoryUtils.ZeroMemory( pISet, (uint)(DBStructProps.DBPROPSET.SizeOf) );
+          MemoryUtils.ZeroMemory( pISet, DBStructProps.DBPROPSET.SizeOf );
         }
         // The outer array is freed last, since the inner pointers were read from it.
         m_ComApiProvider.CoTaskMemFree( ptr );

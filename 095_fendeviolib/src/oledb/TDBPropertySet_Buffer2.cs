@@ -118,7 +118,7 @@ namespace fendevio.lib.oledb {
 
         if(HResultUtils.FAILED( VariantUtils.VariantClear__NoThrow( m_ComApiProvider, pEnd ) ))
           ret= false;
-        MemoryUtils.ZeroMemory( pEnd, (uint)(DBStructProps.VARIANT.SizeOf) );
+        MemoryUtils.ZeroMemory( pEnd, DBStructProps.VARIANT.SizeOf );
       }
 
       MemoryUtils.ZeroMemory( mem_ptr, mem_sz );

@@ -29,7 +29,7 @@ public static class ArrayUtils
         if ( upper < lower )
             return 0;
 
-        return (uint)((long)upper - (long)lower + 1);
+        return (uint)(upper - (long)lower + 1);
     }
 
     /// <summary>

@@ -58,7 +58,7 @@ public static class IntPtrUtils
         MinValue = provider.MinValue;
     }
 
-    public static long ToNumeric( this nint value ) { return (long)value; }
+    public static long ToNumeric( this nint value ) { return value; }
 
     public static nint ToIntPtr( this long value )
     {
@@ -161,7 +161,7 @@ public static class UIntPtrUtils
     }
 
     // conversions ----------------------------------------------------------------
-    public static ulong ToNumeric( this nuint value ) { return (ulong)value; }
+    public static ulong ToNumeric( this nuint value ) { return value; }
 
     public static nuint ToUIntPtr( this ushort value ) { return value; }
 
@@ -172,7 +172,7 @@ public static class UIntPtrUtils
         if ( value < 0 )
             Helper__ThrowError__SignedToUnsigned( value, typeof( int ) );
 
-        return (nuint)(uint)value;
+        return (uint)value;
     }
 
     public static nuint ToUIntPtr( this long value )
@@ -193,7 +193,7 @@ public static class UIntPtrUtils
 
     public static bool CanConvertToInt32( nuint value ) { return (ulong)value <= int.MaxValue; }
 
-    public static bool CanConvertToInt64( nuint value ) { return (ulong)value <= long.MaxValue; }
+    public static bool CanConvertToInt64( nuint value ) { return value <= long.MaxValue; }
 
     // arithmetic -----------------------------------------------------------------
     /// <summary>
@@ -201,10 +201,10 @@ public static class UIntPtrUtils
     /// </summary>
     public static nuint Add( nuint a, nuint b )
     {
-        if ( MaxValue - (ulong)a < (ulong)b )
+        if ( MaxValue - a < b )
             Helper__ThrowError__Overflow( "Add", a, b );
 
-        return (nuint)((ulong)a + (ulong)b);
+        return (nuint)(a + (ulong)b);
     }
 
     /// <summary>
@@ -212,10 +212,10 @@ public static class UIntPtrUtils
     /// </summary>
     public static nuint Mult( nuint a, nuint b )
     {
-        if ( a != 0 && MaxValue / (ulong)a < (ulong)b )
+        if ( a != 0 && MaxValue / a < b )
             Helper__ThrowError__Overflow( "Mult", a, b );
 
-        return (nuint)((ulong)a * (ulong)b);
+        return (nuint)(a * (ulong)b);
     }
 
     /// <summary>
@@ -244,7 +244,7 @@ public static class UIntPtrUtils
     private static void Helper__ThrowError__Overflow( string operation, nuint a, nuint b )
     {
         t_structure_error_record err_rec = new t_structure_error_record( HResultCode.COR_E_OVERFLOW, ste_err_src_id.UIntPtrUtils, ste_err_msg_id.arithmetic_overflow_3 );
-        err_rec.push( operation ).push( (ulong)a ).push( (ulong)b );
+        err_rec.push( operation ).push( a ).push( b );
         throw_sys_error.overflow( err_rec );
     }
 } // class UIntPtrUtils

@@ -59,7 +59,7 @@ namespace fendevio.data.oledb.core
 				byte[] skipBuffer = new byte[ (int)Math.Min( 65536L , dataOffset - m_Position ) ];
 				while/**/( m_Position < dataOffset )
 					{
-					int cb = (int)Math.Min( (long)skipBuffer.Length , dataOffset - m_Position );
+					int cb = (int)Math.Min( skipBuffer.Length , dataOffset - m_Position );
 					int cbRead = Helper__Read( iColumn , ColumnInfo , Connection2 , comApiProvider , skipBuffer , 0 , cb );
 					if/**/( cbRead == 0 )
 						return; // dataOffset lies past the end of the value

@@ -378,7 +378,7 @@ namespace fendevio.data.oledb.core
                     m_Buffer_HRows_1 = curr_buffer;
 
                     m_hCurrentRow = m_Buffer_HRows_0[UIntPtr.Zero];
-                    m_cReadedHRows = (nuint)1;
+                    m_cReadedHRows = 1;
 
                     ReadWasExecuted = true;
                 }
@@ -405,7 +405,7 @@ namespace fendevio.data.oledb.core
                 finally
                 {
                     m_hCurrentRow = m_Buffer_HRows_0[UIntPtr.Zero];
-                    m_cReadedHRows = (nuint)1;
+                    m_cReadedHRows = 1;
                     ReadWasExecuted = true;
                 }
 
@@ -430,13 +430,13 @@ namespace fendevio.data.oledb.core
 
             if ((MaxValue - Offset) / DBStructProps.SizeOf__HROW < cHRows)
                 Helper__ThrowError_MemSizeOverflow();
-            Offset += UIntPtrUtils.nMult(cHRows, (uint)DBStructProps.SizeOf__HROW);
+            Offset += UIntPtrUtils.nMult(cHRows, DBStructProps.SizeOf__HROW);
 
             outcome.Offset_hRows_1 = UIntPtrUtils.ToUIntPtr(Offset);
 
             if ((MaxValue - Offset) / DBStructProps.SizeOf__HROW < cHRows)
                 Helper__ThrowError_MemSizeOverflow();
-            Offset += UIntPtrUtils.nMult(cHRows, (uint)DBStructProps.SizeOf__HROW);
+            Offset += UIntPtrUtils.nMult(cHRows, DBStructProps.SizeOf__HROW);
 
             // выравнивание
             if (!AlignMemSize.Exec(ref Offset, DBStructProps.MemoryAlign))
@@ -446,7 +446,7 @@ namespace fendevio.data.oledb.core
 
             if ((MaxValue - Offset) / DBStructProps.SizeOf__DBREFCOUNT < cHRows)
                 Helper__ThrowError_MemSizeOverflow();
-            Offset += UIntPtrUtils.nMult(cHRows, (uint)DBStructProps.SizeOf__DBREFCOUNT);
+            Offset += UIntPtrUtils.nMult(cHRows, DBStructProps.SizeOf__DBREFCOUNT);
 
             // выравнивание
             if (!AlignMemSize.Exec(ref Offset, DBStructProps.MemoryAlign))
@@ -456,7 +456,7 @@ namespace fendevio.data.oledb.core
 
             if ((MaxValue - Offset) / DBStructProps.SizeOf__DBROWSTATUS < cHRows)
                 Helper__ThrowError_MemSizeOverflow();
-            Offset += UIntPtrUtils.nMult(cHRows, (uint)DBStructProps.SizeOf__DBROWSTATUS);
+            Offset += UIntPtrUtils.nMult(cHRows, DBStructProps.SizeOf__DBROWSTATUS);
 
             outcome.TotalMemSize = UIntPtrUtils.ToUIntPtr(Offset);
             return outcome;

@@ -305,7 +305,7 @@ namespace fendevio.data.oledb.core
         {
             lock (m_Guard)
             {
-                if ((object)m_Connection == (object)connection)
+                if (m_Connection == connection)
                     return;
 
                 Helper__ReleaseResource();
@@ -554,7 +554,7 @@ namespace fendevio.data.oledb.core
 
                     for (int j = 0; j != i; ++j)
                     {
-                        if ((object)items[j] == (object)p)
+                        if (items[j] == p)
                         {
                             Core_ExceptionRecord err = new Core_ExceptionRecord(HResultCode.E_INVALIDARG, args.src_id, ErrMessageID.params_err__array_has_multiple_include_of_same_param_3);
                             err.push(p.ParameterName).push(j).push(i);
@@ -822,7 +822,7 @@ namespace fendevio.data.oledb.core
         private void Helper__Replace(ErrSourceID src_id, string arg_name, int index, OleDbParameter parameter)
         {
             OleDbParameter old = m_Params[index];
-            if ((object)old == (object)parameter)
+            if (old == parameter)
                 return;
 
             Helper__Attach(src_id, arg_name, parameter);
@@ -847,7 +847,7 @@ namespace fendevio.data.oledb.core
 
             for (int i = 0; i != m_Params.Count; ++i)
             {
-                if ((object)m_Params[i] == (object)parameter)
+                if (m_Params[i] == parameter)
                     return i;
             }
             return -1;
@@ -997,7 +997,7 @@ namespace fendevio.data.oledb.core
                 {
                     if (tr.IsDetached)
                         ThrowSysError.invalid_operation(c_ErrSrcID, ErrMessageID.common_err__cant_exec_method__trans_was_completed__1, methodName);
-                    if ((object)tr.Connection != (object)cn)
+                    if (tr.Connection != cn)
                         ThrowSysError.invalid_operation(c_ErrSrcID, ErrMessageID.common_err__cant_exec_method__trans_from_other_cn__1, methodName);
                 }
                 else if (opened.Dangerous__HasActiveLocalTransaction())

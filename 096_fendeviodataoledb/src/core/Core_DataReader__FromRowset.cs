@@ -182,7 +182,7 @@ namespace fendevio.data.oledb.core
             try 
             {
                 // SingleRow asks for 1 row per fetch. Otherwise 20 rows are fetched per block.
-                uint rows_count = (uint)((commandBehavior & CommandBehavior.SingleRow) == CommandBehavior.SingleRow ? 1 : c_MaxReadRowBlockSize);
+                uint rows_count = ((commandBehavior & CommandBehavior.SingleRow) == CommandBehavior.SingleRow ? 1 : c_MaxReadRowBlockSize);
 
                 HResultCode hrqi;
 
@@ -279,7 +279,7 @@ namespace fendevio.data.oledb.core
 
             // The previous core must be this instance. Anything else means another thread swapped
             // the core concurrently, which is treated as an internal error.
-            if (((Core_DataReader)this) != exist_r)
+            if (this != exist_r)
             {
                 ThrowBugCheck.unexpected_mt_issue(ErrSourceID.Core_DataReader__FromRowset, "SwitchToDetached", "#001");
             }
@@ -3227,14 +3227,14 @@ namespace fendevio.data.oledb.core
         {
             Core_ExceptionRecord err_rec = new Core_ExceptionRecord(HResultCode.COR_E_ARGUMENTOUTOFRANGE, ErrSourceID.OleDbDataReader, ErrMessageID.column_err__invalid_dest_buffer_offset_6);
             err_rec.push(methodName).push(argumentName).push(bufferLength).push(offsetValue).push(m_Columns![ordinal].m_iOrdinal).push(m_Columns![ordinal].m_Name);
-            ThrowSysError.argument_out_of_range(err_rec, argumentName, (long)offsetValue);
+            ThrowSysError.argument_out_of_range(err_rec, argumentName, offsetValue);
         }
 
         void Helper__ThrowError__InvalidRequestedLength(int ordinal, string methodName, string argumentName, long bufferLength, int offsetValue, int lengthValue)
         {
             Core_ExceptionRecord err_rec = new Core_ExceptionRecord(HResultCode.COR_E_ARGUMENTOUTOFRANGE, ErrSourceID.OleDbDataReader, ErrMessageID.column_err__invalid_requested_data_block_length_7);
             err_rec.push(methodName).push(argumentName).push(bufferLength).push(offsetValue).push(lengthValue).push(m_Columns![ordinal].m_iOrdinal).push(m_Columns![ordinal].m_Name);
-            ThrowSysError.argument_out_of_range(err_rec, argumentName, (long)lengthValue);
+            ThrowSysError.argument_out_of_range(err_rec, argumentName, lengthValue);
         }
     }
 }

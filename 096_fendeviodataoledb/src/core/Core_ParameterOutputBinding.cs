@@ -113,7 +113,7 @@ internal sealed class Core_ParameterOutputBinding : OleDbValueBinding
             ErrSourceID.OleDbParameter__OutputBinding, ErrMessageID.param_out_bind_err__set_wrong_datatype_id_3);
 
         er.push(m_Data.ParameterName).push(NewOleDbType).push(
-            ((object)NewOleDbType).GetType().FullName);
+            NewOleDbType.GetType().FullName);
 
         ThrowSysError.invalid_arg(er, arg_name);
     }

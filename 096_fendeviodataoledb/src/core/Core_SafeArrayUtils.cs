@@ -87,7 +87,7 @@ internal static class Core_SafeArrayUtils
         outSafeArray = System.IntPtr.Zero;
         uint nDim = ToUnsigned.Exec(bounds.Rank);
         // Limit nDim to 0xFFFF (the largest uint16)
-        if (nDim > (uint)ushort.MaxValue) {
+        if (nDim > ushort.MaxValue) {
             Helper__ThrowArgError__SrcDimTooLarge(nDim);
         }
         
@@ -113,7 +113,7 @@ internal static class Core_SafeArrayUtils
             SafeArrayUtils.SetElementSize(outSafeArray, elementSize);
             
             // safearray Bounds
-            Helper__FillSafeArrayBounds((System.IntPtr) outSafeArray, bounds);
+            Helper__FillSafeArrayBounds(outSafeArray, bounds);
             
             // safearray Data (allocated, lock count is 0)
             // note - it can be required to set VarType and RecordInfo flags - before SafeArrayAlloc
@@ -162,7 +162,7 @@ internal static class Core_SafeArrayUtils
         outSafeArray = System.IntPtr.Zero;
         uint nDim = ToUnsigned.Exec(bounds.Rank);
         // Limit nDim to 0xFFFF (the largest uint16)
-        if (nDim > (uint)ushort.MaxValue) {
+        if (nDim > ushort.MaxValue) {
             Helper__ThrowArgError__SrcDimTooLarge(nDim);
         }
         
@@ -192,7 +192,7 @@ internal static class Core_SafeArrayUtils
             SafeArrayUtils.SetElementSize(outSafeArray, elementSize);
             
             // safearray Bounds
-            Helper__FillSafeArrayBounds((System.IntPtr) outSafeArray, bounds);
+            Helper__FillSafeArrayBounds(outSafeArray, bounds);
             
             // safearray Data (allocated, lock count is 0)
             // note - it can be required to set VarType and RecordInfo flags - before SafeArrayAlloc

@@ -633,7 +633,7 @@ namespace fendevio.data.oledb.core
                 {
                     // The driver takes a 32-bit size, so requests longer than UInt32.MaxValue are
                     // clamped and the read comes back short.
-                    UInt32 size = (UInt32)Math.Min((Int64)UInt32.MaxValue, length);
+                    UInt32 size = (UInt32)Math.Min(UInt32.MaxValue, length);
                     UInt32 sizeRead = 0;
 
                     // The array is pinned only for the duration of the native call that writes

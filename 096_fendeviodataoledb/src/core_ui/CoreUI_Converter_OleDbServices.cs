@@ -13,7 +13,7 @@ namespace fendevio.data.oledb.core_ui
     /// </summary>
     internal sealed class CoreUI_Converter_OleDbServices : TypeConverter
     {
-        public static readonly Attribute AttributeInstance = (Attribute)new TypeConverterAttribute(typeof(CoreUI_Converter_OleDbServices));
+        public static readonly Attribute AttributeInstance = new TypeConverterAttribute(typeof(CoreUI_Converter_OleDbServices));
         private static readonly Type sm_TypeOf__OleDbServiceValues = typeof(CoreUI_Converter_OleDbServices.OleDbServiceValues);
         private static readonly char[] sm_Separator = new char[] { ',' };
 
@@ -41,7 +41,7 @@ namespace fendevio.data.oledb.core_ui
 
         public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
         {
-            if ((object)Structure_TypeCache.TypeOf__System_String != (object)sourceType)
+            if (Structure_TypeCache.TypeOf__System_String != (object)sourceType)
                 return base.CanConvertFrom(context, sourceType);
             return true;
         }
@@ -61,7 +61,7 @@ namespace fendevio.data.oledb.core_ui
 
         public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
         {
-            if (!((object)destinationType == (object)Structure_TypeCache.TypeOf__System_String))
+            if (!(destinationType == (object)Structure_TypeCache.TypeOf__System_String))
                 return base.CanConvertTo(context, destinationType);
             return true;
         }
@@ -75,8 +75,8 @@ namespace fendevio.data.oledb.core_ui
             // Only a boxed Int32 is formatted as flags. Any other value type goes to the base
             // converter. "G" gives a named combination such as "ResourcePooling,
             // TransactionEnlistment" for 3, or a bare number when no name combination fits.
-            if ((object)destinationType == (object)Structure_TypeCache.TypeOf__System_String && value != null && value.GetType() == Structure_TypeCache.TypeOf__System_Int32)
-                return Enum.Format((Type)CoreUI_Converter_OleDbServices.sm_TypeOf__OleDbServiceValues, (object)(CoreUI_Converter_OleDbServices.OleDbServiceValues)(int)value, "G");
+            if (destinationType == (object)Structure_TypeCache.TypeOf__System_String && value != null && value.GetType() == Structure_TypeCache.TypeOf__System_Int32)
+                return Enum.Format(CoreUI_Converter_OleDbServices.sm_TypeOf__OleDbServiceValues, (CoreUI_Converter_OleDbServices.OleDbServiceValues)(int)value, "G");
             return base.ConvertTo(context, culture, value, destinationType);
         }
 
@@ -96,11 +96,11 @@ namespace fendevio.data.oledb.core_ui
             // whichever was stored first, so callers always see a single instance.
             if (this.m_standardValues == null)
             {
-                Array enumValues = Enum.GetValues((Type)CoreUI_Converter_OleDbServices.sm_TypeOf__OleDbServiceValues);
+                Array enumValues = Enum.GetValues(CoreUI_Converter_OleDbServices.sm_TypeOf__OleDbServiceValues);
                 // Enum.GetValues orders by unsigned value, so -13 and -1 would come last. Sorting
                 // as signed ints puts Default and EnableAll first in the drop-down.
                 Array.Sort(enumValues, 0, enumValues.Length);
-                Interlocked.CompareExchange(ref this.m_standardValues, new TypeConverter.StandardValuesCollection((ICollection)enumValues), (TypeConverter.StandardValuesCollection)null);
+                Interlocked.CompareExchange(ref this.m_standardValues, new TypeConverter.StandardValuesCollection(enumValues), null);
             }
             return this.m_standardValues;
         }
@@ -118,7 +118,7 @@ namespace fendevio.data.oledb.core_ui
         {
             // An empty string converts to null rather than to DisableAll (0).
             if (value.Length == 0)
-                return (object)null;
+                return null;
             int result;
             // A numeric string is returned as is, even when it matches no named flag, for example
             // "16".
@@ -133,13 +133,13 @@ namespace fendevio.data.oledb.core_ui
                     num |= CoreUI_Converter_OleDbServices.Helper__ConvertStringToEnumItem(s);
                 return  num;
             }
-            return (object)CoreUI_Converter_OleDbServices.Helper__ConvertStringToEnumItem(value);
+            return CoreUI_Converter_OleDbServices.Helper__ConvertStringToEnumItem(value);
         }
 
         /// <summary>
         /// The match is case-insensitive. Enum.Parse also accepts a comma list on its own, but the
         /// caller splits first.
         /// </summary>
-        private static int Helper__ConvertStringToEnumItem(string s) => (int)(CoreUI_Converter_OleDbServices.OleDbServiceValues)Enum.Parse((Type)CoreUI_Converter_OleDbServices.sm_TypeOf__OleDbServiceValues, s, true);
+        private static int Helper__ConvertStringToEnumItem(string s) => (int)(CoreUI_Converter_OleDbServices.OleDbServiceValues)Enum.Parse(CoreUI_Converter_OleDbServices.sm_TypeOf__OleDbServiceValues, s, true);
     }
 }

@@ -50,27 +50,27 @@ internal static class Structure_ArrayUtils
 
         if (index < 0)
         {
-            ThrowSysError.argument_out_of_range(src_id, method_name, "index", index, (int)NumericLimits.Int32__Zero, target_index__upper__inclusive);
+            ThrowSysError.argument_out_of_range(src_id, method_name, "index", index, NumericLimits.Int32__Zero, target_index__upper__inclusive);
         }
 
         // One past the end is allowed here so an empty source can be copied into a full array
         // without error.
         if (index > target_index__upper__inclusive && index != target_index__upper__inclusive + 1)
         {
-            ThrowSysError.argument_out_of_range(src_id, method_name, "index", index, (int)NumericLimits.Int32__Zero, target_index__upper__inclusive);
+            ThrowSysError.argument_out_of_range(src_id, method_name, "index", index, NumericLimits.Int32__Zero, target_index__upper__inclusive);
         }
 
         if (source == null) { return; }
 
         int source__count = source.Count;
 
-        if (source__count == (int)NumericLimits.Int32__Zero) { return; }
+        if (source__count == NumericLimits.Int32__Zero) { return; }
 
         // With items to copy, an end index is accepted only for a zero-length target at zero; the
         // size check below then rejects it.
-        if (index > target_index__upper__inclusive && index != (int)NumericLimits.Int32__Zero)
+        if (index > target_index__upper__inclusive && index != NumericLimits.Int32__Zero)
         {
-            ThrowSysError.argument_out_of_range(src_id, method_name, "index", index, (int)NumericLimits.Int32__Zero, target_index__upper__inclusive);
+            ThrowSysError.argument_out_of_range(src_id, method_name, "index", index, NumericLimits.Int32__Zero, target_index__upper__inclusive);
         }
 
         // Written as a subtraction to avoid overflow; the slots from index to the upper bound must
@@ -116,7 +116,7 @@ internal static class Structure_ArrayUtils
 
 
 
-        if (target_index__lower__inclusive != (int)NumericLimits.Int32__Zero)
+        if (target_index__lower__inclusive != NumericLimits.Int32__Zero)
         {
             ThrowSysError.invalid_arg(null, src_id, ErrMessageID.coll_err__invalid_arg__wrong_lower_bound_of_target_array_3
                 , method_name
@@ -144,15 +144,15 @@ internal static class Structure_ArrayUtils
 
         int source__count = source.Count;
 
-        if (source__count == (int)NumericLimits.Int32__Zero) { return; }
+        if (source__count == NumericLimits.Int32__Zero) { return; }
 
 
 
 
 
-        if (index > target_index__upper__inclusive && index != (int)NumericLimits.Int32__Zero)
+        if (index > target_index__upper__inclusive && index != NumericLimits.Int32__Zero)
         {
-            ThrowSysError.argument_out_of_range(src_id, method_name, "index", index, (int)NumericLimits.Int32__Zero, target_index__upper__inclusive);
+            ThrowSysError.argument_out_of_range(src_id, method_name, "index", index, NumericLimits.Int32__Zero, target_index__upper__inclusive);
         }
 
         if (target_index__upper__inclusive - index < source__count - 1)

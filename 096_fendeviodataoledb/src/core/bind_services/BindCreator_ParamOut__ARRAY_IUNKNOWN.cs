@@ -83,7 +83,7 @@ namespace fendevio.data.oledb.core.bind_services
             //--
             ce_operrecord.push( ParameterData.m_OutputBinding__Object_Type.FullName ); // "Type Name"
 
-            IErrorRecord operrecord = (IErrorRecord)( ce_operrecord );
+            IErrorRecord operrecord = ce_operrecord;
             //--
             ThrowSysError.not_supported( operrecord );
          }
@@ -177,9 +177,9 @@ namespace fendevio.data.oledb.core.bind_services
          else
          {
             uint srcElementSize = SafeArrayUtils.GetElementSize( pSafeArray );
-            if( srcElementSize != (uint)c_ElementSizeOf_IUNKNOWN )
+            if( srcElementSize != c_ElementSizeOf_IUNKNOWN )
             {
-               BindService_ParamOut__ForSafeArray.Helper__ProcessError__WrongSafeArrayElementSize( ref Errors, ParameterData, Binding, srcElementSize, (uint)c_ElementSizeOf_IUNKNOWN );
+               BindService_ParamOut__ForSafeArray.Helper__ProcessError__WrongSafeArrayElementSize( ref Errors, ParameterData, Binding, srcElementSize, c_ElementSizeOf_IUNKNOWN );
                //-- 
                return;
             }

@@ -227,7 +227,7 @@ namespace fendevio.data.oledb.core.bind_services
                 // Elements may not be aligned, so each one is read through the alignment-aware
                 // reader instead of a direct struct read.
                 _r1_Value = DBMarshal.AlignMemory__DirectReadDBDate(
-                  (void*)pElementAddress);
+                  pElementAddress);
 
                 resultArray.SetValue(
                   _r1_Value,

@@ -226,7 +226,7 @@ namespace fendevio.data.oledb.core.bind_services
                 // Elements may not be aligned, so each one is read through the alignment-aware
                 // reader.
                 _r1_Value = DBMarshal.AlignMemory__DirectReadDBTime2(
-                  (void*)pElementAddress);
+                  pElementAddress);
 
                 resultArray.SetValue(
                   _r1_Value,

@@ -183,7 +183,7 @@ namespace fendevio.data.oledb.core.bind_services {
                             // The element may sit at an address unsuitable for the managed struct,
                             // so it is read through the alignment-tolerant helper.
                             var value
-                                = DBMarshal.AlignMemory__DirectReadDBTimeStampOffset((void*)p);
+                                = DBMarshal.AlignMemory__DirectReadDBTimeStampOffset(p);
                             array.SetValue(value, indices);
 
                             // The break comes before the pointer advance, so p never steps past

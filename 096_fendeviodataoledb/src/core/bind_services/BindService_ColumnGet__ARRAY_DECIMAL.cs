@@ -188,7 +188,7 @@ namespace fendevio.data.oledb.core.bind_services {
                             // the native DECIMAL may not meet the alignment of the managed
                             // decimal.
                             var value
-                                = DBMarshal.AlignMemory__DirectReadDecimal((void*)p);
+                                = DBMarshal.AlignMemory__DirectReadDecimal(p);
                             array.SetValue(value, indices);
 
                             // The break comes before the advance, so the pointer never moves past

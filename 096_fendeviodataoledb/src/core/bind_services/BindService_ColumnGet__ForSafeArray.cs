@@ -173,7 +173,7 @@ namespace fendevio.data.oledb.core.bind_services
                     // Ensures that 'Int32' has enough capacity to store
                     // an upper bound = (lowerBound + Length).
                     // 'Array' provides an '.GetUpperBound()' only, and it's type is 'Int32'.
-                    if ((0 < lBound) && ((ulong)(cElements) > ((ulong)int.MaxValue - (ulong)lBound)))
+                    if ((0 < lBound) && (cElements > (int.MaxValue - (ulong)lBound)))
                     {
                         // A positive lower bound plus the count must stay within int. For example,
                         // lBound 10 with 2147483640 elements gives 2147483650, which is rejected;

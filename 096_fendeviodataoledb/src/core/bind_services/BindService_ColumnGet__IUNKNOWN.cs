@@ -147,7 +147,7 @@ internal sealed class BindService_ColumnGet__IUNKNOWN : BindService_ColumnGet
         // Any status other than S_OK means no pointer was written, so there is nothing to release.
         var provider_status = DBMarshal.Read__DBSTATUS(pData, Binding.obStatus);
         // __ Column has null data? {
-        if (((uint) provider_status) != ((uint) DBSTATUS.S_OK))
+        if (provider_status != ((uint) DBSTATUS.S_OK))
         {
             return;
         }

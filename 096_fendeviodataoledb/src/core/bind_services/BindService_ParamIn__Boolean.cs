@@ -42,14 +42,14 @@ namespace fendevio.data.oledb.core.bind_services
             // A null reference is sent as a database NULL, with length zero and a zero value.
             if(null == ParameterData.m_Value)
             {
-                DBBindDataWriter.I2(pData, Binding.Core__obBase, DBSTATUS.S_ISNULL, UIntPtr.Zero, (short)0);
+                DBBindDataWriter.I2(pData, Binding.Core__obBase, DBSTATUS.S_ISNULL, UIntPtr.Zero, 0);
                 return;
             }
             // DBNull is sent as S_DEFAULT, so the provider uses the parameter's default value
             // rather than NULL.
             if(System.DBNull.Value == ParameterData.m_Value)
             {
-                DBBindDataWriter.I2(pData, Binding.Core__obBase, DBSTATUS.S_DEFAULT, UIntPtr.Zero, (short)0);
+                DBBindDataWriter.I2(pData, Binding.Core__obBase, DBSTATUS.S_DEFAULT, UIntPtr.Zero, 0);
                 return;
             }
 

@@ -41,13 +41,13 @@ namespace fendevio.data.oledb.core.bind_services
             // A null reference is sent as a database NULL, with length zero.
             if(null == ParameterData.m_Value)
             {
-                DBBindDataWriter.UI1(pData, Binding.Core__obBase, DBSTATUS.S_ISNULL, UIntPtr.Zero, (byte)0);
+                DBBindDataWriter.UI1(pData, Binding.Core__obBase, DBSTATUS.S_ISNULL, UIntPtr.Zero, 0);
                 return;
             }
             // DBNull is sent as S_DEFAULT, so the provider uses the parameter's default value.
             if(System.DBNull.Value == ParameterData.m_Value)
             {
-                DBBindDataWriter.UI1(pData, Binding.Core__obBase, DBSTATUS.S_DEFAULT, UIntPtr.Zero, (byte)0);
+                DBBindDataWriter.UI1(pData, Binding.Core__obBase, DBSTATUS.S_DEFAULT, UIntPtr.Zero, 0);
                 return;
             }
 

@@ -138,7 +138,7 @@ namespace fendevio.data.oledb.core.bind_services
 			n++;
 
 			// OK
-			return UIntPtrUtils.Mult(n, (uint)DBStructProps.SizeOf__WCHAR);
+			return UIntPtrUtils.Mult(n, DBStructProps.SizeOf__WCHAR);
 		}
 	}
 }

@@ -92,9 +92,9 @@ namespace fendevio.data.oledb.core.bind_services
             // The size check guards the raw pointer walk below, which steps exactly four bytes per
             // element.
             uint srcElementSize = SafeArrayUtils.GetElementSize( pSafeArray );
-            if( srcElementSize != (uint)c_ElementSizeOf_I4 )
+            if( srcElementSize != c_ElementSizeOf_I4 )
             {
-               BindService_ParamOut__ForSafeArray.Helper__ProcessError__WrongSafeArrayElementSize( ref Errors, ParameterData, Binding, srcElementSize, (uint)c_ElementSizeOf_I4 );
+               BindService_ParamOut__ForSafeArray.Helper__ProcessError__WrongSafeArrayElementSize( ref Errors, ParameterData, Binding, srcElementSize, c_ElementSizeOf_I4 );
             }
             else
             {

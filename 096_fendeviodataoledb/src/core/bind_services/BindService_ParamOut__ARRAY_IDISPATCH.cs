@@ -98,9 +98,9 @@ namespace fendevio.data.oledb.core.bind_services
             // Each element must be exactly one pointer wide, because the walk below steps by
             // pointer size.
             uint srcElementSize = SafeArrayUtils.GetElementSize( pSafeArray );
-            if( srcElementSize != (uint)c_ElementSizeOf_IDISPATCH )
+            if( srcElementSize != c_ElementSizeOf_IDISPATCH )
             {
-               BindService_ParamOut__ForSafeArray.Helper__ProcessError__WrongSafeArrayElementSize( ref Errors, ParameterData, Binding, srcElementSize, (uint)c_ElementSizeOf_IDISPATCH );
+               BindService_ParamOut__ForSafeArray.Helper__ProcessError__WrongSafeArrayElementSize( ref Errors, ParameterData, Binding, srcElementSize, c_ElementSizeOf_IDISPATCH );
             }
             else
             {

@@ -69,7 +69,7 @@ namespace fendevio.data.oledb.core.bind_services
         return;
         }
 
-      if ((uint) ParameterData.m_OutputDataStatus == (uint) DBSTATUS.S_OK)
+      if (ParameterData.m_OutputDataStatus == (uint) DBSTATUS.S_OK)
         {
         nuint DataLength = pData.Read__DBLENGTH (Binding.obLength);
 

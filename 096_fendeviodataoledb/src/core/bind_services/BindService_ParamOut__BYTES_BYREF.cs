@@ -77,7 +77,7 @@ namespace fendevio.data.oledb.core.bind_services
         return;
         }
 
-      if ((uint) ParameterData.m_OutputDataStatus == (uint) DBSTATUS.S_OK)
+      if (ParameterData.m_OutputDataStatus == (uint) DBSTATUS.S_OK)
         {
         UIntPtr DataLength = pData.Read__DBLENGTH (Binding.obLength);
 
@@ -108,7 +108,7 @@ namespace fendevio.data.oledb.core.bind_services
 
         // Managed arrays are limited to int length, so longer data is an error rather than being
         // cut short.
-        if (_DataLength > (ulong) Int32.MaxValue)
+        if (_DataLength > Int32.MaxValue)
           {
           ParameterData.m_Value = null;
 
@@ -140,7 +140,7 @@ namespace fendevio.data.oledb.core.bind_services
       {
       // Unlike the SAFEARRAY version, the length is not checked here, because any S_OK value may
       // own a block even when it is empty.
-      if ((uint) pData.Read__DBSTATUS (Binding.obStatus) != (uint) DBSTATUS.S_OK)
+      if (pData.Read__DBSTATUS (Binding.obStatus) != (uint) DBSTATUS.S_OK)
         return;
 
       nint pResPtr = pData.MakePtr (Binding.obValue);

@@ -38,7 +38,7 @@ internal sealed class BindService_ParamOut__DBTIME2 : BindService_ParamOut, Bind
     Binding.Part         = DBPART.VALUE | DBPART.LENGTH | DBPART.STATUS;
     Binding.ParamIO      = DBPARAMIO.OUTPUT;
     Binding.cbMaxLen     = c_SizeOf_DBTIME2;       // ignored by OLE DB
-    Binding.Type         = (DBTypeCode)c_BindTypeID_DBTIME2;
+    Binding.Type         = c_BindTypeID_DBTIME2;
     return Binding;
   }
   /// <summary>

@@ -38,7 +38,7 @@ internal sealed class BindService_ParamOut__DBTIMESTAMP : BindService_ParamOut, 
     Binding.Part         = DBPART.VALUE | DBPART.LENGTH | DBPART.STATUS;
     Binding.ParamIO      = DBPARAMIO.OUTPUT;
     Binding.cbMaxLen     = c_SizeOf_DBTIMESTAMP;       // ignored by OLE DB
-    Binding.Type         = (DBTypeCode)c_BindTypeID_DBTIMESTAMP;
+    Binding.Type         = c_BindTypeID_DBTIMESTAMP;
     return Binding;
   }
   /// <summary>

@@ -38,7 +38,7 @@ internal sealed class BindService_ParamOut__DBTIMESTAMPOFFSET : BindService_Para
     Binding.Part         = DBPART.VALUE | DBPART.LENGTH | DBPART.STATUS;
     Binding.ParamIO      = DBPARAMIO.OUTPUT;
     Binding.cbMaxLen     = c_SizeOf_DBTIMESTAMPOFFSET;       // ignored by OLE DB
-    Binding.Type         = (DBTypeCode)c_BindTypeID_DBTIMESTAMPOFFSET;
+    Binding.Type         = c_BindTypeID_DBTIMESTAMPOFFSET;
     return Binding;
   }
   /// <summary>

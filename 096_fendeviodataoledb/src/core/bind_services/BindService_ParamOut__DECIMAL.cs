@@ -37,7 +37,7 @@ internal sealed class BindService_ParamOut__DECIMAL : BindService_ParamOut, Bind
     Binding.Part         = DBPART.VALUE | DBPART.LENGTH | DBPART.STATUS;
     Binding.ParamIO      = DBPARAMIO.OUTPUT;
     Binding.cbMaxLen     = c_SizeOf_DECIMAL;       // ignored by OLE DB
-    Binding.Type         = (DBTypeCode)c_BindTypeID_DECIMAL;
+    Binding.Type         = c_BindTypeID_DECIMAL;
     return Binding;
   }
   /// <summary>

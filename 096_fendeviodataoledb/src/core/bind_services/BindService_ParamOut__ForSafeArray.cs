@@ -61,7 +61,7 @@ namespace fendevio.data.oledb.core.bind_services
 
       // Only S_OK carries a value; any other status, including a truncation status, is reported as
       // an error.
-      if ((uint) ParameterData.m_OutputDataStatus == (uint) DBSTATUS.S_OK)
+      if (ParameterData.m_OutputDataStatus == (uint) DBSTATUS.S_OK)
         {
         nuint DataLength = pData.Read__DBLENGTH (Binding.obLength);
 
@@ -98,7 +98,7 @@ namespace fendevio.data.oledb.core.bind_services
       {
       // The same status and length checks as in SetData decide whether the buffer holds a pointer
       // this class has to free.
-      if ((uint) pData.Read__DBSTATUS (Binding.obStatus) != (uint) DBSTATUS.S_OK)
+      if (pData.Read__DBSTATUS (Binding.obStatus) != (uint) DBSTATUS.S_OK)
         return;
 
       if (pData.Read__DBLENGTH (Binding.obLength) != c_SizeOf_SafeArrayPtr)

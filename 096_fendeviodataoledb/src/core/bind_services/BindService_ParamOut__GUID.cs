@@ -37,7 +37,7 @@ internal sealed class BindService_ParamOut__GUID : BindService_ParamOut, BindCre
     Binding.Part         = DBPART.VALUE | DBPART.LENGTH | DBPART.STATUS;
     Binding.ParamIO      = DBPARAMIO.OUTPUT;
     Binding.cbMaxLen     = c_SizeOf_GUID;       // ignored by OLE DB
-    Binding.Type         = (DBTypeCode)c_BindTypeID_GUID;
+    Binding.Type         = c_BindTypeID_GUID;
     return Binding;
   }
   /// <summary>

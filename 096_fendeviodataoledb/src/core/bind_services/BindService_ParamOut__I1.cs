@@ -36,7 +36,7 @@ internal sealed class BindService_ParamOut__I1: BindService_ParamOut, BindCreato
     Binding.Part         = DBPART.VALUE | DBPART.LENGTH | DBPART.STATUS;
     Binding.ParamIO      = DBPARAMIO.OUTPUT;
     Binding.cbMaxLen     = c_SizeOf_I1;       // ignored by OLE DB
-    Binding.Type         = (DBTypeCode)c_BindTypeID_I1;
+    Binding.Type         = c_BindTypeID_I1;
     return Binding;
   }
   /// <summary>

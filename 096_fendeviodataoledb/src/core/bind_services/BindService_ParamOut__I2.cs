@@ -36,7 +36,7 @@ internal sealed class BindService_ParamOut__I2: BindService_ParamOut, BindCreato
     Binding.Part         = DBPART.VALUE | DBPART.LENGTH | DBPART.STATUS;
     Binding.ParamIO      = DBPARAMIO.OUTPUT;
     Binding.cbMaxLen     = c_SizeOf_I2;       // ignored by OLE DB
-    Binding.Type         = (DBTypeCode)c_BindTypeID_I2;
+    Binding.Type         = c_BindTypeID_I2;
     return Binding;
   }
   /// <summary>

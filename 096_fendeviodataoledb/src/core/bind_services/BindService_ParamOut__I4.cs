@@ -36,7 +36,7 @@ internal sealed class BindService_ParamOut__I4: BindService_ParamOut, BindCreato
     Binding.Part         = DBPART.VALUE | DBPART.LENGTH | DBPART.STATUS;
     Binding.ParamIO      = DBPARAMIO.OUTPUT;
     Binding.cbMaxLen     = c_SizeOf_I4;       // ignored by OLE DB
-    Binding.Type         = (DBTypeCode)c_BindTypeID_I4;
+    Binding.Type         = c_BindTypeID_I4;
     return Binding;
   }
   /// <summary>

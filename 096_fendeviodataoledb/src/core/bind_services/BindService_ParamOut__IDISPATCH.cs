@@ -37,7 +37,7 @@ internal sealed class BindService_ParamOut__IDISPATCH: BindService_ParamOut, Bin
     Binding.Part         = DBPART.VALUE | DBPART.LENGTH | DBPART.STATUS;
     Binding.ParamIO      = DBPARAMIO.OUTPUT;
     Binding.cbMaxLen     = c_SizeOf_IDISPATCH;           // ignored by OLE DB
-    Binding.Type         = (DBTypeCode)c_BindTypeID_IDISPATCH;
+    Binding.Type         = c_BindTypeID_IDISPATCH;
     Binding.MemOwner     = DBMEMOWNER.CLIENTOWNED;       // the returned reference is released in ReleaseData
     return Binding;
   }

@@ -71,7 +71,7 @@ internal sealed class BindCreator_ParamOut__IUNKNOWN: BindCreator_ParamOut
     Binding.Part         = DBPART.VALUE | DBPART.LENGTH | DBPART.STATUS;
     Binding.ParamIO      = DBPARAMIO.OUTPUT;
     Binding.cbMaxLen     = c_SizeOf_IUNKNOWN;                 // ignored by OLE DB
-    Binding.Type         = (DBTypeCode)c_BindTypeID_IUNKNOWN;
+    Binding.Type         = c_BindTypeID_IUNKNOWN;
     Binding.MemOwner     = DBMEMOWNER.CLIENTOWNED;           // the returned reference is released in ReleaseData
     // The object IID and flags apply only when the parameter is declared as OleDbType.IUnknown.
     if (ParameterData.m_OutputBinding__OleDbType == OleDbType.IUnknown)

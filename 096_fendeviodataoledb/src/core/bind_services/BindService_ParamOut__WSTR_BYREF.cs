@@ -117,7 +117,7 @@ internal sealed class BindService_ParamOut__WSTR_BYREF
             var wchar_count = len / DBStructProps.SizeOf__WCHAR;
             // The string reader takes an int count, so a count above Int32.MaxValue is reported
             // and not read.
-            if (wchar_count > (uint)Int32.MaxValue)
+            if (wchar_count > Int32.MaxValue)
             {
                 ParameterData.m_Value = null;
 

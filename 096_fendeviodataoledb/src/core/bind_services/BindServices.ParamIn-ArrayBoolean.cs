@@ -89,7 +89,7 @@ namespace fendevio.data.oledb.core.bind_services
                                     // factory's true/false constants, not as a 0/1 byte.
                                     object boxedBOOL = sourceArray.GetValue(point);
 
-                                    *p = (short)(((bool)boxedBOOL) ? Core_VariantFactory.VARIANT_TRUE_Int16 : Core_VariantFactory.VARIANT_FALSE_Int16);
+                                    *p = (((bool)boxedBOOL) ? Core_VariantFactory.VARIANT_TRUE_Int16 : Core_VariantFactory.VARIANT_FALSE_Int16);
                                     if (!it.Next())
                                     {
                                         break;

@@ -151,7 +151,7 @@ namespace fendevio.data.oledb.core.bind_services
             }
             ch_count += 1; // add terminal zero
 
-            Result = UIntPtrUtils.Mult(ch_count, (uint)DBStructProps.SizeOf__WCHAR);
+            Result = UIntPtrUtils.Mult(ch_count, DBStructProps.SizeOf__WCHAR);
 
             return Result;
         }

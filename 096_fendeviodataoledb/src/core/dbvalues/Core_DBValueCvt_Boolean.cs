@@ -122,7 +122,7 @@ namespace fendevio.data.oledb.core.dbvalues {
       }
 
       bool srcValueValue = ( ( Core_DBValue__Boolean ) srcValue ).GetBoolean();
-      resultValue = ( int ) ( srcValueValue ? 1 : 0 );
+      resultValue = ( srcValueValue ? 1 : 0 );
       return HResultCode.S_OK;
     }
   }
@@ -152,7 +152,7 @@ namespace fendevio.data.oledb.core.dbvalues {
       }
 
       bool srcValueValue = ( ( Core_DBValue__Boolean ) srcValue ).GetBoolean();
-      resultValue = ( long ) ( srcValueValue ? 1 : 0 );
+      resultValue = ( srcValueValue ? 1 : 0 );
       return HResultCode.S_OK;
     }
   }
@@ -272,7 +272,7 @@ namespace fendevio.data.oledb.core.dbvalues {
       }
 
       bool srcValueValue = ( ( Core_DBValue__Boolean ) srcValue ).GetBoolean();
-      resultValue = ( float ) ( srcValueValue ? 1 : 0 );
+      resultValue = ( srcValueValue ? 1 : 0 );
       return HResultCode.S_OK;
     }
   }
@@ -302,7 +302,7 @@ namespace fendevio.data.oledb.core.dbvalues {
       }
 
       bool srcValueValue = ( ( Core_DBValue__Boolean ) srcValue ).GetBoolean();
-      resultValue = ( double ) ( srcValueValue ? 1 : 0 );
+      resultValue = ( srcValueValue ? 1 : 0 );
       return HResultCode.S_OK;
     }
   }

@@ -101,7 +101,7 @@ namespace fendevio.data.oledb.core.dbvalues {
       }
 
       byte srcValueValue = ( ( Core_DBValue__Byte ) srcValue ).GetByte();
-      resultValue = ( short ) srcValueValue;
+      resultValue = srcValueValue;
       return HResultCode.S_OK;
     }
   }
@@ -134,7 +134,7 @@ namespace fendevio.data.oledb.core.dbvalues {
       }
 
       byte srcValueValue = ( ( Core_DBValue__Byte ) srcValue ).GetByte();
-      resultValue = ( int ) srcValueValue;
+      resultValue = srcValueValue;
       return HResultCode.S_OK;
     }
   }
@@ -167,7 +167,7 @@ namespace fendevio.data.oledb.core.dbvalues {
       }
 
       byte srcValueValue = ( ( Core_DBValue__Byte ) srcValue ).GetByte();
-      resultValue = ( long ) srcValueValue;
+      resultValue = srcValueValue;
       return HResultCode.S_OK;
     }
   }
@@ -200,7 +200,7 @@ namespace fendevio.data.oledb.core.dbvalues {
       }
 
       byte srcValueValue = ( ( Core_DBValue__Byte ) srcValue ).GetByte();
-      resultValue = ( double ) srcValueValue;
+      resultValue = srcValueValue;
       return HResultCode.S_OK;
     }
   }
@@ -233,7 +233,7 @@ namespace fendevio.data.oledb.core.dbvalues {
       }
 
       byte srcValueValue = ( ( Core_DBValue__Byte ) srcValue ).GetByte();
-      resultValue = ( decimal ) srcValueValue;
+      resultValue = srcValueValue;
       return HResultCode.S_OK;
     }
   }

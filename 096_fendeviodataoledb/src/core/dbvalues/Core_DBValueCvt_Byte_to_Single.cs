@@ -37,7 +37,7 @@ namespace fendevio.data.oledb.core.dbvalues
 			{
 				// Every byte value from 0 to 255 is exactly representable as `float`, so no range
 				// check or error path is needed.
-				resultValue = (float)((Core_DBValue__Byte)srcValue).GetByte();
+				resultValue = ((Core_DBValue__Byte)srcValue).GetByte();
 				return HResultCode.S_OK;
 			}
 		}

@@ -37,7 +37,7 @@ namespace fendevio.data.oledb.core.dbvalues
 			{
 				// Byte values 0..255 always fit in `uint`, so this widening never overflows and
 				// needs no error path.
-				resultValue = (uint)((Core_DBValue__Byte)srcValue).GetByte();
+				resultValue = ((Core_DBValue__Byte)srcValue).GetByte();
 				return HResultCode.S_OK;
 			}
 		}

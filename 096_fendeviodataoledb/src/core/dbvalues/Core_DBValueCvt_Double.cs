@@ -354,7 +354,7 @@ namespace fendevio.data.oledb.core.dbvalues
 				// Signal overflow.
 				{
 					// Is it too big.
-					if (src >= (double)long.MaxValue)
+					if (src >= long.MaxValue)
 					{
 						resultValue = null;
 						return HResultCode.DB_E_DATAOVERFLOW;
@@ -695,7 +695,7 @@ namespace fendevio.data.oledb.core.dbvalues
 				// Signal overflow.
 				{
 					// Is it too big.
-					if (src >= (double)ulong.MaxValue)
+					if (src >= ulong.MaxValue)
 					{
 						resultValue = null;
 						return HResultCode.DB_E_DATAOVERFLOW;

@@ -34,13 +34,13 @@ return( HResultCode.S_OK );
 // 256 would become 0.
 Int16 srcValue_val = ((Core_DBValue__Int16)srcValue).GetInt16();
 // Negative values cannot be stored in a byte, so -1 is reported as an overflow.
-if(srcValue_val<(Int16)byte.MinValue) {
+if(srcValue_val<byte.MinValue) {
 resultValue = null;
 return( HResultCode.DB_E_DATAOVERFLOW );
 }
 // Values above 255, such as 256, are reported as an overflow. The result is left null in every
 // failure case.
-if(srcValue_val>(Int16)byte.MaxValue) {
+if(srcValue_val>byte.MaxValue) {
 resultValue = null;
 return( HResultCode.DB_E_DATAOVERFLOW );
 }

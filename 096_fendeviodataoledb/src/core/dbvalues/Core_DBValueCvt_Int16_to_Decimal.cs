@@ -34,7 +34,7 @@ return( HResultCode.S_OK );
 Int16 srcValue_val = ((Core_DBValue__Int16)srcValue).GetInt16();
 // Decimal holds every Int16 value exactly, from -32768 to 32767, so there is no range check and
 // this never overflows.
-resultValue = (decimal)srcValue_val;
+resultValue = srcValue_val;
 return( HResultCode.S_OK );
 #pragma warning restore 1094
 }

@@ -34,7 +34,7 @@ return( HResultCode.S_OK );
 Int16 srcValue_val = ((Core_DBValue__Int16)srcValue).GetInt16();
 // A double represents every 16-bit integer exactly, so no range check is needed and the value is
 // never rounded.
-resultValue = (double)srcValue_val;
+resultValue = srcValue_val;
 return( HResultCode.S_OK );
 #pragma warning restore 1094
 }

@@ -34,7 +34,7 @@ return( HResultCode.S_OK );
 Int16 srcValue_val = ((Core_DBValue__Int16)srcValue).GetInt16();
 // A widening conversion: every Int16 fits in an Int32 with its sign kept, e.g. -32768 stays
 // -32768. No check is needed.
-resultValue = (int)srcValue_val;
+resultValue = srcValue_val;
 return( HResultCode.S_OK );
 #pragma warning restore 1094
 }

@@ -34,7 +34,7 @@ return( HResultCode.S_OK );
 Int16 srcValue_val = ((Core_DBValue__Int16)srcValue).GetInt16();
 // A widening conversion with the sign extended, so -1 stays -1. Every Int16 fits, so this never
 // overflows.
-resultValue = (long)srcValue_val;
+resultValue = srcValue_val;
 return( HResultCode.S_OK );
 #pragma warning restore 1094
 }

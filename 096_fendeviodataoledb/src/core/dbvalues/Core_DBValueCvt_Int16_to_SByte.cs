@@ -34,12 +34,12 @@ return( HResultCode.S_OK );
 // become -128.
 Int16 srcValue_val = ((Core_DBValue__Int16)srcValue).GetInt16();
 // Values below -128, such as -129, are reported as an overflow.
-if(srcValue_val<(Int16)sbyte.MinValue) {
+if(srcValue_val<sbyte.MinValue) {
 resultValue = null;
 return( HResultCode.DB_E_DATAOVERFLOW );
 }
 // Values above 127, such as 128, are reported as an overflow. The result stays null on failure.
-if(srcValue_val>(Int16)sbyte.MaxValue) {
+if(srcValue_val>sbyte.MaxValue) {
 resultValue = null;
 return( HResultCode.DB_E_DATAOVERFLOW );
 }

@@ -34,7 +34,7 @@ return( HResultCode.S_OK );
 Int16 srcValue_val = ((Core_DBValue__Int16)srcValue).GetInt16();
 // A float's 24-bit significand holds every 16-bit integer exactly, so this conversion is never
 // rounded and needs no check.
-resultValue = (float)srcValue_val;
+resultValue = srcValue_val;
 return( HResultCode.S_OK );
 #pragma warning restore 1094
 }

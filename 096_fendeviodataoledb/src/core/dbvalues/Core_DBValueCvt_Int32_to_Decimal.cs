@@ -33,7 +33,7 @@ return( HResultCode.S_OK );
 #pragma warning disable 1094
 Int32 srcValue_val = ((Core_DBValue__Int32)srcValue).GetInt32();
 // Decimal holds every Int32 exactly, so this conversion never overflows and needs no check.
-resultValue = (decimal)srcValue_val;
+resultValue = srcValue_val;
 return( HResultCode.S_OK );
 #pragma warning restore 1094
 }

@@ -33,7 +33,7 @@ return( HResultCode.S_OK );
 #pragma warning disable 1094
 Int32 srcValue_val = ((Core_DBValue__Int32)srcValue).GetInt32();
 // A double's 53-bit significand holds every 32-bit integer exactly, so no rounding occurs.
-resultValue = (double)srcValue_val;
+resultValue = srcValue_val;
 return( HResultCode.S_OK );
 #pragma warning restore 1094
 }

@@ -34,12 +34,12 @@ return( HResultCode.S_OK );
 // become -32768.
 Int32 srcValue_val = ((Core_DBValue__Int32)srcValue).GetInt32();
 // Values below -32768 are reported as an overflow.
-if(srcValue_val<(Int32)short.MinValue) {
+if(srcValue_val<short.MinValue) {
 resultValue = null;
 return( HResultCode.DB_E_DATAOVERFLOW );
 }
 // Values above 32767 are reported as an overflow. The result stays null on failure.
-if(srcValue_val>(Int32)short.MaxValue) {
+if(srcValue_val>short.MaxValue) {
 resultValue = null;
 return( HResultCode.DB_E_DATAOVERFLOW );
 }

@@ -33,7 +33,7 @@ return( HResultCode.S_OK );
 #pragma warning disable 1094
 Int32 srcValue_val = ((Core_DBValue__Int32)srcValue).GetInt32();
 // A widening conversion with the sign extended. Every Int32 fits, so this never overflows.
-resultValue = (long)srcValue_val;
+resultValue = srcValue_val;
 return( HResultCode.S_OK );
 #pragma warning restore 1094
 }

@@ -34,12 +34,12 @@ return( HResultCode.S_OK );
 // e.g. 200 would become -56.
 Int32 srcValue_val = ((Core_DBValue__Int32)srcValue).GetInt32();
 // Values below -128 are reported as an overflow.
-if(srcValue_val<(Int32)sbyte.MinValue) {
+if(srcValue_val<sbyte.MinValue) {
 resultValue = null;
 return( HResultCode.DB_E_DATAOVERFLOW );
 }
 // Values above 127 are reported as an overflow. The result stays null on failure.
-if(srcValue_val>(Int32)sbyte.MaxValue) {
+if(srcValue_val>sbyte.MaxValue) {
 resultValue = null;
 return( HResultCode.DB_E_DATAOVERFLOW );
 }

@@ -34,7 +34,7 @@ return( HResultCode.S_OK );
 Int32 srcValue_val = ((Core_DBValue__Int32)srcValue).GetInt32();
 // A float has a 24-bit significand, so large values round to the nearest float, e.g. 16777217
 // becomes 16777216. The magnitude always fits, so no overflow is reported.
-resultValue = (float)srcValue_val;
+resultValue = srcValue_val;
 return( HResultCode.S_OK );
 #pragma warning restore 1094
 }

@@ -34,12 +34,12 @@ return( HResultCode.S_OK );
 // e.g. 65536 would become 0.
 Int32 srcValue_val = ((Core_DBValue__Int32)srcValue).GetInt32();
 // Negative values are reported as an overflow.
-if(srcValue_val<(Int32)ushort.MinValue) {
+if(srcValue_val<ushort.MinValue) {
 resultValue = null;
 return( HResultCode.DB_E_DATAOVERFLOW );
 }
 // Values above 65535 are reported as an overflow. The result stays null on failure.
-if(srcValue_val>(Int32)ushort.MaxValue) {
+if(srcValue_val>ushort.MaxValue) {
 resultValue = null;
 return( HResultCode.DB_E_DATAOVERFLOW );
 }

@@ -34,12 +34,12 @@ return( HResultCode.S_OK );
 // e.g. 257 would become 1.
 Int64 srcValue_val = ((Core_DBValue__Int64)srcValue).GetInt64();
 // Negative values are reported as an overflow.
-if(srcValue_val<(Int64)byte.MinValue) {
+if(srcValue_val<byte.MinValue) {
 resultValue = null;
 return( HResultCode.DB_E_DATAOVERFLOW );
 }
 // Values above 255 are reported as an overflow. The result stays null on failure.
-if(srcValue_val>(Int64)byte.MaxValue) {
+if(srcValue_val>byte.MaxValue) {
 resultValue = null;
 return( HResultCode.DB_E_DATAOVERFLOW );
 }

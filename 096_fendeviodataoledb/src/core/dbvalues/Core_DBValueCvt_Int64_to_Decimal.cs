@@ -34,7 +34,7 @@ return( HResultCode.S_OK );
 Int64 srcValue_val = ((Core_DBValue__Int64)srcValue).GetInt64();
 // Decimal's 96-bit integer part holds every Int64 exactly, so this conversion never overflows and
 // needs no check.
-resultValue = (decimal)srcValue_val;
+resultValue = srcValue_val;
 return( HResultCode.S_OK );
 #pragma warning restore 1094
 }

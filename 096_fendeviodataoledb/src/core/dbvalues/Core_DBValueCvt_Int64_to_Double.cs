@@ -37,7 +37,7 @@ namespace fendevio.data.oledb.core.dbvalues
 	}
 	// The cast assumes the caller passed a Core_DBValue__Int64. Any other non-null value makes the
 	// cast throw.
-	resultValue = (double)((Core_DBValue__Int64)srcValue).GetInt64();
+	resultValue = ((Core_DBValue__Int64)srcValue).GetInt64();
 	return HResultCode.S_OK;
     }
 

@@ -36,7 +36,7 @@ namespace fendevio.data.oledb.core.dbvalues
 	    resultValue = null;
 	    return HResultCode.S_OK;
 	}
-	resultValue = (float)((Core_DBValue__Int64)srcValue).GetInt64();
+	resultValue = ((Core_DBValue__Int64)srcValue).GetInt64();
 	return HResultCode.S_OK;
     }
 

@@ -37,7 +37,7 @@ namespace fendevio.data.oledb.core.dbvalues
 	// The sbyte is widened to int so the decimal(int) constructor is used. For example, -128
 	// becomes -128m.
 	resultValue = new decimal(
-	    (int)((Core_DBValue__SByte)srcValue).GetSByte()
+	    ((Core_DBValue__SByte)srcValue).GetSByte()
 	    );
 	return HResultCode.S_OK;
     }

@@ -35,7 +35,7 @@ namespace fendevio.data.oledb.core.dbvalues
 	    return HResultCode.S_OK;
 	}
 	// The source must be a Core_DBValue__SByte, or the cast throws.
-	resultValue = (double)
+	resultValue = 
 	    ((Core_DBValue__SByte)srcValue).GetSByte();
 	return HResultCode.S_OK;
     }

@@ -35,7 +35,7 @@ namespace fendevio.data.oledb.core.dbvalues
 	    resultValue = null;
 	    return HResultCode.S_OK;
 	}
-	resultValue = (short)
+	resultValue = 
 	    ((Core_DBValue__SByte)srcValue).GetSByte();
 	return HResultCode.S_OK;
     }

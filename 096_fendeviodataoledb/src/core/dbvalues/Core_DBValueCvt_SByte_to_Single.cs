@@ -34,7 +34,7 @@ namespace fendevio.data.oledb.core.dbvalues
 	    resultValue = null;
 	    return HResultCode.S_OK;
 	}
-	resultValue = (float)
+	resultValue = 
 	    ((Core_DBValue__SByte)srcValue).GetSByte();
 	return HResultCode.S_OK;
     }

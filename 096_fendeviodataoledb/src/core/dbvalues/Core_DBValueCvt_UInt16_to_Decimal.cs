@@ -21,7 +21,7 @@ namespace fendevio.data.oledb.core.dbvalues
 			else
 			{
 				// Widening to Int32 is exact since every UInt16 fits.
-				resultValue = new Decimal(((Int32) ((Core_DBValue__UInt16) srcValue).GetUInt16()));
+				resultValue = new Decimal((((Core_DBValue__UInt16) srcValue).GetUInt16()));
 				return HResultCode.S_OK;
 			}
 		}

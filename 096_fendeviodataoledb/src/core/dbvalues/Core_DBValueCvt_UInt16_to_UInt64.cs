@@ -20,7 +20,7 @@ namespace fendevio.data.oledb.core.dbvalues
 			}
 			else
 			{
-				resultValue = ((UInt64) ((Core_DBValue__UInt16) srcValue).GetUInt16());
+				resultValue = (((Core_DBValue__UInt16) srcValue).GetUInt16());
 				return HResultCode.S_OK;
 			}
 		}

@@ -20,7 +20,7 @@ namespace fendevio.data.oledb.core.dbvalues
 			}
 			else
 			{
-				resultValue = ((Int64) ((Core_DBValue__UInt32) srcValue).GetUInt32());
+				resultValue = (((Core_DBValue__UInt32) srcValue).GetUInt32());
 				return HResultCode.S_OK;
 			}
 		}

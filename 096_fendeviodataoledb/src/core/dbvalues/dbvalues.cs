@@ -481,7 +481,7 @@ namespace fendevio.data.oledb.core.dbvalues
 			// No range check is needed because every ulong lies within float's range, but float
 			// keeps only 24 significant bits, so large values are rounded: 16777217 becomes
 			// 16777216. This never reports overflow.
-			resultValue = (float) (
+			resultValue = (
 			((Core_DBValue__UInt64) srcValue) . GetUInt64()
 			);
 			return fendevio.lib.com.HResultCode.S_OK;
@@ -511,7 +511,7 @@ namespace fendevio.data.oledb.core.dbvalues
 			// Every ulong lies within double's range, but double keeps 53 significant bits, so
 			// values above 2^53 may be rounded (2^53 + 1 becomes 2^53). This never reports
 			// overflow.
-			resultValue = (double) (
+			resultValue = (
 			((Core_DBValue__UInt64) srcValue) . GetUInt64()
 			);
 			return fendevio.lib.com.HResultCode.S_OK;
@@ -745,7 +745,7 @@ namespace fendevio.data.oledb.core.dbvalues
 			}
 
 			// Widening from uint to ulong cannot lose information, so there is no range check.
-			resultValue = (ulong) (((Core_DBValue__UInt32) srcValue) . GetUInt32());
+			resultValue = (((Core_DBValue__UInt32) srcValue) . GetUInt32());
 			return fendevio.lib.com.HResultCode.S_OK;
 		}
 	}
@@ -776,7 +776,7 @@ namespace fendevio.data.oledb.core.dbvalues
 
 			// float keeps 24 significant bits, so uint values above 16777216 may be rounded, for
 			// example 16777217 becomes 16777216. No overflow code is returned.
-			resultValue = (float) (((Core_DBValue__UInt32) srcValue) . GetUInt32());
+			resultValue = (((Core_DBValue__UInt32) srcValue) . GetUInt32());
 			return fendevio.lib.com.HResultCode.S_OK;
 		}
 	}

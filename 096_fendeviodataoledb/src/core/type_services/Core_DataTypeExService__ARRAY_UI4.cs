@@ -45,7 +45,7 @@ internal sealed class Core_DataTypeExService__ARRAY_UI4 : Core_DataTypeExService
    /// Widened through uint so the int constant converts to nuint without a sign extension.
    /// </summary>
    public override nuint ParamBindInfo__GetSize(object value) {
-      return (nuint)(uint)DBStructProps.SizeOf__UI4;
+      return DBStructProps.SizeOf__UI4;
    }
 
    public override byte ParamBindInfo__GetPrecision(object value) {

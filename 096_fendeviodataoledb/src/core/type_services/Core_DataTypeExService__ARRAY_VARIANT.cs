@@ -40,7 +40,7 @@ internal sealed class Core_DataTypeExService__ARRAY_VARIANT : Core_DataTypeExSer
    /// Widened through uint so the int size converts to nuint without a sign extension.
    /// </summary>
    public override nuint ParamBindInfo__GetSize(object value) {
-      return (nuint)(uint)DBStructProps.VARIANT.SizeOf;
+      return DBStructProps.VARIANT.SizeOf;
    }
 
    /// <summary>

@@ -46,7 +46,7 @@ namespace fendevio.data.oledb.core.type_services {
 		/// size.
 		/// </summary>
 		public override nuint ParamBindInfo__GetSize(object value) {
-			return (uint)DBStructProps.SizeOf__BOOL;
+			return DBStructProps.SizeOf__BOOL;
 		}
 
 		/// <summary>

@@ -41,7 +41,7 @@ namespace fendevio.data.oledb.core.type_services {
 		}
 
 		public override nuint ParamBindInfo__GetSize(object value) {
-			return (uint)DBStructProps.SizeOf__BSTR;
+			return DBStructProps.SizeOf__BSTR;
 		}
 
 		/// <summary>

@@ -41,7 +41,7 @@ namespace fendevio.data.oledb.core.type_services {
 		}
 
 		public override nuint ParamBindInfo__GetSize(object value) {
-			return (uint)DBStructProps.CY.SizeOf;
+			return DBStructProps.CY.SizeOf;
 		}
 
 		public override byte ParamBindInfo__GetPrecision(object value) {

@@ -44,7 +44,7 @@ namespace fendevio.data.oledb.core.type_services {
 		}
 
 		public override nuint ParamBindInfo__GetSize(object value) {
-			return (uint)DBStructProps.SizeOf__DATE;
+			return DBStructProps.SizeOf__DATE;
 		}
 
 		/// <summary>

@@ -40,7 +40,7 @@ namespace fendevio.data.oledb.core.type_services {
 		}
 
 		public override nuint ParamBindInfo__GetSize(object value) {
-			return (uint)DBStructProps.DBTIME2.SizeOf;
+			return DBStructProps.DBTIME2.SizeOf;
 		}
 
 		public override byte ParamBindInfo__GetPrecision(object value) {

@@ -50,7 +50,7 @@ namespace fendevio.data.oledb.core.type_services
       return valService.GetOleDbTypeDescr().NativeDescr.IsDigit ? valService.GetParamValueScale(value) : (Byte)0;
     }
     
-    public override nuint ParamBindInfo__GetSize(Object value) { return (nuint)DBStructProps.DECIMAL.SizeOf; }
+    public override nuint ParamBindInfo__GetSize(Object value) { return DBStructProps.DECIMAL.SizeOf; }
 
     /// <summary>
     /// Binding reuses the value-derived precision, so a bound parameter carries the same precision

@@ -32,7 +32,7 @@ namespace fendevio.data.oledb.core.type_services
     
     public override Byte Value_GetParamScale(Object value) { return 0; }
     
-    public override nuint ParamBindInfo__GetSize(Object value) { return (nuint)DBStructProps.SizeOf__EMPTY; }
+    public override nuint ParamBindInfo__GetSize(Object value) { return DBStructProps.SizeOf__EMPTY; }
 
     /// <summary>
     /// For binding, 255 is used for precision and scale instead of the 0 that

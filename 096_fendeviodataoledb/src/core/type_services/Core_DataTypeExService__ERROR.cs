@@ -33,7 +33,7 @@ namespace fendevio.data.oledb.core.type_services
     
     public override Byte Value_GetParamScale(Object value) { return 0; }
     
-    public override nuint ParamBindInfo__GetSize(Object value) { return (nuint)DBStructProps.SizeOf__ERROR; }
+    public override nuint ParamBindInfo__GetSize(Object value) { return DBStructProps.SizeOf__ERROR; }
 
     /// <summary>
     /// 255 marks precision and scale as not applicable for this non-numeric binding.

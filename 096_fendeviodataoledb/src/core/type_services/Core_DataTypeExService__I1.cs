@@ -35,7 +35,7 @@ namespace fendevio.data.oledb.core.type_services
     /// </summary>
     public override Byte Value_GetParamScale(Object value) { return 0; }
     
-    public override nuint ParamBindInfo__GetSize(Object value) { return (nuint)DBStructProps.SizeOf__I1; }
+    public override nuint ParamBindInfo__GetSize(Object value) { return DBStructProps.SizeOf__I1; }
 
     /// <summary>
     /// Binding uses the same fixed precision and scale as the description.

@@ -32,7 +32,7 @@ namespace fendevio.data.oledb.core.type_services
     /// </summary>
     public override Byte Value_GetParamScale(Object value) { return 0; }
     
-    public override nuint ParamBindInfo__GetSize(Object value) { return (nuint)DBStructProps.SizeOf__I4; }
+    public override nuint ParamBindInfo__GetSize(Object value) { return DBStructProps.SizeOf__I4; }
 
     /// <summary>
     /// Binding uses the same fixed precision and scale as the description.

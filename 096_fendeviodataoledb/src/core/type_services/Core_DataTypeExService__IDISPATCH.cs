@@ -33,7 +33,7 @@ namespace fendevio.data.oledb.core.type_services
     
     public override Byte Value_GetParamScale(Object value) { return 0; }
     
-    public override nuint ParamBindInfo__GetSize(Object value) { return (nuint)DBStructProps.SizeOf__Ptr; }
+    public override nuint ParamBindInfo__GetSize(Object value) { return DBStructProps.SizeOf__Ptr; }
 
     /// <summary>
     /// Binding marks precision and scale as not applicable with 255.

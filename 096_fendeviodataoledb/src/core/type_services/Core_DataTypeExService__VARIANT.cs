@@ -22,7 +22,7 @@ namespace fendevio.data.oledb.core.type_services
 
         override public Type ProviderType__GetDataType()
         {
-            return (Type)Structure_TypeCache.TypeOf__System_Object; // DataType for Variant Is [System.Object].
+            return Structure_TypeCache.TypeOf__System_Object; // DataType for Variant Is [System.Object].
         }
 
         override public long ProviderType__GetColumnSize(string TypeName, UIntPtr originalValue)

@@ -23,7 +23,7 @@ namespace fendevio.data.oledb.core.type_services
 
         override public Type ProviderType__GetDataType()
         {
-            return (Type)Structure_TypeCache.TypeOf__System_Decimal; // DataType for VarNumeric Is [System.Decimal].
+            return Structure_TypeCache.TypeOf__System_Decimal; // DataType for VarNumeric Is [System.Decimal].
         }
 
         override public long ProviderType__GetColumnSize(string TypeName, UIntPtr originalValue)    //  Size for 'VarNumeric' Is '0'. 
@@ -126,7 +126,7 @@ namespace fendevio.data.oledb.core.type_services
         override public Type ColumnInfo_GetFieldType(TDBColumnInfo ColumnInfo)                 //  Of ColumnFieldType.
         {
             Debug__CheckColumnInfo(ColumnInfo);
-            return (Type)ProviderType__GetDataType();
+            return ProviderType__GetDataType();
         }
 
         override public int ColumnInfo_GetSize(TDBColumnInfo ColumnInfo)                       //  Of ColumnFieldType.

@@ -23,7 +23,7 @@ namespace fendevio.data.oledb.core.type_services
 
         override public Type ProviderType__GetDataType()
         {
-            return (Type)Structure_TypeCache.TypeOf__System_String; // DataType for VarWChar Is [System.String].
+            return Structure_TypeCache.TypeOf__System_String; // DataType for VarWChar Is [System.String].
         }
 
         override public long ProviderType__GetColumnSize(string TypeName, UIntPtr originalValue)
@@ -119,7 +119,7 @@ namespace fendevio.data.oledb.core.type_services
         override public Type ColumnInfo_GetFieldType(TDBColumnInfo ColumnInfo)             //  Of ColumnFieldType.
         {
             Debug__CheckColumnInfo(ColumnInfo);
-            return (Type)ProviderType__GetDataType();
+            return ProviderType__GetDataType();
         }
 
         override public int ColumnInfo_GetSize(TDBColumnInfo ColumnInfo)                   //  Of ColumnFieldType.

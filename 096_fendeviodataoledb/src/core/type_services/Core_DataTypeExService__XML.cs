@@ -22,14 +22,14 @@ namespace fendevio.data.oledb.core.type_services
 
         override public Type ProviderType__GetDataType()
         {
-            return (Type)Structure_TypeCache.TypeOf__System_String;         //  Managed type for BSTR is [System.String].
+            return Structure_TypeCache.TypeOf__System_String;         //  Managed type for BSTR is [System.String].
         }
 
         override public long ProviderType__GetColumnSize(string TypeName, UIntPtr originalValue)                   //  2147483647L
         {
             // Every XML column reports int.MaxValue (2147483647), whatever TypeName or
             // originalValue hold.
-            return (long)0x7fffffff;
+            return 0x7fffffff;
         }
 
         #endregion
@@ -101,7 +101,7 @@ namespace fendevio.data.oledb.core.type_services
         override public Type ColumnInfo_GetFieldType(TDBColumnInfo ColumnInfo)                                    //  Of ColumnFieldType.
         {
             Debug__CheckColumnInfo(ColumnInfo);
-            return (Type)ProviderType__GetDataType();
+            return ProviderType__GetDataType();
         }
 
         override public int ColumnInfo_GetSize(TDBColumnInfo ColumnInfo)                                          //  Of ColumnFieldType.

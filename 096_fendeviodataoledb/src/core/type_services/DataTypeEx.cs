@@ -46,7 +46,7 @@ namespace fendevio.data.oledb.core.type_services
 		/// The value argument is not read, so the bind size is one element's size however many
 		/// elements the array holds.
 		/// </summary>
-		public override nuint ParamBindInfo__GetSize(object value) => (nuint)fendevio.lib.oledb.DBStructProps.SizeOf__DATE;
+		public override nuint ParamBindInfo__GetSize(object value) => fendevio.lib.oledb.DBStructProps.SizeOf__DATE;
 
 		/// <summary>
 		/// For DATE, the bind-info path reports 255 for precision and scale, while
@@ -128,7 +128,7 @@ namespace fendevio.data.oledb.core.type_services
 
 		public override byte Value_GetParamScale(object value) => 0;
 
-		public override nuint ParamBindInfo__GetSize(object value) => (nuint)fendevio.lib.oledb.DBStructProps.DBDATE.SizeOf;
+		public override nuint ParamBindInfo__GetSize(object value) => fendevio.lib.oledb.DBStructProps.DBDATE.SizeOf;
 
 		public override byte ParamBindInfo__GetPrecision(object value) => 10;
 
@@ -197,7 +197,7 @@ namespace fendevio.data.oledb.core.type_services
 
 		public override byte Value_GetParamScale(object value) => 0;
 
-		public override nuint ParamBindInfo__GetSize(object value) => (nuint)fendevio.lib.oledb.DBStructProps.DBTIME.SizeOf;
+		public override nuint ParamBindInfo__GetSize(object value) => fendevio.lib.oledb.DBStructProps.DBTIME.SizeOf;
 
 		public override byte ParamBindInfo__GetPrecision(object value) => 8;
 
@@ -265,7 +265,7 @@ namespace fendevio.data.oledb.core.type_services
 
 		public override byte Value_GetParamScale(object value) => 9;
 
-		public override nuint ParamBindInfo__GetSize(object value) => (nuint)fendevio.lib.oledb.DBStructProps.DBTIME2.SizeOf;
+		public override nuint ParamBindInfo__GetSize(object value) => fendevio.lib.oledb.DBStructProps.DBTIME2.SizeOf;
 
 		public override byte ParamBindInfo__GetPrecision(object value) => 18;
 
@@ -334,7 +334,7 @@ namespace fendevio.data.oledb.core.type_services
 
 		public override byte Value_GetParamScale(object value) => 9;
 
-		public override nuint ParamBindInfo__GetSize(object value) => (nuint)fendevio.lib.oledb.DBStructProps.DBTIMESTAMP.SizeOf;
+		public override nuint ParamBindInfo__GetSize(object value) => fendevio.lib.oledb.DBStructProps.DBTIMESTAMP.SizeOf;
 
 		public override byte ParamBindInfo__GetPrecision(object value) => 29;
 
@@ -402,7 +402,7 @@ namespace fendevio.data.oledb.core.type_services
 
 		public override byte Value_GetParamScale(object value) => 9;
 
-		public override nuint ParamBindInfo__GetSize(object value) => (nuint)fendevio.lib.oledb.DBStructProps.DBTIMESTAMPOFFSET.SizeOf;
+		public override nuint ParamBindInfo__GetSize(object value) => fendevio.lib.oledb.DBStructProps.DBTIMESTAMPOFFSET.SizeOf;
 
 		public override byte ParamBindInfo__GetPrecision(object value) => 36;
 
@@ -466,7 +466,7 @@ namespace fendevio.data.oledb.core.type_services
 
 		public override byte Value_GetParamScale(object value) => 0;
 
-		public override nuint ParamBindInfo__GetSize(object value) => (nuint)fendevio.lib.oledb.DBStructProps.DECIMAL.SizeOf;
+		public override nuint ParamBindInfo__GetSize(object value) => fendevio.lib.oledb.DBStructProps.DECIMAL.SizeOf;
 
 		/// <summary>
 		/// DECIMAL reports 0 on both the value path and the bind-info path, not the 255 that DATE,
@@ -535,7 +535,7 @@ namespace fendevio.data.oledb.core.type_services
 
 		public override byte Value_GetParamScale(object value) => 0;
 
-		public override nuint ParamBindInfo__GetSize(object value) => (nuint)fendevio.lib.oledb.DBStructProps.SizeOf__ERROR;
+		public override nuint ParamBindInfo__GetSize(object value) => fendevio.lib.oledb.DBStructProps.SizeOf__ERROR;
 
 		/// <summary>
 		/// 255 here, while Value_GetParamPrecision returns 0 for the same type. Keep both in step
@@ -603,7 +603,7 @@ namespace fendevio.data.oledb.core.type_services
 
 		public override byte Value_GetParamScale(object value) => 0;
 
-		public override nuint ParamBindInfo__GetSize(object value) => (nuint)fendevio.lib.oledb.DBStructProps.FILETIME.SizeOf;
+		public override nuint ParamBindInfo__GetSize(object value) => fendevio.lib.oledb.DBStructProps.FILETIME.SizeOf;
 
 		public override byte ParamBindInfo__GetPrecision(object value) => 255;
 
@@ -667,7 +667,7 @@ namespace fendevio.data.oledb.core.type_services
 
 		public override byte Value_GetParamScale(object value) => 0;
 
-		public override nuint ParamBindInfo__GetSize(object value) => (nuint)fendevio.lib.oledb.DBStructProps.GUID.SizeOf;
+		public override nuint ParamBindInfo__GetSize(object value) => fendevio.lib.oledb.DBStructProps.GUID.SizeOf;
 
 		public override byte ParamBindInfo__GetPrecision(object value) => 255;
 
@@ -734,7 +734,7 @@ namespace fendevio.data.oledb.core.type_services
 
 		public override byte Value_GetParamScale(object value) => 0;
 
-		public override nuint ParamBindInfo__GetSize(object value) => (nuint)fendevio.lib.oledb.DBStructProps.SizeOf__I1;
+		public override nuint ParamBindInfo__GetSize(object value) => fendevio.lib.oledb.DBStructProps.SizeOf__I1;
 
 		public override byte ParamBindInfo__GetPrecision(object value) => 3;
 
@@ -801,7 +801,7 @@ namespace fendevio.data.oledb.core.type_services
 
 		public override byte Value_GetParamScale(object value) => 0;
 
-		public override nuint ParamBindInfo__GetSize(object value) => (nuint)fendevio.lib.oledb.DBStructProps.SizeOf__I2;
+		public override nuint ParamBindInfo__GetSize(object value) => fendevio.lib.oledb.DBStructProps.SizeOf__I2;
 
 		public override byte ParamBindInfo__GetPrecision(object value) => 5;
 

@@ -82,7 +82,7 @@ namespace fendevio.data.oledb.core.value_services
                                                                                                     {
                                                                                                         ThrowSysError.overflow_memory_size(ErrSourceID.ValueService__String);
                                                                                                     }
-                                                                                                    return UIntPtrUtils.Mult(Chars__Num, (UInt32)DBStructProps.SizeOf__WCHAR);
+                                                                                                    return UIntPtrUtils.Mult(Chars__Num, DBStructProps.SizeOf__WCHAR);
                                                                                                 }
 
         /// <summary>

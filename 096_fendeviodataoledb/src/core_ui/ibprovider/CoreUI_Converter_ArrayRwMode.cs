@@ -11,7 +11,7 @@ namespace fendevio.data.oledb.core_ui.ibprovider
     /// </summary>
     internal sealed class CoreUI_Converter_ArrayRwMode : StringConverter
     {
-        public static readonly Attribute AttributeInstance = (Attribute)new TypeConverterAttribute(typeof(CoreUI_Converter_ArrayRwMode));
+        public static readonly Attribute AttributeInstance = new TypeConverterAttribute(typeof(CoreUI_Converter_ArrayRwMode));
 
         public CoreUI_Converter_ArrayRwMode()
         {
@@ -19,7 +19,7 @@ namespace fendevio.data.oledb.core_ui.ibprovider
 
         public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
         {
-            if (!((object)destinationType == (object)Structure_TypeCache.TypeOf__System_String))
+            if (!(destinationType == (object)Structure_TypeCache.TypeOf__System_String))
                 return base.CanConvertTo(context, destinationType);
             return true;
         }
@@ -31,7 +31,7 @@ namespace fendevio.data.oledb.core_ui.ibprovider
           Type destinationType)
         {
             // Null is returned unchanged: the property is not set and the provider uses its default.
-            if ((object)destinationType == (object)Structure_TypeCache.TypeOf__System_String && value == null)
+            if (destinationType == (object)Structure_TypeCache.TypeOf__System_String && value == null)
                 return null;
             return base.ConvertTo(context, culture, value, destinationType);
         }

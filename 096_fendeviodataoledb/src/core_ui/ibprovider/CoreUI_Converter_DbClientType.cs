@@ -11,8 +11,8 @@ namespace fendevio.data.oledb.core_ui.ibprovider
     /// </summary>
     internal sealed class CoreUI_Converter_DbClientType : StringConverter
     {
-        public static readonly Attribute AttributeInstance = (Attribute)new TypeConverterAttribute(typeof(CoreUI_Converter_DbClientType));
-        private static readonly TypeConverter.StandardValuesCollection sm_standardValues = new TypeConverter.StandardValuesCollection((ICollection)new string[4]
+        public static readonly Attribute AttributeInstance = new TypeConverterAttribute(typeof(CoreUI_Converter_DbClientType));
+        private static readonly TypeConverter.StandardValuesCollection sm_standardValues = new TypeConverter.StandardValuesCollection(new string[4]
     {
       "ib",
       "fb",
@@ -34,7 +34,7 @@ namespace fendevio.data.oledb.core_ui.ibprovider
 
         public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
         {
-            if (!((object)destinationType == (object)Structure_TypeCache.TypeOf__System_String))
+            if (!(destinationType == (object)Structure_TypeCache.TypeOf__System_String))
                 return base.CanConvertTo(context, destinationType);
             return true;
         }
@@ -48,8 +48,8 @@ namespace fendevio.data.oledb.core_ui.ibprovider
             // A null value is shown as "ib", the default client type, so an unset property reads
             // as the default and not as blank. Non-null values go through the base string
             // conversion.
-            if ((object)destinationType == (object)Structure_TypeCache.TypeOf__System_String && value == null)
-                return (object)"ib";
+            if (destinationType == (object)Structure_TypeCache.TypeOf__System_String && value == null)
+                return "ib";
             return base.ConvertTo(context, culture, value, destinationType);
         }
 

@@ -12,9 +12,9 @@ namespace fendevio.data.oledb.core_ui.ibprovider
     /// </summary>
     internal sealed class CoreUI_Converter_RemoteProtocol : StringConverter
     {
-        public static readonly Attribute AttributeInstance = (Attribute)new TypeConverterAttribute(typeof(CoreUI_Converter_RemoteProtocol));
+        public static readonly Attribute AttributeInstance = new TypeConverterAttribute(typeof(CoreUI_Converter_RemoteProtocol));
 
-        private static readonly TypeConverter.StandardValuesCollection sm_standardValues = new TypeConverter.StandardValuesCollection((ICollection)new string[4]
+        private static readonly TypeConverter.StandardValuesCollection sm_standardValues = new TypeConverter.StandardValuesCollection(new string[4]
     {
       "10",
       "11",
@@ -36,7 +36,7 @@ namespace fendevio.data.oledb.core_ui.ibprovider
 
         public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
         {
-            if (!((object)destinationType == (object)Structure_TypeCache.TypeOf__System_String))
+            if (!(destinationType == (object)Structure_TypeCache.TypeOf__System_String))
                 return base.CanConvertTo(context, destinationType);
             return true;
         }
@@ -49,7 +49,7 @@ namespace fendevio.data.oledb.core_ui.ibprovider
         {
             // Null is kept as null instead of being turned into one of the listed numbers. An
             // unset property stays distinguishable from an explicit choice.
-            if ((object)destinationType == (object)Structure_TypeCache.TypeOf__System_String && value == null)
+            if (destinationType == (object)Structure_TypeCache.TypeOf__System_String && value == null)
                 return null;
             return base.ConvertTo(context, culture, value, destinationType);
         }

@@ -10,8 +10,8 @@ namespace fendevio.data.oledb.core_ui.ibprovider
     /// </summary>
     internal sealed class CoreUI_Converter_RemoteProtocolType : StringConverter
     {
-        public static readonly Attribute AttributeInstance = (Attribute)new TypeConverterAttribute(typeof(CoreUI_Converter_RemoteProtocolType));
-        private static readonly TypeConverter.StandardValuesCollection sm_standardValues = new TypeConverter.StandardValuesCollection((ICollection)new string[4]
+        public static readonly Attribute AttributeInstance = new TypeConverterAttribute(typeof(CoreUI_Converter_RemoteProtocolType));
+        private static readonly TypeConverter.StandardValuesCollection sm_standardValues = new TypeConverter.StandardValuesCollection(new string[4]
     {
       "rpc",
       "batch_send",
@@ -30,7 +30,7 @@ namespace fendevio.data.oledb.core_ui.ibprovider
 
         public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
         {
-            if (!((object)destinationType == (object)Structure_TypeCache.TypeOf__System_String))
+            if (!(destinationType == (object)Structure_TypeCache.TypeOf__System_String))
                 return base.CanConvertTo(context, destinationType);
             return true;
         }
@@ -43,7 +43,7 @@ namespace fendevio.data.oledb.core_ui.ibprovider
         {
             // Null passes through as null so that an unset value shows blank. The base
             // StringConverter would yield an empty string instead.
-            if ((object)destinationType == (object)Structure_TypeCache.TypeOf__System_String && value == null)
+            if (destinationType == (object)Structure_TypeCache.TypeOf__System_String && value == null)
                 return null;
             return base.ConvertTo(context, culture, value, destinationType);
         }

@@ -12,8 +12,8 @@ namespace fendevio.data.oledb.core_ui.ibprovider
     /// </summary>
     internal sealed class CoreUI_Converter_RemoteWireCompression : StringConverter
     {
-        public static readonly Attribute AttributeInstance = (Attribute)new TypeConverterAttribute(typeof(CoreUI_Converter_RemoteWireCompression));
-        private static readonly TypeConverter.StandardValuesCollection sm_standardValues = new TypeConverter.StandardValuesCollection((ICollection)new string[3]
+        public static readonly Attribute AttributeInstance = new TypeConverterAttribute(typeof(CoreUI_Converter_RemoteWireCompression));
+        private static readonly TypeConverter.StandardValuesCollection sm_standardValues = new TypeConverter.StandardValuesCollection(new string[3]
     {
       "disabled",
       "enabled",
@@ -30,7 +30,7 @@ namespace fendevio.data.oledb.core_ui.ibprovider
 
         public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
         {
-            if (!((object)destinationType == (object)Structure_TypeCache.TypeOf__System_String))
+            if (!(destinationType == (object)Structure_TypeCache.TypeOf__System_String))
                 return base.CanConvertTo(context, destinationType);
             return true;
         }
@@ -42,7 +42,7 @@ namespace fendevio.data.oledb.core_ui.ibprovider
           Type destinationType)
         {
             // Null is returned unchanged, so an unset mode differs from an explicit "disabled".
-            if ((object)destinationType == (object)Structure_TypeCache.TypeOf__System_String && value == null)
+            if (destinationType == (object)Structure_TypeCache.TypeOf__System_String && value == null)
                 return null;
             return base.ConvertTo(context, culture, value, destinationType);
         }

@@ -11,8 +11,8 @@ namespace fendevio.data.oledb.core_ui.ibprovider
     /// </summary>
     internal sealed class CoreUI_Converter_RemoteWireCompressionType : StringConverter
     {
-        public static readonly Attribute AttributeInstance = (Attribute)new TypeConverterAttribute(typeof(CoreUI_Converter_RemoteWireCompressionType));
-        private static readonly TypeConverter.StandardValuesCollection sm_standardValues = new TypeConverter.StandardValuesCollection((ICollection)new string[2]
+        public static readonly Attribute AttributeInstance = new TypeConverterAttribute(typeof(CoreUI_Converter_RemoteWireCompressionType));
+        private static readonly TypeConverter.StandardValuesCollection sm_standardValues = new TypeConverter.StandardValuesCollection(new string[2]
     {
       "zlib1.dll",
       "zlib1.builtin"
@@ -26,7 +26,7 @@ namespace fendevio.data.oledb.core_ui.ibprovider
 
         public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
         {
-            if (!((object)destinationType == (object)Structure_TypeCache.TypeOf__System_String))
+            if (!(destinationType == (object)Structure_TypeCache.TypeOf__System_String))
                 return base.CanConvertTo(context, destinationType);
             return true;
         }
@@ -38,7 +38,7 @@ namespace fendevio.data.oledb.core_ui.ibprovider
           Type destinationType)
         {
             // Null stays null, so no library source is implied when nothing was chosen.
-            if ((object)destinationType == (object)Structure_TypeCache.TypeOf__System_String && value == null)
+            if (destinationType == (object)Structure_TypeCache.TypeOf__System_String && value == null)
                 return null;
             return base.ConvertTo(context, culture, value, destinationType);
         }
