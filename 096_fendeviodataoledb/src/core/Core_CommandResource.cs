@@ -773,8 +773,8 @@ internal sealed class Core_CommandResource : System.IDisposable,
         }
 
         // command done, commit
-        var x1 = Interlocked.Exchange(ref Bindings, null);
-        Interlocked.Exchange(ref m_ParamBindings, x1);
+        var newBindings = Interlocked.Exchange(ref Bindings, null);
+        Interlocked.Exchange(ref m_ParamBindings, newBindings);
     }
 
     /// <summary> Save status after creating OLE parameter accessor 
@@ -915,13 +915,13 @@ internal sealed class Core_CommandResource : System.IDisposable,
         {
             // All fields are detached first, then disposed. A concurrent reader sees null rather
             // than a released interface.
-            var x1 = Interlocked.Exchange(ref m_spUnkCommand, null);
-            var x2 = Interlocked.Exchange(ref m_spICommandText, null);
-            var x3 = Interlocked.Exchange(ref m_spICommandProperties, null);
-            var x4 = Interlocked.Exchange(ref m_spICommandPrepare, null);
-            var x5 = Interlocked.Exchange(ref m_spICommandWithParameters, null);
+            var spUnkCommand = Interlocked.Exchange(ref m_spUnkCommand, null);
+            var spICommandText = Interlocked.Exchange(ref m_spICommandText, null);
+            var spICommandProperties = Interlocked.Exchange(ref m_spICommandProperties, null);
+            var spICommandPrepare = Interlocked.Exchange(ref m_spICommandPrepare, null);
+            var spICommandWithParameters = Interlocked.Exchange(ref m_spICommandWithParameters, null);
 
-            var x6 = Interlocked.Exchange(ref m_spIAccessor, null);
+            var spIAccessor = Interlocked.Exchange(ref m_spIAccessor, null);
 
             Interlocked.Exchange(ref m_CoreConnection, null);
             Interlocked.Exchange(ref m_ComApiProvider, null);
@@ -930,18 +930,18 @@ internal sealed class Core_CommandResource : System.IDisposable,
 
             // The bindings are disposed after the accessor interface is released. Keep this order
             // unless Core_Bindings2 disposal is confirmed not to need the accessor.
-            Core_Bindings2 x7 = Interlocked.Exchange(ref m_ParamBindings, null);
+            Core_Bindings2 paramBindings = Interlocked.Exchange(ref m_ParamBindings, null);
 
             // dispose managed resources
 
-            DisposeUtils.Exec(x1);
-            DisposeUtils.Exec(x2);
-            DisposeUtils.Exec(x3);
-            DisposeUtils.Exec(x4);
-            DisposeUtils.Exec(x5);
+            DisposeUtils.Exec(spUnkCommand);
+            DisposeUtils.Exec(spICommandText);
+            DisposeUtils.Exec(spICommandProperties);
+            DisposeUtils.Exec(spICommandPrepare);
+            DisposeUtils.Exec(spICommandWithParameters);
 
-            DisposeUtils.Exec(x6);
-            DisposeUtils.Exec(x7);
+            DisposeUtils.Exec(spIAccessor);
+            DisposeUtils.Exec(paramBindings);
 
             // guards
             Interlocked.Exchange(ref m_DataSourceStateGuard, null);
