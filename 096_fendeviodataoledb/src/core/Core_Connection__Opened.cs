@@ -2578,13 +2578,13 @@ namespace fendevio.data.oledb.core
 
 				// Part 2 - Build the schema data table
 				DataTable _DataTable = Schema_OleDb__Descrs.DbInfoLiterals.CreateDataTable();//throw
-				var c1 = _DataTable.Columns;
-				DataColumn _cn_LiteralName = c1.Add(Schema_OleDb__Names.DbInfoLiterals.Columns.LiteralName, Structure_TypeCache.TypeOf__System_String);
-				DataColumn _cn_LiteralValue = c1.Add(Schema_OleDb__Names.DbInfoLiterals.Columns.LiteralValue, Structure_TypeCache.TypeOf__System_String);
-				DataColumn _cn_InvalidChars = c1.Add(Schema_OleDb__Names.DbInfoLiterals.Columns.InvalidChars, Structure_TypeCache.TypeOf__System_String);
-				DataColumn _cn_InvalidStartingChars = c1.Add(Schema_OleDb__Names.DbInfoLiterals.Columns.InvalidStartingChars, Structure_TypeCache.TypeOf__System_String);
-				DataColumn _cn_LITERAL = c1.Add(Schema_OleDb__Names.DbInfoLiterals.Columns.Literal, Structure_TypeCache.TypeOf__System_Int32);
-				DataColumn _cn_MAXLEN = c1.Add(Schema_OleDb__Names.DbInfoLiterals.Columns.Maxlen, Structure_TypeCache.TypeOf__System_UInt32);
+				var columns = _DataTable.Columns;
+				DataColumn _cn_LiteralName = columns.Add(Schema_OleDb__Names.DbInfoLiterals.Columns.LiteralName, Structure_TypeCache.TypeOf__System_String);
+				DataColumn _cn_LiteralValue = columns.Add(Schema_OleDb__Names.DbInfoLiterals.Columns.LiteralValue, Structure_TypeCache.TypeOf__System_String);
+				DataColumn _cn_InvalidChars = columns.Add(Schema_OleDb__Names.DbInfoLiterals.Columns.InvalidChars, Structure_TypeCache.TypeOf__System_String);
+				DataColumn _cn_InvalidStartingChars = columns.Add(Schema_OleDb__Names.DbInfoLiterals.Columns.InvalidStartingChars, Structure_TypeCache.TypeOf__System_String);
+				DataColumn _cn_LITERAL = columns.Add(Schema_OleDb__Names.DbInfoLiterals.Columns.Literal, Structure_TypeCache.TypeOf__System_Int32);
+				DataColumn _cn_MAXLEN = columns.Add(Schema_OleDb__Names.DbInfoLiterals.Columns.Maxlen, Structure_TypeCache.TypeOf__System_UInt32);
 				//--------------
 				for(int i = 0, iN = _DbLiteralInfoList.Count; i != iN; ++i)
 				{
@@ -2662,9 +2662,9 @@ namespace fendevio.data.oledb.core
 
 				// Part 2 - Build the schema data table
 				DataTable _DataTable = Schema_OleDb__Descrs.SchemaGuids.CreateDataTable();//throw
-				DataColumnCollection c1 = _DataTable.Columns;
-				DataColumn _cn_Schema = c1.Add(Schema_OleDb__Names.SchemaGuids.Columns.Schema, Structure_TypeCache.TypeOf__System_Guid);
-				DataColumn _cn_RestrictionSupport = c1.Add(Schema_OleDb__Names.SchemaGuids.Columns.RestrictionSupport, Structure_TypeCache.TypeOf__System_UInt32);
+				DataColumnCollection columns = _DataTable.Columns;
+				DataColumn _cn_Schema = columns.Add(Schema_OleDb__Names.SchemaGuids.Columns.Schema, Structure_TypeCache.TypeOf__System_Guid);
+				DataColumn _cn_RestrictionSupport = columns.Add(Schema_OleDb__Names.SchemaGuids.Columns.RestrictionSupport, Structure_TypeCache.TypeOf__System_UInt32);
 
 				// Part 3 - Single restriction on (Schema)
 				object _raw__Schema = Schema_OleDb__Utils.GetRestrictionValue__Guid(restrictions, 0, Schema_OleDb__Names.SchemaGuids.Name, Schema_OleDb__Names.SchemaGuids.Columns.Schema);
