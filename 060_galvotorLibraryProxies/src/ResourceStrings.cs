@@ -1,7 +1,7 @@
 namespace galvotor.Library.Proxies
 {
     /// <summary>
-    /// Resolves the part's hidden texts by their ids. Stand-in that decodes nothing: each text is
+    /// Resolves the hidden texts of galvotor.Library.Proxies by their ids. Stand-in that decodes nothing: each text is
     /// a placeholder made from its id.
     /// </summary>
     internal static class ResourceStrings
