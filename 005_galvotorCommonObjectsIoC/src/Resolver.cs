@@ -25,7 +25,7 @@ namespace galvotor.Common.Objects.IoC
         /// <summary>
         /// Marks that a directory search is currently running, so that no second search is started at the same time.
         /// </summary>
-        private static bool _correctdFromConfiguration = false;
+        private static bool _fillFromDirRunning = false;
 
         /// <summary>
         /// Initializes the Resolver with a Specified Resolver
@@ -78,16 +78,16 @@ namespace galvotor.Common.Objects.IoC
             // A call that arrives while a search is running waits for it to finish and then
             // returns without scanning its own directory, so it relies on the other call's
             // results.
-            if (_correctdFromConfiguration)
+            if (_fillFromDirRunning)
             {
-                while (_correctdFromConfiguration)
+                while (_fillFromDirRunning)
                 {
                     Thread.Sleep(100);
                 }
                 return;
             }
 
-            _correctdFromConfiguration = true;
+            _fillFromDirRunning = true;
 
             // EnumerateFiles is lazy, so the directory tree is walked once for each of the two
             // passes below.
@@ -162,7 +162,7 @@ namespace galvotor.Common.Objects.IoC
             }
 
             // Release the one time function (incase it may be re-called to add more types later on.)
-            _correctdFromConfiguration = false;
+            _fillFromDirRunning = false;
         }
         /// <summary>
         /// Throws the `FillFromExecutionDir`-call to our private manager.
