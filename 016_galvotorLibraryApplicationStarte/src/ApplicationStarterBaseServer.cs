@@ -87,8 +87,7 @@ namespace galvotor.Library.ApplicationStarterBase
         {
             if((_pipeServer != null))
             {
-                var serMessage = MessageHandler.Serialize<BaseMessage>(message);
-                _pipeServer.Send(serMessage);
+                _pipeServer.Send(MessageHandler.Serialize<BaseMessage>(message));
             }
         }
         private void _pipeServer_MessageReceived(object sender, MessageReceivedEventArgs e)

@@ -24,7 +24,7 @@ namespace galvotor.Library.ApplicationStarterBase
             try
             {
                 //get pipeidentifier
-                String pipeServerIndentifier = null;
+                String pipeServerIdentifier = null;
                 String function = null;
                 String dllPath = null;
                 
@@ -37,10 +37,10 @@ namespace galvotor.Library.ApplicationStarterBase
                     // earlier one. Example: "dll a.dll symbol Run parameter 1234". Values before the
                     // first keyword are positional, as UpdaterAndStarter passes them: pipe
                     // identifier, dll, then the appearance, which is ignored.
-                    for (int found = 0; found < args.Count(); found++)
+                    for (int index = 0; index < args.Count(); index++)
                     {
                         
-                        String arg = args[found];
+                        String arg = args[index];
                         if (arg.ToLower().Trim() == "parameter")
                         {
                             control = "parameter";
@@ -58,13 +58,13 @@ namespace galvotor.Library.ApplicationStarterBase
                         }
                         if (String.IsNullOrEmpty(control))
                         {
-                            if (found == 0) pipeServerIndentifier = arg; else if (found == 1) dllPath = arg;
+                            if (index == 0) pipeServerIdentifier = arg; else if (index == 1) dllPath = arg;
                             continue;
                         }
                         
                         if (control == "parameter")
                         {                            
-                            pipeServerIndentifier = arg;                            
+                            pipeServerIdentifier = arg;                            
                             continue;
                         }
                         if(control == "dll")
@@ -124,19 +124,19 @@ namespace galvotor.Library.ApplicationStarterBase
                                 else
                                 {
                                     //main entry
-                                    Object[] parametersArray = new Object[] { pipeServerIndentifier, @function };
+                                    Object[] parametersArray = new Object[] { pipeServerIdentifier, @function };
                                     mainmethod.Invoke(classInstance, parametersArray);
                                 }
 
                             }
-                            catch (System.Reflection.TargetInvocationException invocloationexception)
+                            catch (System.Reflection.TargetInvocationException invocationException)
                             {                                
                                 // Rethrows the exception from inside the library so callers see it
                                 // unwrapped, though its stack trace is reset; a wrapper with no
                                 // inner exception is swallowed.
-                                if(invocloationexception.InnerException != null)
+                                if(invocationException.InnerException != null)
                                 {
-                                    throw invocloationexception.InnerException;
+                                    throw invocationException.InnerException;
                                 }
                             }
                             catch
