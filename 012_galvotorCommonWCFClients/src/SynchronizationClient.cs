@@ -123,7 +123,7 @@ namespace galvotor.Common.WCFClients
             // A missing timestamp is replaced by a fixed UTC start point in the year 2000, so the
             // service returns every record changed after it, which amounts to a full download. The
             // same default is used by every Get method in this class.
-            DateTimeOffset _timeStamp = new DateTimeOffset(2000, 01, 01, 01, 01, 01, new TimeSpan(0, 0, 0));
+            DateTimeOffset _timeStamp = new DateTimeOffset(2000, 01, 01, 01, 01, 01, TimeSpan.Zero);
 
             if (timeStamp.HasValue)
             {
@@ -193,11 +193,11 @@ namespace galvotor.Common.WCFClients
         /// <param name="timeStamp">TimeStamp</param>
         public CommunicationSynchronisationResultWrapper<List<OfflineAccount>> GetAccountByAccountId(string accountId, DateTimeOffset? timeStamp)
         {
-            OfflineAccount OfflineAccount;
-            var SubscriptionManagementResult = new CommunicationSynchronisationResultWrapper<List<OfflineAccount>>();
-            SubscriptionManagementResult.Result = new List<OfflineAccount>();
+            OfflineAccount offlineAccount;
+            var resultWrapper = new CommunicationSynchronisationResultWrapper<List<OfflineAccount>>();
+            resultWrapper.Result = new List<OfflineAccount>();
 
-            DateTimeOffset _timeStamp = new DateTimeOffset(2000, 01, 01, 01, 01, 01, new TimeSpan(0, 0, 0));
+            DateTimeOffset _timeStamp = new DateTimeOffset(2000, 01, 01, 01, 01, 01, TimeSpan.Zero);
 
             if (timeStamp.HasValue)
             {
@@ -220,27 +220,27 @@ namespace galvotor.Common.WCFClients
 
             foreach (var item in result.Result)
             {
-                OfflineAccount = new OfflineAccount();
-                OfflineAccount.Id = item.Id.ToString();
-                OfflineAccount.MinimalVersion = item.MinimalVersion;
+                offlineAccount = new OfflineAccount();
+                offlineAccount.Id = item.Id.ToString();
+                offlineAccount.MinimalVersion = item.MinimalVersion;
                 // LastOnline records when this client received the account, in UTC, not a value
                 // sent by the server.
-                OfflineAccount.LastOnline = DateTime.UtcNow;
-                OfflineAccount.Name = item.Name;
+                offlineAccount.LastOnline = DateTime.UtcNow;
+                offlineAccount.Name = item.Name;
                 // LastModifiedOn from the server is stored as ServerTimeStamp, so the next
                 // incremental request can start from it.
-                OfflineAccount.ServerTimeStamp = item.LastModifiedOn;
-                OfflineAccount.IsDeleted = item.IsDeleted;
+                offlineAccount.ServerTimeStamp = item.LastModifiedOn;
+                offlineAccount.IsDeleted = item.IsDeleted;
 
-                SubscriptionManagementResult.Result.Add(OfflineAccount);
+                resultWrapper.Result.Add(offlineAccount);
             }
 
             // ServerSideCount and ServerSideMaxTimeStamp are copied through so the caller can
             // compare the received count and move its sync watermark forward.
-            SubscriptionManagementResult.ServerSideCount = result.ServerSideCount;
-            SubscriptionManagementResult.ServerSideMaxTimeStamp = result.ServerSideMaxTimeStamp;
+            resultWrapper.ServerSideCount = result.ServerSideCount;
+            resultWrapper.ServerSideMaxTimeStamp = result.ServerSideMaxTimeStamp;
 
-            return SubscriptionManagementResult;
+            return resultWrapper;
         }
 
         /// <summary>
@@ -286,7 +286,7 @@ namespace galvotor.Common.WCFClients
         {
             OfflineContractProduct contractProducts;
 
-            DateTimeOffset _timeStamp = new DateTimeOffset(2000, 01, 01, 01, 01, 01, new TimeSpan(0, 0, 0));
+            DateTimeOffset _timeStamp = new DateTimeOffset(2000, 01, 01, 01, 01, 01, TimeSpan.Zero);
 
             if (timeStamp.HasValue)
             {
@@ -369,7 +369,7 @@ namespace galvotor.Common.WCFClients
         {
             OfflineContract offlineContract;
 
-            DateTimeOffset _timeStamp = new DateTimeOffset(2000, 01, 01, 01, 01, 01, new TimeSpan(0, 0, 0));
+            DateTimeOffset _timeStamp = new DateTimeOffset(2000, 01, 01, 01, 01, 01, TimeSpan.Zero);
 
             if (timeStamp.HasValue)
             {
@@ -455,10 +455,10 @@ namespace galvotor.Common.WCFClients
             OfflineCompany offlineCompany;
             var resultWrapper = new CommunicationSynchronisationResultWrapper<List<OfflineCompany>>();
 
-            DateTimeOffset _timeStamp = new DateTimeOffset(2000, 01, 01, 01, 01, 01, new TimeSpan(0, 0, 0));
+            DateTimeOffset _timeStamp = new DateTimeOffset(2000, 01, 01, 01, 01, 01, TimeSpan.Zero);
             // The second timestamp has its own default and watermark, and it is returned as
             // ServerSideMaxTimeStampExtra1. Callers need to persist both values separately.
-            DateTimeOffset _timeStampExtra1 = new DateTimeOffset(2000, 01, 01, 01, 01, 01, new TimeSpan(0, 0, 0));
+            DateTimeOffset _timeStampExtra1 = new DateTimeOffset(2000, 01, 01, 01, 01, 01, TimeSpan.Zero);
 
             if (timeStamp.HasValue)
             {
@@ -520,7 +520,7 @@ namespace galvotor.Common.WCFClients
             OfflineRole offlineRole;
             var resultWrapper = new CommunicationSynchronisationResultWrapper<List<OfflineRole>>();
 
-            DateTimeOffset _timeStamp = new DateTimeOffset(2000, 01, 01, 01, 01, 01, new TimeSpan(0, 0, 0));
+            DateTimeOffset _timeStamp = new DateTimeOffset(2000, 01, 01, 01, 01, 01, TimeSpan.Zero);
 
             if (timeStamp.HasValue)
             {
@@ -558,7 +558,7 @@ namespace galvotor.Common.WCFClients
         /// <param name="databaseIdPath">Database Id Path</param>
         public CommunicationSynchronisationResultWrapper<Guid?> SetDatabaseId(string contractId, string databaseId, string databaseIdPath)
         {
-            var SubscriptionManagementResult = new CommunicationSynchronisationResultWrapper<Guid?>();
+            var resultWrapper = new CommunicationSynchronisationResultWrapper<Guid?>();
 
             var localVersion =
                 galvotor.Library.OffSiteEnvironment.VersionFile.GetVersionInfoFromDirectory(
@@ -578,9 +578,9 @@ namespace galvotor.Common.WCFClients
                 throw new Exception(result.ErrorList[0]);
             }
 
-            SubscriptionManagementResult.Result = result.Result;
+            resultWrapper.Result = result.Result;
 
-            return SubscriptionManagementResult;
+            return resultWrapper;
         }
 
         /// <summary>
@@ -593,7 +593,7 @@ namespace galvotor.Common.WCFClients
             OfflineUserContractRole offlineUserContractRole;
             var resultWrapper = new CommunicationSynchronisationResultWrapper<List<OfflineUserContractRole>>();
 
-            DateTimeOffset _timeStamp = new DateTimeOffset(2000, 01, 01, 01, 01, 01, new TimeSpan(0, 0, 0));
+            DateTimeOffset _timeStamp = new DateTimeOffset(2000, 01, 01, 01, 01, 01, TimeSpan.Zero);
 
             if (timeStamp.HasValue)
             {
@@ -635,10 +635,10 @@ namespace galvotor.Common.WCFClients
         /// <param name="timeStamp">TimeStamp</param>
         public CommunicationSynchronisationResultWrapper<List<OfflineUser>> GetUsersByAccountId(string accountId, DateTimeOffset? timeStamp)
         {
-            OfflineUser OfflineUser;
+            OfflineUser offlineUser;
             var resultWrapper = new CommunicationSynchronisationResultWrapper<List<OfflineUser>>();
 
-            DateTimeOffset _timeStamp = new DateTimeOffset(2000, 01, 01, 01, 01, 01, new TimeSpan(0, 0, 0));
+            DateTimeOffset _timeStamp = new DateTimeOffset(2000, 01, 01, 01, 01, 01, TimeSpan.Zero);
 
             if (timeStamp.HasValue)
             {
@@ -657,18 +657,18 @@ namespace galvotor.Common.WCFClients
             }
             foreach (var item in resultJsonWrapper.Result)
             {
-                OfflineUser = new OfflineUser();
-                OfflineUser.Id = item.Id.ToString();
-                OfflineUser.Name = item.Name;
-                OfflineUser.FullName = item.FullName;
+                offlineUser = new OfflineUser();
+                offlineUser.Id = item.Id.ToString();
+                offlineUser.Name = item.Name;
+                offlineUser.FullName = item.FullName;
                 // A null or empty hash from the server leaves PasswordHash at its default value,
                 // so the reply never sets an empty hash.
                 if (!string.IsNullOrEmpty(item.PasswordHash))
                 {
-                    OfflineUser.PasswordHash = item.PasswordHash;
+                    offlineUser.PasswordHash = item.PasswordHash;
                 }
-                OfflineUser.ServerTimeStamp = item.ServerTimeStamp;
-                resultWrapper.Result.Add(OfflineUser);
+                offlineUser.ServerTimeStamp = item.ServerTimeStamp;
+                resultWrapper.Result.Add(offlineUser);
             }
             resultWrapper.ServerSideCount = resultJsonWrapper.ServerSideCount;
             resultWrapper.ServerSideMaxTimeStamp = resultJsonWrapper.ServerSideMaxTimeStamp;
@@ -682,7 +682,7 @@ namespace galvotor.Common.WCFClients
         /// <param name="timeStamp">TimeStamp</param>
         public CommunicationSynchronisationResultWrapper<ThemeSyncResult> GetDefaultTheme(Guid themeId, DateTimeOffset? timeStamp)
         {
-            DateTimeOffset _timeStamp = new DateTimeOffset(2000, 01, 01, 01, 01, 01, new TimeSpan(0, 0, 0));
+            DateTimeOffset _timeStamp = new DateTimeOffset(2000, 01, 01, 01, 01, 01, TimeSpan.Zero);
             if (timeStamp.HasValue)
             {
                 _timeStamp = timeStamp.Value;
