@@ -16,7 +16,7 @@ namespace galvotor.Library.WCFClients
     {
         #region Internal Fields
 
-        private ProxyBase<ILanguageService> _langManager;
+        private ProxyBase<ILanguageService> _languageProxy;
         #endregion Internal Fields
 
         #region Public Constructors
@@ -38,13 +38,13 @@ namespace galvotor.Library.WCFClients
         /// <returns></returns>
         private ProxyBase<ILanguageService> GetProxyChannel()
         {
-            if (_langManager == null)
+            if (_languageProxy == null)
             {
                 // The proxy is cached in this field after it is first requested, and later calls
                 // reuse it.
-                _langManager = ProxyManager.GetLanguageService(true, null, null, null);
+                _languageProxy = ProxyManager.GetLanguageService(true, null, null, null);
             }
-            return _langManager;
+            return _languageProxy;
         }
 
         #endregion Private Methods
@@ -56,7 +56,7 @@ namespace galvotor.Library.WCFClients
         /// </summary>
         public void Close()
         {
-            if (_langManager != null)
+            if (_languageProxy != null)
             {
                 // The check keeps GetProxyChannel from creating a proxy only so it can be closed.
                 GetProxyChannel().Close();
@@ -143,8 +143,7 @@ namespace galvotor.Library.WCFClients
             var proxyChannel = GetProxyChannel().InnerChannel;
             // The proxy is not closed here, unlike the other calls, so it stays open for later
             // use.
-            var allMarked = proxyChannel.MarkUploadFilesWithExistingIds(buildUploadFiles);
-            return allMarked;
+            return proxyChannel.MarkUploadFilesWithExistingIds(buildUploadFiles);
         }
 
         public void UploadPluginConfigItemAsStream(string branch, string version, string pluginConfigItemFile)
@@ -185,8 +184,7 @@ namespace galvotor.Library.WCFClients
 
             // Only the Result payload is converted here, so the caller gets a plain list of local
             // Language objects and never sees the proxy types.
-            var returnValue = JsonConverter.DeserializeObject<List<Language>>(JsonConverter.SerializeObject(result.Result));
-            return returnValue;
+            return JsonConverter.DeserializeObject<List<Language>>(JsonConverter.SerializeObject(result.Result));
         }
 
         public CommunicationResultWrapper<List<TranslationItem>> SynchLanguageItemsForLanguage(
@@ -194,7 +192,7 @@ namespace galvotor.Library.WCFClients
         {
             // Used when no timestamp is given, so the service is asked for every item changed
             // since 2000-01-01 01:01:01 UTC rather than being sent a null.
-            DateTimeOffset dto = new DateTimeOffset(2000, 1, 1, 1, 1, 1, TimeSpan.FromSeconds(0));
+            DateTimeOffset dto = new DateTimeOffset(2000, 1, 1, 1, 1, 1, TimeSpan.Zero);
             if (timeStamp.HasValue)
             {
                 dto = timeStamp.Value;
@@ -214,8 +212,7 @@ namespace galvotor.Library.WCFClients
             // match for this to work.
             var wrapperJson = JsonConverter.SerializeObject(result);
 
-            var wra = JsonConverter.DeserializeObject<CommunicationResultWrapper<List<TranslationItem>>>(wrapperJson);
-            return wra;
+            return JsonConverter.DeserializeObject<CommunicationResultWrapper<List<TranslationItem>>>(wrapperJson);
         }
 
         public Stream GetSelectedLanguagePack(Guid languagePackOid)
