@@ -63,7 +63,7 @@ namespace galvotor.OffSite.WCFClients
             DateTimeOffset timeStampToUse = new DateTimeOffset(2000, 1, 1, 1, 1, 1, TimeSpan.Zero);
             if (timeStamp != null)
             {
-                timeStampToUse = timeStamp.Value; ;
+                timeStampToUse = timeStamp.Value;
             }
             var result = GetProxy().InnerChannel.GetClientThemesByContractId(contractId, themeIds.ToArray(), timeStampToUse);
             GetProxy().Close();
@@ -80,9 +80,9 @@ namespace galvotor.OffSite.WCFClients
         {
             // Converts by numeric value, so the local enum and the service enum must keep the same
             // underlying numbers for each member.
-            SynchronizationService.CollectorUploadTableTypeEnum uploadab = (SynchronizationService.CollectorUploadTableTypeEnum)uploadType;
+            SynchronizationService.CollectorUploadTableTypeEnum serviceUploadType = (SynchronizationService.CollectorUploadTableTypeEnum)uploadType;
 
-            var result = GetProxy().InnerChannel.CollectorUploadTable(id, contractId, uploadab, version, content);
+            var result = GetProxy().InnerChannel.CollectorUploadTable(id, contractId, serviceUploadType, version, content);
             GetProxy().Close();
             CommunicationSynchronisationResultWrapper<bool> r = new CommunicationSynchronisationResultWrapper<bool>();
 
@@ -189,7 +189,7 @@ namespace galvotor.OffSite.WCFClients
             SynchronizationService.CommunicationSynchronisationResultWrapperOfWorkflowWrapperdCRFBRiO result;
             CommunicationSynchronisationResultWrapper<Objects.Collections.WorkflowWrapper> r = new CommunicationSynchronisationResultWrapper<WorkflowWrapper>();
 
-            SynchronizationService.WorkflowWrapper uploadConfiguration = new Library.WcfClientManager.SynchronizationService.WorkflowWrapper();
+            SynchronizationService.WorkflowWrapper uploadWorkflowWrapper = new Library.WcfClientManager.SynchronizationService.WorkflowWrapper();
             List<SynchronizationService.OffSiteWorkflow> uploadWorkflows = new List<SynchronizationService.OffSiteWorkflow>();
             List<SynchronizationService.OffSiteWorkflowActionSubTaskProfile> uploadWorkflowActionSubTaskProfiles = new List<SynchronizationService.OffSiteWorkflowActionSubTaskProfile>();
             List<SynchronizationService.OffSiteWorkflowActionSubTaskCapability> uploadWorkflowActionSubTaskCapabilities = new List<SynchronizationService.OffSiteWorkflowActionSubTaskCapability>();
@@ -240,13 +240,13 @@ namespace galvotor.OffSite.WCFClients
             }
             // Every array is always assigned, even when empty, so the service never receives a
             // null collection from this client.
-            uploadConfiguration.Workflows = uploadWorkflows.ToArray();
-            uploadConfiguration.WorkflowActionSubTaskProfiles = uploadWorkflowActionSubTaskProfiles.ToArray();
-            uploadConfiguration.WorkflowActionSubTaskCapabilities = uploadWorkflowActionSubTaskCapabilities.ToArray();
-            uploadConfiguration.Profiles = uploadProfiles.ToArray();
-            uploadConfiguration.WorkflowPostImportActions = uploadWorkflowPostImportActions.ToArray();
-            uploadConfiguration.WorkflowPostImportActionConfigItems = uploadWorkflowPostImportActionConfigItems.ToArray();
-            result = GetProxy().InnerChannel.UploadAndRetrieveWorkflow(contractId, localTimeStamp, uploadConfiguration);
+            uploadWorkflowWrapper.Workflows = uploadWorkflows.ToArray();
+            uploadWorkflowWrapper.WorkflowActionSubTaskProfiles = uploadWorkflowActionSubTaskProfiles.ToArray();
+            uploadWorkflowWrapper.WorkflowActionSubTaskCapabilities = uploadWorkflowActionSubTaskCapabilities.ToArray();
+            uploadWorkflowWrapper.Profiles = uploadProfiles.ToArray();
+            uploadWorkflowWrapper.WorkflowPostImportActions = uploadWorkflowPostImportActions.ToArray();
+            uploadWorkflowWrapper.WorkflowPostImportActionConfigItems = uploadWorkflowPostImportActionConfigItems.ToArray();
+            result = GetProxy().InnerChannel.UploadAndRetrieveWorkflow(contractId, localTimeStamp, uploadWorkflowWrapper);
             GetProxy().Close();
             if (!result.IsSuccessful)
             {
@@ -304,7 +304,7 @@ namespace galvotor.OffSite.WCFClients
             CommunicationSynchronisationResultWrapper<Objects.Collections.CustomTypeAndFieldDefinitionWrapper> r = new CommunicationSynchronisationResultWrapper<CustomTypeAndFieldDefinitionWrapper>();
 
 
-            SynchronizationService.CustomTypeAndFieldDefinitionWrapper uploadConfiguration = new Library.WcfClientManager.SynchronizationService.CustomTypeAndFieldDefinitionWrapper();
+            SynchronizationService.CustomTypeAndFieldDefinitionWrapper uploadDefinitionWrapper = new Library.WcfClientManager.SynchronizationService.CustomTypeAndFieldDefinitionWrapper();
             List<SynchronizationService.OffSiteCustomTypeDefinition> uploadCustomtypes = new List<SynchronizationService.OffSiteCustomTypeDefinition>();
             List<SynchronizationService.OffSiteCustomFieldDefinition> uploadCustomFields = new List<SynchronizationService.OffSiteCustomFieldDefinition>();
             List<SynchronizationService.OffSiteCustomRelationDefinition> uploadCustomRelations = new List<SynchronizationService.OffSiteCustomRelationDefinition>();
@@ -339,11 +339,11 @@ namespace galvotor.OffSite.WCFClients
             }
             // All four arrays are sent even when empty, so the server always gets the full set of
             // collections.
-            uploadConfiguration.CustomTypes = uploadCustomtypes.ToArray();
-            uploadConfiguration.CustomFields = uploadCustomFields.ToArray();
-            uploadConfiguration.CustomRelations = uploadCustomRelations.ToArray();
-            uploadConfiguration.CustomRelationFields = uploadCustomRelationFields.ToArray();
-            result = GetProxy().InnerChannel.UploadAndRetrieveCustomTypeAndFieldDefinition(contractId, localTimeStamp, uploadConfiguration);
+            uploadDefinitionWrapper.CustomTypes = uploadCustomtypes.ToArray();
+            uploadDefinitionWrapper.CustomFields = uploadCustomFields.ToArray();
+            uploadDefinitionWrapper.CustomRelations = uploadCustomRelations.ToArray();
+            uploadDefinitionWrapper.CustomRelationFields = uploadCustomRelationFields.ToArray();
+            result = GetProxy().InnerChannel.UploadAndRetrieveCustomTypeAndFieldDefinition(contractId, localTimeStamp, uploadDefinitionWrapper);
             GetProxy().Close();
             if (!result.IsSuccessful)
             {
