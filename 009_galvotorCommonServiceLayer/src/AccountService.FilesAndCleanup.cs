@@ -335,7 +335,7 @@ namespace galvotor.Common.ServiceLayer
             // Not forced, so within five days of the last recorded cleanup only the logs are
             // cleaned.
             CleanSoftware(false);
-            SessionHelper.CloseSession(storage, ref offlineSession, ref isMigrated, ref primaryFileStream, ref errorMessage, ref secondaryFileStream, ref pendingAccountId, AccountDatabasePath);
+            SessionHelper.CloseSession(storage, ref offlineSession, ref isSlaveSession, ref softwareLockFile, ref softwareLockFilePath, ref databaseLockFile, ref databaseLockFilePath, AccountDatabasePath);
         }
 
         /// <summary>

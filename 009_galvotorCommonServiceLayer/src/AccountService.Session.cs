@@ -30,15 +30,15 @@ namespace galvotor.Common.ServiceLayer
 
     public partial class AccountService : BaseService, IIoC, IAccountService, IDisposable, ISettingsLockService
     {
-        private bool OpenAccountSession(string accountId, string password, IAuthenticationService iAuthenticationService,
-                string deviceId, SessionModeEnum sessionMode, bool checkVersion, Func<bool> confirmMessageDelegate, bool rebuildDatabase)
+        private bool OpenAccountSession(string accountId, string databasePath, IAuthenticationService iAuthenticationService,
+                string currentSessionId, SessionModeEnum sessionMode, bool updateAccount, Func<bool> createAccountDatabaseDelegate, bool stayOffline)
         {
             this.authenticationService = iAuthenticationService;
 
             lastAccessTime = null;
             //Close current session if not already has happened
-            SessionHelper.CloseSession(storage, ref offlineSession, ref isMigrated, ref primaryFileStream, ref errorMessage, ref secondaryFileStream, ref pendingAccountId, password);
-            OpenAccountDatabase(accountId, password);
+            SessionHelper.CloseSession(storage, ref offlineSession, ref isSlaveSession, ref softwareLockFile, ref softwareLockFilePath, ref databaseLockFile, ref databaseLockFilePath, databasePath);
+            OpenAccountDatabase(accountId, databasePath);
 
             Logger.Instance.Info($@"Opened database on path ({AccountId}): {AccountDatabasePath}");
 
@@ -55,17 +55,17 @@ namespace galvotor.Common.ServiceLayer
             }
 
             SessionHelper.CreateSession(ref offlineSession, 
-                deviceId, sessionMode, iAuthenticationService, password, ref isMigrated, storage, ref pendingAccountId, ref errorMessage, ref primaryFileStream);
+                currentSessionId, sessionMode, iAuthenticationService, databasePath, ref isSlaveSession, storage, ref databaseLockFilePath, ref softwareLockFilePath, ref softwareLockFile);
 
             #region Create Lock if not readonly
 
-            // A migrated session creates no lock file; only a writable session holds the lock
-            // stream on pendingAccountId. The lock on its first byte is what other processes see
+            // A slave session creates no lock file; only a session of its own holds the lock
+            // stream on databaseLockFilePath. The lock on its first byte is what other processes see
             // (FileStreamHandler.IsFileLocked); under Mono the open stream alone keeps none out.
-            if (!isMigrated) //create lock
+            if (!isSlaveSession) //create lock
             {
-                secondaryFileStream = new FileStream(pendingAccountId, FileMode.Create, FileAccess.ReadWrite);
-                secondaryFileStream.Lock(0, 1);
+                databaseLockFile = new FileStream(databaseLockFilePath, FileMode.Create, FileAccess.ReadWrite);
+                databaseLockFile.Lock(0, 1);
             }
 
             #endregion
@@ -155,7 +155,7 @@ namespace galvotor.Common.ServiceLayer
 
             // Sync only runs on a normal open where a version check was requested; a rebuild skips
             // straight to user validation.
-            if (!rebuildDatabase && checkVersion)
+            if (!stayOffline && updateAccount)
             {
                 #region Synchronize Own Actions
 
@@ -166,11 +166,11 @@ namespace galvotor.Common.ServiceLayer
                     storage.Session().BeginTransaction();
                     try
                     {
-                        if (!rebuildDatabase && _ServiceContext.SystemClient.IsServiceOnline(false))
+                        if (!stayOffline && _ServiceContext.SystemClient.IsServiceOnline(false))
                         {
                             // Refreshes the account row from the service, starting from the last
                             // local change date, and stamps the last online sync time.
-                            this.CloseOtherSessions(lastCheck);
+                            this.SynchOfflineAccount(lastCheck);
                         }
                     }
                     catch (Exception ex) //process own actions not possible
@@ -187,7 +187,7 @@ namespace galvotor.Common.ServiceLayer
                         // Accounts, contracts, roles and users are pulled only when the service is
                         // online and no other session is active, so local data is not replaced
                         // while another user is working in the same database.
-                        if (!rebuildDatabase && _ServiceContext.SystemClient.IsServiceOnline(false) && sessions.Count == 0)
+                        if (!stayOffline && _ServiceContext.SystemClient.IsServiceOnline(false) && sessions.Count == 0)
                         {
                             this.SynchOfflineContracts();
                             this.PurgeRemovedContracts();
@@ -235,9 +235,9 @@ namespace galvotor.Common.ServiceLayer
 
             // If the signed-in user is not found, roles, users and contract roles are synced once
             // in their own transaction and the check is repeated.
-            bool checkVersionResult =
+            bool isUserValid =
                 iAuthenticationService.ValidateLoggedInUserInAccountDatabase(this, AccountId);
-            if (!checkVersionResult)
+            if (!isUserValid)
             {
                 try
                 {
@@ -251,13 +251,13 @@ namespace galvotor.Common.ServiceLayer
                 {
                     this.storage.Session().RollBackTransaction();
                 }
-                checkVersionResult =
+                isUserValid =
                     iAuthenticationService.ValidateLoggedInUserInAccountDatabase(this, AccountId);
-                if (!checkVersionResult)
+                if (!isUserValid)
                 {
                     // On a second failure the session and database are closed before throwing, so
                     // no lock is left behind.
-                    SessionHelper.CloseSession(storage, ref offlineSession, ref isMigrated, ref primaryFileStream, ref errorMessage, ref secondaryFileStream, ref pendingAccountId, password);
+                    SessionHelper.CloseSession(storage, ref offlineSession, ref isSlaveSession, ref softwareLockFile, ref softwareLockFilePath, ref databaseLockFile, ref databaseLockFilePath, databasePath);
                     CloseDatabase();
                     throw new Exception(@"Fehler");
                 }
@@ -267,7 +267,7 @@ namespace galvotor.Common.ServiceLayer
 
             #region Return Results
 
-            return checkVersionResult; 
+            return isUserValid; 
 
             #endregion
         }
@@ -317,7 +317,7 @@ namespace galvotor.Common.ServiceLayer
         /// Returns the result of updating the local OfflineAccount rows; lastCheck is updated only
         /// when a version row exists.
         /// </summary>
-        private bool CloseOtherSessions(DBVersionWithOnlineCheck lastCheck)
+        private bool SynchOfflineAccount(DBVersionWithOnlineCheck lastCheck)
         {
             var result = this.SynchOfflineTable<OfflineAccount>(
                 ((CommunicationResultWrapper<List<OfflineAccount>>)_ServiceContext.SynchronizationClient

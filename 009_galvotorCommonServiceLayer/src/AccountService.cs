@@ -26,13 +26,13 @@ namespace galvotor.Common.ServiceLayer
 
     public partial class AccountService : BaseService, IIoC, IAccountService, IDisposable, ISettingsLockService
     {
-        private FileStream primaryFileStream;
-        private FileStream secondaryFileStream;
+        private FileStream softwareLockFile;
+        private FileStream databaseLockFile;
         private IAuthenticationService authenticationService;
         private DateTimeOffset? lastAccessTime;
         private EventHandler accountChangedHandler;
         private bool isInitialised;
-        private bool isMigrated;
+        private bool isSlaveSession;
         private OrmTypeInfoContainer ormTypeInfoCache;
         private string dataFolderPath;
         private string lastDatabaseId;
@@ -55,8 +55,8 @@ namespace galvotor.Common.ServiceLayer
                 Value   NVARCHAR
             );INSERT OR IGNORE INTO KeyValuePair (Id, Value) VALUES ('", AccountService.databaseIdKey, "', '", Guid.NewGuid().ToString(), "');COMMIT TRANSACTION;PRAGMA foreign_keys = on;" }));
 
-        private string errorMessage = string.Empty;
-        private string pendingAccountId = string.Empty;
+        private string softwareLockFilePath = string.Empty;
+        private string databaseLockFilePath = string.Empty;
         private string languageCode = LanguageSetter.GlobalLanguageCode;
         private string companiesSyncKey = "CompaniesSync";
 
