@@ -68,18 +68,18 @@ namespace galvotor.Library.Proxies
 
             // The stored settings are loaded and serialized so the comparison is made on JSON
             // text, not on object references.
-            string text1 = null;
+            string storedText = null;
             try
             {
-                text1 = SerializeProxySettings(GetGalvotorProxySettings().Item2);
+                storedText = SerializeProxySettings(GetGalvotorProxySettings().Item2);
             }
             catch (Exception)
             {
                 // A stored file that cannot be read counts as different, so it is overwritten.
             }
-            string text2 = SerializeProxySettings(source);
+            string newText = SerializeProxySettings(source);
 
-            if (text2 != text1)
+            if (newText != storedText)
             {
                 // Creating the Uri throws on a malformed address, so nothing is written; an empty
                 // or null address is not checked.
@@ -93,10 +93,10 @@ namespace galvotor.Library.Proxies
                 // record.
                 using (var streamWriter = new StreamWriter(GalvotorFolders.GalvotorProxySettingsFile.FullName, false))
                 {
-                    text2 = EncryptSettings(text2);
+                    newText = EncryptSettings(newText);
                     // WriteLine adds a line break after the cipher text; the reader gets it back
                     // through ReadToEnd.
-                    streamWriter.WriteLine(text2);
+                    streamWriter.WriteLine(newText);
                 }
             }
 
