@@ -115,7 +115,7 @@ namespace galvotor.Library.ProductUpdater
                 DownloadProductDefinitionWrapper version =
                     client.GetLatestVersionDefinitionForProduct(productName, branch);
 
-                UpdateBasedOn(new DirectoryHash()
+                UpdateProductFiles(new DirectoryHash()
                 {
                     AbsoluteLocation = installDirectory.FullName,
                     RelativeLocation = installDirectory.FullName.Substring(GalvotorFolders.LocalRootFolder.FullName.Length),
@@ -152,7 +152,7 @@ namespace galvotor.Library.ProductUpdater
                 {
                     // Update Product
                     DownloadProductDefinitionWrapper latestVersion = client.GetLatestVersionDefinitionForProduct(version.ProductName, version.Branch);
-                    UpdateBasedOn(FileHasher.GetAllFileHashesFromRootDirectory(path).Where(a => a.IsRootDir).First(), latestVersion, client,
+                    UpdateProductFiles(FileHasher.GetAllFileHashesFromRootDirectory(path).Where(a => a.IsRootDir).First(), latestVersion, client,
                         accountDirectories, currentAccountDirectory, useZip, version.Branch);
                 }
 
@@ -275,12 +275,12 @@ namespace galvotor.Library.ProductUpdater
                 FileInfo fileOnComputer = null;
                 FileInfo specificDownloadFile = null;
                 ManageProgress.SetCurrentAction(LanguageManager.GetTranslatedItem<LanguageItems>(a => a.ManageProgressCheckingLocalFile, LanguageCode));
-                UpdateBasedOn(ref fileOnComputer, fileHash, ref allLocalDirectoryHashes);
+                FindLocalFile(ref fileOnComputer, fileHash, ref allLocalDirectoryHashes);
 
                 if (fileOnComputer == null)
                 {
                     ManageProgress.SetCurrentAction(LanguageManager.GetTranslatedItem<LanguageItems>(a => a.ManageProgressCheckingAccountFile, LanguageCode));
-                    UpdateBasedOn(ref specificDownloadFile, fileHash, ref accountFiles);
+                    FindAccountFile(ref specificDownloadFile, fileHash, ref accountFiles);
                 }
 
                 if (fileOnComputer == null && specificDownloadFile == null)
@@ -293,7 +293,7 @@ namespace galvotor.Library.ProductUpdater
                         }
                     }
                     ManageProgress.SetCurrentAction(LanguageManager.GetTranslatedItem<LanguageItems>(a => a.ManageProgressDownloadingFile, LanguageCode));
-                    UpdateBasedOn(ref specificDownloadFile, currentAccountProductsDirectory, fileHash, client, branch, hostsDefinitions);
+                    DownloadFile(ref specificDownloadFile, currentAccountProductsDirectory, fileHash, client, branch, hostsDefinitions);
                     if (specificDownloadFile == null)
                     {
                         throw new Exception(string.Format("Unable to get file '{0}' online for updating the file", fileHash.FileName));
@@ -376,7 +376,7 @@ namespace galvotor.Library.ProductUpdater
 
                 foreach (OfflineProductVersion product in products)
                 {
-                    UpdateBasedOn(product, fileHash, ref fileOnComputer, ref specificDownloadFile);
+                    InstallFileIntoProducts(product, fileHash, ref fileOnComputer, ref specificDownloadFile);
                 }
 
                 ManageProgress.EndedProgressElement(fileHash.FileName);
@@ -422,7 +422,7 @@ namespace galvotor.Library.ProductUpdater
         /// <param name="fileHash"></param>
         /// <param name="fileOnComputer"></param>
         /// <param name="specificDownloadFile"></param>
-        private static void UpdateBasedOn(OfflineProductVersion oPV, FileHash fileHash, ref FileInfo fileOnComputer, ref FileInfo specificDownloadFile)
+        private static void InstallFileIntoProducts(OfflineProductVersion oPV, FileHash fileHash, ref FileInfo fileOnComputer, ref FileInfo specificDownloadFile)
         {
             string localProductFileName = null;
             string localProductAssemblyName = null;
@@ -493,7 +493,7 @@ namespace galvotor.Library.ProductUpdater
         /// <param name="client"></param>
         /// <param name="branch"></param>
         /// <param name="hostDefinitions"></param>
-        private static void UpdateBasedOn(ref FileInfo downloadedFile, DirectoryInfo currentAccountProductsDirectory, FileHash fileHash, SystemClient client,
+        private static void DownloadFile(ref FileInfo downloadedFile, DirectoryInfo currentAccountProductsDirectory, FileHash fileHash, SystemClient client,
             EnvironmentEnum branch, List<HostDefinition> hostDefinitions)
         {
             Stream downloadStream = new MemoryStream();
@@ -539,7 +539,7 @@ namespace galvotor.Library.ProductUpdater
         /// <param name="correctFile"></param>
         /// <param name="compareToHash"></param>
         /// <param name="possibleFileLocations"></param>
-        private static void UpdateBasedOn(ref FileInfo correctFile, FileHash compareToHash, ref List<FileInfo> possibleFileLocations)
+        private static void FindAccountFile(ref FileInfo correctFile, FileHash compareToHash, ref List<FileInfo> possibleFileLocations)
         {
 
             FileInfo correctFileTemp = null;
@@ -614,7 +614,7 @@ namespace galvotor.Library.ProductUpdater
         /// <param name="correctFile"></param>
         /// <param name="fileHash"></param>
         /// <param name="allLocalDirectoryHashes"></param>
-        private static void UpdateBasedOn(ref FileInfo correctFile, FileHash fileHash, ref List<DirectoryHash> allLocalDirectoryHashes)
+        private static void FindLocalFile(ref FileInfo correctFile, FileHash fileHash, ref List<DirectoryHash> allLocalDirectoryHashes)
         {
             FileHash tempFileHash = null;
             FileStream localFile = null;
@@ -674,7 +674,7 @@ namespace galvotor.Library.ProductUpdater
         /// <param name="currentAccountProductsDirectory"></param>
         /// <param name="useZip"></param>
         /// <param name="branch"></param>
-        private static void UpdateBasedOn(DirectoryHash actualItem, DownloadProductDefinitionWrapper version, SystemClient client,
+        private static void UpdateProductFiles(DirectoryHash actualItem, DownloadProductDefinitionWrapper version, SystemClient client,
             List<DirectoryInfo> accountDirectories, DirectoryInfo currentAccountProductsDirectory, bool useZip, EnvironmentEnum branch)
         {
             FileHash tempFileHash = null;
