@@ -12,5 +12,5 @@ public interface IEventDispatcher
     /// <summary>
     /// Where and how the dispatcher's window is shown, handed on to the started product.
     /// </summary>
-    galvotor.Library.UI.Style.FormAppearance.FormAppearanceParameters GetFormAppearacneParameters ( );
+    galvotor.Library.UI.Style.FormAppearance.FormAppearanceParameters GetFormAppearanceParameters ( );
 }

@@ -78,7 +78,7 @@ public sealed partial class OfflineScheduleApplication : ApplicationBase<Resolve
         return this._formAppearanceParameters;
     }
 
-    public FormAppearanceParameters GetFormAppearacneParameters()
+    public FormAppearanceParameters GetFormAppearanceParameters()
     {
         return this.GetAppearanceParameters();
     }
@@ -100,7 +100,7 @@ public sealed partial class OfflineScheduleApplication : ApplicationBase<Resolve
 
         bool isInitialLogin = true;
 
-        LoginResultEventArgs loginResult = this._authenticationService.LoginByByUserId(this._applicationStartObject.UserId.ToString(), true, isInitialLogin);
+        LoginResultEventArgs loginResult = this._authenticationService.LoginByUserId(this._applicationStartObject.UserId.ToString(), true, isInitialLogin);
         if (loginResult.Result != LoginResultEnum.Successful)
         {
             throw new Exception("Anmeldung am Basissystem fehlgeschlagen.");
@@ -169,7 +169,7 @@ public sealed partial class OfflineScheduleApplication : ApplicationBase<Resolve
             this._accountService = Resolver.GetService<IAccountService>();
             this._accountService.IsValidAccountPath(configAccount.AccountId.ToString(), configAccount.AccountDatabasePath);
             this._accountService.IsValidDatabaseId(configAccount.DatabaseId, configAccount.AccountId.ToString(), configAccount.AccountDatabasePath, this._authenticationService);
-            loginResult = this._authenticationService.LoginByByUserId(this._applicationStartObject.UserId.ToString(), true, isInitialLogin);
+            loginResult = this._authenticationService.LoginByUserId(this._applicationStartObject.UserId.ToString(), true, isInitialLogin);
             if (loginResult.Result != LoginResultEnum.Successful)
             {
                 throw new Exception("Anmeldung am Basissystem fehlgeschlagen.");
@@ -247,7 +247,7 @@ public sealed partial class OfflineScheduleApplication : ApplicationBase<Resolve
                             this._accountService = Resolver.GetService<IAccountService>();
                             this._accountService.IsValidAccountPath(configAccount.AccountId.ToString(), configAccount.AccountDatabasePath);
                             this._accountService.IsValidDatabaseId(configAccount.DatabaseId, configAccount.AccountId.ToString(), configAccount.AccountDatabasePath, this._authenticationService);
-                            loginResult = this._authenticationService.LoginByByUserId(this._applicationStartObject.UserId.ToString(), true, isInitialLogin);
+                            loginResult = this._authenticationService.LoginByUserId(this._applicationStartObject.UserId.ToString(), true, isInitialLogin);
                             if (loginResult.Result != LoginResultEnum.Successful)
                             {
                                 throw new Exception("Anmeldung am Basissystem fehlgeschlagen.");

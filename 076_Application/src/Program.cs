@@ -93,10 +93,10 @@ static class Program
                             && !string.IsNullOrEmpty(argumentObject.AccountId)
                             && !string.IsNullOrEmpty(argumentObject.UserId))
                         {
-                            var oneShotOn3ServerCaller = new OfflineScheduleApplication();
+                            var scheduleApplication = new OfflineScheduleApplication();
                             Logger.Instance.Debug($"Calling oneShotOn3ServerCaller.Run...");
 
-                            oneShotOn3ServerCaller.StartApplication(argumentObject);
+                            scheduleApplication.StartApplication(argumentObject);
                         }
                     }
                     catch (Exception exception)
@@ -125,9 +125,9 @@ static class Program
             // wrapped; its LoaderExceptions name the types that failed to load.
             while (innerException != null)
             {
-                if (innerException is ReflectionTypeLoadException)
+                if (innerException is ReflectionTypeLoadException typeLoadException)
                 {
-                    foreach (var loaderException in ((ReflectionTypeLoadException)innerException).LoaderExceptions)
+                    foreach (var loaderException in typeLoadException.LoaderExceptions)
                     {
                         Logger.Instance.Error("LoaderExceptions: ", loaderException);
                     }

@@ -9,11 +9,11 @@ public sealed class StartupApplication : ApplicationBase<ResolverClass>
     {
     }
 
-    public void RunMainForm(bool userIsValidated)
+    public void RunMainForm(bool uiOnly)
     {
-        // A self-update runs only for an unvalidated user. The main form opens in either case,
-        // once the update call returns.
-        if (!userIsValidated)
+        // A self-update runs unless the program was started with ui_only. The main form opens in
+        // either case, once the update call returns.
+        if (!uiOnly)
         {
             UpdaterAndStarter.UpdateSelf(null, false);
         }

@@ -100,7 +100,7 @@ namespace galvotor.OffSite.Application
 
         public FormAppearanceParameters FormAppearanceSettings => _formAppearance;
 
-        public FormAppearanceParameters GetFormAppearacneParameters() => _formAppearance;
+        public FormAppearanceParameters GetFormAppearanceParameters() => _formAppearance;
 
         public void Dispatch(object sender, MessageContract e)
         {

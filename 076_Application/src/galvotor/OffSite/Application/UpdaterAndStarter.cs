@@ -42,11 +42,11 @@ namespace galvotor.OffSite.Application
         public event MessageCloseHandler ApplicationStarterClientClose;
         private Process _process;
         private ApplicationStarterBaseServer _applicationStarterServer;
-        private IEventDispatcher _passedObject;
+        private IEventDispatcher _eventDispatcher;
         private ApplicationStarterParameters _applicationStarterParameters;
         private readonly string _languageCode;
         private OfflineScheduleTask _offlineScheduleTask;
-        private string _taskId;
+        private string _workflowId;
         private ResultWrapper<string> _result;
         #endregion ClassVariables
 
@@ -174,18 +174,18 @@ namespace galvotor.OffSite.Application
         /// passed on later in the contract message.
         /// </summary>
         public void UpdateAndStartProduct(
-            IEventDispatcher passedObject,
+            IEventDispatcher eventDispatcher,
             OfflineContractConfig currentContract,
             IAccountService accountService,
             OfflineScheduleTask offlineScheduleTask = null,
             string workflowId = null)
         {
-            _passedObject = passedObject;
+            _eventDispatcher = eventDispatcher;
             _offlineScheduleTask = offlineScheduleTask;
-            _taskId = workflowId;
+            _workflowId = workflowId;
 
             _applicationStarterParameters = new ApplicationStarterParameters();
-            _applicationStarterParameters.FormAppearanceParameters = _passedObject.GetFormAppearacneParameters();
+            _applicationStarterParameters.FormAppearanceParameters = _eventDispatcher.GetFormAppearanceParameters();
 
             ManageProgress.Start(LanguageManager.GetTranslatedItem<LanguageItems>(l => l.ManageProgressStartingAapplication, _languageCode));
             ManageProgress.SetCurrentAction(LanguageManager.GetTranslatedItem<LanguageItems>(l => l.ManageProgressCheckingAndSynchronizingSoftware, _languageCode));
@@ -208,7 +208,7 @@ namespace galvotor.OffSite.Application
                                       where pv.ProductId == currentContract.Contract.ProductId && pv.Version == currentContract.Contract.Version
                                       select pv).FirstOrDefault();
                 string assemblyFile = productVersion.AssemblyFile;
-                string err = null;
+                string productFilePath = null;
                 // An empty assembly file throws here, and the catch below handles it like any
                 // other start failure.
                 if (string.IsNullOrEmpty(assemblyFile))
@@ -228,7 +228,7 @@ namespace galvotor.OffSite.Application
                 // 3, that is LocalRootFolder\3\<AssemblyName>\<assemblyFile>.
                 DirectoryInfo frameworkDirectory = new DirectoryInfo(Path.Combine(GalvotorFolders.LocalRootFolder.FullName, currentContract.Contract.Version.ToString()));
                 DirectoryInfo assemblyDirectory = new DirectoryInfo(Path.Combine(frameworkDirectory.FullName, productVersion.AssemblyName));
-                err = Path.Combine(assemblyDirectory.FullName, assemblyFile);
+                productFilePath = Path.Combine(assemblyDirectory.FullName, assemblyFile);
 
                 // Check if we are using the solution folder as the loading directory (This should moslty happen while developing...
                 if (GalvotorSettings.LoadApplicationsFromSolutionFolder)
@@ -245,12 +245,12 @@ namespace galvotor.OffSite.Application
                         frameworkDirectory = frameworkDirectory.GetDirectories("galvotor.OffSite.Application").FirstOrDefault();
                     }
                     assemblyDirectory = frameworkDirectory;
-                    err =  Path.Combine(assemblyDirectory.FullName, assemblyFile);
+                    productFilePath =  Path.Combine(assemblyDirectory.FullName, assemblyFile);
                 }
 
                 _process = new Process();
                 // Runs on the UI thread through the dispatcher, because it reads form state.
-                _passedObject.Dispatch(new MethodInvoker(_getCurrentFormLocation));
+                _eventDispatcher.Dispatch(new MethodInvoker(_getCurrentFormLocation));
 
                 // The pipe the started product connects to, named after this process's id.
                 _applicationStarterServer = new ApplicationStarterBaseServer();
@@ -260,7 +260,7 @@ namespace galvotor.OffSite.Application
                 ProcessStartInfo info = new ProcessStartInfo();
                 // Each argument is quoted: the server process id, the product file path, then the
                 // form appearance parameters.
-                info.Arguments = string.Format("\"{0}\" \"{1}\" \"{2}\"", _applicationStarterServer.ServerProcessId, err, _passedObject.GetFormAppearacneParameters());
+                info.Arguments = string.Format("\"{0}\" \"{1}\" \"{2}\"", _applicationStarterServer.ServerProcessId, productFilePath, _eventDispatcher.GetFormAppearanceParameters());
                 Logger.Instance.Debug(string.Format($"The platform helper is asking for the application host assembly name for platform {currentContract.Contract.Platform.ToString()}"));
                 // The 64-bit host is used only when both the OS is 64-bit and the contract allows
                 // 64 bits or all platforms. Every other case takes the plain executable.
@@ -297,7 +297,7 @@ namespace galvotor.OffSite.Application
                 else
                 {
                     // In-process mode only dispatches an empty action to the UI thread.
-                    _passedObject.Dispatch(new MethodInvoker(() =>
+                    _eventDispatcher.Dispatch(new MethodInvoker(() =>
                     {
                     }));
                 }
@@ -372,7 +372,7 @@ namespace galvotor.OffSite.Application
         /// </summary>
         private void _getCurrentFormLocation()
         {
-            Form form = _passedObject as Form;
+            Form form = _eventDispatcher as Form;
             if (form != null)
             {
                 _applicationStarterParameters.FormAppearanceParameters = galvotor.Library.UI.Style.FormAppearance.FormAppearance.ReadFormAppearance(form);
@@ -420,7 +420,7 @@ namespace galvotor.OffSite.Application
                         SessionId = Globals.CurrentOfflineSessionId,
                         ContractId = Globals.CurrentContractId,
                         TaskId = _offlineScheduleTask?.TaskId,
-                        WorkflowId = _taskId,
+                        WorkflowId = _workflowId,
                         Token = _authenticationService.CurrentToken,
                         User = new User { UserId = _authenticationService.UserId.ToString(), UserName = _authenticationService.UserName, PasswordHash = _authenticationService.OfflinePasswordHash},
                         ContractProductId = Globals.ContractProductId,
