@@ -104,7 +104,7 @@ namespace galvotor.Common.ServiceLayer
         /// Logs on a user this machine keeps, without a password (the scheduled run); online when
         /// the portal can be reached and stayOffline is not asked.
         /// </summary>
-        public LoginResultEventArgs LoginByByUserId(string userId, bool withoutUI = false, bool stayOffline = false)
+        public LoginResultEventArgs LoginByUserId(string userId, bool withoutUI = false, bool stayOffline = false)
         {
             OfflineUserConfig userConfig = UserConfigFileManager.GetUserConfigById(userId);
             if (string.IsNullOrEmpty(userConfig.UserName))

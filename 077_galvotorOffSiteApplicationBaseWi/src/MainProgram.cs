@@ -70,7 +70,7 @@ namespace galvotor.OffSite.ApplicationBase.Win {
             IContractService contractService = null;
             try {
                 IAuthenticationService authenticationService = Resolver.GetService<IAuthenticationService>();
-                LoginResultEventArgs loginResult = authenticationService.LoginByByUserId(contract.User.UserId, true, false);
+                LoginResultEventArgs loginResult = authenticationService.LoginByUserId(contract.User.UserId, true, false);
                 if (loginResult.Result != LoginResultEnum.Successful) {
                     throw new Exception("Login by user id " + contract.User.UserId + " failed.");
                 }

@@ -68,7 +68,7 @@ namespace galvotor.Common.ServiceLayer.Interfaces
         /// <summary>
         /// Logs a user in by its user id
         /// </summary>
-        LoginResultEventArgs LoginByByUserId(string userId, bool withoutUI = false, bool stayOffline = false);
+        LoginResultEventArgs LoginByUserId(string userId, bool withoutUI = false, bool stayOffline = false);
 
         /// <summary>
         /// Logs a user out
