@@ -97,7 +97,7 @@ namespace galvotor.Common.ServiceLayer
         /// <returns>the file names</returns>
         private List<string> GetContentFileNames()
         {
-            var cx = new List<string>();
+            var fileNames = new List<string>();
             var contentList = storage.Session().GetTable<OfflineProductVersionContent>();
 
             foreach (var p in contentList)
@@ -108,12 +108,12 @@ namespace galvotor.Common.ServiceLayer
                 foreach (var assembly in assemblies)
                 {
                     // Keeps each file name once, even when several versions list it.
-                    if (!cx.Any(_ => _ == assembly))
-                        cx.Add(assembly);
+                    if (!fileNames.Any(_ => _ == assembly))
+                        fileNames.Add(assembly);
                 }
             }
 
-            return cx;
+            return fileNames;
         }
 
         /// <summary>

@@ -27,13 +27,13 @@ namespace galvotor.Common.ServiceLayer.Helpers
 
 
         /// <summary>
-        /// Returns other live sessions keyed by session id, each as "user (computer)". isSynching
+        /// Returns other live sessions keyed by session id, each as "user (computer)". synchingUser
         /// ends as null when no live session has a Synching action; if several do, the last one
         /// seen wins.
         /// </summary>
-        public static Dictionary<string, string> GetOtherActiveSessions(IStorage db, OfflineSession currentSession, string databasePath, out string isSynching)
+        public static Dictionary<string, string> GetOtherActiveSessions(IStorage db, OfflineSession currentSession, string databasePath, out string synchingUser)
         {
-            isSynching = null;
+            synchingUser = null;
 
             Dictionary<string, string> otherActiveUsers = new Dictionary<string, string>();
 
@@ -59,7 +59,7 @@ namespace galvotor.Common.ServiceLayer.Helpers
                     otherActiveUsers.Add(session.Id, string.Format("{0} ({1})", session.WindowsUser, session.ComputerName));
                     if (session.SessionActions.Any(p => p.ActionState == Objects.Account.Enums.SessionActionStateEnum.Synching))
                     {
-                        isSynching = string.Format("{0} ({1})", session.WindowsUser, session.ComputerName);
+                        synchingUser = string.Format("{0} ({1})", session.WindowsUser, session.ComputerName);
                     }
                 }
                 else
