@@ -66,45 +66,45 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         /// </summary>
         public int CleanMappings()
         {
-            int ret = 0;
+            int markedCount = 0;
 
-            var om = storage.Session(Guid.NewGuid(), null, null);
+            var provider = storage.Session(Guid.NewGuid(), null, null);
 
             try
             {
-                om.BeginTransaction();
+                provider.BeginTransaction();
 
-                var Mappings = om.GetTable<OffSiteMapping>().ToList();
+                var storedMappings = provider.GetTable<OffSiteMapping>().ToList();
                 var markedDeleted = new List<OffSiteMapping>();
 
                 foreach (var invalidMapping in MappingRegistrationService.InvalidMappings.Where(x=>x.IsDeleted == false))
                 {
                     // Only the first stored mapping with the same source and destination is taken.
                     // An invalid entry with no stored match is skipped.
-                    var mp = Mappings.Where(x => x.SourceId == invalidMapping.SourceId && x.DestinationId == invalidMapping.DestinationId).FirstOrDefault();
+                    var storedMapping = storedMappings.Where(x => x.SourceId == invalidMapping.SourceId && x.DestinationId == invalidMapping.DestinationId).FirstOrDefault();
 
-                    if (mp != null)
-                        markedDeleted.Add(mp);
+                    if (storedMapping != null)
+                        markedDeleted.Add(storedMapping);
                 }
 
 
-                // Mappings matching HasConfigContainer join those matched from the invalid list,
-                // so one mapping can appear twice. The IsDeleted check below keeps it from being
+                // Mappings matching HasNoRegisteredConfigContainer join those matched from the invalid
+                // list, so one mapping can appear twice. The IsDeleted check below keeps it from being
                 // counted twice, but its value expressions are still marked again.
-                var deleteedMappings = Mappings.Where(HasConfigContainer);
-                markedDeleted.AddRange(deleteedMappings);
+                var mappingsWithoutContainer = storedMappings.Where(HasNoRegisteredConfigContainer);
+                markedDeleted.AddRange(mappingsWithoutContainer);
 
                 foreach (var mapping in markedDeleted)
                 {
                     // Expressions whose Id is the mapping's source or destination are deleted with
                     // their whole child tree. Expressions owned through MappingId are deleted
                     // flat, with no descent.
-                    var ves = om.GetTable<OffSiteValueExpression>().Where(x => x.Id == mapping.SourceId || x.Id == mapping.DestinationId).ToList();
+                    var endpointExpressions = provider.GetTable<OffSiteValueExpression>().Where(x => x.Id == mapping.SourceId || x.Id == mapping.DestinationId).ToList();
 
-                    var ccves = om.GetTable<OffSiteValueExpression>().Where(x => x.MappingId == mapping.Id).ToList();
+                    var ownedExpressions = provider.GetTable<OffSiteValueExpression>().Where(x => x.MappingId == mapping.Id).ToList();
 
-                    DeleteValueExpressionTree(om, ves);
-                    DeleteValueExpressions(om, ccves);
+                    DeleteValueExpressionTree(provider, endpointExpressions);
+                    DeleteValueExpressions(provider, ownedExpressions);
 
                     // The counter covers only mappings that were still live. A mapping that was
                     // already deleted still gets its value expressions marked, but adds nothing to
@@ -116,45 +116,45 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                         mapping.IsDeleted = true;
 
                         mapping.LocalTimeStamp = DateTimeOffset.UtcNow;
-                        om.UpdateEntity(mapping);
-                        ret++;
+                        provider.UpdateEntity(mapping);
+                        markedCount++;
 
                     }
                 }
 
-                om.CommitTransaction();
+                provider.CommitTransaction();
             }
             finally
             {
                 // Runs on every exit, including after a successful commit, so the provider must
                 // accept a rollback with no open transaction. On an exception the partial updates
                 // are undone and the exception still propagates.
-                om.RollBackTransaction();
+                provider.RollBackTransaction();
             }
 
-            return ret;
+            return markedCount;
         }
 
-        private void DeleteValueExpressions(IDbEntityProvider om, List<OffSiteValueExpression> ves)
+        private void DeleteValueExpressions(IDbEntityProvider provider, List<OffSiteValueExpression> ves)
         {
             ves.ForEach(x => x.IsDeleted = true);
             ves.ForEach(x => x.LocalTimeStamp = DateTimeOffset.UtcNow);
-            om.UpdateEntities(ves);
+            provider.UpdateEntities(ves);
         }
 
-        private void DeleteValueExpressionTree(IDbEntityProvider om, List<OffSiteValueExpression> targetMarkToDelete)
+        private void DeleteValueExpressionTree(IDbEntityProvider provider, List<OffSiteValueExpression> targetMarkToDelete)
         {
             foreach (var ve in targetMarkToDelete)
             {
                 // Only children not yet deleted are visited, so subtrees already marked are not
                 // walked again. A cycle of live ParentId links would recurse without end, because
                 // nodes are marked only after their children.
-                var ves = om.GetTable<OffSiteValueExpression>().Where(x => x.ParentId == ve.Id && x.IsDeleted == false).ToList();
-                DeleteValueExpressionTree(om, ves);
+                var childExpressions = provider.GetTable<OffSiteValueExpression>().Where(x => x.ParentId == ve.Id && x.IsDeleted == false).ToList();
+                DeleteValueExpressionTree(provider, childExpressions);
             }
 
             // Parents are marked after all their descendants, in one batch per level.
-            DeleteValueExpressions(om, targetMarkToDelete);
+            DeleteValueExpressions(provider, targetMarkToDelete);
         }
 
 

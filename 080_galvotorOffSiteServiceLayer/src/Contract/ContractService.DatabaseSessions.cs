@@ -31,42 +31,42 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         /// Returns true only on success; every failure throws, with a separate message when the
         /// service is offline, so callers never receive false.
         /// </summary>
-        private bool ChangePrivateKey(IContractKeySelector @as, bool by)
+        private bool ChangePrivateKey(IContractKeySelector contractKeySelector, bool immediatelyCreateNew)
         {
             if (_ServiceContext.SystemClient.IsServiceOnline(false))
             {
-                if (@as != null)
+                if (contractKeySelector != null)
                 {
-                    DialogResult db;
+                    DialogResult keyDialogResult;
                     if (Library.OffSiteEnvironment.GalvotorSettings.IsDebug)
                     {
-                        db = @as.GetPrivateKey(offlineContractConfig.Contract.PrivateKeyHash, HashPrivateKey, by, Library.OffSiteEnvironment.GalvotorSettings.GalvotorInternalDevelopmentPrivateKey);
+                        keyDialogResult = contractKeySelector.GetPrivateKey(offlineContractConfig.Contract.PrivateKeyHash, HashPrivateKey, immediatelyCreateNew, Library.OffSiteEnvironment.GalvotorSettings.GalvotorInternalDevelopmentPrivateKey);
                     }
                     else
                     {
-                        db = @as.GetPrivateKey(offlineContractConfig.Contract.PrivateKeyHash, HashPrivateKey, by, null);
+                        keyDialogResult = contractKeySelector.GetPrivateKey(offlineContractConfig.Contract.PrivateKeyHash, HashPrivateKey, immediatelyCreateNew, null);
                     }
 
                     // Only OK and Ignore from the key dialog continue; any other result ends in
                     // the IncorrectPrivateKey exception rather than returning false.
-                    if (db == DialogResult.OK || db == DialogResult.Ignore)
+                    if (keyDialogResult == DialogResult.OK || keyDialogResult == DialogResult.Ignore)
                     {
-                        EncryptPrivateData(@as.NewKey);
-                        CommunicationSynchronisationResultWrapper<string> @do = _ServiceContext.SynchronizationClient.SetPrivateKeyHash(contractId, HashPrivateKey(@as.NewKey));
+                        EncryptPrivateData(contractKeySelector.NewKey);
+                        CommunicationSynchronisationResultWrapper<string> hashResult = _ServiceContext.SynchronizationClient.SetPrivateKeyHash(contractId, HashPrivateKey(contractKeySelector.NewKey));
                         
                         // The new hash is persisted locally only when the server reports success
                         // and echoes back exactly the hash that was sent; any other outcome falls
                         // through to the IncorrectPrivateKey exception.
-                        if (@do.IsSuccessful && @do.Result == HashPrivateKey(@as.NewKey))
+                        if (hashResult.IsSuccessful && hashResult.Result == HashPrivateKey(contractKeySelector.NewKey))
                         {
-                            // The file at connectionString is overwritten rather than appended, so
+                            // The file at privateKeyFilePath is overwritten rather than appended, so
                             // it holds only the encrypted value under the newest key.
-                            using (StreamWriter id = new StreamWriter(connectionString, false))
+                            using (StreamWriter keyFileWriter = new StreamWriter(privateKeyFilePath, false))
                             {
-                                id.Write(EncryptPrivateData(@as.NewKey));
+                                keyFileWriter.Write(EncryptPrivateData(contractKeySelector.NewKey));
                             }
 
-                            offlineContractConfig.Contract.PrivateKeyHash = @do.Result;
+                            offlineContractConfig.Contract.PrivateKeyHash = hashResult.Result;
                             return true;
                         }
                     }                    
@@ -89,28 +89,28 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             // its lock file and key are released first.
             SessionHelper.CloseSession(storage, ref offSiteSession, ref lockFileStream, ref lockFilePath, ref sessionKey);
 
-            OffSiteSession aw = null;
-            // A failure while opening is swallowed, which leaves aw null, so the code goes on to
-            // upgrade the schema as if no other session were active.
+            OffSiteSession otherActiveSession = null;
+            // A failure while opening is swallowed, which leaves otherActiveSession null, so the code
+            // goes on to upgrade the schema as if no other session were active.
             try
             {
-                OpenSession(out aw);
+                OpenSession(out otherActiveSession);
             }
             catch
             {
                 // ignored
             }
 
-            // A non-null aw is another active session on this database; initialization stops here
-            // and reports who holds it and when it started.
-            if (aw == null)
+            // A non-null otherActiveSession is another active session on this database;
+            // initialization stops here and reports who holds it and when it started.
+            if (otherActiveSession == null)
             {
                 UpgradeDatabaseSchema();
             }
             else
             {
-                throw new Exception(string.Format("{0}@{1} started the session at {2}.", aw.WindowsUser,
-                                                  aw.ComputerName, aw.StartTime));
+                throw new Exception(string.Format("{0}@{1} started the session at {2}.", otherActiveSession.WindowsUser,
+                                                  otherActiveSession.ComputerName, otherActiveSession.StartTime));
             }
 
             // Stored database sessions are removed only after the schema upgrade and before the
@@ -143,21 +143,21 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         /// </summary>
         private bool UpdateDatabaseId()
         {
-            OffSiteKeyValuePair vf = storage.Session().GetTable<OffSiteKeyValuePair>().Where(x => x.Id == "DatabaseId").FirstOrDefault();
-            if (vf != null)
+            OffSiteKeyValuePair storedDatabaseId = storage.Session().GetTable<OffSiteKeyValuePair>().Where(x => x.Id == "DatabaseId").FirstOrDefault();
+            if (storedDatabaseId != null)
             {
-                if (offlineContractConfig.Contract.DatabaseId != vf.Value)
+                if (offlineContractConfig.Contract.DatabaseId != storedDatabaseId.Value)
                 {
                     if (_ServiceContext.SystemClient.IsServiceOnline(false))
                     {
-                        CommunicationSynchronisationResultWrapper<Guid?> vg = _ServiceContext.SynchronizationClient.SetDatabaseId(contractId, vf.Value, sessionKey);
+                        CommunicationSynchronisationResultWrapper<Guid?> databaseIdResult = _ServiceContext.SynchronizationClient.SetDatabaseId(contractId, storedDatabaseId.Value, sessionKey);
 
-                        if (vg.IsSuccessful)
+                        if (databaseIdResult.IsSuccessful)
                         {
                             // Guid.Parse throws if the stored value is not a valid GUID.
-                            if (vg.Result == Guid.Parse(vf.Value))
+                            if (databaseIdResult.Result == Guid.Parse(storedDatabaseId.Value))
                             {
-                                offlineContractConfig.Contract.DatabaseId = vf.Value;
+                                offlineContractConfig.Contract.DatabaseId = storedDatabaseId.Value;
                                 return true;
                             }
                         }
@@ -177,15 +177,14 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         /// <summary>
         /// Returns another active session on the same storage, or null when only this one exists.
         /// </summary>
-        private void OpenSession(out OffSiteSession @as)
+        private void OpenSession(out OffSiteSession otherActiveSession)
         {
             SessionHelper.CreateSession(accountService, ref offSiteSession, AuthenticationService, ref sessionKey, ContractDatabase, ref lockFilePath);
             // FileMode.Create truncates any existing lock file, and the stream stays open on the
             // field until the session is closed.
             lockFileStream = new FileStream(lockFilePath, FileMode.Create, FileAccess.ReadWrite);
 
-            OffSiteSession by = SessionHelper.GetOtherActiveSession(storage, offSiteSession, sessionKey);
-            @as = by;
+            otherActiveSession = SessionHelper.GetOtherActiveSession(storage, offSiteSession, sessionKey);
         }
 
         public IDatabaseSession GetDatabaseSessionById(string id)
@@ -242,32 +241,32 @@ namespace galvotor.OffSite.ServiceLayer.Contract
 
         private void RegisterOrmTypes()
         {
-            foreach (Type vl in typeof(OffSiteCodeMapping).Assembly.GetTypes())
+            foreach (Type entityType in typeof(OffSiteCodeMapping).Assembly.GetTypes())
             {
-                if (Attribute.GetCustomAttribute(vl, typeof(galvotor.Library.Orm.TypeInfo.EntityAttribute), true) != null)
+                if (Attribute.GetCustomAttribute(entityType, typeof(galvotor.Library.Orm.TypeInfo.EntityAttribute), true) != null)
                 {
                     // Registration is forced for every type in that assembly carrying
                     // EntityAttribute, inherited attributes included.
-                    OrmTypeInfoContainer.ForceRegisterOrmType(vl);
+                    OrmTypeInfoContainer.ForceRegisterOrmType(entityType);
                 }
             }
         }
 
         public BaseLocalizableResultWrapper ValidateImportMapping()
         {
-            BaseLocalizableResultWrapper vl = new BaseLocalizableResultWrapper();
+            BaseLocalizableResultWrapper result = new BaseLocalizableResultWrapper();
 
-            IList<IField> by;
-            ILocalizedString db;
+            IList<IField> missingImportFields;
+            ILocalizedString errorMessage;
             // Validation failures become an error message in the result instead of an exception;
             // the warning is logged in German.
-            if (!PluginManager.ValidateImportMappings(out db, out by, null))
+            if (!PluginManager.ValidateImportMappings(out errorMessage, out missingImportFields, null))
             {
-                vl.AddErrorMessage(db);
-                Logger.Instance.Warn(db.GetString("de"));
+                result.AddErrorMessage(errorMessage);
+                Logger.Instance.Warn(errorMessage.GetString("de"));
             }
 
-            return vl;
+            return result;
         }
 
         public ActionExecutionResultWrapper DoImport()
@@ -276,7 +275,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
 
             ReportProgress(LanguageManager.GetTranslatedItem((LanguageItems x) => x.ImportContentDoImportStatusLabelCollecting, currentUserName));
 
-            DateTime vm = DateTime.UtcNow;
+            DateTime collectStartTime = DateTime.UtcNow;
 
             try
             {
@@ -284,7 +283,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                 string importMessageCollectedTemplate = "{0} {1}";
                 // The elapsed time is measured in UTC and printed as a TimeSpan after the
                 // translated label.
-                ReportProgress(string.Format(importMessageCollectedTemplate, LanguageManager.GetTranslatedItem((LanguageItems x) => x.ImportContentDoImportStatusLabelCollectedIn, currentUserName), DateTime.UtcNow - vm));
+                ReportProgress(string.Format(importMessageCollectedTemplate, LanguageManager.GetTranslatedItem((LanguageItems x) => x.ImportContentDoImportStatusLabelCollectedIn, currentUserName), DateTime.UtcNow - collectStartTime));
             }
             catch (Exception e)
             {

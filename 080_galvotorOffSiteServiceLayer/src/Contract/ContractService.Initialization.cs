@@ -145,12 +145,12 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         }
 
         /// <summary>
-        /// Roles are read once and cached until Initialize clears skippedTables. Callers get the cached list
-        /// itself, so any change they make lasts until then.
+        /// Roles are read once and cached until Initialize clears currentUserRoles. Callers get the
+        /// cached list itself, so any change they make lasts until then.
         /// </summary>
         public List<string> GetCurrentUserRoles()
         {
-            if (this.skippedTables == null)
+            if (this.currentUserRoles == null)
             {
                 List<string> roleList = new List<string>();
 
@@ -166,11 +166,11 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                     }
                 }
 
-                this.skippedTables = roleList;
+                this.currentUserRoles = roleList;
             }
 
 
-            return this.skippedTables;
+            return this.currentUserRoles;
         }
 
         public Library.Users.User LoggedInUser
@@ -218,7 +218,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             }
 
             // Clears the cached roles so they are read again for this user and contract.
-            this.skippedTables = null;
+            this.currentUserRoles = null;
             this.currentUser = loggedInUser;
             this.applicationProductId = applicationProductId;
             this.ContractId = contractId;
@@ -232,7 +232,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             this.sessionKey = this.AccountService.GetContractDatabasePath();
             // contractSettings must not be null here.
             this.storage = new Database(ormTypeInfoContainer, this.AccountService.GetContractDbFile(contractId), contractSettings.ShouldSerializeEntityInError.Value);
-            this.connectionString = this.accountService.GetContractPrivateKeyFile(contractId);
+            this.privateKeyFilePath = this.accountService.GetContractPrivateKeyFile(contractId);
             this.workflowService = new WorkflowService(this);
             this.codeMappingService = new CodeMappingService();
             this.licenseService = new LicenseService(this);
@@ -335,11 +335,11 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         /// </summary>
         public string GetPrivateKey()
         {
-            if (File.Exists(this.connectionString) == true)
+            if (File.Exists(this.privateKeyFilePath) == true)
             {
                 string contractPrivateKeyLocked;
 
-                using (var sr = new StreamReader(this.connectionString))
+                using (var sr = new StreamReader(this.privateKeyFilePath))
                 {
                     contractPrivateKeyLocked = sr.ReadToEnd();
                 }
@@ -368,10 +368,10 @@ namespace galvotor.OffSite.ServiceLayer.Contract
 
             if (this.offlineContractConfig.Contract.PrivateKeyHash != null && this.offlineContractConfig.Contract.PrivateKeyHash != string.Empty)
             {
-                if (File.Exists(this.connectionString) == true)
+                if (File.Exists(this.privateKeyFilePath) == true)
                 {             
                     string contractPrivateKeyLocked;
-                    using (var sr = new StreamReader(this.connectionString))
+                    using (var sr = new StreamReader(this.privateKeyFilePath))
                     {
                         contractPrivateKeyLocked = sr.ReadToEnd();
                     }

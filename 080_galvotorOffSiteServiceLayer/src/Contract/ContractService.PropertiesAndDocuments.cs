@@ -363,11 +363,11 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                 {
                     // The loaded flag caches a null lookup too, so a missing partner is not
                     // queried again for the life of this instance.
-                    this.company = this.AccountService.AccountDatabase.Session().GetTable<OfflineCompany>().GetById(this.offlineContractConfig.Contract.PartnerId);
+                    this.contractPartnerCache = this.AccountService.AccountDatabase.Session().GetTable<OfflineCompany>().GetById(this.offlineContractConfig.Contract.PartnerId);
                     this.contractPartnerLoaded = true;
                 }
 
-                return this.company;
+                return this.contractPartnerCache;
             }
         }
 

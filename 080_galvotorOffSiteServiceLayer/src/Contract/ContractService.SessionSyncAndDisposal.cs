@@ -167,11 +167,11 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             return null;
         }
 
-        private bool SaveResults<T>(CommunicationSynchronisationResultWrapper<List<T>> et) where T : IOfflineBaseClass
+        private bool SaveResults<T>(CommunicationSynchronisationResultWrapper<List<T>> syncResult) where T : IOfflineBaseClass
         {
             bool containedData = false;
 
-            SaveEntities(et.Result);
+            SaveEntities(syncResult.Result);
 
             return containedData;
         }
@@ -180,29 +180,29 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         /// Stores received records of type T and returns true when the list had at least one item.
         /// An empty list logs nothing and returns false.
         /// </summary>
-        private bool SaveEntities<T>(List<T> yk) where T : IOfflineBaseClass
+        private bool SaveEntities<T>(List<T> entities) where T : IOfflineBaseClass
         {
             bool toreturn = false;
 
-            Type ty = typeof(T);
+            Type entityType = typeof(T);
 
             // Only types that map to a communication type are written to the communication log,
             // before any rows are changed.
-            if (CommunicationTypeHelper.TryGetCommunicationTypeFromType(ty) != null)
+            if (CommunicationTypeHelper.TryGetCommunicationTypeFromType(entityType) != null)
             {
-                InsertIntoCommunicationLog(yk, false);
+                InsertIntoCommunicationLog(entities, false);
             }
 
-            foreach (var offlineBaseClass in yk)
+            foreach (var offlineBaseClass in entities)
             {
                 toreturn = true;
 
-                if (typeof(IOfflineBaseSynchronizedTable).IsAssignableFrom(ty))
+                if (typeof(IOfflineBaseSynchronizedTable).IsAssignableFrom(entityType))
                 {
                     // For changeable tables, setting the local timestamp to the server value marks
                     // a received record as already in step, so it is not treated as a pending
                     // local change.
-                    if (typeof(IOfflineBaseChangeableSynchronizedTable).IsAssignableFrom(ty))
+                    if (typeof(IOfflineBaseChangeableSynchronizedTable).IsAssignableFrom(entityType))
                     {
                         ((IOfflineBaseChangeableSynchronizedTable)offlineBaseClass).LocalTimeStamp =
                             ((IOfflineBaseSynchronizedTable)offlineBaseClass).ServerTimeStamp;

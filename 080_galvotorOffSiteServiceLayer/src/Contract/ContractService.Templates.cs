@@ -127,7 +127,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         /// Returns true only when no registered container holder has the mapping's
         /// ConfigItemContainerId. A null mapping throws once a holder is checked.
         /// </summary>
-        private bool HasConfigContainer(OffSiteMapping mapping)
+        private bool HasNoRegisteredConfigContainer(OffSiteMapping mapping)
         {
             var containerHolder = MappingRegistrationService.ConfigItemContainerHolders.FirstOrDefault(a =>
                 a.ConfigItemContainer.Id == mapping.ConfigItemContainerId);
@@ -143,38 +143,38 @@ namespace galvotor.OffSite.ServiceLayer.Contract
 
         private sealed class ContractFileEntry
         {
-            private string tokenName;
-            private string tokenValue;
-            private bool tokenFlag;
+            private string fileName;
+            private string directoryPath;
+            private bool isContractFile;
 
-            public string GetTokenName()
+            public string GetFileName()
             {
-                return tokenName;
+                return fileName;
             }
 
-            public void SetTokenName(string value)
+            public void SetFileName(string value)
             {
-                tokenName = value;
+                fileName = value;
             }
 
-            public string GetTokenValue()
+            public string GetDirectoryPath()
             {
-                return tokenValue;
+                return directoryPath;
             }
 
-            public void SetTokenValue(string value)
+            public void SetDirectoryPath(string value)
             {
-                tokenValue = value;
+                directoryPath = value;
             }
 
-            public bool GetTokenFlag()
+            public bool IsContractFile()
             {
-                return tokenFlag;
+                return isContractFile;
             }
 
-            public void SetTokenFlag(bool value)
+            public void SetIsContractFile(bool value)
             {
-                tokenFlag = value;
+                isContractFile = value;
             }
         }
 

@@ -187,7 +187,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
 
                 foreach (var file in filesToUpload)
                 {
-                    var item = new ProgressElements {Name = file.GetTokenName()};
+                    var item = new ProgressElements {Name = file.GetFileName()};
                     progressElements.Add(item);
                 }
 
@@ -222,16 +222,16 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                             // Entries flagged true (the contract database and its two key files)
                             // get the "galvotor" prefix inside the archive. For example, "c.db" is
                             // stored as "galvotorc.db". Account files keep their plain name.
-                            if (file.GetTokenFlag())
+                            if (file.IsContractFile())
                             {
-                                fstream = zip.AddFile($"galvotor{file.GetTokenName()}");
+                                fstream = zip.AddFile($"galvotor{file.GetFileName()}");
                             }
                             else
                             {
-                                fstream = zip.AddFile(file.GetTokenName() ?? string.Empty);
+                                fstream = zip.AddFile(file.GetFileName() ?? string.Empty);
                             }
 
-                            var name = file.GetTokenName();
+                            var name = file.GetFileName();
 
                             ManageProgress.StartingProgessElement(name);
                             ManageProgress.SetCurrentAction(Resources.Locale.Texts.Instance.cpaCompress + name);
@@ -239,7 +239,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                             // The folder comes from the token value and the file name from the
                             // token name, the same pair that GetContractFiles checked for
                             // existence.
-                            using (var fs = new FileStream(Path.Combine(file.GetTokenValue(), file.GetTokenName()),
+                            using (var fs = new FileStream(Path.Combine(file.GetDirectoryPath(), file.GetFileName()),
                                 FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                             {
                                 read = fs.Read(data, 0, sizeOfDataBuffer);
@@ -329,31 +329,31 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             var contractEncryptionKeyFile = new FileInfo(accountService.GetContractEncryptionKeyFile(contractId));
 
             var entry = new ContractFileEntry();
-            entry.SetTokenName(dbFile.Name);
-            entry.SetTokenValue(dbFile.Directory.FullName);
-            entry.SetTokenFlag(true);
+            entry.SetFileName(dbFile.Name);
+            entry.SetDirectoryPath(dbFile.Directory.FullName);
+            entry.SetIsContractFile(true);
             filesToUpload.Add(entry);
 
             var shortFileName = dbFile.Name.Substring(0, dbFile.Name.Length - new FileInfo(dbFile.Name).Extension.Length);
 
             entry = new ContractFileEntry();
-            entry.SetTokenName(contractEncryptionKeyFile.Name);
-            entry.SetTokenValue(contractEncryptionKeyFile.Directory.FullName);
-            entry.SetTokenFlag(true);
+            entry.SetFileName(contractEncryptionKeyFile.Name);
+            entry.SetDirectoryPath(contractEncryptionKeyFile.Directory.FullName);
+            entry.SetIsContractFile(true);
             filesToUpload.Add(entry);
 
             entry = new ContractFileEntry();
-            entry.SetTokenName(contractPrivateKeyFile.Name);
-            entry.SetTokenValue(contractPrivateKeyFile.Directory.FullName);
-            entry.SetTokenFlag(true);
+            entry.SetFileName(contractPrivateKeyFile.Name);
+            entry.SetDirectoryPath(contractPrivateKeyFile.Directory.FullName);
+            entry.SetIsContractFile(true);
             filesToUpload.Add(entry);
 
             dbFile = new FileInfo(accountService.AccountDatabaseFile);
 
             entry = new ContractFileEntry();
-            entry.SetTokenName(dbFile.Name);
-            entry.SetTokenValue(dbFile.Directory.FullName);
-            entry.SetTokenFlag(false);
+            entry.SetFileName(dbFile.Name);
+            entry.SetDirectoryPath(dbFile.Directory.FullName);
+            entry.SetIsContractFile(false);
             filesToUpload.Add(entry);
 
             // The extension is stripped for the .blackbox name only. For example, "acc.db" gives
@@ -361,15 +361,15 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             shortFileName = dbFile.Name.Substring(0, dbFile.Name.Length - new FileInfo(dbFile.Name).Extension.Length);
 
             entry = new ContractFileEntry();
-            entry.SetTokenName(dbFile.Name + ".examine");
-            entry.SetTokenValue(dbFile.Directory.FullName);
-            entry.SetTokenFlag(false);
+            entry.SetFileName(dbFile.Name + ".examine");
+            entry.SetDirectoryPath(dbFile.Directory.FullName);
+            entry.SetIsContractFile(false);
             filesToUpload.Add(entry);
 
             entry = new ContractFileEntry();
-            entry.SetTokenName(shortFileName + ".blackbox");
-            entry.SetTokenValue(dbFile.Directory.FullName);
-            entry.SetTokenFlag(false);
+            entry.SetFileName(shortFileName + ".blackbox");
+            entry.SetDirectoryPath(dbFile.Directory.FullName);
+            entry.SetIsContractFile(false);
             filesToUpload.Add(entry);
 
             // The list is walked backwards, so RemoveAt does not shift entries that have not been
@@ -379,7 +379,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             {
                 var ftoUpload = filesToUpload[index];
 
-                if (!File.Exists(Path.Combine(ftoUpload.GetTokenValue(), ftoUpload.GetTokenName())))
+                if (!File.Exists(Path.Combine(ftoUpload.GetDirectoryPath(), ftoUpload.GetFileName())))
                 {
                     filesToUpload.RemoveAt(index);
                 }

@@ -47,7 +47,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         #region private members
 
         private IStorage storage;
-        private String connectionString;
+        private String privateKeyFilePath;
         private String sessionKey = String.Empty;
         /// <summary>
         /// String.Format gets a text with no placeholders (a GUID has no braces), so the "OffSite"
@@ -94,14 +94,14 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         private ILicenseService licenseService;
         private IDocumentService documentService;
         private bool contractPartnerLoaded;
-        private OfflineCompany company;
+        private OfflineCompany contractPartnerCache;
         private bool contractOwnerLoaded;
         private OfflineCompany contractOwnerCache;
         private List<IEnrichmentActionWithGetFiles> enrichmentActions;
         private bool isPluginsLoaded;
         private Dictionary<FileInfo, AssemblyName> assemblyDescriptors;
         private bool isAssemblyScanDone;
-        private List<string> skippedTables;
+        private List<string> currentUserRoles;
         private User currentUser;
         private string currentUserName;
         private bool isConnected;
