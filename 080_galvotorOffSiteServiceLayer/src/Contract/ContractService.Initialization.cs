@@ -247,7 +247,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
 
             // The bootstrap script runs only when the schema version table is not reported as
             // existing.
-            if (this.SchemaVersionTableExists() != true) { this.RunBootstrapScript(); }
+            if (this.DatabaseHasAnyTable() != true) { this.RunBootstrapScript(); }
 
             //validation for contract keyfile
             if (this.InitializeContractKeyFile(contractKeySelector) == false)

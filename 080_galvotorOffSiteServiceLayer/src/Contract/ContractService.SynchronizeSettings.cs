@@ -158,7 +158,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             return offsiteCommunicationLog;
         }
 
-        private void GetLastServerTimeStamp()
+        private void UploadMigrationBackup()
         {
             try
             {
@@ -227,7 +227,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             // changes it.
             if (onClosing && offlineContractConfig?.Contract?.ToMigrate != null && offlineContractConfig?.Contract?.ToMigrate != MigrationEnum.None && offlineContractConfig?.Contract?.MigratedOn == null && _ServiceContext.SystemClient.IsServiceOnline(false))
             {
-                GetLastServerTimeStamp();
+                UploadMigrationBackup();
             }
 
             // The non-short-circuit & always calls IsServiceOnline, even when force is false. The

@@ -475,13 +475,13 @@ namespace galvotor.OffSite.ServiceLayer.Contract
 
                 var pair = storage.Session()
                     .GetTable<OffSiteKeyValuePair>()
-                    .Where(c => c.Id == schemaTableName)
+                    .Where(c => c.Id == crMatchesWatermarkKey)
                     .FirstOrDefault();
 
                 if (pair == null)
                 {
                     pair = new OffSiteKeyValuePair();
-                    pair.Id = schemaTableName;
+                    pair.Id = crMatchesWatermarkKey;
                     // On the first run there is no stored watermark, so the baseline of 2000-01-01
                     // 00:00:00 UTC makes the download cover everything the service has since then.
                     pair.Value = new DateTimeOffset(2000, 1, 1, 0, 0, 0, TimeSpan.Zero).ToString(format,

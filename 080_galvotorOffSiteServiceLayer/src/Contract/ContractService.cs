@@ -117,7 +117,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         /// fields above.
         /// </summary>
         private static bool assemblyResolverRegistered = false;
-        private static string schemaTableName = "SchemaTableName";
+        private static string crMatchesWatermarkKey = "SchemaTableName";
 
         /// <summary>
         /// Each new instance replaces these callbacks on the shared DataProviderContext singleton.
@@ -153,7 +153,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         /// table at all, not one particular table. Any exception, including a storage that is not
         /// open, gives false instead of an error.
         /// </summary>
-        private bool SchemaVersionTableExists()
+        private bool DatabaseHasAnyTable()
         {
             try
             {
@@ -194,30 +194,30 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         private void UpgradeDatabaseSchema()
         {
             int ver;
-            OffSiteDBVersion suffixDbVersion = null;
+            OffSiteDBVersion storedDbVersion = null;
             try
             {
-                suffixDbVersion = storage.Session().GetTable<OffSiteDBVersion>().Where(x => x.Id == "OffSite")
+                storedDbVersion = storage.Session().GetTable<OffSiteDBVersion>().Where(x => x.Id == "OffSite")
                     .FirstOrDefault();
             }
             catch
             {
-                if (suffixDbVersion == null)
+                if (storedDbVersion == null)
                 {
                     RunBootstrapScript();
-                    suffixDbVersion = storage.Session().GetTable<OffSiteDBVersion>().Where(x => x.Id == "OffSite")
+                    storedDbVersion = storage.Session().GetTable<OffSiteDBVersion>().Where(x => x.Id == "OffSite")
                         .FirstOrDefault();
                 }
             }
             // No version row means a fresh database, so every step runs, starting at 0.
-            if (suffixDbVersion == null)
+            if (storedDbVersion == null)
             {
-                suffixDbVersion = new OffSiteDBVersion();
-                suffixDbVersion.Id = "OffSite";
-                suffixDbVersion.Version = 0;
+                storedDbVersion = new OffSiteDBVersion();
+                storedDbVersion.Id = "OffSite";
+                storedDbVersion.Version = 0;
             }
             // Keep the starting version so the code after the loop can tell whether any step ran.
-            int dbVersionIdentification = suffixDbVersion.Version;
+            int dbVersionIdentification = storedDbVersion.Version;
             Logger.Instance.Debug(String.Format("Current suffix version {0}", dbVersionIdentification));
             try
             {
@@ -229,172 +229,172 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                 // ends the loop at once with no steps run.
                 while (!breakLoop)
                 {
-                    ver = suffixDbVersion.Version;
+                    ver = storedDbVersion.Version;
                     switch (ver)
                     {
                         case 0:
                             storage.ExecuteNonQuery(Sql0);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 1:
                             storage.ExecuteNonQuery(Sql1);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 2:
                             storage.ExecuteNonQuery(Sql2);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 3:
                             storage.ExecuteNonQuery(Sql3);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 4:
                             storage.ExecuteNonQuery(Sql4);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 5:
                             storage.ExecuteNonQuery(Sql5);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 6:
                             storage.ExecuteNonQuery(Sql6);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 7:
                             storage.ExecuteNonQuery(Sql7);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 8:
                             storage.ExecuteNonQuery(Sql8);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 9:
                             storage.ExecuteNonQuery(Sql9);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 10:
                             storage.ExecuteNonQuery(Sql10);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 11:
                             storage.ExecuteNonQuery(Sql11);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 12:
                             storage.ExecuteNonQuery(Sql12);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 13:
                             storage.ExecuteNonQuery(Sql13);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 14:
                             storage.ExecuteNonQuery(Sql14);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 15:
                             storage.ExecuteNonQuery(Sql15);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 16:
                             storage.ExecuteNonQuery(Sql16);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 17:
                             storage.ExecuteNonQuery(Sql17);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 18:
                             storage.ExecuteNonQuery(Sql18);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 19:
                             storage.ExecuteNonQuery(Sql19);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 20:
                             storage.ExecuteNonQuery(Sql20);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 21:
                             storage.ExecuteNonQuery(Sql21);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 22:
                             storage.ExecuteNonQuery(Sql22);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 23:
                             storage.ExecuteNonQuery(Sql23);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 24:
                             storage.ExecuteNonQuery(Sql24);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 25:
                             storage.ExecuteNonQuery(Sql25);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 26:
                             storage.ExecuteNonQuery(Sql26);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 27:
                             storage.ExecuteNonQuery(Sql27);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 28:
                             storage.ExecuteNonQuery(Sql28);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 29:
                             storage.ExecuteNonQuery(Sql29);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 30:
                             storage.ExecuteNonQuery(Sql30);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 31:
                             storage.ExecuteNonQuery(Sql31);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 32:
                             storage.ExecuteNonQuery(Sql32);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 33:
                             storage.ExecuteNonQuery(Sql33);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 34:
                             storage.ExecuteNonQuery(Sql34);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 35:
                             storage.ExecuteNonQuery(Sql35);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 36:
                             storage.ExecuteNonQuery(Sql36);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 37:
                             storage.ExecuteNonQuery(Sql37);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 38:
                             storage.ExecuteNonQuery(Sql38);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 39:
                             storage.ExecuteNonQuery(Sql39);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 40:
                             storage.ExecuteNonQuery(Sql40);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 41:
                             {
@@ -403,88 +403,88 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                                 // effect on which rows are deleted.
                                 string sqlCommand = String.Concat("delete from disclosures where disclosures.id not in (select dp.DisclosureID from disclosurepage dp join disclosureappendices da on dp.ID = da.DisclosurePageID) and disclosures.id not in (select standarddisclosures.disclosureid from standarddisclosures) and disclosures.id not in (select dp.DisclosureID from DisclosurePage dp join disclosurelibrary l on l.pageid = dp.id) and disclosures.id not in (select distinct pr.disclosureid from processreportdisclosures pr join processreportdb db on db.siteid = pr.reportid); -- ", Guid.NewGuid().ToString(), "");
                                 storage.ExecuteNonQuery(sqlCommand);
-                                suffixDbVersion.Version++;
+                                storedDbVersion.Version++;
                             }
                             break;
                         case 42:
                             storage.ExecuteNonQuery(Sql42);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 43:
                             storage.ExecuteNonQuery(Sql43);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 44:
                             storage.ExecuteNonQuery(Sql44);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 45:
                             storage.ExecuteNonQuery(Sql45);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 46:
                             storage.ExecuteNonQuery(Sql46);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 47:
                             storage.ExecuteNonQuery(Sql47);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 48:
                             storage.ExecuteNonQuery(Sql48);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 49:
                             storage.ExecuteNonQuery(Sql49);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 50:
                             storage.ExecuteNonQuery(Sql50);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 51:
                             storage.ExecuteNonQuery(Sql51);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 52:
                             storage.ExecuteNonQuery(Sql52);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 53:
                             storage.ExecuteNonQuery(Sql53);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 54:
                             storage.ExecuteNonQuery(Sql54);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 55:
                             storage.ExecuteNonQuery(Sql55);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 56:
                             storage.ExecuteNonQuery(Sql56);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 57:
                             storage.ExecuteNonQuery(Sql57);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 58:
                             storage.ExecuteNonQuery(Sql58);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 59:
                             storage.ExecuteNonQuery(Sql59);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 60:
                             storage.ExecuteNonQuery(Sql60);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 61:
                             storage.ExecuteNonQuery(Sql61);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 62:
                             {
@@ -497,48 +497,48 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                                     SqlUpdateCommandsByFromToId.CodeObjectLink.Table.Table.FromTable,
                                     SqlUpdateCommandsByFromToId.CodeObjectLink.Table.Table.ToTable);
                                 storage.ExecuteNonQuery(sqlCommand);
-                                suffixDbVersion.Version++;
+                                storedDbVersion.Version++;
                             }
                             break;
                         case 63:
                             storage.ExecuteNonQuery(Sql62);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 64:
                             storage.ExecuteNonQuery(Sql63);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 65:
                             storage.ExecuteNonQuery(Sql64);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 66:
                             storage.ExecuteNonQuery(Sql65);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 67:
                             storage.ExecuteNonQuery(Sql65);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 68:
                             storage.ExecuteNonQuery(Sql66);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 69:
                             storage.ExecuteNonQuery(Sql67);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 70:
                             storage.ExecuteNonQuery(Sql68);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 71:
                             storage.ExecuteNonQuery(Sql69);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         case 72:
                             storage.ExecuteNonQuery(Sql70);
-                            suffixDbVersion.Version++;
+                            storedDbVersion.Version++;
                             break;
                         // This is the only exit from the loop. A new step needs its own case
                         // before this one, and that case must increment Version, or the loop never
@@ -550,13 +550,13 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                 }
                 // Commit only when at least one step ran. Otherwise nothing was written, so the
                 // transaction is rolled back and the stored row is left untouched.
-                if (suffixDbVersion.Version != dbVersionIdentification)
+                if (storedDbVersion.Version != dbVersionIdentification)
                 {
                     // InsertOrUpdate writes the row even when it did not exist before, which is
                     // the case when the version started at the default of 0.
-                    storage.Session().GetTable<OffSiteDBVersion>().InsertOrUpdate(suffixDbVersion);
+                    storage.Session().GetTable<OffSiteDBVersion>().InsertOrUpdate(storedDbVersion);
                     storage.Session().CommitTransaction();
-                    Logger.Instance.Debug(String.Format("Upgraded Suffix version to:{0}", suffixDbVersion.Version));
+                    Logger.Instance.Debug(String.Format("Upgraded Suffix version to:{0}", storedDbVersion.Version));
                 }
                 else
                 {
@@ -570,7 +570,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                 storage.Session().RollBackTransaction();
                 // Version here is the step that failed, because it is incremented only after its
                 // statement succeeds.
-                Logger.Instance.Error(String.Format("Failed to convert Suffix version to:{0}", suffixDbVersion.Version), exp);
+                Logger.Instance.Error(String.Format("Failed to convert Suffix version to:{0}", storedDbVersion.Version), exp);
                 throw;
             }
         }
