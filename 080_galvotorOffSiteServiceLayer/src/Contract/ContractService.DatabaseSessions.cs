@@ -143,7 +143,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         /// </summary>
         private bool UpdateDatabaseId()
         {
-            OffSiteKeyValuePair storedDatabaseId = storage.Session().GetTable<OffSiteKeyValuePair>().Where(x => x.Id == "DatabaseId").FirstOrDefault();
+            OffSiteKeyValuePair storedDatabaseId = storage.Session().GetTable<OffSiteKeyValuePair>().Where(x => x.Id == DatabaseIdIdentifier).FirstOrDefault();
             if (storedDatabaseId != null)
             {
                 if (offlineContractConfig.Contract.DatabaseId != storedDatabaseId.Value)
