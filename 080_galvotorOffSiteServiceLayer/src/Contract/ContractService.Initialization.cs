@@ -79,8 +79,8 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         /// </summary>
         private Assembly HandlerAssemblyResolve(object sender, ResolveEventArgs args)
         {
-            // While isAssemblyScanDone is set, this call waits in 50 ms steps and keeps the message loop running.
-            while (this.isAssemblyScanDone)
+            // While isAssemblyScanRunning is set, this call waits in 50 ms steps and keeps the message loop running.
+            while (this.isAssemblyScanRunning)
             {
                 Application.DoEvents();
                 Thread.Sleep(50);
@@ -90,7 +90,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             {
                 try
                 {
-                    this.isAssemblyScanDone = true;
+                    this.isAssemblyScanRunning = true;
 
                     List<DirectoryInfo> directories = new List<DirectoryInfo>();
 
@@ -109,13 +109,13 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                     }
 
                     this.assemblyDescriptors = AssemblyFunctions.GetAllAvailableAssemblyDescriptorsFromDirectories(directories);
-                    this.isAssemblyScanDone = false;
+                    this.isAssemblyScanRunning = false;
                 }
                 catch
                 {
-                    // On failure assemblyDescriptors stays null, so the next resolve builds the list again. isAssemblyScanDone is
+                    // On failure assemblyDescriptors stays null, so the next resolve builds the list again. isAssemblyScanRunning is
                     // cleared on both paths so that waiting calls leave the loop.
-                    this.isAssemblyScanDone = false;
+                    this.isAssemblyScanRunning = false;
                 }
             }
 

@@ -113,9 +113,9 @@ namespace galvotor.OffSite.ServiceLayer.Contract
 
         public OffSiteContractConfigCollection GetOffSiteContractConfigCollectionByContractId(string contractId)
         {
-            OffSiteContractConfigCollection toreturn = new OffSiteContractConfigCollection();
+            OffSiteContractConfigCollection configCollection = new OffSiteContractConfigCollection();
 
-            toreturn.Contract = offlineContractConfig.Contract;
+            configCollection.Contract = offlineContractConfig.Contract;
 
             foreach (var productConfig in offlineContractConfig.ContractProductConfigs)
             {
@@ -123,10 +123,10 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                 // A JSON round trip copies each product config into the target collection type, so
                 // changes to the returned object do not reach offlineContractConfig.
                 conf = JsonConverter.DeserializeObject<OffSiteContractProductConfigCollection>(JsonConverter.SerializeObject(productConfig));
-                toreturn.ContractProductConfigs.Add(conf);
+                configCollection.ContractProductConfigs.Add(conf);
             }
 
-            return toreturn;
+            return configCollection;
         }
 
         public void Dispose()
@@ -182,7 +182,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         /// </summary>
         private bool SaveEntities<T>(List<T> entities) where T : IOfflineBaseClass
         {
-            bool toreturn = false;
+            bool containedData = false;
 
             Type entityType = typeof(T);
 
@@ -195,7 +195,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
 
             foreach (var offlineBaseClass in entities)
             {
-                toreturn = true;
+                containedData = true;
 
                 if (typeof(IOfflineBaseSynchronizedTable).IsAssignableFrom(entityType))
                 {
@@ -231,7 +231,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                 }
             }
 
-            return toreturn;
+            return containedData;
         }
         #endregion Private Methods
 

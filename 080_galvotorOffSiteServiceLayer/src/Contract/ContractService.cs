@@ -100,7 +100,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         private List<IEnrichmentActionWithGetFiles> enrichmentActions;
         private bool isPluginsLoaded;
         private Dictionary<FileInfo, AssemblyName> assemblyDescriptors;
-        private bool isAssemblyScanDone;
+        private bool isAssemblyScanRunning;
         private List<string> currentUserRoles;
         private User currentUser;
         private string currentUserName;
