@@ -1,6 +1,6 @@
 /// <summary>
-/// Resolves the hidden texts of this part by their id. Stand-in: it decodes nothing and returns a
-/// placeholder made from the id.
+/// Resolves the hidden texts of the OffSite service layer by their id. Stand-in: it decodes
+/// nothing and returns a placeholder made from the id.
 /// </summary>
 internal static class StringLookup
 {
