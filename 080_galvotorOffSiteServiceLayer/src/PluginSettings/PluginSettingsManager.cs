@@ -37,7 +37,7 @@ namespace galvotor.OffSite.ServiceLayer.PluginSettings
 
         private string mSelectedLanguage;
         private IConfiguration mConfiguration = new Configuration();
-        private List<SortSettings> mSortSettings = new List<SortSettings>();
+        private List<RootSectionEntry> mRootSections = new List<RootSectionEntry>();
         private IConfigItemContainer mProductSettings;
         private OfflineContractConfig mContractConfig;
         private IContractService mContractService;
@@ -71,13 +71,13 @@ namespace galvotor.OffSite.ServiceLayer.PluginSettings
         {
             config = new Configuration();
 
-            // The sort settings are cleared before the loop below, so no stored item matches any
-            // sorter and every item from the previous build is removed from config.
-            mSortSettings = new List<SortSettings>();
+            // The root section entries are cleared before the loop below, so no stored item matches
+            // any section and every item from the previous build is removed from config.
+            mRootSections = new List<RootSectionEntry>();
 
             foreach (IConfigItem configItem in mConfigItems.ToList())
             {
-                if (mSortSettings.Any(info => info.GetSorter() == configItem) == false)
+                if (mRootSections.Any(info => info.GetSection() == configItem) == false)
                     config.Remove(configItem);
             }
 
@@ -143,17 +143,17 @@ namespace galvotor.OffSite.ServiceLayer.PluginSettings
             // instead of adding a duplicate.
             if (parent == null)
             {
-                var minorInfo = mSortSettings.Where(ei => ei.GetSortKey() == configItemContainer.Id).FirstOrDefault();
-                if (minorInfo is null)
+                var existingRootSection = mRootSections.Where(ei => ei.GetContainerId() == configItemContainer.Id).FirstOrDefault();
+                if (existingRootSection is null)
                 {
                     if (mContractService.LicenseService.EvaluateVisibility(configItemContainer))
                     {
                         currentSection = new Section(configItemContainer.DisplayName, configItemContainer.Id, sortorder);
 
-                        var cons = new SortSettings();
-                        cons.SetSortKey(configItemContainer.Id);
-                        cons.SetSorter(currentSection);
-                        mSortSettings.Add(cons);
+                        var rootSectionEntry = new RootSectionEntry();
+                        rootSectionEntry.SetContainerId(configItemContainer.Id);
+                        rootSectionEntry.SetSection(currentSection);
+                        mRootSections.Add(rootSectionEntry);
 
                         ((ISection)config).ChildSections.Add((Section)currentSection);
                     }
@@ -164,7 +164,7 @@ namespace galvotor.OffSite.ServiceLayer.PluginSettings
                 }
                 else
                 {
-                    currentSection = minorInfo.GetSorter();
+                    currentSection = existingRootSection.GetSection();
                 }
             }
             else
