@@ -27,42 +27,42 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             EnvironmentHandler.InitializeMappingContext(mappingRegistrationService);
             EnvironmentHandler.RegisterEntityTypes(storage.OrmTypeInfoContainer, entityAssemblies);
             PluginManager.LoadPlugins(contractConfigs);
-            OffSiteWorkflow wfc = workflow;
-            if (wfc == null)
+            OffSiteWorkflow selectedWorkflow = workflow;
+            if (selectedWorkflow == null)
             {
                 // When there is no session yet, the conditional access yields null and the default
                 // workflow is used.
-                string workflowId = ((IOffSiteDatabaseSession)databaseSession)?.WorkflowId;
+                string workflowId = databaseSession?.WorkflowId;
                 if (workflowId == null)
                 {
-                    wfc = workflowService.GetDefaultWorkflow();
+                    selectedWorkflow = workflowService.GetDefaultWorkflow();
 
                 }
                 else
                 {
-                    // If no workflow has the stored id, wfc stays null and no post-import actions
-                    // are created.
-                    wfc = workflowService.GetWorkflows().Where(w => w.Id == workflowId).FirstOrDefault();
+                    // If no workflow has the stored id, selectedWorkflow stays null and no post-import
+                    // actions are created.
+                    selectedWorkflow = workflowService.GetWorkflows().Where(w => w.Id == workflowId).FirstOrDefault();
 
                 }
 
             }
-            if (wfc != null)
+            if (selectedWorkflow != null)
             {
-                WorkflowService.CreatePostImportActionsFromWorkflow(wfc);
+                WorkflowService.CreatePostImportActionsFromWorkflow(selectedWorkflow);
             }
 
-            if (!isConnected)
+            if (!isDatabaseSessionLookedUp)
             {
                 // The flag is set before the attempt, so a failed session lookup is not retried on
                 // a later call; the catch block creates a new session instead.
-                isConnected = true;
+                isDatabaseSessionLookedUp = true;
                 try
                 {
                     databaseSession = SessionHelper.GetCurrentDatabaseSession(ref databaseSession, this);
                     // A session whose version differs from this service's version is replaced
                     // rather than reused.
-                    if (((IOffSiteDatabaseSession)databaseSession).Version != Version)
+                    if (databaseSession.Version != Version)
                     {
                         this.CreateDatabaseSession();
                     }

@@ -83,12 +83,12 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         {
             if (report != null && data != null)
             {
-                var str = new MemoryStream();
-                galvotor.Common.UI.Reporting.ReportHelper.CreatePdf(report, data, str);
+                var pdfStream = new MemoryStream();
+                galvotor.Common.UI.Reporting.ReportHelper.CreatePdf(report, data, pdfStream);
                 // Rewinds the stream after writing so the caller reads the PDF from the start. The
                 // caller owns and disposes the stream.
-                str.Position = 0;
-                return str;
+                pdfStream.Position = 0;
+                return pdfStream;
             }
 
             return null;

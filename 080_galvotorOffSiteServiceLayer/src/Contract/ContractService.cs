@@ -104,7 +104,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         private List<string> currentUserRoles;
         private User currentUser;
         private string currentUserName;
-        private bool isConnected;
+        private bool isDatabaseSessionLookedUp;
         /// <summary>
         /// These names are fixed strings, the same for every instance.
         /// </summary>
