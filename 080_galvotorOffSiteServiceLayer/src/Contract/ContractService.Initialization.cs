@@ -19,6 +19,7 @@ using System.Linq.Expressions;
 using System.Reflection;
 using IQToolkit;
 using galvotor.OffSite.Objects.OffSite;
+using galvotor.OffSite.Objects.OffSite.Enums;
 using galvotor.OffSite.ServiceLayer.Base;
 using galvotor.OffSite.ServiceLayer.PluginManager;
 using galvotor.Storage.Sqlite;
@@ -56,7 +57,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         public IQueryable<OffSiteDatabaseSession> GetAllHistoricalDatabaseSessionsWithAPostValidationState()
         {
             IEntityTable<OffSiteDatabaseSession> databaseSessions = storage.Session().GetTable<OffSiteDatabaseSession>();
-            return databaseSessions.Where(m => (int)m.Status > 4 || m.IsActive).OrderByDescending(m => m.StartTime);
+            return databaseSessions.Where(m => (int)m.Status > (int)OffSiteDatabaseSessionStatusEnum.ValidatedSuccesfully || m.IsActive).OrderByDescending(m => m.StartTime);
         }
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         public void UpdateCodeLists()
         {
             // Nothing is uploaded or fetched while offline; the call returns without effect.
-            if (((ServiceContext)_ServiceContext).SystemClient.IsServiceOnline(false))
+            if (_ServiceContext.SystemClient.IsServiceOnline(false))
             {
                 var query1 = ((IEntityProvider)this.storage.Session(null, null)).GetTable<OffSiteCodeList>();
                 var query2 = query1;
@@ -79,7 +79,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             }
 
             CommunicationResultWrapper<List<OffSiteContractProductItem>> listOfContractProductItems =
-                        (CommunicationResultWrapper<List<OffSiteContractProductItem>>)_ServiceContext.OffSiteSynchronizationClient.GetContractProductItemsByContractId(this.ContractId, lastUpdate);
+                        _ServiceContext.OffSiteSynchronizationClient.GetContractProductItemsByContractId(this.ContractId, lastUpdate);
 
             SaveEntities(listOfContractProductItems.Result);
         }
@@ -100,7 +100,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             }
 
             CommunicationResultWrapper<List<OffSiteContractTemplate>> listOfContractTemplates =
-                        (CommunicationResultWrapper<List<OffSiteContractTemplate>>)_ServiceContext.OffSiteSynchronizationClient.GetContractTemplatesByContractId(this.ContractId, lastUpdate);
+                        _ServiceContext.OffSiteSynchronizationClient.GetContractTemplatesByContractId(this.ContractId, lastUpdate);
 
             SaveEntities(listOfContractTemplates.Result);
         }
@@ -126,7 +126,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                 }
 
                 CommunicationResultWrapper<List<OffSiteContractTemplateStyle>> listOfContractTemplateStyles =
-                        (CommunicationResultWrapper<List<OffSiteContractTemplateStyle>>)_ServiceContext.OffSiteSynchronizationClient.GetContractTemplateStylesByContractId(this.ContractId, lastUpdate);
+                        _ServiceContext.OffSiteSynchronizationClient.GetContractTemplateStylesByContractId(this.ContractId, lastUpdate);
 
                 SaveEntities(listOfContractTemplateStyles.Result);
             }

@@ -591,7 +591,7 @@ namespace galvotor.OffSite.ServiceLayer.Helpers
                 if (actionExecutionCommand != null)
                 {
                     CreateAction(contractService, actionClassification, AssemblyFunctions.GetFullyQualifiedName(plugin.GetType()),
-                        ((IConfigItemContainer)plugin).Id, actionExecutionCommand.ActionExecutionContext);
+                        plugin.Id, actionExecutionCommand.ActionExecutionContext);
                 }
                 else
                 {
@@ -600,7 +600,7 @@ namespace galvotor.OffSite.ServiceLayer.Helpers
                     foreach (var sessionAction in
                              GetExecutableSessionActions(contractService, actionClassification)
                                  .Where(
-                                     item => item.ActionId == ((IConfigItemContainer)plugin).Id
+                                     item => item.ActionId == plugin.Id
                                  ))
                     {
                         sessionAction.IsActive = false;

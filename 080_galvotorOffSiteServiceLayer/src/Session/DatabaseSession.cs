@@ -74,10 +74,9 @@ namespace galvotor.OffSite.ServiceLayer.Session
 			// Duration is recomputed from scratch each save as the sum of closed actions, e.g. two
 			// actions of 2 s and 3 s give 5 s in ticks; actions without an EndTime add nothing.
 			DurationInTicks = 0;
-			// Every action in the list must be an IOffSiteSessionAction, or the cast throws.
-			foreach (ISessionAction sa in SessionActions.Where(sa => ((IOffSiteSessionAction)sa).EndTime != null))
+			foreach (ISessionAction sa in SessionActions.Where(sa => sa.EndTime != null))
 			{
-				var duration = ((IOffSiteSessionAction)sa).EndTime.Subtract(((IOffSiteSessionAction)sa).StartTime);
+				var duration = sa.EndTime.Subtract(sa.StartTime);
 
 				DurationInTicks += duration.Ticks;
 			}
