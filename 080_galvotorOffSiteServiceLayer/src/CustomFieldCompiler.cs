@@ -35,10 +35,10 @@ internal static class CustomFieldCompiler
                     // Types must be compiled first: fields and relations look up their owning
                     // OrmTypeClass in the list by OrmTypeName, and this step may append a
                     // generated key field to customFieldDefinitions.
-                    CompileTypeDefinition(customType, ref customFieldDefinitions, ormTypeInfos, out var me, ref  list, compilationId, db);
-                    if (me != null)
+                    CompileTypeDefinition(customType, ref customFieldDefinitions, ormTypeInfos, out var error, ref  list, compilationId, db);
+                    if (error != null)
                     {
-                        returnvalue.AddErrorMessage(me);
+                        returnvalue.AddErrorMessage(error);
                     }
                 }
             }
@@ -48,10 +48,10 @@ internal static class CustomFieldCompiler
             {
                 foreach (var customFieldDefinition in customFieldDefinitions)
                 {
-                    CompileFieldDefinition(customFieldDefinition, ormTypeInfos, out var me, ref list, compilationId);
-                    if (me != null)
+                    CompileFieldDefinition(customFieldDefinition, ormTypeInfos, out var error, ref list, compilationId);
+                    if (error != null)
                     {
-                        returnvalue.AddErrorMessage(me);
+                        returnvalue.AddErrorMessage(error);
                     }
                 }
             }
@@ -62,10 +62,10 @@ internal static class CustomFieldCompiler
             {
                 foreach (var customRelationDefinition in customRelationDefinitions)
                 {
-                    ApplyCustomRelationDefinition(customRelationDefinition, ormTypeInfos, out var me, ref list, compilationId);
-                    if (me != null)
+                    ApplyCustomRelationDefinition(customRelationDefinition, ormTypeInfos, out var error, ref list, compilationId);
+                    if (error != null)
                     {
-                        returnvalue.AddErrorMessage(me);
+                        returnvalue.AddErrorMessage(error);
                     }
                 }
             }
@@ -251,16 +251,16 @@ internal static class CustomFieldCompiler
     /// </summary>
     private static OrmTypeClass GetRequiredOrmClass(List<ICompileClass> compileclasses, CompiledTypeNames ormclasses)
     {
-        var ca = compileclasses.OfType<OrmTypeClass>().Where(k => k.OrmTypeDefinition == ormclasses.TypeDefinition).FirstOrDefault();
-        if (ca == null)
+        var ormClass = compileclasses.OfType<OrmTypeClass>().Where(k => k.OrmTypeDefinition == ormclasses.TypeDefinition).FirstOrDefault();
+        if (ormClass == null)
         {
-            ca = new OrmTypeClass();
-            ca.OrmTypeDefinition = ormclasses.TypeDefinition;
-            ca.InheritsDefinition = ormclasses.FullyQualifiedName;
-            compileclasses.Add(ca);
+            ormClass = new OrmTypeClass();
+            ormClass.OrmTypeDefinition = ormclasses.TypeDefinition;
+            ormClass.InheritsDefinition = ormclasses.FullyQualifiedName;
+            compileclasses.Add(ormClass);
         }
 
-        return ca;
+        return ormClass;
     }
 
     /// <summary>

@@ -81,7 +81,7 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters {
             this._ActionData = actionData;
             this._ReadOnly = readOnly;
 
-            this._FileInfoOutput = new FileInfo(Path.Combine(_Directory.FullName, ((IOffSiteActionData)this._ActionData).Id));
+            this._FileInfoOutput = new FileInfo(Path.Combine(_Directory.FullName, this._ActionData.Id));
             this._IsNewFile = !_FileInfoOutput.Exists;
 
             this.OpenFileOrCreateNew();
