@@ -370,14 +370,14 @@ namespace galvotor.OffSite.ServiceLayer.Helpers
 
             // Every registered ORM field whose property carries the internal-system attribute,
             // including inherited ones, is tagged once.
-            foreach (var ty in ormTypeInfoContainer.OrmTypeInfos)
+            foreach (var ormTypeInfo in ormTypeInfoContainer.OrmTypeInfos)
             {
-                var ta = ty.ActualType;
-                foreach (OrmField field in ty.OrmFields)
+                var actualType = ormTypeInfo.ActualType;
+                foreach (OrmField field in ormTypeInfo.OrmFields)
                 {
-                    var props = ta.GetProperty(field.FieldName);
+                    var property = actualType.GetProperty(field.FieldName);
 
-                    Attribute attribute = Attribute.GetCustomAttribute(props, attributeType, true);
+                    Attribute attribute = Attribute.GetCustomAttribute(property, attributeType, true);
                     if (attribute != null)
                     {
                         if (field.HasTag(isInternalSystemTag))
