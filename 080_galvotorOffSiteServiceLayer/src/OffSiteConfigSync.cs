@@ -22,7 +22,7 @@ using IQToolkit;
 
 internal static class OffSiteConfigSync
 {
-    internal static bool SyncContractConfiguration(string dbConnection, IContractService dataService, IConfigItemContainer configItemContainer, string contractId, string contractProductId, string productId)
+    internal static bool SyncContractConfiguration(string culture, IContractService dataService, IConfigItemContainer configItemContainer, string contractId, string contractProductId, string productId)
     {
         var changedFlag = false;
         List<OffSiteConfigTree> oldVersionConfigs = null;
@@ -46,7 +46,7 @@ internal static class OffSiteConfigSync
         oldVersionConfigIdsThatMayStillNeedsToBeDeleted.AddRange(oldVersionConfigs.SelectMany(x => x.OffSiteConfigItems).Select(x => x.Id).Distinct().ToList());
         oldVersionConfigIdsThatMayStillNeedsToBeDeleted = oldVersionConfigIdsThatMayStillNeedsToBeDeleted.Distinct().ToList();
 
-        SyncContainer(dbConnection, configItemContainer, ref oldVersionConfigs, contractId, contractProductId, productId, ref oldVersionConfigIdsThatMayStillNeedsToBeDeleted, null, 0, null, null);
+        SyncContainer(culture, configItemContainer, ref oldVersionConfigs, contractId, contractProductId, productId, ref oldVersionConfigIdsThatMayStillNeedsToBeDeleted, null, 0, null, null);
 
         try
         {
@@ -72,7 +72,7 @@ internal static class OffSiteConfigSync
         return changedFlag;
     }
 
-    private static void SyncContainer(string dbConnection,
+    private static void SyncContainer(string culture,
         IConfigItemContainer configItemContainer, 
         ref List<OffSiteConfigTree> oldVersionConfigs, 
         string contractId, 
@@ -171,7 +171,7 @@ internal static class OffSiteConfigSync
 
             if (typeof(IConfigItemContainer).IsAssignableFrom(prop.PropertyType))
             {
-                SyncContainer(dbConnection, (IConfigItemContainer)prop.GetValue(configItemContainer), ref oldVersionConfigs, contractId, contractProductId, productId, ref oldVersionConfigIdsThatMayStillNeedsToBeDeleted, prop, currentPropertyOrdinal, ownOffSiteConfigTree, cachedPropertyPath);
+                SyncContainer(culture, (IConfigItemContainer)prop.GetValue(configItemContainer), ref oldVersionConfigs, contractId, contractProductId, productId, ref oldVersionConfigIdsThatMayStillNeedsToBeDeleted, prop, currentPropertyOrdinal, ownOffSiteConfigTree, cachedPropertyPath);
                 continue;
             }
 
@@ -187,7 +187,7 @@ internal static class OffSiteConfigSync
                     // ordinal above starts at 1.
                     foreach (IConfigItemContainer obj in child)
                     {
-                        SyncContainer(dbConnection, (IConfigItemContainer)obj, ref oldVersionConfigs, contractId, contractProductId, productId, ref oldVersionConfigIdsThatMayStillNeedsToBeDeleted, prop, childOrdinal, ownOffSiteConfigTree, cachedPropertyPath);
+                        SyncContainer(culture, (IConfigItemContainer)obj, ref oldVersionConfigs, contractId, contractProductId, productId, ref oldVersionConfigIdsThatMayStillNeedsToBeDeleted, prop, childOrdinal, ownOffSiteConfigTree, cachedPropertyPath);
                         childOrdinal++;
                     }
                     continue;

@@ -72,10 +72,10 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                     }                    
                 }
 
-                throw new Exception(LanguageManager.GetTranslatedItem((LanguageItems x) => x.IncorrectPrivateKey, currentUserName));
+                throw new Exception(LanguageManager.GetTranslatedItem((LanguageItems x) => x.IncorrectPrivateKey, selectedLanguage));
             }
 
-            throw new Exception(LanguageManager.GetTranslatedItem((LanguageItems x) => x.IncorrectPrivateKeyNotOnline, currentUserName));
+            throw new Exception(LanguageManager.GetTranslatedItem((LanguageItems x) => x.IncorrectPrivateKeyNotOnline, selectedLanguage));
         }
 
         private void InitializeContract()
@@ -273,7 +273,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         {
             ActionExecutionResultWrapper result = new ActionExecutionResultWrapper();
 
-            ReportProgress(LanguageManager.GetTranslatedItem((LanguageItems x) => x.ImportContentDoImportStatusLabelCollecting, currentUserName));
+            ReportProgress(LanguageManager.GetTranslatedItem((LanguageItems x) => x.ImportContentDoImportStatusLabelCollecting, selectedLanguage));
 
             DateTime collectStartTime = DateTime.UtcNow;
 
@@ -283,13 +283,13 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                 string importMessageCollectedTemplate = "{0} {1}";
                 // The elapsed time is measured in UTC and printed as a TimeSpan after the
                 // translated label.
-                ReportProgress(string.Format(importMessageCollectedTemplate, LanguageManager.GetTranslatedItem((LanguageItems x) => x.ImportContentDoImportStatusLabelCollectedIn, currentUserName), DateTime.UtcNow - collectStartTime));
+                ReportProgress(string.Format(importMessageCollectedTemplate, LanguageManager.GetTranslatedItem((LanguageItems x) => x.ImportContentDoImportStatusLabelCollectedIn, selectedLanguage), DateTime.UtcNow - collectStartTime));
             }
             catch (Exception e)
             {
                 LocalizedString<LanguageItems> importCollectingFailed = new LocalizedString<LanguageItems>((LanguageItems x) => x.ImportContentDoImportStatusLabelErrorWhileCollecting);
 
-                ReportProgress(importCollectingFailed.GetString(currentUserName));
+                ReportProgress(importCollectingFailed.GetString(selectedLanguage));
                 _ServiceContext.Logger.Error("Error while collection", e);
                 result.ErrorList.Add(new LocalizableErrorMessage(importCollectingFailed));
             }

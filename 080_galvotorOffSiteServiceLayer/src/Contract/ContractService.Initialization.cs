@@ -227,7 +227,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             this.entityAssemblies = entityAssemblies;
             this.ormTypeInfoContainer = ormTypeInfoContainer;
             this.AuthenticationService = authenticationService;
-            this.currentUserName = selectedLanguage;
+            this.selectedLanguage = selectedLanguage;
             this.offSiteSettings = contractSettings;
 
             this.sessionKey = this.AccountService.GetContractDatabasePath();
@@ -243,8 +243,8 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             this.offlineContractConfig = accountService.GetOfflineContractConfigByContractId(contractId);
             this.contractOwnerLoaded = false; this.contractPartnerLoaded = false;
             this.contractVersion = this.offlineContractConfig.Contract.Version;
-            this.pluginManager = new galvotor.OffSite.ServiceLayer.PluginManager.PluginManager(this.accountService, this, this.AuthenticationService, this.currentUserName);
-            this.pluginSettingsManager = new PluginSettingsManager(this, this.currentUserName, this.offSiteSettings, this.offlineContractConfig);
+            this.pluginManager = new galvotor.OffSite.ServiceLayer.PluginManager.PluginManager(this.accountService, this, this.AuthenticationService, this.selectedLanguage);
+            this.pluginSettingsManager = new PluginSettingsManager(this, this.selectedLanguage, this.offSiteSettings, this.offlineContractConfig);
 
             // The bootstrap script runs only when the schema version table is not reported as
             // existing.

@@ -63,7 +63,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract {
 			// otherwise the merged container is just handed back to the caller.
 			if (OffSiteConfigSync.SyncContainerState(
 					this,
-					currentUserName,
+					selectedLanguage,
 					ref cfgSource,
 					ref configs,
 					ContractId,
@@ -71,7 +71,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract {
 					productId: offlineContractConfig.Contract.ProductId,
 					contractProductId: null)) {
 				OffSiteConfigSync.SyncContractConfiguration(
-					currentUserName,
+					selectedLanguage,
 					this,
 					cfgSource,
 					ContractId,

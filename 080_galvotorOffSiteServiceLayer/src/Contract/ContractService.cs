@@ -103,7 +103,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         private bool isAssemblyScanRunning;
         private List<string> currentUserRoles;
         private User currentUser;
-        private string currentUserName;
+        private string selectedLanguage;
         private bool isDatabaseSessionLookedUp;
         /// <summary>
         /// These names are fixed strings, the same for every instance.
