@@ -42,7 +42,7 @@ internal sealed partial class DataFetcher
         return CreateDownloadEnumerable(config.ResourceUrl, config.Filter, inventiveDownloadType, onAfterDownload, maxErrorRetryCount);
     }
 
-#if false // A repeat: the CreateDownloadEnumerable that is built is in DataFetcher.2.cs.
+#if false // A repeat: the CreateDownloadEnumerable that is built is in DataFetcher.Paging.cs.
     /// <summary>
     /// Loop downloading of images metadata
     /// </summary>

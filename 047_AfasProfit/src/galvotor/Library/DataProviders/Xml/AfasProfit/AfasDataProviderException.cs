@@ -2,13 +2,13 @@ using System;
 
 namespace galvotor.Library.DataProviders.Xml.AfasProfit
 {
-	/// <summary>
-	/// Thrown when a table cannot be queried or a requested column does not exist in it.
-	/// </summary>
-	class AfasDataProviderException : Exception
-	{
-		public AfasDataProviderException(string message) : base(message)
-		{
-		}
-	}
+    public class AfasDataProviderException : Exception
+    {
+        public AfasDataProviderException(string Message) : base(Message) { }
+        /// <summary>
+        /// Keeps the underlying failure available as InnerException when wrapping another
+        /// exception.
+        /// </summary>
+        public AfasDataProviderException(string message, Exception innerException) : base(message, innerException) { }
+    }
 }

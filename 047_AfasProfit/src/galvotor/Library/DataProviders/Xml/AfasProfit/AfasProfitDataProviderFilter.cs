@@ -1,13 +1,22 @@
+using galvotor.Library.DataProviders.Base;
+using System;
+
 namespace galvotor.Library.DataProviders.Xml.AfasProfit
 {
-	/// <summary>
-	/// Each filter becomes one "And[FieldId] Operator" term; Value is ignored for IsEmpty and
-	/// IsNotEmpty.
-	/// </summary>
-	public class AfasProfitDataProviderFilter
-	{
-		public string FieldId { get; set; }
-		public string Operator { get; set; }
-		public string Value { get; set; }
-	}
+    /// <summary>
+    /// One parsed WHERE condition; Operator holds a word such as "eq" or "contains" rather than the
+    /// SQL symbol.
+    /// </summary>
+    public class AfasProfitDataProviderFilter
+    {
+        public String FieldId { get; set; }
+        public String Operator { get; set; }
+        /// <summary>
+        /// Null for "is null" and "is not null" conditions.
+        /// </summary>
+        public String Value { get; set; }
+
+        public AfasProfitDataProviderFilter()
+        { }
+    }
 }
