@@ -41,7 +41,7 @@ namespace galvotor.Library.DataReaders.Xml.Generic
       /// Like Xpath, but every '^' in the path is replaced by '_'
       /// </summary>
       XpathJsonConvertedForAbasXml,
-      // The names the generic provider (048) uses for the same types.
+      // The names XmlGenericDataProvider uses for the same types.
       RelativeChildsFirst = Xpath, Element = Xpath, Attribute = XpathJsonConvertedForAbasXml
     }
     public enum XmlNodeValueConverterTypeEnum
@@ -52,7 +52,7 @@ namespace galvotor.Library.DataReaders.Xml.Generic
       DateTimeConverter,
       IntConverter,
       DoubleConverter,
-      // The names the generic provider (048) uses for the same converters.
+      // The names XmlGenericDataProvider uses for the same converters.
       ToString_InvariantCulture = StringConverter, StringFromSamlVal = StringConverter, IntFromSamlVal = IntConverter, DataType = None
     }
 

@@ -26,7 +26,7 @@ namespace galvotor.Library.DataReaders.Xml.Generic
     /// just base64 encoded data
     /// </summary>
     BlobData_Base64,
-    // The names the generic provider (048) uses for the same types; Text reads the whole file as one value.
+    // The names XmlGenericDataProvider uses for the same types; Text reads the whole file as one value.
     XML = Xml, XmlFile = Xml, JSON = XmlJson, Json = XmlJson, JSonFile = XmlJson, Base64String = BlobData_Base64, Text = BlobData_Base64
     }
     /// <summary>

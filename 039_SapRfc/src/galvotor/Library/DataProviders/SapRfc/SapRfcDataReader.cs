@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace galvotor.Library.DataProviders.SapRfc
 {
-    // 035's global IColumnReader would hide the imported one.
+    // The global-namespace IColumnReader would hide the imported one.
     using IColumnReader = galvotor.Library.DataProviders.SapRfc.Objects.IColumnReader;
 
     /// <summary>
