@@ -13,23 +13,23 @@ using static galvotor.Library.DataReaders.Xml.Generic.XmlFileDefinition;
 /// </summary>
 internal sealed class EasyBillDownloader : XmlDownloaderBase
 {
-    private EasyBillDownloader2 m_TracksOverRows = new EasyBillDownloader2();
+    private EasyBillDownloader2 downloader = new EasyBillDownloader2();
     public EasyBillDownloader() : base() { }
 
     public override Type GetDefinitionType() => typeof(EasyBillDownloadDefinition);
 
     public override bool Download(IDefinitionSource reader)
     {
-        return DownloadFile_2(reader);
+        return DownloadFile(reader);
     }
 
-    private bool DownloadFile_2(IDefinitionSource reader)
+    private bool DownloadFile(IDefinitionSource reader)
     {
         bool Downloaded = false;
 
         // The sequence follows the page index tracked by the paging helper, so file names number
         // pages in order.
-        fileSequence = m_TracksOverRows.pageIndex;
+        fileSequence = downloader.pageIndex;
 
         fileName = reader.GetFileDefinition().SourceFile + ".xml";
 
@@ -60,14 +60,14 @@ internal sealed class EasyBillDownloader : XmlDownloaderBase
         AppendPageSize(reader, config, symbol);
 
         fileName = d.Operation + "-" + fileSequence.ToString() + d.GetFileExtension();
-        ReportAction(m_TracksOverRows?.paging?.PagingTitle() + fileName);
-        WaitBetweenRequests(m_TracksOverRows?.paging?.PagingTitle() + fileName);
+        ReportAction(downloader?.paging?.PagingTitle() + fileName);
+        WaitBetweenRequests(downloader?.paging?.PagingTitle() + fileName);
 
         // Each call builds a new enumerator from the same helper and reads only its first part.
-        results = m_TracksOverRows.Enumerate(config, d.DownloadType, OnFinished, reader).GetEnumerator();
-        ReportAction(m_TracksOverRows?.paging?.PagingTitle() + fileName);
+        results = downloader.Enumerate(config, d.DownloadType, OnFinished, reader).GetEnumerator();
+        ReportAction(downloader?.paging?.PagingTitle() + fileName);
         Downloaded = results.MoveNext();//Get first part!
-        WaitForRateGate(m_TracksOverRows?.paging?.PagingTitle() + fileName);
+        WaitForRateGate(downloader?.paging?.PagingTitle() + fileName);
 
         if (Downloaded)
         {

@@ -11,7 +11,7 @@ using galvotor.Library.DataReaders.Xml.Generic;
 /// </summary>
 internal sealed class XeroDownloader : XmlDownloaderBase
 {
-    private XeroDownloader2 m_TracksOverRows = new XeroDownloader2();
+    private XeroDownloader2 downloader = new XeroDownloader2();
 
     public XeroDownloader() : base() { }
 
@@ -20,15 +20,15 @@ internal sealed class XeroDownloader : XmlDownloaderBase
 
     public override bool Download(IDefinitionSource reader)
     {
-        return DownloadFile_2(reader);
+        return DownloadFile(reader);
     }
 
-    private bool DownloadFile_2(IDefinitionSource reader)
+    private bool DownloadFile(IDefinitionSource reader)
     {
         bool Downloaded = false;
 
         // The file number comes from the helper's retry count.
-        fileSequence = m_TracksOverRows.retryCount;
+        fileSequence = downloader.retryCount;
 
         fileName = reader.GetFileDefinition().SourceFile + ".xml";
 
@@ -59,15 +59,15 @@ internal sealed class XeroDownloader : XmlDownloaderBase
         config.ResourceUrl = RestHelper.GetUriFromAddressOperation(config.Resource, d.Operation);
 
         fileName = d.Operation + "-" + fileSequence.ToString() + d.GetFileExtension();
-        ReportAction(m_TracksOverRows?.throttle?.GetTitle() + fileName);
+        ReportAction(downloader?.throttle?.GetTitle() + fileName);
 
         // TenantId and UsePaging from the definition are passed to the helper for each request.
-        results = m_TracksOverRows.StartDownload(
+        results = downloader.StartDownload(
             config, d.Operation, d.DownloadType, OnFinished, d.TenantId, d.UsePaging, reader).GetEnumerator();
-        ReportAction(m_TracksOverRows?.throttle?.GetTitle() + fileName);
-        WaitBetweenRequests(m_TracksOverRows?.throttle?.GetTitle() + fileName);
+        ReportAction(downloader?.throttle?.GetTitle() + fileName);
+        WaitBetweenRequests(downloader?.throttle?.GetTitle() + fileName);
         Downloaded = results.MoveNext();//Get first part!
-        WaitForRateGate(m_TracksOverRows?.throttle?.GetTitle() + fileName);
+        WaitForRateGate(downloader?.throttle?.GetTitle() + fileName);
 
         if (Downloaded)
         {
