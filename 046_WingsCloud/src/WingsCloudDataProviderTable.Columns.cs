@@ -7,8 +7,8 @@ internal sealed partial class WingsCloudDataProviderTable : IDataProviderTable, 
 {
 	public IEnumerable<IDataProviderColumn> GetDataProviderColumns()
 	{
-		// A flagged table yields no columns at all.
-		if (this.GetIsFlagged()) yield break;
+		// A table in error yields no columns at all.
+		if (this.GetHasError()) yield break;
 		int ColumnOrdinal = 0;
 		// Every child node becomes a column, numbered from 0 in document order, and must carry
 		// name and type attributes, or a NullReferenceException is thrown.

@@ -13,7 +13,7 @@ internal sealed partial class WingsCloudDataProviderTable : IDataProviderTable, 
 	private System.Xml.XmlDocument document;
 	private System.Xml.XmlNode node;
 	private string tableName;
-	private bool isFlagged;
+	private bool hasError;
 	private string remarks;
 	private IDataProviderSchema schema;
 
@@ -70,19 +70,19 @@ internal sealed partial class WingsCloudDataProviderTable : IDataProviderTable, 
 	}
 
 	///	<summary>
-	///		Returns the flag stored for this table.
+	///		Returns whether this table is in error.
 	///	</summary>
-	public bool GetIsFlagged()
+	public bool GetHasError()
 	{
-		return isFlagged;
+		return hasError;
 	}
 
 	///	<summary>
-	///		Sets the flag stored for this table.
+	///		Sets whether this table is in error.
 	///	</summary>
-	public void SetIsFlagged(bool value)
+	public void SetHasError(bool value)
 	{
-		isFlagged = value;
+		hasError = value;
 	}
 
 	///	<summary>
@@ -121,7 +121,7 @@ internal sealed partial class WingsCloudDataProviderTable : IDataProviderTable, 
 			// follows the source order.
 			return
 				from IDataProviderColumn column
-				in ((WingsCloudDataProviderTable)this).GetDataProviderColumns()
+				in this.GetDataProviderColumns()
 				where column.Name != null
 				orderby column.Name ascending
 				select column;
