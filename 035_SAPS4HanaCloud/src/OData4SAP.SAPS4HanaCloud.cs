@@ -520,8 +520,7 @@ internal sealed class ODataSapDataReader : System.Data.IDataReader
 
         // Returns only the first matching node, or null when the response holds no records; later
         // records are reached through its siblings.
-        var rVal = this.xmlDocument.SelectSingleNode(Resources.EntitySetXPath);
-        return rVal; // first node;
+        return this.xmlDocument.SelectSingleNode(Resources.EntitySetXPath);
     }
 
     /// <summary>

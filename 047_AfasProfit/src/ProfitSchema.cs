@@ -59,7 +59,7 @@ class ProfitSchema : IDataProviderSchema
                     {
                         // A failed table is still added, with a null node and the error text, so
                         // callers must check GetHasError before reading Columns.
-                        tbl.SetNode((XmlNode)null);
+                        tbl.SetNode(null);
                         tbl.ParentSchema = this;
                         tbl.SetHasError(true);
                         tbl.SetErrorMessage(ex.Message);

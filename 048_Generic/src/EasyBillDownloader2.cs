@@ -59,8 +59,7 @@ internal sealed partial class EasyBillDownloader2
         // becomes "x?a=1&page=3", and "x" becomes "x?page=3".
         string separator = url.Contains("?") ? "&" : "?";
 
-        var result = url + separator + string.Format("page={0}", pageIndex);
-        return result;
+        return url + separator + string.Format("page={0}", pageIndex);
     }
 
     private void ApplyPaging(JObject jObject)

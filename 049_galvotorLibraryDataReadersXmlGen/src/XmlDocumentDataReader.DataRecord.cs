@@ -301,8 +301,7 @@ namespace galvotor.Library.DataReaders.Xml.Generic
     public string GetName(int i)
     {
       DataTable myTable = this.GetSchemaTable();
-      string ColumnName = myTable.Rows[i]["ColumnName"] as string;
-      return ColumnName;
+      return myTable.Rows[i]["ColumnName"] as string;
     }
 
     /// <summary>

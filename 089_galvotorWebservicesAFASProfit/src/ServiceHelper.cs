@@ -45,9 +45,9 @@ namespace galvotor.Webservices.AFAS.Profit
             // One-hour send and receive timeouts leave room for large report pages.
             binding.SendTimeout = new TimeSpan(1, 0, 0);
             binding.ReceiveTimeout = new TimeSpan(1, 0, 0);
-            // 2147483647 is int.MaxValue, the largest value the property accepts.
-            binding.MaxReceivedMessageSize = 2147483647;
-            binding.MaxBufferSize = 2147483647;
+            // int.MaxValue is the largest value the property accepts.
+            binding.MaxReceivedMessageSize = int.MaxValue;
+            binding.MaxBufferSize = int.MaxValue;
 
             EndpointAddress endpoint = new EndpointAddress(context.Url);
             var service = new ConnectorAppGetSoapClient(binding, endpoint);
