@@ -8,7 +8,7 @@ using galvotor.Library.DataReaders.Xml.Generic;
 
 internal sealed class AdfinityOnlineDownloader : XmlDownloaderBase
 {
-    private AdfinityOnlineDownloader2 adfinityDownloader = new AdfinityOnlineDownloader2();
+    private AdfinityOnlinePager adfinityDownloader = new AdfinityOnlinePager();
 
     public override Type GetDefinitionType()
     {

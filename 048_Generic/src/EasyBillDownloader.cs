@@ -13,7 +13,7 @@ using static galvotor.Library.DataReaders.Xml.Generic.XmlFileDefinition;
 /// </summary>
 internal sealed class EasyBillDownloader : XmlDownloaderBase
 {
-    private EasyBillDownloader2 downloader = new EasyBillDownloader2();
+    private EasyBillPager downloader = new EasyBillPager();
     public EasyBillDownloader() : base() { }
 
     public override Type GetDefinitionType() => typeof(EasyBillDownloadDefinition);

@@ -1,121 +1,86 @@
-using Newtonsoft.Json.Linq;
-using RestSharp;
 using System;
-using System.Collections.Generic;
-using System.Web;
-using galvotor.Library.DataProviders.Xml.Generic;
+using galvotor.Library.DataProviders.Xml.Generic.Helpers;
+using galvotor.Library.DataProviders.Xml.Generic.Helpers.Rest;
 using galvotor.Library.DataProviders.Xml.Generic.Modes.Economic;
+using galvotor.Library.DataProviders.Xml.Generic.Objects;
 using galvotor.Library.DataProviders.Xml.Generic.Webservices.Economic;
+using galvotor.Library.DataReaders.Xml.Generic;
 
-internal sealed partial class EconomicDownloader
+internal sealed class EconomicDownloader : XmlDownloaderBase
 {
-    private bool isLoaded;
+    private EconomicPager downloader = new EconomicPager();
 
-    private long timestamp;
-
-    public int pageNumber;
-
-    public EconomicPaging paging;
-
-    private EconomicConfig config;
-
-    private IDefinitionSource context;
-
-    public EconomicDownloader()
+    public override Type GetDefinitionType()
     {
+        return typeof(EconomicDownloadDefinition);
     }
 
-    public IEnumerable<string> Download(EconomicConfig parameter, EconomicDownloadType downloadType, Action increaseProgress, int pageSize, IDefinitionSource connectionObject)
+    public override bool Download(IDefinitionSource source)
     {
-        config = parameter;
-        context = connectionObject;
-        return CreatePageEnumerable(config.ResourceUrl, config.Filter, downloadType, increaseProgress, pageSize);
+        return DownloadFile(source);
     }
 
-    /// <summary>
-    /// Sets the two auth headers according to application type. For the galvotor and custom-app types
-    /// with an empty AccessId, no headers are added and there is no error.
-    /// </summary>
-    private void AddAuthHeaders(RestRequest request)
+    private bool DownloadFile(IDefinitionSource source)
     {
-        switch (config.ApplicationType)
+        bool result = false;
+        // The file sequence is taken from the downloader's page counter before this download
+        // starts, so each call numbers its file after the previous page.
+        fileSequence = downloader.pageNumber;
+        fileName = source.GetFileDefinition().SourceFile + StringResources.GetString(-373312846);
+
+        var definition = XmlHelper.DeserializeFromString<EconomicDownloadDefinition>(XmlHelper.DeserializeFromString<XmlGenericCommand>(source.GetCommandText()).DownloadDefinition);
+        Validate(source, definition);
+
+        var config = new EconomicConfig
         {
-            case XmlGenericConnectionObject.EconomicApplicationTypeEnum.Demo:
-                request.AddHeader(StringResources.GetString(-373314938), StringResources.GetString(-373314895));
-                request.AddHeader(StringResources.GetString(-373314908), StringResources.GetString(-373314895));
-                return;
-            case XmlGenericConnectionObject.EconomicApplicationTypeEnum.galvotor:
-                if (!string.IsNullOrEmpty(config.AccessId))
-                {
-                    request.AddHeader(StringResources.GetString(-373314938), StringResources.GetString(-373314984));
-                    request.AddHeader(StringResources.GetString(-373314908), config.AccessId ?? string.Empty);
-                    return;
-                }
-                break;
-            case XmlGenericConnectionObject.EconomicApplicationTypeEnum.UseCustomApp:
-                if (!string.IsNullOrEmpty(config.AccessId))
-                {
-                    request.AddHeader(StringResources.GetString(-373314938), config.ClientSecret);
-                    request.AddHeader(StringResources.GetString(-373314908), config.AccessId ?? string.Empty);
-                    return;
-                }
-                break;
-            // An unknown application type throws, so any new enum value needs a case here.
-            default:
-                throw new NotImplementedException(StringResources.GetString(-373315049) + config.ApplicationType);
+            AccessId = source.GetConnectionObject().Economic_AppAccessId,
+            WebserviceUrl = source.GetConnectionObject().Economic_WebserviceUrl,
+            Filter = definition.Filters,
+            ApplicationType = source.GetConnectionObject().Economic_ApplicationType,
+            AuthorizationUrl = source.GetConnectionObject().Economic_AuthorizationUrl
+        };
+        config.ResourceUrl = RestHelper.CombineUrl(source.GetConnectionObject().Economic_WebserviceUrl, definition.Operation);
+
+        // Replaces the name built above; the file is named from operation, sequence and the
+        // definition's extension, e.g. sequence 3 gives the operation name, separator, "3",
+        // extension.
+        fileName = definition.Operation + StringResources.GetString(-373312782) + fileSequence.ToString() + definition.GetFileExtension();
+
+        ReportAction(downloader?.paging?.GetStatusText() + fileName);
+        // The enumerator is lazy; no request is made until MoveNext below.
+        results = downloader.Download(config, definition.DownloadType, new Action(OnPageDownloaded), definition.PageSize, source).GetEnumerator();
+        ReportAction(downloader?.paging?.GetStatusText() + fileName);
+        WaitBetweenRequests(downloader?.paging?.GetStatusText() + fileName);
+        // Fetches only the first result of this enumerator; an empty sequence makes this false and
+        // nothing is written.
+        result = results.MoveNext();
+        WaitForRateGate(downloader?.paging?.GetStatusText() + fileName);
+
+        if (result)
+        {
+            result = RestHelper.ProcessResultContentForXmlFile(source.GetFileDefinition(), results.Current);
+        }
+
+        return result;
+    }
+
+    private static void Validate(IDefinitionSource source, EconomicDownloadDefinition definition)
+    {
+        if (string.IsNullOrWhiteSpace(definition.Operation))
+        {
+            throw new Exception(StringResources.GetString(-373312281));
+        }
+
+        if (definition.DownloadType == EconomicDownloadType.Post)
+        {
+            source.GetFileDefinition().FileType = XmlFileDefinition.XmlFileTypeEnum.Json;
         }
     }
 
-    /// <summary>
-    /// Reads paging metadata from the response. The limit comes from the next link's query when
-    /// there is one, and otherwise from a fixed default.
-    /// </summary>
-    private void ReadPaging(JToken token)
+    private void OnPageDownloaded()
     {
-        string nextUrl = token.SelectToken(StringResources.GetString(-373315012))?.ToString();
-        string limitText;
-        string offsetText = token.SelectToken(StringResources.GetString(-373315025))?.ToString();
-        string totalText = token.SelectToken(StringResources.GetString(-373314593))?.ToString();
-        string indexText = token.SelectToken(StringResources.GetString(-373314610))?.ToString();
-        limitText = StringResources.GetString(-373314576);
-        if (nextUrl != null)
-        {
-            Uri uri = new Uri(nextUrl);
-            limitText = HttpUtility.ParseQueryString(uri.Query).Get(StringResources.GetString(-373314568));
-        }
-        paging = new EconomicPaging();
-        // int.Parse throws when offset, total or index is missing, because null passes straight
-        // through.
-        paging.Limit = int.Parse(limitText);
-        paging.Offset = int.Parse(offsetText);
-        paging.TotalPages = int.Parse(totalText);
-        paging.PageIndex = int.Parse(indexText);
-    }
-
-    public sealed partial class EconomicPaging
-    {
-        private int? offset;
-
-        private int? limit;
-
-        private int? totalPages;
-
-        private int? pageIndex;
-
-        private string nextUrl;
-
-        public EconomicPaging()
-        {
-        }
-
-        public int? Offset { get => offset; set => offset = value; }
-        public int? Limit { get => limit; set => limit = value; }
-        public int? TotalPages { get => totalPages; set => totalPages = value; }
-        public int? PageIndex { get => pageIndex; set => pageIndex = value; }
-
-        public string GetStatusText()
-        {
-            return string.Format("Page {0} of {1} ({2} per page from {3}): ", pageIndex, totalPages, limit, offset);
-        }
+        // Each finished page waits on the rate gate, keeping the request rate within the
+        // per-minute limit across pages.
+        WaitForRateGate(fileName);
     }
 }

@@ -1,116 +1,87 @@
 using System;
-using System.Collections.Generic;
-using System.Text.RegularExpressions;
-using System.Xml;
+using galvotor.Library.DataProviders.Xml.Generic.Helpers;
+using galvotor.Library.DataProviders.Xml.Generic.Helpers.Rest;
 using galvotor.Library.DataProviders.Xml.Generic.Modes.GastonSoftware;
+using galvotor.Library.DataProviders.Xml.Generic.Objects;
 using galvotor.Library.DataProviders.Xml.Generic.Webservices.GastonSoftware;
-using Newtonsoft.Json.Linq;
+using static galvotor.Library.DataReaders.Xml.Generic.XmlFileDefinition;
 
-internal sealed partial class GastonSoftwareDownloader
+internal sealed class GastonSoftwareDownloader : XmlDownloaderBase
 {
-    private bool hasMorePages;
-    public int PageIndex;
-    private bool isPaging;
-    public PagingSettings Paging;
-    private IDefinitionSource context;
-    /// <summary>
-    /// Matches an HTML page returned in place of data.
-    /// </summary>
-    private Regex errorMatcher = new Regex(@"<html><head><meta.*</body></html>");
+    private GastonSoftwarePager downloader = new GastonSoftwarePager();
 
-    public GastonSoftwareDownloader() { }
-
-    public IEnumerable<string> DownloadPages(
-        GastonSoftwareConfig scfg,
-        GastonSoftwareDownloadDefinition definition,
-        Action Finished,
-        IDefinitionSource source
-        )
+    public override Type GetDefinitionType()
     {
-        context = source;
-        return CreatePageEnumerable(scfg, definition, Finished);
+        return typeof(GastonSoftwareDownloadDefinition);
+    }
+
+    public override bool Download(IDefinitionSource source)
+    {
+        return FetchFile(source);
     }
 
     /// <summary>
-    /// Content that is not XML is ignored; only a document whose second node is a SOAP-ENV:Fault
-    /// throws, with its text as the message.
+    /// Each call builds a fresh enumerator and advances it once, so one Download call yields at
+    /// most one page. The downloader object, and with it its page index, lives as long as this
+    /// instance.
     /// </summary>
-    private static void ThrowIfXmlError(string content)
+    private bool FetchFile(IDefinitionSource source)
     {
-        XmlDocument doc = new XmlDocument();
-        // A null resolver keeps the loaded document from fetching external resources.
-        doc.XmlResolver = null;
-        try
+        bool res = false;
+        // The sequence is read before the download advances, so the file name holds the index of
+        // the page about to be fetched.
+        fileSequence = downloader.PageIndex;
+        fileName = source.GetFileDefinition().SourceFile + StringResources.GetString(-373312846);
+
+        var command = XmlHelper.DeserializeFromString<XmlGenericCommand>(source.GetCommandText());
+        var downloadDefinition = XmlHelper.DeserializeFromString<GastonSoftwareDownloadDefinition>(command.DownloadDefinition);
+
+        var config = new GastonSoftwareConfig();
+        config.WebserviceUrl = source.GetConnectionObject().GastonSoftware_WebserviceUrl;
+        config.Token = source.GetConnectionObject().GastonSoftware_Token;
+        config.AuthenticationKey = source.GetConnectionObject().GastonSoftware_AuthenticationKey;
+
+        CompleteDownloadDefinition(source, downloadDefinition);
+
+        // This overwrites the name set above. The first assignment only matters if the steps in
+        // between throw.
+        fileName = downloadDefinition.RequestType + "_" + fileSequence.ToString() + downloadDefinition.GetFileExtension();
+
+        ReportAction(downloader?.Paging?.Describe() + fileName);
+        // The overload passed as a delegate is the one with no parameters, so the downloader can
+        // call back into the rate gate between its own requests.
+        results = downloader.DownloadPages(config, downloadDefinition, FetchFile, source).GetEnumerator();
+
+        ReportAction(downloader?.Paging?.Describe() + fileName);
+        WaitBetweenRequests(downloader?.Paging?.Describe() + fileName);
+        // The pause comes before the request and the rate gate after it, so the gate delays the
+        // next call rather than this one.
+        res = results.MoveNext();
+        WaitForRateGate(downloader?.Paging?.Describe() + fileName);
+
+        if (res == true)
         {
-            doc.LoadXml(content);
-        }
-        catch (Exception)
-        {
-            //Do nothing
+            res = RestHelper.ProcessResultContentForXmlFile(source.GetFileDefinition(), results.Current);
         }
 
-        if (doc != null && doc.ChildNodes.Count == 2 && doc.ChildNodes[1].Name == "SOAP-ENV:Fault")
-        {
-            throw new Exception("Error: " + doc.ChildNodes[1].InnerText);
-        }
+        return res;
     }
 
-    /// <summary>
-    /// Starts a new paging state, all values at 1 and no more pages; the first object is not read.
-    /// </summary>
-    private void ResetPaging(JObject first)
+    private static void CompleteDownloadDefinition(IDefinitionSource source, GastonSoftwareDownloadDefinition downloadDefinition)
     {
-        hasMorePages = false;
-        Paging = new PagingSettings();
+        // The request type is required because it names the output file. A blank value fails
+        // before any network call.
+        if (string.IsNullOrWhiteSpace(downloadDefinition.RequestType))
+        {
+            throw new Exception(StringResources.GetString(-373312176));
+        }
 
-        Paging.SetLimit(1);
-        Paging.SetOffset(1);
-        Paging.SetPageNumber(1);
-        Paging.SetPageSize(1);
+        // Responses here are always handled as XML, whatever the file definition said before.
+        source.GetFileDefinition().FileType = XmlFileTypeEnum.XmlFile;
     }
 
-    public sealed class PagingSettings
+    private void FetchFile()
     {
-        private int? offset;
-        private int? limit;
-        private int? pageNumber;
-        private int? pageSize;
-        private string cursorToken;
-
-        public PagingSettings() { }
-
-        public void SetOffset(int? value)
-        {
-            offset = value;
-        }
-
-        public void SetLimit(int? value)
-        {
-            limit = value;
-        }
-
-        public void SetPageNumber(int? value)
-        {
-            pageNumber = value;
-        }
-
-        public void SetPageSize(int? value)
-        {
-            pageSize = value;
-        }
-
-        /// <summary>
-        /// The number of the last page read is the count known so far; unknown counts as 0, so
-        /// paging stops.
-        /// </summary>
-        public int GetPageCount()
-        {
-            return pageNumber.GetValueOrDefault();
-        }
-
-        public string Describe()
-        {
-            return string.Format("Page {0}, offset {1}, limit {2}: ", pageNumber, offset, limit);
-        }
+        WaitForRateGate(fileName);
     }
 }

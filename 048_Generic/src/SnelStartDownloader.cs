@@ -8,7 +8,7 @@ using static galvotor.Library.DataReaders.Xml.Generic.XmlFileDefinition;
 
 internal sealed class SnelStartDownloader : XmlDownloaderBase
 {
-    private SnelStartDownloader2 downloader = new SnelStartDownloader2();
+    private SnelStartPager downloader = new SnelStartPager();
 
     public override Type GetDefinitionType()
     {

@@ -11,7 +11,7 @@ using galvotor.Library.DataReaders.Xml.Generic;
 /// </summary>
 internal sealed class XeroDownloader : XmlDownloaderBase
 {
-    private XeroDownloader2 downloader = new XeroDownloader2();
+    private XeroPager downloader = new XeroPager();
 
     public XeroDownloader() : base() { }
 

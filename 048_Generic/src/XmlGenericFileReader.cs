@@ -100,7 +100,7 @@ internal sealed class XmlGenericFileReader : XmlDocumentDataReader, IDefinitionS
                 break;
             case XmlGenericMode.GastonSoftware:
                 m_DownloadManager.SetEnabled(true);
-                m_DownloadManager.SetHandler(new GastonSoftwareDownloader2());
+                m_DownloadManager.SetHandler(new GastonSoftwareDownloader());
                 m_PXmlFileDefinition.FileType = XmlFileTypeEnum.XML;
                 break;
             case XmlGenericMode.Octopus:
@@ -116,7 +116,7 @@ internal sealed class XmlGenericFileReader : XmlDocumentDataReader, IDefinitionS
                 break;
             case XmlGenericMode.Economic:
                 m_DownloadManager.SetEnabled(true);
-                m_DownloadManager.SetHandler(new EconomicDownloader2());
+                m_DownloadManager.SetHandler(new EconomicDownloader());
                 m_PXmlFileDefinition.FileType = XmlFileTypeEnum.JSON;
                 break;
             case XmlGenericMode.Inventive:

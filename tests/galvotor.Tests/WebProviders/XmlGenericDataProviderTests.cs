@@ -31,7 +31,7 @@ namespace galvotor.Tests.WebProviders
 
         public PagedJsonApiFixture()
         {
-            // EasyBillDownloader2 takes a page's items from the member named by one of the part's
+            // EasyBillPager takes a page's items from the member named by one of the part's
             // scrambled texts; the stand-in resolver gives a placeholder, which the server uses.
             Server = new PagedJsonApiServer(XmlGenericDataProviderTests.HiddenText(-373315108), ApiKey, Environment.GetEnvironmentVariable("GALVOTOR_WEBAPI_HOST") ?? "127.0.0.1");
         }

@@ -5,7 +5,7 @@ using galvotor.Library.DataProviders.Xml.Generic.Webservices.AdfinityOnline;
 using galvotor.Library.DataProviders.Xml.Generic.Modes.AdfinityOnline;
 using System.Text;
 
-internal sealed partial class AdfinityOnlineDownloader2
+internal sealed partial class AdfinityOnlinePager
 {
     private bool hasMorePages;
     public int pageIndex;

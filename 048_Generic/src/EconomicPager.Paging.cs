@@ -7,7 +7,7 @@ using galvotor.Library.Logging;
 using galvotor.Library.DataProviders.Xml.Generic.Helpers.Rest;
 using galvotor.Library.DataProviders.Xml.Generic.Modes.Economic;
 
-internal sealed partial class EconomicDownloader
+internal sealed partial class EconomicPager
 {
     /// <summary>
     /// timestamp holds the item count of the last page. The loop always runs once, then stops after

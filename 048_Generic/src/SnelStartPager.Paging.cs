@@ -6,7 +6,7 @@ using galvotor.Library.DataProviders;
 using galvotor.Library.DataProviders.Xml.Generic.Helpers.Rest;
 using galvotor.Library.DataProviders.Xml.Generic.Modes.SnelStart;
 
-internal sealed partial class SnelStartDownloader2
+internal sealed partial class SnelStartPager
 {
     /// <summary>
     /// Yields one JSON text per page. pageNumber, isAuthorized and usePaging are fields, so their

@@ -5,7 +5,7 @@ using galvotor.Library.DataProviders.Xml.Generic.Helpers.Rest;
 using galvotor.Library.DataProviders.Xml.Generic.Modes.GastonSoftware;
 using galvotor.Library.DataProviders.Xml.Generic.Webservices.GastonSoftware;
 
-internal sealed partial class GastonSoftwareDownloader
+internal sealed partial class GastonSoftwarePager
 {
     /// <summary>
     /// Posts the definition's request as a body built from the request type, authentication key and

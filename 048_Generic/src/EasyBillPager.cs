@@ -8,7 +8,7 @@ using galvotor.Library.DataProviders.Xml.Generic.Modes.EasyBill;
 using System.Collections.Generic;
 using galvotor.Library.Logging;
 
-internal sealed partial class EasyBillDownloader2
+internal sealed partial class EasyBillPager
 {
     private bool hasMorePages = false;
     public int pageIndex = 0;

@@ -12,7 +12,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using RestSharp;
 
-internal sealed partial class XeroDownloader2
+internal sealed partial class XeroPager
 {
     public string lastSourceFile = string.Empty;
     private bool isSyncing;

@@ -9,7 +9,7 @@ using galvotor.Library.DataProviders.Xml.Generic.Helpers.Rest;
 using galvotor.Library.DataProviders.Xml.Generic.Webservices.Xero;
 using galvotor.Library.DataProviders.Xml.Generic.Modes.Xero;
 
-internal sealed partial class XeroDownloader2
+internal sealed partial class XeroPager
 {
     /// <summary>
     /// Lazy iterator: nothing is requested until enumeration starts, and each loop pass makes one

@@ -13,11 +13,11 @@ using galvotor.Library.DataProviders.Xml.Generic.Modes.SnelStart;
 using galvotor.Library.DataProviders.Xml.Generic.Webservices.SnelStart;
 using galvotor.Library.Logging;
 
-internal sealed partial class SnelStartDownloader2
+internal sealed partial class SnelStartPager
 {
 	public string baseUrl = string.Empty;
 
-	public SnelStartDownloader2()
+	public SnelStartPager()
 	{
 	}
 

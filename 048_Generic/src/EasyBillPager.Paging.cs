@@ -4,7 +4,7 @@ using Newtonsoft.Json.Linq;
 using RestSharp;
 using galvotor.Library.DataProviders.Xml.Generic.Helpers.Rest;
 
-internal sealed partial class EasyBillDownloader2
+internal sealed partial class EasyBillPager
 {
     /// <summary>
     /// Yields only the list part of each page. A page without that key yields nothing and skips

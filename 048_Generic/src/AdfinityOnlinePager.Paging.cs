@@ -5,7 +5,7 @@ using RestSharp;
 using galvotor.Library.DataProviders.Xml.Generic.Helpers.Rest;
 using galvotor.Library.DataProviders.Xml.Generic.Modes.AdfinityOnline;
 
-internal sealed partial class AdfinityOnlineDownloader2
+internal sealed partial class AdfinityOnlinePager
 {
     /// <summary>
     /// Lazily yields one JSON text per page. pageIndex, paging and hasMorePages are fields, so
