@@ -47,29 +47,29 @@ internal sealed partial class SnelStartPager
 		string authorizationUrl;
 		// The stored refresh token holds the authorization code; once it is set, sign-in is
 		// skipped and only the token exchange below runs.
-		string text2 = DataProviderContext.Instance.OAuthCurrentToken(credentials.GetConnectionstringId() + ".RefreshToken");
-		if (string.IsNullOrEmpty(text2))
+		string authorizationCode = DataProviderContext.Instance.OAuthCurrentToken(credentials.GetConnectionstringId() + ".RefreshToken");
+		if (string.IsNullOrEmpty(authorizationCode))
 		{
 			if (DataProviderContext.Instance.HasNoUI())
 			{
 				throw new Exception("Authorize interactivly before using.");
 			}
 			authorizationUrl = credentials.GetAuthUrl();
-			string text3 = Guid.NewGuid().ToString().Replace("-", string.Empty);
+			string codeChallenge = Guid.NewGuid().ToString().Replace("-", string.Empty);
 			// Adds the challenge only when the configured URL lacks one, so it is never sent
 			// twice.
 			if (authorizationUrl != null && !authorizationUrl.ToLowerInvariant().Contains("code_challenge"))
 			{
-				authorizationUrl += (authorizationUrl.Contains("?") ? "&" : "?") + "code_challenge=" + text3;
+				authorizationUrl += (authorizationUrl.Contains("?") ? "&" : "?") + "code_challenge=" + codeChallenge;
 			}
 
-			string text4 = Convert.ToBase64String(Encoding.UTF8.GetBytes(StringResources.GetString(-373319145)));
+			string state = Convert.ToBase64String(Encoding.UTF8.GetBytes(StringResources.GetString(-373319145)));
 
 			List<KeyValuePair<string, string>> parameters = new List<KeyValuePair<string, string>>
 			{
 				new KeyValuePair<string, string>("response_type", "code"),
-				new KeyValuePair<string, string>("code_challenge", text3),
-				new KeyValuePair<string, string>("state", HttpUtility.UrlEncode(text4))
+				new KeyValuePair<string, string>("code_challenge", codeChallenge),
+				new KeyValuePair<string, string>("state", HttpUtility.UrlEncode(state))
 			};
 			var urlManually = StringResources.GetString(-373318733) + BuildQueryString(parameters);
 			authorizationUrl = authorizationUrl + (authorizationUrl?.Contains("?") == true ? "&" : "?") + urlManually;
@@ -81,17 +81,17 @@ internal sealed partial class SnelStartPager
 			{
 				Process.Start(authorizationUrl);
 			}
-			text2 = DataProviderContext.Instance.OAuthShowAuthorizationDialog("TODO: SNOWMAN", "HERE IS THE REACT WINDOW TODO", string.Empty);
+			authorizationCode = DataProviderContext.Instance.OAuthShowAuthorizationDialog("TODO: SNOWMAN", "HERE IS THE REACT WINDOW TODO", string.Empty);
 
 			// The code is stored before the exchange, so a later call reuses it even if this
 			// exchange fails.
-			DataProviderContext.Instance.OAuthTokenUpdated(credentials.GetConnectionstringId() + ".RefreshToken", text2);
+			DataProviderContext.Instance.OAuthTokenUpdated(credentials.GetConnectionstringId() + ".RefreshToken", authorizationCode);
 		}
 
 		var formContent = new Dictionary<string, string>
 		{
 			{ StringResources.GetString(-373314636), "code" },
-			{ "code", text2 }
+			{ "code", authorizationCode }
 		};
 
 		var tokenUrl = new Uri(StringResources.GetString(-373318868));
@@ -109,21 +109,21 @@ internal sealed partial class SnelStartPager
 			DataProviderContext.Instance.OAuthTokenUpdated(credentials.GetConnectionstringId() + ".RefreshToken", null);
 		}
 
-		var authObjectSnowman = DataProviderContext.Instance.OAuthCurrentToken(credentials.GetConnectionstringId() + ".OAuthToken");
+		var storedAccessToken = DataProviderContext.Instance.OAuthCurrentToken(credentials.GetConnectionstringId() + ".OAuthToken");
 		// Logs only the token's length, never its value.
-		if (string.IsNullOrWhiteSpace(authObjectSnowman) || authObjectSnowman.Length < 8)
+		if (string.IsNullOrWhiteSpace(storedAccessToken) || storedAccessToken.Length < 8)
 		{
 			Logger.Instance.Info("AccessToken: is NULL or has a length < 8");
 		}
 		else
 		{
-			Logger.Instance.Info("AccessToken: " + authObjectSnowman.Length + " characters");
+			Logger.Instance.Info("AccessToken: " + storedAccessToken.Length + " characters");
 		}
 
 		// Removes any earlier Authorization header first, so a retried request carries exactly one
 		// bearer header.
 		request.Parameters.RemoveAll(x => x.Name == "Authorization");
-		request.AddHeader("Authorization", "Bearer " + authObjectSnowman);
+		request.AddHeader("Authorization", "Bearer " + storedAccessToken);
 	}
 
 	/// <summary>
