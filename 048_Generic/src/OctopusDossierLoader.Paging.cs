@@ -30,9 +30,9 @@ internal sealed partial class OctopusDossierLoader
             }
 
             // A new access token is requested only when the stored one is blank.
-            if (string.IsNullOrWhiteSpace(this.dossierToken))
+            if (string.IsNullOrWhiteSpace(this.accessToken))
             {
-                this.dossierToken = this.RequestAccessToken(config);
+                this.accessToken = this.RequestAccessToken(config);
             }
 
             bool forDossier = false;
@@ -47,7 +47,7 @@ internal sealed partial class OctopusDossierLoader
             else
             {
                 forDossier = true;
-                this.dossierNumber = this.RequestDossierToken(config, this.dossierToken, definition.DossierId);
+                this.dossierToken = this.RequestDossierToken(config, this.accessToken, definition.DossierId);
                 url = url.TrimEnd('/') + StringResources.GetString(-373313136) + definition.ResourceName;
             }
 
@@ -66,11 +66,11 @@ internal sealed partial class OctopusDossierLoader
             // The two cases send different headers: the dossier token or the access token.
             if (forDossier)
             {
-                request.AddHeader(StringResources.GetString(-373319592), this.dossierNumber);
+                request.AddHeader(StringResources.GetString(-373319592), this.dossierToken);
             }
             else
             {
-                request.AddHeader(StringResources.GetString(-373319561), this.dossierToken);
+                request.AddHeader(StringResources.GetString(-373319561), this.accessToken);
             }
 
             // A body is added only when the definition supplies one.

@@ -14,15 +14,15 @@ internal sealed partial class OctopusDossierLoader
     private bool pagingLoaded;
     public OctopusPaging paging;
     private IDefinitionSource context;
+    private string accessToken = string.Empty;
     private string dossierToken = string.Empty;
-    private string dossierNumber = string.Empty;
 
     /// <summary>
-    /// Clears any dossier token left from an earlier run, so each enumeration starts without one.
+    /// Clears any access token left from an earlier run, so each enumeration starts without one.
     /// </summary>
     public IEnumerable<string> Enumerate(OctopusConfig config, OctopusDownloadDefinition downloadDefinition, Action action, IDefinitionSource source)
     {
-        dossierToken = string.Empty;
+        accessToken = string.Empty;
         context = source;
         return EnumerateResources(config, downloadDefinition, action);
     }
