@@ -10,12 +10,12 @@ using galvotor.Library.DataProviders.Xml.Generic.Modes.Economic;
 internal sealed partial class EconomicPager
 {
     /// <summary>
-    /// timestamp holds the item count of the last page. The loop always runs once, then stops after
+    /// lastPageItemCount holds the item count of the last page. The loop always runs once, then stops after
     /// a page with zero items, and that empty page is still yielded.
     /// </summary>
     private IEnumerable<string> CreatePageEnumerable(string url, string filter, EconomicDownloadType downloadType, Action callback, int pageSize)
     {
-        while (!this.isLoaded || this.timestamp != 0L)
+        while (!this.isLoaded || this.lastPageItemCount != 0L)
         {
             string content = null;
             // The filter itself is not added here. Only the separator changes when a filter is
@@ -44,8 +44,8 @@ internal sealed partial class EconomicPager
             content = response.Content;
             // Reset first, so a failure while reading the count leaves 0 instead of the previous
             // page's value.
-            this.timestamp = 0L;
-            this.timestamp = JToken.Parse(content)[StringResources.GetString(-373314824)].ToList().Count;
+            this.lastPageItemCount = 0L;
+            this.lastPageItemCount = JToken.Parse(content)[StringResources.GetString(-373314824)].ToList().Count;
             JToken pagination = JObject.Parse(content)[StringResources.GetString(-373314839)];
             this.ReadPaging(pagination);
             this.pageNumber = this.pageNumber + 1;

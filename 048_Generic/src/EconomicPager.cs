@@ -11,7 +11,7 @@ internal sealed partial class EconomicPager
 {
     private bool isLoaded;
 
-    private long timestamp;
+    private long lastPageItemCount;
 
     public int pageNumber;
 
