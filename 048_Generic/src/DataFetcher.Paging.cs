@@ -15,7 +15,7 @@ internal sealed partial class DataFetcher
     /// </summary>
     private IEnumerable<string> CreateDownloadEnumerable(string baseUrl, string filter, InventiveDownloadType downloadType, Action progress, int batchSize)
     {
-        while (!active || lastTicks != 0L)
+        while (!active || lastPageItemCount != 0L)
         {
             string separator = StringResources.GetString(-373312660);
             if (!string.IsNullOrWhiteSpace(filter))
@@ -31,16 +31,16 @@ internal sealed partial class DataFetcher
             AddAuthorization(request);
             request.Method = Method.GET;
             Logger.Instance.Debug(string.Format(StringResources.GetString(-373314104), client.BaseUrl));
-            IRestResponse response = RestHelper.RetryRestCall(client, request, progress, callback, null);
+            IRestResponse response = RestHelper.RetryRestCall(client, request, progress, context, null);
             RestHelper.LogResponse(response);
             RestHelper.CheckForErrors(client, response);
             string content = response.Content;
-            lastTicks = 0L;
+            lastPageItemCount = 0L;
             try
             {
-                // lastTicks holds the number of items returned. A missing or non-array element
+                // lastPageItemCount holds the number of items returned. A missing or non-array element
                 // throws, and the error is rethrown with the original exception attached.
-                lastTicks = JToken.Parse(content)[StringResources.GetString(-373314152)].ToList().Count;
+                lastPageItemCount = JToken.Parse(content)[StringResources.GetString(-373314152)].ToList().Count;
             }
             catch (Exception ex)
             {

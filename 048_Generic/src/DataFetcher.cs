@@ -16,7 +16,7 @@ internal sealed partial class DataFetcher
     /// page.
     /// </summary>
     private bool active;
-    private long lastTicks;
+    private long lastPageItemCount;
 
     /// <summary>
     /// Page size
@@ -28,18 +28,18 @@ internal sealed partial class DataFetcher
     /// </summary>
     public DownloadCounters Counters;
     private InventiveConfig config;
-    private IDefinitionSource callback;
+    private IDefinitionSource context;
 
     /// <summary>
     /// Stores the configuration and callback, then returns a lazy sequence. No request is sent
     /// until the caller starts enumerating.
     /// </summary>
-    public IEnumerable<string> EnumerateDownloads(InventiveConfig invConfig, InventiveDownloadType inventiveDownloadType, Action onAfterDownload, int maxErrorRetryCount, IDefinitionSource definitionSource)
+    public IEnumerable<string> EnumerateDownloads(InventiveConfig invConfig, InventiveDownloadType inventiveDownloadType, Action onAfterDownload, int batchSize, IDefinitionSource definitionSource)
     {
         //Initialize configuration
         config = invConfig;
-        callback = definitionSource;
-        return CreateDownloadEnumerable(config.ResourceUrl, config.Filter, inventiveDownloadType, onAfterDownload, maxErrorRetryCount);
+        context = definitionSource;
+        return CreateDownloadEnumerable(config.ResourceUrl, config.Filter, inventiveDownloadType, onAfterDownload, batchSize);
     }
 
 #if false // A repeat: the CreateDownloadEnumerable that is built is in DataFetcher.Paging.cs.
