@@ -27,8 +27,8 @@ internal sealed class XeroDownloader : XmlDownloaderBase
     {
         bool Downloaded = false;
 
-        // The file number comes from the helper's retry count.
-        fileSequence = downloader.retryCount;
+        // The file number comes from the helper's page counter.
+        fileSequence = downloader.pageCounter;
 
         fileName = reader.GetFileDefinition().SourceFile + ".xml";
 

@@ -21,12 +21,12 @@ internal sealed partial class XeroPager
         do
         {
             string urlstring = baseUrl + query;
-            // retryCount serves both as the page number for single-page queries and as the counter
+            // pageCounter serves both as the page number for single-page queries and as the counter
             // checked against the throttle's request limit.
-            retryCount = retryCount + 1;
+            pageCounter = pageCounter + 1;
             // Multi-page runs end quietly once the counter passes the throttle's limit, with
             // isSyncing cleared so later calls also stop.
-            if (!singlePage && throttle != null && retryCount > throttle.GetRequestLimit())
+            if (!singlePage && throttle != null && pageCounter > throttle.GetRequestLimit())
             {
                 isSyncing = false;
                 yield break;
@@ -34,9 +34,9 @@ internal sealed partial class XeroPager
             if (singlePage)
             {
                 if (!String.IsNullOrEmpty(query))
-                    urlstring = baseUrl + query + StringResources.GetString(-373325761) + retryCount.ToString();
+                    urlstring = baseUrl + query + StringResources.GetString(-373325761) + pageCounter.ToString();
                 else
-                    urlstring = baseUrl + StringResources.GetString(-373325792) + retryCount.ToString();
+                    urlstring = baseUrl + StringResources.GetString(-373325792) + pageCounter.ToString();
             }
             // For this resource the built URL is replaced entirely by the credentials' connections
             // URL, so query and page are ignored.

@@ -16,7 +16,7 @@ internal sealed partial class XeroPager
 {
     public string lastSourceFile = string.Empty;
     private bool isSyncing;
-    public int retryCount;
+    public int pageCounter;
     private bool isDownloading;
     public ThrottleSettings throttle;
     private XeroConfig config;
