@@ -40,7 +40,7 @@ internal sealed class AfasXmlDataReader : IDataReader
 	private string ProfitToken { get; }
 	private XmlDocument DataSet { get; set; }
 	/// <summary>
-	/// Batch size per request; stays 1000 when the Timeout setting is missing or cannot be
+	/// Batch size per request; stays 1000 when the PageSize setting is missing or cannot be
 	/// converted.
 	/// </summary>
 	private int RecordPacketLimit { get; } = 1000;
@@ -137,12 +137,12 @@ internal sealed class AfasXmlDataReader : IDataReader
 			{
 				// Conversion errors leave the default batch size of 1000; for example a value of
 				// 10 becomes 25 and 9000 becomes 5000.
-				var _timeout = Convert.ToInt32(_connectionstring["PageSize"]);
-				if (_timeout < 25)
-					_timeout = 25;
-				if (_timeout > 5000)
-					_timeout = 5000;
-				RecordPacketLimit = _timeout;
+				var pageSize = Convert.ToInt32(_connectionstring["PageSize"]);
+				if (pageSize < 25)
+					pageSize = 25;
+				if (pageSize > 5000)
+					pageSize = 5000;
+				RecordPacketLimit = pageSize;
 			}
 			catch
 			{
