@@ -58,15 +58,15 @@ namespace galvotor.Webservices.SAP.S4HANACloud
             string odataPagingExpression = "";
 
             ManageProgress.SetCurrentAction(string.Format("     Retrieving data {0} ...", pageSize));
-            int requestedItemsCount = 0;
-            int serviceNextStartPage = 0;
+            int totalItemCount = 0;
+            int nextSkip = 0;
             do
             {
                 // With pageSize 0 no $top/$skip is sent and the loop runs once, taking whatever
                 // the service returns in one response.
                 if (pageSize != 0)
                 {
-                    odataPagingExpression = string.Format("$top={0}&$skip={1}&", pageSize, serviceNextStartPage);
+                    odataPagingExpression = string.Format("$top={0}&$skip={1}&", pageSize, nextSkip);
                 }
 
                 // odataSelect and odataFilter are given without the leading "$"; the format adds
@@ -77,7 +77,7 @@ namespace galvotor.Webservices.SAP.S4HANACloud
                 {
                     // The five-digit skip and millisecond timestamp keep each page's file name
                     // distinct; "/" in the function is replaced so it stays one file name.
-                    filename = Path.Combine(writeDebugResultToDiskBasePath.FullName, "SAPS4HANACloud_" + odataFunction.Replace('/', '-') + "_" + serviceNextStartPage.ToString("00000") + "_" + DateTime.Now.ToString("yyyyMMdd_HHmmssfff") + ".json");
+                    filename = Path.Combine(writeDebugResultToDiskBasePath.FullName, "SAPS4HANACloud_" + odataFunction.Replace('/', '-') + "_" + nextSkip.ToString("00000") + "_" + DateTime.Now.ToString("yyyyMMdd_HHmmssfff") + ".json");
                 }
                 else
                 {
@@ -87,15 +87,15 @@ namespace galvotor.Webservices.SAP.S4HANACloud
                 currentResult = RequestData(tmpURL, writeDebugResultToDisk, filename);
 
                 // Re-read on every page, so a total that changes mid-run moves the stop point.
-                requestedItemsCount = JsonConverter.DeserializeObject<JSonResponse>(currentResult).d.__count;
+                totalItemCount = JsonConverter.DeserializeObject<JSonResponse>(currentResult).d.__count;
 
                 // Example: pageSize 100, __count 250 gives skips 0, 100, 200, then 300 > 250 ends.
-                serviceNextStartPage += pageSize;
-                ManageProgress.SetCurrentAction(string.Format("     Retrieving data {0} ... {1}", serviceNextStartPage, requestedItemsCount));
+                nextSkip += pageSize;
+                ManageProgress.SetCurrentAction(string.Format("     Retrieving data {0} ... {1}", nextSkip, totalItemCount));
 
                 yield return currentResult;
             }
-            while (pageSize > 0 && requestedItemsCount > serviceNextStartPage);
+            while (pageSize > 0 && totalItemCount > nextSkip);
         }
 
         private string AppendTrailingSlash(string d)
@@ -175,7 +175,7 @@ namespace galvotor.Webservices.SAP.S4HANACloud
                 // Only exactly 200 counts as success; any other code, including other 2xx, throws.
                 int requestStatusCode = (int)tmpRequest.Result.StatusCode;
 
-                if (requestStatusCode != 200)
+                if (requestStatusCode != (int)HttpStatusCode.OK)
                 {
                     throw new Exception(string.Format("Calling webservice on {0} resulted in error {1}, response was {2}", tmpRequest.Result.RequestMessage.RequestUri.AbsoluteUri, tmpRequest.Result.StatusCode, result));
                 }
