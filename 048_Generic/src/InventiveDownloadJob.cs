@@ -8,7 +8,7 @@ using galvotor.Library.DataProviders.Xml.Generic.Webservices.Inventive;
 
 internal sealed class InventiveDownloadJob : XmlDownloaderBase
 {
-    private DataFetcher httpconnect = new DataFetcher();
+    private DataFetcher downloader = new DataFetcher();
 
     public override Type GetDefinitionType() =>
         typeof(InventiveDownloadDefinition);
@@ -24,7 +24,7 @@ internal sealed class InventiveDownloadJob : XmlDownloaderBase
     private bool DownloadFile(IDefinitionSource connectionData)
     {
         var returnValue = false;
-        fileSequence = httpconnect.PageSize;
+        fileSequence = downloader.PageSize;
         fileName = connectionData.GetFileDefinition().SourceFile + ".xml";
         var inventiveGenericCommand = XmlHelper
             .DeserializeFromString<XmlGenericCommand>(connectionData.GetCommandText());
@@ -44,15 +44,15 @@ internal sealed class InventiveDownloadJob : XmlDownloaderBase
         };
 
         fileName = downloadDefinition.Operation + "_" + fileSequence + downloadDefinition.GetFileExtension();
-        ReportAction(httpconnect?.Counters?.CreateProgressMessageText() + fileName);
-        results = httpconnect.EnumerateDownloads(config, downloadDefinition.DownloadType,
+        ReportAction(downloader?.Counters?.CreateProgressMessageText() + fileName);
+        results = downloader.EnumerateDownloads(config, downloadDefinition.DownloadType,
                 increaseProgress, downloadDefinition.PageSize, connectionData)
             .GetEnumerator();
-        ReportAction(httpconnect?.Counters?.CreateProgressMessageText() + fileName);
-        WaitBetweenRequests(httpconnect?.Counters?.CreateProgressMessageText() + fileName);
+        ReportAction(downloader?.Counters?.CreateProgressMessageText() + fileName);
+        WaitBetweenRequests(downloader?.Counters?.CreateProgressMessageText() + fileName);
         // False means the service returned nothing, and then no file is processed.
         returnValue = results.MoveNext();
-        WaitForRateGate(httpconnect?.Counters?.CreateProgressMessageText() + fileName);
+        WaitForRateGate(downloader?.Counters?.CreateProgressMessageText() + fileName);
         if (returnValue)
         {
             returnValue =

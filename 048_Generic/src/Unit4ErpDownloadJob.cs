@@ -8,7 +8,7 @@ using galvotor.Library.DataProviders.Xml.Generic.Webservices.Unit4Erp;
 
 internal sealed class Unit4ErpDownloadJob : XmlDownloaderBase
 {
-    private BasicAuthLoader httpconnect = new BasicAuthLoader();
+    private BasicAuthLoader downloader = new BasicAuthLoader();
 
     public override Type GetDefinitionType() =>
         typeof(Unit4ErpDownloadDefinition);
@@ -21,7 +21,7 @@ internal sealed class Unit4ErpDownloadJob : XmlDownloaderBase
     private bool DownloadFile(IDefinitionSource connectionData)
     {
         bool returnValue = false;
-        fileSequence = httpconnect.pageNumber;
+        fileSequence = downloader.pageNumber;
         fileName = connectionData.GetFileDefinition().SourceFile + ".xml";
         var unit4GenericCommandAsString = connectionData.GetCommandText();
         var unit4GenericCommandDeserialized = XmlHelper.DeserializeFromString<XmlGenericCommand>(unit4GenericCommandAsString);
@@ -43,13 +43,13 @@ internal sealed class Unit4ErpDownloadJob : XmlDownloaderBase
 
         // The file name uses pageNumber as read before the download starts.
         fileName = unit4Downloaddefinition.Operation + "_" + fileSequence.ToString() + unit4Downloaddefinition.GetFileExtension();
-        ReportAction(httpconnect?.paging?.CreateProgressMessageText() + fileName);
-        results = httpconnect.Download(config, unit4Downloaddefinition.DownloadType, new Action(increaseProgress), connectionData).GetEnumerator();
-        ReportAction(httpconnect?.paging?.CreateProgressMessageText() + fileName);
-        WaitBetweenRequests(httpconnect?.paging?.CreateProgressMessageText() + fileName);
+        ReportAction(downloader?.paging?.CreateProgressMessageText() + fileName);
+        results = downloader.Download(config, unit4Downloaddefinition.DownloadType, new Action(increaseProgress), connectionData).GetEnumerator();
+        ReportAction(downloader?.paging?.CreateProgressMessageText() + fileName);
+        WaitBetweenRequests(downloader?.paging?.CreateProgressMessageText() + fileName);
         // Only the first page is processed here.
         returnValue = results.MoveNext();
-        WaitForRateGate(httpconnect?.paging?.CreateProgressMessageText() + fileName);
+        WaitForRateGate(downloader?.paging?.CreateProgressMessageText() + fileName);
         if (returnValue)
         {
             returnValue = RestHelper.ProcessResultContentForXmlFile(connectionData.GetFileDefinition(), results.Current);
