@@ -14,7 +14,7 @@ using static galvotor.Library.DataProviders.Xml.Generic.Webservices.AbasErp.Abas
 
 internal sealed class AbasErpDownloadJob : XmlDownloaderBase
 {
-    private PagedDownloader httpconnect = new PagedDownloader();
+    private PagedDownloader downloader = new PagedDownloader();
 
     private Dictionary<string, XmlFieldDefinition.XmlFieldPathTypeEnum> fieldPathTypes = new Dictionary<string, XmlFieldDefinition.XmlFieldPathTypeEnum>();
 
@@ -45,7 +45,7 @@ internal sealed class AbasErpDownloadJob : XmlDownloaderBase
     private bool DownloadFile(IDefinitionSource connectionData)
     {
         bool returnValue = false;
-        fileSequence = httpconnect.PageSize;
+        fileSequence = downloader.PageSize;
         fileName = connectionData.GetFileDefinition().SourceFile + ".xml";
         AbasErpDownloadDefinition downloadDefinition = XmlHelper.DeserializeFromString<AbasErpDownloadDefinition>(XmlHelper.DeserializeFromString<XmlGenericCommand>(connectionData.GetCommandText()).DownloadDefinition);
 
@@ -83,14 +83,14 @@ internal sealed class AbasErpDownloadJob : XmlDownloaderBase
         }
 
         fileName = downloadDefinition.Operation + "_" + fileSequence.ToString() + downloadDefinition.GetFileExtension();
-        ReportAction(httpconnect?.Counters?.PagingTitle() + fileName);
-        results = httpconnect.EnumerateDownloads(config, downloadDefinition.DownloadType, new Action(increaseProgress), downloadDefinition.UsePaging, downloadDefinition.PageSize, connectionData).GetEnumerator();
-        ReportAction(httpconnect?.Counters?.PagingTitle() + fileName);
-        WaitBetweenRequests(httpconnect?.Counters?.PagingTitle() + fileName);
+        ReportAction(downloader?.Counters?.PagingTitle() + fileName);
+        results = downloader.EnumerateDownloads(config, downloadDefinition.DownloadType, increaseProgress, downloadDefinition.UsePaging, downloadDefinition.PageSize, connectionData).GetEnumerator();
+        ReportAction(downloader?.Counters?.PagingTitle() + fileName);
+        WaitBetweenRequests(downloader?.Counters?.PagingTitle() + fileName);
         // Only the first page is taken and processed here; the rest of the enumerator stays unread
         // in results.
         returnValue = results.MoveNext();
-        WaitForRateGate(httpconnect?.Counters?.PagingTitle() + fileName);
+        WaitForRateGate(downloader?.Counters?.PagingTitle() + fileName);
         if (returnValue)
         {
             string content = ConvertResponse(results.Current);

@@ -48,7 +48,7 @@ internal sealed class EconomicDownloader : XmlDownloaderBase
 
         ReportAction(downloader?.paging?.GetStatusText() + fileName);
         // The enumerator is lazy; no request is made until MoveNext below.
-        results = downloader.Download(config, definition.DownloadType, new Action(OnPageDownloaded), definition.PageSize, source).GetEnumerator();
+        results = downloader.Download(config, definition.DownloadType, OnPageDownloaded, definition.PageSize, source).GetEnumerator();
         ReportAction(downloader?.paging?.GetStatusText() + fileName);
         WaitBetweenRequests(downloader?.paging?.GetStatusText() + fileName);
         // Fetches only the first result of this enumerator; an empty sequence makes this false and

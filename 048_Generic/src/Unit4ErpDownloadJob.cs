@@ -44,7 +44,7 @@ internal sealed class Unit4ErpDownloadJob : XmlDownloaderBase
         // The file name uses pageNumber as read before the download starts.
         fileName = unit4Downloaddefinition.Operation + "_" + fileSequence.ToString() + unit4Downloaddefinition.GetFileExtension();
         ReportAction(downloader?.paging?.CreateProgressMessageText() + fileName);
-        results = downloader.Download(config, unit4Downloaddefinition.DownloadType, new Action(increaseProgress), connectionData).GetEnumerator();
+        results = downloader.Download(config, unit4Downloaddefinition.DownloadType, increaseProgress, connectionData).GetEnumerator();
         ReportAction(downloader?.paging?.CreateProgressMessageText() + fileName);
         WaitBetweenRequests(downloader?.paging?.CreateProgressMessageText() + fileName);
         // Only the first page is processed here.
