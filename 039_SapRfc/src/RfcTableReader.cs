@@ -374,9 +374,9 @@ internal sealed class RfcTableReader : IDisposable, galvotor.Library.DataProvide
 
 		// Sets the capacity up front to the number of fields, since exactly one schema row is
 		// added per field.
-		int sg = fields.Count;
-		sqlTable.MinimumCapacity = sg;
-		for (int i = 0; i < sg; i++)
+		int fieldCount = fields.Count;
+		sqlTable.MinimumCapacity = fieldCount;
+		for (int i = 0; i < fieldCount; i++)
 		{
 			// get the names
 			IRfcStructure field = fields[i];
@@ -412,8 +412,8 @@ internal sealed class RfcTableReader : IDisposable, galvotor.Library.DataProvide
 		int c = 0;
 		// Field names are comma-separated, trimmed and uppercased. Each name becomes one FIELDS
 		// row at the index just appended, so the order here sets the column ordinals.
-		var l = sqlStatement.FieldNames.Split(new char[] { ',' });
-		foreach (string m in l)
+		var fieldNames = sqlStatement.FieldNames.Split(new char[] { ',' });
+		foreach (string m in fieldNames)
 		{
 			fields.Append();
 			IRfcStructure felderzeile = fields[c];
