@@ -8,7 +8,7 @@ using System.Linq;
 namespace galvotor.Library.DataProviders.TextFixedLength
 {
     /// <summary>
-    /// Forward-only reader over one file. Each Read loads linesPerRecord lines into strings, and
+    /// Forward-only reader over one file. Each Read loads linesPerRecord lines into recordLines, and
     /// GetValue cuts each field out of them by line index, start position and length.
     /// </summary>
     public class TextFixedLengthDataReader : IDataReader, IDataRecord
@@ -20,7 +20,7 @@ namespace galvotor.Library.DataProviders.TextFixedLength
         private int linesPerRecord;
 
         private System.IO.StreamReader sr;
-        private IList<string> strings;
+        private IList<string> recordLines;
         private readonly object syncRoot = new object();
 
         public TextFixedLengthDataReader(IDataProviderTableOrView tableOrView, TextFixedLengthConnectionObject connectionString, string rowFilter)
@@ -31,7 +31,7 @@ namespace galvotor.Library.DataProviders.TextFixedLength
             this.sr = new System.IO.StreamReader(tableOrView.TechnicalName);
             // int.Parse throws when LinesPerTextBlock is not an integer.
             this.linesPerRecord = int.Parse(connectionString.LinesPerTextBlock);
-            this.strings = new string[this.linesPerRecord];
+            this.recordLines = new string[this.linesPerRecord];
 
             // create datatable
             dataTable = new DataTable(tableOrView.Name);
@@ -226,7 +226,7 @@ namespace galvotor.Library.DataProviders.TextFixedLength
             Type dataType = row["DataType"] as Type;
             // A placeholder column, or a start position at or past the end of the line, yields
             // null for reference types and the type's default for value types (0 for int).
-            if (columnSize == 0 || strings[columnLineNumber].Length <= columnStartPosition )
+            if (columnSize == 0 || recordLines[columnLineNumber].Length <= columnStartPosition )
             {
                 if (!dataType.IsValueType)
                 {
@@ -238,17 +238,17 @@ namespace galvotor.Library.DataProviders.TextFixedLength
 
             // This clips the field to the end of the line. For example, with line length 10, start
             // 6 and size 8, the size becomes 4, so characters 6 to 9 are taken.
-            if(strings[columnLineNumber].Length <= columnStartPosition + columnSize)
+            if(recordLines[columnLineNumber].Length <= columnStartPosition + columnSize)
             {
                 // if the string is shorter than it should be, cut the colum size
-                columnSize = strings[columnLineNumber].Length - columnStartPosition;
+                columnSize = recordLines[columnLineNumber].Length - columnStartPosition;
             }
 
-            string temp = strings[columnLineNumber].Substring(columnStartPosition, columnSize);
+            string cellText = recordLines[columnLineNumber].Substring(columnStartPosition, columnSize);
 
             // Blank text in a non-string column becomes null or the type's default. String columns
             // keep their whitespace.
-            if(dataType != typeof(string) && String.IsNullOrWhiteSpace(temp))
+            if(dataType != typeof(string) && String.IsNullOrWhiteSpace(cellText))
             {
                 if (!dataType.IsValueType)
                 {
@@ -260,7 +260,7 @@ namespace galvotor.Library.DataProviders.TextFixedLength
 
             // The raw substring is returned even when DataType is not string; conversion is left
             // to the caller.
-            return temp;
+            return cellText;
         }
 
         public Type GetFieldType(int i)
@@ -290,7 +290,7 @@ namespace galvotor.Library.DataProviders.TextFixedLength
 
         /// <summary>
         /// A record counts only if all of its lines exist. End of stream partway through a record
-        /// returns false, and the lines already read stay in strings.
+        /// returns false, and the lines already read stay in recordLines.
         /// </summary>
         private bool ReadLines()
         {
@@ -300,7 +300,7 @@ namespace galvotor.Library.DataProviders.TextFixedLength
                 {
                     return false;
                 }
-                this.strings[i] = sr.ReadLine();
+                this.recordLines[i] = sr.ReadLine();
             }
 
             return true;
@@ -341,7 +341,7 @@ namespace galvotor.Library.DataProviders.TextFixedLength
                 string line = sr.ReadLine();
                 if (this.IsMatchRegex(line, this.rowFilter))
                 {
-                    this.strings[i] = line;
+                    this.recordLines[i] = line;
                 }
                 else
                 {
