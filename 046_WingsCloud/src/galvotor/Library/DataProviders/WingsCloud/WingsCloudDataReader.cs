@@ -29,9 +29,8 @@ namespace galvotor.Library.DataProviders.WingsCloud
 		{
 			if ( connection.Endpoint == "WAI XML" )
 			{
-				string m_wai_xml_filename = commandText;
 				_data = new XmlDocument();
-				_data.Load(m_wai_xml_filename);
+				_data.Load(commandText);
 			}
 			else			
 			{
@@ -42,20 +41,20 @@ namespace galvotor.Library.DataProviders.WingsCloud
 				// If login does not succeed, the service error is thrown before the schema is built.
 				if ( webService.Login(connection.Username, connection.Password).Status == WebserviceResponseStatus.Success )
 				{
-					string tempFile = string.Empty;
+					string sqlResult = string.Empty;
 					string remoteDossierRoot = Path.Combine(connection.RootPath, @"Temp\");
 					string newFilename = "TEMP_"+ DateTime.Now.ToString("yyyyMMddHHmmss") +"_"+ Guid.NewGuid().ToString();
-					if ( webService.SendWAIFile_SqlSqlStatement(connection.RootPath, connection.DossierID, commandText, remoteDossierRoot, newFilename, out tempFile))
+					if ( webService.SendWAIFile_SqlSqlStatement(connection.RootPath, connection.DossierID, commandText, remoteDossierRoot, newFilename, out sqlResult))
 					{
 						_data = new XmlDocument();
 						// Each U+001F character is replaced by a space before parsing, because XML
 						// 1.0 does not allow that control character and LoadXml would throw on it.
-						if (tempFile.IndexOf('\u001F') > 0)
+						if (sqlResult.IndexOf('\u001F') > 0)
 						{
-							tempFile = tempFile.Replace('\u001F', ' ');
+							sqlResult = sqlResult.Replace('\u001F', ' ');
 						}
 
-						_data.LoadXml(tempFile);
+						_data.LoadXml(sqlResult);
 					}
 					else
 					{
