@@ -61,10 +61,9 @@ namespace galvotor.Library.DataProviders.OracleProvider
 
         protected override IEnumerable<IDataProviderView> GetViews(IDataProviderSchema parentSchema, DbConnection connection)
         {
-            var name = parentSchema?.Database?.Name;
             // FirstOrDefault yields null when no row has OWNER "APP", and that null is passed to
             // GetReader as the command.
-            var col = this.GetSchemaDataRow("VIEWS", connection)
+            var viewName = this.GetSchemaDataRow("VIEWS", connection)
 .Where(dr => dr["OWNER"].ToString().Equals("APP"))
 .Select(dr => dr["VIEW_NAME"].ToString()).FirstOrDefault();
 
@@ -73,7 +72,7 @@ namespace galvotor.Library.DataProviders.OracleProvider
             // VIEWNAME is sent with a null value, so the command gets no view-name value.
             cp.Add(new CommandParameter() { ParameterName = "VIEWNAME", Value = null });
 
-            using (var dr = this.GetReader(col, cp))
+            using (var dr = this.GetReader(viewName, cp))
             {
                 while (dr.Read())
                 {
@@ -90,8 +89,8 @@ namespace galvotor.Library.DataProviders.OracleProvider
         {
             // The 0 argument to GetSelectStatement is passed as is; only the schema table of the
             // result is read below, never its rows.
-            string velectstate = this.GetSelectStatement(columnHolder, 0);
-            using (IDataReader dr = this.GetReader(velectstate))
+            string selectStatement = this.GetSelectStatement(columnHolder, 0);
+            using (IDataReader dr = this.GetReader(selectStatement))
             {
                 foreach (DataRow row in dr.GetSchemaTable().Rows)
                 {
@@ -114,17 +113,13 @@ namespace galvotor.Library.DataProviders.OracleProvider
             // Distinct keeps one database per catalog name even when many table rows share it.
             foreach (string catalog in this.GetSchemaDataRow("TABLES", connection).Select(dr => dr["catalog_name"].ToString()).Distinct())
             {
-                var nondb = this.CreateDataProviderDatabase(connection, catalog);
-
-                yield return nondb;
+                yield return this.CreateDataProviderDatabase(connection, catalog);
             }
         }
 
 
         protected override IEnumerable<IDataProviderTable> GetTables(IDataProviderSchema parentSchema, DbConnection connection)
         {
-            var name = parentSchema?.Database?.Name;
-
             // Matching OWNER to parentSchema.Name is case-sensitive, so for the schema from
             // GetSchemaEnumerable only tables owned by exactly "APP" are listed.
             IEnumerable<string> tableNames = from r in GetSchemaDataRow("TABLES", connection) where r["OWNER"].ToString().Equals(parentSchema.Name) select r["TABLE_NAME"].ToString();
