@@ -33,10 +33,9 @@ internal sealed class EasyBillDownloader : XmlDownloaderBase
 
         fileName = reader.GetFileDefinition().SourceFile + ".xml";
 
-        XmlGenericCommand s = new XmlGenericCommand();
-        s = XmlHelper.DeserializeFromString<XmlGenericCommand>(reader.GetCommandText());
+        XmlGenericCommand command = XmlHelper.DeserializeFromString<XmlGenericCommand>(reader.GetCommandText());
 
-        EasyBillDownloadDefinition d = XmlHelper.DeserializeFromString<EasyBillDownloadDefinition>(s.DownloadDefinition);
+        EasyBillDownloadDefinition d = XmlHelper.DeserializeFromString<EasyBillDownloadDefinition>(command.DownloadDefinition);
 
 
         // Runs before the config is built: an empty Operation throws here, and Base64 downloads

@@ -48,11 +48,9 @@ internal sealed class NetSuiteDownloader : XmlDownloaderBase
             m_NetsuiteTokenBasedAccountInfo.signatureMethod = reader.GetConnectionObject().Netsuite_SignatureMethod.Value;
 
 
-            XmlGenericCommand s = new XmlGenericCommand();
+            XmlGenericCommand command = XmlHelper.DeserializeFromString<XmlGenericCommand>(reader.GetCommandText());
 
-            s = XmlHelper.DeserializeFromString<XmlGenericCommand>(reader.GetCommandText());
-
-            NetsuiteDownloadDefinition d = XmlHelper.DeserializeFromString<NetsuiteDownloadDefinition>(s.DownloadDefinition);
+            NetsuiteDownloadDefinition d = XmlHelper.DeserializeFromString<NetsuiteDownloadDefinition>(command.DownloadDefinition);
 
 
             m_CommandDefinition = d;

@@ -32,10 +32,9 @@ internal sealed class XeroDownloader : XmlDownloaderBase
 
         fileName = reader.GetFileDefinition().SourceFile + ".xml";
 
-        XmlGenericCommand s = new XmlGenericCommand();
-        s = XmlHelper.DeserializeFromString<XmlGenericCommand>(reader.GetCommandText());
+        XmlGenericCommand command = XmlHelper.DeserializeFromString<XmlGenericCommand>(reader.GetCommandText());
 
-        XeroDownloadDefinition d = XmlHelper.DeserializeFromString<XeroDownloadDefinition>(s.DownloadDefinition);
+        XeroDownloadDefinition d = XmlHelper.DeserializeFromString<XeroDownloadDefinition>(command.DownloadDefinition);
 
 
         ManageOperations(reader, d);
