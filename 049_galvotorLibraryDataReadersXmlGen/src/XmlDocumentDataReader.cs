@@ -20,8 +20,8 @@ namespace galvotor.Library.DataReaders.Xml.Generic
     private XmlFileDefinition _XmlSource;
     private XmlFileDefinition _XmlFileDefinition;
     private XmlDocument document;
-    private XmlNodeList actualRecords;
-    private XmlNode actualRecord;
+    private XmlNodeList records;
+    private XmlNode currentRecord;
     private int recordNumberCounter;
     private int reallyProcessedRecordNumberCounter;
     private DataTable _SchemaTable;
@@ -50,7 +50,7 @@ namespace galvotor.Library.DataReaders.Xml.Generic
     }
     /// <summary>
     /// Reads from the current record only; calling it before a successful Read fails for the
-    /// record-relative path types, because actualRecord is null.
+    /// record-relative path types, because currentRecord is null.
     /// </summary>
     public object GetValue(int i)
     {
@@ -75,19 +75,19 @@ namespace galvotor.Library.DataReaders.Xml.Generic
         case XmlFieldDefinition.XmlFieldPathTypeEnum.DocumentOuterXml:
           return document.OuterXml;
         case XmlFieldDefinition.XmlFieldPathTypeEnum.RecordOuterXml:
-          return actualRecord.OuterXml;
+          return currentRecord.OuterXml;
         // Ordinary slash-path lookup after '^' is turned into '_', e.g. "a^b/c" becomes "a_b/c".
         case XmlFieldDefinition.XmlFieldPathTypeEnum.XpathJsonConvertedForAbasXml:
           // The only difference for this type is that the elements "^" get replaced as "_"
-          inputNode = this.getNode(actualRecord, fieldDef.SourceXPath.Replace('^', '_'));
+          inputNode = this.getNode(currentRecord, fieldDef.SourceXPath.Replace('^', '_'));
           break;
         case XmlFieldDefinition.XmlFieldPathTypeEnum.Xpath:
-          inputNode = this.getNode(actualRecord, fieldDef.SourceXPath);
+          inputNode = this.getNode(currentRecord, fieldDef.SourceXPath);
           break;
         case XmlFieldDefinition.XmlFieldPathTypeEnum.RealXPath:
           // Unlike Xpath, this uses the full XPath engine of System.Xml relative to the record, so
           // predicates and axes work here.
-          inputNode = actualRecord.SelectSingleNode(fieldDef.SourceXPath);
+          inputNode = currentRecord.SelectSingleNode(fieldDef.SourceXPath);
           break;
         // Expected form is "parent[name='value']/rest"; the path needs exactly one bracket pair
         // and one '='.
@@ -128,7 +128,7 @@ namespace galvotor.Library.DataReaders.Xml.Generic
           // right after ']' makes the length negative and throws.
           string path2 = fieldDef.SourceXPath.Substring(endOfEndsArrayStuffInBrackets + 1 + 1, fieldDef.SourceXPath.Length - endOfEndsArrayStuffInBrackets - 1 - 1);
 
-          XmlNode targetNode = getNode(actualRecord, path1);
+          XmlNode targetNode = getNode(currentRecord, path1);
           if (targetNode != null)
           {
             // Only the first child whose criteria element matches is used.
@@ -271,7 +271,7 @@ namespace galvotor.Library.DataReaders.Xml.Generic
           reallyProcessedRecordNumberCounter++;
           // Moves to the next downloaded document only after every record of the current one has
           // been used; Initialize then resets the index to 0.
-          if (recordNumberCounter >= actualRecords.Count && NeedsDownloading && DownloadFile())
+          if (recordNumberCounter >= records.Count && NeedsDownloading && DownloadFile())
           {
             // All records of the current document are read and a further download was possible,
             // so save a timestamped copy of the downloaded file
@@ -284,16 +284,16 @@ namespace galvotor.Library.DataReaders.Xml.Generic
           }
         }
       }
-      // actualRecords is null when the search path could not be resolved, so the reader then
+      // records is null when the search path could not be resolved, so the reader then
       // reports no rows instead of throwing.
-      if (!maxRowsReached && actualRecords != null && recordNumberCounter < actualRecords.Count)
+      if (!maxRowsReached && records != null && recordNumberCounter < records.Count)
       {
-        if (actualRecords != null && recordNumberCounter < actualRecords.Count)
+        if (records != null && recordNumberCounter < records.Count)
         {
-          this.actualRecord = actualRecords[recordNumberCounter];
+          this.currentRecord = records[recordNumberCounter];
           // A skipped record does not count towards MaxRows; the loop moves on to the next
           // record.
-          if (_XmlSource.RecordNameMatchRequired && actualRecord.Name != _XmlSource.RecordNameMatchRequiredValue)
+          if (_XmlSource.RecordNameMatchRequired && currentRecord.Name != _XmlSource.RecordNameMatchRequiredValue)
           {
             // Continue with the next record, so it does not count..
             reallyProcessedRecordNumberCounter--;
@@ -449,14 +449,14 @@ namespace galvotor.Library.DataReaders.Xml.Generic
       {
         // Records are the child nodes of the node at SearchPathList, so text and comment nodes
         // count as records as well.
-        actualRecords = getNodeList(document, _XmlSource.SearchPathList);
+        records = getNodeList(document, _XmlSource.SearchPathList);
         this._ReaderInitialized = true;
         recordNumberCounter = 0;
       }
       catch (Exception)
       {
         Logger.Instance.Info("Node search did not return resultset requiring earlier cancel.");
-        actualRecords = null;
+        records = null;
       }
       // Also resets the index when the record search failed.
       recordNumberCounter = 0;
