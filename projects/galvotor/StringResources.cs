@@ -1,5 +1,5 @@
 /// <summary>
-/// Accessor of the part's hidden (scrambled) texts. Stand-in: it decodes nothing and returns a
+/// Accessor of the generic XML provider's hidden (scrambled) texts. Stand-in: it decodes nothing and returns a
 /// placeholder made from the id ("str" and the id, e.g. "str-373315108"), which is also a valid
 /// HTTP header name, URL piece and JSON key.
 /// </summary>

@@ -201,7 +201,7 @@ namespace galvotor.Tests.WebProviders
             }
         }
 
-        /// <summary>One of the part's scrambled texts, as the stand-in resolver gives it.</summary>
+        /// <summary>One of the generic XML provider's scrambled texts, as the stand-in resolver gives it.</summary>
         internal static string HiddenText(int id)
         {
             var resolver = typeof(XmlGenericDataProvider).Assembly.GetType("StringResources");

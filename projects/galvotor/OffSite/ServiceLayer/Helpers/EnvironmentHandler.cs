@@ -1022,8 +1022,8 @@ namespace galvotor.OffSite.ServiceLayer.Helpers
 
         private static void LoadBaseEnvironment_RegisterCodeLists(IMappingRegistrationService mappingRegistrationService)
         {
-            // Code lists are gathered the same way, from the part that declares ICodeList only:
-            // the parts are built into one assembly, so its namespace marks them.
+            // Code lists are gathered the same way, from the namespace that declares ICodeList only:
+            // everything is built into one assembly, so the namespace marks them.
             Type tp = typeof(ICodeList);
             foreach (Type e in tp.Assembly.GetTypes())
             {

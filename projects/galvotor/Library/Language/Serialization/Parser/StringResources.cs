@@ -1,7 +1,7 @@
 namespace galvotor.Library.Language.Serialization.Parser
 {
     /// <summary>
-    /// Accessor of the part's hidden (scrambled) texts. Stand-in: it decodes nothing and returns a
+    /// Accessor of the serialization parser's hidden (scrambled) texts. Stand-in: it decodes nothing and returns a
     /// placeholder made from the id.
     /// </summary>
     internal static class StringResources
