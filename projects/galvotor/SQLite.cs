@@ -1,3 +1,0 @@
-using Microsoft.Win32.SafeHandles;
-using System.Linq.Expressions;
-using System.Security.Cryptography;
