@@ -58,7 +58,7 @@ namespace galvotor.Library.Converters
         /// <returns>the number as int64 (long)</returns>
         public long StringToBase10(string number)
         {
-            return number.Select((c, i) => (long)this._DigitsKeyValues[c] * (long)Math.Pow(this._DigitsCount, number.Length - 1 - i))
+            return number.Select((c, i) => this._DigitsKeyValues[c] * (long)Math.Pow(this._DigitsCount, number.Length - 1 - i))
                 .Sum();
         }
 

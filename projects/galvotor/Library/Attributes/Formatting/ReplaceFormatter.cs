@@ -99,8 +99,8 @@ namespace galvotor.Library.Attributes.Formatting
             // value.
             if (!string.IsNullOrEmpty(CharacterToReplace[i]))
             {
-              search = (string)CharacterToReplace[i];
-              replace = (string)CharacterToReplaceWith[i];
+              search = CharacterToReplace[i];
+              replace = CharacterToReplaceWith[i];
 
               // Each replacement works on the result of the ones before it, so an earlier output
               // can be matched again by a later search.

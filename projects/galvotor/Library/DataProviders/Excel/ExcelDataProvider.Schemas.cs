@@ -15,7 +15,7 @@ namespace galvotor.Library.DataProviders.Excel
         {
             // The database's technical name is used as a file path or pattern, and every file
             // matching it becomes one schema.
-            var files = DirectoryHelper.FindFilesMultiProcess((database as IDataProviderObject).TechnicalName);
+            var files = DirectoryHelper.FindFilesMultiProcess(database.TechnicalName);
             foreach (var file in files)
             {
                 var schema = new DataProviderSchema();
@@ -47,7 +47,7 @@ namespace galvotor.Library.DataProviders.Excel
                 dataProviderTable.ParentSchema = schema;
                 dataProviderTable.Name = reader.Name;
                 dataProviderTable.TechnicalName = dataProviderTable.Name;
-                dataProviderTable.FullyQualifiedName = this.GetTableOrViewQualifiedName(dataProviderTable.TechnicalName, schema.TechnicalName, (schema.Database as IDataProviderObject).TechnicalName);
+                dataProviderTable.FullyQualifiedName = this.GetTableOrViewQualifiedName(dataProviderTable.TechnicalName, schema.TechnicalName, schema.Database.TechnicalName);
                 // Columns stay empty here because sheet columns are only known once rows are read.
                 dataProviderTable.Columns = Enumerable.Empty<IDataProviderColumn>();
                 yield return dataProviderTable;

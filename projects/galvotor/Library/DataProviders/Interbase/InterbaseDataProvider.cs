@@ -15,7 +15,7 @@ public class InterbaseDataProvider :
   /// Every instance shares the single OleDbFactory.Instance rather than creating its own factory.
   /// </summary>
   public InterbaseDataProvider()
-    : base((DbProviderFactory) OleDbFactory.Instance)
+    : base(OleDbFactory.Instance)
   {
   }
 }

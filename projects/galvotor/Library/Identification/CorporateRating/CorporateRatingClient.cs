@@ -39,13 +39,13 @@ namespace galvotor.Library.Identification.CorporateRating
 
         public CorporateRatingClient(string endpointUrl)
         {
-            Resolver resolver = new Resolver((IAuthenticationService)null);
+            Resolver resolver = new Resolver(null);
             resolver.AddResolveType(typeof(ISystemService), typeof(ISystemService), new object[1]);
             resolver.AddResolveType(typeof(IAuthenticationService), typeof(IAuthenticationService), new object[1]);
             resolver.AddResolveType(typeof(ICorporateRatingExternalService), typeof(ICorporateRatingExternalService), new object[1]);
 
             SignalRClient client = new SignalRClient(endpointUrl, "CorporateRating", false, 3600);
-            messageHandler = new MessageHandler(resolver, client, (IAuthenticationService)null, true, (string)null);
+            messageHandler = new MessageHandler(resolver, client, null, true, null);
         }
 
         public bool Login(string userName, string password, EnvironmentAndBranchEnum environment)

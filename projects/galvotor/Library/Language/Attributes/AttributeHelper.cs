@@ -15,7 +15,7 @@ namespace galvotor.Library.Language.Attributes
         /// </summary>
         internal static ILocalizedString GetLanguageItemStringFromAttribute<TAttribute>(MemberInfo memberInfo) where TAttribute : DefaultTextAttribute
         {
-            DefaultTextAttribute attribute = (DefaultTextAttribute)GetAttribute<TAttribute>(memberInfo);
+            DefaultTextAttribute attribute = GetAttribute<TAttribute>(memberInfo);
             if (attribute == null)
             {
                 var allAttributes = memberInfo.GetCustomAttributes(true).Where(c => AttributeHelper.DefaultTextAttributeType.IsAssignableFrom(c.GetType()));

@@ -199,7 +199,7 @@ namespace galvotor.Library.Mapping.Helpers
                             // object is resolved; any side effects of that resolution happen only
                             // if the processor invokes it.
                             object value1 = def?.IsLazyEvaluated == true
-                                ? (Func<object>)(() => GetSourceValueFromMappingObject(source, s, currentConfig, null, ormTypeInfoContainer, codeMappingStore, value, customActionExecutor).Value)
+                                ? (() => GetSourceValueFromMappingObject(source, s, currentConfig, null, ormTypeInfoContainer, codeMappingStore, value, customActionExecutor).Value)
                                 : GetSourceValueFromMappingObject(source, s, currentConfig, null, ormTypeInfoContainer, codeMappingStore, value, customActionExecutor).Value;
 
                             po.Processor.ParameterValues[i] = value1;

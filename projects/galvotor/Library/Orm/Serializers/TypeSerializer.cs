@@ -15,7 +15,7 @@ namespace galvotor.Library.Orm.Serializers
         {
             // Without a container no type mapping is passed, so types are described as declared
             // rather than as their runtime types.
-            return SerializeType.Serialize(type, container == null ? (Func<Type, Type>)null : container.GetActualType);
+            return SerializeType.Serialize(type, container == null ? null : container.GetActualType);
         }
     }
 }

@@ -363,10 +363,10 @@ namespace galvotor.Library.DataProviders.Btrieve.Helpers
 			long offset = data.Length;
 			if (buffer == null)
 				return offset;
-			long count = Math.Min((long)length, offset - fieldOffset);
+			long count = Math.Min(length, offset - fieldOffset);
 			if (count <= 0)
 				return 0;
-			Array.Copy(data, fieldOffset, buffer, (long)bufferoffset, count);
+			Array.Copy(data, fieldOffset, buffer, bufferoffset, count);
 			return count;
 		}
 

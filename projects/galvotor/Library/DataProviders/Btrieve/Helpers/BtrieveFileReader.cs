@@ -367,7 +367,7 @@ namespace galvotor.Library.DataProviders.Btrieve.Helpers
             {
                 if ((databuff[0] == 70) && (databuff[1] == 67)) //; FC
                 {
-                    slen = (long)(databuff[5 + 71]);
+                    slen = (databuff[5 + 71]);
                     if (((slen >= 6) && (slen <= 9)) || (slen == 249) || (slen == 250))
                     {
                         recountlenlong = slen;
@@ -379,7 +379,7 @@ namespace galvotor.Library.DataProviders.Btrieve.Helpers
                 }
                 else
                 {
-                    slen = (long)(databuff[8]);
+                    slen = (databuff[8]);
                     if ((slen >= 3) && (slen <= 5))
                     {
                         recountlenlong = slen;
@@ -420,7 +420,7 @@ namespace galvotor.Library.DataProviders.Btrieve.Helpers
             }
             // If the record length cannot be read, GetBtrFileRecLen returns -1, which makes the
             // second offset 26.
-            offset2 = 27 + (int)GetBtrFileRecLen(filename, offset);
+            offset2 = 27 + GetBtrFileRecLen(filename, offset);
             if (GetBtrFileLenFromSize(filename, ref databuff, offset2, 4))
             {
                 if (databuff[1] < 128)
@@ -753,7 +753,7 @@ namespace galvotor.Library.DataProviders.Btrieve.Helpers
                         val3 = 0.0;
                         for (pos = 7; pos > 2; pos--)
                             val3 = (val3 + (bb[pos])) / 256;
-                        val3 = val3 + (uint)(bb[2]) % den;
+                        val3 = val3 + (bb[2]) % den;
                         val1 = val3 / den + val1;
                     }
                     else if ((bb[1] > 191) && (bb[1] <= 255))
@@ -772,7 +772,7 @@ namespace galvotor.Library.DataProviders.Btrieve.Helpers
                         val3 = 0.0;
                         for (pos = 7; pos > 3; pos--)
                             val3 = (val3 + (bb[pos])) / 256;
-                        val3 = val3 + (uint)(bb[3]) % den;
+                        val3 = val3 + (bb[3]) % den;
                         val1 = val3 / den + val1;
                     }
                     break;
@@ -803,7 +803,7 @@ namespace galvotor.Library.DataProviders.Btrieve.Helpers
                         val3 = (val3 + (bb[pos])) / 256;
                     if (expe < 4)
                         val3 = (val3 + (bb[4])) / 256;
-				    val3 = val3 + (uint)((expe < 4) ? bb[3] : bb[4]) % den;
+				    val3 = val3 + ((expe < 4) ? bb[3] : bb[4]) % den;
                     val1 = val3 / den + val1;
                     break;
                 default:

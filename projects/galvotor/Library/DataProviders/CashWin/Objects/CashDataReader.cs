@@ -429,10 +429,10 @@ namespace galvotor.Library.DataProviders.CashWin.Objects
             byte[] data = this.myFile.CurrentRecord.Fields[i].FieldValueBytes;
             if (buffer == null)
                 return data.Length;
-            long count = Math.Min((long)length, data.Length - fieldOffset);
+            long count = Math.Min(length, data.Length - fieldOffset);
             if (count <= 0)
                 return 0;
-            Array.Copy(data, fieldOffset, buffer, (long)bufferoffset, count);
+            Array.Copy(data, fieldOffset, buffer, bufferoffset, count);
             return count;
         }
 

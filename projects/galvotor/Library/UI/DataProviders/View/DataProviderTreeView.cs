@@ -457,7 +457,7 @@ namespace galvotor.Library.UI.DataProviders.View
                     if (element is TableOrViewModel && this.AllowQueryRequest)
                     {
                         // Add submenu
-                        ((DXSubMenuItem)e.Menu).Items.Add(new DXMenuItem(this.Language<LanguageItems>().TreeListPopupMenuQuery, (s, ea) =>
+                        e.Menu.Items.Add(new DXMenuItem(this.Language<LanguageItems>().TreeListPopupMenuQuery, (s, ea) =>
                         {
                             this.controller.RaiseQueryForTableOrView(element as TableOrViewModel);
                         }));
@@ -469,12 +469,12 @@ namespace galvotor.Library.UI.DataProviders.View
                             if (this.checkRestriction)
                             {
                                 // Add submenu
-                                ((DXSubMenuItem)e.Menu).Items.Add(new DXMenuItem(this.Language<LanguageItems>().RemoveDataSource, (s, ea) =>
+                                e.Menu.Items.Add(new DXMenuItem(this.Language<LanguageItems>().RemoveDataSource, (s, ea) =>
                                 {
                                     this.controller.RemoveDataProvider(element as DataProviderModel);
                                 }));
                             }
-                            ((DXSubMenuItem)e.Menu).Items.Add(new DXMenuItem(this.Language<LanguageItems>().TreeListPopupMenuQuery, (s, ea) =>
+                            e.Menu.Items.Add(new DXMenuItem(this.Language<LanguageItems>().TreeListPopupMenuQuery, (s, ea) =>
                             {
                                 this.controller.RaiseQueryForProvider(element as DataProviderModel);
                             }));
@@ -486,7 +486,7 @@ namespace galvotor.Library.UI.DataProviders.View
                             var parentDataProvider = this.ParentOfType(element, typeof(DataProviderModel)) as DataProviderModel;
 
                             // Add submenu
-                            ((DXSubMenuItem)e.Menu).Items.Add(new DXMenuItem(this.Language<LanguageItems>().TreeListPopupMenuQuery, (s, ea) =>
+                            e.Menu.Items.Add(new DXMenuItem(this.Language<LanguageItems>().TreeListPopupMenuQuery, (s, ea) =>
                             {
                                 this.controller.RaiseQueryForProvider(parentDataProvider);
                             }));
@@ -497,18 +497,18 @@ namespace galvotor.Library.UI.DataProviders.View
             else if (e.Menu is TreeListColumnMenu && this.checkRestriction)
             {
                 //// Add submenu
-                ((DXSubMenuItem)e.Menu).Items.Add(new DXMenuItem(this.Language<LanguageItems>().AddDataSource, this.OnPopupMenuAddDataSource));
+                e.Menu.Items.Add(new DXMenuItem(this.Language<LanguageItems>().AddDataSource, this.OnPopupMenuAddDataSource));
             }
 
             if (!this.checkRestriction)
             {
-                ((DXSubMenuItem)e.Menu).Items.Add(new DXMenuItem(this.Language<LanguageItems>().ActivateExportMode, this.OnOpenCheckBoxes));
+                e.Menu.Items.Add(new DXMenuItem(this.Language<LanguageItems>().ActivateExportMode, this.OnOpenCheckBoxes));
             }
 
             // Export is offered only in check mode and only when at least one node is ticked.
             if (this.treelistContainer.TreeList.GetAllCheckedNodes().Any() && this.checkRestriction)
             {
-                ((DXSubMenuItem)e.Menu).Items.Add(new DXMenuItem(this.Language<LanguageItems>().ExportSelectedTablesAndViews, this.OnPopupMenuExportSelectedTablesAndViews));
+                e.Menu.Items.Add(new DXMenuItem(this.Language<LanguageItems>().ExportSelectedTablesAndViews, this.OnPopupMenuExportSelectedTablesAndViews));
             }
         }
 

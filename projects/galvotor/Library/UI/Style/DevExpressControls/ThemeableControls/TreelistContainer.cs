@@ -48,7 +48,7 @@ namespace galvotor.Library.UI.Style.DevExpressControls.ThemeableControls
         /// </summary>
         void TreeList_PopupMenuShowing(object sender, PopupMenuShowingEventArgs e)
         {
-            ((DXSubMenuItem)e.Menu).Items.Add(new DXMenuItem(Language<LanguageItems>().DataGridContainerWithToolbarButtonExportExcelText, ExportToXlsx));
+            e.Menu.Items.Add(new DXMenuItem(Language<LanguageItems>().DataGridContainerWithToolbarButtonExportExcelText, ExportToXlsx));
         }
 
         void ExportToXlsx()
