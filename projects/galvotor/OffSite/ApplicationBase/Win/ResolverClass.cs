@@ -26,8 +26,8 @@ namespace galvotor.OffSite.ApplicationBase.Win {
         private galvotor.OffSite.Objects.ContextInterfaces.IContextInterface CreateServiceContext<T>() where T : galvotor.Common.Objects.ContextInterfaces.IContextInterface, new() {
             galvotor.OffSite.Objects.ContextInterfaces.ServiceContext context = new galvotor.OffSite.Objects.ContextInterfaces.ServiceContext();
 
-            ((galvotor.Common.Objects.ContextInterfaces.ServiceContext)context).CurrentUser = Globals.CurrentUser;
-            ((galvotor.Common.Objects.ContextInterfaces.ServiceContext)context).Logger = Logger.Instance;
+            context.CurrentUser = Globals.CurrentUser;
+            context.Logger = Logger.Instance;
 
             return context;
         }

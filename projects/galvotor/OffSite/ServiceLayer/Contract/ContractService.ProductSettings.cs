@@ -51,7 +51,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract {
 		public void GetProductSettings<T>(ref T settings) where T : IConfigItemContainer {
 			var cfgSource = (IConfigItemContainer)settings;
 
-			cfgSource = (IConfigItemContainer)settings;
+			cfgSource = settings;
 
 			// The IsDeleted filter is applied in memory here, after the query has run.
 			List<OffSiteConfigTree> configs =

@@ -21,7 +21,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             // Nothing is uploaded or fetched while offline; the call returns without effect.
             if (_ServiceContext.SystemClient.IsServiceOnline(false))
             {
-                var query1 = ((IEntityProvider)this.storage.Session(null, null)).GetTable<OffSiteCodeList>();
+                var query1 = this.storage.Session(null, null).GetTable<OffSiteCodeList>();
                 var query2 = query1;
                 // Highest server timestamp among local code lists; it tells the server which newer
                 // lists to send back.
@@ -64,13 +64,13 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             // set.
             DateTimeOffset lastUpdate = new DateTimeOffset(2000, 1, 1, 1, 1, 1, TimeSpan.Zero);
 
-            var contractProductItems = ((IEntityProvider)this.storage.Session(null, null)).GetTable<OffSiteContractProductItem>();
+            var contractProductItems = this.storage.Session(null, null).GetTable<OffSiteContractProductItem>();
 
             // Max is taken only after this check, so it never runs over an empty set.
             if (contractProductItems.Where(item => item.ContractId == this.ContractId).Count() > 0)
             {
                 var allContractProductItems =
-                    ((IEntityProvider)this.storage.Session(null, null)).GetTable<OffSiteContractProductItem>().Where(item => item.ContractId == this.ContractId);
+                    this.storage.Session(null, null).GetTable<OffSiteContractProductItem>().Where(item => item.ContractId == this.ContractId);
                 // Converted to UTC before it goes to the server as the lower bound of the
                 // exchange.
                 lastUpdate =
@@ -88,12 +88,12 @@ namespace galvotor.OffSite.ServiceLayer.Contract
         {
             DateTimeOffset lastUpdate = new DateTimeOffset(2000, 1, 1, 1, 1, 1, TimeSpan.Zero);
 
-            var contractTemplates = ((IEntityProvider)this.storage.Session(null, null)).GetTable<OffSiteContractTemplate>();
+            var contractTemplates = this.storage.Session(null, null).GetTable<OffSiteContractTemplate>();
 
             if (contractTemplates.Where(item => item.ContractId == this.ContractId).Count() > 0)
             {
                 var allContractTemplates =
-                    ((IEntityProvider)this.storage.Session(null, null)).GetTable<OffSiteContractTemplate>().Where(item => item.ContractId == this.ContractId);
+                    this.storage.Session(null, null).GetTable<OffSiteContractTemplate>().Where(item => item.ContractId == this.ContractId);
                 lastUpdate =
                     allContractTemplates.Max(item => item.ServerTimeStamp)
                         .ToUniversalTime();
@@ -107,7 +107,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
 
         private void LoadContractTemplateStyles()
         {
-            var findings = ((IEntityProvider)this.storage.Session(null, null)).GetTable<OffSiteContractTemplate>();
+            var findings = this.storage.Session(null, null).GetTable<OffSiteContractTemplate>();
 
             // Styles are fetched only when at least one template is not marked deleted; this check
             // covers templates of every contract.
@@ -115,12 +115,12 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             {
                 DateTimeOffset lastUpdate = new DateTimeOffset(2000, 1, 1, 1, 1, 1, TimeSpan.Zero);
 
-                var templateStyles = ((IEntityProvider)this.storage.Session(null, null)).GetTable<OffSiteContractTemplateStyle>();
+                var templateStyles = this.storage.Session(null, null).GetTable<OffSiteContractTemplateStyle>();
                 // Styles without a ContractId count as shared and take part in the timestamp
                 // together with this contract's own styles.
                 if (templateStyles.Count(tt => tt.ContractId == this.ContractId || string.IsNullOrEmpty(tt.ContractId) || tt.ContractId == null) > 0)
                 {
-                    var contractTemplateStyles = ((IEntityProvider)this.storage.Session(null, null)).GetTable<OffSiteContractTemplateStyle>().Where(tt => tt.ContractId == this.ContractId || string.IsNullOrEmpty(tt.ContractId));
+                    var contractTemplateStyles = this.storage.Session(null, null).GetTable<OffSiteContractTemplateStyle>().Where(tt => tt.ContractId == this.ContractId || string.IsNullOrEmpty(tt.ContractId));
                     lastUpdate = contractTemplateStyles.Max(item => item.ServerTimeStamp)
                             .ToUniversalTime();
                 }
@@ -167,7 +167,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                     if (localCodeListTable != null)
                     {
                         var localCachedCodeListTable =
-                            ((IEntityProvider)this.storage.Session(null, null)).GetTable(localCodeListTable.OriginalType)
+                            this.storage.Session(null, null).GetTable(localCodeListTable.OriginalType)
                                 .Cast<IManagedListItem>();
 
                         var localMaxTimeStamp = localCachedCodeListTable.Max(x => x.ServerTimeStamp);

@@ -166,7 +166,7 @@ namespace galvotor.OffSite.ServiceLayer.DocumentManager {
                 result.ExternalFilePath = item.ExternalFilePath;
                 // The stored int must map to an OffSiteDocumentTypeEnum value. The cast does not
                 // check this.
-                result.DocumentType = (OffSiteDocumentTypeEnum)item.DocumentType;
+                result.DocumentType = item.DocumentType;
                 result.DocumentId = item.DocumentId;
                 result.ReferenceTypeDescriptor = item.ReferenceTypeDescriptor;
                 result.ReferenceId = item.ReferenceId;

@@ -1131,12 +1131,12 @@ namespace galvotor.OffSite.ServiceLayer.Helpers
                     // The rooted field is the ORM field that matches the last property in the
                     // path. For a path "Customer.Name", that is the "Name" field of the type that
                     // declares Name, when that type has ORM info.
-                    if (((ObjectMappingObject)(OrmTypeInfoMappingObject)mappingObject).PropertiesList != null)
+                    if (((OrmTypeInfoMappingObject)mappingObject).PropertiesList != null)
                     {
-                        var ty = ormTypeInfoContainer.TryGetAndRegisterOrmType(((ObjectMappingObject)(OrmTypeInfoMappingObject)mappingObject).PropertiesList.Last().ReflectedType);
+                        var ty = ormTypeInfoContainer.TryGetAndRegisterOrmType(((OrmTypeInfoMappingObject)mappingObject).PropertiesList.Last().ReflectedType);
                         if (ty != null)
                         {
-                            var fd = ty.OrmFields.Where(x => x.FieldName == ((ObjectMappingObject)(OrmTypeInfoMappingObject)mappingObject).PropertiesList.Last().Name).FirstOrDefault();
+                            var fd = ty.OrmFields.Where(x => x.FieldName == ((OrmTypeInfoMappingObject)mappingObject).PropertiesList.Last().Name).FirstOrDefault();
 
                             if (fd != null)
                             {

@@ -879,9 +879,9 @@ namespace galvotor.OffSite.ServiceLayer.Helpers
                 var list = oldSessionActions.ToList();
                 foreach (var item2 in list)
                 {
-                    ((IEntityTable)contractService.ContractDatabase
+                    contractService.ContractDatabase
                         .Session()
-                        .GetTable<OffSiteSessionAction>()).Delete(item2);
+                        .GetTable<OffSiteSessionAction>().Delete(item2);
                     // The entry is removed from the in-memory list as well as the table, so later
                     // lookups in this session do not find a deleted row.
                     currentDatabaseSession.SessionActions.Remove(item2);
@@ -967,7 +967,7 @@ namespace galvotor.OffSite.ServiceLayer.Helpers
             {
                 var actionDatas = contractService.ContractDatabase
                     .Session().GetTable<OffSiteActionData>()
-                    .Where(item => item.SessionActionId == ((IOffSiteSessionAction)action).Id);
+                    .Where(item => item.SessionActionId == action.Id);
 
                 foreach (var item in
                          actionDatas)

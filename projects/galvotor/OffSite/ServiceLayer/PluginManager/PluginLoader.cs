@@ -146,7 +146,7 @@ namespace galvotor.OffSite.ServiceLayer.PluginManager
             pluginContext.AccountService = _accountService;
             pluginContext.ContractService = _contractService;
 
-            ((IPlugin)p).Context = (IPluginContext)pluginContext;
+            ((IPlugin)p).Context = pluginContext;
         }
 
         private string GetPluginFilePath(OfflineProductVersion offlineProductVersion)

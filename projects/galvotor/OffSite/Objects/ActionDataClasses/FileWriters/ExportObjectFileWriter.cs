@@ -321,7 +321,7 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters
                             // The gathered text is wrapped in a small element so the ExportObjectHolder
                             // serializer can unescape it before JSON parsing.
                             ExportObjectHolder element = this.GetSerializer().Deserialize(new StringReader("<ExportObjectHolder><D>" + currentReadValue + "</D></ExportObjectHolder>")) as ExportObjectHolder;
-                            T returnValue = JsonObjectHandler.DeserializeFromJson<T>(element.D as string);
+                            T returnValue = JsonObjectHandler.DeserializeFromJson<T>(element.D);
                             yield return returnValue;
                         }
                         currentReadValue = "";

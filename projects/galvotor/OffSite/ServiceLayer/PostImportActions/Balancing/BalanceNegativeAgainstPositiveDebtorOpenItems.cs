@@ -45,12 +45,12 @@ namespace galvotor.OffSite.ServiceLayer.PostImportActions.Balancing
           _Mapping.AddMapping<DebtorOpenItemBalanceType, DebtorOpenItem>(p => p.BCCurrencyCode, p => p.BCCurrencyCode);
           // The amount properties are cast to object so that value-typed amounts fit the mapping
           // expression signature shared with the string fields.
-          _Mapping.AddMapping<DebtorOpenItemBalanceType, DebtorOpenItem>(p => (object) p.OriginalAmountBC, p => (object) p.OriginalAmountBC);
-          _Mapping.AddMapping<DebtorOpenItemBalanceType, DebtorOpenItem>(p => (object) p.OriginalAmountFC, p => (object) p.OriginalAmountFC);
-          _Mapping.AddMapping<DebtorOpenItemBalanceType, DebtorOpenItem>(p => (object) p.OpenAmountBC, p => (object) p.OpenAmountBC);
-          _Mapping.AddMapping<DebtorOpenItemBalanceType, DebtorOpenItem>(p => (object) p.OpenAmountFC, p => (object) p.OpenAmountFC);
-          _Mapping.AddMapping<DebtorOpenItemBalanceType, DebtorOpenItem>(p => (object) p.VATAmountBC, p => (object) p.VATAmountBC);
-          _Mapping.AddMapping<DebtorOpenItemBalanceType, DebtorOpenItem>(p => (object) p.VATAmountFC, p => (object) p.VATAmountFC);
+          _Mapping.AddMapping<DebtorOpenItemBalanceType, DebtorOpenItem>(p => p.OriginalAmountBC, p => p.OriginalAmountBC);
+          _Mapping.AddMapping<DebtorOpenItemBalanceType, DebtorOpenItem>(p => p.OriginalAmountFC, p => p.OriginalAmountFC);
+          _Mapping.AddMapping<DebtorOpenItemBalanceType, DebtorOpenItem>(p => p.OpenAmountBC, p => p.OpenAmountBC);
+          _Mapping.AddMapping<DebtorOpenItemBalanceType, DebtorOpenItem>(p => p.OpenAmountFC, p => p.OpenAmountFC);
+          _Mapping.AddMapping<DebtorOpenItemBalanceType, DebtorOpenItem>(p => p.VATAmountBC, p => p.VATAmountBC);
+          _Mapping.AddMapping<DebtorOpenItemBalanceType, DebtorOpenItem>(p => p.VATAmountFC, p => p.VATAmountFC);
           // The processor is created and fully parameterised before it is bound to
           // BalanceCountryCode, so every parameter is in place once the mapping refers to it.
           ProcessorMappingObject processor = _Mapping.CreateProcessor(typeof(CodeMappingProcessor));
