@@ -320,8 +320,8 @@ namespace galvotor.Common.ServiceLayer
         private bool SynchOfflineAccount(DBVersionWithOnlineCheck lastCheck)
         {
             var result = this.SynchOfflineTable<OfflineAccount>(
-                ((CommunicationResultWrapper<List<OfflineAccount>>)_ServiceContext.SynchronizationClient
-                    .GetAccountByAccountId(AccountId, this.GetLastChangeDate<OfflineAccount>())).Result, false);
+                _ServiceContext.SynchronizationClient
+                    .GetAccountByAccountId(AccountId, this.GetLastChangeDate<OfflineAccount>()).Result, false);
             if (lastCheck != null)
             {
                 lastCheck.LastOnlineSync = DateTime.UtcNow;

@@ -171,7 +171,7 @@ namespace galvotor.Common.ServiceLayer
 			// otherwise it is left on the object but not persisted.
 			if (Validate(schedule) && schedule.OfflineScheduleExecution != null)
 			{
-				((IEntityProvider)storage.Session()).GetTable<OfflineScheduleExecution>().InsertOrUpdate(schedule.OfflineScheduleExecution);
+				storage.Session().GetTable<OfflineScheduleExecution>().InsertOrUpdate(schedule.OfflineScheduleExecution);
 			}
 		}
 		#endregion

@@ -20,7 +20,7 @@ namespace galvotor.Common.UI.Mapping.Editor
 			/// </summary>
 			public void SetRepresentAsSingleColumn(bool value)
 			{
-				_HasChildren = value ? false : (bool?)null;
+				_HasChildren = value ? false : null;
 			}
 		}
 	}

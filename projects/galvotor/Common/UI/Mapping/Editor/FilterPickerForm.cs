@@ -45,12 +45,12 @@ namespace galvotor.Common.UI.Mapping.Editor
 			fcFilterControl1.FilterChanged += new DevExpress.XtraEditors.FilterChangedEventHandler(fcFilterControl1_FilterChanged);
 			fcFilterControl1.Click += new EventHandler(fcFilterControl1_Click);
 			actionMenu = fcFilterControl1.FilterViewInfo.GetNodeActionMenu();
-			((DXSubMenuItem)actionMenu).BeforePopup += new EventHandler(actionMenu_BeforePopup);
+			actionMenu.BeforePopup += new EventHandler(actionMenu_BeforePopup);
 			aggregateMenu = fcFilterControl1.FilterViewInfo.GetAggregateColumnMenu();
-			((DXSubMenuItem)aggregateMenu).Items.CollectionChanged += new CollectionChangeEventHandler(aggregateMenu_Items_CollectionChanged);
-			((DXMenuItem)aggregateMenu).Click += new EventHandler(aggregateMenu_Click);
-			((DXSubMenuItem)aggregateMenu).BeforePopup += new EventHandler(AggregateMenu_BeforePopup);
-			((Control)fcFilterControl1).Validating += new System.ComponentModel.CancelEventHandler(fcFilterControl1_Validating);
+			aggregateMenu.Items.CollectionChanged += new CollectionChangeEventHandler(aggregateMenu_Items_CollectionChanged);
+			aggregateMenu.Click += new EventHandler(aggregateMenu_Click);
+			aggregateMenu.BeforePopup += new EventHandler(AggregateMenu_BeforePopup);
+			fcFilterControl1.Validating += new System.ComponentModel.CancelEventHandler(fcFilterControl1_Validating);
 
 			fcFilterControl1.PopupMenuShowing += new DevExpress.XtraEditors.Filtering.PopupMenuShowingEventHandler(fcFilterControl1_PopupMenuShowing);
 		}

@@ -256,7 +256,7 @@ namespace galvotor.Common.Scheduling.Cron.galvotor.Common.Scheduling.CronFunctio
                 return false;
             }
 
-            if (m_daysOfWeek.Values.Contains((int)dt.DayOfWeek) && (m_years.Values.Contains((int)dt.Year)))
+            if (m_daysOfWeek.Values.Contains((int)dt.DayOfWeek) && (m_years.Values.Contains(dt.Year)))
             {
                 next = dt;
                 return true;

@@ -119,7 +119,7 @@ namespace galvotor.Common.UI.Config.Editor.Controls.ConfigItems.DataConnection
         private void SetConnectionString(string connectionString)
         {
             var builder = new ODataSAPS4HanaCloudConnectionStringBuilder { ConnectionString = connectionString };
-            var conn = builder.GetConnectionObject() as ODataSAPS4HanaCloudConnectionObject;
+            var conn = builder.GetConnectionObject();
 
             var comboBoxItem =
                 comboBoxAuthenticationType.Items.Cast<AuthenticationModeItem>().Where(x => x.AuthenticationType == conn.AuthenticationType).FirstOrDefault();
