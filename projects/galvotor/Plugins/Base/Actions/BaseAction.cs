@@ -222,7 +222,7 @@ namespace galvotor.Plugins.Base.Actions
             where T : new()
         {
             new DbDataImportMapper<T>(this, _ContractService, _SessionAction)
-                .ApplyMappingsAndSave(new List<MappingContainer>() { mappingContainer }, () => (IEnumerable)dataSource(), isTempTable, insertMethod);
+                .ApplyMappingsAndSave(new List<MappingContainer>() { mappingContainer }, () => dataSource(), isTempTable, insertMethod);
         }
 
         /// <summary>

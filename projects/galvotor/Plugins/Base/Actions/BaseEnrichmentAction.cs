@@ -46,7 +46,7 @@ namespace galvotor.Plugins.Base.Actions
 			if (!_mappingContainersFromTemplateAndActionMapping.TryGetValue(mappingContainerName, out mapping))
 			{
 				// Zoek hier de container
-				var container = _ContractService.MappingRegistrationService.ConfigItemContainerHolders.Where(k => ((IConfigItemContainer)k.ConfigItemContainer).Id == mappingContainerName).FirstOrDefault();
+				var container = _ContractService.MappingRegistrationService.ConfigItemContainerHolders.Where(k => k.ConfigItemContainer.Id == mappingContainerName).FirstOrDefault();
 
 				// Zoek hier de mapping voor template selectie van de actie op
 				mapping = _ContractService.MappingRegistrationService.MappingContainers.Where(k => k.ConfigItemContainerId == mappingContainerName && k.LinkedConfigItemContainerId == Id)?.FirstOrDefault()?.MappingContainer;
@@ -61,7 +61,7 @@ namespace galvotor.Plugins.Base.Actions
 					mappingContainerHierarchy.Add(mapping);
 					// Throws when no holder matches the container name, because container is then
 					// null.
-					var currentContainer = ((IConfigItemContainer)container.ConfigItemContainer).Parent;
+					var currentContainer = container.ConfigItemContainer.Parent;
 					while (currentContainer != null)
 					{
 						// Each level only counts if its mapping is linked to this same action Id.

@@ -376,7 +376,7 @@ namespace galvotor.Plugins.Base.ConfigItemContainer
                     }
 
                     // Not the root found, so recurse in the children...
-                    foreach (PropertyInfo propertyInfo in ((IPluginConfigItemContainer)searchPluginConfigItemContainer).GetType().GetProperties().Where((e) => e.CanRead))
+                    foreach (PropertyInfo propertyInfo in searchPluginConfigItemContainer.GetType().GetProperties().Where((e) => e.CanRead))
                     {
                         var searchTargetPluginItem = SearchConfigItemContainerByType(propertyInfo.GetValue(searchPluginConfigItemContainer) as IPluginConfigItemContainer, ormTypeInfo);
 

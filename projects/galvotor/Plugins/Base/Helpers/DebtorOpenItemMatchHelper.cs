@@ -334,7 +334,7 @@ namespace galvotor.Plugins.Base.Helpers
 
                                 // The matched code is reloaded as an entity. Its properties are
                                 // then overwritten and the entity may be inserted again.
-                                curNewDebtorOpenItem = ((IEntityProvider)curDBConnection).GetEntities<DebtorOpenItem>(null).Where(i => i.Code == curDataReaderCode["Code"].ToString()).FirstOrDefault();
+                                curNewDebtorOpenItem = curDBConnection.GetEntities<DebtorOpenItem>(null).Where(i => i.Code == curDataReaderCode["Code"].ToString()).FirstOrDefault();
                             }
                         }
                         catch
@@ -637,7 +637,7 @@ namespace galvotor.Plugins.Base.Helpers
                                 // amounts and due date.
                                 if (curHandleAsLeadingRecord)
                                 {
-                                    ((IEntityProvider)curDBConnection).InsertEntity<DebtorOpenItem>(curNewDebtorOpenItem);
+                                    curDBConnection.InsertEntity<DebtorOpenItem>(curNewDebtorOpenItem);
 
                                     matchedCount--;
                                 }

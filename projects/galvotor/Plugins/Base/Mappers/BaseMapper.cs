@@ -173,7 +173,7 @@ namespace galvotor.Plugins.Base.Mappers
         )
         {
             // Sorting by the runtime type name groups records of each concrete subtype together.
-            var orderedQuery = from p in storage.CreateQuery<T>() orderby ((T)p).GetType().Name select p;
+            var orderedQuery = from p in storage.CreateQuery<T>() orderby p.GetType().Name select p;
 
             var orderedExpression = orderedQuery.Expression;
 
@@ -312,17 +312,17 @@ namespace galvotor.Plugins.Base.Mappers
         {
             // The code mapping service must implement ICodeMappingStore, otherwise the cast
             // throws.
-            MapperHelper.ApplyPostLoadedProcessors(ref source, currentMappingContainer, _CurrentConfig, _ContractService.OrmTypeInfoContainer, (ICodeMappingStore)_ContractService.CodeMappingService);
+            MapperHelper.ApplyPostLoadedProcessors(ref source, currentMappingContainer, _CurrentConfig, _ContractService.OrmTypeInfoContainer, _ContractService.CodeMappingService);
         }
 
         internal void ApplyMappings(ref T source, ref E destination, MappingContainer currentMappingContainer)
         {
-            MapperHelper.ApplyMappings(ref source, ref destination, currentMappingContainer, _CurrentConfig, _ContractService.OrmTypeInfoContainer, (ICodeMappingStore)_ContractService.CodeMappingService);
+            MapperHelper.ApplyMappings(ref source, ref destination, currentMappingContainer, _CurrentConfig, _ContractService.OrmTypeInfoContainer, _ContractService.CodeMappingService);
         }
 
         internal void ApplyPostMappingsProcessors(T source, ref E destination, MappingContainer currentMappingContainer)
         {
-            MapperHelper.ApplyPostMappingsProcessors(source, ref destination, currentMappingContainer, _CurrentConfig, _ContractService.OrmTypeInfoContainer, (ICodeMappingStore)_ContractService.CodeMappingService);
+            MapperHelper.ApplyPostMappingsProcessors(source, ref destination, currentMappingContainer, _CurrentConfig, _ContractService.OrmTypeInfoContainer, _ContractService.CodeMappingService);
         }
     }
 }
