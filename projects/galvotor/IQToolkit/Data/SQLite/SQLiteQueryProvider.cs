@@ -85,18 +85,18 @@ namespace IQToolkit.Data.SQLite
                     // CLR type.
                     queryType = this.sqLiteQueryProvider.Language.TypeSystem.GetColumnType(parameter.Type);
                 }
-                System.Data.SQLite.SQLiteParameter sqliteParameter = ((SQLiteCommand)command).Parameters.Add(parameter.Name, ((DbQueryType)queryType).DbType, (int)queryType.Length);
+                System.Data.SQLite.SQLiteParameter sqliteParameter = ((SQLiteCommand)command).Parameters.Add(parameter.Name, ((DbQueryType)queryType).DbType, queryType.Length);
                 // Length takes precedence over Scale for Size. With both zero, Size keeps the
                 // value passed to Add.
                 if (queryType.Length != 0)
                 {
-                    ((DbParameter)sqliteParameter).Size = (int)queryType.Length;
+                    sqliteParameter.Size = queryType.Length;
                 }
                 else if (queryType.Scale != 0)
                 {
-                    ((DbParameter)sqliteParameter).Size = (int)queryType.Scale;
+                    sqliteParameter.Size = queryType.Scale;
                 }
-                ((DbParameter)sqliteParameter).Value = (value ?? System.DBNull.Value);
+                sqliteParameter.Value = (value ?? System.DBNull.Value);
             }
         }
     }

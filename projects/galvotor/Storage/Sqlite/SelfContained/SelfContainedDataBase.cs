@@ -790,7 +790,7 @@ namespace galvotor.Storage.Sqlite.SelfContained
 			var mapping = new OrmTypeInfoMapping(this.InternalOrmTypeInfoContainer);
 			// The session uses a mapping and policy built from the internal container, so queries
 			// resolve to the generated tables rather than the original types.
-			return (IQueryable<T>)this.Database.Session(mapping, policy).GetEntities<T>(filters);
+			return this.Database.Session(mapping, policy).GetEntities<T>(filters);
 		}
 
 		/// <summary>
