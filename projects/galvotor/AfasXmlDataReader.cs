@@ -116,7 +116,7 @@ internal sealed class AfasXmlDataReader : IDataReader
 				}
 				catch (InvalidOperationException e)
 				{
-					throw new AfasDataProviderException("The column \"" + columnName + "\" does not exist in the table \"" + LDataProviderTable.Name + "\". Available columns in the table: " + string.Join(", ", (IEnumerable<string>)LDataProviderTable.Columns.Select(x => x.Name)));
+					throw new AfasDataProviderException("The column \"" + columnName + "\" does not exist in the table \"" + LDataProviderTable.Name + "\". Available columns in the table: " + string.Join(", ", LDataProviderTable.Columns.Select(x => x.Name)));
 				}
 			}
 		}

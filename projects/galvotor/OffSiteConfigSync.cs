@@ -58,8 +58,8 @@ internal static class OffSiteConfigSync
             changedFlag = oldVersionConfigs.Any(x => x.IsChanged) ||
                           oldVersionConfigs.Where(x => x.OffSiteConfigItems != null).SelectMany(x => x.OffSiteConfigItems).Where(x => x.IsChanged).Any();
 
-            ((IEntityProvider)dataService.ContractDatabase.Session()).StoreEntities(oldVersionConfigs.Where(x => x.IsChanged).ToList());
-            ((IEntityProvider)dataService.ContractDatabase.Session()).StoreEntities(oldVersionConfigs.Where(x => x.OffSiteConfigItems != null).SelectMany(x => x.OffSiteConfigItems).Where(x => x.IsChanged).ToList());
+            dataService.ContractDatabase.Session().StoreEntities(oldVersionConfigs.Where(x => x.IsChanged).ToList());
+            dataService.ContractDatabase.Session().StoreEntities(oldVersionConfigs.Where(x => x.OffSiteConfigItems != null).SelectMany(x => x.OffSiteConfigItems).Where(x => x.IsChanged).ToList());
 
             dataService.ContractDatabase.Session().CommitTransaction();
         }
@@ -187,7 +187,7 @@ internal static class OffSiteConfigSync
                     // ordinal above starts at 1.
                     foreach (IConfigItemContainer obj in child)
                     {
-                        SyncContainer(culture, (IConfigItemContainer)obj, ref oldVersionConfigs, contractId, contractProductId, productId, ref oldVersionConfigIdsThatMayStillNeedsToBeDeleted, prop, childOrdinal, ownOffSiteConfigTree, cachedPropertyPath);
+                        SyncContainer(culture, obj, ref oldVersionConfigs, contractId, contractProductId, productId, ref oldVersionConfigIdsThatMayStillNeedsToBeDeleted, prop, childOrdinal, ownOffSiteConfigTree, cachedPropertyPath);
                         childOrdinal++;
                     }
                     continue;
@@ -449,7 +449,7 @@ internal static class OffSiteConfigSync
                     }
                 }
 
-                child.Parent = (IConfigItemContainer)root;
+                child.Parent = root;
 
                 root.Children.Add(child);
                 anyTemporaryInsertedEntries |= SyncContainerState(contractService, culture, ref child, ref parentlist, contractId, contractProductId, productId, currentParentBinding);
@@ -483,7 +483,7 @@ internal static class OffSiteConfigSync
                                         ((IConfigItemContainerWithName)newObj).Name = new ConfigItemBase<string>() { Value = LocalizedString.Format("Alle_{0}", prop.GetDisplayName()).GetString(culture).ToString() };
                                     }
 
-                                    newObj.Parent = (IConfigItemContainer)root;
+                                    newObj.Parent = root;
                                     CreateContainerDefaults(contractService, culture, ref newObj, contractId, contractProductId, prop);
 
                                     root.Children.Add(newObj);
@@ -503,7 +503,7 @@ internal static class OffSiteConfigSync
 
                                     var newObj = (IConfigItemContainer)Activator.CreateInstance(obj);
                                     newObj.Id = bindingOfObj.Id;
-                                    newObj.Parent = (IConfigItemContainer)root;
+                                    newObj.Parent = root;
 
                                     anyTemporaryInsertedEntries |= SyncContainerState(contractService, culture, ref newObj, ref parentlist, contractId, contractProductId, productId, bindingOfObj);
 
@@ -572,7 +572,7 @@ internal static class OffSiteConfigSync
                 // The stored JSON is read back as the value's own type, and the value takes the
                 // stored item id so a later sync matches it to the same record.
                 data.SetValue(JsonConverter.DeserializeObject(obj.Content, data.GetValueType()));
-                ((ISortable)data).SortOrder = propertyOrdinal;
+                data.SortOrder = propertyOrdinal;
                 data.Id = obj.Id;
             }
         }
@@ -633,7 +633,7 @@ internal static class OffSiteConfigSync
                     }
                 }
 
-                child.Parent = (IConfigItemContainer)root;
+                child.Parent = root;
                 CreateContainerDefaults(contractService, culture, ref child, contractId, contractProductId, prop);
                 root.Children.Add(child);
                 prop.SetValue(root, child);
@@ -658,7 +658,7 @@ internal static class OffSiteConfigSync
                                     {
                                         ((IConfigItemContainerWithName)newObj).Name = new ConfigItemBase<string>() { Value = LocalizedString.Format("{0}_{1}", prop.GetDisplayName(), 1).GetString(culture).ToString() };
                                     }
-                                    newObj.Parent = (IConfigItemContainer)root;
+                                    newObj.Parent = root;
                                     CreateContainerDefaults(contractService, culture, ref newObj, contractId, contractProductId, prop);
                                     root.Children.Add(newObj);
                                     child.Add(newObj);
