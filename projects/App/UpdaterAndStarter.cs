@@ -203,7 +203,7 @@ namespace galvotor.OffSite.Application
             {
                 Globals.ContractProductId = currentContract.Contract.ProductId;
 
-                IEntityTable<OfflineProductVersion> productVersions = ((IEntityProvider)accountService.AccountDatabase.Session(null, null)).GetTable<OfflineProductVersion>();
+                IEntityTable<OfflineProductVersion> productVersions = accountService.AccountDatabase.Session(null, null).GetTable<OfflineProductVersion>();
                 var productVersion = (from pv in productVersions
                                       where pv.ProductId == currentContract.Contract.ProductId && pv.Version == currentContract.Contract.Version
                                       select pv).FirstOrDefault();
@@ -329,7 +329,7 @@ namespace galvotor.OffSite.Application
 
             var installedPrograms = contractConfig.ContractProductConfigs.Select(c => c.ProductId).ToList();
 
-            IEntityTable<OfflineProductVersion> productVersions = ((IEntityProvider)accountService.AccountDatabase.Session(null, null)).GetTable<OfflineProductVersion>();
+            IEntityTable<OfflineProductVersion> productVersions = accountService.AccountDatabase.Session(null, null).GetTable<OfflineProductVersion>();
             var availableProductVersions = (from pv in productVersions
                                             where pv.Version == contractConfig.Contract.Version
                                             select pv.ProductId).ToList();
