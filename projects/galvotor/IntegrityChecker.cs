@@ -72,7 +72,7 @@ internal static class IntegrityChecker
                     tp += thumbprintBytes[i];
                     tp += tp << 20;
                     tp ^= tp >> 12;
-                    thumbprintBytes[i] = 0;
+                    thumbprintBytes[i] = (byte)0;
                 }
                 tp += tp << 6;
                 tp ^= tp >> 22;

@@ -34,7 +34,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
                 // server timestamp; rows never stamped locally are skipped.
                 List<OffSiteDbDataQuery> data =
                     this.storage.Session().GetTable<OffSiteDbDataQuery>().Where(dataQuery =>
-                        dataQuery.LocalTimeStamp != null &&
+                        dataQuery.LocalTimeStamp != (DateTimeOffset?)null &&
                         dataQuery.LocalTimeStamp != dataQuery.ServerTimeStamp).ToList();
                 // The outgoing batch is logged before the call, so it appears in the log even if
                 // the upload throws.
@@ -63,7 +63,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
 
                 List<OffSiteTabularDataQuery> data =
                     this.storage.Session().GetTable<OffSiteTabularDataQuery>().Where(dataQuery =>
-                        dataQuery.LocalTimeStamp != null &&
+                        dataQuery.LocalTimeStamp != (DateTimeOffset?)null &&
                         dataQuery.LocalTimeStamp != dataQuery.ServerTimeStamp).ToList();
                 this.InsertIntoCommunicationLog(data, true);
 
@@ -89,7 +89,7 @@ namespace galvotor.OffSite.ServiceLayer.Contract
 
                 List<OffSiteActionDependency> data =
                     this.storage.Session().GetTable<OffSiteActionDependency>().Where(dataQuery =>
-                        dataQuery.LocalTimeStamp != null &&
+                        dataQuery.LocalTimeStamp != (DateTimeOffset?)null &&
                         dataQuery.LocalTimeStamp != dataQuery.ServerTimeStamp).ToList();
                 this.InsertIntoCommunicationLog(data, true);
 

@@ -967,7 +967,7 @@ namespace galvotor.OffSite.ServiceLayer.Helpers
             {
                 var actionDatas = contractService.ContractDatabase
                     .Session().GetTable<OffSiteActionData>()
-                    .Where(item => item.SessionActionId == action.Id);
+                    .Where(item => item.SessionActionId == ((IOffSiteSessionAction)action).Id);
 
                 foreach (var item in
                          actionDatas)

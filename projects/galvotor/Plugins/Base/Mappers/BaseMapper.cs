@@ -173,7 +173,7 @@ namespace galvotor.Plugins.Base.Mappers
         )
         {
             // Sorting by the runtime type name groups records of each concrete subtype together.
-            var orderedQuery = from p in storage.CreateQuery<T>() orderby p.GetType().Name select p;
+            var orderedQuery = from p in storage.CreateQuery<T>() orderby ((T)p).GetType().Name select p;
 
             var orderedExpression = orderedQuery.Expression;
 
