@@ -63,7 +63,7 @@ namespace fendevio.data.oledb.core.value_services
     public override nuint ParamBindInfo__GetBinaryPresentationLength(object/*!*/value)
     {
       // The size is a small positive constant, so the unchecked cast to uint cannot lose bits.
-      return unchecked(lib.oledb.DBStructProps.SizeOf__I8);
+      return lib.oledb.DBStructProps.SizeOf__I8;
     }
 
     #endregion

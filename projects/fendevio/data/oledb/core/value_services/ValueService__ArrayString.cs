@@ -132,7 +132,7 @@ namespace fendevio.data.oledb.core.value_services
       }
 
       // The multiply cannot wrap here because the check above bounds item__length.
-      return UIntPtrUtils.Mult(item__length, unchecked(DBStructProps.SizeOf__WCHAR));
+      return UIntPtrUtils.Mult(item__length, DBStructProps.SizeOf__WCHAR);
     }
 
     #endregion

@@ -62,7 +62,7 @@ namespace fendevio.data.oledb.core.value_services
     /// </summary>
     public override nuint ParamBindInfo__GetBinaryPresentationLength(object/*!*/value)
     {
-      return unchecked(lib.oledb.DBStructProps.DBTIME2.SizeOf);
+      return lib.oledb.DBStructProps.DBTIME2.SizeOf;
     }
 
     #endregion

@@ -61,7 +61,7 @@ namespace fendevio.data.oledb.core.value_services
     /// </summary>
     public override nuint ParamBindInfo__GetBinaryPresentationLength(object/*!*/value)
     {
-      return unchecked(lib.oledb.DBStructProps.SizeOf__BOOL);
+      return lib.oledb.DBStructProps.SizeOf__BOOL;
     }
 
     #endregion

@@ -60,7 +60,7 @@ namespace fendevio.data.oledb.core.value_services
     /// </summary>
     public override nuint ParamBindInfo__GetBinaryPresentationLength(object/*!*/value)
     {
-      return unchecked(lib.oledb.DBStructProps.SizeOf__UI1);
+      return lib.oledb.DBStructProps.SizeOf__UI1;
     }
 
     #endregion

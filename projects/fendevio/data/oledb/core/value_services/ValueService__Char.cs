@@ -58,7 +58,7 @@ namespace fendevio.data.oledb.core.value_services
     }
     public override nuint ParamBindInfo__GetBinaryPresentationLength(object/*!*/value)
     {
-      return unchecked(lib.oledb.DBStructProps.SizeOf__WCHAR);
+      return lib.oledb.DBStructProps.SizeOf__WCHAR;
     }
 
     #endregion

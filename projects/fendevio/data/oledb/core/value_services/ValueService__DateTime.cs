@@ -62,7 +62,7 @@ namespace fendevio.data.oledb.core.value_services
     public override nuint ParamBindInfo__GetBinaryPresentationLength(object/*!*/value)
     {
       // One DBTIMESTAMP structure in bytes; the unchecked cast keeps the small constant unchanged.
-      return unchecked(lib.oledb.DBStructProps.DBTIMESTAMP.SizeOf);
+      return lib.oledb.DBStructProps.DBTIMESTAMP.SizeOf;
     }
 
     #endregion

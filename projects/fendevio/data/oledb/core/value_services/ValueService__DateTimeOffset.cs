@@ -63,7 +63,7 @@ namespace fendevio.data.oledb.core.value_services
     {
       // One DBTIMESTAMPOFFSET structure in bytes; the unchecked cast keeps the small constant
       // unchanged.
-      return unchecked(lib.oledb.DBStructProps.DBTIMESTAMPOFFSET.SizeOf);
+      return lib.oledb.DBStructProps.DBTIMESTAMPOFFSET.SizeOf;
     }
 
     #endregion

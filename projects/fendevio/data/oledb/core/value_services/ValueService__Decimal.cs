@@ -64,7 +64,7 @@ namespace fendevio.data.oledb.core.value_services
     public override nuint ParamBindInfo__GetBinaryPresentationLength(object/*!*/value)
     {
       // One DECIMAL structure in bytes, independent of the value's precision.
-      return unchecked(lib.oledb.DBStructProps.DECIMAL.SizeOf);
+      return lib.oledb.DBStructProps.DECIMAL.SizeOf;
     }
 
     #endregion

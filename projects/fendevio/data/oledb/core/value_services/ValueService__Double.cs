@@ -58,7 +58,7 @@ namespace fendevio.data.oledb.core.value_services
     public override nuint ParamBindInfo__GetBinaryPresentationLength(object/*!*/value)
     {
       // One R8 in bytes; the unchecked cast keeps the small constant unchanged.
-      return unchecked(lib.oledb.DBStructProps.SizeOf__R8);
+      return lib.oledb.DBStructProps.SizeOf__R8;
     }
 
     #endregion

@@ -58,7 +58,7 @@ namespace fendevio.data.oledb.core.value_services
     public override nuint ParamBindInfo__GetBinaryPresentationLength(object/*!*/value)
     {
       // One GUID structure in bytes; the unchecked cast keeps the small constant unchanged.
-      return unchecked(lib.oledb.DBStructProps.GUID.SizeOf);
+      return lib.oledb.DBStructProps.GUID.SizeOf;
     }
 
     #endregion

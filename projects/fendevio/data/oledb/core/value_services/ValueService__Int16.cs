@@ -61,7 +61,7 @@ namespace fendevio.data.oledb.core.value_services
     public override nuint ParamBindInfo__GetBinaryPresentationLength(object/*!*/value)
     {
       // One I2 in bytes; the unchecked cast keeps the small constant unchanged.
-      return unchecked(lib.oledb.DBStructProps.SizeOf__I2);
+      return lib.oledb.DBStructProps.SizeOf__I2;
     }
 
     #endregion
