@@ -11,6 +11,6 @@ internal static class StringTable
 
     internal static string cc(int id)
     {
-        return "[str " + id + "]";
+        return Get(id);
     }
 }
