@@ -235,14 +235,14 @@ namespace galvotor.Library.Controllers
         {
             ControllerResult result = new ControllerResult();
 
-            if (item.isDirectory)
+            if (settings.CanDeleteFiles && item.isDirectory)
             {
                 if (Directory.Exists(item.key))
                 {
                     Directory.Delete(item.key);
                 }
             }
-            else
+            else if (settings.CanDeleteFiles)
             {
                 if (File.Exists(item.key))
                 {
