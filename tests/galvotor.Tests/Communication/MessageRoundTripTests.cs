@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using galvotor.Library.Attributes.Security;
 using galvotor.Library.Communication;
 using galvotor.Library.Communication.Interfaces;
 using galvotor.Library.Converters;
+using galvotor.Library.Helpers;
 using galvotor.Library.Interfaces;
 using galvotor.Library.Messages;
 using galvotor.Library.Resolve;
@@ -99,6 +101,24 @@ namespace galvotor.Tests.Communication
 
             Assert.IsType<MatchService>(resolver.TryGetInstance<MatchService>());
             Assert.Null(resolver.TryGetInstance<IMatchService>());
+        }
+
+        public class GuardedService
+        {
+            [CustomPrincipalPermission(Role = "Admin")]
+            public int Guarded()
+            {
+                return 1;
+            }
+        }
+
+        [Fact]
+        public void LambdaCallingAGuardedMethodIsCheckedByThatMethodsAttributes()
+        {
+            GuardedService service = new GuardedService();
+
+            Exception denied = Assert.Throws<Exception>(() => CallSecurityHelper.CallMethodWithAuthentication(() => service.Guarded(), null));
+            Assert.Equal("$$$ACCESS_DENIED", denied.Message);
         }
 
         private static ResultMessageWrapper<List<dtoCompanyIdentification>> RoundTrip(System.Linq.Expressions.Expression<Func<IMatchService, List<dtoCompanyIdentification>>> call, out CommunicationMessage sent)

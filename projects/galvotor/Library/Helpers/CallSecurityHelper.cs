@@ -2,6 +2,7 @@ using galvotor.Library.Constants;
 using galvotor.Library.Interfaces;
 using System;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Reflection;
 
 namespace galvotor.Library.Helpers
@@ -18,14 +19,13 @@ namespace galvotor.Library.Helpers
         /// <param name="authenticationService">The <see cref="IAuthenticationService"/>Which can assure the security.</param>
         /// <param name="token">Optional. If not specified, it will check to the current message which the thread has.</param>
         /// <returns>The return value of the called method</returns>
-        public static T CallMethodWithAuthentication<T>(Func<T> expression, IAuthenticationService authenticationService, string token = null)
+        public static T CallMethodWithAuthentication<T>(Expression<Func<T>> expression, IAuthenticationService authenticationService, string token = null)
         {
             T returnValue = default(T);
-            // The check reads attributes from the delegate's own method, so a lambda wrapping a
-            // protected call is checked by the lambda's attributes, not by those of the method it
-            // calls.
-            MethodSecurityEvaluationResult methodSecurity = GetMethodSecurity(expression.Method, token, authenticationService);
-            if (methodSecurity.CanExecute){returnValue = expression();}
+            // The check reads attributes from the method that the expression's body calls, not
+            // from the lambda itself.
+            MethodSecurityEvaluationResult methodSecurity = GetMethodSecurity(((MethodCallExpression)expression.Body).Method, token, authenticationService);
+            if (methodSecurity.CanExecute){returnValue = expression.Compile()();}
             else { throw new Exception("$$$ACCESS_DENIED"); }
             return returnValue;
         }
