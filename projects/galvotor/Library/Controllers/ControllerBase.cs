@@ -122,7 +122,7 @@ namespace galvotor.Library.Controllers {
         /// not one page. The key string is converted to U and the index string to long?. A
         /// requestMode outside the five navigation modes returns the loaded data itself.
         /// </summary>
-        public object CallKeys<T, U>(IQueryable<T> source, DevExtreme.AspNet.Data.DataSourceLoadOptionsBase loadOptions, RequestModeEnum? requestMode, string key, string index, string keyName) where U : new() {
+        public object CallKeys<T, U>(IQueryable<T> source, DevExtreme.AspNet.Data.DataSourceLoadOptionsBase loadOptions, RequestModeEnum? requestMode, string key, string index, string keyName) {
             object result = null;
             var t1 = key;
             var t2 = index;
@@ -166,7 +166,7 @@ namespace galvotor.Library.Controllers {
         /// This matches CallKeys, but no key ordering is appended. Navigation order therefore
         /// follows only the sorts the client sent.
         /// </summary>
-        public object CallKeysEnumerable<T, U>(IEnumerable<T> source, DevExtreme.AspNet.Data.DataSourceLoadOptionsBase loadOptions, RequestModeEnum? requestMode, string key, string index, string keyName) where U : new() {
+        public object CallKeysEnumerable<T, U>(IEnumerable<T> source, DevExtreme.AspNet.Data.DataSourceLoadOptionsBase loadOptions, RequestModeEnum? requestMode, string key, string index, string keyName) {
             object result = null;
             var t1 = key;
             var t2 = index;
