@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using galvotor.CommandRelayer.Objects;
@@ -158,6 +159,18 @@ namespace galvotor.Tests.Updater
             var error = Assert.Throws<Exception>(() => ProductUpdater.UpdateProductMandatoryBasedOnDirectory(folder, null, null, true));
 
             Assert.Equal("Unknown product NoSuchProduct", error.Message);
+        }
+
+        [Fact]
+        public void WithoutACurrentAccountFolderAMissingFileIsDownloadedAndInstalled()
+        {
+            long version = new Random().Next(1000000, int.MaxValue);
+            var product = new OfflineProductVersion { Name = "Example plugin", AssemblyName = "galvotor.Plugins.Example", Version = version,
+                Files = new List<FileHash> { PortalSeed.File(portal.Store, Guid.NewGuid().ToString(), "notes.txt", "", "Version " + version + "\n") } };
+
+            ProductUpdater.UpdateBasedOnProducts(new[] { product }, new SystemClient(true, null, null, null), null, null, false, EnvironmentEnum.Production);
+
+            Assert.Equal("Version " + version + "\n", File.ReadAllText(Path.Combine(GalvotorFolders.LocalRootFolder.FullName, version.ToString(), product.AssemblyName, "notes.txt")));
         }
 
         [Fact]

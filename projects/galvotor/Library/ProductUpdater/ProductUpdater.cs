@@ -485,7 +485,8 @@ namespace galvotor.Library.ProductUpdater
         }
 
         /// <summary>
-        /// Download a specific file from the server into the account products directory
+        /// Download a specific file from the server into the account products directory, or into a
+        /// temporary file when there is none
         /// </summary>
         /// <param name="downloadedFile"></param>
         /// <param name="currentAccountProductsDirectory"></param>
@@ -500,14 +501,14 @@ namespace galvotor.Library.ProductUpdater
 
             try
             {
-                downloadedFile = new FileInfo(currentAccountProductsDirectory.FullName + @"\" + fileHash.Id);
+                downloadedFile = new FileInfo(currentAccountProductsDirectory != null ? currentAccountProductsDirectory.FullName + @"\" + fileHash.Id : System.IO.Path.GetTempFileName());
                 StreamHandler.ReadToEnd(client.GetSpecificFile(fileHash.Id.Value, hostDefinitions, branch), ref downloadStream);
                 downloadStream.Position = 0;
 
-                if (currentAccountProductsDirectory != null && Directory.Exists(currentAccountProductsDirectory.FullName))
+                if (currentAccountProductsDirectory == null || Directory.Exists(currentAccountProductsDirectory.FullName))
                 {
                     downloadStream.Position = 0;
-                    using (StreamWriter write = new StreamWriter(currentAccountProductsDirectory.FullName + @"\" + fileHash.Id, false))
+                    using (StreamWriter write = new StreamWriter(downloadedFile.FullName, false))
                     {
                         downloadStream.Position = 0;
                         StreamHandler.CopyStream(downloadStream, write.BaseStream);
