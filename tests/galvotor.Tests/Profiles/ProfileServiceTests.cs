@@ -142,6 +142,26 @@ namespace galvotor.Tests.Profiles
             }
         }
 
+        [Fact]
+        public void AnObjectWhoseTypeHasNoRegisteredManagerIsInvalid()
+        {
+            string accountPath;
+            IAuthenticationService authentication = AccountServices.LogOnWithNewAccountPath(out accountPath);
+            IAccountService accountService = AccountServices.Get<IAccountService>();
+            try
+            {
+                Assert.True(accountService.SelectAccount(AccountServices.AccountId, accountPath, authentication, SessionModeEnum.Online, true, () => true, false));
+                IProfileService profiles = new ProfileService(new OfflineProfileProvider(accountService, ProfileContextTypeEnum.Schedule));
+                profiles.RegisterProfileManager(new DiskTransferSettingsManager(null));
+
+                Assert.False(profiles.Validate(Guid.NewGuid().ToString(), new FTPTransferSettings()).IsValid);
+            }
+            finally
+            {
+                accountService.Dispose();
+            }
+        }
+
         static void Copy<T>(T from, T to)
         {
             foreach (var property in typeof(T).GetProperties().Where(p => p.CanWrite))

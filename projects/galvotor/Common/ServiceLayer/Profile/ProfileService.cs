@@ -220,9 +220,15 @@ namespace galvotor.Common.ServiceLayer.Profile {
                 return result;
             }
 
-            // If no manager is registered for the object's exact type, GetProfileManager returns
-            // null and this call throws a NullReferenceException.
-            return this.GetProfileManager(contextId, profileObject.GetType()).Validate(profileObject);
+            // An object whose exact type has no registered manager gets the same error result.
+            var manager = this.GetProfileManager(contextId, profileObject.GetType());
+            if(manager is null) {
+                var result = new ProfileValidationResult();
+                result.Add(LanguageManager.GetLanguageItemTranslation<LanguageItems>(l => l.ProfileServiceValidateProfileObjectNull));
+                return result;
+            }
+
+            return manager.Validate(profileObject);
         }
 
         /// <summary>
