@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
+using galvotor.Library.Attributes.Excel;
 using galvotor.Library.Attributes.Field;
 using galvotor.Library.Attributes.Json;
 using galvotor.Library.Attributes.Support;
@@ -49,6 +50,13 @@ namespace galvotor.Tests.ActionData
     {
         [FieldName("Count")]
         [XmlElement]
+        public uint Count { get; set; }
+    }
+
+    [ExcelWorksheet]
+    public class StockSheetExport
+    {
+        [FieldName("Count")]
         public uint Count { get; set; }
     }
 
@@ -214,6 +222,16 @@ namespace galvotor.Tests.ActionData
                 Assert.Equal(new object[] { "Code", "Name", "Limit" }, new[] { sheet.Cells[1, 1].Value, sheet.Cells[1, 2].Value, sheet.Cells[1, 3].Value });
                 Assert.Equal("Anna & Co", sheet.Cells[2, 2].Value);
                 Assert.Equal(300d, Convert.ToDouble(sheet.Cells[3, 3].Value));
+            }
+        }
+
+        [Fact]
+        public void AWorksheetAttributeWithoutANameNamesTheSheetAfterTheClass()
+        {
+            using (var package = new ExcelPackage())
+            {
+                new ExportExcelFileWriter().AddWorksheetTable(package, new[] { new StockSheetExport { Count = 3 } });
+                Assert.Equal(nameof(StockSheetExport), package.Workbook.Worksheets.Single().Name);
             }
         }
 

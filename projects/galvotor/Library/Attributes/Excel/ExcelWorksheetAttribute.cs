@@ -13,8 +13,9 @@ namespace galvotor.Library.Attributes.Excel
         private int m_FreezePanesColumn;
 
         /// <summary>
-        /// The name defaults to the decorated member's name. By default panes freeze at column 1
-        /// and row 2, which keeps the first row visible.
+        /// A class is no member, so CallerMemberName leaves the name empty when none is given; the
+        /// writer then names the sheet after the class. By default panes freeze at column 1 and
+        /// row 2, which keeps the first row visible.
         /// </summary>
         public ExcelWorksheetAttribute([CallerMemberName] string name = "", bool freezePanes = false,
                                        int freezePanesColumn = 1, int freezePanesRow = 2)

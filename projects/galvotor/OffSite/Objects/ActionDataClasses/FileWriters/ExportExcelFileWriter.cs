@@ -15,8 +15,9 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters
 		}
 
 		/// <summary>
-		/// Takes the sheet name from ExcelWorksheetAttribute; without one it is Sheet_N, where N is
-		/// one more than the current sheet count.
+		/// Takes the sheet name from ExcelWorksheetAttribute, or the type name when the attribute
+		/// gives none; without the attribute it is Sheet_N, where N is one more than the current
+		/// sheet count.
 		/// </summary>
 		public void AddWorksheetTable<T>(ExcelPackage package, IEnumerable<T> items)
 		{
@@ -28,7 +29,7 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters
 
 			if (attribute != null)
 			{
-				worksheetName = attribute.Name;
+				worksheetName = string.IsNullOrEmpty(attribute.Name) ? typeof(T).Name : attribute.Name;
 			}
 			else
 			{
