@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
@@ -141,6 +142,27 @@ namespace galvotor.Tests.UI
                 ThemeSetter.GlobalTheme = null;
                 footer.Dispose();
                 detached.Dispose();
+                form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void TheEnumPickerKeepsAValueOfAnEnumTypeItDidNotListYet()
+        {
+            var form = new Form();
+            var picker = new ThemeableEnumPicker();
+            form.Controls.Add(picker);
+            try
+            {
+                form.Show();
+                picker.SelectedValue = DayOfWeek.Wednesday;
+                Assert.Equal((Enum)DayOfWeek.Wednesday, picker.SelectedValue);
+
+                picker.SelectedValue = DockStyle.Right;
+                Assert.Equal((Enum)DockStyle.Right, picker.SelectedValue);
+            }
+            finally
+            {
                 form.Dispose();
             }
         }

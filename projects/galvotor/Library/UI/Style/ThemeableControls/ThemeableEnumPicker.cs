@@ -108,9 +108,10 @@ namespace galvotor.Library.UI.Style.ThemeableControls
 					{
 					this._selectedValue = value;
 					// Setting a value of another enum type reloads the list first, so the combo
-					// box can find the value; a null value clears EnumType.
+					// box can find the value; a null value clears EnumType. The reload selects the
+					// first item through the combo box event, so value is passed on, not the field.
 					this.EnumType = this._selectedValue?.GetType();
-					this.themeableComboBox1.SelectedValue = this._selectedValue;
+					this.themeableComboBox1.SelectedValue = value;
 					FireSelectedValueChanged();
 					}
 				}
