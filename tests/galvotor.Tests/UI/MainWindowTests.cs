@@ -95,6 +95,16 @@ namespace galvotor.Tests.UI
         }
 
         [Fact]
+        public void TheFootersCopyrightLineNamesTheOwner()
+        {
+            using (var footer = new Footer())
+            {
+                var center = (LinkLabel)footer.Controls.Find("centerLinkLabel", true).Single();
+                Assert.Equal($"2015-{DateTime.Now.Year} von NorreTor – entwickelt im SMT des NorreTor", center.Text);
+            }
+        }
+
+        [Fact]
         public void MainContentCentresFreeContentReplacesThePreviousOneAndLeavesDockedContentToLayout()
         {
             var form = NewMainWindow(out _, out var mainContent, out _);

@@ -20,11 +20,14 @@ namespace galvotor.Library.UI.Style.ThemeableControls
         private ThemeableLinkLabel rightLinkLabel;
         private TableLayoutPanel tableLayoutPanel;
 
+        // The system's legal notice; the copyright line names only the owner (ownerName).
         private string ownerText = "Dieses System ist Eigentum des NorreTor und primär für NorreTor-Angestellte vorgesehen. Das Weiterleiten " +
                            "von Informationen an Dritte, kommerzielle Nutzung sowie der Download von Daten ist strikt untersagt. Die " +
                            "Zugriffsrechte werden zentral durch das Servicezentrum Medizintechnik (SMT) vergeben und können dort auch " +
                            "zurückgezogen werden. Personen, die unberechtigt auf dieses System zugreifen oder dies versuchen, werden " +
                            "zur Anzeige gebracht.\r\n\r\nDer Zugang zu diesem System wird gespeichert und protokolliert.";
+
+        private string ownerName = "NorreTor";
 
         private string copyrightFormat = "{0} von {1} – entwickelt im SMT des NorreTor";
 
@@ -78,7 +81,7 @@ namespace galvotor.Library.UI.Style.ThemeableControls
             // Gives a single year when the current year equals the start year, otherwise a range,
             // e.g. 2015 and 2024 give "2015-2024".
             var yearsText = startYear != currentYear ? $"{startYear}-{currentYear}" : $"{currentYear}";
-            centerLinkLabel.Text = string.Format(copyrightFormat, yearsText, ownerText);
+            centerLinkLabel.Text = string.Format(copyrightFormat, yearsText, ownerName);
         }
 
         private void LinkClick(object sender, LinkLabelLinkClickedEventArgs e)
