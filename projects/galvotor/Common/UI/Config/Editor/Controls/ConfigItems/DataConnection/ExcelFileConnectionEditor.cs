@@ -13,8 +13,8 @@ namespace galvotor.Common.UI.Config.Editor.Controls.ConfigItems.DataConnection
     public partial class ExcelFileConnectionEditor : ConnectionEditorBase
     {
         /// <summary>
-        /// Null until a connection string is assigned, so reading ConnectionString before that
-        /// throws in CreateConnectionString.
+        /// Empty until a connection string is assigned, so reading ConnectionString before that
+        /// gives one without locations.
         /// </summary>
         private List<FileLocationClass> _locations = new List<FileLocationClass>();
         private LanguageItems _languageitems;
