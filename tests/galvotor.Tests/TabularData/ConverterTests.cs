@@ -145,6 +145,18 @@ namespace galvotor.Tests.TabularData
         }
 
         [Fact]
+        public void TheHeaderRowAboveTheFirstDataRowNamesTheFields()
+        {
+            var csv = Path.Combine(NewFolder(), "named.csv");
+            File.WriteAllText(csv, "Code;Name\nA1;Ann\n");
+            var config = new SingleRowTypeConfig { HeaderRow = 0, FirstDataRow = 1 };
+
+            SingleRowTypeDefinitionFactory.CreateDefinition(config, TextConnection(csv).GetDataProvider(), null);
+
+            Assert.Equal(new[] { "Code", "Name" }, config.FieldMappings.Select(x => x.PropertyName));
+        }
+
+        [Fact]
         public void AFieldPathMustBeMadeOfPropertyNames()
         {
             var validator = new PathValidator();

@@ -32,8 +32,8 @@ namespace galvotor.Library.TabularData.Config
                 tabsInDataProvider.AddRange(config.SpecificTabToUse.Split(';'));
             }
 
-            // Reads at most the header row and first data row from each matching tab; the 30 is
-            // passed as the number of columns copied per row, not as a row limit.
+            // Reads at most the header row and first data row from each matching tab; the 30 is the
+            // most columns copied per row, not a row limit.
             List<TabularDataRow> dataRows = ReadTabularRows(provider, config.HeaderRow, config.FirstDataRow, 30, tabsInDataProvider).ToList();
 
             // get first none empty header row
@@ -280,7 +280,7 @@ namespace galvotor.Library.TabularData.Config
 
         /// <summary>
         /// Yields rows from each matching tab until both the header row and the first data row have
-        /// been passed; only rows at or after both positions are returned.
+        /// been passed; only the rows at these two positions are returned.
         /// </summary>
         private static IEnumerable<TabularDataRow> ReadTabularRows(IDataProvider dataProvider, int firstHeaderRow, int firstDataRow, int numberOfColumns, List<string> tabsInDataProvider)
         {
@@ -315,15 +315,13 @@ namespace galvotor.Library.TabularData.Config
 
                             // create empty TabularDataRow and append values into it
                             TabularDataRow tabularDataRow = new TabularDataRow();
-                            for (int columnIndex = 0; columnIndex < numberOfColumns; columnIndex++)
+                            for (int columnIndex = 0; columnIndex < Math.Min(numberOfColumns, idr.FieldCount); columnIndex++)
                             {
-                                // A reader with fewer columns than numberOfColumns may throw on
-                                // the out-of-range index.
                                 tabularDataRow.SetColumnValue(columnIndex, DBNull.Value.Equals(idr[columnIndex]) ? null : idr[columnIndex]);
                             }
 
-                            // return TabularDataRow if it's within the row range and increment record counter
-                            if (firstHeaderRow <= recordCounter && firstDataRow <= recordCounter)
+                            // return TabularDataRow if it is the header row or the first data row and increment record counter
+                            if (firstHeaderRow == recordCounter || firstDataRow == recordCounter)
                             {
                                 yield return tabularDataRow;
                             }
