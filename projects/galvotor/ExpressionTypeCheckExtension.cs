@@ -27,16 +27,14 @@ internal sealed class ExpressionTypeCheckExtension : IExpressionTranslationExten
 
     public string Singularize(string name)
     {
-        // This test runs before the "ies" one, so "Cities" gives "Citie"; the "ies" branch is
-        // never reached.
-        if (name.EndsWith("s", StringComparison.InvariantCultureIgnoreCase))
-        {
-            return name.Substring(0, name.Length - 1);
-        }
-
         if (name.EndsWith("ies", StringComparison.InvariantCultureIgnoreCase))
         {
             return name.Substring(0, name.Length - 3) + "y";
+        }
+
+        if (name.EndsWith("s", StringComparison.InvariantCultureIgnoreCase))
+        {
+            return name.Substring(0, name.Length - 1);
         }
 
         return name;
