@@ -48,5 +48,22 @@ namespace galvotor.Tests.Storage
             Assert.Equal(((BaseClass)addressRow).GalvotorId, debtorTable.NewType.GetProperty(address.ParentPropertyName + SelfContainedDataBase.CodeExtension).GetValue(row));
             Assert.Equal("Utrecht", ((DebtorAddress)opened.InsertMapper.Map(addressRow, address.DBRelatedTable.NewType, typeof(DebtorAddress))).City);
         }
+
+        [Fact]
+        public void StoresTwoRelationSetsOnce()
+        {
+            var file = new FileInfo(StorageTests.NewDatabaseFile());
+            var external = new OrmTypeInfoContainer();
+            var created = new SelfContainedDataBase(external, true, file, true);
+            created.RegisterRelationSet<Debtor>(true, d => d.AddressInvoice);
+            created.RegisterRelationSet<Creditor>(false, c => c.AddressInvoice);
+            created.Init();
+
+            var opened = new SelfContainedDataBase(external, true, file, false);
+            Assert.Equal(4, opened.CurrentTables.Count);
+            Assert.Equal(2, opened.CurrentRelationSets.Count);
+            DBTable debtorTable = opened.CurrentTables.Single(t => t.OriginalType == typeof(Debtor));
+            Assert.Single(opened.CurrentProperties, p => p.DBTableId == debtorTable.GalvotorId && p.PropertyName == "Name");
+        }
     }
 }

@@ -439,50 +439,50 @@ namespace galvotor.Storage.Sqlite.SelfContained
 							this.AddContextRelations(mainType, typeContext, relationSet, relationItem.ListOfOwnedPropertyChain, null);
 						}
 					}
+				}
 
-					foreach (var typeContext in this.CurrentTables)
+				foreach (var typeContext in this.CurrentTables)
+				{
+					Type typeToRegister = typeContext.OriginalType;
+
+					if (this.ExternalOrmTypeInfoContainer != null)
 					{
-						Type typeToRegister = typeContext.OriginalType;
-
-						if (this.ExternalOrmTypeInfoContainer != null)
+						var ormTypeInfo = this.ExternalOrmTypeInfoContainer.TryGetAndRegisterOrmType(typeToRegister);
+						if (ormTypeInfo != null)
 						{
-							var ormTypeInfo = this.ExternalOrmTypeInfoContainer.TryGetAndRegisterOrmType(typeToRegister);
-							if (ormTypeInfo != null)
-							{
-								typeToRegister = ormTypeInfo.ActualType;
-							}
-						}
-
-						foreach (var item in typeToRegister.GetProperties())
-						{
-							// Only strings and non-enumerable value types become DBProperty
-							// columns. Classes and collections are left to the relations built
-							// from property chains.
-							if (typeof(string).IsAssignableFrom(item.PropertyType) || (!typeof(IEnumerable).IsAssignableFrom(item.PropertyType) && !item.PropertyType.IsClass))
-							{
-								var typeInfo = ReflectionHelper.GetSingleTypeDescription(item);
-								var attrib = new DBProperty();
-								attrib.DBTableId = typeContext.GalvotorId;
-								attrib.PropertyType = AssemblyFunctions.GetFullyQualifiedName(item.PropertyType);
-								attrib.IsOneToOne = typeInfo.IsOneToOne;
-								attrib.DBTableId = typeContext.GalvotorId;
-								attrib.PropertyName = item.Name;
-								attrib.Description = (item.GetCustomAttributes(typeof(LanguageDescriptionAttribute), true)?.FirstOrDefault() as LanguageDescriptionAttribute)?.DefaultText;
-								attrib.DisplayName = (item.GetCustomAttributes(typeof(LanguageDisplayNameAttribute), true)?.FirstOrDefault() as LanguageDisplayNameAttribute)?.DefaultText;
-								this.CurrentProperties.Add(attrib);
-							}
+							typeToRegister = ormTypeInfo.ActualType;
 						}
 					}
 
-					// Tables are inserted first, then sets, set relations, relations and
-					// properties, matching the order in which later rows refer to earlier ones by
-					// GalvotorId.
-					this.Database.Session().InsertEntities(this.CurrentTables);
-					this.Database.Session().InsertEntities(this.CurrentRelationSets);
-					this.Database.Session().InsertEntities(this.CurrentRelationSetRelations);
-					this.Database.Session().InsertEntities(this.CurrentRelations);
-					this.Database.Session().InsertEntities(this.CurrentProperties);
+					foreach (var item in typeToRegister.GetProperties())
+					{
+						// Only strings and non-enumerable value types become DBProperty
+						// columns. Classes and collections are left to the relations built
+						// from property chains.
+						if (typeof(string).IsAssignableFrom(item.PropertyType) || (!typeof(IEnumerable).IsAssignableFrom(item.PropertyType) && !item.PropertyType.IsClass))
+						{
+							var typeInfo = ReflectionHelper.GetSingleTypeDescription(item);
+							var attrib = new DBProperty();
+							attrib.DBTableId = typeContext.GalvotorId;
+							attrib.PropertyType = AssemblyFunctions.GetFullyQualifiedName(item.PropertyType);
+							attrib.IsOneToOne = typeInfo.IsOneToOne;
+							attrib.DBTableId = typeContext.GalvotorId;
+							attrib.PropertyName = item.Name;
+							attrib.Description = (item.GetCustomAttributes(typeof(LanguageDescriptionAttribute), true)?.FirstOrDefault() as LanguageDescriptionAttribute)?.DefaultText;
+							attrib.DisplayName = (item.GetCustomAttributes(typeof(LanguageDisplayNameAttribute), true)?.FirstOrDefault() as LanguageDisplayNameAttribute)?.DefaultText;
+							this.CurrentProperties.Add(attrib);
+						}
+					}
 				}
+
+				// Tables are inserted first, then sets, set relations, relations and
+				// properties, matching the order in which later rows refer to earlier ones by
+				// GalvotorId.
+				this.Database.Session().InsertEntities(this.CurrentTables);
+				this.Database.Session().InsertEntities(this.CurrentRelationSets);
+				this.Database.Session().InsertEntities(this.CurrentRelationSetRelations);
+				this.Database.Session().InsertEntities(this.CurrentRelations);
+				this.Database.Session().InsertEntities(this.CurrentProperties);
 			}
 
 			// The in-memory lists are replaced by what the file holds. OriginalType is not among
