@@ -135,25 +135,8 @@ namespace galvotor.Tests.Profiles
 
                 ProfileWrapper loaded = new ProfileService(new OfflineProfileProvider(accountService, ProfileContextTypeEnum.Schedule)).GetProfileById(profile.ProfileId);
                 Assert.False(((DiskTransferSettings)loaded.ProfileObject).CreateDestinationFolder);
-            }
-            finally
-            {
-                accountService.Dispose();
-            }
-        }
 
-        [Fact]
-        public void AnObjectWhoseTypeHasNoRegisteredManagerIsInvalid()
-        {
-            string accountPath;
-            IAuthenticationService authentication = AccountServices.LogOnWithNewAccountPath(out accountPath);
-            IAccountService accountService = AccountServices.Get<IAccountService>();
-            try
-            {
-                Assert.True(accountService.SelectAccount(AccountServices.AccountId, accountPath, authentication, SessionModeEnum.Online, true, () => true, false));
-                IProfileService profiles = new ProfileService(new OfflineProfileProvider(accountService, ProfileContextTypeEnum.Schedule));
-                profiles.RegisterProfileManager(new DiskTransferSettingsManager(null));
-
+                // No manager is registered for FTP settings: they are invalid, not an exception.
                 Assert.False(profiles.Validate(Guid.NewGuid().ToString(), new FTPTransferSettings()).IsValid);
             }
             finally
