@@ -212,17 +212,11 @@ namespace galvotor.Common.ServiceLayer.Profile {
         /// <param name="profileObject">The profile object to validate.</param>
         /// <returns>A <see cref="ProfileValidationResult"/> that determines if the profile object passes validation.</returns>
         public ProfileValidationResult Validate(string contextId, object profileObject) {
-            // A null object gets a translated error result rather than an exception.
-            if(profileObject is null) {
-                // Add error message that this profileObject is null
-                var result = new ProfileValidationResult();
-                result.Add(LanguageManager.GetLanguageItemTranslation<LanguageItems>(l => l.ProfileServiceValidateProfileObjectNull));
-                return result;
-            }
-
-            // An object whose exact type has no registered manager gets the same error result.
-            var manager = this.GetProfileManager(contextId, profileObject.GetType());
+            // A null object, or one whose exact type has no registered manager, gets a translated
+            // error result rather than an exception.
+            var manager = profileObject is null ? null : this.GetProfileManager(contextId, profileObject.GetType());
             if(manager is null) {
+                // Add error message that this profileObject is null or has no manager
                 var result = new ProfileValidationResult();
                 result.Add(LanguageManager.GetLanguageItemTranslation<LanguageItems>(l => l.ProfileServiceValidateProfileObjectNull));
                 return result;
