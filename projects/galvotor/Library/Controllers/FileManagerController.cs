@@ -235,14 +235,19 @@ namespace galvotor.Library.Controllers
         {
             ControllerResult result = new ControllerResult();
 
-            if (settings.CanDeleteFiles && item.isDirectory)
+            if (!settings.CanDeleteFiles)
+            {
+                return this.ReturnResult(result);
+            }
+
+            if (item.isDirectory)
             {
                 if (Directory.Exists(item.key))
                 {
                     Directory.Delete(item.key);
                 }
             }
-            else if (settings.CanDeleteFiles)
+            else
             {
                 if (File.Exists(item.key))
                 {
