@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using galvotor.CompanyData.Model;
 using galvotor.Library.Mapping;
@@ -70,7 +72,17 @@ namespace galvotor.Tests.Engine
                 mapper.Insert(new DebtorOpenItem { Code = "I-1", OpenAmountFC = 5m }, true, InsertMethodEnum.Insert);
 
                 Assert.Equal(5m, storage.Session().GetEntities<DebtorOpenItem>().Single().OpenAmountFC);
+
+                // A save that fails partway keeps none of its rows.
+                Assert.Throws<InvalidOperationException>(() => mapper.Save(ItemsThenFailure, true, InsertMethodEnum.Insert));
+                Assert.Single(storage.Session().GetEntities<DebtorOpenItem>());
             }
+        }
+
+        static IEnumerable<DebtorOpenItem> ItemsThenFailure()
+        {
+            yield return new DebtorOpenItem { Code = "I-2", OpenAmountFC = 1m };
+            throw new InvalidOperationException("The source failed.");
         }
     }
 }

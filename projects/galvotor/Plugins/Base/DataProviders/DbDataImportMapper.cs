@@ -696,6 +696,11 @@ namespace galvotor.Plugins.Base.DataProviders
 					rowAllocator++;
 				}
 			}
+			catch
+			{
+				_ContractService.ContractDatabase.Session().RollBackTransaction();
+				throw;
+			}
 			finally
 			{
 				_ContractService.ContractDatabase.Session().CommitTransaction();
@@ -772,6 +777,11 @@ namespace galvotor.Plugins.Base.DataProviders
 						}
 					}
 				}
+			}
+			catch
+			{
+				_ContractService.ContractDatabase.Session().RollBackTransaction();
+				throw;
 			}
 			finally
 			{
