@@ -90,15 +90,15 @@ namespace galvotor.OffSite.ServiceLayer.Contract
             SessionHelper.CloseSession(storage, ref offSiteSession, ref lockFileStream, ref lockFilePath, ref sessionKey);
 
             OffSiteSession otherActiveSession = null;
-            // A failure while opening is swallowed, which leaves otherActiveSession null, so the code
-            // goes on to upgrade the schema as if no other session were active.
             try
             {
                 OpenSession(out otherActiveSession);
             }
             catch
             {
-                // ignored
+                // A failure while opening (the lock file or the session lookup) ends the
+                // initialization, before the schema upgrade and the removal of stored sessions.
+                throw;
             }
 
             // A non-null otherActiveSession is another active session on this database;
