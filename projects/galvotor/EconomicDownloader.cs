@@ -34,6 +34,7 @@ internal sealed class EconomicDownloader : XmlDownloaderBase
         var config = new EconomicConfig
         {
             AccessId = source.GetConnectionObject().Economic_AppAccessId,
+            ClientSecret = source.GetConnectionObject().Economic_CustomApp_AppClientSecret,
             WebserviceUrl = source.GetConnectionObject().Economic_WebserviceUrl,
             Filter = definition.Filters,
             ApplicationType = source.GetConnectionObject().Economic_ApplicationType,

@@ -9,6 +9,7 @@ using galvotor.Library.DataProviders.Xml.Generic;
 using galvotor.Library.DataProviders.Xml.Generic.Helpers;
 using galvotor.Library.DataProviders.Xml.Generic.Modes.AdfinityOnline;
 using galvotor.Library.DataProviders.Xml.Generic.Modes.EasyBill;
+using galvotor.Library.DataProviders.Xml.Generic.Modes.Economic;
 using galvotor.Library.DataProviders.Xml.Generic.Modes.ExactFinancialsRest;
 using galvotor.Library.DataProviders.Xml.Generic.Objects;
 using galvotor.Library.DataReaders.Xml.Generic;
@@ -198,6 +199,28 @@ namespace galvotor.Tests.WebProviders
                 var error = Assert.Throws<XmlGenericDataProviderException>(() => reader.Read());
                 Assert.Contains("401", error.Message);
                 Assert.Contains("/rest/v1/customers", error.Message);
+            }
+        }
+
+        [Fact]
+        public void EconomicModeWithACustomAppIsLetInByItsClientSecret()
+        {
+            server.AddResource("invoices" + HiddenText(-373312660) + HiddenText(-373315273), "{\"id\":1}");
+            var download = new EconomicDownloadDefinition { Operation = "invoices", PageSize = 2 };
+            var provider = CreateProvider(new XmlGenericConnectionObject
+            {
+                Mode = Mode.Economic,
+                File = Path.Combine(TestFiles.NewFolder("economic"), "page.json"),
+                Economic_WebserviceUrl = server.BaseUrl,
+                Economic_ApplicationType = XmlGenericConnectionObject.EconomicApplicationTypeEnum.UseCustomApp,
+                Economic_CustomApp_AppClientSecret = PagedJsonApiFixture.ApiKey,
+                Economic_AppAccessId = "grant"
+            });
+
+            using (var reader = provider.GetReader(PageItemIdsCommand(download.SerializeToDownloadDefinitionText())))
+            {
+                // The page is answered; only reading it then stops on the stand-in resolver's texts.
+                Assert.DoesNotContain("401", Record.Exception(() => reader.Read())?.Message ?? string.Empty);
             }
         }
 
