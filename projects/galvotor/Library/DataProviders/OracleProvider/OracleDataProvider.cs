@@ -61,28 +61,19 @@ namespace galvotor.Library.DataProviders.OracleProvider
 
         protected override IEnumerable<IDataProviderView> GetViews(IDataProviderSchema parentSchema, DbConnection connection)
         {
-            // FirstOrDefault yields null when no row has OWNER "APP", and that null is passed to
-            // GetReader as the command.
-            var viewName = this.GetSchemaDataRow("VIEWS", connection)
+            // The views owned by "APP", from the VIEWS metadata rows; no row gives no view.
+            var viewNames = this.GetSchemaDataRow("VIEWS", connection)
 .Where(dr => dr["OWNER"].ToString().Equals("APP"))
-.Select(dr => dr["VIEW_NAME"].ToString()).FirstOrDefault();
+.Select(dr => dr["VIEW_NAME"].ToString());
 
-            List<CommandParameter> cp = new List<CommandParameter>();
-            cp.Add(new CommandParameter() { ParameterName = "SYSCHEMA", Value = parentSchema.Database?.Name });
-            // VIEWNAME is sent with a null value, so the command gets no view-name value.
-            cp.Add(new CommandParameter() { ParameterName = "VIEWNAME", Value = null });
-
-            using (var dr = this.GetReader(viewName, cp))
+            foreach (string viewName in viewNames)
             {
-                while (dr.Read())
-                {
-                    var view = new DataProviderView();
-                    view.Name = dr["VIEW_NAME"].ToString();
-                    view.TechnicalName = dr["VIEW_NAME"].ToString();
-                    view.ParentSchema = parentSchema;
-                    view.Columns = this.GetColumns(view, connection);
-                    yield return view;
-                }
+                var view = new DataProviderView();
+                view.Name = viewName;
+                view.TechnicalName = viewName;
+                view.ParentSchema = parentSchema;
+                view.Columns = this.GetColumns(view, connection);
+                yield return view;
             }
         }
         protected override IEnumerable<IDataProviderColumn> GetColumns(IDataProviderTableOrView columnHolder, DbConnection connection)
