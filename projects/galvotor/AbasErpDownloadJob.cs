@@ -125,14 +125,14 @@ internal sealed class AbasErpDownloadJob : XmlDownloaderBase
                     {
                         fieldName = fieldName.Replace('^', '_');
                     }
-                    newDataObject.dataObject.Add(CreateField(fieldName, field.value));
+                    newDataObject.dataObject.Add(CreateField(fieldName.Replace("@", ""), field.value));
                 }
             }
 
             contentData.dataObjects.Add(newDataObject);
         }
-        // Every '@' is removed from the serialized JSON, including any inside field values.
-        return JsonConvert.SerializeObject(contentData).ToString().Replace("@", "");
+        // Every '@' is removed from the field names above; the field values keep theirs.
+        return JsonConvert.SerializeObject(contentData).ToString();
     }
 
     private JObject CreateField(string name, string value)
