@@ -10,6 +10,7 @@ using galvotor.Library.FileHandlers;
 using galvotor.Library.OffSiteEnvironment;
 using galvotor.Library.ProductUpdater;
 using galvotor.OffSite.Objects.Collections;
+using galvotor.OffSite.ServiceLayer.Interfaces;
 using galvotor.OffSite.ServiceLayer.Interfaces.Plugins;
 using galvotor.Tests.Portal;
 using Newtonsoft.Json;
@@ -73,6 +74,13 @@ namespace galvotor.Tests.Engine
                 Assert.Equal(new[] { PortalSeed.PluginExportActionTypeName, PortalSeed.PluginImportActionTypeName },
                     plugin.GetChildren().OfType<IBaseAction>().Select(a => a.GetType().FullName).OrderBy(n => n));
                 Assert.All(plugin.GetChildren(), a => Assert.Same(plugin, a.Parent));
+
+                // A subtask with a file list registers, and registers again with the same list.
+                var registration = contract.ContractService.MappingRegistrationService;
+                var files = new List<FileListWithType> { new FileListWithType { PropertyName = "OpenItems" } };
+                registration.RegisterActionSubTask(plugin.Id, typeof(object), "Files", null, files, false, null);
+                registration.RegisterActionSubTask(plugin.Id, typeof(object), "Files", null, files, false, null);
+                Assert.Same(files, registration.ActionSubTasks.Single(s => s.ActionSubTaskId == "Files").FileList);
             }
         }
     }

@@ -371,15 +371,13 @@ namespace galvotor.OffSite.ServiceLayer
                 ActionSubTasks.Add(actionSubTaskHolder);
             }
 
-            // An Action may appear in the file list of only one registered subtask. Because the
-            // lookup also covers this holder's own current list, re-registering the same subtask
-            // with the same actions throws as well. A null fileList throws NullReferenceException
-            // here.
+            // An Action may appear in the file list of only one registered subtask. The lookup
+            // skips this holder itself (a new one has no file list yet), so re-registering the
+            // same subtask with the same actions updates it. A null fileList throws
+            // NullReferenceException here.
             foreach (var listWithType in fileList)
             {
-                // A subtask that has just been created has no file list yet, so reading f.FileList
-                // for it can throw before any file is checked.
-                var list = ActionSubTasks.Where(f => f.FileList.Any(a => a.PropertyName == listWithType.PropertyName));
+                var list = ActionSubTasks.Where(f => f != actionSubTaskHolder && f.FileList.Any(a => a.PropertyName == listWithType.PropertyName));
                 if (list.Any())
                 {
                     throw new Exception(string.Format("Die Action {0} hat zur Zeit {1} ActionErgebnisse.", listWithType, list.Count()));
