@@ -452,7 +452,9 @@ internal static class OffSiteConfigSync
                 child.Parent = root;
 
                 root.Children.Add(child);
-                anyTemporaryInsertedEntries |= SyncContainerState(contractService, culture, ref child, ref parentlist, contractId, contractProductId, productId, currentParentBinding);
+                // The child's own children are looked up under its record; a child that has just
+                // been given defaults has none yet, so the parent's record stands in.
+                anyTemporaryInsertedEntries |= SyncContainerState(contractService, culture, ref child, ref parentlist, contractId, contractProductId, productId, offSiteConfigTree ?? currentParentBinding);
                 continue;
             }
 

@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using galvotor.Library.ConfigItems.Config;
+using galvotor.OffSite.Objects.CollectorConfiguration;
 using galvotor.OffSite.ServiceLayer.Interfaces.Contract;
 using galvotor.Common.WCFClients;
 using galvotor.OffSite.Objects.OffSite;
@@ -11,6 +13,21 @@ using Xunit;
 
 namespace galvotor.Tests.Engine
 {
+    public class NestedSettings : OffSiteSettings
+    {
+        public OuterSettings Outer { get; set; } = new OuterSettings();
+    }
+
+    public class OuterSettings : BaseConfigItemContainer
+    {
+        public InnerSettings Inner { get; set; } = new InnerSettings();
+    }
+
+    public class InnerSettings : BaseConfigItemContainer
+    {
+        public ConfigItemBase<string> Text { get; set; } = new ConfigItemBase<string> { Type = ConfigItemTypeEnum.String };
+    }
+
     [Collection("Portal")]
     public class ContractServiceTests
     {
@@ -43,6 +60,14 @@ namespace galvotor.Tests.Engine
                 // The tables come from the entity classes, and the new database starts at the
                 // version after the last upgrade step.
                 Assert.Equal(73, session.GetTable<OffSiteDBVersion>().Single(v => v.Id == "OffSite").Version);
+
+                // A value in a container inside a container reads back as stored.
+                var stored = new NestedSettings();
+                stored.Outer.Inner.Text.Value = "stored";
+                contract.ContractService.GetProductSettings(ref stored);
+                var read = new NestedSettings();
+                contract.ContractService.GetProductSettings(ref read);
+                Assert.Equal("stored", read.Outer.Inner.Text.Value);
             }
         }
 
