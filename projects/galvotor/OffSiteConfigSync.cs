@@ -28,14 +28,14 @@ internal static class OffSiteConfigSync
         List<OffSiteConfigTree> oldVersionConfigs = null;
 
         // Plugin containers are stored per contract product and product; any other container is
-        // stored with both of these ids null.
+        // stored with no contract product id, under the product id it is synced with.
         if (typeof(IPluginConfigItemContainer).IsAssignableFrom(configItemContainer.GetType()))
         {
             oldVersionConfigs = dataService.GetConfigurationsByContractId(contractId).Where(x => x.ContractProductId == contractProductId && x.ProductId == productId).ToList();
         }
         else
         {
-            oldVersionConfigs = dataService.GetConfigurationsByContractId(contractId).Where(x => x.ContractProductId == null && x.ProductId == null).ToList();
+            oldVersionConfigs = dataService.GetConfigurationsByContractId(contractId).Where(x => x.ContractProductId == null && x.ProductId == productId).ToList();
         }
 
         // Both the tree ids and the item ids go into one list, so a removal by id works the same

@@ -61,6 +61,15 @@ namespace galvotor.Tests.Engine
                 // version after the last upgrade step.
                 Assert.Equal(73, session.GetTable<OffSiteDBVersion>().Single(v => v.Id == "OffSite").Version);
 
+                // A changed setting that is saved reads back changed.
+                var settings = new OffSiteSettings();
+                contract.ContractService.GetProductSettings(ref settings);
+                settings.MaximumAmountOfSimilarMessages.Value = 77;
+                contract.ContractService.PluginSettingsManager.Save(settings);
+                var saved = new OffSiteSettings();
+                contract.ContractService.GetProductSettings(ref saved);
+                Assert.Equal(77, saved.MaximumAmountOfSimilarMessages.Value);
+
                 // A value in a container inside a container reads back as stored.
                 var stored = new NestedSettings();
                 stored.Outer.Inner.Text.Value = "stored";
