@@ -39,10 +39,10 @@ namespace galvotor.Tests.TabularData
             return item;
         }
 
-        static DataConnectionConfigItem TextConnection(string file)
+        static DataConnectionConfigItem TextConnection(params string[] files)
         {
             var connection = new TextConnectionObject { Delimiter = ';' };
-            connection.FileLocations.Add(file);
+            connection.FileLocations.AddRange(files);
             var builder = new TextConnectionStringBuilder();
             builder.SetTextConnectionObject(connection);
             return Connection(DataConnectionTypeEnum.TextFile, typeof(TextDataProvider), builder.ConnectionString);
@@ -149,9 +149,12 @@ namespace galvotor.Tests.TabularData
         {
             var csv = Path.Combine(NewFolder(), "named.csv");
             File.WriteAllText(csv, "Code;Name\nA1;Ann\n");
+            // An empty tab before it leaves its rows where they are.
+            var empty = Path.Combine(Path.GetDirectoryName(csv), "empty.csv");
+            File.WriteAllText(empty, "");
             var config = new SingleRowTypeConfig { HeaderRow = 0, FirstDataRow = 1 };
 
-            SingleRowTypeDefinitionFactory.CreateDefinition(config, TextConnection(csv).GetDataProvider(), null);
+            SingleRowTypeDefinitionFactory.CreateDefinition(config, TextConnection(empty, csv).GetDataProvider(), null);
 
             Assert.Equal(new[] { "Code", "Name" }, config.FieldMappings.Select(x => x.PropertyName));
         }

@@ -284,6 +284,10 @@ namespace galvotor.Library.TabularData.Config
         /// </summary>
         private static IEnumerable<TabularDataRow> ReadTabularRows(IDataProvider dataProvider, int firstHeaderRow, int firstDataRow, int numberOfColumns, List<string> tabsInDataProvider)
         {
+            // increase the firstHeaderRow and firstDataRow with one to match the counter sarting on 0
+            firstHeaderRow = firstHeaderRow + 1;
+            firstDataRow = firstDataRow + 1;
+
             // iterate through databases
             foreach (var item in dataProvider.GetDatabases())
             {
@@ -302,9 +306,6 @@ namespace galvotor.Library.TabularData.Config
                         {
 
 
-                        // increase the firstHeaderRow and firstDataRow with one to match the counter sarting on 0
-                        firstHeaderRow = firstHeaderRow + 1;
-                        firstDataRow = firstDataRow + 1;
                         int recordCounter = 1;
 
                         while (true)
