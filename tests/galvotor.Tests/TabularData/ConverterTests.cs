@@ -152,9 +152,12 @@ namespace galvotor.Tests.TabularData
             // An empty tab before it leaves its rows where they are.
             var empty = Path.Combine(Path.GetDirectoryName(csv), "empty.csv");
             File.WriteAllText(empty, "");
+            // A tab that ends before the first data row is read as far as it goes.
+            var notes = Path.Combine(Path.GetDirectoryName(csv), "notes.csv");
+            File.WriteAllText(notes, "not an item\n");
             var config = new SingleRowTypeConfig { HeaderRow = 0, FirstDataRow = 1 };
 
-            SingleRowTypeDefinitionFactory.CreateDefinition(config, TextConnection(empty, csv).GetDataProvider(), null);
+            SingleRowTypeDefinitionFactory.CreateDefinition(config, TextConnection(empty, csv, notes).GetDataProvider(), null);
 
             Assert.Equal(new[] { "Code", "Name" }, config.FieldMappings.Select(x => x.PropertyName));
         }

@@ -311,8 +311,8 @@ namespace galvotor.Library.TabularData.Config
                         while (true)
                         {
                             // When the current result is exhausted the reader moves to the next
-                            // result.
-                            if (!idr.Read()) idr.NextResult();
+                            // result; with no row left the tab ends.
+                            if (!idr.Read() && !(idr.NextResult() && idr.Read())) break;
 
                             // create empty TabularDataRow and append values into it
                             TabularDataRow tabularDataRow = new TabularDataRow();
