@@ -88,12 +88,14 @@ namespace galvotor.Tests.ConfigEditor
                     var shown = Open(form, (ISection)node.Tag);
                     // One below the other: no group view hides another.
                     Assert.All(shown, g => Assert.DoesNotContain(shown, o => o != g && o.Bounds.IntersectsWith(g.Bounds)));
+                    Assert.All(shown, g => Assert.Equal(5, All<ConfigItemControlBase>(g).Count()));
                     groupViews.AddRange(shown);
                     itemControls.AddRange(shown.SelectMany(All<ConfigItemControlBase>));
                 }
 
                 Assert.Equal(12, groupViews.Count);
-                Assert.All(groupViews, g => Assert.Equal(5, All<ConfigItemControlBase>(g).Count()));
+                // The group views of the sections left are disposed: only the last section's three stay.
+                Assert.Equal(9, groupViews.Count(g => g.IsDisposed));
                 Assert.Equal(60, itemControls.Select(c => c.ConfigItemBase).Distinct().Count());
                 Assert.Equal(10, itemControls.Count(c => c is ButtonControl<int>));
                 Assert.Equal(configuration.GetAllConfigItems().Count(i => i.Type == ConfigItemTypeEnum.ComboBox), itemControls.Count(c => c is ComboBoxControl<string>));

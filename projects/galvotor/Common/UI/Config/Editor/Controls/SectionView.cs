@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Windows.Forms;
 using galvotor.Library.ConfigItems.Config;
 using galvotor.Library.Orm.TypeInfo;
@@ -81,16 +82,19 @@ namespace galvotor.Common.UI.Config.Editor.Controls
             }
 
             // Old group views are cleaned before Clear so their item controls stop listening to
-            // the lock service; Clear alone does not dispose them.
+            // the lock service, and disposed after it, since Clear alone does not dispose them.
+            var oldGroupViews = new List<GroupView>();
             foreach (Control control in Controls)
             {
                 if (control is GroupView configItemGroup)
                 {
                     configItemGroup.Cleanup();
+                    oldGroupViews.Add(configItemGroup);
                 }
             }
 
             Controls.Clear();
+            oldGroupViews.ForEach(groupView => groupView.Dispose());
 
             if (this.selectedSection == null || this.Configuration == null)
             {
