@@ -212,5 +212,36 @@ namespace galvotor.Tests.UI
                 form.Dispose();
             }
         }
+
+        [Fact]
+        public void TheTreeListsExcelExportOffersAFileNameWithoutPathOrDriveCharacters()
+        {
+            var container = new TreelistContainer();
+            var form = Host(container);
+            string offered = null;
+            try
+            {
+                using (var timer = new Timer { Interval = 100 })
+                {
+                    // The save dialog is closed unanswered once its offered name is read.
+                    timer.Tick += (s, e) =>
+                    {
+                        var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm");
+                        if (dialog == null) return;
+                        offered = ((FileDialog)dialog.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).FileName;
+                        dialog.Close();
+                    };
+                    timer.Start();
+                    typeof(TreelistContainer).GetMethod("ExportToXlsx", BindingFlags.Instance | BindingFlags.NonPublic, null, Type.EmptyTypes, null).Invoke(container, null);
+                }
+
+                Assert.StartsWith("Auswahlliste_", offered);
+                Assert.Equal(-1, offered.IndexOfAny(new[] { '/', '\\', ':' }));
+            }
+            finally
+            {
+                form.Dispose();
+            }
+        }
     }
 }

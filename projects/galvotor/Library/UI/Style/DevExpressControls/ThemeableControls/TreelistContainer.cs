@@ -55,9 +55,9 @@ namespace galvotor.Library.UI.Style.DevExpressControls.ThemeableControls
         {
             SaveFileDialog dialog = new SaveFileDialog();
             dialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-            // The file name carries the current date and time in the current culture's format, so
-            // the name shifts between runs and machines.
-            dialog.FileName = string.Format("Auswahlliste_{0}", DateTime.Now);
+            // The file name carries the current date and time in a fixed form of digits, so it
+            // holds no ':' or '/' that a file name cannot.
+            dialog.FileName = string.Format("Auswahlliste_{0:yyyyMMdd_HHmmss}", DateTime.Now);
 
             if (dialog.ShowDialog() == DialogResult.OK)
             {
