@@ -49,7 +49,8 @@ namespace galvotor.Library.Tasks
         {
 
             // Nothing starts until StartImmediately, RunsImmediately() or an earlier start sets
-            // IsEvaluationRunning; after that every call keeps draining.
+            // IsEvaluationRunning; after that every call keeps draining until a call finds the
+            // queue empty and clears it, so RunAll can end.
             if (this.Queue.Count > 0 && (this.Settings.StartImmediately || this.IsEvaluationRunning || this.RunsImmediately()))
             {
                 this.IsEvaluationRunning = true;
@@ -125,6 +126,10 @@ namespace galvotor.Library.Tasks
                 }
 
             }
+            else
+            {
+                this.IsEvaluationRunning = false;
+            }
         }
 
         #endregion
@@ -151,7 +156,7 @@ namespace galvotor.Library.Tasks
         public IEnumerable<TaskQueueRunnerResult<T>> RunAllEnumerable()
         {
             // Polls every 10 ms and yields results as they arrive while work is queued, running or
-            // evaluation has started; result order is not guaranteed since results come from a
+            // under evaluation; result order is not guaranteed since results come from a
             // ConcurrentBag.
             while (this.IsEvaluationRunning || Queue.Count > 0 || this.RunningThreadNumber > 0)
             {
@@ -161,6 +166,12 @@ namespace galvotor.Library.Tasks
                 {
                     yield return Result;
                 }
+            }
+
+            // Results added between the last poll and the loop's end are taken too.
+            while (this.Results.TryTake(out TaskQueueRunnerResult<T> Result))
+            {
+                yield return Result;
             }
         }
 
