@@ -2,8 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using galvotor.Common.WCFClients;
 using galvotor.Library.OffSiteEnvironment;
+using galvotor.Library.WcfClientManager;
 using galvotor.Library.Wrappers;
 using PortalServer.Store;
 using Xunit;
@@ -78,6 +81,22 @@ namespace galvotor.Tests.Portal
 
             Assert.Equal(Content(fileId), content);
             Assert.Equal(central + 1, portal.Downloads("ISystemService"));
+        }
+
+        [Fact]
+        public void ADownloadUnderWayGoesOnWhileAnotherThreadGetsTheProxy()
+        {
+            Guid fileId = portal.ProgramFiles[0].Id.Value;
+            Task<byte[]> download;
+            lock (portal.Store)
+            {
+                // The portal holds the download's reply until the lock is left.
+                download = Task.Run(() => Read(new SystemClient().GetSpecificFile(fileId, new List<HostDefinition>(), EnvironmentEnum.Production)));
+                Thread.Sleep(1000);
+                ProxyManager.GetSystemService();
+            }
+
+            Assert.Equal(Content(fileId), download.Result);
         }
 
         [Fact]

@@ -107,11 +107,16 @@ namespace galvotor.Library.WcfClientManager
             ProxyBase<T> proxy = (useCachedProxy ? (ProxyBase<T>)ProxyCache[type] : GetProxyInternal<T>(portalApiLocation, portalApiPort, portalApiBinding, useCachedProxy, forLargeFiles));
 
             // close the proxies channel before returning (only an opened one: on Mono, aborting a
-            // channel disposes the shared channel factory)
-            proxy.Close();
+            // channel disposes the shared channel factory); the cached proxy is shared, so its
+            // channel, which another thread may be calling, is kept: InnerChannel renews it once
+            // it is closed or faulted
+            if (!useCachedProxy)
+            {
+                proxy.Close();
 
-            // recreate the proxies channel
-            proxy.SetChannel();
+                // recreate the proxies channel
+                proxy.SetChannel();
+            }
 
             // return the created proxy
             return proxy;
