@@ -55,8 +55,14 @@ namespace galvotor.Library.Tasks
             {
                 this.IsEvaluationRunning = true;
                 // When the cap is reached this call leaves the item queued; a later Evaluate,
-                // started by AddTask or by a finishing task, picks it up.
-                if (RunningThreadNumber < this.Settings.MaxThreads)
+                // started by AddTask, by a finishing task or by a call giving its slot back, picks
+                // it up. The slot is taken by a compare-exchange before the dequeue, so calls
+                // running at once cannot pass the cap together.
+                int Running;
+                while ((Running = RunningThreadNumber) < this.Settings.MaxThreads && Interlocked.CompareExchange(ref RunningThreadNumber, Running + 1, Running) != Running)
+                {
+                }
+                if (Running < this.Settings.MaxThreads)
                 {
                     TaskQueueRunnerBaseData<T> Data = null;
 
@@ -68,7 +74,6 @@ namespace galvotor.Library.Tasks
                     }
                     if (Data != null)
                     {
-                        Interlocked.Increment(ref RunningThreadNumber);
                         Exception Ex = null;
 
                         T Result = default;
@@ -121,6 +126,17 @@ namespace galvotor.Library.Tasks
 
                         Ex = null;
                         Result = default;
+                    }
+                    else
+                    {
+                        // Nothing to run: the slot is given back and, unless stopped, the queue is
+                        // looked at again, since a call that found the slot taken may have left an
+                        // item in it.
+                        Interlocked.Decrement(ref RunningThreadNumber);
+                        if (!this.StopAll)
+                        {
+                            await ((Task)EvaluateMethodInfo.Invoke(this, new object[] { }));
+                        }
                     }
                     Data = null;
                 }
