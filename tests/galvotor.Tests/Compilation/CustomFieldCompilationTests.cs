@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using galvotor.Library.Assemblies;
 using galvotor.Library.Orm.CustomFields.CompileClasses;
 using galvotor.Library.Orm.CustomFields.TypeGenerator;
 using galvotor.Library.Orm.TypeInfo;
@@ -10,6 +12,13 @@ using Xunit;
 
 namespace galvotor.Tests.Compilation
 {
+    /// <summary>A base type whose relation field is virtual and carries an attribute with a named argument.</summary>
+    public class InvoiceLineBase
+    {
+        [StringLength(20, MinimumLength = 1)]
+        public virtual string InvoiceCode { get; set; }
+    }
+
     /// <summary>
     /// ORM: custom-field ORM types described as compile classes (as CustomFieldCompiler and
     /// the self-contained database's CompilationHelper build them), compiled by Generator.CompileClasses (CodeDom) and
@@ -111,6 +120,21 @@ namespace galvotor.Tests.Compilation
             Assert.Equal("Lines", toLines.MyField);
             Assert.True(toLines.IsCollection);
             Assert.False(toLines.IsReferenced);
+        }
+
+        [Fact]
+        public void AnInheritedRelationFieldKeepsItsAttributeWithANamedArgument()
+        {
+            List<ICompileClass> compileClasses = InvoiceWithLines();
+            compileClasses.RemoveAll(c => c is OrmFieldClass f && f.FieldName == "InvoiceCode");
+            compileClasses.OfType<OrmTypeClass>().First().InheritsDefinition = typeof(InvoiceLineBase).GetFullyQualifiedName();
+
+            // A file name of its own: an assembly of the same name may already be loaded.
+            string file = Path.Combine(Path.GetDirectoryName(OutputFile()), "Orm_Generated_Inherited.dll");
+            Assembly assembly = Generator.CompileClasses(compileClasses, new OrmTypeInfoContainer(), new List<string>(), "test-id", file);
+
+            PropertyInfo invoiceCode = assembly.GetType(NameSpace + ".CustomInvoiceLine").GetProperty("InvoiceCode", BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+            Assert.Equal(1, invoiceCode.GetCustomAttribute<StringLengthAttribute>().MinimumLength);
         }
 
         [Fact]

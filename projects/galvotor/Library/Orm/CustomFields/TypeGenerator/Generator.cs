@@ -927,7 +927,7 @@ namespace galvotor.Library.Orm.CustomFields.TypeGenerator
                                 foreach (var arg in d.NamedArguments)
                                 {
                                     CodeAttributeArgument codeAttributeArgument = new CodeAttributeArgument(
-                                        arg.MemberName,new CodePrimitiveExpression(arg.TypedValue)
+                                        arg.MemberName,new CodePrimitiveExpression(arg.TypedValue.Value)
                                     );
 
                                     foreignKeyAttribute2.Arguments.Add(codeAttributeArgument);
