@@ -45,11 +45,13 @@ namespace galvotor.Library.Generics
                 if (hasMatch)
                 {
                     var content = propS.Property.GetValue(sourceObject, null);
-                    // The setter is called without checking for one, so a get-only destination
-                    // property throws here, unlike the overload below.
                     var destProperty = CachedReflectionFunctions.GetProperty(destType, propS.Property.Name);
 
-                    destProperty.Property.SetValue(destinationObject, content, null);
+                    // Get-only destination properties are silently left unchanged.
+                    if (!(destProperty.Property.SetMethod is null))
+                    {
+                        destProperty.Property.SetValue(destinationObject, content, null);
+                    }
                 }
             }
 
@@ -59,8 +61,7 @@ namespace galvotor.Library.Generics
         public enum ListCopyMethod { skip, copyListRef }
 
         /// <summary>
-        /// Like the first overload, but can copy list references and skips destination properties
-        /// without a setter.
+        /// Like the first overload, but can copy list references.
         /// </summary>
         public static TDestination FlatObjectCopy<TDestination, TSource>(TDestination destinationObject, TSource sourceObject, ListCopyMethod listCopyMethod = ListCopyMethod.skip)
         {
