@@ -20,6 +20,7 @@ namespace galvotor.Tests.Compilation
             public int? Quantity { get; set; }
             public Customer Customer { get; set; }
             public List<Customer> Contacts { get; set; }
+            public object Note { get; set; }
         }
 
         public class Customer
@@ -31,12 +32,13 @@ namespace galvotor.Tests.Compilation
         {
             public List<string> Tags { get; set; }
             public List<int> Counts { get; set; }
+            public int[] Scores { get; set; }
         }
 
         [Fact]
         public void ListsOfStringsAndNumbersTravelAsListsOfTheirValues()
         {
-            var sent = SerializationHandler.Serialize(typeof(Tagged), new List<Tagged> { new Tagged { Tags = new List<string> { "a", "b" }, Counts = new List<int> { 7 } } });
+            var sent = SerializationHandler.Serialize(typeof(Tagged), new List<Tagged> { new Tagged { Tags = new List<string> { "a", "b" }, Counts = new List<int> { 7 }, Scores = new[] { 1, 2 } } });
             DeSerializationContainer received = SerializationHandler.DeSerialize(sent);
 
             Assert.Equal(typeof(List<string>), received.Type.GetProperty("Tags").PropertyType);
@@ -44,6 +46,7 @@ namespace galvotor.Tests.Compilation
             object tagged = received.Data.Cast<object>().Single();
             Assert.Equal(new List<string> { "a", "b" }, received.Type.GetProperty("Tags").GetValue(tagged));
             Assert.Equal(new List<int> { 7 }, received.Type.GetProperty("Counts").GetValue(tagged));
+            Assert.Equal(new List<int> { 1, 2 }, received.Type.GetProperty("Scores").GetValue(tagged));
         }
 
         [Fact]
@@ -51,7 +54,7 @@ namespace galvotor.Tests.Compilation
         {
             var orders = new List<Order>
             {
-                new Order { Number = "A1", Quantity = 3, Customer = new Customer { Name = "Smith" }, Contacts = new List<Customer> { new Customer { Name = "Jones" } } }
+                new Order { Number = "A1", Quantity = 3, Customer = new Customer { Name = "Smith" }, Contacts = new List<Customer> { new Customer { Name = "Jones" } }, Note = "urgent" }
             };
 
             SerializationContainer sent = SerializationHandler.Serialize(typeof(Order), orders);
@@ -62,6 +65,7 @@ namespace galvotor.Tests.Compilation
             Assert.Equal(typeof(int?), received.Type.GetProperty("Quantity").PropertyType);
             object order = received.Data.Cast<object>().Single();
             Assert.Equal("A1", received.Type.GetProperty("Number").GetValue(order));
+            Assert.Equal("urgent", received.Type.GetProperty("Note").GetValue(order));
             object customer = received.Type.GetProperty("Customer").GetValue(order);
             Assert.Equal("Smith", customer.GetType().GetProperty("Name").GetValue(customer));
             var contacts = (IList)received.Type.GetProperty("Contacts").GetValue(order);

@@ -42,6 +42,7 @@ namespace galvotor.Library.TypeHandling
 
                     if (p.PropertyType.IsValueType ||
                         p.PropertyType == typeof(string) ||
+                        p.PropertyType == typeof(object) ||
                         p.PropertyType == typeof(byte[])) {
 
                         // Nullable<T> becomes "T?" because the generated source cannot use the
@@ -57,15 +58,16 @@ namespace galvotor.Library.TypeHandling
                         };
 
                         pc.IsCollection = false;
-                    } else if (p.PropertyType.GenericTypeArguments.IsFilled() && typeof(IEnumerable).IsAssignableFrom(p.PropertyType.GetGenericTypeDefinition())) {
-                        var pt = p.PropertyType.GenericTypeArguments.Last();
+                    } else if (p.PropertyType.IsArray || p.PropertyType.GenericTypeArguments.IsFilled() && typeof(IEnumerable).IsAssignableFrom(p.PropertyType.GetGenericTypeDefinition())) {
+                        // Arrays other than byte[] are lists of their element type.
+                        var pt = p.PropertyType.IsArray ? p.PropertyType.GetElementType() : p.PropertyType.GenericTypeArguments.Last();
                         if (actualTypeGenerator != null) {
                             pt = actualTypeGenerator(pt);
                         };
 
                         // Only the simple Name is kept; two types sharing a name in different
                         // namespaces would become duplicate generated classes.
-                        if (pt.IsValueType || pt == typeof(string)) {
+                        if (pt.IsValueType || pt == typeof(string) || pt == typeof(object)) {
                             pc.PropertyType = pt.FullName;
                             pc.IsCollection = true;
                             pc.IsReferenceToNewClass = false;
