@@ -171,6 +171,17 @@ namespace galvotor.Library.Tasks
         }
         public IEnumerable<TaskQueueRunnerResult<T>> RunAllEnumerable()
         {
+            // A queue that was not started when its tasks were added (TaskQueueRunnerPostPoned) is
+            // started here, with up to MaxThreads evaluations at once.
+            if (this.Queue.Count > 0 && !this.IsEvaluationRunning)
+            {
+                this.IsEvaluationRunning = true;
+                for (var i = 0; i < this.Settings.MaxThreads; ++i)
+                {
+                    Task.Run(() => this.Evaluate());
+                }
+            }
+
             // Polls every 10 ms and yields results as they arrive while work is queued, running or
             // under evaluation; result order is not guaranteed since results come from a
             // ConcurrentBag.
