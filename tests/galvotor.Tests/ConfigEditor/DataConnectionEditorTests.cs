@@ -42,7 +42,7 @@ namespace galvotor.Tests.ConfigEditor
         /// Runs the action on the first form that opens and matches, e.g. a modal dialog; the
         /// dialog's own message loop runs the timer.
         /// </summary>
-        static void WhenShown(Func<Form, bool> match, Action<Form> action)
+        internal static void WhenShown(Func<Form, bool> match, Action<Form> action)
         {
             var timer = new Timer { Interval = 50 };
             timer.Tick += (sender, e) =>

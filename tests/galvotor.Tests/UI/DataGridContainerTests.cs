@@ -221,19 +221,13 @@ namespace galvotor.Tests.UI
             string offered = null;
             try
             {
-                using (var timer = new Timer { Interval = 100 })
+                // The save dialog is closed unanswered once its offered name is read.
+                ConfigEditor.DataConnectionEditorTests.WhenShown(f => f.GetType().Name == "DialogForm", dialog =>
                 {
-                    // The save dialog is closed unanswered once its offered name is read.
-                    timer.Tick += (s, e) =>
-                    {
-                        var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm");
-                        if (dialog == null) return;
-                        offered = ((FileDialog)dialog.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).FileName;
-                        dialog.Close();
-                    };
-                    timer.Start();
-                    typeof(TreelistContainer).GetMethod("ExportToXlsx", BindingFlags.Instance | BindingFlags.NonPublic, null, Type.EmptyTypes, null).Invoke(container, null);
-                }
+                    offered = ((FileDialog)dialog.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).FileName;
+                    dialog.Close();
+                });
+                typeof(TreelistContainer).GetMethod("ExportToXlsx", BindingFlags.Instance | BindingFlags.NonPublic, null, Type.EmptyTypes, null).Invoke(container, null);
 
                 Assert.StartsWith("Auswahlliste_", offered);
                 Assert.Equal(-1, offered.IndexOfAny(new[] { '/', '\\', ':' }));
