@@ -122,6 +122,11 @@ namespace galvotor.Library.TabularData
 
                     foreach (var view in schema.Views)
                     {
+                        if (CollectionHelper.HasItems(tableOrViewNamesOrNull) && !tableOrViewNamesOrNull.Where(x => x == view.Name).Any())
+                        {
+                            continue;
+                        }
+
                         using (var viewReader = dataProvider.GetReader(view))
                         {
                             foreach (var item in this.CreateReaderEnumerable(viewReader, evaluators, emptyColumnIndexes))
