@@ -115,7 +115,17 @@ namespace galvotor.Tests.TabularData
             Assert.Equal(typeof(decimal), Nullable.GetUnderlyingType(textDefinition.DataType.GetProperty("Amount").PropertyType) ?? textDefinition.DataType.GetProperty("Amount").PropertyType);
             Assert.Equal(new[] { "A1|Ann|12", "B2|Bob|7" }, fixedLength);
             Assert.Equal(new[] { "A1|Ann|12", "B2|Bob|7" }, excel);
+
+            // A template with a path writes its fields onto the object it creates below the row.
+            var pathDefinition = Definition(new SingleRowTypeConfig { FieldMappings = new List<FieldMapping> { Field(1, "Name", TrimStyleEnum.LeftAndRight) } });
+            pathDefinition.TabularDataTemplate.Path = "Customer";
+            pathDefinition.DataType = typeof(Order);
+            Assert.Equal(new[] { "Ann", "Bob" }, new Converter().Convert(TextConnection(csv), null, pathDefinition).Cast<Order>().Select(x => x.Customer.Name));
         }
+
+        public class Order { public Party Customer { get; set; } }
+
+        public class Party { public string Name { get; set; } }
 
         [Fact]
         public void RowsWhoseCheckedColumnsAreAllEmptyAreSkipped()

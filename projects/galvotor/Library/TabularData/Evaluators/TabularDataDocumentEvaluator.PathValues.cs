@@ -33,11 +33,11 @@ namespace galvotor.Library.TabularData.Evaluators {
                         // property type must accept a List.
                         var list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(newValueType));
                         property.SetValue(targetValue, list);
-                        newValue = Activator.CreateInstance(extendedTypeProvider.GetExtendedType(newValueType));
+                        newValue = Activator.CreateInstance(extendedTypeProvider?.GetExtendedType(newValueType) ?? newValueType);
                         list.Add(newValue);
                     } else {
                         newValue = Activator.CreateInstance(
-                            extendedTypeProvider.GetExtendedType(property.PropertyType));
+                            extendedTypeProvider?.GetExtendedType(property.PropertyType) ?? property.PropertyType);
                         property.SetValue(targetValue, newValue);
                     }
                 } else if (isList) {
@@ -45,7 +45,7 @@ namespace galvotor.Library.TabularData.Evaluators {
                     var list = (IList) newValue;
                     // An existing list always gets a fresh entry appended; existing entries are
                     // never reused.
-                    newValue = Activator.CreateInstance(extendedTypeProvider.GetExtendedType(newValueType));
+                    newValue = Activator.CreateInstance(extendedTypeProvider?.GetExtendedType(newValueType) ?? newValueType);
                     list.Add(newValue);
                 }
                 targetValue = newValue;
