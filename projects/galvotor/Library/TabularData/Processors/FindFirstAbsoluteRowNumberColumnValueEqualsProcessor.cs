@@ -8,9 +8,9 @@ namespace galvotor.Library.TabularData.Processors
     public partial class FindFirstAbsoluteRowNumberColumnValueEqualsProcessor : BaseTabularDataContextProcessor
     {
         /// <summary>
-        /// Takes two or three parameters: a path, a value, and an optional direction code.
+        /// Takes two or three parameters: a column ordinal, a value, and an optional direction code.
         /// </summary>
-        public FindFirstAbsoluteRowNumberColumnValueEqualsProcessor() : base(2, 3, new ProcessorParameterDefinition[] { new ProcessorParameterDefinition() { Name = "path", Description = "The path in the form: [+nn]Name or [-nn]" }, new ProcessorParameterDefinition() { Name = "value", Description = "Value" }, new ProcessorParameterDefinition() { Name = "direction", Description = "1 = current to start (default); 2 = current to end; 3 = start to end" } })
+        public FindFirstAbsoluteRowNumberColumnValueEqualsProcessor() : base(2, 3, new ProcessorParameterDefinition[] { new ProcessorParameterDefinition() { Name = "column", Description = "The ordinal of the column, counting from 0." }, new ProcessorParameterDefinition() { Name = "value", Description = "Value" }, new ProcessorParameterDefinition() { Name = "direction", Description = "1 = current to start (default); 2 = current to end; 3 = start to end" } })
         {
             
         }
