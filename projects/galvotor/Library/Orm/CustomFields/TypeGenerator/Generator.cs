@@ -1356,7 +1356,7 @@ namespace galvotor.Library.Orm.CustomFields.TypeGenerator
         {
             // Each key produces two properties: the key value, which carries foreign key and
             // system attributes, and a navigation property named after the extended class.
-            // Extending with several keys adds that navigation property again for each key.
+            // Extending with several keys adds that navigation property with the first key only.
             CodeTypeMember extendClassDataMember = AddProperty(targetCodeTypeDeclaration, propertyName, extendedType.FullName, false, isFilledWithGuid);
 
             CodeAttributeDeclaration foreignKeyAttribute = new CodeAttributeDeclaration(
@@ -1397,7 +1397,12 @@ namespace galvotor.Library.Orm.CustomFields.TypeGenerator
             extendClassDataMember.CustomAttributes.Add(codeAttributeDeclaration);
             AddReferencedAssemblies(typeof(SystemFieldAttribute), ref codeCompileUnit);
 
-            // Now add the navigational property
+            // Now add the navigational property, unless an earlier key added it
+            if (targetCodeTypeDeclaration.Members.OfType<CodeTypeMember>().Any(m => m.Name == AssemblyFunctions.GetTypeNameFromFullyQualifiedName(sourceClass.ClassToExtend)))
+            {
+                return;
+            }
+
             extendClassDataMember = AddProperty(targetCodeTypeDeclaration,
                 AssemblyFunctions.GetTypeNameFromFullyQualifiedName(sourceClass.ClassToExtend),
                 AssemblyFunctions.GetFullTypeNameFromFullyQualifiedName(sourceClass.ClassToExtend), false, false);
