@@ -1060,15 +1060,16 @@ namespace galvotor.Library.Orm.CustomFields.TypeGenerator
         {
             // Add the primary key base type
             {
-                // The key base class is always added. The null check never fails because typeof
+                // The key base class is added unless an inherited base class is defined, and it
+                // goes first, ahead of the interfaces. The null check never fails because typeof
                 // never yields null.
                 Type primaryKeyAttributeType = typeof(OfflineGuidPrimaryKey);
 
-                if (primaryKeyAttributeType != null)
+                if (primaryKeyAttributeType != null && string.IsNullOrEmpty(sourceOrmType.InheritsDefinition))
                 {
                     AddHierarchyReferencedAssemblies(primaryKeyAttributeType, ref codeCompileUnit);
                     targetNamesSpace.Imports.Add(new CodeNamespaceImport(primaryKeyAttributeType.Namespace));
-                    targetCodeTypeDeclaration.BaseTypes.Add(primaryKeyAttributeType);
+                    targetCodeTypeDeclaration.BaseTypes.Insert(0, new CodeTypeReference(primaryKeyAttributeType));
                 }
             }
 
