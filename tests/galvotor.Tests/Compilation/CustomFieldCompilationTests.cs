@@ -19,6 +19,11 @@ namespace galvotor.Tests.Compilation
         public virtual string InvoiceCode { get; set; }
     }
 
+    /// <summary>An interface that a generated extension class implements.</summary>
+    public interface IInvoiceExtra
+    {
+    }
+
     /// <summary>
     /// ORM: custom-field ORM types described as compile classes (as CustomFieldCompiler and
     /// the self-contained database's CompilationHelper build them), compiled by Generator.CompileClasses (CodeDom) and
@@ -62,7 +67,11 @@ namespace galvotor.Tests.Compilation
                 ParentOrmTypeDefinition = invoice.OrmTypeDefinition,
                 NavigationProperty = "Invoice",
                 CollectionProperty = "Lines",
-                RelationFields = new List<OrmRelationFieldClass> { new OrmRelationFieldClass { ChildFieldName = "InvoiceCode", ParentFieldName = "Code" } }
+                RelationFields = new List<OrmRelationFieldClass>
+                {
+                    new OrmRelationFieldClass { ChildFieldName = "InvoiceCode", ParentFieldName = "Code" },
+                    new OrmRelationFieldClass { ChildFieldName = "InvoiceYear", ParentFieldName = "Year" }
+                }
             };
             return new List<ICompileClass>
             {
@@ -70,9 +79,11 @@ namespace galvotor.Tests.Compilation
                 line,
                 FieldClass(line, "Code", typeof(string), 0),
                 FieldClass(line, "InvoiceCode", typeof(string)),
+                FieldClass(line, "InvoiceYear", typeof(int)),
                 FieldClass(line, "Quantity", typeof(decimal?)),
                 invoice,
                 FieldClass(invoice, "Code", typeof(string), 0),
+                FieldClass(invoice, "Year", typeof(int), 1),
                 FieldClass(invoice, "InvoiceDate", typeof(DateTime)),
                 relation
             };
@@ -90,8 +101,14 @@ namespace galvotor.Tests.Compilation
         {
             var container = new OrmTypeInfoContainer();
             string file = OutputFile();
+            List<ICompileClass> compileClasses = InvoiceWithLines();
+            // A class extending the invoice, whose key has two columns, that also implements an interface.
+            OrmTypeClass extra = TypeClass("CustomInvoiceExtra");
+            extra.ClassToExtend = NameSpace + ".CustomInvoice";
+            extra.Interfaces.Add(typeof(IInvoiceExtra));
+            compileClasses.Add(extra);
 
-            Assembly assembly = Generator.CompileClasses(InvoiceWithLines(), container, new List<string>(), "test-id", file);
+            Assembly assembly = Generator.CompileClasses(compileClasses, container, new List<string>(), "test-id", file);
 
             Assert.True(File.Exists(file));
             Type invoiceType = assembly.GetType(NameSpace + ".CustomInvoice");
@@ -112,14 +129,20 @@ namespace galvotor.Tests.Compilation
             ForeignKeyInfo toInvoice = line.ForeignKeys.Single();
             Assert.Equal("Invoice", toInvoice.NavigationMember.Name);
             Assert.Equal(invoiceType, toInvoice.NavigationMember.Type);
-            Assert.Equal(new[] { "InvoiceCode" }, toInvoice.Fields.Select(f => f.FieldName).ToArray());
-            Assert.Equal(new[] { "Code" }, toInvoice.NavigationKeyFields.Select(f => f.FieldName).ToArray());
+            Assert.Equal(new[] { "InvoiceCode", "InvoiceYear" }, toInvoice.Fields.Select(f => f.FieldName).ToArray());
+            Assert.Equal(new[] { "Code", "Year" }, toInvoice.NavigationKeyFields.Select(f => f.FieldName).ToArray());
             Assert.True(toInvoice.IsReferenced);
             Assert.Same(invoice, container.GetOrmTypeInfoByOrmTypeName("CustomInvoice"));
             ForeignKeyInfo toLines = invoice.ForeignKeys.Single();
             Assert.Equal("Lines", toLines.MyField);
             Assert.True(toLines.IsCollection);
             Assert.False(toLines.IsReferenced);
+
+            Type extraType = assembly.GetType(NameSpace + ".CustomInvoiceExtra");
+            Assert.True(typeof(IInvoiceExtra).IsAssignableFrom(extraType));
+            Assert.Equal(invoiceType, extraType.GetProperty("CustomInvoice").PropertyType);
+            ForeignKeyInfo toExtended = container.ForceRegisterOrmType(extraType, false).ForeignKeys.Single();
+            Assert.Equal(new[] { "CustomInvoiceCode", "CustomInvoiceYear" }, toExtended.Fields.Select(f => f.FieldName).ToArray());
         }
 
         [Fact]

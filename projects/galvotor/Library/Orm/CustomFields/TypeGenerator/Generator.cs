@@ -827,8 +827,8 @@ namespace galvotor.Library.Orm.CustomFields.TypeGenerator
             foreach (OrmRelationClass relation in listOfCompilationInstructions.OfType<OrmRelationClass>()
                 .Where(r => r.ChildOrmTypeDefinition == sourceOrmType.OrmTypeDefinition).ToList())
             {
-                // innerId is never incremented, so every foreign key attribute in this relation
-                // gets 0 as its second argument.
+                // innerId counts the relation fields, so each foreign key attribute in this
+                // relation gets its field's position as its column order.
                 int innerId = 0;
 
                 foreach (OrmRelationFieldClass field in relation.RelationFields)
@@ -938,6 +938,8 @@ namespace galvotor.Library.Orm.CustomFields.TypeGenerator
                             }
                         }
                     }
+
+                    innerId++;
                 }
 
                 // Get or create navigation property
