@@ -58,12 +58,19 @@ namespace galvotor.Tests.Storage
             created.RegisterRelationSet<Debtor>(true, d => d.AddressInvoice);
             created.RegisterRelationSet<Creditor>(false, c => c.AddressInvoice);
             created.Init();
+            // A stored table whose type can no longer be found, as when the type was renamed.
+            DBTable creditorTable = created.CurrentTables.Single(t => t.OriginalType == typeof(Creditor));
+            creditorTable.OriginalTypeDescriptor = "galvotor.CompanyData.Model.RenamedCreditor, galvotor";
+            created.Database.Session().UpdateEntity(creditorTable);
 
             var opened = new SelfContainedDataBase(external, true, file, false);
             Assert.Equal(4, opened.CurrentTables.Count);
             Assert.Equal(2, opened.CurrentRelationSets.Count);
             DBTable debtorTable = opened.CurrentTables.Single(t => t.OriginalType == typeof(Debtor));
             Assert.Single(opened.CurrentProperties, p => p.DBTableId == debtorTable.GalvotorId && p.PropertyName == "Name");
+            // The other tables are still mapped.
+            object row = opened.InsertMapper.Map(new Debtor { Name = "Anna" }, typeof(Debtor), debtorTable.NewType);
+            Assert.Equal("Anna", debtorTable.NewType.GetProperty("Name").GetValue(row));
         }
     }
 }

@@ -699,9 +699,10 @@ namespace galvotor.Storage.Sqlite.SelfContained
 
 		private void GenerateMappings(IMapperConfigurationExpression config)
 		{
-			// Only tables that received a generated NewType are mapped, so the mapper must not be
-			// built before PopulateRelationSets has run. It is cached after its first use.
-			var items = this.CurrentTables.Where(a => a.NewType != null);
+			// Only tables that received a generated NewType and whose original type still resolves
+			// are mapped, so the mapper must not be built before PopulateRelationSets has run. It
+			// is cached after its first use.
+			var items = this.CurrentTables.Where(a => a.NewType != null && a.OriginalType != null);
 			foreach (var item in items)
 			{
 				// Maps are created in both directions, so objects can be converted to generated
