@@ -420,6 +420,7 @@ internal static class OffSiteConfigSync
                 if (child == null)
                 {
                     child = (IConfigItemContainer)Activator.CreateInstance(prop.PropertyType);
+                    prop.SetValue(root, child);
                 }
 
                 if (offSiteConfigTree == null)

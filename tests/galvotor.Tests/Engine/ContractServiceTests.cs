@@ -77,6 +77,10 @@ namespace galvotor.Tests.Engine
                 var read = new NestedSettings();
                 contract.ContractService.GetProductSettings(ref read);
                 Assert.Equal("stored", read.Outer.Inner.Text.Value);
+                var withoutInner = new NestedSettings();
+                withoutInner.Outer.Inner = null;
+                contract.ContractService.GetProductSettings(ref withoutInner);
+                Assert.Equal("stored", withoutInner.Outer.Inner?.Text.Value);
             }
         }
 
