@@ -168,6 +168,8 @@ namespace galvotor.Tests.ActionData
             var file = NewFile("debtors.json");
             var handler = new AttributeHandler();
             var writer = new ExportJsonFileWriter(folder, file) { WriteAsArrayOfObjects = true, WriteAsArrayOfObjectsName = "Groups" };
+            // A record that fails its validation (empty code) is skipped.
+            Assert.True(writer.WriteObject(new DebtorExport { Code = "", Name = "nobody" }, handler).ShouldSkip());
             writer.WriteObject(new DebtorGroupExport { Group = "North", Debtors = Debtors.ToList() }, handler);
             writer.FlushAndClose();
 

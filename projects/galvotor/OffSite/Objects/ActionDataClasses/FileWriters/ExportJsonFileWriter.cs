@@ -7,6 +7,7 @@ using galvotor.Library.BaseObjects;
 using galvotor.Library.Export;
 using galvotor.OffSite.Objects.ActionData.BaseClasses;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -175,12 +176,26 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters
 				CommonInit(true);
 			}
 
-			result = WriteObjectInternal(source, attributeHandler);
+			// The record is written to a token first, so a record that validation marks as
+			// skipped never reaches the file.
+			JsonWriter fileWriter = Writer;
+			Writer = new JTokenWriter();
+			JToken record;
+			try
+			{
+				result = WriteObjectInternal(source, attributeHandler);
+				record = ((JTokenWriter)Writer).Token;
+			}
+			finally
+			{
+				Writer = fileWriter;
+			}
 
-			// Records that validation marks as skipped are not flushed here. Their partly written
-			// tokens stay buffered in the writer.
 			if (result.ShouldSkip() == false)
+			{
+				record.WriteTo(Writer);
 				FlushObject();
+			}
 
 			return result;
 		}
