@@ -7,9 +7,11 @@ using galvotor.Common.Tools.Helpers;
 using galvotor.Common.WCFClients;
 using galvotor.Library.ConfigItems.Config;
 using galvotor.Library.FileHandlers;
+using galvotor.Library.Mapping;
 using galvotor.Library.OffSiteEnvironment;
 using galvotor.Library.ProductUpdater;
 using galvotor.OffSite.Objects.Collections;
+using galvotor.OffSite.Objects.OffSite.Mapping;
 using galvotor.OffSite.ServiceLayer.Interfaces;
 using galvotor.OffSite.ServiceLayer.Interfaces.Plugins;
 using galvotor.Tests.Portal;
@@ -81,6 +83,14 @@ namespace galvotor.Tests.Engine
                 registration.RegisterActionSubTask(plugin.Id, typeof(object), "Files", null, files, false, null);
                 registration.RegisterActionSubTask(plugin.Id, typeof(object), "Files", null, files, false, null);
                 Assert.Same(files, registration.ActionSubTasks.Single(s => s.ActionSubTaskId == "Files").FileList);
+
+                // A mapping container linked to an action has as its root the one registered for
+                // the plugin with the same link, as the template selection registers them.
+                var actions = plugin.GetChildren().OfType<IBaseAction>().ToList();
+                MappingContainer linkedRoot = registration.MappingContainerContext.CreateMappingContainer("linked-root", MappingContainerTypeEnum.CommonOutput);
+                registration.RegisterMappingContainer(plugin.Id, plugin.Id, linkedRoot.Name, linkedRoot, plugin.Id, actions[1].Id, OffSiteMappingTypeEnum.Custom);
+                registration.RegisterMappingContainer(plugin.Id, actions[0].Id, "linked", registration.MappingContainerContext.CreateMappingContainer("linked", MappingContainerTypeEnum.CommonOutput), plugin.Id, actions[1].Id, OffSiteMappingTypeEnum.Custom);
+                Assert.Same(linkedRoot, registration.GetRootMappingContainer(registration.MappingContainers.Single(h => h.Name == "linked")));
             }
         }
     }

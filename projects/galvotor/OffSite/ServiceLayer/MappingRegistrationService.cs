@@ -492,13 +492,14 @@ namespace galvotor.OffSite.ServiceLayer
         /// </summary>
         public MappingContainer GetRootMappingContainer(MappingContainerHolder _container)
         {
-            // A linked holder is looked up by its contract product and linked ids. The result can
-            // be null when no holder matches.
+            // A linked holder's root is the holder of its contract product's root container (whose
+            // id is the contract product id) with the same link. The result can be null when no
+            // holder matches.
             if (_container.LinkedConfigItemContainerId != null)
             {
                 var configItemContainerHolder = ConfigItemContainerHolders.Where(f => f.ConfigItemContainer.Id == _container.ContractProductId).FirstOrDefault();
                 var configItemContainerHolderLink = ConfigItemContainerHolders.Where(f => f.ConfigItemContainer.Id == _container.LinkedContractProductId).FirstOrDefault();
-                return _mappingContainerHolders.Where(f => f.ContractProductId == configItemContainerHolder.ContractProductId && f.ConfigItemContainerId == configItemContainerHolder.ContractProductId && f.LinkedContractProductId == configItemContainerHolderLink.ContractProductId && f.LinkedConfigItemContainerId == configItemContainerHolderLink.ContractProductId).FirstOrDefault()?.MappingContainer;
+                return _mappingContainerHolders.Where(f => f.ContractProductId == configItemContainerHolder.ContractProductId && f.ConfigItemContainerId == configItemContainerHolder.ContractProductId && f.LinkedContractProductId == configItemContainerHolderLink.ContractProductId && f.LinkedConfigItemContainerId == _container.LinkedConfigItemContainerId).FirstOrDefault()?.MappingContainer;
             }
 
             return GetRootMappingContainer(_container.ContractProductId, _container.Name);
