@@ -392,8 +392,8 @@ namespace galvotor.OffSite.UI.Controls
             if (sourceOrmTypeInfo != destinationOrmTypeInfo)
             {
                 dataSourceNotSet = this.sourceOrmTypeInfo.GetIQueryableDataSourceFromOrmTypeInfo(storage, "NOT ([g1_0].[" + fieldName + "] IN (" + false.SqlFormat() + ", " + true.SqlFormat() + "))");
-                dataSourceChecked = this.sourceOrmTypeInfo.GetIQueryableDataSourceFromOrmTypeInfo(storage, "[g1_0].[" + fieldName + "] = " + false.SqlFormat());
-                dataSourceUnchecked = this.sourceOrmTypeInfo.GetIQueryableDataSourceFromOrmTypeInfo(storage, "[g1_0].[" + fieldName + "] = " + true.SqlFormat());
+                dataSourceChecked = this.sourceOrmTypeInfo.GetIQueryableDataSourceFromOrmTypeInfo(storage, "[g1_0].[" + fieldName + "] = " + true.SqlFormat());
+                dataSourceUnchecked = this.sourceOrmTypeInfo.GetIQueryableDataSourceFromOrmTypeInfo(storage, "[g1_0].[" + fieldName + "] = " + false.SqlFormat());
             }
             else
             {
