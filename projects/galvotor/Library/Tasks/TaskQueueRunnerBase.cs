@@ -105,7 +105,16 @@ namespace galvotor.Library.Tasks
                         }
                         if (Data.CallBack != null)
                         {
-                            Data.CallBack(Result, Ex);
+                            // A callback that throws counts as the item's failure, so the slot is
+                            // still given back and the queue goes on (or stops on exception).
+                            try
+                            {
+                                Data.CallBack(Result, Ex);
+                            }
+                            catch (Exception CallBackException)
+                            {
+                                Ex = Ex ?? CallBackException;
+                            }
                         }
 
                         Interlocked.Decrement(ref RunningThreadNumber);
