@@ -2,8 +2,11 @@ using System;
 using System.Collections;
 using System.Data;
 using System.Data.Common;
+using System.Reflection;
+using System.Runtime.InteropServices;
 using fendevio.data.oledb;
 using fendevio.lib.com;
+using fendevio.lib.oledb;
 using galvotor.Library.DataProviders.Interbase;
 using Xunit;
 
@@ -84,6 +87,42 @@ namespace galvotor.Tests.OleDb
             Assert.Equal(OleDbType.DBTimeStamp, stamp.OleDbType);
             Assert.Equal(OleDbType.VarBinary, blob.OleDbType);
             Assert.Equal(3, blob.Size);
+        }
+
+        [Fact]
+        public void ParameterValueDBNullIsBoundAsNullAndANullReferenceAsDefault()
+        {
+            foreach (string service in new[] { "Object", "UInt32", "String" })
+            {
+                Assert.True(DBSTATUS.S_ISNULL == BoundInputStatus(service, DBNull.Value), service + " binds DBNull as " + BoundInputStatus(service, DBNull.Value));
+                Assert.True(DBSTATUS.S_DEFAULT == BoundInputStatus(service, null), service + " binds null as " + BoundInputStatus(service, null));
+            }
+        }
+
+        // The status that the provider's input bind service of the given name writes for a
+        // parameter value, with status, length and value at the offsets of a row buffer header.
+        static DBSTATUS BoundInputStatus(string service, object value)
+        {
+            Assembly fendevio = typeof(OleDbParameter).Assembly;
+            object instance = fendevio.GetType("fendevio.data.oledb.core.bind_services.BindService_ParamIn__" + service).GetField("Instance").GetValue(null);
+            Type dataType = fendevio.GetType("fendevio.data.oledb.core.Core_ParameterData");
+            object data = Activator.CreateInstance(dataType);
+            dataType.GetField("m_Value").SetValue(data, value);
+            var binding = (TDBBinding)instance.GetType().GetMethod("CreateBinding").Invoke(instance, new[] { data });
+            binding.obStatus = UIntPtr.Zero;
+            binding.obLength = new UIntPtr(8);
+            binding.obValue = new UIntPtr(16);
+            IntPtr buffer = Marshal.AllocHGlobal(64);
+            try
+            {
+                Marshal.WriteInt32(buffer, -1);
+                instance.GetType().GetMethod("GetData").Invoke(instance, new object[] { null, data, binding, buffer, IntPtr.Zero });
+                return (DBSTATUS)Marshal.ReadInt32(buffer);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(buffer);
+            }
         }
 
         [Fact]

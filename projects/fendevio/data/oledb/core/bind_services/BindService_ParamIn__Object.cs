@@ -44,8 +44,8 @@ namespace fendevio.data.oledb.core.bind_services
         {
             if(null == ParameterData.m_Value)
             {
-                // A null reference is sent as NULL.
-                DBMarshal.Write__DBSTATUS(pData, Binding.obStatus, DBSTATUS.S_ISNULL);
+                // A null reference is sent as S_DEFAULT.
+                DBMarshal.Write__DBSTATUS(pData, Binding.obStatus, DBSTATUS.S_DEFAULT);
 
                 DBMarshal.Write__DBLENGTH(pData, Binding.obLength, UIntPtr.Zero);
 
@@ -56,8 +56,8 @@ namespace fendevio.data.oledb.core.bind_services
             }
             if(System.DBNull.Value == ParameterData.m_Value)
             {
-                // DBNull is sent as S_DEFAULT, and the VARIANT is zeroed for the same reason.
-                DBMarshal.Write__DBSTATUS(pData, Binding.obStatus, DBSTATUS.S_DEFAULT);
+                // DBNull is sent as NULL, and the VARIANT is zeroed for the same reason.
+                DBMarshal.Write__DBSTATUS(pData, Binding.obStatus, DBSTATUS.S_ISNULL);
 
                 DBMarshal.Write__DBLENGTH(pData, Binding.obLength, UIntPtr.Zero);
 
