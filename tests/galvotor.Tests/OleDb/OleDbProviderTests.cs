@@ -92,7 +92,7 @@ namespace galvotor.Tests.OleDb
         [Fact]
         public void ParameterValueDBNullIsBoundAsNullAndANullReferenceAsDefault()
         {
-            foreach (string service in new[] { "Object", "SByte", "UInt32", "String" })
+            foreach (string service in new[] { "Object", "SByte", "Boolean", "Byte", "Char", "DateTime", "DateTimeOffset", "Decimal", "Double", "Guid", "Int16", "Int32", "Int64", "Single", "UInt32", "String" })
             {
                 Assert.True(DBSTATUS.S_ISNULL == BoundInputStatus(service, DBNull.Value), service + " binds DBNull as " + BoundInputStatus(service, DBNull.Value));
                 Assert.True(DBSTATUS.S_DEFAULT == BoundInputStatus(service, null), service + " binds null as " + BoundInputStatus(service, null));

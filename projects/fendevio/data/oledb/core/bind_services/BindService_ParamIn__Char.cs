@@ -70,15 +70,15 @@ namespace fendevio.data.oledb.core.bind_services
         {
             if (null == ParameterData.m_Value)
             {
-                // A null reference is sent as NULL with a zero pointer.
-                DBBindDataWriter.PTR(pData, Binding.Core__obBase, DBSTATUS.S_ISNULL, UIntPtr.Zero, IntPtr.Zero);
+                // A null reference is sent as S_DEFAULT with a zero pointer.
+                DBBindDataWriter.PTR(pData, Binding.Core__obBase, DBSTATUS.S_DEFAULT, UIntPtr.Zero, IntPtr.Zero);
                 return;
             }
 
-            // DBNull is sent as S_DEFAULT with a zero pointer.
+            // DBNull is sent as NULL with a zero pointer.
             if(System.DBNull.Value == ParameterData.m_Value)
             {
-                DBBindDataWriter.PTR(pData, Binding.Core__obBase, DBSTATUS.S_DEFAULT, UIntPtr.Zero, IntPtr.Zero);
+                DBBindDataWriter.PTR(pData, Binding.Core__obBase, DBSTATUS.S_ISNULL, UIntPtr.Zero, IntPtr.Zero);
                 return;
             }
 

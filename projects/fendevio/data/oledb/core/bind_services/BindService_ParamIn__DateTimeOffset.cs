@@ -39,16 +39,16 @@ namespace fendevio.data.oledb.core.bind_services
 
         public override void GetData(tagGetDataCtx Ctx, Core_ParameterData ParameterData, Core_Binding Binding, IntPtr pData, IntPtr pRefData)
         {
-            // A null reference is sent as NULL with an empty structure and length zero.
+            // A null reference is sent as S_DEFAULT with an empty structure and length zero.
             if(null == ParameterData.m_Value)
             {
-                DBBindDataWriter.DBTIMESTAMPOFFSET(pData, Binding.Core__obBase, DBSTATUS.S_ISNULL, UIntPtr.Zero, tagDBTIMESTAMPOFFSET.Empty);
+                DBBindDataWriter.DBTIMESTAMPOFFSET(pData, Binding.Core__obBase, DBSTATUS.S_DEFAULT, UIntPtr.Zero, tagDBTIMESTAMPOFFSET.Empty);
                 return;
             }
-            // DBNull is sent as S_DEFAULT, so the provider uses the parameter's default value.
+            // DBNull is sent as NULL.
             if(System.DBNull.Value == ParameterData.m_Value)
             {
-                DBBindDataWriter.DBTIMESTAMPOFFSET(pData, Binding.Core__obBase, DBSTATUS.S_DEFAULT, UIntPtr.Zero, tagDBTIMESTAMPOFFSET.Empty);
+                DBBindDataWriter.DBTIMESTAMPOFFSET(pData, Binding.Core__obBase, DBSTATUS.S_ISNULL, UIntPtr.Zero, tagDBTIMESTAMPOFFSET.Empty);
                 return;
             }
 

@@ -38,16 +38,16 @@ namespace fendevio.data.oledb.core.bind_services
 
         public override void GetData(tagGetDataCtx Ctx, Core_ParameterData ParameterData, Core_Binding Binding, IntPtr pData, IntPtr pRefData)
         {
-            // A null reference is sent as NULL with length zero.
+            // A null reference is sent as S_DEFAULT with length zero.
             if(null == ParameterData.m_Value)
             {
-                DBBindDataWriter.I4(pData, Binding.Core__obBase, DBSTATUS.S_ISNULL, UIntPtr.Zero, 0);
+                DBBindDataWriter.I4(pData, Binding.Core__obBase, DBSTATUS.S_DEFAULT, UIntPtr.Zero, 0);
                 return;
             }
-            // DBNull is sent as S_DEFAULT, so the provider uses the parameter's default value.
+            // DBNull is sent as NULL.
             if(System.DBNull.Value == ParameterData.m_Value)
             {
-                DBBindDataWriter.I4(pData, Binding.Core__obBase, DBSTATUS.S_DEFAULT, UIntPtr.Zero, 0);
+                DBBindDataWriter.I4(pData, Binding.Core__obBase, DBSTATUS.S_ISNULL, UIntPtr.Zero, 0);
                 return;
             }
 
