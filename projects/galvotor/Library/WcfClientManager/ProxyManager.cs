@@ -171,8 +171,8 @@ namespace galvotor.Library.WcfClientManager
             }
 
             string portalService = typeof(T).Name + ".svc";
-            // The address binding comes from the override, but the factory's binding always comes
-            // from configuration (see GetChannelFactory). For a binding other than NETTCP, HTTP or
+            // The address binding comes from the override, and so does the factory's when it
+            // differs from the configured one (below). For a binding other than NETTCP, HTTP or
             // HTTPS, endPointAddress stays null.
             switch (binding.ToUpper())
             {
@@ -185,6 +185,13 @@ namespace galvotor.Library.WcfClientManager
                 case ("HTTPS"):
                     endPointAddress = new EndpointAddress(string.Format("{2}://" + location + ":{0}/{1}", port, portalService, binding));
                     break;
+            }
+
+            // an override binding other than the configured one takes a factory of its own binding
+            if (!string.Equals(binding, ConfigurationHelper.GetKey(ConfigurationKey.PortalApiBinding, GalvotorPortalSettings.PortalApiBinding), StringComparison.OrdinalIgnoreCase))
+            {
+                channelFactory = GetChannelFactory<T>(forLargeFiles, binding);
+                channelFactory.Endpoint.Behaviors.Add(new InterceptorBehaviorExtension());
             }
 
             // create the proxy based on the created endpoint and stored channel factory
@@ -206,11 +213,11 @@ namespace galvotor.Library.WcfClientManager
             }
         }
 
-        private static ChannelFactory GetChannelFactory<T>(bool isLargeFileOperation)
+        private static ChannelFactory GetChannelFactory<T>(bool isLargeFileOperation, string overrideBinding = null)
         {
             // Binding
             Binding binding = null;
-            var configBinding = ConfigurationHelper.GetKey(ConfigurationKey.PortalApiBinding, GalvotorPortalSettings.PortalApiBinding);
+            var configBinding = overrideBinding ?? ConfigurationHelper.GetKey(ConfigurationKey.PortalApiBinding, GalvotorPortalSettings.PortalApiBinding);
 
             var proxySettings = Proxies.ProxyManager.GetGalvotorProxySettings();
             Uri proxyAddress = null;
