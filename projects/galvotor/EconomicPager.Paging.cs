@@ -18,8 +18,8 @@ internal sealed partial class EconomicPager
         while (!this.isLoaded || this.lastPageItemCount != 0L)
         {
             string content = null;
-            // The filter itself is not added here. Only the separator changes when a filter is
-            // set.
+            // The filter (a query, e.g. "?filter=...") follows the url, and the separator changes
+            // when a filter is set.
             string separator = StringResources.GetString(-373312660);
             if (!string.IsNullOrWhiteSpace(filter))
             {
@@ -28,7 +28,7 @@ internal sealed partial class EconomicPager
 
             // pageNumber and pageSize are formatted into the url, and pageNumber rises by one
             // after each page.
-            string requestUrl = string.Concat(url, separator, string.Format(StringResources.GetString(-373315273), this.pageNumber, pageSize));
+            string requestUrl = string.Concat(url, filter, separator, string.Format(StringResources.GetString(-373315273), this.pageNumber, pageSize));
 
             RestClient client = new RestClient(requestUrl);
             RestRequest request = new RestRequest();

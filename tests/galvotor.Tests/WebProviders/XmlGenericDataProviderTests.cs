@@ -222,6 +222,14 @@ namespace galvotor.Tests.WebProviders
                 // The page is answered; only reading it then stops on the stand-in resolver's texts.
                 Assert.DoesNotContain("401", Record.Exception(() => reader.Read())?.Message ?? string.Empty);
             }
+
+            // The definition's filter goes into the request's query.
+            download.Filters = "?filter=customerNumber$eq:1";
+            using (var reader = provider.GetReader(PageItemIdsCommand(download.SerializeToDownloadDefinitionText())))
+            {
+                Record.Exception(() => reader.Read());
+            }
+            Assert.Contains(server.Requests, r => r.StartsWith("/rest/v1/invoices?filter=customerNumber$eq:1"));
         }
 
         /// <summary>One of the generic XML provider's scrambled texts, as the stand-in resolver gives it.</summary>
