@@ -24,7 +24,7 @@ internal sealed partial class DataFetcher
             }
             // The offset is PageSize*batchSize, e.g. PageSize 2 and batchSize 100 gives offset 200
             // with 100 items per request.
-            string url = baseUrl + separator + string.Format(StringResources.GetString(-373314091), PageSize * batchSize, batchSize);
+            string url = baseUrl + filter + separator + string.Format(StringResources.GetString(-373314091), PageSize * batchSize, batchSize);
             var client = new RestClient(url);
             var request = new RestRequest();
             client.DefaultParameters.Clear();

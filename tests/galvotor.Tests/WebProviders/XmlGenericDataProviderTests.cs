@@ -11,6 +11,7 @@ using galvotor.Library.DataProviders.Xml.Generic.Modes.AdfinityOnline;
 using galvotor.Library.DataProviders.Xml.Generic.Modes.EasyBill;
 using galvotor.Library.DataProviders.Xml.Generic.Modes.Economic;
 using galvotor.Library.DataProviders.Xml.Generic.Modes.ExactFinancialsRest;
+using galvotor.Library.DataProviders.Xml.Generic.Modes.Inventive;
 using galvotor.Library.DataProviders.Xml.Generic.Objects;
 using galvotor.Library.DataReaders.Xml.Generic;
 using galvotor.Tests.DataProviders;
@@ -230,6 +231,26 @@ namespace galvotor.Tests.WebProviders
                 Record.Exception(() => reader.Read());
             }
             Assert.Contains(server.Requests, r => r.StartsWith("/rest/v1/invoices?filter=customerNumber$eq:1"));
+        }
+
+        [Fact]
+        public void InventiveModeSendsTheDefinitionsFilterInTheRequestsQuery()
+        {
+            server.AddResource("images", "{\"id\":1}");
+            var download = new InventiveDownloadDefinition { Operation = "images", Filters = "?term=logo", PageSize = 2 };
+            var provider = CreateProvider(new XmlGenericConnectionObject
+            {
+                Mode = Mode.Inventive,
+                File = Path.Combine(TestFiles.NewFolder("inventive"), "page.json"),
+                Inventive_WebserviceUrl = server.BaseUrl,
+                Inventive_AccessToken = PagedJsonApiFixture.ApiKey
+            });
+
+            using (var reader = provider.GetReader(PageItemIdsCommand(download.SerializeToDownloadDefinitionText())))
+            {
+                Record.Exception(() => reader.Read());
+            }
+            Assert.Contains(server.Requests, r => r.StartsWith("/rest/v1/images?term=logo"));
         }
 
         /// <summary>One of the generic XML provider's scrambled texts, as the stand-in resolver gives it.</summary>
