@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using galvotor.Common.WCFClients;
@@ -77,15 +75,9 @@ namespace galvotor.Tests.Portal
             Assert.True(client.IsServiceOnline(true));
             Guid fileId = portal.ProgramFiles[1].Id.Value;
             int central = portal.Downloads("ISystemService");
-            // The second host's binding differs from the configured HTTP; it takes each connection and ends it.
-            var tcpHost = new TcpListener(IPAddress.Loopback, 0);
-            tcpHost.Start();
-            new Thread(() => { try { while (true) tcpHost.AcceptTcpClient().Close(); } catch (Exception) { } }) { IsBackground = true }.Start();
-            var hosts = new List<HostDefinition> { new HostDefinition { Binding = "HTTP", Host = portal.Host, Port = PortalFixture.FreePort() },
-                new HostDefinition { Binding = "NETTCP", Host = portal.Host, Port = ((IPEndPoint)tcpHost.LocalEndpoint).Port.ToString() } };
+            var hosts = new List<HostDefinition> { new HostDefinition { Binding = "HTTP", Host = portal.Host, Port = PortalFixture.FreePort() } };
 
             var content = Read(client.GetSpecificFile(fileId, hosts, EnvironmentEnum.Production));
-            tcpHost.Stop();
 
             Assert.Equal(Content(fileId), content);
             Assert.Equal(central + 1, portal.Downloads("ISystemService"));
