@@ -151,7 +151,7 @@ namespace galvotor.Library.Tasks
                 }
 
             }
-            else
+            else if (this.Queue.Count == 0)
             {
                 this.IsEvaluationRunning = false;
             }
