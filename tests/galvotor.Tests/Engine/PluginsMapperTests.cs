@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using galvotor.CompanyData.Model;
+using galvotor.Library.ConfigItems.Config.ConfigItems;
 using galvotor.Library.Mapping;
 using galvotor.OffSite.ServiceLayer.Session;
 using galvotor.Plugins.Base.ConfigItemContainer;
@@ -76,6 +77,16 @@ namespace galvotor.Tests.Engine
                 // A save that fails partway keeps none of its rows.
                 Assert.Throws<InvalidOperationException>(() => mapper.Save(ItemsThenFailure, true, InsertMethodEnum.Insert));
                 Assert.Single(storage.Session().GetEntities<DebtorOpenItem>());
+
+                // The additional filters filter the rows too, and leave the caller's list as it was.
+                MappingContainer container = contract.ContractService.MappingRegistrationService.MappingContainerContext.CreateMappingContainer("items", MappingContainerTypeEnum.Export);
+                container.AddRelation(typeof(Target), typeof(DebtorOpenItem));
+                container.AddMapping<Target, DebtorOpenItem>(t => t.Number, s => s.Code);
+                var filters = new List<FilterConfigItem>();
+                var other = new FilterConfigItem { Value = { DynamicLinqFormat = "Code != \"I-1\"" } };
+                var rows = new BaseMapper<DebtorOpenItem, Target>(new BasePluginConfigItemContainer(), contract.ContractService).GetData(storage, filters, container, additionalFilters: new List<FilterConfigItem> { other });
+                Assert.Empty(rows.ToList());
+                Assert.Empty(filters);
             }
         }
 

@@ -177,6 +177,13 @@ namespace galvotor.Plugins.Base.Mappers
 
             var orderedExpression = orderedQuery.Expression;
 
+            // The additional filters filter these results as well, on a copy so that the caller's
+            // list stays as it is.
+            if (additionalFilters != null)
+            {
+                filters = filters.Concat(additionalFilters).ToList();
+            }
+
             var query = FilterOrderExpressionHelper.GetWhereExpression(orderedExpression, filters, preConfiguredPolicy);
             // Adds ordering taken from the code-mapping processors of the container.
             query = FilterOrderExpressionHelper.GetOrderExpression(query, MappingHelper.CollectProcessorsForType(currentMappingContainer, typeof(CodeMappingProcessor)), preConfiguredPolicy);
@@ -191,13 +198,6 @@ namespace galvotor.Plugins.Base.Mappers
                 {
                     currentMappingContainer.Add(addition);
                 }
-            }
-
-            // The additional filters are added only after the query has been built, so they do not
-            // filter these results; they still change the caller's list.
-            if (additionalFilters != null)
-            {
-                filters.AddRange(additionalFilters);
             }
 
             // The query runs lazily, once per enumeration, and the hooks run per record as the
