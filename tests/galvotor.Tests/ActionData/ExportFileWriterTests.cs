@@ -66,6 +66,10 @@ namespace galvotor.Tests.ActionData
         [JsonElement]
         public string Group { get; set; }
 
+        [FieldName("Region")]
+        [JsonElement]
+        public short Region { get; set; }
+
         [FieldName("Debtors")]
         [JsonList]
         public List<DebtorExport> Debtors { get; set; }
@@ -170,11 +174,12 @@ namespace galvotor.Tests.ActionData
             var writer = new ExportJsonFileWriter(folder, file) { WriteAsArrayOfObjects = true, WriteAsArrayOfObjectsName = "Groups" };
             // A record that fails its validation (empty code) is skipped.
             Assert.True(writer.WriteObject(new DebtorExport { Code = "", Name = "nobody" }, handler).ShouldSkip());
-            writer.WriteObject(new DebtorGroupExport { Group = "North", Debtors = Debtors.ToList() }, handler);
+            writer.WriteObject(new DebtorGroupExport { Group = "North", Region = 3, Debtors = Debtors.ToList() }, handler);
             writer.FlushAndClose();
 
             var group = (JObject)JObject.Parse(ReadBack(folder, file))["Groups"].Single();
             Assert.Equal("North", (string)group["Group"]);
+            Assert.Equal(3, (short)group["Region"]);
             Assert.Equal(new[] { "D1", "D2" }, group["Debtors"].Select(d => (string)d["Code"]));
             Assert.Equal(12.5m, (decimal)group["Debtors"][0]["Limit"]);
         }

@@ -396,8 +396,8 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters
 					result = JsonConvert.ToString((Single)o); break;
 				case TypeCode.Object:
 					result = null; break;
-				// Types not listed, such as Int16 or Char, fall into this cast to String.
-				default: result = (String)o; break;
+				// Types not listed, such as Int16 or Char, are converted to their string form.
+				default: result = Convert.ToString(o); break;
 			}
 			return result;
 		}
