@@ -70,6 +70,10 @@ namespace galvotor.Tests.ActionData
         [JsonElement]
         public short Region { get; set; }
 
+        [FieldName("Id")]
+        [JsonElement]
+        public Guid Id { get; set; }
+
         [FieldName("Debtors")]
         [JsonList]
         public List<DebtorExport> Debtors { get; set; }
@@ -171,15 +175,17 @@ namespace galvotor.Tests.ActionData
             var folder = NewExportFolder();
             var file = NewFile("debtors.json");
             var handler = new AttributeHandler();
+            var id = Guid.NewGuid();
             var writer = new ExportJsonFileWriter(folder, file) { WriteAsArrayOfObjects = true, WriteAsArrayOfObjectsName = "Groups" };
             // A record that fails its validation (empty code) is skipped.
             Assert.True(writer.WriteObject(new DebtorExport { Code = "", Name = "nobody" }, handler).ShouldSkip());
-            writer.WriteObject(new DebtorGroupExport { Group = "North", Region = 3, Debtors = Debtors.ToList() }, handler);
+            writer.WriteObject(new DebtorGroupExport { Group = "North", Region = 3, Id = id, Debtors = Debtors.ToList() }, handler);
             writer.FlushAndClose();
 
             var group = (JObject)JObject.Parse(ReadBack(folder, file))["Groups"].Single();
             Assert.Equal("North", (string)group["Group"]);
             Assert.Equal(3, (short)group["Region"]);
+            Assert.Equal(id, (Guid)group["Id"]);
             Assert.Equal(new[] { "D1", "D2" }, group["Debtors"].Select(d => (string)d["Code"]));
             Assert.Equal(12.5m, (decimal)group["Debtors"][0]["Limit"]);
         }

@@ -371,8 +371,8 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters
 		private string ConvertFormatObject(object o)
 		{
 			string result = String.Empty;
-			// The formatted string is used only for the emptiness test above. Object types give
-			// null, so any nested object counts as empty.
+			// The formatted string is used only for the emptiness test above. Object types such as
+			// Guid give their string form, so they count as empty only when that is empty.
 			switch (Type.GetTypeCode(o.GetType()))
 			{
 				case TypeCode.Boolean:
@@ -395,7 +395,7 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters
 				case TypeCode.Single:
 					result = JsonConvert.ToString((Single)o); break;
 				case TypeCode.Object:
-					result = null; break;
+					result = Convert.ToString(o); break;
 				// Types not listed, such as Int16 or Char, are converted to their string form.
 				default: result = Convert.ToString(o); break;
 			}
