@@ -391,7 +391,7 @@ namespace galvotor.OffSite.UI.Controls
             // destination; otherwise the filter is a System.Linq.Dynamic expression on the field.
             if (sourceOrmTypeInfo != destinationOrmTypeInfo)
             {
-                dataSourceNotSet = this.sourceOrmTypeInfo.GetIQueryableDataSourceFromOrmTypeInfo(storage, "NOT ([g1_0].[" + fieldName + "] IN (" + false.SqlFormat() + ", " + true.SqlFormat() + "))");
+                dataSourceNotSet = this.sourceOrmTypeInfo.GetIQueryableDataSourceFromOrmTypeInfo(storage, "[g1_0].[" + fieldName + "] IS NULL");
                 dataSourceChecked = this.sourceOrmTypeInfo.GetIQueryableDataSourceFromOrmTypeInfo(storage, "[g1_0].[" + fieldName + "] = " + true.SqlFormat());
                 dataSourceUnchecked = this.sourceOrmTypeInfo.GetIQueryableDataSourceFromOrmTypeInfo(storage, "[g1_0].[" + fieldName + "] = " + false.SqlFormat());
             }
