@@ -49,6 +49,8 @@ namespace galvotor.Tests.DataProviders
             definition.AddField("date", "Date", Converter.DateTimeConverter);
             definition.AddField("lines[sku='B']/qty", "QtyB", Converter.IntConverter, PathType.ArrayElementByCriteria);
             definition.AddField("lines/line[sku='A']/qty", "QtyA", Converter.None, PathType.RealXPath);
+            definition.AddField("lines[sku!=null()]/qty", "QtyFirst", Converter.None, PathType.ArrayElementByCriteria);
+            definition.AddField("lines[sku!='A']/qty", "QtyNotA", Converter.None, PathType.ArrayElementByCriteria);
 
             using (var reader = CreateReader(definition))
             {
@@ -57,8 +59,8 @@ namespace galvotor.Tests.DataProviders
                 var rows = ReadAll(reader);
 
                 Assert.Equal(2, rows.Count);
-                Assert.Equal(new object[] { "7", "Ann", 10.50m, new DateTime(2024, 3, 1), 5, "2" }, rows[0]);
-                Assert.Equal(new object[] { "8", "Bob", null, null, null, null }, rows[1]);
+                Assert.Equal(new object[] { "7", "Ann", 10.50m, new DateTime(2024, 3, 1), 5, "2", "2", "5" }, rows[0]);
+                Assert.Equal(new object[] { "8", "Bob", null, null, null, null, null, null }, rows[1]);
             }
         }
 

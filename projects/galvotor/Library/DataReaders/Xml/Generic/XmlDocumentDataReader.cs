@@ -89,8 +89,8 @@ namespace galvotor.Library.DataReaders.Xml.Generic
           // predicates and axes work here.
           inputNode = currentRecord.SelectSingleNode(fieldDef.SourceXPath);
           break;
-        // Expected form is "parent[name='value']/rest"; the path needs exactly one bracket pair
-        // and one '='.
+        // Expected form is "parent[name='value']/rest" or "parent[name!='value']/rest"; the path
+        // needs exactly one bracket pair and one '='.
         case XmlFieldDefinition.XmlFieldPathTypeEnum.ArrayElementByCriteria:
           // Here we must deal with XPaths that look like this:
           // "mitbestimmung/drittestelle[newelement!=null()]/dritteartid"
@@ -117,11 +117,14 @@ namespace galvotor.Library.DataReaders.Xml.Generic
           var criteria = fieldDef.SourceXPath.Substring(startOfEndsArrayStuffInBrackets + 1, count);
 
           var elementName = criteria.Split('=')[0];
+          // "name!=value" matches the first child whose element differs from the value.
+          var notEqual = elementName.EndsWith("!");
+          elementName = elementName.TrimEnd('!');
           // remove quotes that may be currently around it!
           var elementValue = criteria.Split('=')[1];
           // Removes the first and last character, so the value must be wrapped in one quote on
-          // each side; "'7'" becomes "7".
-          elementValue = elementValue.Substring(1, elementValue.Length - 2);
+          // each side; "'7'" becomes "7". null() stands for a missing element.
+          elementValue = elementValue == "null()" ? null : elementValue.Substring(1, elementValue.Length - 2);
 
           string path1 = fieldDef.SourceXPath.Substring(0, startOfEndsArrayStuffInBrackets);
           // Skips the ']' and the following '/', so for the example path2 is "x"; a path ending
@@ -135,7 +138,7 @@ namespace galvotor.Library.DataReaders.Xml.Generic
             foreach (var element in targetNode.ChildNodes)
             {
               XmlNode thisElementNameNode = getNode((XmlNode)element, elementName);
-              if (thisElementNameNode != null && thisElementNameNode.InnerText == elementValue)
+              if (((thisElementNameNode == null ? null : thisElementNameNode.InnerText) == elementValue) != notEqual)
               {
                 // If we're here, this element seems to contain the element we look for..
                 inputNode = getNode((XmlNode)element, path2);
