@@ -179,7 +179,7 @@ namespace galvotor.Tests.DataProviders
             // records of the layout CashFile reads: size, type, then fields 1 (name) and 2 (code)
             var cashFile = Path.Combine(TestFiles.NewFolder("cashwin"), "cash.dat");
             using (var writer = new BinaryWriter(File.Create(cashFile)))
-                foreach (var record in new[] { new[] { "70", "Alpha", "X" }, new[] { "71", "Beta", "Y" }, new[] { "70", "Gamma", "Y" } })
+                foreach (var record in new[] { new[] { "70", "Alpha", "X" }, new[] { "71", "Beta", "Y" }, new[] { "70", "Gamma", "Y" }, new[] { "72", "A20315", "-4830" } })
                 {
                     writer.Write(8 + record[1].Length + record[2].Length);
                     writer.Write(ushort.Parse(record[0]));
@@ -198,6 +198,12 @@ namespace galvotor.Tests.DataProviders
             using (var reader = provider.GetReader("Select Top 5 * From #70 Where 2='Y'"))
                 while (reader.Read()) names.Add(reader.GetValue(0).ToString());
             Assert.Equal(new[] { "Gamma" }, names);
+            // columns named with their type and field: name|type|$field
+            using (var reader = provider.GetReader("Select Date|#cashdate|$1,Amount|#cashdecimal|$2 From #72"))
+            {
+                Assert.True(reader.Read());
+                Assert.Equal("-4830", reader.GetString(1));
+            }
         }
     }
 }

@@ -55,10 +55,10 @@ namespace galvotor.Library.DataProviders.CashWin.Objects
         /// </summary>
         private CashQuery parseQuery(string query)
         {
-            // MATCH: Select Top 10 Amount,Date|100,#70 where Account_Id='5' and date='700101' and Amount='-4830'
+            // MATCH: Select Top 10 Amount|#cashdecimal|$2,Date|#cashdate|$1 From #70 Where Date='700101' AND Amount='-4830'
             // The blanks after the record number are taken greedily, so "Where" is matched as the
             // keyword and does not become part of the first filter's column name.
-            string strRegex = @"^\s*Select\s+(?:Top\s+(\d+)\s+)?(\*|\$?""?(?:[^|,]*\|\d+,{0,1}[^|,""]*(?:""){0,1},*)+""?)\s+(?:From\s+|=)?(?:#|\$)(\d+)\s*[^,""]*?(?:(?:W|w)here\s+|=)?((?:\$?(""?[^=""]+""?)\s*(=)\s*(""?(?:[^""]*[^\\])+}?""|'(?:[^']*)')\s*(?:(AND)\s*)*)*)$";
+            string strRegex = @"^\s*Select\s+(?:Top\s+(\d+)\s+)?(\*|\$?""?(?:[^|,]*\|[^|,\s]+,{0,1}[^|,""]*?(?:""){0,1},*)+""?)\s+(?:From\s+|=)?(?:#|\$)(\d+)\s*[^,""]*?(?:(?:W|w)here\s+|=)?((?:\$?(""?[^=""]+""?)\s*(=)\s*(""?(?:[^""]*[^\\])+}?""|'(?:[^']*)')\s*(?:(AND)\s*)*)*)$";
 
             Match m;
             try
