@@ -203,6 +203,8 @@ namespace galvotor.Tests.DataProviders
             {
                 Assert.True(reader.Read());
                 Assert.Equal("-4830", reader.GetString(1));
+                Assert.Equal(new object[] { new DateTime(2002, 3, 15), -48.30m }, new[] { reader.GetValue(0), reader.GetValue(1) });
+                Assert.Equal(typeof(decimal), reader.GetFieldType(1));
             }
         }
     }

@@ -328,8 +328,8 @@ namespace galvotor.Library.DataProviders.CashWin.Objects
         }
 
         /// <summary>
-        /// Maps a query type name, with any letter case, to the .NET type in the schema. Year maps
-        /// to decimal and decimal maps to int here.
+        /// Maps a query type name, with any letter case, to the .NET type in the schema, the type
+        /// that GetValue returns for it.
         /// </summary>
         private Type getFieldType(string FieldTypeName)
         {
@@ -342,13 +342,13 @@ namespace galvotor.Library.DataProviders.CashWin.Objects
                     // them as strings.
                     return typeof(string);
                 case "#cashyear":
-                    return typeof(decimal);
+                    return typeof(int);
                 case "#cashinteger":
                     return typeof(long);
                 case "#cashdate":
                     return typeof(DateTime);
                 case "#cashdecimal":
-                    return typeof(int);
+                    return typeof(decimal);
                 case "#recordvalue":
                     return typeof(string);
                 case "#cashhexstr":
@@ -533,25 +533,26 @@ namespace galvotor.Library.DataProviders.CashWin.Objects
 
         public object GetValue(int i)
         {
-            // The switch key is the lower-case .NET type name, such as "string" or "datetime", so
-            // none of the "#" cases can match and every column falls to GetString.
-            var typeName = (_schemaTable.Rows[i]["DataType"] as System.Type).Name.ToLower();
+            // The switch key is the query's own type name, such as "#cashdate", kept in the schema
+            // next to its .NET type; a null date or year gives DBNull.
+            var typeName = (_schemaTable.Rows[i]["CSharpDataType"] as string).ToLower();
             switch (typeName)
             {
-                case "#recordstartlong":
+                case "#recordstart":
                     return GetInt64(i);
                 case "#cashstring":
                     return GetString(i);
                 case "#cashdate":
-                    return GetDateTime(i);
+                    return IsDBNull(i) ? (object)DBNull.Value : GetDateTime(i);
                 case "#cashyear":
-                    return GetInt16(i);
+                    return IsDBNull(i) ? (object)DBNull.Value : GetInt32(i);
                 case "#cashinteger":
-                    return GetInt32(i);
+                case "#$278":
+                    return GetInt64(i);
                 case "#cashdecimal":
                     return GetDecimal(i);
                 case "#cashhexstr":
-                    return GetFloat(i);
+                    return myFile.CurrentRecord.Fields[i].FieldValueBytes;
                 case "#cashdouble":
                     return GetDouble(i);
                 case "#cashboolean":
