@@ -199,12 +199,13 @@ namespace galvotor.Tests.DataProviders
                 while (reader.Read()) names.Add(reader.GetValue(0).ToString());
             Assert.Equal(new[] { "Gamma" }, names);
             // columns named with their type and field: name|type|$field
-            using (var reader = provider.GetReader("Select Date|#cashdate|$1,Amount|#cashdecimal|$2 From #72"))
+            using (var reader = provider.GetReader("Select Date|#cashdate|$1,Amount|#cashdecimal|$2,Size|#recordsize|$0 From #72"))
             {
                 Assert.True(reader.Read());
                 Assert.Equal("-4830", reader.GetString(1));
                 Assert.Equal(new object[] { new DateTime(2002, 3, 15), -48.30m }, new[] { reader.GetValue(0), reader.GetValue(1) });
                 Assert.Equal(typeof(decimal), reader.GetFieldType(1));
+                Assert.Equal(19L, reader.GetValue(2));
             }
         }
     }

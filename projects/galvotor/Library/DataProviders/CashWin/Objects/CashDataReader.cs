@@ -358,6 +358,7 @@ namespace galvotor.Library.DataProviders.CashWin.Objects
                 case "#$278":
                     return typeof(long);
                 case "#recordstart":
+                case "#recordsize":
                     return typeof(long);
                 default:
                     throw new NotImplementedException();
@@ -539,6 +540,7 @@ namespace galvotor.Library.DataProviders.CashWin.Objects
             switch (typeName)
             {
                 case "#recordstart":
+                case "#recordsize":
                     return GetInt64(i);
                 case "#cashstring":
                     return GetString(i);
