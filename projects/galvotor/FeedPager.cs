@@ -51,7 +51,7 @@ internal sealed partial class FeedPager
         // token request, for both the refresh and the authorization-code exchanges.
         basicAuthHeader = Convert.ToBase64String(Encoding.ASCII.GetBytes(string.Format(StringResources.GetString(-373315504), authSettings.ClientId, authSettings.ClientSecret)));
         hasPagingInfo = true;
-        return CreatePageEnumerator(config.ResourceUrl, key, this.config.Filter, pageMode, progressCallback);
+        return CreatePageEnumerator(config.ResourceUrl, this.config.Filter, key, pageMode, progressCallback);
     }
 
     public void AttachAccessToken(RestRequest request)

@@ -12,6 +12,7 @@ using galvotor.Library.DataProviders.Xml.Generic.Modes.EasyBill;
 using galvotor.Library.DataProviders.Xml.Generic.Modes.Economic;
 using galvotor.Library.DataProviders.Xml.Generic.Modes.ExactFinancialsRest;
 using galvotor.Library.DataProviders.Xml.Generic.Modes.Inventive;
+using galvotor.Library.DataProviders.Xml.Generic.Modes.VismaEAccounting;
 using galvotor.Library.DataProviders.Xml.Generic.Objects;
 using galvotor.Library.DataReaders.Xml.Generic;
 using galvotor.Tests.DataProviders;
@@ -251,6 +252,25 @@ namespace galvotor.Tests.WebProviders
                 Record.Exception(() => reader.Read());
             }
             Assert.Contains(server.Requests, r => r.StartsWith("/rest/v1/images?term=logo"));
+        }
+
+        [Fact]
+        public void VismaEAccountingModeSendsTheDefinitionsFilterInTheRequestsQuery()
+        {
+            var download = new VismaEAccountingDownloadDefinition { Operation = "customers", Filters = "$select=Id", PageSize = 2 };
+            var provider = CreateProvider(new XmlGenericConnectionObject
+            {
+                Mode = Mode.VismaEAccounting,
+                File = Path.Combine(TestFiles.NewFolder("visma"), "page.json"),
+                VismaEAccounting_WebServiceUrl = server.BaseUrl
+            });
+
+            using (var reader = provider.GetReader(PageItemIdsCommand(download.SerializeToDownloadDefinitionText())))
+            {
+                Record.Exception(() => reader.Read());
+            }
+            // The pager puts its separator between the resource url and the filter.
+            Assert.Contains(server.Requests, r => r.StartsWith("/rest/v1/customers" + HiddenText(-373312660) + "$select=Id"));
         }
 
         /// <summary>One of the generic XML provider's scrambled texts, as the stand-in resolver gives it.</summary>
