@@ -25,6 +25,9 @@ namespace galvotor.Stubs.WebServices
         /// <summary>Every GetData call: connector, skip and take.</summary>
         public ConcurrentQueue<Tuple<string, int, int>> Calls { get; } = new ConcurrentQueue<Tuple<string, int, int>>();
 
+        /// <summary>The filtersXml argument of every GetData call.</summary>
+        public ConcurrentQueue<string> Filters { get; } = new ConcurrentQueue<string>();
+
         /// <summary>Adds a connector; fields are (name, xs type such as "xs:int"), rows hold one value per field (null: element left out).</summary>
         public void AddConnector(string connectorId, IList<Tuple<string, string>> fields, IList<object[]> rows)
         {
@@ -43,6 +46,7 @@ namespace galvotor.Stubs.WebServices
             var skip = int.Parse(Soap.Argument(operation, "skip") ?? "0", CultureInfo.InvariantCulture);
             var take = int.Parse(Soap.Argument(operation, "take") ?? "0", CultureInfo.InvariantCulture);
             Calls.Enqueue(Tuple.Create(connectorId, skip, take));
+            Filters.Enqueue(Soap.Argument(operation, "filtersXml"));
             if (token != _token)
                 return Soap.Fault("Security token is not valid.");
             if (!_connectors.ContainsKey(connectorId ?? ""))

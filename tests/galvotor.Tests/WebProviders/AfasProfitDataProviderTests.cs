@@ -108,6 +108,10 @@ namespace galvotor.Tests.WebProviders
                 // Each catalog read asks for the schema only (take 0); the reader fetches 25 rows, then the rest.
                 Assert.Equal(new[] { "Debtors 0 25", "Debtors 25 25" },
                              service.Calls.Where(c => c.Item3 > 0).Select(c => c.Item1 + " " + c.Item2 + " " + c.Item3));
+
+                // A WHERE condition is sent as a filter of the table's request.
+                Assert.Single(ReadAll(provider.GetReader("SELECT TOP 1 Name FROM Debtors WHERE Id = '3'")));
+                Assert.Contains("And[Id] eq \"3\" ", service.Filters.Last());
             }
         }
 

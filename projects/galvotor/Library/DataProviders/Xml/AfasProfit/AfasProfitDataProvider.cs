@@ -76,8 +76,8 @@ namespace galvotor.Library.DataProviders.Xml.AfasProfit
             List<AfasProfitDataProviderFilter> whereClause = new List<AfasProfitDataProviderFilter>();
 
             // Accepts dots, brackets and spaces so names like "APP.Wnd" or "[APP].[Wnd]" are
-            // captured whole.
-            String tablePattern = @"(\[?[\w\.\[\] ]+\]?)";
+            // captured whole; it stops before " WHERE ", so the conditions stay out of the name.
+            String tablePattern = @"(\[?(?:(?! WHERE\s)[\w\.\[\] ])+\]?)";
             String whereListPattern = @"(?:\s+WHERE\s+((?:.+\=.+)+?))?";
             // Group numbers used below depend on the order of the capturing parentheses here;
             // adding or removing a group shifts all of them.
