@@ -112,6 +112,7 @@ namespace galvotor.Tests.WebProviders
                 // A WHERE condition is sent as a filter of the table's request.
                 Assert.Single(ReadAll(provider.GetReader("SELECT TOP 1 Name FROM Debtors WHERE Id = '3'")));
                 Assert.Contains("And[Id] eq \"3\" ", service.Filters.Last());
+                Assert.Single(ReadAll(provider.GetReader("SELECT TOP 1 Name FROM Debtors WHERE Name LIKE 'Customer 1%'")));
             }
         }
 

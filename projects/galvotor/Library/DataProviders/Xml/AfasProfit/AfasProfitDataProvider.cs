@@ -86,7 +86,7 @@ namespace galvotor.Library.DataProviders.Xml.AfasProfit
                           @"(TOP\s+(\d+)\s+)?" +
                           @"((\*)?\s*" +
                           @"(((?<=)\w*)(?:\s+AS\s+[\w\]\[]+)?)?\s*,?\s*" +
-                          @"(?:\]?\s*\[?(?:AS)?\s*\w+\]?,?\s*)*" +
+                          @"(?:\]?\s*\[?(?:AS)?\s*\w+\b\]?,?\s*)*" +
                           @"(?:\]?\s*\[?AS\s*\w+\]?\s*)?)" +
                           @"FROM\s+" + tablePattern + @"(?:\s+\w+)?" +
                           whereListPattern +
