@@ -113,6 +113,7 @@ namespace galvotor.Tests.WebProviders
                 Assert.Single(ReadAll(provider.GetReader("SELECT TOP 1 Name FROM Debtors WHERE Id = '3'")));
                 Assert.Contains("And[Id] eq \"3\" ", service.Filters.Last());
                 Assert.Single(ReadAll(provider.GetReader("SELECT TOP 1 Name FROM Debtors WHERE Name LIKE 'Customer 1%'")));
+                Assert.Contains("And[Name] starts_with \"Customer 1\" ", service.Filters.Last());
             }
         }
 

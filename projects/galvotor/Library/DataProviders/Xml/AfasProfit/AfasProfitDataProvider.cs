@@ -175,11 +175,12 @@ namespace galvotor.Library.DataProviders.Xml.AfasProfit
                                 break;
 
                             case @"LIKE":
-                                // "abc%" with one wildcard maps to contains, as does "%abc%";
-                                // "%abc" maps to ends_with. The value keeps its percent signs.
+                                // "abc%" with one wildcard maps to starts_with, "%abc%" to
+                                // contains and "%abc" to ends_with. The operator carries the
+                                // wildcards, so the value is sent without its percent signs.
                                 if (theVal.EndsWith("%") && theVal.Count(x => x == '%') == 1)
                                 {
-                                    operat = "contains";
+                                    operat = "starts_with";
                                 }
                                 else if (theVal.StartsWith("%") && theVal.Count(x => x == '%') == 1)
                                 {
@@ -195,6 +196,7 @@ namespace galvotor.Library.DataProviders.Xml.AfasProfit
                                     // sign, is rejected.
                                     throw new NotImplementedException(@"operator " + theVal + " not implemented yet!");
                                 }
+                                theVal = theVal.Trim('%');
                                 break;
 
                             default:
