@@ -394,9 +394,9 @@ namespace galvotor.OffSite.Objects.ActionDataClasses.FileWriters
 					result = JsonConvert.ToString((Int64)o); break;
 				case TypeCode.Single:
 					result = JsonConvert.ToString((Single)o); break;
+				// Object types, and types not listed, such as Int16 or Char, are converted to their
+				// string form.
 				case TypeCode.Object:
-					result = Convert.ToString(o); break;
-				// Types not listed, such as Int16 or Char, are converted to their string form.
 				default: result = Convert.ToString(o); break;
 			}
 			return result;
